@@ -1,0 +1,9 @@
+namespace WISE.Utilities
+{
+	public class Licenza
+	{		
+		public Licenza()
+		{
+		}
+	}
+}

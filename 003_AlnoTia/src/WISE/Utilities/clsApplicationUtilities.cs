@@ -1,0 +1,9 @@
+namespace WISE.Utilities
+{
+	public class clsApplicationUtilities
+	{
+		public static void SystemBackup()
+		{
+		}
+	}
+} 

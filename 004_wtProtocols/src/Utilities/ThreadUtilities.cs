@@ -1,0 +1,164 @@
+/*
+ * Starts named worker threads, stops them, and counts names registered as closing. A thread
+ * started with a SincroThread gets that object as its start argument, holding a new
+ * CancellationTokenSource and AutoResetEvent. ResettaThread signals both so the worker can exit
+ * and waits for it to end, and ResettaSincroThread then disposes both. Starting always waits until
+ * any earlier thread held in the same reference has ended. A static name table, shared by all
+ * callers, tracks threads registered for closing.
+ */
+using System;
+using System.Threading;
+using System.Collections;
+
+namespace wtProtocols.Utilities
+{
+    class ThreadUtilities
+    {
+
+        /// <summary>
+        /// Used as a set of names: key and value are the same string, so Count is the number of
+        /// distinct names.
+        /// </summary>
+        static Hashtable _threadOnClosing = new Hashtable();
+
+        public class SincroThread
+        {
+            public CancellationTokenSource cTokenSource { get; set; }
+            public AutoResetEvent AutoResEvent { get; set; }
+            public string NameThread { get; set; } = string.Empty;
+        }
+
+        /// <summary>
+        /// With a SincroThread the token is cancelled and the event set so the worker can leave on
+        /// its own; without one the thread is aborted. Interrupt then wakes a thread blocked in
+        /// Sleep, Wait or Join, and Join blocks the caller until the thread ends. Does nothing when
+        /// the thread is null or has already ended.
+        /// </summary>
+        public static void ResettaThread(Thread t, SincroThread cts)
+        {
+            if (t != null && t.IsAlive)
+            {
+                if (cts != null)
+                {
+                    if (cts.cTokenSource != null)
+                    {
+                        cts.cTokenSource.Cancel();
+                    }
+
+                    if (cts.AutoResEvent != null)
+                    {
+                        cts.AutoResEvent.Set();
+                    }                      
+                }
+                else
+                {
+                    t.Abort();
+                }
+                t.Interrupt();
+                t.Join();
+            }
+        }
+
+        /// <summary>
+        /// Call once the thread has stopped; both members are disposed and set to null so the next
+        /// AvviaThread creates new ones.
+        /// </summary>
+        public static void ResettaSincroThread(SincroThread cts)
+        {
+            if (cts != null)
+            {
+                if (cts.cTokenSource != null)
+                {
+                    cts.cTokenSource.Dispose();
+                    cts.cTokenSource = null;
+                }
+
+                if (cts.AutoResEvent != null)
+                {
+                    cts.AutoResEvent.Dispose();
+                    cts.AutoResEvent = null;
+                }                     
+            }
+        }
+
+        public static void AvviaThread(ref Thread t, SincroThread s, ParameterizedThreadStart function, string name, ThreadPriority pr = ThreadPriority.Normal)
+        {
+            try
+            {
+            
+                // Polls every 100 ms until the thread already in t has ended, so only one thread
+                // runs per reference; the call blocks for as long as that thread runs.
+                while ((t != null) && t.IsAlive)
+                {
+                    new AutoResetEvent(false).WaitOne(100);
+                }
+
+                s.cTokenSource = new CancellationTokenSource();
+                s.AutoResEvent = new AutoResetEvent(false);
+                s.NameThread = name;
+
+                t = new Thread(function);
+                t.Name = name;
+                if (pr != ThreadPriority.Normal)
+                {
+                    t.Priority = pr;
+                }
+                // The worker gets s as its argument and reads the token and the event from it.
+                t.Start(s);
+            }
+            catch (Exception)
+            { }
+        }
+
+        public static void AvviaThread(ref Thread t, ThreadStart function, string name, ThreadPriority pr = ThreadPriority.Normal)
+        {
+            try
+            {
+                while ((t != null) && t.IsAlive)
+                {
+                    new AutoResetEvent(false).WaitOne(100);
+                }
+
+                t = new Thread(function);
+                t.Name = name;
+                if (pr != ThreadPriority.Normal)
+                {
+                    t.Priority = pr;
+                }
+                t.Start();
+
+            }
+            catch (Exception)
+            { }
+        }
+
+        public static void ResetQueueThreadOnClose()
+        {
+            _threadOnClosing.Clear();
+        }
+
+        /// <summary>
+        /// A name already present is ignored, so adding it twice still counts once.
+        /// </summary>
+        public static void AddThreadOnClose(string sName)
+        {
+            if (!_threadOnClosing.ContainsKey(sName))
+            {
+                _threadOnClosing.Add(sName, sName);
+            }
+        }
+        
+        public static void RemoveFromThreadOnClose(string sName)
+        {
+            if (_threadOnClosing.ContainsKey(sName))
+            {
+                _threadOnClosing.Remove(sName);
+            }
+        }
+
+        public static int GetThreadOnClose()
+        {
+            return _threadOnClosing.Count;
+        }
+    }
+}
