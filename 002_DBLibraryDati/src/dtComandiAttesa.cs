@@ -64,7 +64,7 @@ namespace DBLibrary.Dati {
             // bTryAgain turns true only after a commit; it both ends the loop and becomes the
             // return value, so false means every attempt failed.
             Boolean bRet = false;
-            DBLibrary.Connessione.WTTransaction tran = null;
+            PeltaDex.WTTransaction tran = null;
             int nTry = 0;
             Boolean bTryAgain = false;
 
@@ -188,7 +188,7 @@ namespace DBLibrary.Dati {
             // Same retry scheme as AddCommandAll: up to 301 attempts, 2.01 s apart, true only
             // after a commit.
             Boolean bRet = false;
-            DBLibrary.Connessione.WTTransaction tran = null;
+            PeltaDex.WTTransaction tran = null;
             int nTry = 0;
             Boolean bTryAgain = false;
 
@@ -295,7 +295,7 @@ namespace DBLibrary.Dati {
         /// <returns></returns>
         public static bool RemoveCommand(String sconn, Guid idNodo, String sCommand) {
             Boolean bRet = false;
-            DBLibrary.Connessione.WTTransaction tran = null;
+            PeltaDex.WTTransaction tran = null;
             int nTry = 0;
             Boolean bTryAgain = false;
 

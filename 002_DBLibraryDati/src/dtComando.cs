@@ -433,7 +433,7 @@ namespace DBLibrary.Dati
 					// The adapter gets the finished SQL text and the shared connection. Fill loads
 					// the result rows into the empty table created above, which is then returned
 					// to the caller.
-					DBLibrary.Connessione.WTDataAdapter dbAdapter = new DBLibrary.Connessione.WTDataAdapter( strSqlCmd, this._conn ) ;
+					PeltaDex.WTDataAdapter dbAdapter = new PeltaDex.WTDataAdapter( strSqlCmd, this._conn ) ;
 					dbAdapter.Fill( dtTemp ) ;
 					return dtTemp ;
 				}
@@ -458,7 +458,7 @@ namespace DBLibrary.Dati
 					string strSqlCmd = COM_SEL + 
 						" WHERE (CODICE = '" + SqlText( CodCMD ) + "')" + 
 						((TipoApp != String.Empty) ? " AND ( TIPOAPP = '" + SqlText( TipoApp ) + "')" : "" ) ;
-					DBLibrary.Connessione.WTDataAdapter dbAdapter = new DBLibrary.Connessione.WTDataAdapter( strSqlCmd, this._conn ) ;
+					PeltaDex.WTDataAdapter dbAdapter = new PeltaDex.WTDataAdapter( strSqlCmd, this._conn ) ;
 					dbAdapter.Fill( dtTemp ) ;
 					return dtTemp ;
 				}
@@ -492,7 +492,7 @@ namespace DBLibrary.Dati
 						"INNER JOIN ELEMENTO_PROTOCOLLO WITH (NOLOCK) ON PROTOCOLLO.IDPROTOCOLLO = ELEMENTO_PROTOCOLLO.IDPROTOCOLLO " ;
 					strSqlCmd = strSqlCmd + " WHERE (DISPOSITIVI_CORRENTI.IDModulo = '" + idModulo.ToString() + "') " +
 						"AND (PROTOCOLLO.TIPOPROTOCOLLO = 'D') AND (ELEMENTO_PROTOCOLLO.TIPO = 'i')" ;
-					DBLibrary.Connessione.WTDataAdapter dbAdapter = new DBLibrary.Connessione.WTDataAdapter( strSqlCmd, this._conn ) ;
+					PeltaDex.WTDataAdapter dbAdapter = new PeltaDex.WTDataAdapter( strSqlCmd, this._conn ) ;
 					dbAdapter.Fill( dtTemp ) ;
 					return dtTemp ;
 				}
@@ -514,7 +514,7 @@ namespace DBLibrary.Dati
 					DataTable dtTemp = new DataTable( ) ;
 					string strSqlCmd = "SELECT * FROM PROTOCOLLO WITH (NOLOCK) " +
 						" WHERE (IDCOMANDO = '" + IDComando.ToString() + "' AND TIPOPROTOCOLLO = '" + SqlText( sTipo ) + "')" ;
-					DBLibrary.Connessione.WTDataAdapter dbAdapter = new DBLibrary.Connessione.WTDataAdapter( strSqlCmd, this._conn ) ;
+					PeltaDex.WTDataAdapter dbAdapter = new PeltaDex.WTDataAdapter( strSqlCmd, this._conn ) ;
 					dbAdapter.Fill( dtTemp ) ;
 					return dtTemp ;
 				}
@@ -543,7 +543,7 @@ namespace DBLibrary.Dati
 						"ON ELEMENTO_PROTOCOLLO.IDPROTOCOLLO = PROTOCOLLO.IDPROTOCOLLO " +
 						" WHERE (IDCOMANDO = '" + IDComando.ToString() + "' AND TIPOPROTOCOLLO = '" + SqlText( sTipo ) + "') " +
 						"ORDER BY ELEMENTO_PROTOCOLLO.NR_STRING, ELEMENTO_PROTOCOLLO.INIZIO" ;
-					DBLibrary.Connessione.WTDataAdapter dbAdapter = new DBLibrary.Connessione.WTDataAdapter( strSqlCmd, this._conn ) ;
+					PeltaDex.WTDataAdapter dbAdapter = new PeltaDex.WTDataAdapter( strSqlCmd, this._conn ) ;
 					dbAdapter.Fill( dtTemp ) ;
 					return dtTemp ;
 				}
@@ -574,7 +574,7 @@ namespace DBLibrary.Dati
 
 					if( strSqlCmd != string.Empty )
 					{
-						DBLibrary.Connessione.WTDataAdapter dbAdapter = new DBLibrary.Connessione.WTDataAdapter( strSqlCmd, this._conn ) ;
+						PeltaDex.WTDataAdapter dbAdapter = new PeltaDex.WTDataAdapter( strSqlCmd, this._conn ) ;
 						dbAdapter.Fill( dtTemp ) ;
 						return dtTemp ;
 					}
@@ -603,7 +603,7 @@ namespace DBLibrary.Dati
 
 					if( strSqlCmd != string.Empty )
 					{
-						DBLibrary.Connessione.WTDataAdapter dbAdapter = new DBLibrary.Connessione.WTDataAdapter( strSqlCmd, this._conn ) ;
+						PeltaDex.WTDataAdapter dbAdapter = new PeltaDex.WTDataAdapter( strSqlCmd, this._conn ) ;
 						dbAdapter.Fill( dtTemp ) ;
 						return dtTemp ;
 					}
@@ -643,7 +643,7 @@ namespace DBLibrary.Dati
 
 					if( strSqlCmd != string.Empty )
 					{
-						DBLibrary.Connessione.WTDataAdapter dbAdapter = new DBLibrary.Connessione.WTDataAdapter( strSqlCmd, this._conn ) ;
+						PeltaDex.WTDataAdapter dbAdapter = new PeltaDex.WTDataAdapter( strSqlCmd, this._conn ) ;
 						dbAdapter.Fill( dtTemp ) ;
 						return dtTemp ;
 					}
@@ -677,7 +677,7 @@ namespace DBLibrary.Dati
 
 					if( strSqlCmd != string.Empty )
 					{
-						DBLibrary.Connessione.WTDataAdapter dbAdapter = new DBLibrary.Connessione.WTDataAdapter( strSqlCmd, this._conn ) ;
+						PeltaDex.WTDataAdapter dbAdapter = new PeltaDex.WTDataAdapter( strSqlCmd, this._conn ) ;
 						dbAdapter.Fill( dtTemp ) ;
 						return dtTemp ;
 					}
@@ -708,7 +708,7 @@ namespace DBLibrary.Dati
 
 					if( strSqlCmd != string.Empty )
 					{
-						DBLibrary.Connessione.WTDataAdapter dbAdapter = new DBLibrary.Connessione.WTDataAdapter( strSqlCmd, this._conn ) ;
+						PeltaDex.WTDataAdapter dbAdapter = new PeltaDex.WTDataAdapter( strSqlCmd, this._conn ) ;
 						dbAdapter.Fill( dtTemp ) ;
 						return dtTemp ;
 					}
@@ -748,7 +748,7 @@ namespace DBLibrary.Dati
 														  "AND (DISPOSITIVI_CORRENTI_DETTAGLIO.IDDISPOSITIVO = '" + IDDispositivo.ToString() + "')) " ;
 					if( strSqlCmd != string.Empty )
 					{
-						DBLibrary.Connessione.WTDataAdapter dbAdapter = new DBLibrary.Connessione.WTDataAdapter( strSqlCmd, this._conn ) ;
+						PeltaDex.WTDataAdapter dbAdapter = new PeltaDex.WTDataAdapter( strSqlCmd, this._conn ) ;
 						dbAdapter.Fill( dtTemp ) ;
 						return dtTemp ;
 					}
@@ -831,7 +831,7 @@ namespace DBLibrary.Dati
 					// returned unfilled.
 					if( strSqlCmd != string.Empty )
 					{
-						DBLibrary.Connessione.WTDataAdapter dbAdapter = new DBLibrary.Connessione.WTDataAdapter( strSqlCmd, this._conn ) ;
+						PeltaDex.WTDataAdapter dbAdapter = new PeltaDex.WTDataAdapter( strSqlCmd, this._conn ) ;
 						dbAdapter.Fill( dtTemp ) ;
 					}
 					return dtTemp ;
@@ -856,7 +856,7 @@ namespace DBLibrary.Dati
 						" WHERE (IDElemento = '" + IDElemento.ToString( ) + "') " ;
 					if( strSqlCmd != string.Empty )
 					{
-						DBLibrary.Connessione.WTDataAdapter dbAdapter = new DBLibrary.Connessione.WTDataAdapter( strSqlCmd, this._conn ) ;
+						PeltaDex.WTDataAdapter dbAdapter = new PeltaDex.WTDataAdapter( strSqlCmd, this._conn ) ;
 						dbAdapter.Fill( dtTemp ) ;
 					}
 					return dtTemp ;
@@ -879,7 +879,7 @@ namespace DBLibrary.Dati
 					string strSqlCmd = "SELECT VALCOSTANTE FROM VARIABILI WITH (NOLOCK) WHERE (IDVAR = '" + id.ToString( ) + "') " ;
 					if( strSqlCmd != string.Empty )
 					{
-						DBLibrary.Connessione.WTDataAdapter dbAdapter = new DBLibrary.Connessione.WTDataAdapter( strSqlCmd, this._conn ) ;
+						PeltaDex.WTDataAdapter dbAdapter = new PeltaDex.WTDataAdapter( strSqlCmd, this._conn ) ;
 						dbAdapter.Fill( dtTemp ) ;
 					}
 					// Exactly one row is required: an unknown id (zero rows) or several rows give

@@ -37,10 +37,10 @@ namespace DBLibrary.Dati
             // This connection is only handed to the adapter and command constructors and is closed
             // and disposed before any data moves. Every save attempt opens its own connection and
             // rebinds the adapters to it.
-            DBLibrary.Connessione.WTConnection oSQL = new DBLibrary.Connessione.WTConnection(_sConn);
+            PeltaDex.WTConnection oSQL = new PeltaDex.WTConnection(_sConn);
             // Both adapters are built once and reused for every device and attempt; only their
             // connection and transaction are swapped.
-            DBLibrary.Connessione.WTDataAdapter oCmdAdpVAR, oCmdAdpSTATE;
+            PeltaDex.WTDataAdapter oCmdAdpVAR, oCmdAdpSTATE;
             int iERR = 0;
             int iUp = 0; int iDo = 0;
 
@@ -50,9 +50,9 @@ namespace DBLibrary.Dati
                 // The measurement adapter gets VAR_UPD as both its insert and its update command.
                 // Rows added from item arrays and rows later re-marked Modified therefore both run
                 // the same statement, with parameters bound by source column name.
-                oCmdAdpVAR = new DBLibrary.Connessione.WTDataAdapter(string.Empty, oSQL);
+                oCmdAdpVAR = new PeltaDex.WTDataAdapter(string.Empty, oSQL);
                 string sCmdText = VAR_UPD;
-                DBLibrary.Connessione.WTCommand oCmdVAR = new DBLibrary.Connessione.WTCommand(sCmdText, oSQL);
+                PeltaDex.WTCommand oCmdVAR = new PeltaDex.WTCommand(sCmdText, oSQL);
                 oCmdVAR.AddParameter("@IDDISP", SqlDbType.UniqueIdentifier, 16, "IDDISPOSITIVO");
                 oCmdVAR.AddParameter("@IDVAR", SqlDbType.UniqueIdentifier, 16, DETT_IDVAR);
                 oCmdVAR.AddParameter("@VAL", SqlDbType.Float, 8, "VALORE");
@@ -67,9 +67,9 @@ namespace DBLibrary.Dati
                 
                 // The status adapter works the same way with STATO_UPD, taking the status date for
                 // @DT from the DISP_DATASTATO column.
-                oCmdAdpSTATE = new DBLibrary.Connessione.WTDataAdapter(string.Empty, oSQL);
+                oCmdAdpSTATE = new PeltaDex.WTDataAdapter(string.Empty, oSQL);
                 sCmdText = STATO_UPD;
-                DBLibrary.Connessione.WTCommand oCmdDISP = new DBLibrary.Connessione.WTCommand(sCmdText, oSQL);
+                PeltaDex.WTCommand oCmdDISP = new PeltaDex.WTCommand(sCmdText, oSQL);
                 oCmdDISP.AddParameter("@IDDISP", SqlDbType.UniqueIdentifier, 16, "IDDISPOSITIVO");
                 oCmdDISP.AddParameter("@STATO", SqlDbType.VarChar, 10, "STATO");
                 oCmdDISP.AddParameter("@TIMER", SqlDbType.Int, 4, "TIMER");
@@ -83,7 +83,7 @@ namespace DBLibrary.Dati
                 #endregion
 
                 #region ESEGUE
-                DBLibrary.Connessione.WTTransaction oCommit = null;
+                PeltaDex.WTTransaction oCommit = null;
                 // Clone copies only the schema, so these tables start empty; each attempt fills
                 // them with one device's status row and its measurement rows.
                 DataTable dtSTATE = _dsLocalClone_REFRESH.Tables[STATO].Clone();
@@ -178,7 +178,7 @@ namespace DBLibrary.Dati
                                     }
                                     // Each attempt opens its own connection, so a rollback or
                                     // broken connection never carries over to the next attempt.
-                                    DBLibrary.Connessione.WTConnection oSQL2 = new DBLibrary.Connessione.WTConnection(_sConn);
+                                    PeltaDex.WTConnection oSQL2 = new PeltaDex.WTConnection(_sConn);
                                     if (oSQL2.State != System.Data.ConnectionState.Open)
                                     { oSQL2.Open(); }
                                     oCommit = oSQL2.BeginTrans();
@@ -351,7 +351,7 @@ namespace DBLibrary.Dati
                                     drwSTATE[dtDispositivo.DISP_DATASTATO] = dtSave;
                                     drwSTATE.EndEdit();
                                     dtSTATE.Rows.Add(drwSTATE.Row.ItemArray);
-                                    DBLibrary.Connessione.WTConnection oSQL2 = new DBLibrary.Connessione.WTConnection(_sConn);
+                                    PeltaDex.WTConnection oSQL2 = new PeltaDex.WTConnection(_sConn);
                                     if (oSQL2.State != System.Data.ConnectionState.Open)
                                     { oSQL2.Open(); }
                                     oCommit = oSQL2.BeginTrans();
@@ -367,7 +367,7 @@ namespace DBLibrary.Dati
                                             // transaction as the status update, with the device id
                                             // passed as its value. The status row and the reset
                                             // commit or roll back together.
-                                            DBLibrary.Connessione.WTCommand oDel = new DBLibrary.Connessione.WTCommand(RESET_DETT, oSQL2, oCommit);
+                                            PeltaDex.WTCommand oDel = new PeltaDex.WTCommand(RESET_DETT, oSQL2, oCommit);
                                             oDel.AddParameter("@IDDISPOSITIVO", SqlDbType.UniqueIdentifier, 16, drwSTATE["IDDISPOSITIVO"]);
                                             oDel.ExecuteNonQuery();
 
@@ -522,8 +522,8 @@ namespace DBLibrary.Dati
             { return 3; }
             // As in SalvaMonitoraggi, this connection only serves construction and is closed
             // before any transaction.
-            DBLibrary.Connessione.WTConnection oSQL = new DBLibrary.Connessione.WTConnection(_sConn);
-            DBLibrary.Connessione.WTDataAdapter oCmdAdpVAR, oCmdAdpSTATE;
+            PeltaDex.WTConnection oSQL = new PeltaDex.WTConnection(_sConn);
+            PeltaDex.WTDataAdapter oCmdAdpVAR, oCmdAdpSTATE;
             int iERR = 0;
             int iUp = 0; int iDo = 0;
 
@@ -532,9 +532,9 @@ namespace DBLibrary.Dati
                 #region INITIALIZE
                 // The same two adapter setups as SalvaMonitoraggi: VAR_UPD and STATO_UPD each
                 // serve as both insert and update command.
-                oCmdAdpVAR = new DBLibrary.Connessione.WTDataAdapter(string.Empty, oSQL);
+                oCmdAdpVAR = new PeltaDex.WTDataAdapter(string.Empty, oSQL);
                 string sCmdText = VAR_UPD;
-                DBLibrary.Connessione.WTCommand oCmdVAR = new DBLibrary.Connessione.WTCommand(sCmdText, oSQL);
+                PeltaDex.WTCommand oCmdVAR = new PeltaDex.WTCommand(sCmdText, oSQL);
                 oCmdVAR.AddParameter("@IDDISP", SqlDbType.UniqueIdentifier, 16, "IDDISPOSITIVO");
                 oCmdVAR.AddParameter("@IDVAR", SqlDbType.UniqueIdentifier, 16, DETT_IDVAR);
                 oCmdVAR.AddParameter("@VAL", SqlDbType.Float, 8, "VALORE");
@@ -547,9 +547,9 @@ namespace DBLibrary.Dati
                 oCmdAdpVAR.SetInsertCommand(oCmdVAR);
                 oCmdAdpVAR.SetUpdateCommand(oCmdVAR);
 
-                oCmdAdpSTATE = new DBLibrary.Connessione.WTDataAdapter(string.Empty, oSQL);
+                oCmdAdpSTATE = new PeltaDex.WTDataAdapter(string.Empty, oSQL);
                 sCmdText = STATO_UPD;
-                DBLibrary.Connessione.WTCommand oCmdDISP = new DBLibrary.Connessione.WTCommand(sCmdText, oSQL);
+                PeltaDex.WTCommand oCmdDISP = new PeltaDex.WTCommand(sCmdText, oSQL);
                 oCmdDISP.AddParameter("@IDDISP", SqlDbType.UniqueIdentifier, 16, "IDDISPOSITIVO");
                 oCmdDISP.AddParameter("@STATO", SqlDbType.VarChar, 10, "STATO");
                 oCmdDISP.AddParameter("@TIMER", SqlDbType.Int, 4, "TIMER");
@@ -563,7 +563,7 @@ namespace DBLibrary.Dati
                 #endregion
 
                 #region ESEGUE
-                DBLibrary.Connessione.WTTransaction oCommit = null;
+                PeltaDex.WTTransaction oCommit = null;
                 // Empty clones that carry this device's rows during each attempt.
                 DataTable dtSTATE = _dsLocalClone_SINGLEREFRESH.Tables[STATO].Clone();
                 DataTable dtVAR = _dsLocalClone_SINGLEREFRESH.Tables[MON].Clone();
@@ -610,7 +610,7 @@ namespace DBLibrary.Dati
                                         drwVAR.EndEdit();
                                         dtVAR.Rows.Add(drwVAR.Row.ItemArray);
                                     }
-                                    DBLibrary.Connessione.WTConnection oSQL2 = new DBLibrary.Connessione.WTConnection(_sConn);
+                                    PeltaDex.WTConnection oSQL2 = new PeltaDex.WTConnection(_sConn);
                                     if (oSQL2.State != System.Data.ConnectionState.Open)
                                     { oSQL2.Open(); }
                                     oCommit = oSQL2.BeginTrans();
@@ -787,7 +787,7 @@ namespace DBLibrary.Dati
             // optionally blanking their dates in the log snapshot. IDDisp set to Guid.Empty means
             // all devices.
             int iERR = 0;
-            DBLibrary.Connessione.WTConnection oSQL = new DBLibrary.Connessione.WTConnection(_sConn);
+            PeltaDex.WTConnection oSQL = new PeltaDex.WTConnection(_sConn);
             // The counter i limits SqlException retries to 301 attempts, as in the save methods.
             int i = 0;
             bool bExit = false;
@@ -812,8 +812,8 @@ namespace DBLibrary.Dati
 
                 // Only an insert command is set, so only rows added to dttMisure are written to
                 // the log.
-                DBLibrary.Connessione.WTDataAdapter oCmdAdp = new DBLibrary.Connessione.WTDataAdapter(String.Empty, oSQL);
-                DBLibrary.Connessione.WTCommand oLog = new DBLibrary.Connessione.WTCommand(LOG_INS, oSQL);
+                PeltaDex.WTDataAdapter oCmdAdp = new PeltaDex.WTDataAdapter(String.Empty, oSQL);
+                PeltaDex.WTCommand oLog = new PeltaDex.WTCommand(LOG_INS, oSQL);
                 oLog.AddParameter("@IDDISPOSITIVO", System.Data.SqlDbType.UniqueIdentifier, 16, "IDDISPOSITIVO");
                 oLog.AddParameter("@IDDESCRI", System.Data.SqlDbType.UniqueIdentifier, 16, "IDDESCRI");
                 oLog.AddParameter("@VAL_MAX", System.Data.SqlDbType.Float, 8, "VAL_MAX");
@@ -878,7 +878,7 @@ namespace DBLibrary.Dati
                     // creates and opens a new connection here.
                     if (oSQL == null)
                     {
-                        oSQL = new DBLibrary.Connessione.WTConnection(_sConn);
+                        oSQL = new PeltaDex.WTConnection(_sConn);
                     }
 
                     //apre la connessione se è chiusa.
@@ -887,7 +887,7 @@ namespace DBLibrary.Dati
 
                     // All log rows of one pass are inserted in a single transaction, so they
                     // commit together or not at all.
-                    DBLibrary.Connessione.WTTransaction oCommit = oSQL.BeginTrans();
+                    PeltaDex.WTTransaction oCommit = oSQL.BeginTrans();
                     if (oCommit != null)
                     {
                         try
@@ -1001,7 +1001,7 @@ namespace DBLibrary.Dati
         {
             // Clears state for every device of one node in the database table. It never reports
             // failure to the caller, even after the last retry.
-            DBLibrary.Connessione.WTTransaction oSQLTrans = null;
+            PeltaDex.WTTransaction oSQLTrans = null;
             int i = 0;
             bool bExit = false;
             // Up to 301 attempts, with i from 0 to 300. Every failure type waits about 2 seconds,
@@ -1009,7 +1009,7 @@ namespace DBLibrary.Dati
             while (!bExit && i <= 300)
             {
                 // A new connection per attempt; a transaction that failed never carries over.
-                DBLibrary.Connessione.WTConnection oSQL = new DBLibrary.Connessione.WTConnection(_sConn);
+                PeltaDex.WTConnection oSQL = new PeltaDex.WTConnection(_sConn);
                 
                 if (oSQL.State != System.Data.ConnectionState.Open)
                 { oSQL.Open(); }
@@ -1024,7 +1024,7 @@ namespace DBLibrary.Dati
                     // is not null and not '0'.
                     string sql = "UPDATE DISPOSITIVI_CORRENTI SET STATO = '', TIMER = 0 WHERE IDNODO=@IDNODO";
                     // The node id is passed as a parameter, not placed into the SQL text.
-                    DBLibrary.Connessione.WTCommand oCmdResetState = new DBLibrary.Connessione.WTCommand(sql, oSQL, oSQLTrans);                   
+                    PeltaDex.WTCommand oCmdResetState = new PeltaDex.WTCommand(sql, oSQL, oSQLTrans);                   
                     oCmdResetState.AddParameter("@IDNODO", System.Data.SqlDbType.UniqueIdentifier, 16, IDNODO);
                     oCmdResetState.ExecuteNonQuery();
 

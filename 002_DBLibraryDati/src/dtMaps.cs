@@ -902,7 +902,7 @@ namespace DBLibrary.Dati
                 ds.Relations.Clear();
             }
 
-            DBLibrary.Connessione.WTConnection conn = null;
+            PeltaDex.WTConnection conn = null;
             try
             {
                 conn = new WTConnection(_conn.connectionString);
