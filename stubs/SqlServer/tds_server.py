@@ -143,6 +143,7 @@ class Database:
         for name, n, fn in translate.FUNCTIONS:
             add_function(self.db, name, n, fn)
         self.attached = {}
+        self.run("ATTACH DATABASE ':memory:' AS sys")
 
     def close(self):
         lib.sqlite3_close_v2(self.db)
@@ -700,7 +701,7 @@ class Session:
         ib, cch = struct.unpack("<HH", data[68:72])
         dbname = data[ib:ib + 2 * cch].decode("utf-16-le") or "ALNOTIA"
         self.database = dbname
-        self.db = self.server.open_db()
+        self.db = self.server.open_db(dbname)
         out = bytearray()
         out += envchange(1, b_varchar(dbname), b_varchar("master"))
         out += envchange(7, bytes([5]) + COLLATION, b"\x00")
@@ -877,8 +878,11 @@ class Server:
             self.tran_seq += 1
             return self.tran_seq
 
-    def open_db(self):
-        db = Database(self.path)
+    def open_db(self, name="ALNOTIA"):
+        """A new SQLite connection on the file of database name (ALNOTIA or an attached one)."""
+        with self.lock:
+            path = next((p for n, p in self.attached.items() if n.lower() == name.lower()), self.path)
+        db = Database(path)
         db.run("PRAGMA journal_mode=WAL")
         return db
 

@@ -16,6 +16,8 @@ def fmt_dt(d):
 def parse_dt(v):
     if isinstance(v, datetime.datetime):
         return v
+    if isinstance(v, (int, float)):
+        return datetime.datetime(1900, 1, 1) + datetime.timedelta(days=v)
     s = str(v).strip().replace("T", " ")
     m = re.match(r"^(\d{4})[-./](\d{1,2})[-./](\d{1,2})(?:\s+(\d{1,2}):(\d{1,2})(?::(\d{1,2})(?:[.,](\d+))?)?)?$", s)
     if m:
@@ -146,7 +148,8 @@ FUNCTIONS = [
     ("minute", 1, lambda d: None if d is None else parse_dt(d).minute),
     ("tsql_convert", 2, tsql_convert), ("tsql_convert", 3, tsql_convert),
     ("tsql_datetime", 1, lambda v: None if v is None else fmt_dt(parse_dt(v))),
-    ("tsql_str", 1, tsql_str), ("tsql_bit", 1, tsql_bit),
+    ("tsql_str", 1, tsql_str),
+    ("tsql_dtadd", 2, lambda a, b: None if a is None or b is None else fmt_dt(parse_dt(a) + (parse_dt(b) - datetime.datetime(1900, 1, 1)))), ("tsql_bit", 1, tsql_bit),
     ("charindex", 2, charindex), ("charindex", 3, charindex), ("tsql_xor", 2, xor),
     ("left", 2, lambda s, n: None if s is None else str(s)[:int(n)]),
     ("right", 2, lambda s, n: None if s is None else (str(s)[-int(n):] if int(n) > 0 else "")),
@@ -349,9 +352,12 @@ def names(toks, ptypes):
         if t.t == "." and out and out[-1].t == "." :
             i += 1
             continue
-        if t.k in ("word", "br") and t.t.strip("[]").upper() in ("ALNOTIA", "MASTER") and i + 1 < len(toks) and toks[i + 1].t == "." \
+        if t.k in ("word", "br") and t.t.strip("[]").upper() in ("ALNOTIA", "MASTER") and i + 2 < len(toks) and toks[i + 1].t == "." \
                 and not (out and out[-1].t == "."):
-            t = Tok("word", "main")
+            i += 2
+            while i < len(toks) and toks[i].t == ".":
+                i += 1
+            continue
         if t.k == "var" and t.t.startswith("@@"):
             v = t.u
             if v == "@@VERSION":
@@ -472,8 +478,27 @@ def operand_kind(toks, i, direction, ptypes):
     return None
 
 
+def date_sums(toks):
+    """DATEADD(...) + DATEADD(...) (a datetime plus an offset from 1900-01-01) -> tsql_dtadd(a, b)."""
+    s = sig(toks)
+    for k, t in enumerate(s):
+        if t.t == "+" and k > 0 and s[k - 1].t == ")" and k + 1 < len(s) and s[k + 1].u == "DATEADD":
+            depth, start = 0, None
+            for m in range(k - 1, -1, -1):
+                depth += s[m].t == ")"
+                depth -= s[m].t == "("
+                if depth == 0:
+                    start = m - 1
+                    break
+            if start is not None and s[start].u == "DATEADD":
+                end = match_paren(s, k + 2)
+                return date_sums(s[:start] + [Tok("word", "tsql_dtadd"), Tok("op", "(")] + s[start:k] + [Tok("op", ",")]
+                                 + s[k + 1:end + 1] + [Tok("op", ")")] + s[end + 1:])
+    return toks
+
+
 def operators(toks, ptypes):
-    out = list(toks)
+    out = date_sums(list(toks))
     for i, t in enumerate(out):
         if t.t == "+" and (operand_kind(out, i, -1, ptypes) == "str" or operand_kind(out, i, 1, ptypes) == "str"):
             out[i] = Tok("op", "||")
@@ -540,6 +565,9 @@ def dml_joins(toks):
         return toks
     text = join(toks)
     if s[0].u == "DELETE":
+        if len(s) > 1 and s[1].u not in ("FROM", "TOP") and (len(s) < 3 or s[2].u in ("WHERE",)):
+            toks = [s[0], Tok("word", "FROM")] + s[1:]
+            text = join(toks)
         m = re.match(r"(?is)^\s*DELETE\s+TOP\s*\(?\s*(\d+|@\w+)\s*\)?\s+FROM\s+([\w\[\].\"]+)(.*)$", text)
         if m:
             n, t, rest = m.groups()
@@ -578,13 +606,55 @@ def dml_joins(toks):
     return tokenize("UPDATE %s SET %s WHERE rowid IN (SELECT %s.rowid FROM %s)" % (table, ", ".join(new_sets), alias, rest))
 
 
+JOIN_WORDS = {"ON", "INNER", "LEFT", "RIGHT", "OUTER", "JOIN", "WHERE", "FROM", "AND", "OR", "CROSS", "FULL"}
+
+
 def from_target(from_text, target):
     """The real table and the alias of the UPDATE/DELETE target within a FROM clause."""
     tname = target.strip("[]").split(".")[-1]
-    for m in re.finditer(r"(?i)([\w\[\]]+)(?:\s+AS)?\s+([\w\[\]]+)", from_text):
-        if m.group(2).strip("[]").lower() == tname.lower() and m.group(2).upper() not in ("ON", "INNER", "LEFT", "JOIN", "WHERE"):
-            return m.group(1), m.group(2)
+    s = [t for t in sig(tokenize(from_text))]
+    for k, t in enumerate(s):
+        nxt = s[k + 1].t if k + 1 < len(s) else ""
+        if t.t.strip("[]").lower() == tname.lower() and nxt != "." and (k == 0 or s[k - 1].u in ("JOIN", "FROM", ",")):
+            return tname, tname
+        if t.t.strip("[]").lower() == tname.lower() and nxt != "." and k > 0:
+            real = s[k - 2] if s[k - 1].u == "AS" else s[k - 1]
+            if real.u not in JOIN_WORDS:
+                return real.t, t.t
     return tname, tname
+
+
+def nested_joins(toks):
+    """JOIN a JOIN b ON c1 ON c2 (SQL Server) -> JOIN (a JOIN b ON c1) ON c2."""
+    s = sig(toks)
+    changed = True
+    while changed:
+        changed = False
+        for k, t in enumerate(s):
+            if t.u != "JOIN" or k + 2 >= len(s):
+                continue
+            e = k + 2
+            if s[e].u == "AS":
+                e += 2
+            elif s[e].k in ("word", "br") and s[e].u not in JOIN_WORDS:
+                e += 1
+            if e < len(s) and s[e].u in ("INNER", "LEFT", "RIGHT", "JOIN", "CROSS", "FULL"):
+                # find the ON of the inner join, then the next ON at depth 0: the outer one
+                depth, ons = 0, []
+                for m in range(e, len(s)):
+                    depth += s[m].t == "("
+                    depth -= s[m].t == ")"
+                    if depth < 0 or depth == 0 and s[m].u in ("WHERE", "GROUP", "ORDER"):
+                        break
+                    if depth == 0 and s[m].u == "ON":
+                        ons.append(m)
+                    if depth == 0 and s[m].u == "JOIN" and len(ons) >= 1 and m > e + 1:
+                        break
+                if len(ons) >= 2:
+                    s = s[:k + 1] + [Tok("op", "(")] + s[k + 1:ons[1]] + [Tok("op", ")")] + s[ons[1]:]
+                    changed = True
+                    break
+    return s
 
 
 def select_hints(toks):
@@ -762,11 +832,13 @@ def translate(stmt, ptypes):
         # DROP INDEX t.ix / DROP INDEX ix ON t
         name = s[2].t if len(s) < 4 or s[3].t != "." else s[4].t
         return "DROP INDEX IF EXISTS %s" % name, {}
+    hints = select_hints(toks)
     toks = functions(toks)
     toks = top_to_limit(toks)
     toks = dml_joins(toks)
+    if any(t.u == "JOIN" for t in toks):
+        toks = nested_joins(toks)
     toks = operators(toks, ptypes)
-    hints = select_hints(toks)
     return join(toks), hints
 
 
@@ -912,7 +984,7 @@ def detach(name):
 
 # ------------------------------------------------------------------------------ catalog views
 CATALOG = ("SYSOBJECTS", "SYSCOLUMNS", "SYSTYPES", "SYSCOMMENTS", "SYSINDEXES", "SYSINDEXKEYS", "SYSDATABASES",
-           "SYS", "INFORMATION_SCHEMA")
+           "SYSPROCESSES", "SYS")
 
 
 def catalog(stmt, u, sess):
@@ -932,63 +1004,89 @@ TYPE_LEN = {"bit": 1, "tinyint": 1, "smallint": 2, "int": 4, "bigint": 8, "real"
             "integer": 8}
 
 
+CATALOG_DDL = """
+CREATE TABLE IF NOT EXISTS sys.sysobjects (name varchar(128) COLLATE NOCASE, id int, xtype char(2) COLLATE NOCASE, parent_obj int, crdate datetime, type char(2) COLLATE NOCASE, uid smallint);
+CREATE TABLE IF NOT EXISTS sys.syscolumns (id int, name varchar(128) COLLATE NOCASE, colid smallint, xtype tinyint, length smallint, prec smallint, scale int, isnullable int, colstat smallint, cdefault int, collation varchar(128), xusertype smallint, status tinyint, type tinyint, usertype smallint, iscomputed int);
+CREATE TABLE IF NOT EXISTS sys.systypes (name varchar(128) COLLATE NOCASE, xtype tinyint, xusertype smallint, length smallint, prec smallint, scale tinyint, type tinyint, usertype smallint, status tinyint);
+CREATE TABLE IF NOT EXISTS sys.types (name varchar(128) COLLATE NOCASE, system_type_id tinyint, user_type_id int, max_length smallint, precision tinyint, scale tinyint, is_nullable bit, is_user_defined bit);
+CREATE TABLE IF NOT EXISTS sys.syscomments (id int, number smallint, colid smallint, text varchar(4000));
+CREATE TABLE IF NOT EXISTS sys.sysindexes (id int, name varchar(128) COLLATE NOCASE, indid smallint, status int, keycnt smallint, groupid smallint, rows int);
+CREATE TABLE IF NOT EXISTS sys.sysindexkeys (id int, indid smallint, colid smallint, keyno smallint);
+CREATE TABLE IF NOT EXISTS sys.indexes (object_id int, name varchar(128) COLLATE NOCASE, index_id int, type tinyint, type_desc varchar(60), is_unique bit, ignore_dup_key bit, is_primary_key bit, is_unique_constraint bit, is_disabled bit, data_space_id int);
+CREATE TABLE IF NOT EXISTS sys.index_columns (object_id int, index_id int, index_column_id int, column_id int, key_ordinal tinyint, is_descending_key bit, is_included_column bit);
+CREATE TABLE IF NOT EXISTS sys.objects (name varchar(128) COLLATE NOCASE, object_id int, type char(2) COLLATE NOCASE, type_desc varchar(60), parent_object_id int, schema_id int, create_date datetime);
+CREATE TABLE IF NOT EXISTS sys.tables (name varchar(128) COLLATE NOCASE, object_id int, type char(2), type_desc varchar(60), schema_id int, create_date datetime);
+CREATE TABLE IF NOT EXISTS sys.columns (object_id int, name varchar(128) COLLATE NOCASE, column_id int, system_type_id tinyint, user_type_id int, max_length smallint, precision tinyint, scale tinyint, is_nullable bit, is_identity bit, default_object_id int);
+CREATE TABLE IF NOT EXISTS sys.sysdatabases (name varchar(128) COLLATE NOCASE, dbid smallint, filename varchar(260));
+CREATE TABLE IF NOT EXISTS sys.databases (name varchar(128) COLLATE NOCASE, database_id int);
+CREATE TABLE IF NOT EXISTS sys.sysprocesses (spid smallint, dbid smallint);
+"""
+
+
 def build_catalog(db):
-    tables = [r[0] for r in db.run("SELECT name FROM sqlite_master WHERE type='table' AND name NOT LIKE 'sqlite_%' ORDER BY name")[0][1]]
-    objs, cols, idxs, keys = [], [], [], []
+    db.run(CATALOG_DDL)
+    for t in ("sysobjects", "syscolumns", "systypes", "types", "syscomments", "sysindexes", "sysindexkeys", "indexes",
+              "index_columns", "objects", "tables", "columns", "sysdatabases", "databases"):
+        db.run("DELETE FROM sys.%s" % t)
+    ins = lambda table, row: db.run("INSERT INTO sys.%s VALUES (%s)" % (table, ", ".join("@p%d" % i for i in range(len(row)))),
+                                    {"@p%d" % i: v for i, v in enumerate(row)})
+    tables = [r[0] for r in db.run("SELECT name FROM main.sqlite_master WHERE type='table' AND name NOT LIKE 'sqlite_%' ORDER BY name")[0][1]]
     for n, t in enumerate(tables):
         oid = 1000 + n
-        objs.append((t, oid, "U", 1, "2020-01-01 00:00:00.000"))
-        info = db.run('PRAGMA table_info("%s")' % t)[0][1]
+        ins("sysobjects", (t, oid, "U", 0, "2020-01-01 00:00:00.000", "U", 1))
+        ins("objects", (t, oid, "U", "USER_TABLE", 0, 1, "2020-01-01 00:00:00.000"))
+        ins("tables", (t, oid, "U", "USER_TABLE", 1, "2020-01-01 00:00:00.000"))
+        info = db.run('PRAGMA main.table_info("%s")' % t)[0][1]
+        sqldef = db.run("SELECT sql FROM main.sqlite_master WHERE name=@t", {"@t": t})[0][1][0][0] or ""
         pk = []
-        for c in info:
-            cid, name, decl, notnull, dflt, pkpos = c
+        for cid, name, decl, notnull, dflt, pkpos in info:
             m = re.match(r"^\s*(\w+)\s*(?:\((\d+)(?:\s*,\s*(\d+))?\))?", decl or "varchar")
             base = m.group(1).lower()
+            ident = base == "integer" and pkpos and "AUTOINCREMENT" in sqldef.upper()
             if base == "integer":
                 base = "bigint"
             length = TYPE_LEN.get(base, int(m.group(2)) if m.group(2) else -1)
             if base in ("nvarchar", "nchar") and length > 0:
                 length *= 2
-            cols.append((oid, name, cid + 1, TYPE_IDS.get(base, 167), length, int(m.group(2) or 0), int(m.group(3) or 0),
-                         0 if notnull or pkpos else 1, 1 if "AUTOINCREMENT" in (decl or "").upper() or (base == "bigint" and pkpos and decl.upper() == "INTEGER") else 0, base, dflt))
+            xtype = TYPE_IDS.get(base, 167)
+            nullable = 0 if notnull or pkpos else 1
+            cdef = 0
+            if dflt is not None:
+                cdef = 100000 + oid * 100 + cid
+                ins("sysobjects", ("DF_%s_%s" % (t, name), cdef, "D", oid, "2020-01-01 00:00:00.000", "D", 1))
+                ins("syscomments", (cdef, 1, 1, dflt if dflt.startswith("(") else "(" + dflt + ")"))
+            coll = "SQL_Latin1_General_CP1_CI_AS" if base in TEXT_TYPES and base != "uniqueidentifier" else None
+            ins("syscolumns", (oid, name, cid + 1, xtype, length, int(m.group(2) or 0), int(m.group(3) or 0), nullable,
+                               1 if ident else 0, cdef, coll, xtype, 0x80 if ident else (8 if nullable else 0), xtype, xtype, 0))
+            ins("columns", (oid, name, cid + 1, xtype, xtype, length, int(m.group(2) or 0), int(m.group(3) or 0), nullable, 1 if ident else 0, cdef))
             if pkpos:
                 pk.append((pkpos, name, cid + 1))
+        indexes = []
         if pk:
-            objs.append(("PK_" + t, 5000 + n, "K", oid, "2020-01-01 00:00:00.000"))
-            idxs.append((oid, "PK_" + t, 1, 2066, 1))
-            for pos, name, colid in sorted(pk):
-                keys.append((oid, 1, colid, pos))
-        for k, ix in enumerate(db.run('PRAGMA index_list("%s")' % t)[0][1]):
-            if ix[3] == "pk":
-                continue
-            indid = k + 2
-            idxs.append((oid, ix[1], indid, 2 if ix[2] else 0, 0))
-            for col in db.run('PRAGMA index_info("%s")' % ix[1])[0][1]:
-                keys.append((oid, indid, col[1] + 1, col[0] + 1))
-    db.run("""CREATE TEMP TABLE IF NOT EXISTS sysobjects (name varchar(128) COLLATE NOCASE, id int, xtype char(2) COLLATE NOCASE, parent_obj int, crdate datetime, type char(2) COLLATE NOCASE, uid smallint);
-        CREATE TEMP TABLE IF NOT EXISTS syscolumns (id int, name varchar(128) COLLATE NOCASE, colid smallint, xtype tinyint, length smallint, prec smallint, scale int, isnullable int, colstat smallint, typename varchar(128), cdefault int, xusertype smallint, status tinyint, type tinyint, usertype smallint, autoval varchar(10), iscomputed int, collation varchar(128));
-        CREATE TEMP TABLE IF NOT EXISTS systypes (name varchar(128) COLLATE NOCASE, xtype tinyint, xusertype smallint, length smallint, prec smallint, scale tinyint, type tinyint, usertype smallint, status tinyint);
-        CREATE TEMP TABLE IF NOT EXISTS syscomments (id int, number smallint, colid smallint, text varchar(4000));
-        CREATE TEMP TABLE IF NOT EXISTS sysindexes (id int, name varchar(128) COLLATE NOCASE, indid smallint, status int, keycnt smallint, groupid smallint, rows int);
-        CREATE TEMP TABLE IF NOT EXISTS sysindexkeys (id int, indid smallint, colid smallint, keyno smallint);
-        DELETE FROM sysobjects; DELETE FROM syscolumns; DELETE FROM systypes; DELETE FROM syscomments; DELETE FROM sysindexes; DELETE FROM sysindexkeys;""")
-    for o in objs:
-        db.run("INSERT INTO sysobjects VALUES (@a, @b, @c, @d, @e, @c, 1)", dict(zip(("@a", "@b", "@c", "@d", "@e"), o)))
-    for c in cols:
-        oid, name, colid, xtype, length, prec, scale, nullable, ident, base, dflt = c
-        cdef = 0
-        if dflt is not None:
-            cdef = 9000 + oid * 100 + colid
-            db.run("INSERT INTO sysobjects VALUES (@a, @b, 'D', @c, '2020-01-01 00:00:00.000', 'D', 1)",
-                   {"@a": "DF_%d_%d" % (oid, colid), "@b": cdef, "@c": oid})
-            db.run("INSERT INTO syscomments VALUES (@a, 1, 1, @b)", {"@a": cdef, "@b": "(" + dflt + ")"})
-        db.run("INSERT INTO syscolumns VALUES (@id, @n, @c, @x, @l, @p, @s, @nl, @st, @t, @d, @x, @status, @x, @x, NULL, 0, NULL)",
-               {"@id": oid, "@n": name, "@c": colid, "@x": xtype, "@l": length, "@p": prec or length, "@s": scale,
-                "@nl": nullable, "@st": ident, "@t": base, "@d": cdef, "@status": 0x80 if ident else (8 if nullable else 0)})
+            pkname = (re.search(r"(?i)CONSTRAINT\s+\[?(\w+)\]?\s+PRIMARY\s+KEY", sqldef) or re.search(r"(\w+)", "PK_" + t)).group(1)
+            indexes.append((pkname, True, True, [c for _, _, c in sorted(pk)]))
+        for ix in db.run('PRAGMA main.index_list("%s")' % t)[0][1]:
+            if ix[3] == "c":
+                cols = [c[1] + 1 for c in db.run('PRAGMA main.index_info("%s")' % ix[1])[0][1]]
+                indexes.append((ix[1], bool(ix[2]), False, cols))
+        for k, (name, unique, primary, cols) in enumerate(indexes):
+            indid = 1 if primary else k + 2
+            ins("sysindexes", (oid, name, indid, (2 if unique else 0) | (2048 if primary else 0), len(cols), 1, 0))
+            ins("indexes", (oid, name, indid, 1 if primary else 2, "CLUSTERED" if primary else "NONCLUSTERED", 1 if unique else 0, 0,
+                            1 if primary else 0, 0, 0, 1))
+            if primary:
+                ins("sysobjects", (name, 200000 + oid, "PK", oid, "2020-01-01 00:00:00.000", "K", 1))
+            for pos, colid in enumerate(cols):
+                ins("sysindexkeys", (oid, indid, colid, pos + 1))
+                ins("index_columns", (oid, indid, pos + 1, colid, pos + 1, 0, 0))
     for name, xt in TYPE_IDS.items():
         if name != "integer":
-            db.run("INSERT INTO systypes VALUES (@n, @x, @x, @l, @l, 0, @x, @x, 0)", {"@n": name, "@x": xt, "@l": TYPE_LEN.get(name, 8000)})
-    for i in idxs:
-        db.run("INSERT INTO sysindexes VALUES (@a, @b, @c, @d, @e, 1, 0)", dict(zip(("@a", "@b", "@c", "@d", "@e"), i)))
-    for k in keys:
-        db.run("INSERT INTO sysindexkeys VALUES (@a, @b, @c, @d)", dict(zip(("@a", "@b", "@c", "@d"), k)))
+            ins("systypes", (name, xt, xt, TYPE_LEN.get(name, 8000), TYPE_LEN.get(name, 8000), 0, xt, xt, 0))
+            ins("types", (name, xt, xt, TYPE_LEN.get(name, 8000), 0, 0, 1, 0))
+    ins("sysdatabases", ("master", 1, ""))
+    ins("databases", ("master", 1))
+    ins("sysdatabases", ("ALNOTIA", 5, SERVER.path if SERVER else ""))
+    ins("databases", ("ALNOTIA", 5))
+    for k, (name, path) in enumerate(sorted(SERVER.attached.items()) if SERVER else []):
+        ins("sysdatabases", (name, 6 + k, path))
+        ins("databases", (name, 6 + k))
