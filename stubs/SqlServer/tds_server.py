@@ -782,7 +782,7 @@ class Session:
 
     def begin(self):
         if not self.tran:
-            self.db.run("BEGIN")
+            self.db.run("BEGIN IMMEDIATE")
             self.tran = self.server.next_tran()
 
     # execution

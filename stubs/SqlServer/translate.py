@@ -248,47 +248,52 @@ STMT_START = {"INSERT", "UPDATE", "DELETE", "CREATE", "ALTER", "DROP", "USE", "E
 
 def split_batch(sql):
     """Splits a T-SQL batch into statements (';', GO lines, or a new statement keyword)."""
-    toks = [t for t in tokenize(sql)]
-    stmts, cur, depth, prev = [], [], 0, None
-    first = None
-    for t in toks:
+    toks = tokenize(sql)
+    sigs = [k for k, t in enumerate(toks) if t.k != "ws"]
+    stmts, cur, depth, prev, first = [], [], 0, None, None
+    for n, k in enumerate(sigs):
+        t = toks[k]
+        ws = toks[sigs[n - 1] + 1:k] if n else []
+        nxt = toks[sigs[n + 1]].u if n + 1 < len(sigs) else ""
         if t.t == "(":
             depth += 1
         elif t.t == ")":
             depth -= 1
+        new = False
         if depth == 0 and t.t == ";":
             stmts.append(cur)
             cur, prev, first = [], None, None
             continue
-        if depth == 0 and t.k == "word" and t.u == "GO" and (prev is None or cur and "\n" in "".join(x.t for x in cur[-1:])):
-            stmts.append(cur)
-            cur, prev, first = [], None, None
-            continue
-        if depth == 0 and t.k == "word" and prev is not None and first is not None:
+        if depth == 0 and t.k == "word" and prev is not None:
             u = t.u
-            new = False
-            if u in STMT_START and prev.u not in ("ON", "FOR", "OF", "AFTER", "INSTEAD", "IDENTITY_INSERT", ",", "(", "TRAN", "TRANSACTION", "DEFAULT", "NULL") \
-                    and not (u == "SET" and first in ("UPDATE",)) and not (u == "UPDATE" and first == "SET") \
-                    and not (u in ("COMMIT", "ROLLBACK") and prev.u == "BEGIN") and not (first == "SET" and u == "SET" and False):
+            if u == "GO":
+                stmts.append(cur)
+                cur, prev, first = [], None, None
+                continue
+            if u in STMT_START and not (prev.u in ("ON", "FOR", "OF", "AFTER", "INSTEAD") and u in ("DELETE", "UPDATE", "INSERT")) \
+                    and prev.t not in (",", "("):
                 new = True
-            if u == "SET" and first in ("UPDATE", "ALTER", "RESTORE", "BACKUP"):
-                new = False
+                if u == "SET" and first in ("UPDATE", "ALTER", "RESTORE", "BACKUP"):
+                    new = False
+                if u == "UPDATE" and first == "SET":
+                    new = False
+                if first == "ALTER" and u in ("ALTER", "DROP") and nxt not in ("TABLE", "INDEX", "DATABASE", "VIEW", "PROCEDURE"):
+                    new = False
             if u == "SELECT" and first == "INSERT" and prev.t == ")" and any(x.u == "VALUES" for x in cur if x.k == "word"):
                 new = True
-            if u == "SELECT" and first in ("SET", "DECLARE", "USE", "COMMIT", "ROLLBACK", "BEGIN"):
+            if u == "SELECT" and first in ("SET", "DECLARE", "USE", "COMMIT", "ROLLBACK", "BEGIN", "ALTER", "CREATE", "DROP"):
                 new = True
-            if u == "BEGIN" and first not in (None, "CREATE"):
+            if u in ("BEGIN", "IF") and first not in ("CREATE",):
                 new = True
-            if new:
-                stmts.append(cur)
-                cur, first = [], None
-        if t.k != "ws":
-            if first is None:
-                first = t.u
-            prev = t
-        cur.append(t)
+        if new:
+            stmts.append(cur)
+            cur, first = [], None
+        if first is None:
+            first = t.u
+        prev = t
+        cur.extend((ws if cur else []) + [t])
     stmts.append(cur)
-    return [join(s).strip() for s in stmts if sig(s)]
+    return [join(s).strip() for s in stmts if s]
 
 
 # ------------------------------------------------------------------------------ translation
