@@ -19,15 +19,11 @@ using System.Threading;
 using wtMBLibrary;
 using wtMBLibrary.Comm;
 using wtMBLibrary.Comm.Client;
-using wtMBLibrary.Log;
 using wtMBLibrary.Net;
 using wtMBLibrary.Protocols.Modbus;
-using wtMBLibrary.Protocols.Shared;
-using wtMBLibrary.Struct;
 using wtMBLibrary.Utils;
 using wtProtocols.Data;
 using wtProtocols.Log;
-using wtProtocols.StringReadable.Modbus;
 using wtProtocols.Utilities;
 using static wtProtocols.Utilities.ThreadUtilities;
 using static wtProtocols.wt_modbus_TCPIP_Class;
@@ -582,7 +578,7 @@ namespace wtProtocols
                                 ushort wOffset = (response.Data.UserData as wtMBLibrary.Protocols.Modbus.ModbusCommand).Offset;
                                 // The byte-count field is halved to get registers: 10 data bytes
                                 // means 5 registers.
-                                short nrDati = ((short)response.Data.IncomingData.ReadByte() / 2);
+                                short nrDati = (short)(response.Data.IncomingData.ReadByte() / 2);
 
                                 // Data is stored only when the count matches and the reply belongs
                                 // to the request in flight. Example: a request for 5 registers at
