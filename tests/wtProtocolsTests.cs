@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using wtProtocols;
+using wtProtocols.Data;
+using Xunit;
+using static wtProtocols.wt_modbus_TCPIP_Class;
+
+namespace AlnoTia.Tests
+{
+    public class wtProtocolsTests
+    {
+        // Mono cannot open a serial port without modem lines (a pseudo-terminal), so the RTU
+        // master's framing and CRC check are called as the SendFn methods call them.
+        static object Call(wt_modbus_RTU_Serial_Synchro rtu, string name, params object[] args)
+        {
+            return typeof(wt_modbus_RTU_Serial_Synchro).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rtu, args);
+        }
+
+        [Fact]
+        public void RtuMasterFramesRequestWithCrcAndChecksReplyCrc()
+        {
+            wt_modbus_RTU_Serial_Synchro rtu = new wt_modbus_RTU_Serial_Synchro();
+            object[] args = { (byte)1, wt_modbus_RTU_Serial_Synchro.MODBUS_FUNCTION_READ_HOLDING_REG, (ushort)10, (ushort)2, new byte[8] };
+            Call(rtu, "BuildMessage", args);
+            Assert.Equal(new byte[] { 0x01, 0x03, 0x00, 0x0A, 0x00, 0x02, 0xE4, 0x09 }, (byte[])args[4]);
+
+            byte[] reply = { 0x01, 0x03, 0x04, 0x00, 0x64, 0xFF, 0x9C, 0xFA, 0x75 };
+            Assert.True((bool)Call(rtu, "CheckResponse", reply));
+            reply[8] ^= 0xFF;
+            Assert.False((bool)Call(rtu, "CheckResponse", reply));
+
+            // Without an open port a request fails as a lost connection, with no frame sent.
+            Int16[] values = new Int16[2];
+            byte err = 0;
+            Assert.False(rtu.SendF3(1, 10, 2, ref values, ref err));
+            Assert.Equal(wt_modbus_RTU_Serial_Synchro.EXCEPTION_ExceptionConnectionLost, err);
+        }
+
+        static ModbusUnit Unit(ushort registro)
+        {
+            ModbusUnit mu = new ModbusUnit { UnitID = 1, RetryNr = 1, Timeout = TimeSpan.FromSeconds(2),
+                UnitIntertimeReading = TimeSpan.Zero, OperationReadingIntertime = TimeSpan.Zero };
+            VariabileModBus v = new VariabileModBus { idVariabile = "V1", NomeVariabile = "V1", TipoDati_ModBus = ModBus_Type.mb_uint,
+                TipoDati_Applicazione = Application_Type.ap_int, Registro = registro, Word_bit = 1, CanRead = true };
+            mu.Vars.Add(v);
+            mu.ReadingJobs.Add(new ModBusOperation { CodiceFunzione = 3, RegistroPartenza = registro, RegistroFinale = registro,
+                NrRegistri = 1, Variabili = { v } });
+            return mu;
+        }
+
+        static wt_modbus_TCPIP Connect(ModbusUnit mu)
+        {
+            wt_modbus_TCPIP mb = new wt_modbus_TCPIP();
+            ManualResetEvent connected = new ManualResetEvent(false);
+            mb.OnConnected += b => connected.Set();
+            string msg = "";
+            Assert.True(mb.TCP_IP_Setup(Standins.InstrumentHost, Standins.InstrumentPort));
+            mb.AddUnit(mu);
+            mb.Connect(ref msg);
+            Assert.True(connected.WaitOne(5000) && mb.Online, "no connection to the instrument stand-in");
+            Assert.True(mb.StartHandlingJob(true, false, ref msg), msg);
+            return mb;
+        }
+
+        [Fact]
+        public void TcpSynchReadStoresRegistersAndDecodesVariable()
+        {
+            ModbusUnit mu = Unit(3);
+            wt_modbus_TCPIP mb = Connect(mu);
+            string msg = "";
+            try
+            {
+                Assert.True(mb.SynchReadingJob(ref msg), msg);
+                VariableValue val = new VariableValue();
+                Assert.True(mb.GetVar(new VariableInfo { UnitID = 1, VariableID = "V1" }, ref val, ref msg), msg);
+                Assert.InRange((int)val.IVal, 100, 900);
+                Assert.NotEqual(ModbusUnit.UNITState.nolink, mu.State);
+            }
+            finally
+            {
+                mb.StartHandlingJob(false, false, ref msg);
+                mb.Disconnect(ref msg);
+            }
+        }
+
+        [Fact]
+        public void TcpExceptionReplyEndsInTimeoutAndNolink()
+        {
+            ModbusUnit mu = Unit(100);
+            wt_modbus_TCPIP mb = Connect(mu);
+            List<ErrInfo> timeouts = new List<ErrInfo>();
+            mb.OnTimeOutError += i => timeouts.Add(i);
+            string msg = "";
+            try
+            {
+                Assert.True(mb.SynchReadingJob(ref msg), msg);
+                Assert.Equal(ModbusUnit.UNITState.nolink, mu.State);
+                Assert.Single(timeouts);
+                Assert.Equal(1, timeouts[0].UnitID);
+            }
+            finally
+            {
+                mb.StartHandlingJob(false, false, ref msg);
+                mb.Disconnect(ref msg);
+            }
+        }
+    }
+}
