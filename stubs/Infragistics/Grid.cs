@@ -634,14 +634,16 @@ namespace Infragistics.Win.UltraWinGrid
 
         public void SetDataBinding(object dataSource, string dataMember)
         {
+            // a DataSet without a member shows its first table
+            if (dataSource is DataSet set && string.IsNullOrEmpty(dataMember) && set.Tables.Count > 0) dataMember = set.Tables[0].TableName;
             _source = dataSource; _member = dataMember;
             _rows.Clear(); _active = null;
             _binding = true;
             try
             {
                 base.DataSource = null;
-                base.DataMember = dataMember ?? "";
                 base.DataSource = dataSource;
+                base.DataMember = dataMember ?? "";
             }
             finally { _binding = false; }
             BuildBands();
@@ -695,7 +697,7 @@ namespace Infragistics.Win.UltraWinGrid
             if (!_binding && base.DataSource != null && BindingContext != null)
             {
                 CurrencyManager cm = null;
-                try { cm = (CurrencyManager)BindingContext[base.DataSource, base.DataMember]; } catch (ArgumentException) { }
+                try { cm = (CurrencyManager)BindingContext[base.DataSource, _member ?? ""]; } catch (ArgumentException) { }
                 if (cm != null)
                 {
                     foreach (object o in cm.List) yield return (o, (o as DataRowView)?.Row);
@@ -823,7 +825,7 @@ namespace Infragistics.Win.UltraWinGrid
             if (IsCurrentCellInEditMode) EndEdit();
             if (base.DataSource != null && BindingContext != null)
             {
-                try { BindingContext[base.DataSource, base.DataMember].EndCurrentEdit(); } catch (ArgumentException) { }
+                try { BindingContext[base.DataSource, _member ?? ""].EndCurrentEdit(); } catch (ArgumentException) { }
             }
         }
 
