@@ -42,7 +42,7 @@ namespace AlnoTia.Tests
         {
             ModbusUnit mu = new ModbusUnit { UnitID = 1, RetryNr = 1, Timeout = TimeSpan.FromSeconds(2),
                 UnitIntertimeReading = TimeSpan.Zero, OperationReadingIntertime = TimeSpan.Zero };
-            VariabileModBus v = new VariabileModBus { idVariabile = "V1", NomeVariabile = "V1", TipoDati_ModBus = ModBus_Type.mb_uint,
+            VariabileModBus v = new VariabileModBus { idVariabile = "V1", NomeVariabile = "V1", TipoDati_ModBus = ModBus_Type.TipoUINT,
                 TipoDati_Applicazione = Application_Type.ap_int, Registro = registro, Word_bit = 1, CanRead = true };
             mu.Vars.Add(v);
             mu.ReadingJobs.Add(new ModBusOperation { CodiceFunzione = 3, RegistroPartenza = registro, RegistroFinale = registro,

@@ -17,31 +17,6 @@ namespace BLLibrary
 {
     public partial class Strumenti
     {
-        public const string THREAD_REFRESH = "Refresh";
-        public const string THREAD_CMD = "COMANDO utente";
-        /// <summary>
-        /// Log file name passed to LogFile.Log when a single-device save reports an error.
-        /// </summary>
-        string _nomeFileLog;
-		/// <summary>
-		/// Node description: its Porte list holds each port's instruments, and dtNodo's first row
-		/// supplies the answer wait time for byte commands.
-		/// </summary>
-		Nodo _infoNodo = null;
-
-        /// <summary>
-        /// Created on first use and shared by every one-shot send; the command thread blocks on it
-        /// until the sending thread sets it.
-        /// </summary>
-        ManualResetEvent _sendOneMsgEvent = null;
-        dtDispositivo _dispositivi;
-
-        /// <summary>
-        /// Message IDs found here after the event is set count as a successful send; each one is
-        /// removed once read so a later command with the same ID starts clean.
-        /// </summary>
-        System.Collections.Hashtable _sendOneMsgResult = null;
-
         /// <summary>
         /// Recomputes the formula-based alarm limits of one device from its current parameter
         /// values. It returns bRes, which is never set here, and GestioneComandoRemoto ignores the

@@ -17,8 +17,7 @@ using COMLibrary;
 using DBLibrary.Dati;
 using System.Globalization;
 using System.Text;
-using wtProtocols.wt_modbus_TCPIP_Class.Proxy;
-using wtProtocols.wt_modbus_TCPIP_Class;
+using static wtProtocols.wt_modbus_TCPIP_Class;
 using wtProtocols;
 
 

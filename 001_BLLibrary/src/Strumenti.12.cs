@@ -22,13 +22,10 @@ using System.Threading;
 using COMLibrary;
 using DBLibrary.Connessione;
 using wtProtocols;
-using wtProtocols.wt_modbus_TCPIP_Class;
+using static wtProtocols.wt_modbus_TCPIP_Class;
 using wtProtocols.Data;
-using WTCore;
 using DBLibrary.Dati;
 using wtMBLibrary;
-using wtMBLibrary.MsgBoxTypes;
-using wtMBLibrary.Structures;
 
 
 namespace BLLibrary
@@ -116,19 +113,19 @@ namespace BLLibrary
 			switch(sDT)
 			{
 				case "BIT":
-					v.TipoDati_Applicazione = Application_Type.TipoBit;
+					v.TipoDati_Applicazione = Application_Type.ap_bit;
 					break;
 				case "DEC":
-					v.TipoDati_Applicazione = Application_Type.TipoDecimale;
+					v.TipoDati_Applicazione = Application_Type.ap_decimal;
 					break;
 				case "INT":
-					v.TipoDati_Applicazione = Application_Type.TipoINT;
+					v.TipoDati_Applicazione = Application_Type.ap_int;
 					break;
 				case "STR":
-					v.TipoDati_Applicazione = Application_Type.TipoStringa;
+					v.TipoDati_Applicazione = Application_Type.ap_string;
 					break;
 				case "UINT":
-					v.TipoDati_Applicazione = Application_Type.TipoUINT;
+					v.TipoDati_Applicazione = Application_Type.ap_uint;
 					break;
 			}
             v.Registro = Convert.ToUInt16(dr["REGISTER"]);

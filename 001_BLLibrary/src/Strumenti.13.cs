@@ -18,7 +18,6 @@ using System.Threading;
 using COMLibrary;
 using wtProtocols;
 using DBLibrary;
-using MBLibrary;
 namespace BLLibrary
 {
     public partial class Strumenti
@@ -806,22 +805,22 @@ namespace BLLibrary
                             // float cannot hold.
                             switch (val.TipoDati_Applicazione)
                             {
-                                case wtProtocols.Data.Application_Type.BOOL:
+                                case wtProtocols.Data.Application_Type.ap_bit:
                                     if ((bool)val.BVal)
                                         fVal = 1;
                                     else
                                         fVal = 0;
                                     break;
-                                case wtProtocols.Data.Application_Type.INT:
+                                case wtProtocols.Data.Application_Type.ap_int:
                                     fVal = (float)(int)val.IVal;
                                     break;
-                                case wtProtocols.Data.Application_Type.UINT:
+                                case wtProtocols.Data.Application_Type.ap_uint:
                                     fVal = (float)(uint)val.UVal;
                                     break;
-                                case wtProtocols.Data.Application_Type.DOUBLE:
+                                case wtProtocols.Data.Application_Type.ap_decimal:
                                     fVal = (float)(double)val.DValue;
                                     break;
-                                case wtProtocols.Data.Application_Type.STRING:
+                                case wtProtocols.Data.Application_Type.ap_string:
                                     break;
                             }
                             Strumenti.Strumento cStrum = null;
@@ -1114,7 +1113,7 @@ namespace BLLibrary
                         settings.rxQueue = 26;
                         settings.txQueue = 512;
                         settings.charsInLine = 256;
-                        settings.parity = COMLibrary.Comm.Parity.NoParity;   //no Parity
+                        settings.parity = COMLibrary.Comm.Parity.None;   //no Parity
                         settings.stopBits = COMLibrary.Comm.StopBits.One;
                         // RTS and DTR are both driven in handshake mode, which the existing
                         // comment gives as the hardware mode used by the devices.

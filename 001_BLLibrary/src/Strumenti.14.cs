@@ -8,7 +8,6 @@ using System.Collections;
 using COMLibrary;
 using System.Data;
 
-using wtMBLibrary.ModBus;
 
 
 using DBLibrary.Dati;

@@ -483,13 +483,13 @@ namespace BLLibrary
                                 porta.porta.settings.txQueue = 512;
                                 porta.porta.settings.charsInLine = 256;
 
-                                porta.porta.settings.parity = CommBaseClass.CommBase.Parity.Parity_None;
-                                porta.porta.settings.stopBits = CommBaseClass.CommBase.StopBits.StopBit_1;
-                                porta.porta.settings.useRTS = CommBaseClass.CommBase.HSOutput.hsEnabled;
-                                porta.porta.settings.useDTR = CommBaseClass.CommBase.HSOutput.hsEnabled;
-                                porta.porta.settings.XonChar = CommBaseClass.CommBase.ASCII.DC1;
-                                porta.porta.settings.XoffChar = CommBaseClass.CommBase.ASCII.NUL;
-                                porta.porta.settings.lineBreakChar = CommBaseClass.CommBase.ASCII.NUL;
+                                porta.porta.settings.parity = Comm.Parity.None;
+                                porta.porta.settings.stopBits = Comm.StopBits.One;
+                                porta.porta.settings.useRTS = Comm.HSOutput.Active;
+                                porta.porta.settings.useDTR = Comm.HSOutput.Active;
+                                porta.porta.settings.XonChar = Comm.ASCII.DC1;
+                                porta.porta.settings.XoffChar = Comm.ASCII.NUL;
+                                porta.porta.settings.lineBreakChar = Comm.ASCII.NUL;
 
                                 // Serial events (messages, channel open and close, received bytes,
                                 // timeouts) are handled by porta_* methods of this class.

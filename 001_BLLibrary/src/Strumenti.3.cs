@@ -15,7 +15,6 @@ using COMLibrary;
 using COMLibrary.CommBaseClass;
 using DBLibrary.Connessione;
 using DBLibrary.Dati;
-using DBLibrary.Utils;
 using wtProtocols;
 
 namespace BLLibrary
@@ -73,8 +72,8 @@ namespace BLLibrary
 						porta.porta.settings.useRTS = CommBase.HSOutput.Active;
 						porta.porta.settings.useDTR = CommBase.HSOutput.Active;
 						porta.porta.settings.XonChar = CommBase.ASCII.DLE;
-						porta.porta.settings.XoffChar = CommBase.ASCII.Null;
-						porta.porta.settings.lineBreakChar = CommBase.ASCII.Null;
+						porta.porta.settings.XoffChar = CommBase.ASCII.NUL;
+						porta.porta.settings.lineBreakChar = CommBase.ASCII.NUL;
 						porta.porta.OnShowMessage += porta_OnShowMessage;
 						porta.porta.OnCloseChannel += porta_OnCloseChannel;
 						porta.porta.OnOpenChannel += porta_OnOpenChannel;
@@ -155,11 +154,11 @@ namespace BLLibrary
 									{
 										if (((ElementoProtocollo)((Protocollo)strumento.ProtMon[j]).Domanda[l]).cTipo.ToString().CompareTo('S'.ToString()) == 0)
 										{
-											((Protocollo)strumento.ProtMon[j]).DomCostante[((ElementoProtocollo)((Protocollo)strumento.ProtMon[j]).Domanda[l]).iPos] = (byte)Funzioni.CalcolaChKsum(((Protocollo)strumento.ProtMon[j]).DomCostante, ((Protocollo)strumento.ProtMon[j]).ChkSumDomanda[0], ((Protocollo)strumento.ProtMon[j]).ChkSumDomanda[1], bSpecialeSomma: false, 0, bSpecialeXOR: false);
+											((Protocollo)strumento.ProtMon[j]).DomCostante[((ElementoProtocollo)((Protocollo)strumento.ProtMon[j]).Domanda[l]).iPos] = (byte)Funzioni.CalcolaChKsum(((Protocollo)strumento.ProtMon[j]).DomCostante, ((Protocollo)strumento.ProtMon[j]).ChkSumDomanda[0], ((Protocollo)strumento.ProtMon[j]).ChkSumDomanda[1], false, 0, false);
 										}
 										else if (((ElementoProtocollo)((Protocollo)strumento.ProtMon[j]).Domanda[l]).cTipo.ToString().CompareTo('D'.ToString()) == 0)
 										{
-											((Protocollo)strumento.ProtMon[j]).DomCostante[((ElementoProtocollo)((Protocollo)strumento.ProtMon[j]).Domanda[l]).iPos] = (byte)Funzioni.CalcolaChKsum(((Protocollo)strumento.ProtMon[j]).DomCostante, ((Protocollo)strumento.ProtMon[j]).ChkSumDomanda[0], ((Protocollo)strumento.ProtMon[j]).ChkSumDomanda[1], bSpecialeSomma: true, 0, bSpecialeXOR: false);
+											((Protocollo)strumento.ProtMon[j]).DomCostante[((ElementoProtocollo)((Protocollo)strumento.ProtMon[j]).Domanda[l]).iPos] = (byte)Funzioni.CalcolaChKsum(((Protocollo)strumento.ProtMon[j]).DomCostante, ((Protocollo)strumento.ProtMon[j]).ChkSumDomanda[0], ((Protocollo)strumento.ProtMon[j]).ChkSumDomanda[1], true, 0, false);
 										}
 									}
 								}
@@ -196,11 +195,11 @@ namespace BLLibrary
 									{
 										if (((ElementoProtocollo)((Protocollo)strumento.ProtPar[m]).Domanda[p]).cTipo.ToString().CompareTo('S'.ToString()) == 0)
 										{
-											((Protocollo)strumento.ProtPar[m]).DomCostante[((ElementoProtocollo)((Protocollo)strumento.ProtPar[m]).Domanda[p]).iPos] = (byte)Funzioni.CalcolaChKsum(((Protocollo)strumento.ProtPar[m]).DomCostante, ((Protocollo)strumento.ProtPar[m]).ChkSumDomanda[0], ((Protocollo)strumento.ProtPar[m]).ChkSumDomanda[1], bSpecialeSomma: false, 0, bSpecialeXOR: false);
+											((Protocollo)strumento.ProtPar[m]).DomCostante[((ElementoProtocollo)((Protocollo)strumento.ProtPar[m]).Domanda[p]).iPos] = (byte)Funzioni.CalcolaChKsum(((Protocollo)strumento.ProtPar[m]).DomCostante, ((Protocollo)strumento.ProtPar[m]).ChkSumDomanda[0], ((Protocollo)strumento.ProtPar[m]).ChkSumDomanda[1], false, 0, false);
 										}
 										else if (((ElementoProtocollo)((Protocollo)strumento.ProtPar[m]).Domanda[p]).cTipo.ToString().CompareTo('D'.ToString()) == 0)
 										{
-											((Protocollo)strumento.ProtPar[m]).DomCostante[((ElementoProtocollo)((Protocollo)strumento.ProtPar[m]).Domanda[p]).iPos] = (byte)Funzioni.CalcolaChKsum(((Protocollo)strumento.ProtPar[m]).DomCostante, ((Protocollo)strumento.ProtPar[m]).ChkSumDomanda[0], ((Protocollo)strumento.ProtPar[m]).ChkSumDomanda[1], bSpecialeSomma: true, 0, bSpecialeXOR: false);
+											((Protocollo)strumento.ProtPar[m]).DomCostante[((ElementoProtocollo)((Protocollo)strumento.ProtPar[m]).Domanda[p]).iPos] = (byte)Funzioni.CalcolaChKsum(((Protocollo)strumento.ProtPar[m]).DomCostante, ((Protocollo)strumento.ProtPar[m]).ChkSumDomanda[0], ((Protocollo)strumento.ProtPar[m]).ChkSumDomanda[1], true, 0, false);
 										}
 									}
 								}
@@ -213,7 +212,7 @@ namespace BLLibrary
 			{
 				// Any failure in the lookup, the frame patching or the port setup is reported
 				// through OnShowMessage and turned into result 1.
-				OnShowMessage("Strumenti.CambiaIndirizzo: " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException, bWrongPassword: false);
+				OnShowMessage("Strumenti.CambiaIndirizzo: " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException, false);
 				risultato = 1;
 			}
 			return risultato;
@@ -267,12 +266,12 @@ namespace BLLibrary
 					// storing and closing alarms, then resets the state table. A failure here is
 					// reported but does not stop the port and thread restart.
 					_dispositivi.CloneLocalDataset(dtDispositivo.CLONE_TYPE.ALL);
-					_dispositivi.ArchiviaLog(Guid.Empty, "M", bMemorizza: true, bChiudiAllarme: true, ref bDurataAllarme);
+					_dispositivi.ArchiviaLog(Guid.Empty, "M", true, true, ref bDurataAllarme);
 					_dispositivi.ResettaTabellaStati();
 				}
 				catch (Exception ex)
 				{
-					OnShowMessage("Strumenti.RiavviaMonitoraggio: " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException, bWrongPassword: false);
+					OnShowMessage("Strumenti.RiavviaMonitoraggio: " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException, false);
 				}
 				// Only serial and Modbus RTU ports in state "10" are closed. Modbus TCP ports are
 				// not touched in this pass.
@@ -312,7 +311,7 @@ namespace BLLibrary
 					}
 					catch (Exception ex2)
 					{
-						OnShowMessage("Strumenti.RiavviaMonitoraggio: " + ex2.Message + " - " + ex2.Source.ToString() + " - " + ex2.StackTrace + " " + ex2.InnerException, bWrongPassword: false);
+						OnShowMessage("Strumenti.RiavviaMonitoraggio: " + ex2.Message + " - " + ex2.Source.ToString() + " - " + ex2.StackTrace + " " + ex2.InnerException, false);
 						((Porta)_infoNodo.Porte[j]).Stato = "1";
 					}
 				}
@@ -323,8 +322,8 @@ namespace BLLibrary
 				_dispositivi.DaiMonitoraggi();
 				// The monitoring and bus flags for "ALL" and _busLibero[0] are set before the
 				// threads start, so they see these values from their first pass.
-				semMonitoraggio(bOccupa: true, "ALL");
-				LiberaBus(bLibera: true, "ALL");
+				semMonitoraggio(true, "ALL");
+				LiberaBus(true, "ALL");
 				_busLibero[0] = true;
 				ThreadUtilities.AvviaThread(ref _monThread, _monSincroThread, Monitoraggio, "MON", ThreadPriority.Normal);
 				// The response event is replaced by a fresh unsignalled ManualResetEvent. MON is
@@ -378,7 +377,7 @@ namespace BLLibrary
 					dtDispositivo dispositivo = new dtDispositivo(((WTConnection)_dbConn).connectionString);
 					if (bStato)
 					{
-						semMonitoraggio(bOccupa: true, "ALL");
+						semMonitoraggio(true, "ALL");
 						for (int i = 0; i < _infoNodo.Porte.Count; i++)
 						{
 							try
@@ -391,13 +390,13 @@ namespace BLLibrary
 									string bErrMessage = string.Empty;
 									if (!((Porta)_infoNodo.Porte[i]).porta_modbustcpip.Connect(ref bErrMessage))
 									{
-										OnShowMessage("TCPIP ERROR: " + bErrMessage + ", " + ((Porta)_infoNodo.Porte[i]).sNome, bWrongPassword: false);
+										OnShowMessage("TCPIP ERROR: " + bErrMessage + ", " + ((Porta)_infoNodo.Porte[i]).sNome, false);
 										((Porta)_infoNodo.Porte[i]).Stato = "1";
 									}
-									else if (!((Porta)_infoNodo.Porte[i]).porta_modbustcpip.StartHandlingJob(_bDisableInOutMsg: true, _infoNodo.NodoTCPIPModbusReadingType == Nodo.TCPIPModbusReadingType.Asynch, ref bErrMessage))
+									else if (!((Porta)_infoNodo.Porte[i]).porta_modbustcpip.StartHandlingJob(true, _infoNodo.NodoTCPIPModbusReadingType == Nodo.TCPIPModbusReadingType.Asynch, ref bErrMessage))
 									{
 										((Porta)_infoNodo.Porte[i]).porta_modbustcpip.Disconnect(ref bErrMessage);
-										OnShowMessage("TCPIP ERROR: " + bErrMessage + ", " + ((Porta)_infoNodo.Porte[i]).sNome, bWrongPassword: false);
+										OnShowMessage("TCPIP ERROR: " + bErrMessage + ", " + ((Porta)_infoNodo.Porte[i]).sNome, false);
 										((Porta)_infoNodo.Porte[i]).Stato = "1";
 									}
 								}
@@ -410,7 +409,7 @@ namespace BLLibrary
 							catch (CommPortException)
 							{
 								((Porta)_infoNodo.Porte[i]).Stato = "1";
-								OnShowMessage("COMError," + ((Porta)_infoNodo.Porte[i]).sNome, bWrongPassword: false);
+								OnShowMessage("COMError," + ((Porta)_infoNodo.Porte[i]).sNome, false);
 								if (OnDisabilita != null)
 								{
 									for (int j = 0; j < ((Porta)_infoNodo.Porte[i]).strumenti.Count; j++)
@@ -423,7 +422,7 @@ namespace BLLibrary
 							catch
 							{
 								((Porta)_infoNodo.Porte[i]).Stato = "1";
-								OnShowMessage("COMError," + ((Porta)_infoNodo.Porte[i]).sNome, bWrongPassword: false);
+								OnShowMessage("COMError," + ((Porta)_infoNodo.Porte[i]).sNome, false);
 								if (OnDisabilita != null)
 								{
 									for (int k = 0; k < ((Porta)_infoNodo.Porte[i]).strumenti.Count; k++)
@@ -489,7 +488,7 @@ namespace BLLibrary
 					dtDispositivo dispositivo = new dtDispositivo(_sConn);
 					if (bStato)
 					{
-						semMonitoraggio(bOccupa: true, "ALL");
+						semMonitoraggio(true, "ALL");
 						for (int n = 0; n < _infoNodo.Porte.Count; n++)
 						{
 							try
@@ -502,13 +501,13 @@ namespace BLLibrary
 									string bErrMessage2 = string.Empty;
 									if (!((Porta)_infoNodo.Porte[n]).porta_modbustcpip.Connect(ref bErrMessage2))
 									{
-										OnShowMessage("TCPIP ERROR: " + bErrMessage2 + ", " + ((Porta)_infoNodo.Porte[n]).sNome, bWrongPassword: false);
+										OnShowMessage("TCPIP ERROR: " + bErrMessage2 + ", " + ((Porta)_infoNodo.Porte[n]).sNome, false);
 										((Porta)_infoNodo.Porte[n]).Stato = "1";
 									}
-									else if (!((Porta)_infoNodo.Porte[n]).porta_modbustcpip.StartHandlingJob(_bDisableInOutMsg: true, _infoNodo.NodoTCPIPModbusReadingType == Nodo.TCPIPModbusReadingType.Asynch, ref bErrMessage2))
+									else if (!((Porta)_infoNodo.Porte[n]).porta_modbustcpip.StartHandlingJob(true, _infoNodo.NodoTCPIPModbusReadingType == Nodo.TCPIPModbusReadingType.Asynch, ref bErrMessage2))
 									{
 										((Porta)_infoNodo.Porte[n]).porta_modbustcpip.Disconnect(ref bErrMessage2);
-										OnShowMessage("TCPIP ERROR: " + bErrMessage2 + ", " + ((Porta)_infoNodo.Porte[n]).sNome, bWrongPassword: false);
+										OnShowMessage("TCPIP ERROR: " + bErrMessage2 + ", " + ((Porta)_infoNodo.Porte[n]).sNome, false);
 										((Porta)_infoNodo.Porte[n]).Stato = "1";
 									}
 								}
@@ -524,11 +523,11 @@ namespace BLLibrary
 							}
 							catch (CommPortException ex)
 							{
-								OnShowMessage("Strumenti.Monitoraggio: " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException, bWrongPassword: false);
+								OnShowMessage("Strumenti.Monitoraggio: " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException, false);
 								((Porta)_infoNodo.Porte[n]).Stato = "1";
 								// Unlike the laboratory branch, this COMError message is sent with
 								// bWrongPassword set to true.
-								OnShowMessage("COMError," + ((Porta)_infoNodo.Porte[n]).sNome, bWrongPassword: true);
+								OnShowMessage("COMError," + ((Porta)_infoNodo.Porte[n]).sNome, true);
 								if (OnDisabilita != null)
 								{
 									for (int s = 0; s < ((Porta)_infoNodo.Porte[n]).strumenti.Count; s++)
@@ -540,9 +539,9 @@ namespace BLLibrary
 							}
 							catch (Exception ex2)
 							{
-								OnShowMessage("Strumenti.Monitoraggio: " + ex2.Message + " - " + ex2.Source.ToString() + " - " + ex2.StackTrace + " " + ex2.InnerException, bWrongPassword: false);
+								OnShowMessage("Strumenti.Monitoraggio: " + ex2.Message + " - " + ex2.Source.ToString() + " - " + ex2.StackTrace + " " + ex2.InnerException, false);
 								((Porta)_infoNodo.Porte[n]).Stato = "1";
-								OnShowMessage("COMError," + ((Porta)_infoNodo.Porte[n]).sNome, bWrongPassword: true);
+								OnShowMessage("COMError," + ((Porta)_infoNodo.Porte[n]).sNome, true);
 								if (OnDisabilita != null)
 								{
 									for (int t = 0; t < ((Porta)_infoNodo.Porte[n]).strumenti.Count; t++)
@@ -568,7 +567,7 @@ namespace BLLibrary
 						}
 						catch (Exception ex3)
 						{
-							OnShowMessage("Strumenti.Monitoraggio: " + ex3.Message + " - " + ex3.Source.ToString() + " - " + ex3.StackTrace + " " + ex3.InnerException, bWrongPassword: false);
+							OnShowMessage("Strumenti.Monitoraggio: " + ex3.Message + " - " + ex3.Source.ToString() + " - " + ex3.StackTrace + " " + ex3.InnerException, false);
 						}
 						_dispositivi.DaiMonitoraggi();
 						_busLibero[0] = true;
@@ -611,7 +610,7 @@ namespace BLLibrary
 				}
 				catch (Exception ex4)
 				{
-					OnShowMessage("Strumenti.Monitoraggio: " + ex4.Message + " - " + ex4.Source.ToString() + " - " + ex4.StackTrace + " " + ex4.InnerException, bWrongPassword: false);
+					OnShowMessage("Strumenti.Monitoraggio: " + ex4.Message + " - " + ex4.Source.ToString() + " - " + ex4.StackTrace + " " + ex4.InnerException, false);
 					result = -2;
 				}
 			}

@@ -89,16 +89,16 @@ namespace BLLibrary
                                             // with none of its value fields set.
                                             switch (v.TipoDati_Applicazione)
                                             {
-                                                case wtProtocols.Data.Application_Type.FLOAT:
+                                                case wtProtocols.Data.Application_Type.ap_decimal:
                                                     VV.DValue = Val;
                                                     break;
-                                                case wtProtocols.Data.Application_Type.SGNINT:
+                                                case wtProtocols.Data.Application_Type.ap_int:
                                                     VV.IVal = (short)Val;
                                                     break;
-                                                case wtProtocols.Data.Application_Type.UNSINT:
+                                                case wtProtocols.Data.Application_Type.ap_uint:
                                                     VV.UVal = (ushort)Val;
                                                     break;
-                                                case wtProtocols.Data.Application_Type.BOOLEAN:
+                                                case wtProtocols.Data.Application_Type.ap_bit:
                                                     // Only a setting of exactly 1 gives true, so a
                                                     // setting of 2 is written as false.
                                                     VV.BVal = Val == 1 ? true : false;

@@ -141,7 +141,7 @@ namespace BLLibrary
                                             // any of them.
                                             for (int j = 0; j < ((Porta)_infoNodo.Porte[i]).strumenti.Count; j++)
                                             {
-                                                _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo, "4", descri, dataIn);
+                                                _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo, "4", descri, dataIn, -1, false, false);
                                             }
                                         }
                                         catch (Exception)
@@ -182,7 +182,7 @@ namespace BLLibrary
                                                     if (OnGetLocaleDescri != null)
                                                         descri = OnGetLocaleDescri("pnlStorico_0");
 
-                                                    _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo, "0", descri, dataIn);
+                                                    _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo, "0", descri, dataIn, -1, false, false);
                                                     // This explicit release is needed because continue
                                                     // jumps past the release that follows the try block.
                                                     semMonitoraggio(true, "MonitoraggioVeloce");
@@ -398,7 +398,7 @@ namespace BLLibrary
                                                                     // minutes, and the cast truncates, e.g. 2 min 50 s
                                                                     // gives 2. It is zero right after the transition,
                                                                     // since the countdown was just reset.
-                                                                    _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo, "1", descri, dataIn, (int)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).NOLINK_Timer_CountDown.TotalMinutes);
+                                                                    _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo, "1", descri, dataIn, (int)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).NOLINK_Timer_CountDown.TotalMinutes, false, false);
 
                                                                     // Extra trace, written only when deep logging is on.
                                                                     if (_bDeepLog)
@@ -426,7 +426,7 @@ namespace BLLibrary
                                                                     if (OnGetLocaleDescri != null)
                                                                         descri = OnGetLocaleDescri("pnlStorico_EM");
 
-                                                                    _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo, "EM", descri, dataIn, (int)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).NOLINK_Timer_CountDown.TotalMinutes);
+                                                                    _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo, "EM", descri, dataIn, (int)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).NOLINK_Timer_CountDown.TotalMinutes, false, false);
                                                                 }
                                                                 else if (errAnaRange)
                                                                 {
@@ -449,13 +449,13 @@ namespace BLLibrary
                                                                     if (OnGetLocaleDescri != null)
                                                                         descri = OnGetLocaleDescri("pnlStorico_ER");
 
-                                                                    _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo, "ER", descri, dataIn, (int)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).NOLINK_Timer_CountDown.TotalMinutes);
+                                                                    _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo, "ER", descri, dataIn, (int)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).NOLINK_Timer_CountDown.TotalMinutes, false, false);
                                                                 }
                                                                 else
                                                                 {
                                                                     // No error: state "10" is written with an empty
                                                                     // description and a zero countdown.
-                                                                    _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo, "10", string.Empty, dataIn, 0);
+                                                                    _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo, "10", string.Empty, dataIn, 0, false, false);
                                                                 }
 
                                                                 // The device id as text, which is the key the Dai*
@@ -839,7 +839,7 @@ namespace BLLibrary
                                                                     if (OnGetLocaleDescri != null)
                                                                         descri = OnGetLocaleDescri("pnlStorico_1");
 
-                                                                    _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo, "1", descri, dataIn, (int)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).NOLINK_Timer_CountDown.TotalMinutes);
+                                                                    _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo, "1", descri, dataIn, (int)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).NOLINK_Timer_CountDown.TotalMinutes, false, false);
 
                                                                     if (_bDeepLog)
                                                                         LogFile.Log("          NO LINK", _nomeFileLog);
@@ -854,7 +854,7 @@ namespace BLLibrary
                                                                     if (OnGetLocaleDescri != null)
                                                                         descri = OnGetLocaleDescri("pnlStorico_10");
 
-                                                                    _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo, "10", descri, dataIn, 0);
+                                                                    _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo, "10", descri, dataIn, 0, false, false);
                                                                     ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).Stato = "10";
                                                                 }
                                                                 string s1 = ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo.ToString();

@@ -17,11 +17,7 @@ using System.Collections.Generic;
 
 using COMLibrary.CommBaseClass;
 
-using DBLibrary.ADO;
-using DBLibrary.WT.Transazione;
 using DBLibrary.Connessione;
-using DBLibrary.Eccezioni;
-using DBLibrary.Settings;
 using DBLibrary.Dati;
 
 using wtProtocols;

@@ -507,8 +507,8 @@ namespace BLLibrary
                                     port.porta.settings.showAsHex = true;
                                     port.porta.settings.baudRate = 1200;
                                     port.porta.settings.dataBits = 8;
-                                    port.porta.settings.parity = CommBaseClass.CommBase.Parity.NONE;
-                                    port.porta.settings.stopBits = CommBaseClass.CommBase.StopBits.BIT_1;
+                                    port.porta.settings.parity = Comm.Parity.None;
+                                    port.porta.settings.stopBits = Comm.StopBits.One;
                                     port.porta.settings.sendTimeoutMultiplier = 0;
                                     port.porta.settings.sendTimeoutConstant = 0;
                                     port.porta.settings.rxLowWater = 0;
@@ -516,10 +516,10 @@ namespace BLLibrary
                                     port.porta.settings.rxQueue = 26;
                                     port.porta.settings.txQueue = 512;
                                     port.porta.settings.charsInLine = 256;
-                                    port.porta.settings.useRTS = CommBaseClass.CommBase.HSOutput.ENABLE;
-                                    port.porta.settings.useDTR = CommBaseClass.CommBase.HSOutput.ENABLE;
-                                    port.porta.settings.XonChar = (CommBaseClass.CommBase.ASCII)0x10;
-                                    port.porta.settings.XoffChar = (CommBaseClass.CommBase.ASCII)0x00;
+                                    port.porta.settings.useRTS = Comm.HSOutput.Active;
+                                    port.porta.settings.useDTR = Comm.HSOutput.Active;
+                                    port.porta.settings.XonChar = (Comm.ASCII)0x10;
+                                    port.porta.settings.XoffChar = (Comm.ASCII)0x00;
                                     port.porta.settings.lineBreakChar = 0x00;
                                     // Serial events for messages, channel open and close, received
                                     // bytes and timeouts go to this class's porta_ handlers.

@@ -2158,6 +2158,19 @@ namespace wtProtocols
             public byte NrAttemps;
             public TimeSpan Timeout;
             public bool Local = true;
+
+            /// <summary>
+            /// Modbus function codes by name, as CMDREAD and CMDWRITE store them.
+            /// </summary>
+            public enum ModbusCmd : byte
+            {
+                ReadCoilStatus = 1,
+                ReadHoldingRegisters = 3,
+                ReadInputRegisters = 4,
+                WriteSingleCoil = 5,
+                WriteSingleRegister = 6,
+                WriteMultipleRegisters = 16
+            }
         }
 
         public class ModbusRegister : ReadedVars

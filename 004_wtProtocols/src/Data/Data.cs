@@ -41,9 +41,9 @@ namespace wtProtocols.Data
 
     public enum ModBus_Type
     {
-        mb_bit,
-        mb_byte,
-        mb_uint,
+        TipoBit,
+        TipoBYTE,
+        TipoUINT,
         mb_string
     }
 
