@@ -36,7 +36,6 @@ using Google.Apis.Gmail.v1.Data;
 using Google.Apis.Services;
 using Google.Apis.Util.Store;
 using MimeKit;
-using AlnoTia.Interop;
 using Microsoft.Win32;
 
 
@@ -208,7 +207,7 @@ namespace AlnoTia
 								Allarme all = (Allarme)(it.Value);
 								bAllarmi = (all.Timer_CountDown.TotalMinutes >= all.Prealarm_Time);
 							}
-							state = (bAllarmi) ? AlnoTia.Dati.COSTANTI.StatoStrumento.Allarme : AlnoTia.Dati.COSTANTI.StatoStrumento.Preallarme;
+							state = (bAllarmi) ? AlnoTia.Dati.COSTANTI.StatoStrumento.Allarme : AlnoTia.Dati.COSTANTI.StatoStrumento.PreAllarme;
 						}
 
 						_pnlTPC.Allarme(IDStr.ToString(), state == AlnoTia.Dati.COSTANTI.StatoStrumento.Allarme);
@@ -673,7 +672,7 @@ namespace AlnoTia
 									Allarme all = (Allarme)(it.Value);
 									bAllarmi = (all.Timer_CountDown.TotalMinutes >= all.Prealarm_Time);
 								}
-								state = (bAllarmi) ? AlnoTia.Dati.COSTANTI.StatoStrumento.Allarme : AlnoTia.Dati.COSTANTI.StatoStrumento.Preallarme;
+								state = (bAllarmi) ? AlnoTia.Dati.COSTANTI.StatoStrumento.Allarme : AlnoTia.Dati.COSTANTI.StatoStrumento.PreAllarme;
 							}
 							_pnlTPC.Allarme(IDStr.ToString(), state == AlnoTia.Dati.COSTANTI.StatoStrumento.Allarme);
 							_pnlTPC.Stato(IDStr.ToString(), state);
@@ -700,7 +699,7 @@ namespace AlnoTia
 									Allarme all = (Allarme)(it.Value);
 									bAllarmi = (all.Timer_CountDown.TotalMinutes >= all.Prealarm_Time);
 								}
-								state = (bAllarmi) ? AlnoTia.Dati.COSTANTI.StatoStrumento.Allarme : AlnoTia.Dati.COSTANTI.StatoStrumento.Preallarme;
+								state = (bAllarmi) ? AlnoTia.Dati.COSTANTI.StatoStrumento.Allarme : AlnoTia.Dati.COSTANTI.StatoStrumento.PreAllarme;
 							}
 							_pnlSinottico.Stato(IDStr.ToString(), state);
 						}

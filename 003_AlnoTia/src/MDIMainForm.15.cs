@@ -12,8 +12,6 @@ using Infragistics.Win.UltraWinExplorerBar;
 using AlnoTia.Utilities;
 using PeltaDex;
 using DBLibrary.Connessione;
-using DBLibrary.Dati.Database.SQLServer;
-using C1.Win.C1Command;
 using System.Media;
 
 namespace AlnoTia
@@ -363,7 +361,11 @@ namespace AlnoTia
         /// </summary>
         private void wt_bckLoader_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            this.CaricaInfoStrumenti();
+            _currentTask = (TypeOfWork)e.Argument;
+            if (_currentTask == TypeOfWork.CloseMonitoring)
+                _str.Monitoraggio(false);
+            else
+                this.CaricaInfoStrumenti();
             e.Result = true;
         }
 
@@ -373,321 +375,21 @@ namespace AlnoTia
         private void wt_bckLoader_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             // Runs on the UI thread after loading, even when loading threw or the node was not
-            // loaded.
-            this.ConfiguraInterfaccia();
+            // loaded; closing the monitoring is finished by FinalizzaChiusuraMonitoraggio.
+            if (_currentTask == TypeOfWork.Load)
+                this.ConfiguraInterfaccia();
+            _currentTask = TypeOfWork.none;
         }
 
         #endregion
 
         #region Menu Eventi
 
-        private void Menu_Configurazione()//Qusta funzione crea la sezione Menu Contestuale delle Configurazioni nella colonna sinistra del software
-        {
-            //Si occupa di mettere il testo sulle voci corrette del menu di sinistra
-            C1ContextMenu mnuContestuale = null;
-            int index;
-
-            if (_user.IsAuthorized(clsActualUser.autorizzazioni.Configura) ||_user.IsAuthorized(clsActualUser.autorizzazioni.EliminaNodo))
-            //Se è un amministratore
-            {
-                if (_Key.Exist) //se è collegata la chiavetta
-                {
-                    // "New node" is offered only to users without EliminaNodo, and only while no
-                    // node is selected or loaded.
-                    if (!_user.IsAuthorized(clsActualUser.autorizzazioni.EliminaNodo) && (_idNodo == Guid.Empty || !_bLoadedNodo))
-                    //Se non è amministratore e se non c'è un nodo caricato
-                    {//attiva la voce per inserire nuovo nodo
-                        //Chiamo la funziona che mette il testo per l'inserimento di un nuovo nodo
-                        index = CreaMenuContestuale(resourceMan.getString("NuovoNodo", "Nuovo Nodo"), 200, AlberoStrumenti, ref mnuContestuale);
-
-                        // CreaMenuContestuale returns the index of the link it added. The link is
-                        // read back by that index, so nothing may be added to mnuContestuale
-                        // between these two steps.
-                        C1CommandLink o = mnuContestuale.CommandLinks[index];
-                        o.Command.Click += new ClickEventHandler(Nodo_New);
-                        o.Command.CommandStateQuery += new CommandStateQueryEventHandler(NODO_ConvalidaMenu_NuovoNodo);
-
-                        wt_mnuExplorer.Groups["MNU_MON"].Items["MNU_CONFIG_NET_NEWNODO"].Visible = true;
-                        wt_mnuExplorer.Groups["MNU_MON"].Items["MNU_CONFIG_NET_NEWNODO"].Text = o.Text;
-
-                    }//se l'utente è amministratore e bisogna cambiare una scheda, c'è la voce per clonare i nodi
-                    if (_user.IsAuthorized(clsActualUser.autorizzazioni.EliminaNodo))
-                    {
-                        index = CreaMenuContestuale(resourceMan.getString("ClonaNodo", "Clona Nodo"), 200, AlberoStrumenti, ref mnuContestuale);
-
-                        C1CommandLink o = mnuContestuale.CommandLinks[index];
-                        o.Command.Click += new ClickEventHandler(Nodo_Clone);
-                        o.Command.CommandStateQuery += new CommandStateQueryEventHandler(NODO_ConvalidaMenu_ClonaNodo);
-
-                        wt_mnuExplorer.Groups["MNU_MON"].Items["MNU_CONFIG_NET_CLONENODO"].Text = o.Text;
-                    }
-
-                    // Modifica Nodo
-                    index = CreaMenuContestuale( _user.IsAuthorized(clsActualUser.autorizzazioni.EliminaNodo) ? resourceMan.getString("EliminaNodo", "Elimina Nodo") : resourceMan.getString("ModificaNodo", "Modifica Nodo"), 200, AlberoStrumenti, ref mnuContestuale);
-
-                    C1CommandLink k = mnuContestuale.CommandLinks[index];
-                    k.Command.Click += new ClickEventHandler(Nodo_Modifica);
-                    k.Command.CommandStateQuery += new CommandStateQueryEventHandler(NODO_ConvalidaMenu_ModificaNodo);
-
-                    wt_mnuExplorer.Groups["MNU_CONFIG_NET"].Items["MNU_CONFIG_NET_MODNODO"].Visible = true;
-                    wt_mnuExplorer.Groups["MNU_CONFIG_NET"].Items["MNU_CONFIG_NET_MODNODO"].Text = k.Text;
-
-                    if (!_user.IsAuthorized(clsActualUser.autorizzazioni.EliminaNodo))
-                    {
-                        index = CreaMenuContestuale(resourceMan.getString("NuovoStrumento", "Aggiungi strumento"), 200, AlberoStrumenti, ref mnuContestuale);
-                        C1CommandLink l = mnuContestuale.CommandLinks[index];
-                        l.Command.Click += new ClickEventHandler(Strumento_New);
-                        l.Command.CommandStateQuery += new CommandStateQueryEventHandler(Strum_ConvalidaMenu_NuovoStrumento);
-
-                        wt_mnuExplorer.Groups["MNU_CONFIG_NET"].Items["MNU_CONFIG_NET_NEWSTR"].Visible = true;
-                        wt_mnuExplorer.Groups["MNU_CONFIG_NET"].Items["MNU_CONFIG_NET_NEWSTR"].Text = l.Text;
-                    }
-                    if (_user.IsAuthorized(clsActualUser.autorizzazioni.Amministratore))
-                    {
-                        index = CreaMenuContestuale(resourceMan.getString("TPC_Config", "Configurazione Total Panel Control"), 200, AlberoStrumenti, ref mnuContestuale);
-
-                        C1CommandLink l = mnuContestuale.CommandLinks[index];
-                        l.Command.Click += new ClickEventHandler(TPC_Configura);
-                        l.Command.CommandStateQuery += new CommandStateQueryEventHandler(TPC_ConvalidaMenu);
-
-                        wt_mnuExplorer.Groups["MNU_TPC"].Visible = true;
-                        wt_mnuExplorer.Groups["MNU_TPC"].Items["MNU_TPC_CON"].Visible = true;
-                        wt_mnuExplorer.Groups["MNU_TPC"].Items["MNU_TPC_CON"].Text = l.Text;
-
-                        if (_bSinottico_abilitato)
-                        {
-                            index = CreaMenuContestuale(resourceMan.getString("MNU_SYNOPTIC_CONFIG", "Configurazione Sinottico"), 200, AlberoStrumenti, ref mnuContestuale);
-
-                            l = mnuContestuale.CommandLinks[index];
-                            l.Command.Click += new ClickEventHandler(Sinottico_Configura);
-                            l.Command.CommandStateQuery += new CommandStateQueryEventHandler(Sinottico_ConvalidaMenu);
-
-                            wt_mnuExplorer.Groups["MNU_SYNOPTIC"].Visible = true;
-                            wt_mnuExplorer.Groups["MNU_SYNOPTIC"].Items["MNU_SYNOPTIC_CON"].Visible = true;
-                            wt_mnuExplorer.Groups["MNU_SYNOPTIC"].Items["MNU_SYNOPTIC_CON"].Text = l.Text;
-                        }
-                    }
-
-                }//fine if (_Key.Exist)
-            }//fine if (_user.IsAuthorized(clsActualUser.autorizzazioni.Configura))
-
-            // This item is added for every user. The blocks above may all be skipped, so
-            // mnuContestuale must be created by CreaMenuContestuale here at the latest.
-            index = CreaMenuContestuale(_user.IsAuthorized(clsActualUser.autorizzazioni.EliminaNodo) ? resourceMan.getString("EliminaStrumento", "Elimina Strumento") : resourceMan.getString("ModificaStrumento", "Modifica strumento"), 200, AlberoStrumenti, ref mnuContestuale);
-
-            C1CommandLink m = mnuContestuale.CommandLinks[index];
-            m.Command.Click += new ClickEventHandler(Strumento_Modifica);
-            m.Command.CommandStateQuery += new CommandStateQueryEventHandler(Strum_ConvalidaMenu_ModificaStrumento);
-
-            #region AbilitazioneMenu_ModificaStrumento
-            // The explorer items are looked up by key, so these keys must exist in wt_mnuExplorer,
-            // or the indexer fails.
-            wt_mnuExplorer.Groups["MNU_CONFIG_STR"].Items["MNU_CONFIG_STR_MODSTR"].Visible = true;
-            wt_mnuExplorer.Groups["MNU_CONFIG_STR"].Items["MNU_CONFIG_STR_MODSTR"].Text = m.Text;
-
-            wt_mnuExplorer.Groups["MNU_CONFIG_SD"].Items["MNU_CONFIG_SD_MODSTR"].Text = m.Text;
-            #endregion
-
-            if (_user.IsAuthorized(clsActualUser.autorizzazioni.Comando) || _user.IsAuthorized(clsActualUser.autorizzazioni.Monitoraggio))
-            //se è Comando o Amministratore
-            {
-                index = CreaMenuContestuale(resourceMan.getString("AbilitaMonitoraggio", "Abilita Monitoraggio"), 8, AlberoStrumenti, ref mnuContestuale);
-
-                C1CommandLink n = mnuContestuale.CommandLinks[index];
-                n.Command.Click += new ClickEventHandler(Nodo_Monitoraggio);
-                n.Command.CommandStateQuery += new CommandStateQueryEventHandler(NODO_ConvalidaMenu_Start);
-
-                wt_mnuExplorer.Groups["MNU_MON"].Items["MNU_MON_MON"].Text = n.Text;
-                wt_mnuExplorer.Groups["MNU_MON"].Items["MNU_MON_REM"].Visible = false;
-
-                index = CreaMenuContestuale(resourceMan.getString("AccediStorico", "Accedi Storico"), 8, AlberoStrumenti, ref mnuContestuale);
-
-                n = mnuContestuale.CommandLinks[index];
-                n.Command.Click += new ClickEventHandler(Nodo_Storico);
-                n.Command.CommandStateQuery += new CommandStateQueryEventHandler(NODO_ConvalidaMenu_Start);
-
-                wt_mnuExplorer.Groups["MNU_MON"].Items["MNU_MON_STO"].Visible = true;
-                wt_mnuExplorer.Groups["MNU_MON"].Items["MNU_MON_STO"].Text = n.Text;
-
-                wt_mnuExplorer.Groups["MNU_SD"].Items["MNU_SD_STO"].Text = n.Text;
-
-                wt_mnuExplorer.Groups["MNU_MON"].Items["MNU_MON_HACCP"].Visible = true;
-
-                // GESTIONE ALLARMI
-
-
-                index = CreaMenuContestuale(resourceMan.getString("AccediNavigatoreAllarmi", "Accedi Allarmi"), 8, AlberoStrumenti, ref mnuContestuale);
-
-                n = mnuContestuale.CommandLinks[index];
-                n.Command.Click += new ClickEventHandler(Allarmi_Storico);
-                n.Command.CommandStateQuery += new CommandStateQueryEventHandler(NODO_ConvalidaMenu_Start);
-
-                wt_mnuExplorer.Groups["MNU_MON"].Items["MNU_MON_ALA"].Visible = true;
-                wt_mnuExplorer.Groups["MNU_MON"].Items["MNU_MON_ALA"].Text = n.Text;
-
-                wt_mnuExplorer.Groups["MNU_SD"].Items["MNU_SD_ALA"].Text = n.Text;
-
-                index = CreaMenuContestuale(resourceMan.getString("HACCP", "HACCP"), 8, AlberoStrumenti, ref mnuContestuale);
-
-                n = mnuContestuale.CommandLinks[index];
-                n.Command.Click += new ClickEventHandler(HACCP_Storico);
-                n.Command.CommandStateQuery += new CommandStateQueryEventHandler(NODO_ConvalidaMenu_Start);
-
-                wt_mnuExplorer.Groups["MNU_MON"].Items["MNU_MON_HACCP"].Visible = true;
-                wt_mnuExplorer.Groups["MNU_MON"].Items["MNU_MON_HACCP"].Text = n.Text;
-
-                if (_user.IsAuthorized(clsActualUser.autorizzazioni.Comando) && _Key.Exist)
-                {
-                    index = CreaMenuContestuale(resourceMan.getString("GestioneCicli", "Gestione cicli"), 8, AlberoStrumenti, ref mnuContestuale);
-
-                    n = mnuContestuale.CommandLinks[index];
-                    n.Command.Click += new ClickEventHandler(Nodo_Cicli);
-                    n.Command.CommandStateQuery += new CommandStateQueryEventHandler(NODO_ConvalidaMenu_Start);
-
-                    wt_mnuExplorer.Groups["MNU_MON"].Items["MNU_MON_CIC"].Visible = true;
-                    wt_mnuExplorer.Groups["MNU_MON"].Items["MNU_MON_CIC"].Text = n.Text;
-                }
-
-                if (_user.IsAuthorized(clsActualUser.autorizzazioni.Amministratore))
-                {
-                    index = CreaMenuContestuale(resourceMan.getString("Configura", "Configura"), 1, AlberoStrumenti, ref mnuContestuale);
-
-                    n = mnuContestuale.CommandLinks[index];
-                    n.Command.Click += new ClickEventHandler(Configura);
-                    n.Command.CommandStateQuery += new CommandStateQueryEventHandler(NODO_ConvalidaMenu_Configura);
-
-                    wt_mnuExplorer.Groups["MNU_CONTNET"].Items["MNU_CONTNET_CON"].Visible = true;
-                    wt_mnuExplorer.Groups["MNU_CONTNET"].Items["MNU_CONTNET_CON"].Text = n.Text;
-                }
-
-                // Only the first row of TNET_Config is read; a table with no rows throws here.
-                if (Convert.ToBoolean(_configurazione.TNET_Config.Rows[0]["SDCard_Attiva"]))
-                {
-                    index = CreaMenuContestuale(resourceMan.getString("SDCard_AUTO", "Automatico"), 1, AlberoStrumenti, ref mnuContestuale);
-
-                    n = mnuContestuale.CommandLinks[index];
-                    n.Command.Click += new ClickEventHandler(SDCardMenu_Importa);
-                    // Both SD items share SDCardMenu_Importa. The Name set here is what tells
-                    // manual and automatic import apart.
-                    n.Command.Name = "MNU_SD_AUTO";
-                    n.Command.CommandStateQuery += new CommandStateQueryEventHandler(SDCard_ConvalidaMenu);
-
-                    wt_mnuExplorer.Groups["MNU_SD"].Items["MNU_SD_AUTO"].Text = n.Text;
-
-                    index = CreaMenuContestuale(resourceMan.getString("SDCard_MAN", "Manuale"), 1, AlberoStrumenti, ref mnuContestuale);
-
-                    n = mnuContestuale.CommandLinks[index];
-                    n.Command.Click += new ClickEventHandler(SDCardMenu_Importa);
-                    n.Command.Name = "MNU_SD_MAN";
-                    n.Command.CommandStateQuery += new CommandStateQueryEventHandler(SDCard_ConvalidaMenu);
-
-                    wt_mnuExplorer.Groups["MNU_SD"].Items["MNU_SD_MAN"].Text = n.Text;
-
-                }
-            }
-            // Menu_Configurazione attaches a new handler every time it runs, so calling it twice
-            // fires AfterSelect twice.
-            AlberoStrumenti.AfterSelect += new AfterNodeSelectEventHandler(this.AlberoStrumenti_AfterSelect);
-            AlberoStrumenti.Visible = true;
-        }
         #endregion
 
         #region Hachiatura
 
         #region Caricamento Strumenti
-        /// <summary>
-        /// Scarica le informazioni dalla base di dati e sui dispositivi configurati. Queste informazioni vengono caricate nell' oggetto _str del BLL di tipo Strumenti. 
-        /// </summary>
-        private void CaricaInfoStrumenti()
-        {
-            // Nothing is loaded in datalogger-only mode, without a node id, or when the key is
-            // missing. _str then keeps its previous value.
-            if (!_bOnlyDatalogger)
-            {
-               if (_idNodo != Guid.Empty)
-               {
-                    if (_Key.Exist)
-                    {
-                        // Loading_Set and Loading_Reset bracket the load. An exception in between
-                        // skips the reset and leaves the node flagged as loading.
-                        dtNodo.Loading_Set(_sConn, _idNodo);
-
-                        _str = new BLLibrary.Strumenti(_connBLL, _idNodo);
-
-                        // All handlers are attached before CaricaNodo, so messages and progress
-                        // raised during loading reach the form.
-                        _str.OnShowMessage += new BLLibrary.Strumenti.ShowMessage(STR_OnShowMessage);
-                        _str.OnMonitoraggio += new BLLibrary.Strumenti.Comunicazione(STR_OnMonitoraggio);
-                        _str.OnMonitoraggioClosed += new BLLibrary.Strumenti.ComunicazioneClosed(STR_OnMonitoraggioClosed);
-                        _str.OnShowState += new BLLibrary.Strumenti.ShowMessage(STR_OnShowState);
-                        _str.OnEccitaReleAllarme += new BLLibrary.Strumenti.EccitaReleAllarme(STR_OnEccitaReleAllarme);
-                        _str.OnEccitaAllarmeSonoro += new BLLibrary.Strumenti.EccitaAllarmeSonoro(STR_OnEccitaAllarmeSonoro);
-                        _str.OnStatoInvioComando += new BLLibrary.Strumenti.StatoInvioComando(STR_OnStatoInvioComando);
-                        _str.OnAggiornaVariabili += new BLLibrary.Strumenti.AggiornaVariabili(STR_OnAggiornaVariabili);
-                        _str.OnDiseccitaReleAllarme += new BLLibrary.Strumenti.DiseccitaReleAllarme(STR_OnDiseccitaReleAllarme);                        
-                        _str.OnDisabilita += new BLLibrary.Strumenti.DisabilitaStrumento(STR_OnDisabilita);
-                        _str.OnCicliAggiornati += new BLLibrary.Strumenti.CicliAggiornati(STR_OnCicliAggiornati);
-                        _str.OnAggiornaStatoCiclo += new BLLibrary.Strumenti.AggiornaStatoCiclo(STR_OnAggiornaStatoCiclo);
-
-                        _str.Lingua = configFile.DaiLingua().ToUpper();
-                        _str.OnSendMail += new BLLibrary.Strumenti.SendMail(STR_OnSendMail);
-                        _str.OnGetLocaleDescri += new BLLibrary.Strumenti.GetLocaleDescri(STR_OnGetLocaleDescri);
-                        _str.OnGetLocaleDescriAlarm += new BLLibrary.Strumenti.GetLocaleDescriAlarm(STR_OnGetLocaleDescriAlarm);
-                        _str.OnAddFormula += new BLLibrary.Strumenti.AddFormula(STR_OnAddFormula);
-
-                        _str.AggiornaTPC += new BLLibrary.Strumenti.AggiornamentoTPCEvent(STR_AggiornaTPC);
-                        _str.OnShowAdvancementPanel += new BLLibrary.Strumenti.ShowAdvancementPanel(STR_OnShowAdvancementPanel);
-                        _str.OnShowPercentageAdvancementPanel += new BLLibrary.Strumenti.ShowPercentageAdvancementPanel(STR_OnShowPercentageAdvancementPanel);
-                        _str.OnShowTitleAdvancementPanel += new BLLibrary.Strumenti.ShowTitleAdvancementPanel(STR_OnShowTitleAdvancementPanel);
-
-                        // DeepLog and IsLab are applied only when the node loads. Ports and
-                        // addresses are set up either way.
-                        if (_str.CaricaNodo(false))
-                        {
-                            _bLoadedNodo = true;
-                            _str.DeepLog = configFile.DaiDeepLog();
-                            _str.IsLab = configFile.DaiIsLab();
-                        }
-
-                        _porte = new dtPorteSeriali();
-                        this.ResettaPorteSeriali();
-
-                        _indirizzi = new dtIndirizzo();
-                        ArrayList x = new ArrayList();
-                        // Address ranges are inclusive: 0–31 (32 values), 1–254 for MB, 32–40 for
-                        // Over, and 32–41 for alarms.
-                        for (int i = 0; i <= 31; i++)
-                        {
-                            x.Add(i.ToString());
-                        }
-                        _indirizzi.SettaIndirizzi(x);
-                        // One list instance is cleared and refilled for each range and passed to
-                        // each setter in turn.
-                        x.Clear();
-                        for (int i = 1; i <= 254; i++)
-                        {
-                            x.Add(i.ToString());
-                        }
-                        _indirizzi.SettaIndirizziMB(x);
-                        x.Clear();
-                        for (int i = 32; i <= 40; i++)
-                        {
-                            x.Add(i.ToString());
-                        }
-                        _indirizzi.SettaIndirizziOver(x);
-
-                        x.Clear();
-                        for (int i = 32; i <= 41; i++)
-                        {
-                            x.Add(i.ToString());
-                        }
-                        _indirizzi.SettaIndirizziAllarme(x);
-
-                        dtNodo.Loading_Reset(_sConn, _idNodo);
-                    }
-               }
-            }
-        }
         #endregion Fine Caricamento Strumenti
 
         #endregion Fine Hachiatura

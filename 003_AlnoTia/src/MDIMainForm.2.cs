@@ -28,16 +28,11 @@ using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Documents.Excel;
 using System.Collections.Concurrent;
 
-using AlnoTia.MailTester;
 
 using BLLibrary;
 using DBLibrary.Dati;
-using DBLibrary.MiddleLibrary;
-using DBLibrary.Utility;
 using DBLibrary.Connessione;
 
-using AlnoTia.Setup;
-using AlnoTia.report;
 
 using AlnoTia.Utilities;
 using System.Linq;
@@ -45,7 +40,6 @@ using System.Linq;
 
 using AlnoTia.pnl;
 
-using AlnoTia.comandi;
 
 
 using Google.Apis.Auth;

@@ -168,7 +168,7 @@ namespace AlnoTia
         /// <summary>
         /// Refreshes one instrument on the TPC panel, and on the synoptic when that is enabled.
         /// With bRicostruisci, its graphic is rebuilt first and its cached tree children and input
-        /// states are dropped. Its state is then reset to Attivo or NonAttivo from Abilitato.
+        /// states are dropped. Its state is then reset to Abilitato or Disabilitato from Abilitato.
         /// Nothing happens while _pnlTPC is null.
         /// </summary>
         private void AggiornaStrTPC(Guid IDstr, Boolean Abilitato, bool bRicostruisci)
@@ -190,9 +190,9 @@ namespace AlnoTia
                         _strumenti[IDstr] = str;
                     }
                 }
-                _pnlTPC.ResettaStato(IDstr, Abilitato ? COSTANTI.StatoStrumento.Attivo : COSTANTI.StatoStrumento.NonAttivo);
+                _pnlTPC.ResettaStato(IDstr, Abilitato ? COSTANTI.StatoStrumento.Abilitato : COSTANTI.StatoStrumento.Disabilitato);
                 if (_bSinottico_abilitato)
-                    _pnlSinottico.ResettaStato(IDstr, Abilitato ? COSTANTI.StatoStrumento.Attivo : COSTANTI.StatoStrumento.NonAttivo);
+                    _pnlSinottico.ResettaStato(IDstr, Abilitato ? COSTANTI.StatoStrumento.Abilitato : COSTANTI.StatoStrumento.Disabilitato);
             }
         }
 

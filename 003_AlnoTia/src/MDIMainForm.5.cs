@@ -20,7 +20,6 @@ using AlnoTia;
 using AlnoTia.Utilities;
 using AlnoTia.pnl;
 using AlnoTia.WSConfiguration;
-using AlnoTia.QueueUI;
 using AlnoTia.SmartKey;
 using System.Security.Cryptography;
 using System.Runtime.InteropServices;
@@ -211,11 +210,6 @@ namespace AlnoTia
 
             if (ChiudiCurrentWorkPanel()) SelezionaRoot();
         }
-        /// <summary>
-        /// The delegate has the same empty signature as ChiudiWorkPanel, so the method can re-post
-        /// itself through BeginInvoke.
-        /// </summary>
-        private delegate void ChiudiWorkPanelCbk();
         private void ChiudiWorkPanel()
         {
             // When called from a worker thread, the call is queued to the UI thread with

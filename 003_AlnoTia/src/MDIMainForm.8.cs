@@ -600,7 +600,7 @@ namespace AlnoTia
                                 COSTANTI.StatoStrumento St;
                                 // No alarm gives Abilitato. Any alarm past its stored delay gives
                                 // Allarme. Alarms that are all still within their delay give
-                                // FaseAllarme.
+                                // PreAllarme.
                                 if (stru.Allarmi.Count == 0)
                                 {
                                     St = COSTANTI.StatoStrumento.Abilitato;
@@ -615,10 +615,10 @@ namespace AlnoTia
                                         Allarme ab = (Allarme)IEnu.Value;
                                         InAllarme = ab.Timer_CountDown.TotalMinutes >= ab.Prealarm_Time;
                                     }
-                                    St = InAllarme ? COSTANTI.StatoStrumento.Allarme : COSTANTI.StatoStrumento.FaseAllarme;
+                                    St = InAllarme ? COSTANTI.StatoStrumento.Allarme : COSTANTI.StatoStrumento.PreAllarme;
                                 }
                                 // The alarm flag and the state are sent separately; the flag is
-                                // true only for Allarme, not for FaseAllarme.
+                                // true only for Allarme, not for PreAllarme.
                                 _pnlTPC.Allarme(idDispositivo.ToString(), St == COSTANTI.StatoStrumento.Allarme);
                                 _pnlTPC.Stato(idDispositivo.ToString(), St);
                                 if (_bSinottico_abilitato && _pnlSinottico != null)

@@ -138,7 +138,7 @@ namespace AlnoTia
                                         Allarme Al = (Allarme)idAll.Value;
                                         allarme = Al.Timer_CountDown.TotalMinutes >= Al.Prealarm_Time;
                                     }
-                                    stato = allarme ? AlnoTia.Dati.COSTANTI.StatoStrumento.Allarme : AlnoTia.Dati.COSTANTI.StatoStrumento.Preallarme;
+                                    stato = allarme ? AlnoTia.Dati.COSTANTI.StatoStrumento.Allarme : AlnoTia.Dati.COSTANTI.StatoStrumento.PreAllarme;
                                 }
 
                                 _pnlTPC.Allarme(dispID.ToString(), stato == AlnoTia.Dati.COSTANTI.StatoStrumento.Allarme);
@@ -343,7 +343,7 @@ namespace AlnoTia
                                 Allarme Al = (Allarme)idAll.Value;
                                 allarme = Al.Timer_CountDown.TotalMinutes >= Al.Prealarm_Time;
                             }
-                            stato = allarme ? AlnoTia.Dati.COSTANTI.StatoStrumento.Allarme : AlnoTia.Dati.COSTANTI.StatoStrumento.Preallarme;
+                            stato = allarme ? AlnoTia.Dati.COSTANTI.StatoStrumento.Allarme : AlnoTia.Dati.COSTANTI.StatoStrumento.PreAllarme;
                         }
 
                         _pnlTPC.Allarme(dispID.ToString(), stato == AlnoTia.Dati.COSTANTI.StatoStrumento.Allarme);

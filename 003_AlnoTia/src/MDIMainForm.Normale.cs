@@ -28,7 +28,6 @@ using Google.Apis.Gmail.v1.Data;
 using Google.Apis.Auth.OAuth2;
 using Google.Apis.Services;
 using Google.Apis.Util.Store;
-using System.Web.Security;
 
 namespace AlnoTia {
     public partial class MDIMainForm : System.Windows.Forms.Form {
@@ -237,14 +236,6 @@ namespace AlnoTia {
 			public long AckStrumenti;
 			public long AckGrafico;
 		}
-		/// <summary>
-		/// Pairs one recipient address with a send time, so the time of a mail can be kept for each
-		/// address.
-		/// </summary>
-		private class HACCP_MAIL_Desti {
-			public string Email;
-			public DateTime SentTime;
-		}
 
 		private System.Collections.Generic.List<HACCP_MAIL_Desti> _haccpMail = new System.Collections.Generic.List<HACCP_MAIL_Desti>();
 		/// <summary>
@@ -255,7 +246,7 @@ namespace AlnoTia {
 		private double _haccp_Interval = 60000;	// 60 seconds (no less, maybe)
 		private bool _haccp_mailer_incourse = false;
 
-		private enum TypeOfWork { none, polling, monitoring, manager }
+		private enum TypeOfWork { none, polling, monitoring, manager, Load, CloseMonitoring }
 		/// <summary>
 		/// Starts as none, meaning no polling, monitoring or manager work is running.
 		/// </summary>

@@ -16,7 +16,7 @@ using System.Diagnostics;
 using System.Management;
 using System.Net.Mail;
 using System.Drawing.Printing;
-using AlnoTia.Dati.COSTANTI;
+using AlnoTia.Dati;
 using BLLibrary;
 using DBLibrary;
 using DBLibrary.Connessione;

@@ -6,7 +6,6 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using DBLibrary.Connessione;
 using System.Drawing.Drawing2D;
-using AlnoTia.obj;
 
 namespace AlnoTia.Dlg
 {

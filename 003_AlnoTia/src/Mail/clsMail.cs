@@ -15,7 +15,6 @@ using System.Net.Mail;
 using System.Data;
 using System.Threading;
 
-using AlnoTia.Schedulazioni;
 
 using DBLibrary.Dati;
 using DBLibrary.Connessione;
