@@ -229,7 +229,7 @@ namespace AlnoTia
 					pwd.TrimEnd();
 					if (pwd == " ")
 						pwd = "";
-					string sPwd = cryptSupport.decript(pwd);
+					string sPwd = Utilities.cryptSupport.decript(pwd);
 					arguments = string.Format( "-W -Z{2} -U{0} -P{1}", dtUsers.Utente.Rows[0]["LOGIN"].ToString(), sPwd, Process.GetCurrentProcess().Id.ToString());
 				}
 				

@@ -120,7 +120,7 @@ namespace AlnoTia {
 		/// Static, so every MDIMainForm shares one instance, and each constructor call replaces it
 		/// with one built for the language in the config file.
 		/// </summary>
-		public static AlnoTia.Utilities.clsResourceLanguageManagement resourceMan = null;
+		public static PeltaDex.clsResourceLanguageManagement resourceMan = null;
 		private AlnoTia.pnl.pnlTPC _pnlTPC;
 		private AlnoTia.pnl.pnlSDCard_TPC _pnlSDTPC;
 		private AlnoTia.pnl.pnlStrumento _pnlMon;
@@ -336,7 +336,7 @@ namespace AlnoTia {
 			string lingua = configFile.DaiLingua();	// ITA / ENG / DEU / FRA
 			// Runs before any panel is built, so code that reads the static resourceMan while
 			// building a panel finds it already set.
-			resourceMan = new Utilities.clsResourceLanguageManagement("AlnoTia.AlnoTia", lingua, typeof(AlnoTia.MDIMainForm).Assembly);
+			resourceMan = new PeltaDex.clsResourceLanguageManagement("AlnoTia.AlnoTia", lingua, typeof(AlnoTia.MDIMainForm).Assembly);
 			resourceMan.setCulture(lingua);
 			//
 			_IntervalSecond = configFile.DaiTimer();
