@@ -50,6 +50,16 @@ namespace AlnoTia.Properties {
         /// <summary>
         ///   Cerca una risorsa di tipo System.Drawing.Bitmap.
         /// </summary>
+        internal static System.Drawing.Bitmap Arrow {
+            get {
+                object obj = ResourceManager.GetObject("Arrow", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Cerca una risorsa di tipo System.Drawing.Bitmap.
+        /// </summary>
         internal static System.Drawing.Bitmap Pul_fg1_apri_1 {
             get {
                 object obj = ResourceManager.GetObject("Pul-fg1-apri-1", resourceCulture);
