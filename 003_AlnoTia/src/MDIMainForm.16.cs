@@ -152,6 +152,10 @@ namespace AlnoTia
 			public Hashtable Formule_Min;
 			public Hashtable Formule_Max;
 
+			public bool HasExtraMailInfo;
+			public System.Collections.Generic.List<ExtraInfoMail> LstExtraContentMailDetail;
+			public string StatoMonitoraggio;
+
 			public bool WithCMDForDate;
 			public string ToReadData_CodCom;
 			public string ToConfigData_CodCom;
@@ -185,6 +189,8 @@ namespace AlnoTia
 		private delegate void STR_OnDiseccitaReleAllarmeCbk();
 		private delegate void STR_OnEccitaReleAllarmeCbk();
 		private delegate void STR_OnAggiornaVariabiliCbk(Hashtable ht);
+		private delegate void FinalizzaChiusuraMonitoraggioCbk();
+		private delegate void RiavviaMonitoraggioCbk();
 
 
 	}

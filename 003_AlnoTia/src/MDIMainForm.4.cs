@@ -46,10 +46,10 @@ public partial class MDIMainForm : Form
 				// through SemaforoAlberoStrumenti. The reading is stored only when one of them
 				// succeeds and the tree is in the rilascio state. If the state is anything else,
 				// GestioneAlbero still runs, but the fields keep whatever they held before.
-				bool bToExecute = LiberaAlberoStrumenti(_bRilascia: false, _bForza: false, "MON_MIS");
+				bool bToExecute = LiberaAlberoStrumenti(bVal: false, bGestore: false, "MON_MIS");
 				if (!bToExecute)
 				{
-					bToExecute = SemaforoAlberoStrumenti(_bOccupa: false, "MON_MIS");
+					bToExecute = SemaforoAlberoStrumenti(bGestore: false, "MON_MIS");
 				}
 				if (bToExecute && _statoAlbero == StatoAlbero.rilascio)
 				{
@@ -60,7 +60,7 @@ public partial class MDIMainForm : Form
 				}
 				if (bToExecute)
 				{
-					GestioneAlbero(bForza: true, "MON_MIS");
+					GestioneAlbero(alberoOccupato: true, "MON_MIS");
 				}
 				break;
 			}
@@ -141,7 +141,7 @@ public partial class MDIMainForm : Form
 				}
 				catch (Exception ex)
 				{
-					STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, _bPopup: false);
+					STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, bShow: false);
 				}
 				break;
 			// Same merge as the input branch, but into Stati_out, and _pnlTPC is notified with the
@@ -202,7 +202,7 @@ public partial class MDIMainForm : Form
 				}
 				catch (Exception ex)
 				{
-					STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, _bPopup: false);
+					STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, bShow: false);
 				}
 				break;
 			// Merges parameter values into strumento.Parameters, which is keyed by the variable
@@ -268,17 +268,17 @@ public partial class MDIMainForm : Form
 				}
 				catch (Exception ex)
 				{
-					STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, _bPopup: false);
+					STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, bShow: false);
 				}
 				break;
 			case Strumenti.TIPO_LETTURA.Allarmi:
 			{
 				// Alarm readings use the same claim-and-store sequence as measurements, under the
 				// tag "MON_ALARMS".
-				bool bToExecute = LiberaAlberoStrumenti(_bRilascia: false, _bForza: false, "MON_ALARMS");
+				bool bToExecute = LiberaAlberoStrumenti(bVal: false, bGestore: false, "MON_ALARMS");
 				if (!bToExecute)
 				{
-					bToExecute = SemaforoAlberoStrumenti(_bOccupa: false, "MON_ALARMS");
+					bToExecute = SemaforoAlberoStrumenti(bGestore: false, "MON_ALARMS");
 				}
 				if (bToExecute && _statoAlbero == StatoAlbero.rilascio)
 				{
@@ -289,7 +289,7 @@ public partial class MDIMainForm : Form
 				}
 				if (bToExecute)
 				{
-					GestioneAlbero(bForza: true, "MON_ALARMS");
+					GestioneAlbero(alberoOccupato: true, "MON_ALARMS");
 				}
 				break;
 			}
@@ -308,10 +308,10 @@ public partial class MDIMainForm : Form
 			case Strumenti.TIPO_LETTURA.STR_ERRORMODE:
 			case Strumenti.TIPO_LETTURA.STR_ERRORRANGEMODE:
 			{
-				bool bToExecute = LiberaAlberoStrumenti(_bRilascia: false, _bForza: false, "MON_NOLINK");
+				bool bToExecute = LiberaAlberoStrumenti(bVal: false, bGestore: false, "MON_NOLINK");
 				if (!bToExecute)
 				{
-					bToExecute = SemaforoAlberoStrumenti(_bOccupa: false, "MON_NOLINK");
+					bToExecute = SemaforoAlberoStrumenti(bGestore: false, "MON_NOLINK");
 				}
 				if (bToExecute && _statoAlbero == StatoAlbero.rilascio)
 				{
@@ -321,7 +321,7 @@ public partial class MDIMainForm : Form
 				}
 				if (bToExecute)
 				{
-					GestioneAlbero(bForza: true, "MON_NOLINK");
+					GestioneAlbero(alberoOccupato: true, "MON_NOLINK");
 				}
 				int _pPos = -1;
 				// When the instrument that lost its link or entered an error mode is the one on
@@ -409,7 +409,7 @@ public partial class MDIMainForm : Form
 				}
 				catch (Exception ex)
 				{
-					STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, _bPopup: false);
+					STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, bShow: false);
 				}
 				break;
 			}
@@ -420,7 +420,7 @@ public partial class MDIMainForm : Form
 		}
 		catch (Exception ex)
 		{
-			STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, _bPopup: false);
+			STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, bShow: false);
 		}
 	}
 
@@ -452,7 +452,7 @@ public partial class MDIMainForm : Form
 		}
 		catch (Exception ex)
 		{
-			STR_OnShowMessage("STR_OnAddFormula: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, _bPopup: true);
+			STR_OnShowMessage("STR_OnAddFormula: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, bShow: true);
 		}
 	}
 
@@ -588,7 +588,7 @@ public partial class MDIMainForm : Form
 		}
 		catch (Exception ex)
 		{
-			STR_OnShowMessage("Monitoraggio_mail: " + ex.Message, _bPopup: false);
+			STR_OnShowMessage("Monitoraggio_mail: " + ex.Message, bShow: false);
 		}
 	}
 
@@ -606,7 +606,7 @@ public partial class MDIMainForm : Form
 			bool bSent = _mail.SendMail(string.Empty, sNomeNodo, sText, sBody, DateTime.Now.ToString(), _nomeAzienda, ref sErrMsg);
 			if (!bSent && sErrMsg.Length > 0)
 			{
-				STR_OnShowMessage(sErrMsg, _bPopup: true);
+				STR_OnShowMessage(sErrMsg, bShow: true);
 			}
 			return bSent;
 		}
@@ -655,7 +655,7 @@ public partial class MDIMainForm : Form
 			bool bSent = _mail.SendMail(strumento.Nodo + Path.DirectorySeparatorChar + strumento.Porta + Path.DirectorySeparatorChar + strumento.Indirizzo, strumento.Descri, sDettFirstAlarms, sDettAllAlarms, bWithAlarms, DateTime.Now.ToString(), _nomeAzienda, ref sErrMsg);
 			if (!bSent && sErrMsg.Length > 0)
 			{
-				STR_OnShowMessage(sErrMsg, _bPopup: true);
+				STR_OnShowMessage(sErrMsg, bShow: true);
 			}
 			return bSent;
 		}
@@ -753,7 +753,7 @@ public partial class MDIMainForm : Form
 		}
 		catch (Exception ex)
 		{
-			STR_OnShowMessage("GetDescriAlarms: " + ex.Message + " - " + ex.Source + " - " + ex.StackTrace + " " + ex.InnerException, _bPopup: false);
+			STR_OnShowMessage("GetDescriAlarms: " + ex.Message + " - " + ex.Source + " - " + ex.StackTrace + " " + ex.InnerException, bShow: false);
 		}
 		return sDettAllAlarms != string.Empty;
 	}
@@ -795,11 +795,11 @@ public partial class MDIMainForm : Form
 		try
 		{
 			_str.RiavviaMonitoraggio();
-			STR_OnShowMessage("STR_OnMonitoringRefreshRequired: Restart on " + DateTime.Today.ToShortDateString() + " - " + DateTime.Now.ToLongTimeString(), _bPopup: false);
+			STR_OnShowMessage("STR_OnMonitoringRefreshRequired: Restart on " + DateTime.Today.ToShortDateString() + " - " + DateTime.Now.ToLongTimeString(), bShow: false);
 		}
 		catch (Exception ex)
 		{
-			STR_OnShowMessage("STR_OnMonitoringRefreshRequired: " + ex.Message + " - " + ex.Source + " - " + ex.StackTrace + " " + ex.InnerException, _bPopup: false);
+			STR_OnShowMessage("STR_OnMonitoringRefreshRequired: " + ex.Message + " - " + ex.Source + " - " + ex.StackTrace + " " + ex.InnerException, bShow: false);
 		}
 	}
 
@@ -865,7 +865,7 @@ public partial class MDIMainForm : Form
 	{
 		if (_str.IDTWMA_Allarme != Guid.Empty)
 		{
-			_str.InviaAllarmeTWMA(_bAttiva: true, _bCheck: true, bForced);
+			_str.InviaAllarmeTWMA(bAttiva: true, bThread: true, bForced);
 		}
 	}
 
@@ -873,7 +873,7 @@ public partial class MDIMainForm : Form
 	{
 		if (_str.IDTWMA_Allarme != Guid.Empty)
 		{
-			_str.InviaAllarmeTWMA(_bAttiva: false, _bCheck: true, bForced);
+			_str.InviaAllarmeTWMA(bAttiva: false, bThread: true, bForced);
 		}
 	}
 
