@@ -9,8 +9,6 @@
  */
 using System.Data;
 using DBLibrary.Connessione;
-using DBLibrary.Localizzazione;
-using DBLibrary.Gestione;
 using System;
 namespace DBLibrary.Dati
 {

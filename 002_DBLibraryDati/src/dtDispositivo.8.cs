@@ -14,7 +14,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.OleDb;
 using DBLibrary.Connessione;
-using DBLibrary.Utility;
 
 namespace DBLibrary.Dati
 {

@@ -6,7 +6,7 @@ using System.Data;
 
 namespace PeltaDex
 {
-    public class WTConnection
+    public class WTConnection : IDisposable
     {
         private SqlConnection       _sqlConn;
         private OleDbConnection     _oleDbConn;
