@@ -425,7 +425,7 @@ namespace DBLibrary.Dati {
 		/// Reads IDVAR and VALORE of one detail row with two separate queries on the same
 		/// connection.
 		/// </summary>
-		public Guid getIDVar(Guid idDett, out double dVal) {
+		public Guid getIDVar(Guid idDett, ref double dVal) {
 			Guid idRet = Guid.Empty;
 			// These defaults come back unchanged when the row is missing: Guid.Empty and 999999.
 			dVal = 999999;

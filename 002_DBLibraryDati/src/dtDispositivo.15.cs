@@ -459,7 +459,7 @@ namespace DBLibrary.Dati
 		}
 
 		/// <param name="bResetValue">true quando occorre resettare i valori di DATA per generare un nuovo log</param>
-		public int ArchiviaLog(Guid IDDisp, string sTipo, bool bResetValue, bool bLogState, out string sMsg) {
+		public int ArchiviaLog(Guid IDDisp, string sTipo, bool bResetValue, bool bLogState, ref string sMsg) {
 			
 			// Returns 0 on success, or 1 with the reason in sMsg. IDDisp equal to Guid.Empty logs
 			// every instrument in the log snapshot; any other value restricts both logs to that

@@ -143,7 +143,7 @@ namespace DBLibrary.Dati
         /// <param name="val">Valore della variabile</param>
         /// <returns>Se diverso da 0 --> Fallito</returns>
         public int AggiornaVariabile(Guid IDDisp, Guid IDVar, ref float val, bool bVis, bool bSave, DateTime dtMon,
-            ref string sMsgErr, out bool bChanged)
+            ref string sMsgErr, ref bool bChanged)
         {
             // Return codes: 0 when done or when no row matches, 1 on an error (after three
             // attempts inside the loop), 2 when the table is not loaded, 4 for a measure above
@@ -542,8 +542,8 @@ namespace DBLibrary.Dati
         /// <param name="dtStato">Data ultimo stato</param>
         /// <param name="iTimer">Timer</param>
         /// <returns>Se diverso da 0 --> Fallito</returns>
-        public int AggiornaStato(Guid IDDisp, string sStato, string sDettStato, DateTime dtStato, int iTimer,
-            bool bSendMail, bool bSaveForced)
+        public int AggiornaStato(Guid IDDisp, string sStato, string sDettStato, DateTime dtStato, int iTimer = -1,
+            bool bSendMail = false, bool bSaveForced = false)
         {
             // Return codes: 0 when done, 2 when a needed table is not loaded, 1 on an error. When
             // saving is forced, the code comes from ArchiviaStati.

@@ -26,7 +26,7 @@ namespace DBLibrary.Dati
         /// <param name="bAllowBreak">Permette l'interruzione</param>
         /// <param name="sMsg">msg</param>
         /// <returns>0=OK; 1=ERR; 3=TABELLA VUOTA; 6=INTERROTTO;</returns>
-        public int SalvaMonitoraggi(bool bAllowBreak, out string sMsg)
+        public int SalvaMonitoraggi(bool bAllowBreak, ref string sMsg)
         {
             sMsg = string.Empty;
             // Returns 3 before the try block, so the finally that clears the snapshot does not run
@@ -513,7 +513,7 @@ namespace DBLibrary.Dati
         /// <param name="iddispositivo">Dispositivo da salvare</param>
         /// <param name="sMsg">msg</param>
         /// <returns>0=OK; 1=ERR; 3=TABELLA VUOTA;</returns>
-        public int SalvaMonitoraggio(Guid iddispositivo, out string sMsg)
+        public int SalvaMonitoraggio(Guid iddispositivo, ref string sMsg)
         {
             sMsg = string.Empty;
             // Reads only the single-device snapshot, so it never clears or changes the snapshot

@@ -33,19 +33,19 @@ namespace DBLibrary.Dati
 
         public enum ModBus_Type
         {
-            mb_bit = 0,
-            mb_byte = 1,
-            mb_uint = 2,
+            TipoBit = 0,
+            TipoBYTE = 1,
+            TipoUINT = 2,
             mb_string = 3
         }
 
         public enum AlnoTia_Type
         {
-            tn_bit = 0,
-            tn_decimal = 1,
-            tn_int = 3,
-            tn_uint = 4,
-            tn_string = 5
+            TipoBit = 0,
+            TipoDecimale = 1,
+            TipoINT = 3,
+            TipoUINT = 4,
+            TipoStringa = 5
         }
 
         /// <summary>
