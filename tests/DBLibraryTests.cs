@@ -1,0 +1,184 @@
+using System;
+using System.Data;
+using System.Linq;
+using DBLibrary.Connessione;
+using DBLibrary.Dati;
+using PeltaDex;
+using Xunit;
+
+namespace AlnoTia.Tests
+{
+    /// <summary>The data classes of 002 against the SQL Server stand-in and its seed.</summary>
+    public class DBLibraryTests
+    {
+        static readonly Guid SeedNode = new Guid(Standins.SeedNodeId);
+        static readonly Guid SeedInstrument = new Guid("a1a1a1a1-0000-4000-8000-000000000601");
+        static readonly Guid SeedModule = new Guid("a1a1a1a1-0000-4000-8000-0000000000b1");
+        static readonly Guid VarT1 = new Guid("a1a1a1a1-0000-4000-8000-0000000000d1");
+        static readonly Guid DescriT1 = new Guid("a1a1a1a1-0000-4000-8000-0000000000f1");
+
+        static DBConnection Conn() { return new DBConnection(Standins.SqlConn); }
+
+        [Fact]
+        public void AdminLogsInWithEmptyPasswordAndGetsRights()
+        {
+            dtUser dt = new dtUser(Conn());
+            dt.CaricaLogin("admin");
+            Assert.Equal(1, dt.Utente.Rows.Count);
+            Assert.Equal("S", dt.Utente.Rows[0]["INUSO"].ToString());
+            Assert.Equal("", cryptSupport.decript(dt.Utente.Rows[0]["PASSWORD"].ToString().Trim()));
+            Assert.Contains(0, dt.Autorizzazioni.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["IDAUTORIZZAZIONE"])));
+
+            dt.CaricaLogin("nobody");
+            Assert.Equal(0, dt.Utente.Rows.Count);
+        }
+
+        [Fact]
+        public void UserIsSavedWithRightsReplacedAndDeleted()
+        {
+            string login = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            dtUser dt = new dtUser(Conn());
+            dt.CaricaUser(string.Empty);
+            Guid id = Guid.NewGuid();
+            DataRow dr = dt.Utente.NewRow();
+            dr["IDUTENTE"] = id; dr["COGNOME"] = "Rossi"; dr["NOME"] = "Ada"; dr["LOGIN"] = login; dr["PASSWORD"] = ""; dr["INUSO"] = "S";
+            dt.Utente.Rows.Add(dr);
+            foreach (int aut in new[] { 1, 3 })
+            {
+                DataRow a = dt.Autorizzazioni.NewRow();
+                a["IDUTENTE"] = id; a["IDAUTORIZZAZIONE"] = aut;
+                dt.Autorizzazioni.Rows.Add(a);
+            }
+            Assert.True(dt.Save());
+
+            // As the users panel does: every right row deleted, the ticked ones added back.
+            dt = new dtUser(Conn());
+            dt.CaricaUser(id.ToString());
+            foreach (DataRow a in dt.Autorizzazioni.Rows) a.Delete();
+            DataRow a3 = dt.Autorizzazioni.NewRow();
+            a3["IDUTENTE"] = id; a3["IDAUTORIZZAZIONE"] = 3;
+            dt.Autorizzazioni.Rows.Add(a3);
+            Assert.True(dt.Save());
+
+            dt = new dtUser(Conn());
+            dt.CaricaLogin(login);
+            Assert.Equal("Rossi", dt.Utente.Rows[0]["COGNOME"].ToString());
+            Assert.Equal(new[] { 3 }, dt.Autorizzazioni.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["IDAUTORIZZAZIONE"])).ToArray());
+            Assert.NotNull(new dtUser(Conn()).DaiElenco(true).Rows.Find(id));
+
+            Assert.True(dt.Delete(id.ToString()));
+            dt.CaricaLogin(login);
+            Assert.Equal(0, dt.Utente.Rows.Count);
+        }
+
+        [Fact]
+        public void SeedNodeLoadsWithItsEndpointAndInstrument()
+        {
+            dtNodo n = new dtNodo(Conn());
+            DataTable nodo = n.CaricaNodo(SeedNode);
+            Assert.Equal("NODE1", nodo.Rows[0]["NOME"].ToString());
+            Assert.Equal("127.0.0.1", n.Nodo_IndirizziIP.Rows[0]["INDIRIZZOIP"].ToString());
+            Assert.Equal(5020, Convert.ToInt32(n.Nodo_IndirizziIP.Rows[0]["PORTA"]));
+            Assert.Contains(SeedInstrument, n.Nodo_DispositiviAbilitati.Rows.Cast<DataRow>().Select(r => (Guid)r["IDDISPOSITIVO"]));
+            Assert.Equal(10, dtNodo.DaiIntervalloRefresh(Standins.SqlConn, SeedNode));
+            Assert.Equal("NODE1", dtNodo.DaiNomeNodo(Conn(), SeedNode));
+        }
+
+        [Fact]
+        public void NodeIsSavedWithPortsAndDeletedOnlyWithoutInstruments()
+        {
+            dtNodo n = new dtNodo(Conn());
+            n.CaricaNodo(Guid.Empty);
+            Guid id = Guid.NewGuid();
+            DataRow dr = n.Nodo.NewRow();
+            dr["IDNODO"] = id; dr["NOME"] = "N-" + id.ToString("N").Substring(0, 6); dr["DESCRI"] = "test";
+            dr["T_EV_LENTI"] = 30; dr["T_EV_VELOCI"] = 20; dr["T_SALVATAGGIO"] = 15; dr["T_RINFRESCO"] = 10;
+            dr["T_ATTESA_RISPOSTA"] = 3; dr["T_RITARDO"] = 1000; dr["INUSO"] = "S"; dr["ALLARME_ACUSTICO"] = "S";
+            n.Nodo.Rows.Add(dr);
+            DataRow p = n.Nodo_Porte.NewRow();
+            p["ID"] = Guid.NewGuid(); p["IDNODO"] = id; p["PORTA"] = "COM3"; p["BAUDRATE"] = 9600; p["ISMODBUS"] = false;
+            n.Nodo_Porte.Rows.Add(p);
+            Assert.True(n.Save());
+
+            Assert.Equal("COM3", dtNodo.DaiPorte(Standins.SqlConn, id).Rows[0]["PORTA"].ToString());
+            Assert.Equal(15, dtNodo.DaiIntervalloSalvataggio(Standins.SqlConn, id));
+
+            int nDisp;
+            Assert.False(new dtNodo(Conn()).Delete(SeedNode, out nDisp));
+            Assert.True(nDisp > 0);
+            Assert.True(new dtNodo(Conn()).Delete(id, out nDisp));
+            Assert.Equal(0, new dtNodo(Conn()).CaricaNodo(id).Rows.Count);
+            Assert.Equal(0, dtNodo.DaiPorte(Standins.SqlConn, id).Rows.Count);
+        }
+
+        [Fact]
+        public void LoadingMarkOfANodeMakesTheSaveGiveWayUntilReset()
+        {
+            dtNodo.Loading_Set(Standins.SqlConn, SeedNode);
+            Assert.True(dtNodo.Loading_Nodes(Standins.SqlConn));
+            dtNodo.Loading_ResetNodes(Standins.SqlConn);
+            Assert.False(dtNodo.Loading_Nodes(Standins.SqlConn));
+        }
+
+        [Fact]
+        public void InstrumentIsSavedAndReadBack()
+        {
+            Guid id = Guid.NewGuid();
+            dtDispositivo d = new dtDispositivo(Standins.SqlConn);
+            d.Lingua = "EN";
+            d.Dettaglio(Guid.Empty);
+            DataRow dr = d.Strumento.NewRow();
+            dr["IDDISPOSITIVO"] = id; dr["IDMODULO"] = SeedModule; dr["IDNODO"] = Guid.NewGuid();
+            dr["PORTA"] = "COM9"; dr["INDIRIZZO_NR"] = 7; dr["DESCRI"] = "test instrument"; dr["ABILITATO"] = "N";
+            d.Strumento.Rows.Add(dr);
+            DataRow c = d.Strumento_Configurazione.NewRow();
+            c["ID"] = Guid.NewGuid(); c["IDDISPOSITIVO"] = id; c["IDDESCRI"] = DescriT1; c["IDVAR"] = VarT1;
+            c["TIPO"] = "M"; c["UDM"] = "mV"; c["VAL_MAX"] = 50.0; c["SALVA_LOG"] = "S";
+            d.Strumento_Configurazione.Rows.Add(c);
+            Assert.True(d.Salva());
+
+            dtDispositivo d2 = new dtDispositivo(Standins.SqlConn);
+            d2.Lingua = "EN";
+            DataTable t = d2.Dettaglio(id);
+            Assert.Equal("test instrument", t.Rows[0]["DESCRI"].ToString());
+            Assert.Equal(7, Convert.ToInt32(t.Rows[0]["INDIRIZZO_NR"]));
+            Assert.Equal(1, d2.Strumento_Configurazione.Rows.Count);
+            Assert.Equal("Measure 1", d2.Strumento_Configurazione.Rows[0]["DESCRI"].ToString());
+            Assert.Equal(50.0, Convert.ToDouble(d2.Strumento_Configurazione.Rows[0]["VAL_MAX"]));
+        }
+
+        [Fact]
+        public void ReadingIsLoggedAndReadAsHistory()
+        {
+            DateTime t0 = DateTime.Now.AddSeconds(-1);
+            dtDispositivo d = new dtDispositivo(Standins.SqlConn);
+            d.IDNodo = SeedNode;
+            d.Lingua = "EN";
+            Assert.Equal(0, d.DaiMonitoraggi());
+            float val = 321f;
+            string msg = string.Empty;
+            bool changed = false;
+            Assert.Equal(0, d.AggiornaVariabile(SeedInstrument, VarT1, ref val, true, true, DateTime.Now, ref msg, ref changed));
+            d.CloneLocalDataset(dtDispositivo.CLONE_TYPE.log);
+            Assert.Equal(0, d.ArchiviaLog(SeedInstrument, "M", false, false, ref msg));
+
+            DataTable h = d.DaiMonitoraggio(new[] { SeedInstrument }, new[] { DescriT1 }, t0, DateTime.Now.AddMinutes(1));
+            Assert.Contains(321.0, h.Rows.Cast<DataRow>().Select(r => Convert.ToDouble(r["VALORE"])));
+        }
+
+        [Fact]
+        public void ReadingAboveTheUpperLimitIsReported()
+        {
+            dtDispositivo d = new dtDispositivo(Standins.SqlConn);
+            d.IDNodo = SeedNode;
+            d.Lingua = "EN";
+            Assert.Equal(0, d.DaiMonitoraggi());
+            float val = 701f;
+            string msg = string.Empty;
+            bool changed = false;
+            // T1 has VAL_MAX 700 in the seed.
+            Assert.Equal(4, d.AggiornaVariabile(SeedInstrument, VarT1, ref val, true, true, DateTime.Now, ref msg, ref changed));
+            Assert.Equal("22", d.DaiMisure("M", SeedInstrument.ToString()).Cast<DataRowView>().First(r => (Guid)r["IDVAR"] == VarT1)["STATO"].ToString());
+        }
+    }
+}
