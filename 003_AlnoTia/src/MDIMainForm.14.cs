@@ -25,212 +25,11 @@ namespace AlnoTia
 	{
 		#region Gestione Albero
 
-		/// <summary>
-		/// Called first with alberoOccupato false to take the tree under the name "TREE", then
-		/// re-entered on the UI thread with true, which means the tree is already held. Off the UI
-		/// thread it does nothing unless monitoring or reading is active.
-		/// </summary>
-		private void GestioneAlbero(bool alberoOccupato, string sWho)
-		{
-			if (this.InvokeRequired)
-			{
-				if ((_bStrOnMonitoraggio == true || _bReadOnMonitoraggio == true))
-				{
-					bool bLibero = alberoOccupato;
-					string occupato = sWho;
-					try
-					{
-						if (bLibero == false)
-						{
-							// durante l'elaborazione non permetto cambiamenti di stato
-							// oggetto catalogato che riconosce chi ha occupato l'albero: caratteristica aggiunta per problema bloccaggio
-							occupato = "TREE";
-							bLibero = LiberaAlberoStrumenti(false, true, "TREE");
-
-							if (bLibero == false)
-							{
-								// semaforo che aspetta la liberazione dell'albero e poichè non
-								// devo essere elaborato prima degli altri lo metto in coda all'ultimo
-								// arrivato altrimenti eseguirei l'elaborazione non appena viene liberato
-                                bLibero = SemaforoAlberoStrumenti((true), "TREE");
-							}
-						}
-
-						if (bLibero == true)
-						{
-							GestioneAlberoCbk caller = new GestioneAlberoCbk(GestioneAlbero);
-							// BeginInvoke returns at once, so the tree stays held until the
-							// UI-thread call releases it in its finally block. That is why the
-							// catch below releases only when the queue attempt failed.
-							this.BeginInvoke(caller, new object[] { bLibero, occupato });
-						}
-					}
-					catch (System.Exception er)
-					{
-                        STR_OnShowMessage("GestioneAlbero: " + er.Message + " - " + er.Source.ToString()
-                                                   + " - " + er.StackTrace + " " + er.InnerException, false);
-						if (bLibero == true)
-						{
-							LiberaAlberoStrumenti(true, false, occupato);
-						}
-					}
-				}
-			}
-			else
-			{
-				bool bLibero = alberoOccupato;
-				string occupato = sWho;
-				try
-				{
-					if (bLibero == false)
-					{
-						// durante l'elaborazione non permetto cambiamenti di stato
-						// oggetto catalogato che riconosce chi ha occupato l'albero: caratteristica aggiunta per problema bloccaggio
-						occupato = "TREE";
-						bLibero = LiberaAlberoStrumenti(false, true, "TREE");
-
-						if (bLibero == false)
-						{
-							// semaforo che aspetta la liberazione dell'albero e poichè non
-							// devo essere elaborato prima degli altri lo metto in coda all'ultimo
-							// arrivato altrimenti eseguirei l'elaborazione non appena viene liberato
-							bLibero = SemaforoAlberoStrumenti((true), "TREE");
-						}
-					}
-					// If the tree could not be taken within SemaforoAlberoStrumenti's retries, the
-					// pending _statoAlbero update is skipped and stays set.
-					if (bLibero == true)
-					{
-						try
-						{
-							switch (_statoAlbero)
-							{
-								case StatoAlbero.aggiornaMon:	switch (_lettMon)
-								{
-									case Strumenti.TIPO_LETTURA_MON:
-										this.MonitoraggioLocale(_dvMon, _IdStrMon);
-										break;
-									case Strumenti.TIPO_LETTURA_ALL:
-										this.AllarmiLocali(_dvMon, _IdStrMon);
-										break;
-									case Strumenti.TIPO_LETTURA_NOLINK:
-									case Strumenti.TIPO_LETTURA_NOLINK_SD:
-										this.NoLinkLocale(_dvMon);
-										break;
-									case Strumenti.TIPO_LETTURA_ERROR_MODE:
-										this.ErrorModeLocale(_dvMon);
-										break;
-                                    case Strumenti.TIPO_LETTURA_ERROR_RANGE_MODE:
-                                        this.ErrorRangeModeLocale(_dvMon);
-                                        break;
-									case Strumenti.TIPO_LETTURA_DETACHED:
-										this.TerminaMonitoraggioLocale(_dvMon);
-										break;
-								}
-									break;
-
-								case StatoAlbero.aggiornaPolling:
-									switch (_lettPolling)
-									{
-										case Database.TIPO_LETTURA_MIS:
-											this.PollingMisure(_dvPolling);
-											break;
-
-										case Database.TIPO_LETTURA_GEN:
-											this.PollingStatoInput(_dvPolling);
-											break;
-
-										case Database.TIPO_LETTURA_DCC:
-											this.SpegniStrumenti(_dvPolling);
-											// A DCC reading clears _firstTimeRead after the
-											// instruments are switched off.
-											this._firstTimeRead = false;
-											break;
-
-										case Database.TIPO_LETTURA_NOLINK:
-											this.PollingNoLink(_dvPolling, false, false, false);
-											break;
-
-										 case Database.TIPO_LETTURA_ERROR_MODE:
-                                            this.PollingNoLink(_dvPolling, false, true, false);
-											break;
-
-                                        case Database.TIPO_LETTURA_ERROR_RANGE_MODE:
-                                            this.PollingNoLink(_dvPolling, false, false, true);
-                                            break;
-
-										case Database.TIPO_LETTURA_NOLINK_SD:
-                                            this.PollingNoLink(_dvPolling, true, false, false);
-											break;
-										case Database.TIPO_LETTURA_DIG:
-											this.PollingStatoOutput(_dvPolling);
-											break;
-										case Database.TIPO_LETTURA_PARAM:
-											this.PollingParametri(_dvPolling);
-											break;
-										case Database.TIPO_LETTURA_ALL:
-											this.PollingAllarmi(_dvPolling);
-											break;
-									}
-									break; 
-							}
-						}
-						catch(System.Exception er)
-						{
-                            STR_OnShowMessage("GestioneAlbero: " + er.Message + " - " + er.Source.ToString()
-                                                 + " - " + er.StackTrace + " " + er.InnerException, false);
-						}
-
-						// Resetting to none lets LiberaAlberoStrumenti grant the tree again when
-						// _sincronizzaAlbero is on.
-						this._statoAlbero = StatoAlbero.none;
-					}
-				}
-				catch (System.Exception er)
-				{
-                    STR_OnShowMessage("GestioneAlbero: " + er.Message + " - " + er.Source.ToString()
-                                             + " - " + er.StackTrace + " " + er.InnerException, false);
-				}
-				finally
-				{
-					if (bLibero == true)
-					{
-						LiberaAlberoStrumenti(true, false, occupato);
-					}
-				}
-			}
-		}
 		
 		#endregion
 
 		#region Eventi Timers
 
-		private void timerMsg_Tick(object sender, System.EventArgs e) 
-		{
-			// _msgLock keeps a re-entrant tick from working on _msgToUser while the list is being
-			// copied into the dialog.
-			if (!this._msgLock) 
-			{
-				this._msgLock = true;
-				if (this._msgToUser.Count > 0) 
-				{
-					if (this._dlgMessage == null || this._dlgMessage.Visible == false) 
-					{
-						_dlgMessage = new AlnoTia.Dlg.dlgMessage();
-						_dlgMessage.Owner = this;
-						_dlgMessage.Show();
-					}
-				}
-
-				// Messages are copied one by one, then the list is emptied in the same tick.
-				for (int i = 0; i < this._msgToUser.Count; i++) 
-				{
-					this._dlgMessage.AggiungiMessaggio(this._msgToUser[i].ToString());
-				}
-				_msgToUser.Clear();
-				_msgLock = false;
-			}
-		}
 
 		private void timerKey_Tick(object sender, System.EventArgs e)
 		{
@@ -430,7 +229,7 @@ namespace AlnoTia
 					pwd.TrimEnd();
 					if (pwd == " ")
 						pwd = "";
-					string sPwd = cryptSupport.decript(pwd);
+					string sPwd = Utilities.cryptSupport.decript(pwd);
 					arguments = string.Format( "-W -Z{2} -U{0} -P{1}", dtUsers.Utente.Rows[0]["LOGIN"].ToString(), sPwd, Process.GetCurrentProcess().Id.ToString());
 				}
 				
@@ -834,10 +633,6 @@ namespace AlnoTia
 
 		#region Strumenti SD
 
-		private void SDCardMenu_Importa(object sender, C1.Win.C1Command.ClickEventArgs e)
-		{
-			this.SDCard_Import(((C1.Win.C1Command.C1Command)sender).Name == "MNU_SD_AUTO");
-		}
 	
 		private void SDCard_Import(bool bAuto)
 		{
