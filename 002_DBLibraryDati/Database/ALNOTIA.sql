@@ -82,7 +82,7 @@ CREATE TABLE UTENTI_AUTORIZZAZIONI (
 
 -- Written only by missing class dtNodo; read in 002 joins (NOME, IDNODO) and via dtNodo.Nodo rows in
 -- 003 pnlNodo*, MDIMainForm*, 001 Strumenti*. [used: 002: dtDispositivo(.10,.17,.8.2), dtMaps(.2),
--- dtNodiClient(.2), dtTPC(.2)] dtNodo also has Loading_Set/Loading_Reset (column unknown).
+-- dtNodiClient(.2), dtTPC(.2)] dtNodo.Loading_* keep LOADING.
 CREATE TABLE NODI (
     IDNODO              uniqueidentifier NOT NULL,
     NOME                varchar(100)     NULL,
@@ -101,6 +101,7 @@ CREATE TABLE NODI (
     ALLARME_RELE        char(1)          NULL,         -- 'S'/'N'
     ALLARME_RITARDO     int              NULL,
     DEBUG_SERIAL_MSG    char(1)          NULL,         -- 'S'/'N'
+    LOADING             char(1)          NULL,         -- 'S' while the node loads its instruments (dtNodo.Loading_Set/Reset)
     CONSTRAINT PK_NODI PRIMARY KEY (IDNODO)
 );
 
