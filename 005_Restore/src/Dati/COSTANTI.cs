@@ -43,6 +43,11 @@ namespace Restore.Dati
         public enum DBTipo { Access, MSSQL }
 
         public const string DBName = "ALNOTIA";
+        /// <summary>
+        /// Folder of the installation where 006_Updater saved it and ALNOTIA (DBName + ".dat_bak")
+        /// before the last update.
+        /// </summary>
+        public const string BACKUP_FOLDER = "Backup";
         
         /// <summary>
         /// return an arraylist with the file extensions not to "backup"

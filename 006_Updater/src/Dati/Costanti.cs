@@ -87,6 +87,11 @@ namespace Updater.Dati
         /// Table holding the installed database release read by the update checks.
         /// </summary>
         public const string DBREL_TalbeName = "DBREL";
+        /// <summary>
+        /// Folder of the installation where the updater saves it and ALNOTIA (DBName + ".dat_bak")
+        /// before updating; 005_Restore restores from it.
+        /// </summary>
+        public const string BACKUP_FOLDER = "Backup";
 
         public const string DBAccess_FOLDER = "SDDb";
         public const string DBAccess_NAMEMASTER = "SDAlnotiaMASTER.tnet";

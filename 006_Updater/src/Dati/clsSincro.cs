@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Data;
-using WTOOLs;
 using System.Windows.Forms;
 using System.IO;
 using System.Collections.Generic;
