@@ -809,3 +809,6 @@ INSERT INTO DISPOSITIVI_CORRENTI_DETTAGLIO (ID, IDDISPOSITIVO, NOME, IDDESCRI, T
 -- mail server: the SMTP stand-in
 INSERT INTO MAIL_INFO (IDMail, Mittente, Path_Log, ServerName, Aut, Usr, Pwd, IDNODO_SERVER, Porta, SSLEnable, OAuthEnable, OAuthService, OAuthTimeOut)
      VALUES (1,'alnotia@localhost','','127.0.0.1',0,'','','a1a1a1a1-0000-4000-8000-000000000001',2525,0,0,'',30);
+-- one alarm-mail recipient, every day at any hour (day flags stored negated: 0 = sent that day)
+INSERT INTO MAIL_DESTINATARI (IDDesti, Destinatario, AbilitoAllarmi, RientroAllarmi, RitardoRientro, OraInizioEsclusione, OraFineEsclusione, [Lunedì], [Martedì], [Mercoledì], [Giovedì], [Venerdì], Sabato, Domenica, FasceOrarieEsclusione, FasceGiornaliere)
+     VALUES ('a1a1a1a1-0000-4000-8000-000000000801','operator@localhost',1,1,0,NULL,NULL,0,0,0,0,0,0,0,0,1);
