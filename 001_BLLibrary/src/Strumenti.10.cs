@@ -384,7 +384,7 @@ namespace BLLibrary
 
                             // The STATE clone is the only step done while holding the guard; if it
                             // throws, OK becomes false and the save is skipped.
-                            _dispositivi.CloneLocalDataset(DBLibrary.Dati.dtDispositivo.CLONE_TYPE.STATE);
+                            _dispositivi.CloneLocalDataset(DBLibrary.Dati.dtDispositivo.CLONE_TYPE.singlerefresh);
                         }
                         catch (Exception)
                         {

@@ -902,7 +902,7 @@ namespace BLLibrary
                         // The dataset is cloned (data only) before its log is archived and the
                         // state table reset. If marking the node as not monitored fails, the
                         // message 0x002 is shown.
-                        _dispositivi.CloneLocalDataset(dtDispositivo.CLONE_TYPE.ONLYDATA);
+                        _dispositivi.CloneLocalDataset(dtDispositivo.CLONE_TYPE.log);
                         _dispositivi.ArchiviaLog(Guid.Empty, "M", true, true, ref sERRMSG);
 
                         _dispositivi.ResettaTabellaStati();

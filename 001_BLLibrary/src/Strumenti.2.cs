@@ -211,7 +211,7 @@ namespace BLLibrary
                 // the saved state; sRes receives SalvaMonitoraggi's message and is not inspected.
                 string sRes = string.Empty;
                 _dispositivi.ResettaVariabiliRefresh();
-                _dispositivi.CloneLocalDataset(dtDispositivo.CLONE_TYPE.Force);
+                _dispositivi.CloneLocalDataset(dtDispositivo.CLONE_TYPE.refresh);
                 _dispositivi.SalvaMonitoraggi(false, ref sRes);
                 _dispositivi.DaiMonitoraggi();
                 // The closing call with true and THREAD_ALL runs only on the path that gained

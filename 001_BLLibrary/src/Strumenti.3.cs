@@ -265,7 +265,7 @@ namespace BLLibrary
 					// Clones the local dataset, archives logs with Guid.Empty and "M" while
 					// storing and closing alarms, then resets the state table. A failure here is
 					// reported but does not stop the port and thread restart.
-					_dispositivi.CloneLocalDataset(dtDispositivo.CLONE_TYPE.ALL);
+					_dispositivi.CloneLocalDataset(dtDispositivo.CLONE_TYPE.log);
 					_dispositivi.ArchiviaLog(Guid.Empty, "M", true, true, ref bDurataAllarme);
 					_dispositivi.ResettaTabellaStati();
 				}

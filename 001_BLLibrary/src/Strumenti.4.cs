@@ -342,7 +342,7 @@ namespace BLLibrary {
 
             if (OnStatoInvioComando != null)
             {
-                OnStatoInvioComando?.Invoke(Costanti.STATO_INVIO.ADC_STATE_CONN_REQ, 0);
+                OnStatoInvioComando?.Invoke(Costanti.STATO_INVIO.ATTENDI_RISORSE, 0);
             }
 
             // Disabilito il monitoraggio
@@ -361,7 +361,7 @@ namespace BLLibrary {
                 {
                     if (OnStatoInvioComando != null)
                     {
-                        OnStatoInvioComando?.Invoke(Costanti.STATO_INVIO.ADC_STATE_COMMAND_STARTED, 0);
+                        OnStatoInvioComando?.Invoke(Costanti.STATO_INVIO.INVIO_COMANDO, 0);
                     }
                     int state = this.Imposta(idDisp, dtDettagli);
                     if (OnStatoInvioComando != null)
@@ -485,7 +485,7 @@ namespace BLLibrary {
                         _sendOneMsgResult.Clear();
                         if (OnStatoInvioComando != null)
                         {
-                            OnStatoInvioComando?.Invoke(Costanti.STATO_INVIO.ADC_STATE_CONN_REQ, 1);
+                            OnStatoInvioComando?.Invoke(Costanti.STATO_INVIO.ATTENDI_RISORSE, 1);
                         }
 
                         // Types L and P send the stored constant frame DomCostante as it is. Every
@@ -864,7 +864,7 @@ namespace BLLibrary {
 						DataView dw = new DataView(dtDettagli, filtro, "", DataViewRowState.CurrentRows);
 						if (dw.Count == 1)
 						{
-							if (var.TipoDati_ModBus == dtModBus.ModBus_Type.ModBus_Analog)
+							if (var.TipoDati_ModBus == dtModBus.ModBus_Type.TipoUINT)
 							{
 								// A null IMPOSTAZIONE or VALORE counts as 0, and any difference
 								// between them marks the block as changed. The register gets the
@@ -877,7 +877,7 @@ namespace BLLibrary {
 								dValore = dImpostazione / var.Coefficente;
 								msg.Value[var.Registro - protCom.RegistroPartenza] = Convert.ToInt16(Math.Truncate(dValore));
 							}
-							else if (var.TipoDati_ModBus == dtModBus.ModBus_Type.MocBus_Digital)
+							else if (var.TipoDati_ModBus == dtModBus.ModBus_Type.TipoBit)
 							{
 								// A digital setpoint of 1 or -1 sets bit Word of its register, so
 								// Word 3 sets the value 8. Several digital variables can therefore

@@ -902,13 +902,13 @@ namespace BLLibrary
                             }
 
                             // After a full pass, unless cancelled, the local dataset is cloned
-                            // with CLONE_TYPE.JUST_ALCALL before ArchiviaLog runs with type "M". A
+                            // with CLONE_TYPE.log before ArchiviaLog runs with type "M". A
                             // non-zero return is shown through sValOut.
                             if (!sinctmp.cTokenSource.IsCancellationRequested)
                             {
                                 DateTime dataIn = (DateTime.Now);
                                 String sValOut = String.Empty;
-                                _dispositivi.CloneLocalDataset(DBLibrary.Dati.dtDispositivo.CLONE_TYPE.JUST_ALCALL);
+                                _dispositivi.CloneLocalDataset(DBLibrary.Dati.dtDispositivo.CLONE_TYPE.log);
                                 if (_dispositivi.ArchiviaLog(Guid.Empty, 'M'.ToString(), false, false, ref sValOut) != 0)
                                     OnShowMessage(sValOut, false);
                             }

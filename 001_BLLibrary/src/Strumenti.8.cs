@@ -2570,7 +2570,7 @@ namespace BLLibrary
                         if (CheckMails && !st.cTokenSource.IsCancellationRequested)
                         {
                             string Log_error = string.Empty;
-                            _dispositivi.CloneLocalDataset(DBLibrary.Dati.dtDispositivo.CLONE_TYPE.Monitorati);
+                            _dispositivi.CloneLocalDataset(DBLibrary.Dati.dtDispositivo.CLONE_TYPE.log);
                             if (_dispositivi.ArchiviaLog(Guid.Empty, ((char)DBLibrary.Dati.dtDispositivo.TIPO_VARIABILE.MISURA).ToString(), false, false, ref Log_error) != 0)
                             {
                                 OnShowMessage("CREATE LOG MONITORING Error: error in monitoring forced data saving! " + 

@@ -131,7 +131,7 @@ namespace BLLibrary
 								{
 									// The clone is taken while the lock is held, so the archived
 									// snapshot is not changed by other workers halfway through.
-									_dispositivi.CloneLocalDataset(DBLibrary.Dati.dtDispositivo.CLONE_TYPE.ONLY_LOG);
+									_dispositivi.CloneLocalDataset(DBLibrary.Dati.dtDispositivo.CLONE_TYPE.log);
 								}
 								catch (Exception exDB)
 								{
@@ -282,7 +282,7 @@ namespace BLLibrary
 							try
 							{
 								OnShowState("Salva monitoraggio",true);
-								_dispositivi.CloneLocalDataset(DBLibrary.Dati.dtDispositivo.CLONE_TYPE.ONLY_MON);
+								_dispositivi.CloneLocalDataset(DBLibrary.Dati.dtDispositivo.CLONE_TYPE.refresh);
 								if (_pubblica != null)
 								{
 									// Shared rows come from a separate clone of the details,
