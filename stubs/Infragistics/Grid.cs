@@ -342,6 +342,7 @@ namespace Infragistics.Win.UltraWinGrid
         public Activation Activation { get; set; }
         EmbeddableEditorBase _editor;
         public EmbeddableEditorBase Editor { get => _editor ?? Column.Editor; set { _editor = value; Row.Grid?.ShowCellEditor(this); } }
+        internal bool HasOwnEditor => _editor != null;
         public bool Activated
         {
             get => Row.Grid?.ActiveCell == this;
@@ -391,6 +392,7 @@ namespace Infragistics.Win.UltraWinGrid
         public int Count => _row.Band.Columns.Count;
         public bool Exists(string key) => _row.Band.Columns.Exists(key);
         public IEnumerator GetEnumerator() { foreach (UltraGridColumn c in _row.Band.Columns) yield return this[c]; }
+        internal IEnumerable<UltraGridCell> Made => _d.Values;
     }
 
     public class UltraGridChildBand
@@ -608,6 +610,7 @@ namespace Infragistics.Win.UltraWinGrid
         readonly Dictionary<object, UltraGridRow> _rows = new Dictionary<object, UltraGridRow>();
         UltraGridRow _active;
         bool _binding;
+        readonly HashSet<UltraGridRow> _inited = new HashSet<UltraGridRow>();
 
         public UltraGridBase()
         {
@@ -637,7 +640,7 @@ namespace Infragistics.Win.UltraWinGrid
             // a DataSet without a member shows its first table
             if (dataSource is DataSet set && string.IsNullOrEmpty(dataMember) && set.Tables.Count > 0) dataMember = set.Tables[0].TableName;
             _source = dataSource; _member = dataMember;
-            _rows.Clear(); _active = null;
+            _rows.Clear(); _inited.Clear(); _active = null;
             _binding = true;
             try
             {
@@ -937,7 +940,13 @@ namespace Infragistics.Win.UltraWinGrid
                 if (cur != null && !items.Contains(cur)) items.Add(cur);
                 neu = new DataGridViewComboBoxCell { DataSource = items };
             }
-            else if (cell.Editor is CheckEditor) neu = new DataGridViewCheckBoxCell { ValueType = typeof(object), TrueValue = "S", FalseValue = "N" };
+            else if (cell.Editor is CheckEditor)
+            {
+                // the check box keeps the kind of value the cell holds: bool, "True"/"False" or "S"/"N"
+                var cb = new DataGridViewCheckBoxCell();
+                if (old.Value is string sv) { bool sn = sv == "S" || sv == "N"; cb.ValueType = typeof(string); cb.TrueValue = sn ? "S" : "True"; cb.FalseValue = sn ? "N" : "False"; }
+                neu = cb;
+            }
             else if (old is DataGridViewTextBoxCell) return;
             else neu = new DataGridViewTextBoxCell();
             if (old.GetType() == neu.GetType() && !(neu is DataGridViewComboBoxCell)) return;
@@ -978,7 +987,19 @@ namespace Infragistics.Win.UltraWinGrid
         public event InitializePrintPreviewEventHandler InitializePrintPreview;
 
         internal void RaiseExpanded(UltraGridRow r, bool expanded) => (expanded ? AfterRowExpanded : AfterRowCollapsed)?.Invoke(this, new RowEventArgs(r));
-        internal void RaiseInitializeRow(UltraGridRow r, bool re) => InitializeRow?.Invoke(this, new InitializeRowEventArgs(r, re));
+        internal void RaiseInitializeRow(UltraGridRow r, bool re) { _inited.Add(r); InitializeRow?.Invoke(this, new InitializeRowEventArgs(r, re)); }
+
+        // rows the data gains after binding are initialized as they come
+        protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e)
+        {
+            base.OnRowsAdded(e);
+            if (_binding || DisplayLayout.Bands.Count == 0) return;
+            for (int i = e.RowIndex; i < e.RowIndex + e.RowCount; i++)
+            {
+                UltraGridRow r = RowOfView(i);
+                if (r != null && !_inited.Contains(r)) RaiseInitializeRow(r, false);
+            }
+        }
 
         internal bool RaiseBeforeRowsDeleted(UltraGridRow[] rows, bool prompt)
         {
@@ -993,7 +1014,10 @@ namespace Infragistics.Win.UltraWinGrid
         protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
         {
             base.OnDataBindingComplete(e);
-            if (!_binding) ShowLayout();
+            if (_binding) return;
+            ShowLayout();
+            foreach (UltraGridRow r in new List<UltraGridRow>(_rows.Values))
+                foreach (UltraGridCell c in new List<UltraGridCell>(r.Cells.Made)) if (c.HasOwnEditor) ShowCellEditor(c);
         }
 
         protected override void OnCurrentCellChanged(EventArgs e)

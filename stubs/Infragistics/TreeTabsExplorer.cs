@@ -37,7 +37,7 @@ namespace Infragistics.Win.UltraWinTree
     public class UltraTreeNode : TreeNode
     {
         bool _visible = true;
-        TreeNode _hiddenFrom;
+        TreeNodesCollection _hiddenIn;
         int _hiddenAt;
         public UltraTreeNode() { Init(); }
         public UltraTreeNode(string key, string text) : base(text) { Name = key; Init(); }
@@ -63,16 +63,26 @@ namespace Infragistics.Win.UltraWinTree
             get => TreeView != null && TreeView.SelectedNode == this;
             set { if (TreeView != null) { if (value) TreeView.SelectedNode = this; else if (TreeView.SelectedNode == this) TreeView.SelectedNode = null; } }
         }
-        // a TreeView node cannot be hidden: a hidden node leaves its parent and comes back at its place
+        // a TreeView node cannot be hidden: a hidden node leaves the view, its collection keeps it
+        // (Contains, Exists, [key]) and it comes back at its place when shown again
         public bool Visible
         {
             get => _visible;
             set
             {
                 if (_visible == value) return;
-                _visible = value;
-                if (!value && base.Parent != null) { _hiddenFrom = base.Parent; _hiddenAt = Index; base.Remove(); }
-                else if (value && _hiddenFrom != null) { _hiddenFrom.Nodes.Insert(Math.Min(_hiddenAt, _hiddenFrom.Nodes.Count), this); _hiddenFrom = null; }
+                if (!value)
+                {
+                    TreeNodesCollection owner = Parent?.Nodes ?? (TreeView as UltraTree)?.Nodes;
+                    if (owner == null) return;
+                    _visible = false; _hiddenIn = owner; _hiddenAt = Index;
+                    owner.Hidden.Add(this); base.Remove();
+                }
+                else
+                {
+                    _visible = true;
+                    if (_hiddenIn != null) { _hiddenIn.Hidden.Remove(this); _hiddenIn.Insert(_hiddenAt, this); _hiddenIn = null; }
+                }
             }
         }
     }
@@ -83,9 +93,11 @@ namespace Infragistics.Win.UltraWinTree
         readonly UltraTree _tree;
         internal TreeNodesCollection(System.Windows.Forms.TreeNodeCollection nodes, UltraTree tree) { _nodes = nodes; _tree = tree; }
         public Override Override { get; } = new Override();
+        internal readonly List<UltraTreeNode> Hidden = new List<UltraTreeNode>();
+        internal void Insert(int at, UltraTreeNode n) => _nodes.Insert(Math.Min(at, _nodes.Count), n);
         public int Count => _nodes.Count;
         public UltraTreeNode this[int index] => (UltraTreeNode)_nodes[index];
-        public UltraTreeNode this[string key] => (UltraTreeNode)_nodes[key];
+        public UltraTreeNode this[string key] => (UltraTreeNode)_nodes[key] ?? Hidden.Find(n => n.Name == key);
         public UltraTreeNode Add(string key, string text) => Add(new UltraTreeNode(key, text));
         public UltraTreeNode Add(string key) => Add(new UltraTreeNode(key, key));
         public UltraTreeNode Add(UltraTreeNode node)
@@ -99,10 +111,10 @@ namespace Infragistics.Win.UltraWinTree
             else _nodes.Add(node);
             return node;
         }
-        public bool Exists(string key) => _nodes.ContainsKey(key);
-        public bool Contains(UltraTreeNode node) => _nodes.Contains(node);
-        public void Remove(UltraTreeNode node) => _nodes.Remove(node);
-        public void Clear() => _nodes.Clear();
+        public bool Exists(string key) => _nodes.ContainsKey(key) || Hidden.Exists(n => n.Name == key);
+        public bool Contains(UltraTreeNode node) => _nodes.Contains(node) || Hidden.Contains(node);
+        public void Remove(UltraTreeNode node) { _nodes.Remove(node); Hidden.Remove(node); }
+        public void Clear() { _nodes.Clear(); Hidden.Clear(); }
         public IEnumerator GetEnumerator() => _nodes.GetEnumerator();
     }
 
