@@ -53,8 +53,10 @@ namespace Infragistics.Win.Misc
         DefaultableBoolean UseHotTracking { get; set; }
     }
 
-    public class UltraLabel : Label, ControlBase, UltraControlBase
+    public class UltraLabel : Label, ControlBase, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         Appearance _appearance;
         public UltraLabel() { AutoSize = false; }
         public Appearance Appearance { get => _appearance; set => _appearance = Look.Watch(this, value, () => ImageList); }
@@ -70,8 +72,10 @@ namespace Infragistics.Win.Misc
         public new Size Padding { get => new Size(base.Padding.Left, base.Padding.Top); set => base.Padding = new Padding(value.Width, value.Height, value.Width, value.Height); }
     }
 
-    public class UltraButton : Button, ControlBase, UltraControlBase
+    public class UltraButton : Button, ControlBase, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         Appearance _appearance;
         public Appearance Appearance { get => _appearance; set => _appearance = Look.Watch(this, value, () => ImageList); }
         public Appearance HotTrackAppearance { get; set; }
@@ -127,8 +131,10 @@ namespace Infragistics.Win.UltraWinEditors
     }
     public delegate void EditorButtonEventHandler(object sender, EditorButtonEventArgs e);
 
-    public class UltraTextEditor : TextBox, UltraControlBase
+    public class UltraTextEditor : TextBox, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         Appearance _appearance;
         public UltraTextEditor() { TextChanged += (s, e) => ValueChanged?.Invoke(this, EventArgs.Empty); }
         public Appearance Appearance { get => _appearance; set => _appearance = Look.Watch(this, value, () => null); }
@@ -150,8 +156,10 @@ namespace Infragistics.Win.UltraWinEditors
         }
     }
 
-    public class UltraComboEditor : ComboBox, UltraControlBase
+    public class UltraComboEditor : ComboBox, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         Appearance _appearance;
         readonly ValueListItemsCollection _items = new ValueListItemsCollection();
         public UltraComboEditor()
@@ -192,8 +200,10 @@ namespace Infragistics.Win.UltraWinEditors
         }
     }
 
-    public class UltraCheckEditor : CheckBox, UltraControlBase
+    public class UltraCheckEditor : CheckBox, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         Appearance _appearance;
         public UltraCheckEditor() { CheckedChanged += (s, e) => CheckedValueChanged?.Invoke(this, EventArgs.Empty); }
         public new Appearance Appearance { get => _appearance; set => _appearance = Look.Watch(this, value, () => null); }
@@ -211,8 +221,10 @@ namespace Infragistics.Win.UltraWinEditors
         }
     }
 
-    public class UltraDateTimeEditor : DateTimePicker, UltraControlBase
+    public class UltraDateTimeEditor : DateTimePicker, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         public UltraDateTimeEditor() { Format = DateTimePickerFormat.Short; }
         public Appearance Appearance { get; set; }
         public UIElementButtonStyle ButtonStyle { get; set; }
@@ -278,8 +290,10 @@ namespace Infragistics.Win.UltraWinEditors
     }
 
     // radio buttons built from its items, one per item
-    public class UltraOptionSet : Panel, UltraControlBase
+    public class UltraOptionSet : Panel, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         int _checked = -1;
         public UltraOptionSet()
         {
@@ -332,8 +346,10 @@ namespace Infragistics.Win.UltraWinMaskedEdit
     public enum EditAsType { UseSpecifiedMask, String, Integer, Double, DateTime }
     public enum MaskMode { Raw, IncludeLiterals, IncludePromptChars, IncludeBoth }
 
-    public class UltraMaskedEdit : MaskedTextBox, UltraControlBase
+    public class UltraMaskedEdit : MaskedTextBox, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         public EditAsType EditAs { get; set; }
         public DefaultableBoolean UseFlatMode { get; set; }
         public DefaultableBoolean UseOsThemes { get; set; }
@@ -347,8 +363,10 @@ namespace Infragistics.Win.UltraWinProgressBar
 
     public class ProgressBarEditor : EmbeddableEditorBase { public ProgressBarEditor(IEditorOwner owner) : base(owner) { } }
 
-    public class UltraProgressBar : ProgressBar
+    public class UltraProgressBar : ProgressBar, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         public Appearance Appearance { get; set; }
         public Appearance FillAppearance { get; set; }
     }
@@ -391,8 +409,10 @@ namespace Infragistics.Win.UltraWinScrollBar
     }
 
     // a horizontal or vertical WinForms scroll bar, as ScrollBarInfo.Orientation says
-    public class UltraScrollBar : UserControl, UltraControlBase
+    public class UltraScrollBar : UserControl, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         ScrollBar _bar = new HScrollBar { Dock = DockStyle.Fill };
         public UltraScrollBar()
         {
@@ -448,8 +468,10 @@ namespace Infragistics.Win.UltraWinStatusBar
 
     public enum ViewStyle { Standard, Office2007 }
 
-    public class UltraStatusBar : StatusStrip
+    public class UltraStatusBar : StatusStrip, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         readonly ToolStripStatusLabel _label = new ToolStripStatusLabel();
         public UltraStatusBar() { Items.Add(_label); }
         public Appearance Appearance { get; set; }

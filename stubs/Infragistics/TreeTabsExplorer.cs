@@ -142,8 +142,10 @@ namespace Infragistics.Win.UltraWinTree
     public delegate void AfterNodeSelectEventHandler(object sender, SelectEventArgs e);
     public delegate void BeforeNodeSelectEventHandler(object sender, BeforeSelectEventArgs e);
 
-    public class UltraTree : TreeView, UltraControlBase
+    public class UltraTree : TreeView, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         public UltraTree()
         {
             Nodes = new TreeNodesCollection(base.Nodes, this);
@@ -253,13 +255,16 @@ namespace Infragistics.Win.UltraWinTabControl
 
     // pages join the TabControl in the order of Tabs; the designer's Controls.Add of a page only
     // gives it its parent-to-be, the shared-controls page stays out of the tab strip
-    public class UltraTabControl : TabControl, UltraControlBase
+    public class UltraTabControl : TabControl, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         UltraTab _previous;
         bool _adding;
         public UltraTabControl()
         {
             Tabs = new UltraTabsCollection(this);
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             SelectedIndexChanged += (s, e) =>
             {
                 UltraTab now = SelectedTab;
@@ -476,8 +481,10 @@ namespace Infragistics.Win.UltraWinExplorerBar
 
     // groups stacked top to bottom: a header button, then the group's item links or its container.
     // Listbar style shows only the selected group's body; the other styles expand/collapse on a header click.
-    public class UltraExplorerBar : Panel, UltraControlBase
+    public class UltraExplorerBar : Panel, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         const int HeaderHeight = 26;
         UltraExplorerBarGroup _selected;
         public UltraExplorerBar()
