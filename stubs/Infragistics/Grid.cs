@@ -862,7 +862,10 @@ namespace Infragistics.Win.UltraWinGrid
 
         internal void ApplySort(string sort)
         {
-            DataView v = (_source as DataView) ?? TopTable()?.DefaultView;
+            DataView v = null;
+            if (base.DataSource != null && BindingContext != null)
+                try { v = ((CurrencyManager)BindingContext[base.DataSource, _member ?? ""]).List as DataView; } catch (ArgumentException) { }
+            v = v ?? (_source as DataView) ?? TopTable()?.DefaultView;
             if (v != null) v.Sort = sort;
         }
 
@@ -890,6 +893,7 @@ namespace Infragistics.Win.UltraWinGrid
             MultiSelect = st != SelectType.Single && st != SelectType.None;
             CellClickAction cca = bo.CellClickAction != CellClickAction.Default ? bo.CellClickAction : o.CellClickAction;
             if (cca == CellClickAction.RowSelect) SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            if (DisplayLayout.Bands[0].SortedColumns.Count > 0) ApplySort(DisplayLayout.Bands[0].SortedColumns.SortString());
         }
 
         internal void ShowColumn(UltraGridColumn c)
