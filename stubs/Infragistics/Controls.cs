@@ -60,6 +60,8 @@ namespace Infragistics.Win.Misc
         Appearance _appearance;
         public UltraLabel() { AutoSize = false; }
         public Appearance Appearance { get => _appearance; set => _appearance = Look.Watch(this, value, () => ImageList); }
+        // the image list may come after the appearance naming an image in it
+        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); Look.Apply(this, _appearance, ImageList); }
         public Appearance HotTrackAppearance { get; set; }
         public Color BackColorInternal { get => BackColor; set => BackColor = value; }
         public Size ImageSize { get; set; }
@@ -78,6 +80,8 @@ namespace Infragistics.Win.Misc
         void ISupportInitialize.EndInit() { }
         Appearance _appearance;
         public Appearance Appearance { get => _appearance; set => _appearance = Look.Watch(this, value, () => ImageList); }
+        // the image list may come after the appearance naming an image in it
+        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); Look.Apply(this, _appearance, ImageList); }
         public Appearance HotTrackAppearance { get; set; }
         public Appearance PressedAppearance { get; set; }
         public Color BackColorInternal { get => BackColor; set => BackColor = value; }
