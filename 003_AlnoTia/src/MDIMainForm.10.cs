@@ -806,23 +806,23 @@ namespace AlnoTia
 								case StatoAlbero.aggiornaMon:
 									switch (_lettMon)
 									{
-										case BLLibrary.Strumenti.TIPO_LETTURA.monitoraggio:
+										case BLLibrary.Strumenti.TIPO_LETTURA.MISURA:
 											MonitoraggioLocale(_dvMon, _IdStrMon);
 											break;
-										case BLLibrary.Strumenti.TIPO_LETTURA.allarmi:
+										case BLLibrary.Strumenti.TIPO_LETTURA.ALLARME:
 											AllarmiLocali(_dvMon, _IdStrMon);
 											break;
-										case BLLibrary.Strumenti.TIPO_LETTURA.noCollegamento:
-										case BLLibrary.Strumenti.TIPO_LETTURA.noSDCard:
+										case BLLibrary.Strumenti.TIPO_LETTURA.STATO_NOLINK:
+										case BLLibrary.Strumenti.TIPO_LETTURA.ERR_PORTA_SERIALE:
 											NoLinkLocale(_dvMon);
 											break;
-										case BLLibrary.Strumenti.TIPO_LETTURA.errore:
+										case BLLibrary.Strumenti.TIPO_LETTURA.ERROR_MODE:
 											ErrorModeLocale(_dvMon);
 											break;
-										case BLLibrary.Strumenti.TIPO_LETTURA.erroreScala:
+										case BLLibrary.Strumenti.TIPO_LETTURA.ERROR_RANGEMODE:
 											ErrorRangeModeLocale(_dvMon);
 											break;
-										case BLLibrary.Strumenti.TIPO_LETTURA.finemon:
+										case BLLibrary.Strumenti.TIPO_LETTURA.TERMINE:
 											TerminaMonitoraggioLocale(_dvMon);
 											break;
 									}
@@ -830,40 +830,40 @@ namespace AlnoTia
 								case StatoAlbero.aggiornaPolling:
 									switch (_lettPolling)
 									{
-										case BLLibrary.Database.TIPO_LETTURA.allarmi:
+										case BLLibrary.Database.TIPO_LETTURA.ALLARME:
 											PollingAllarmi(_dvPolling);
 											break;
-										case BLLibrary.Database.TIPO_LETTURA.misure:
+										case BLLibrary.Database.TIPO_LETTURA.MISURA:
 											PollingMisure(_dvPolling);
 											break;
-										case BLLibrary.Database.TIPO_LETTURA.input:
+										case BLLibrary.Database.TIPO_LETTURA.STATO_INPUT:
 											PollingStatoInput(_dvPolling);
 											break;
-										case BLLibrary.Database.TIPO_LETTURA.spegnimentoStrumenti:
+										case BLLibrary.Database.TIPO_LETTURA.TERMINE:
 											SpegniStrumenti(_dvPolling);
 											// _firstTimeRead is cleared only after a shutdown
 											// batch has been applied.
 											_firstTimeRead = false;
 											break;
 										// The three PollingNoLink flags select the variant: all
-										// false for link loss, the second flag for errore, the
-										// third for erroreScala and the first for noSDCard.
-										case BLLibrary.Database.TIPO_LETTURA.noCollegamento:
+										// false for link loss, the second flag for ERROR_MODE, the
+										// third for ERROR_RANGEMODE and the first for ERR_PORTA_SERIALE.
+										case BLLibrary.Database.TIPO_LETTURA.STATO_NOLINK:
 											PollingNoLink(_dvPolling, false, false, false);
 											break;
-										case BLLibrary.Database.TIPO_LETTURA.errore:
+										case BLLibrary.Database.TIPO_LETTURA.ERROR_MODE:
 											PollingNoLink(_dvPolling, false, true, false);
 											break;
-										case BLLibrary.Database.TIPO_LETTURA.erroreScala:
+										case BLLibrary.Database.TIPO_LETTURA.ERROR_RANGEMODE:
 											PollingNoLink(_dvPolling, false, false, true);
 											break;
-										case BLLibrary.Database.TIPO_LETTURA.noSDCard:
+										case BLLibrary.Database.TIPO_LETTURA.ERR_PORTA_SERIALE:
 											PollingNoLink(_dvPolling, true, false, false);
 											break;
-										case BLLibrary.Database.TIPO_LETTURA.output:
+										case BLLibrary.Database.TIPO_LETTURA.STATO_OUTPUT:
 											PollingStatoOutput(_dvPolling);
 											break;
-										case BLLibrary.Database.TIPO_LETTURA.parametri:
+										case BLLibrary.Database.TIPO_LETTURA.PARAMETRI:
 											PollingParametri(_dvPolling);
 											break;
 									}

@@ -155,7 +155,7 @@ namespace AlnoTia
 
             try
             {
-                bMail = this.IDNodo == _mail.IDNodoAbilitato;
+                bMail = IDNodo == _mail.IDNodoAbilitato;
             }
             catch (Exception)
             {
@@ -597,7 +597,7 @@ namespace AlnoTia
 			DBLibrary.Dati.dtNodo dtN = new DBLibrary.Dati.dtNodo(this._conn);
 			dtN.CaricaNodo(_idNodo);
 			
-			_porte.SettaPorte(this._str.DaiPorteSeriali(), dtN.Nodo_Porte, dtN.Nodo_IndirizziIP);
+			_porte.SettaPorte(_str.DaiPorteSeriali(), dtN.Nodo_Porte, dtN.Nodo_IndirizziIP);
 		}
 
         /// <summary>
@@ -658,7 +658,7 @@ namespace AlnoTia
         {
             if (this._pnlSinottico != null)
             {
-                _pnlSinottico.ResettaStati(this._strumenti, bLocal ? _bStrOnMonitoraggio : this._bReadOnMonitoraggio, bLocal);
+                _pnlSinottico.ResettaStati(this._strumenti, bLocal ? _bStrOnMonitoraggio : _bReadOnMonitoraggio, bLocal);
             }
         }
 

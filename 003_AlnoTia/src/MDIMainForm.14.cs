@@ -76,7 +76,7 @@ namespace AlnoTia
 
 				// Monitoring is stopped, and the monitoring waiters are woken, as soon as the key
 				// is missing after the checks.
-				if (this._bStrOnMonitoraggio == true && this._Key.Exist == false)
+				if (_bStrOnMonitoraggio == true && this._Key.Exist == false)
 				{
 					this.ChiudoMonitoraggio();
 					STR_OnShowMessage(resourceMan.getString(this.Name + ".NoKey", "Attenzione: è stata tolta la chiave ... introdurre la chiave oppure uscire da AlnoTia."), true);
@@ -219,7 +219,7 @@ namespace AlnoTia
 				string arguments = string.Format( "-W -Z{0}", Process.GetCurrentProcess().Id.ToString());
 				string nameProcess = string.Format("{0}\\AlnoTia.exe", Environment.CurrentDirectory);
 				dtUser dtUsers = new dtUser(this._conn);
-				dtUsers.CaricaUser(this._user.UserId);
+				dtUsers.CaricaUser(_user.UserId);
 
 				if (dtUsers.Utente.Rows.Count > 0)
 				{
@@ -254,7 +254,7 @@ namespace AlnoTia
 			}
 			else
 			{
-				this._bStrOnMonitoraggio = this._bReadOnMonitoraggio = false;
+				_bStrOnMonitoraggio = _bReadOnMonitoraggio = false;
 				this.Close();
 			}
 		}
@@ -642,7 +642,7 @@ namespace AlnoTia
 				((AlnoTia.pnl.pnlSDCard_Import)this.pnlWork.Controls[id]).OnlyDatalogger = this._bOnlyDatalogger;
 				((AlnoTia.pnl.pnlSDCard_Import)this.pnlWork.Controls[id]).Auto = bAuto;
 				((AlnoTia.pnl.pnlSDCard_Import)this.pnlWork.Controls[id]).Connessione = this._conn;
-				((AlnoTia.pnl.pnlSDCard_Import)this.pnlWork.Controls[id]).SettaPanel(bAuto, _conn, this.resourceMan.Culture.Name.ToUpper(), 1);
+				((AlnoTia.pnl.pnlSDCard_Import)this.pnlWork.Controls[id]).SettaPanel(bAuto, _conn, resourceMan.Culture.Name.ToUpper(), 1);
 
 				// Assumes the panel at index id comes after every panel it hides. Controls after
 				// id are not hidden.

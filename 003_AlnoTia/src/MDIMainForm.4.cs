@@ -40,7 +40,7 @@ public partial class MDIMainForm : Form
 			Strumento strumento;
 			switch (tipoLett)
 			{
-			case Strumenti.TIPO_LETTURA.Misure:
+			case Strumenti.TIPO_LETTURA.MISURA:
 			{
 				// The tree is claimed first through LiberaAlberoStrumenti and, if that fails,
 				// through SemaforoAlberoStrumenti. The reading is stored only when one of them
@@ -66,7 +66,7 @@ public partial class MDIMainForm : Form
 			}
 			// Merges digital input states into strumento.Stati_in, keyed by the variable ID. Rows
 			// with a null VALORE, and rows that belong to a different device, are skipped.
-			case Strumenti.TIPO_LETTURA.Input:
+			case Strumenti.TIPO_LETTURA.STATO_INPUT:
 				try
 				{
 					// A reading for an instrument that is not in _strumenti is dropped. The break
@@ -146,7 +146,7 @@ public partial class MDIMainForm : Form
 				break;
 			// Same merge as the input branch, but into Stati_out, and _pnlTPC is notified with the
 			// tag "O".
-			case Strumenti.TIPO_LETTURA.Output:
+			case Strumenti.TIPO_LETTURA.STATO_OUTPUT:
 				try
 				{
 					if (!_strumenti.Contains(IDStr))
@@ -207,7 +207,7 @@ public partial class MDIMainForm : Form
 				break;
 			// Merges parameter values into strumento.Parameters, which is keyed by the variable
 			// ID. Unlike input and output states, Valore here keeps the numeric reading.
-			case Strumenti.TIPO_LETTURA.Parametri:
+			case Strumenti.TIPO_LETTURA.PARAMETRI:
 				try
 				{
 					if (!_strumenti.Contains(IDStr))
@@ -271,7 +271,7 @@ public partial class MDIMainForm : Form
 					STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, bShow: false);
 				}
 				break;
-			case Strumenti.TIPO_LETTURA.Allarmi:
+			case Strumenti.TIPO_LETTURA.ALLARME:
 			{
 				// Alarm readings use the same claim-and-store sequence as measurements, under the
 				// tag "MON_ALARMS".
@@ -295,7 +295,7 @@ public partial class MDIMainForm : Form
 			}
 			// TPC readings bypass the tree claim. They always overwrite _dvMon and _lettMon, set
 			// aggiornaMon and call GestioneAlbero without forcing. _IdStrMon is left as it was.
-			case Strumenti.TIPO_LETTURA.TPC_MON:
+			case Strumenti.TIPO_LETTURA.TERMINE:
 				_dvMon = dtLett;
 				_lettMon = tipoLett;
 				_statoAlbero = StatoAlbero.aggiornaMon;
@@ -303,10 +303,10 @@ public partial class MDIMainForm : Form
 				break;
 			// Link and mode error states share one path. _IdStrMon is not updated here, so it
 			// keeps the last instrument that was stored.
-			case Strumenti.TIPO_LETTURA.STR_NOLINK:
-			case Strumenti.TIPO_LETTURA.STR_SDCARDCONN:
-			case Strumenti.TIPO_LETTURA.STR_ERRORMODE:
-			case Strumenti.TIPO_LETTURA.STR_ERRORRANGEMODE:
+			case Strumenti.TIPO_LETTURA.STATO_NOLINK:
+			case Strumenti.TIPO_LETTURA.ERR_PORTA_SERIALE:
+			case Strumenti.TIPO_LETTURA.ERROR_MODE:
+			case Strumenti.TIPO_LETTURA.ERROR_RANGEMODE:
 			{
 				bool bToExecute = LiberaAlberoStrumenti(bVal: false, bGestore: false, "MON_NOLINK");
 				if (!bToExecute)
@@ -334,7 +334,7 @@ public partial class MDIMainForm : Form
 			}
 			// Merges the setup details into strumento.Dettagli, a DataTable searched by its ID
 			// primary key. Rows.Find throws if the table has no primary key.
-			case Strumenti.TIPO_LETTURA.Setup:
+			case Strumenti.TIPO_LETTURA.TUTTO:
 				try
 				{
 					if (IDStr == Guid.Empty || !_strumenti.Contains(IDStr))
@@ -583,7 +583,7 @@ public partial class MDIMainForm : Form
 			string sText = ((!bStrOnMonitoraggio) ? resourceMan.getString("pnlStorico_FM", "Fine Monitoraggio") : resourceMan.getString("pnlStorico_IM", "Inizio Monitoraggio"));
 			if (NODO_OnSendMail(sNomeNodo, sText))
 			{
-				new DBLibrary.Dati.dtDispositivo(_sConn).CambiaStatoInvioMail(idNodo, bStrOnMonitoraggio, bInvioMail: true);
+				new DBLibrary.Dati.dtDispositivo(_sConn).CambiaStatoInvioMail(idNodo, bStrOnMonitoraggio, bMail: true);
 			}
 		}
 		catch (Exception ex)
@@ -835,7 +835,7 @@ public partial class MDIMainForm : Form
 				strumento.Allarmi.Clear();
 				strumento.treeNode.Nodes.Clear();
 				strumento.Misure.Clear();
-				RefreshIconeAlbero(strumento.treeNode, 5, usePressed: false, selected: false, forceGreen: false, onlyIfRed: true);
+				RefreshIconeAlbero(strumento.treeNode, 5, bMisura: false, bAttivo: false, bAlarm: false, bInMonitoraggio: true);
 			}
 			strumento.ISAbilitato = false;
 			_strumenti[IDStr] = strumento;

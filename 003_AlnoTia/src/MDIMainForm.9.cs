@@ -384,16 +384,16 @@ namespace AlnoTia
 			{
 				switch (lett)
 				{
-					case BLLibrary.Database.TIPO_LETTURA.ALLARMI:
-					case BLLibrary.Database.TIPO_LETTURA.MISURE:
+					case BLLibrary.Database.TIPO_LETTURA.ALLARME:
+					case BLLibrary.Database.TIPO_LETTURA.MISURA:
 					case BLLibrary.Database.TIPO_LETTURA.PARAMETRI:
-					case BLLibrary.Database.TIPO_LETTURA.STATI_IN:
-					case BLLibrary.Database.TIPO_LETTURA.STATI_OUT:
-					case BLLibrary.Database.TIPO_LETTURA.INIT:
-					case BLLibrary.Database.TIPO_LETTURA.CONFIG_SAVE:
-					case BLLibrary.Database.TIPO_LETTURA.SDCARD_CONN:
-					case BLLibrary.Database.TIPO_LETTURA.ERRORMODE:
-					case BLLibrary.Database.TIPO_LETTURA.ERRORRANGEMODE:
+					case BLLibrary.Database.TIPO_LETTURA.STATO_INPUT:
+					case BLLibrary.Database.TIPO_LETTURA.STATO_OUTPUT:
+					case BLLibrary.Database.TIPO_LETTURA.TERMINE:
+					case BLLibrary.Database.TIPO_LETTURA.STATO_NOLINK:
+					case BLLibrary.Database.TIPO_LETTURA.ERR_PORTA_SERIALE:
+					case BLLibrary.Database.TIPO_LETTURA.ERROR_MODE:
+					case BLLibrary.Database.TIPO_LETTURA.ERROR_RANGEMODE:
                         // Tries to take the tree for "POLL"; if that fails, the semaphore routine
                         // is tried as a second way to get it.
                         bLibera = LiberaAlberoStrumenti(false, false, "POLL");
@@ -418,15 +418,15 @@ namespace AlnoTia
                         }
 						break;
 
-					case BLLibrary.Database.TIPO_LETTURA.REMOTECOMMAND:
+					case BLLibrary.Database.TIPO_LETTURA.COMANDI:
 						PollingComandi(dvPoll);
 						break;
 
-					case BLLibrary.Database.TIPO_LETTURA.MESSAGGIO_ERRORE:
+					case BLLibrary.Database.TIPO_LETTURA.ERR_DB:
                         STR_OnShowMessage(resourceMan.getString("wt_Network_ERRServer", "ATTENZIONE: sono stati riscontrati errori in sede di accesso al server SQL. Verifica la connessione. "), true);
 						break;
 
-					case BLLibrary.Database.TIPO_LETTURA.CONNECTION_CLOSE:
+					case BLLibrary.Database.TIPO_LETTURA.ERR_END:
                         STR_OnShowMessage(resourceMan.getString("wt_Network_ERREnd", ""), true);
 						// A closed connection is shown in both the status area and a modal box
 						// before the form is forced to close.
@@ -434,7 +434,7 @@ namespace AlnoTia
 						ForzaChiusura();
 						break;
 
-                    case BLLibrary.Database.TIPO_LETTURA.TPC_SINCRONIZZATORE:
+                    case BLLibrary.Database.TIPO_LETTURA.SYNCRHO_TPC:
                         // The schematic map is compared only when it is enabled.
                         PollingSynchroTPC();
                         if (this._bSinottico_abilitato)
@@ -443,7 +443,7 @@ namespace AlnoTia
                         }
                         break;
 
-                    case BLLibrary.Database.TIPO_LETTURA.TPC_SINCRONIZZATOREERRPC:
+                    case BLLibrary.Database.TIPO_LETTURA.NODE_ERROR:
                         PollingERRPC();
                         break;
 				}
@@ -657,7 +657,7 @@ namespace AlnoTia
             if (WSConfiguration.clsWSConfiguration.AlnotiaDataService.Trim() != string.Empty)
             {
                 // Falls back to ICONA_SDCARD_CONN as the interval when _IntervalSecond is 0.
-                if(_db.PollingRemoteCommand(_bStrOnMonitoraggio, _IntervalSecond != 0 ? _IntervalSecond : ICONA_SDCARD_CONN) != BLLibrary.Database.ERR.NOERR)
+                if(_db.PollingRemoteCommand(_bStrOnMonitoraggio, _IntervalSecond != 0 ? _IntervalSecond : ICONA_SDCARD_CONN) != BLLibrary.Database.ERR.Nessuno)
                 {
                     STR_OnShowMessage("GestioneDB_PollingRemoteCommand: Monitoraggio in chiusura, attendere prima di riavviarlo", true);
                 }
@@ -686,7 +686,7 @@ namespace AlnoTia
 					try
 					{
 						// 15/09/2006: invertito il comportamento della funzione Stop
-						if(_db.Polling(false, _IntervalSecond, _idNodo, string.Empty) == BLLibrary.Database.ERR.NOERR)
+						if(_db.Polling(false, _IntervalSecond, _idNodo, string.Empty) == BLLibrary.Database.ERR.Nessuno)
 						{
 							// Only after the stop succeeds are the flags cleared and the remote
 							// (non-Locale) instruments emptied of child nodes, icon and all value
@@ -730,7 +730,7 @@ namespace AlnoTia
                     // The language code is sent upper-cased with the start request.
                     string idioma = configFile.DaiLingua().ToUpper();
 
-					if(_db.Polling(true, _IntervalSecond, _idNodo, idioma) == BLLibrary.Database.ERR.NOERR)
+					if(_db.Polling(true, _IntervalSecond, _idNodo, idioma) == BLLibrary.Database.ERR.Nessuno)
 					{
 						_bReadOnMonitoraggio = true;
                         // The menu item switches to the disable caption while polling is on.

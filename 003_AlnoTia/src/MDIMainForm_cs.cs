@@ -16,7 +16,7 @@ using System.Diagnostics;
 using System.Management;
 using System.Net.Mail;
 using System.Drawing.Printing;
-using AlnoTia.Dati;
+using static AlnoTia.Dati.COSTANTI;
 using BLLibrary;
 using DBLibrary;
 using DBLibrary.Connessione;

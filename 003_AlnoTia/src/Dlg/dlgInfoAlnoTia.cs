@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using DBLibrary.Connessione;
 using DBLibrary.Dati;
-using BLLibrary.Utility;
 
 namespace AlnoTia.Dlg
 {
