@@ -9,7 +9,7 @@ namespace AlnoTia.pnl
 	/// <summary>
 	/// Summary description for pnlGestioneCicli.
 	/// </summary>
-	public class pnlGestioneCicli : AlnoTia.wt_panel
+	public class pnlGestioneCicli : AlnoTia.pnl.wt_panel
 	{
 		DBLibrary.Connessione.DBConnection _conn;
 

@@ -25,8 +25,6 @@ namespace AlnoTia.pnl {
     using System.Security.Authentication;
     using System.Windows.Forms;
     using AlnoTia.ctrl;
-    using AlnoTia.frm;
-    using AlnoTia.Publics;
     using AlnoTia.Utilities;
     using wtProtocols;
 

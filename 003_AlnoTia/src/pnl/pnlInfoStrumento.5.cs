@@ -12,14 +12,12 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using DataLayer;
 
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinEditors;
 
 using DBLibrary;
 using BLLibrary;
-using BLLibrary.Strum;
 using System.ComponentModel;
 using System.Drawing.Printing;
 

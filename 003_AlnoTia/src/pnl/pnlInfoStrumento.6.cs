@@ -17,14 +17,13 @@ using Infragistics.Win.UltraWinExplorerBar;
 using System.Data.SqlClient;
 using DBLibrary.Dati;
 using DBLibrary.Connessione;
-using DBLibrary.Comandi;
 using Infragistics.Win;
 using AlnoTia.Utilities;
 using System.Drawing.Drawing2D;
 
 namespace AlnoTia.pnl
 {
-    public partial class pnlInfoStrumento : AlnoTia.wt_panel
+    public partial class pnlInfoStrumento : AlnoTia.pnl.wt_panel
     {
         #region Set Abilitazione Grid Setup
         /// <summary>

@@ -13,8 +13,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
-using DBLibrary.Tabelle;
-using DBLibrary.Configurazione;
 
 namespace AlnoTia.pnl
 {

@@ -9,7 +9,6 @@
  */
 using DBLibrary.Connessione;
 using DBLibrary.Dati;
-using DBLibrary.Log;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinGrid;

@@ -31,7 +31,6 @@ using Infragistics.Win.UltraWinStatusBar;
 using Infragistics.Win.UltraWinTabControl;
 using System.ComponentModel;
 using System.Configuration;
-using static AlnoTia.componentiVari.Toolbars;
 
 #endregion
 

@@ -7,7 +7,6 @@ using DBLibrary;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinGrid;
-using wtMBLibrary;
 
 namespace AlnoTia.pnl
 {

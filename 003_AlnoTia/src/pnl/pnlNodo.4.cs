@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTabControl;
-using wt_Bridge;
 using AlnoTia.ctrl;
 using AlnoTia.Dlg;
 using DBLibrary.Connessione;
@@ -99,11 +98,11 @@ namespace AlnoTia.pnl
 				{		
 					RichiediAggiornamento("STRUMENTO");
 					// The TPC_UP command is queued for all devices only when a handler is attached
-					// to bk. Any failure in the wizard or here is swallowed and the panel stays as
+					// to AggiornaTPC. Any failure in the wizard or here is swallowed and the panel stays as
 					// it was.
-					if(bk!=null) 
+					if(AggiornaTPC!=null) 
 					{
-						bk();
+						AggiornaTPC();
 						dtComandiAttesa.AddCommandAll(_conn.connectionString,_sID,"TPC_UP");
 					}
 

@@ -22,10 +22,9 @@ namespace AlnoTia.pnl
 
         #region " Effettuamento aggiornamento delle linee"
         /// <summary>
-        /// Raised so that subscribers know the lines must be refreshed; sender is the panel raising
-        /// it. The event is null when nobody subscribes, so callers must check before invoking.
+        /// Raised so that subscribers know the lines must be refreshed.
+        /// The event is null when nobody subscribes, so callers must check before invoking.
         /// </summary>
-        public delegate void AggiornamentoTPCEvent(object sender, EventArgs e);
         public event AggiornamentoTPCEvent AggiornaTPC;
         #endregion
         private System.Windows.Forms.Panel pnlTabs;

@@ -17,7 +17,6 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinMaskedEdit;
 using Infragistics.Win.UltraWinStatusBar;
 using DBLibrary;
-using ste;
 using AlnoTia.Utilities;
 using AlnoTia.WSConfiguration;
 using BLLibrary;

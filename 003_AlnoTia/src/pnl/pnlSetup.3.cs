@@ -18,7 +18,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 
 using System.Xml.Serialization;
-using AlnoTia.Database.AccessoDati;
 
 using AlnoTia.Utilities;
 

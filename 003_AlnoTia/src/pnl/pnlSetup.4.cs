@@ -25,7 +25,7 @@ using DBLibrary.Dati;
 
 namespace AlnoTia.pnl
 {
-	public partial class pnlSetup : AlnoTia.ctrl.wt_panel
+	public partial class pnlSetup : wt_panel
 	{
 		#region Sender  /  Destinatari
 

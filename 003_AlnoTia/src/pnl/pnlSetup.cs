@@ -15,24 +15,16 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinProgressBar;
-using AlnoTia.LogProvider;
 using AlnoTia.Mail;
 using DBLibrary.Connessione;
 using DBLibrary.Dati;
-using WebService.NotificationHub;
 using Infragistics.Win;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinStatusBar;
 using Infragistics.Win.UltraWinTabControl;
 using System.Net.NetworkInformation;
-using DBLibrary.Strumenti;
 using System.Data;
 using AlnoTia.ctrl;
-using AlnoTia.dal;
-using AlnoTia.Funzioni;
-using AlnoTia.Resources;
-using AlnoTia.IO;
-using static AlnoTia.dal.clsMailAlive;
 
 namespace AlnoTia.pnl
 {

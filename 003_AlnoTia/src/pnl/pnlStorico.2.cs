@@ -10,11 +10,6 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinTabControl;
 using Infragistics.UltraChart.Shared.Styles;
 using Infragistics.UltraChart.Resources.Appearance;
-using Library.Desktop;
-using Library.Data;
-using Library.SysData.Services;
-using Library.SysData.DataObjects;
-using Library.SysData.DataManager;
 
 namespace AlnoTia.pnl
 {

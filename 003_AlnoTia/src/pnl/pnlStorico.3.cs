@@ -20,25 +20,6 @@ namespace AlnoTia.pnl
 {
 	public partial class pnlStorico : wt_panel
 	{
-		private dtDispositivo _dtDispositivo;
-		private long _lPunti;
-		#region Declare Private
-		private UltraGrid wt_ElencoStrumenti;
-		private UltraLabel lblInit;
-		private UltraLabel lblEnd;
-		private UltraTabControl wt_Risultati;
-		private UltraChart wt_Grafico;
-		private UltraGrid wt_ElencoEventi;
-		private UltraGrid wt_ElencoDati;
-		private UltraLabel lblEsci;
-		private UltraLabel lblExcel;
-		private UltraLabel lblStampa;
-		private UltraToolTipManager toolTipPanel;
-		private UltraDateTimeEditor wt_init;
-		private UltraDateTimeEditor wt_end;
-		#endregion
-		public bool OnlyDatalogger { get; set; }
-		private DataSet _dsGrandezze;
 
 		/// <summary>
 		/// Rebuilds the two-level structure of devices and their quantities. The key types depend

@@ -9,14 +9,12 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using DBLibrary.Connessione;
 using DBLibrary.Dati;
-using BLLibrary.Dati;
-using BLLibrary.Connessione;
 
 using PeltaDex;
 
 namespace AlnoTia.pnl
 {
-    public partial class pnlStorico : PeltaDex.wt_panel
+    public partial class pnlStorico : wt_panel
     {
         private void wt_elencoGrandezze_InitializeLayout(object sender, Infragistics.Win.UltraWinGrid.InitializeLayoutEventArgs e)
         {

@@ -9,25 +9,11 @@ using Infragistics.Win.UltraWinChart;
 
 #region Custom Ultra Controls
 
-using AlnoTia.elemClassi;
 using Infragistics.Win.UltraWinEditors;
 #endregion
 
 namespace AlnoTia.pnl {
     public partial class pnlStorico : wt_panel {
-        /// <summary>
-        /// Number of points plotted on the X axis. It is the divisor of the spacing computation and
-        /// the base of the coarsest tick interval.
-        /// </summary>
-        private long _lPunti = 0;
-        /// <summary>
-        /// Last computed horizontal pixels per point, recalculated on each scaling event.
-        /// </summary>
-        private double _pixelXpunto = 0;
-        private Infragistics.Win.UltraWinChart.UltraChart wt_Grafico;
-
-
-        private Infragistics.Win.ValueList editorsValueList;
 
         /// <summary>
         /// Builds the embeddable editors once and caches them in editorsValueList, so every later

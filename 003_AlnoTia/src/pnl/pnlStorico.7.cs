@@ -6,7 +6,6 @@ using System.Resources;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinEditors;
-using wt_MBLibrary;
 
 
 

@@ -18,7 +18,7 @@ using PeltaDex;
 
 namespace AlnoTia.pnl
 {
-    public partial class pnlStoricoAllarmi : PeltaDex.wt_panel
+    public partial class pnlStoricoAllarmi : wt_panel
     {
         #region VARIABILI
         DBConnection _conn;

@@ -1,6 +1,5 @@
 using System;
 using DBLibrary.Dati;
-using BLLibrary.Strumenti;
 using System.Collections;
 using System.Data;
 

@@ -18,7 +18,6 @@ using Infragistics.Win.UltraWinToolTip;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
 using BLLibrary;
-using BLLibrary.Devices;
 using DBLibrary.Connessione;
 
 namespace AlnoTia.pnl

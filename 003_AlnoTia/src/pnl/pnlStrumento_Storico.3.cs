@@ -14,7 +14,6 @@ using System.Data.SqlClient ;
 using System.Windows.Forms;
 using System.Resources;
 
-using BaseClass.Strumenti;
 using AlnoTia.Dlg;
 
 

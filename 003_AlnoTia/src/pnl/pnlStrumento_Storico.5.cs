@@ -26,7 +26,6 @@ using Infragistics.Win.Misc;
 using TreeAppearance = Infragistics.Win.UltraWinTree.Appearance;
 using HeaderBase = Infragistics.Win.UltraWinGrid.HeaderBase;
 
-using wtprotocols.componenti;
 using DBLibrary.Dati;
 
 

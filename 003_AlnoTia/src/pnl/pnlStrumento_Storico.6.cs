@@ -657,15 +657,9 @@ namespace AlnoTia.pnl
 
     #region Delegati
     #region ElencoDati_Show
-    /// <summary>
-    /// Delegate types for the panel's callbacks: those taking a bool receive a show flag, the
-    /// others take nothing.
-    /// </summary>
-    private delegate void ElencoDati_ShowCbk(bool bShow);
     #endregion
 
     #region ElencoEventi_Show
-    private delegate void ElencoEventi_ShowCbk(bool bShow);
     #endregion
 
     #region GestisciDensitàLabel
@@ -673,15 +667,12 @@ namespace AlnoTia.pnl
     #endregion
 
     #region Grafico_DataSource
-    private delegate void Grafico_DataSourceCbk();
     #endregion
 
     #region Grafico_Show
-    private delegate void Grafico_ShowCbk(bool bShow);
     #endregion
 
     #region GrandezzeDatasource
-    private delegate void GrandezzeDatasourceCbk();
     #endregion
     #endregion
   }

@@ -11,15 +11,10 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Timers;
 using System.Data;
-using DBLibrary.Arti;
 using DBLibrary.Dati;
-using DBLibrary.Utility;
-using DBLibrary.CommandSet;
-using DBLibrary.CommandSet.Utility;
 using System.Drawing;
 using Infragistics.Win.UltraWinChart;
 using DBLibrary.Connessione;
-using DBLibrary.Logging;
 using Infragistics.UltraChart.Data.Series;
 using Infragistics.UltraChart.Shared.Styles;
 using Infragistics.Win.FormattedLinkLabel;
@@ -28,7 +23,6 @@ using System.Net.Mail;
 using Infragistics.Win;
 using Infragistics.Shared;
 using Infragistics.Win.UltraWinGrid;
-using DBLibrary.MasterTables;
 
 namespace AlnoTia.pnl
 {

@@ -5,11 +5,9 @@ using BLLibrary;
 using System.Management;
 using Microsoft.Win32;
 using System.Linq.Expressions;
-using AlnoTia.frm;
 using AlnoTia.pnl;
 using Infragistics.Win.UltraWinChart;
 using PeltaDex;
-using wt_classlibrary.SharedData;
 
 namespace AlnoTia.pnl
 {

@@ -13,7 +13,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using wtCommon;
 using System.Xml.XPath;
 using System.Globalization;
 using AlnoTia.ctrl;
