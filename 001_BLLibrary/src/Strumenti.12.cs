@@ -22,13 +22,10 @@ using System.Threading;
 using COMLibrary;
 using DBLibrary.Connessione;
 using wtProtocols;
-using wtProtocols.wt_modbus_TCPIP_Class;
+using static wtProtocols.wt_modbus_TCPIP_Class;
 using wtProtocols.Data;
-using WTCore;
 using DBLibrary.Dati;
 using wtMBLibrary;
-using wtMBLibrary.MsgBoxTypes;
-using wtMBLibrary.Structures;
 
 
 namespace BLLibrary
@@ -116,19 +113,19 @@ namespace BLLibrary
 			switch(sDT)
 			{
 				case "BIT":
-					v.TipoDati_Applicazione = Application_Type.TipoBit;
+					v.TipoDati_Applicazione = Application_Type.ap_bit;
 					break;
 				case "DEC":
-					v.TipoDati_Applicazione = Application_Type.TipoDecimale;
+					v.TipoDati_Applicazione = Application_Type.ap_decimal;
 					break;
 				case "INT":
-					v.TipoDati_Applicazione = Application_Type.TipoINT;
+					v.TipoDati_Applicazione = Application_Type.ap_int;
 					break;
 				case "STR":
-					v.TipoDati_Applicazione = Application_Type.TipoStringa;
+					v.TipoDati_Applicazione = Application_Type.ap_string;
 					break;
 				case "UINT":
-					v.TipoDati_Applicazione = Application_Type.TipoUINT;
+					v.TipoDati_Applicazione = Application_Type.ap_uint;
 					break;
 			}
             v.Registro = Convert.ToUInt16(dr["REGISTER"]);
@@ -905,7 +902,7 @@ namespace BLLibrary
                         // The dataset is cloned (data only) before its log is archived and the
                         // state table reset. If marking the node as not monitored fails, the
                         // message 0x002 is shown.
-                        _dispositivi.CloneLocalDataset(dtDispositivo.CLONE_TYPE.ONLYDATA);
+                        _dispositivi.CloneLocalDataset(dtDispositivo.CLONE_TYPE.log);
                         _dispositivi.ArchiviaLog(Guid.Empty, "M", true, true, ref sERRMSG);
 
                         _dispositivi.ResettaTabellaStati();

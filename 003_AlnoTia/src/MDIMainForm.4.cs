@@ -40,16 +40,16 @@ public partial class MDIMainForm : Form
 			Strumento strumento;
 			switch (tipoLett)
 			{
-			case Strumenti.TIPO_LETTURA.Misure:
+			case Strumenti.TIPO_LETTURA.MISURA:
 			{
 				// The tree is claimed first through LiberaAlberoStrumenti and, if that fails,
 				// through SemaforoAlberoStrumenti. The reading is stored only when one of them
 				// succeeds and the tree is in the rilascio state. If the state is anything else,
 				// GestioneAlbero still runs, but the fields keep whatever they held before.
-				bool bToExecute = LiberaAlberoStrumenti(_bRilascia: false, _bForza: false, "MON_MIS");
+				bool bToExecute = LiberaAlberoStrumenti(bVal: false, bGestore: false, "MON_MIS");
 				if (!bToExecute)
 				{
-					bToExecute = SemaforoAlberoStrumenti(_bOccupa: false, "MON_MIS");
+					bToExecute = SemaforoAlberoStrumenti(bGestore: false, "MON_MIS");
 				}
 				if (bToExecute && _statoAlbero == StatoAlbero.rilascio)
 				{
@@ -60,13 +60,13 @@ public partial class MDIMainForm : Form
 				}
 				if (bToExecute)
 				{
-					GestioneAlbero(bForza: true, "MON_MIS");
+					GestioneAlbero(alberoOccupato: true, "MON_MIS");
 				}
 				break;
 			}
 			// Merges digital input states into strumento.Stati_in, keyed by the variable ID. Rows
 			// with a null VALORE, and rows that belong to a different device, are skipped.
-			case Strumenti.TIPO_LETTURA.Input:
+			case Strumenti.TIPO_LETTURA.STATO_INPUT:
 				try
 				{
 					// A reading for an instrument that is not in _strumenti is dropped. The break
@@ -141,12 +141,12 @@ public partial class MDIMainForm : Form
 				}
 				catch (Exception ex)
 				{
-					STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, _bPopup: false);
+					STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, bShow: false);
 				}
 				break;
 			// Same merge as the input branch, but into Stati_out, and _pnlTPC is notified with the
 			// tag "O".
-			case Strumenti.TIPO_LETTURA.Output:
+			case Strumenti.TIPO_LETTURA.STATO_OUTPUT:
 				try
 				{
 					if (!_strumenti.Contains(IDStr))
@@ -202,12 +202,12 @@ public partial class MDIMainForm : Form
 				}
 				catch (Exception ex)
 				{
-					STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, _bPopup: false);
+					STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, bShow: false);
 				}
 				break;
 			// Merges parameter values into strumento.Parameters, which is keyed by the variable
 			// ID. Unlike input and output states, Valore here keeps the numeric reading.
-			case Strumenti.TIPO_LETTURA.Parametri:
+			case Strumenti.TIPO_LETTURA.PARAMETRI:
 				try
 				{
 					if (!_strumenti.Contains(IDStr))
@@ -268,17 +268,17 @@ public partial class MDIMainForm : Form
 				}
 				catch (Exception ex)
 				{
-					STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, _bPopup: false);
+					STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, bShow: false);
 				}
 				break;
-			case Strumenti.TIPO_LETTURA.Allarmi:
+			case Strumenti.TIPO_LETTURA.ALLARME:
 			{
 				// Alarm readings use the same claim-and-store sequence as measurements, under the
 				// tag "MON_ALARMS".
-				bool bToExecute = LiberaAlberoStrumenti(_bRilascia: false, _bForza: false, "MON_ALARMS");
+				bool bToExecute = LiberaAlberoStrumenti(bVal: false, bGestore: false, "MON_ALARMS");
 				if (!bToExecute)
 				{
-					bToExecute = SemaforoAlberoStrumenti(_bOccupa: false, "MON_ALARMS");
+					bToExecute = SemaforoAlberoStrumenti(bGestore: false, "MON_ALARMS");
 				}
 				if (bToExecute && _statoAlbero == StatoAlbero.rilascio)
 				{
@@ -289,13 +289,13 @@ public partial class MDIMainForm : Form
 				}
 				if (bToExecute)
 				{
-					GestioneAlbero(bForza: true, "MON_ALARMS");
+					GestioneAlbero(alberoOccupato: true, "MON_ALARMS");
 				}
 				break;
 			}
 			// TPC readings bypass the tree claim. They always overwrite _dvMon and _lettMon, set
 			// aggiornaMon and call GestioneAlbero without forcing. _IdStrMon is left as it was.
-			case Strumenti.TIPO_LETTURA.TPC_MON:
+			case Strumenti.TIPO_LETTURA.TERMINE:
 				_dvMon = dtLett;
 				_lettMon = tipoLett;
 				_statoAlbero = StatoAlbero.aggiornaMon;
@@ -303,15 +303,15 @@ public partial class MDIMainForm : Form
 				break;
 			// Link and mode error states share one path. _IdStrMon is not updated here, so it
 			// keeps the last instrument that was stored.
-			case Strumenti.TIPO_LETTURA.STR_NOLINK:
-			case Strumenti.TIPO_LETTURA.STR_SDCARDCONN:
-			case Strumenti.TIPO_LETTURA.STR_ERRORMODE:
-			case Strumenti.TIPO_LETTURA.STR_ERRORRANGEMODE:
+			case Strumenti.TIPO_LETTURA.STATO_NOLINK:
+			case Strumenti.TIPO_LETTURA.ERR_PORTA_SERIALE:
+			case Strumenti.TIPO_LETTURA.ERROR_MODE:
+			case Strumenti.TIPO_LETTURA.ERROR_RANGEMODE:
 			{
-				bool bToExecute = LiberaAlberoStrumenti(_bRilascia: false, _bForza: false, "MON_NOLINK");
+				bool bToExecute = LiberaAlberoStrumenti(bVal: false, bGestore: false, "MON_NOLINK");
 				if (!bToExecute)
 				{
-					bToExecute = SemaforoAlberoStrumenti(_bOccupa: false, "MON_NOLINK");
+					bToExecute = SemaforoAlberoStrumenti(bGestore: false, "MON_NOLINK");
 				}
 				if (bToExecute && _statoAlbero == StatoAlbero.rilascio)
 				{
@@ -321,7 +321,7 @@ public partial class MDIMainForm : Form
 				}
 				if (bToExecute)
 				{
-					GestioneAlbero(bForza: true, "MON_NOLINK");
+					GestioneAlbero(alberoOccupato: true, "MON_NOLINK");
 				}
 				int _pPos = -1;
 				// When the instrument that lost its link or entered an error mode is the one on
@@ -334,7 +334,7 @@ public partial class MDIMainForm : Form
 			}
 			// Merges the setup details into strumento.Dettagli, a DataTable searched by its ID
 			// primary key. Rows.Find throws if the table has no primary key.
-			case Strumenti.TIPO_LETTURA.Setup:
+			case Strumenti.TIPO_LETTURA.TUTTO:
 				try
 				{
 					if (IDStr == Guid.Empty || !_strumenti.Contains(IDStr))
@@ -409,7 +409,7 @@ public partial class MDIMainForm : Form
 				}
 				catch (Exception ex)
 				{
-					STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, _bPopup: false);
+					STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, bShow: false);
 				}
 				break;
 			}
@@ -420,7 +420,7 @@ public partial class MDIMainForm : Form
 		}
 		catch (Exception ex)
 		{
-			STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, _bPopup: false);
+			STR_OnShowMessage("STR_OnMonitoraggio: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, bShow: false);
 		}
 	}
 
@@ -452,7 +452,7 @@ public partial class MDIMainForm : Form
 		}
 		catch (Exception ex)
 		{
-			STR_OnShowMessage("STR_OnAddFormula: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, _bPopup: true);
+			STR_OnShowMessage("STR_OnAddFormula: " + ex.Message + " " + ex.StackTrace + " " + ex.InnerException, bShow: true);
 		}
 	}
 
@@ -583,12 +583,12 @@ public partial class MDIMainForm : Form
 			string sText = ((!bStrOnMonitoraggio) ? resourceMan.getString("pnlStorico_FM", "Fine Monitoraggio") : resourceMan.getString("pnlStorico_IM", "Inizio Monitoraggio"));
 			if (NODO_OnSendMail(sNomeNodo, sText))
 			{
-				new DBLibrary.Dati.dtDispositivo(_sConn).CambiaStatoInvioMail(idNodo, bStrOnMonitoraggio, bInvioMail: true);
+				new DBLibrary.Dati.dtDispositivo(_sConn).CambiaStatoInvioMail(idNodo, bStrOnMonitoraggio, bMail: true);
 			}
 		}
 		catch (Exception ex)
 		{
-			STR_OnShowMessage("Monitoraggio_mail: " + ex.Message, _bPopup: false);
+			STR_OnShowMessage("Monitoraggio_mail: " + ex.Message, bShow: false);
 		}
 	}
 
@@ -606,7 +606,7 @@ public partial class MDIMainForm : Form
 			bool bSent = _mail.SendMail(string.Empty, sNomeNodo, sText, sBody, DateTime.Now.ToString(), _nomeAzienda, ref sErrMsg);
 			if (!bSent && sErrMsg.Length > 0)
 			{
-				STR_OnShowMessage(sErrMsg, _bPopup: true);
+				STR_OnShowMessage(sErrMsg, bShow: true);
 			}
 			return bSent;
 		}
@@ -655,7 +655,7 @@ public partial class MDIMainForm : Form
 			bool bSent = _mail.SendMail(strumento.Nodo + Path.DirectorySeparatorChar + strumento.Porta + Path.DirectorySeparatorChar + strumento.Indirizzo, strumento.Descri, sDettFirstAlarms, sDettAllAlarms, bWithAlarms, DateTime.Now.ToString(), _nomeAzienda, ref sErrMsg);
 			if (!bSent && sErrMsg.Length > 0)
 			{
-				STR_OnShowMessage(sErrMsg, _bPopup: true);
+				STR_OnShowMessage(sErrMsg, bShow: true);
 			}
 			return bSent;
 		}
@@ -753,7 +753,7 @@ public partial class MDIMainForm : Form
 		}
 		catch (Exception ex)
 		{
-			STR_OnShowMessage("GetDescriAlarms: " + ex.Message + " - " + ex.Source + " - " + ex.StackTrace + " " + ex.InnerException, _bPopup: false);
+			STR_OnShowMessage("GetDescriAlarms: " + ex.Message + " - " + ex.Source + " - " + ex.StackTrace + " " + ex.InnerException, bShow: false);
 		}
 		return sDettAllAlarms != string.Empty;
 	}
@@ -795,11 +795,11 @@ public partial class MDIMainForm : Form
 		try
 		{
 			_str.RiavviaMonitoraggio();
-			STR_OnShowMessage("STR_OnMonitoringRefreshRequired: Restart on " + DateTime.Today.ToShortDateString() + " - " + DateTime.Now.ToLongTimeString(), _bPopup: false);
+			STR_OnShowMessage("STR_OnMonitoringRefreshRequired: Restart on " + DateTime.Today.ToShortDateString() + " - " + DateTime.Now.ToLongTimeString(), bShow: false);
 		}
 		catch (Exception ex)
 		{
-			STR_OnShowMessage("STR_OnMonitoringRefreshRequired: " + ex.Message + " - " + ex.Source + " - " + ex.StackTrace + " " + ex.InnerException, _bPopup: false);
+			STR_OnShowMessage("STR_OnMonitoringRefreshRequired: " + ex.Message + " - " + ex.Source + " - " + ex.StackTrace + " " + ex.InnerException, bShow: false);
 		}
 	}
 
@@ -835,7 +835,7 @@ public partial class MDIMainForm : Form
 				strumento.Allarmi.Clear();
 				strumento.treeNode.Nodes.Clear();
 				strumento.Misure.Clear();
-				RefreshIconeAlbero(strumento.treeNode, 5, usePressed: false, selected: false, forceGreen: false, onlyIfRed: true);
+				RefreshIconeAlbero(strumento.treeNode, 5, bMisura: false, bAttivo: false, bAlarm: false, bInMonitoraggio: true);
 			}
 			strumento.ISAbilitato = false;
 			_strumenti[IDStr] = strumento;
@@ -865,7 +865,7 @@ public partial class MDIMainForm : Form
 	{
 		if (_str.IDTWMA_Allarme != Guid.Empty)
 		{
-			_str.InviaAllarmeTWMA(_bAttiva: true, _bCheck: true, bForced);
+			_str.InviaAllarmeTWMA(bAttiva: true, bThread: true, bForced);
 		}
 	}
 
@@ -873,7 +873,7 @@ public partial class MDIMainForm : Form
 	{
 		if (_str.IDTWMA_Allarme != Guid.Empty)
 		{
-			_str.InviaAllarmeTWMA(_bAttiva: false, _bCheck: true, bForced);
+			_str.InviaAllarmeTWMA(bAttiva: false, bThread: true, bForced);
 		}
 	}
 
