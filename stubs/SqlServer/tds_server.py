@@ -841,7 +841,7 @@ class Session:
         """Returns a list of (tokens, rowcount) for one T-SQL statement."""
         if TRACE:
             log("T-SQL: " + stmt.strip())
-        special = translate.special(stmt, self)
+        special = translate.special(stmt, self, params)
         if special is not None:
             return special
         sql, hints = translate.translate(stmt, ptypes)

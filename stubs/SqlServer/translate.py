@@ -860,16 +860,23 @@ def sql_literal(v):
 # ------------------------------------------------------------------------------ special statements
 
 
-def strings(stmt):
-    return [t.t[1:-1].replace("''", "'") if t.t[0] == "'" else t.t[2:-1].replace("''", "'")
-            for t in tokenize(stmt) if t.k == "str"]
+def strings(stmt, params=None):
+    """The string literals and @parameter values of a statement, in order (named-argument names skipped)."""
+    toks = sig(tokenize(stmt))
+    out = []
+    for k, t in enumerate(toks):
+        if t.k == "str":
+            out.append(t.t[1:-1].replace("''", "'") if t.t[0] == "'" else t.t[2:-1].replace("''", "'"))
+        elif t.k == "var" and not t.t.startswith("@@") and not (k + 1 < len(toks) and toks[k + 1].t == "="):
+            out.append(str((params or {}).get(t.t.lower(), "")))
+    return out
 
 
 def host_path(p):
     return p.replace("\\", "/")
 
 
-def special(stmt, sess):
+def special(stmt, sess, params=None):
     """Statements the stand-in runs itself; None for the ones to translate."""
     s = sig(tokenize(stmt))
     u = [t.u for t in s]
@@ -908,8 +915,9 @@ def special(stmt, sess):
             db.run("REINDEX %s" % table.strip("[]") if table.strip("[]").upper() != "DBO" else "REINDEX")
         return [(b"", None)]
     if u[0] in ("EXEC", "EXECUTE") and len(u) > 1 or u[0].startswith("SP_"):
-        proc = (s[1].t if u[0] in ("EXEC", "EXECUTE") else s[0].t).strip("[]").lower().split(".")[-1]
-        args = strings(stmt)
+        names_ = [t.t.strip("[]").lower() for t in s[(1 if u[0] in ("EXEC", "EXECUTE") else 0):] if t.k in ("word", "br")]
+        proc = next((n for n in names_ if n.startswith("sp_")), names_[0] if names_ else "")
+        args = strings(stmt, params)
         if proc == "sp_rename":
             old, new = args[0], args[1]
             if "." in old:
@@ -930,7 +938,8 @@ def special(stmt, sess):
         raise SqlError("Could not find stored procedure '%s'." % proc, 2812)
     if u[:2] == ["CREATE", "DATABASE"]:
         name = s[2].t.strip("[]")
-        files = [host_path(x) for x in re.findall(r"(?i)FILENAME\s*=\s*N?'((?:[^']|'')*)'", stmt)]
+        files = [host_path(x.replace("''", "'")) for x in re.findall(r"(?i)FILENAME\s*=\s*N?'((?:[^']|'')*)'", stmt)] + \
+            [host_path(str((params or {}).get(x.lower(), ""))) for x in re.findall(r"(?i)FILENAME\s*=\s*(@\w+)", stmt)]
         path = files[0] if files else os.path.join(os.path.dirname(SERVER.path), name + ".mdf")
         attach(name, path, create="ATTACH" not in u)
         return [(b"", None)]
@@ -943,32 +952,42 @@ def special(stmt, sess):
     if u[:2] == ["BACKUP", "DATABASE"] or u[:2] == ["BACKUP", "LOG"]:
         if u[1] == "LOG":
             return [(b"", None)]
-        path = host_path(strings(stmt)[0])
-        name = s[2].t.strip("[]")
-        schema = "main" if name.upper() == "ALNOTIA" else name
-        if os.path.exists(path):
-            os.remove(path)
-        db.run("VACUUM %s INTO '%s'" % (schema, path.replace("'", "''")))
+        path = host_path(strings(stmt, params)[0])
+        from tds_server import Database
+        src = Database(database_file(s[2].t.strip("[]")))
+        try:
+            if os.path.exists(path):
+                os.remove(path)
+            src.run("VACUUM INTO '%s'" % path.replace("'", "''"))
+        finally:
+            src.close()
         return [(b"", None)]
     if u[:2] == ["RESTORE", "DATABASE"]:
-        path = host_path(strings(stmt)[0])
-        name = s[2].t.strip("[]")
+        path = host_path(strings(stmt, params)[0])
+        from tds_server import SqlError, Database, copy_database
         if not os.path.exists(path):
-            from tds_server import SqlError
             raise SqlError("Cannot open backup device '%s'. Operating system error 2." % path, 3201)
-        if name.upper() == "ALNOTIA":
-            from tds_server import copy_database
-            copy_database(path, db)
-        else:
-            target = SERVER.attached.get(name) or os.path.join(os.path.dirname(SERVER.path), name + ".mdf")
-            detach(name)
-            shutil.copyfile(path, target)
-            attach(name, target, create=False)
+        dst = Database(database_file(s[2].t.strip("[]")))
+        try:
+            copy_database(path, dst)
+        finally:
+            dst.close()
         return [(b"", None)]
     if u[0] == "IF" or u[0] == "DECLARE" or u[0] == "PRINT":
         return [(b"", None)] if u[0] == "PRINT" else None
     cat = catalog(stmt, u, sess)
     return cat
+
+
+def database_file(name):
+    """The SQLite file of database name: ALNOTIA's, an attached one's, or a new one beside ALNOTIA's."""
+    if name.upper() in ("ALNOTIA", "MASTER"):
+        return SERVER.path
+    with SERVER.lock:
+        for k, p in SERVER.attached.items():
+            if k.lower() == name.lower():
+                return p
+    return os.path.join(os.path.dirname(SERVER.path), name + ".mdf")
 
 
 def attach(name, path, create):
