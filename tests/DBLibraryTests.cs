@@ -19,6 +19,16 @@ namespace AlnoTia.Tests
 
         static DBConnection Conn() { return new DBConnection(Standins.SqlConn); }
 
+        /// <summary>The seed node's measures loaded as the monitoring loads them.</summary>
+        static dtDispositivo SeedNodeMonitoring()
+        {
+            dtDispositivo d = new dtDispositivo(Standins.SqlConn);
+            d.IDNodo = SeedNode;
+            d.Lingua = "EN";
+            Assert.Equal(0, d.DaiMonitoraggi());
+            return d;
+        }
+
         [Fact]
         public void AdminLogsInWithEmptyPasswordAndGetsRights()
         {
@@ -151,10 +161,7 @@ namespace AlnoTia.Tests
         public void ReadingIsLoggedAndReadAsHistory()
         {
             DateTime t0 = DateTime.Now.AddSeconds(-1);
-            dtDispositivo d = new dtDispositivo(Standins.SqlConn);
-            d.IDNodo = SeedNode;
-            d.Lingua = "EN";
-            Assert.Equal(0, d.DaiMonitoraggi());
+            dtDispositivo d = SeedNodeMonitoring();
             float val = 321f;
             string msg = string.Empty;
             bool changed = false;
@@ -169,10 +176,7 @@ namespace AlnoTia.Tests
         [Fact]
         public void ReadingAboveTheUpperLimitIsReported()
         {
-            dtDispositivo d = new dtDispositivo(Standins.SqlConn);
-            d.IDNodo = SeedNode;
-            d.Lingua = "EN";
-            Assert.Equal(0, d.DaiMonitoraggi());
+            dtDispositivo d = SeedNodeMonitoring();
             float val = 701f;
             string msg = string.Empty;
             bool changed = false;
