@@ -254,7 +254,7 @@ namespace DBLibrary.Dati
         /// <param name="sServerName">Nome del server</param>
         /// <param name="sConnString">Ritorno della stringa di connessione</param>
         /// <returns>true all'OK</returns>
-        public static bool CreateDBSQL(string sSourceFile, string sDBPath, string sDBName, string sServerName, string sUsr, string sPwd, out string sConnString, out string sMSGErr)
+        public static bool CreateDBSQL(string sSourceFile, string sDBPath, string sDBName, string sServerName, string sUsr, string sPwd, ref string sConnString, ref string sMSGErr)
         {
             bool bRet = false;
             sConnString = sMSGErr = string.Empty;
@@ -294,7 +294,7 @@ namespace DBLibrary.Dati
                 // DeleteDBSQL clears sMSGErr just before detaching. A false result with an empty
                 // message therefore only means no detach happened, and creation continues. A
                 // message means a connection failure, which stops the method here.
-                if (!DeleteDBSQL(sDBName, sServerName, sUsr, sPwd, out sMSGErr))
+                if (!DeleteDBSQL(sDBName, sServerName, sUsr, sPwd, ref sMSGErr))
                     if (sMSGErr != string.Empty) return false;
 
                 try
@@ -437,7 +437,7 @@ namespace DBLibrary.Dati
         /// <param name="sSourceFile">file da cui copiare il template</param>
         /// <param name="sConnString">Ritorno della stringa di connessione</param>
         /// <returns>true all'OK</returns>
-        public static bool CreateDBACCESS(string sDBPath, string sDBName, string sSourceFile, out string sConnString, out string sMSGErr)
+        public static bool CreateDBACCESS(string sDBPath, string sDBName, string sSourceFile, ref string sConnString, ref string sMSGErr)
         {
             bool bRet = false;
             sConnString = sMSGErr = string.Empty;
@@ -515,7 +515,7 @@ namespace DBLibrary.Dati
         /// <param name="sDBName">Nome del database</param>
         /// <param name="sServerName">Nome del server</param>
         /// <returns>true all'OK</returns>
-        public static bool DeleteDBSQL(string sDBName, string sServerName, string sUsr, string sPwd, out string sMSGErr)
+        public static bool DeleteDBSQL(string sDBName, string sServerName, string sUsr, string sPwd, ref string sMSGErr)
         {
             bool bRet = false;
             sMSGErr = string.Empty;

@@ -15,7 +15,7 @@ using System.Data.SqlClient;
 using System.Threading;
 
 using DBLibrary.Connessione;
-using static Utilities;
+using static DBLibrary.Dati.Utilities;
 
 namespace DBLibrary.Dati
 {
