@@ -60,8 +60,9 @@ namespace Infragistics.Win.Misc
         Appearance _appearance;
         public UltraLabel() { AutoSize = false; }
         public Appearance Appearance { get => _appearance; set => _appearance = Look.Watch(this, value, () => ImageList); }
-        // the image list may come after the appearance naming an image in it
-        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); Look.Apply(this, _appearance, ImageList); }
+        // the list the appearance's image index points into (kept here: the base control's own list would draw by its ImageIndex)
+        ImageList _images;
+        public new ImageList ImageList { get => _images; set { _images = value; Look.Apply(this, _appearance, value); } }
         public Appearance HotTrackAppearance { get; set; }
         public Color BackColorInternal { get => BackColor; set => BackColor = value; }
         public Size ImageSize { get; set; }
@@ -80,8 +81,9 @@ namespace Infragistics.Win.Misc
         void ISupportInitialize.EndInit() { }
         Appearance _appearance;
         public Appearance Appearance { get => _appearance; set => _appearance = Look.Watch(this, value, () => ImageList); }
-        // the image list may come after the appearance naming an image in it
-        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); Look.Apply(this, _appearance, ImageList); }
+        // the list the appearance's image index points into (kept here: the base control's own list would draw by its ImageIndex)
+        ImageList _images;
+        public new ImageList ImageList { get => _images; set { _images = value; Look.Apply(this, _appearance, value); } }
         public Appearance HotTrackAppearance { get; set; }
         public Appearance PressedAppearance { get; set; }
         public Color BackColorInternal { get => BackColor; set => BackColor = value; }
@@ -242,8 +244,20 @@ namespace Infragistics.Win.UltraWinEditors
         // the mask the value is edited with ("dd/mm/yyyy hh:mm", ...): shown as a custom format
         public string MaskInput
         {
-            get => CustomFormat;
-            set { CustomFormat = value?.Replace("mm/", "MM/").Replace("/mm", "/MM").Replace("hh", "HH").Replace("{date}", "d").Replace("{time}", "t"); Format = DateTimePickerFormat.Custom; }
+            get => _mask;
+            set { _mask = value; CustomFormat = ToFormat(value); Format = DateTimePickerFormat.Custom; }
+        }
+        string _mask;
+        // mask to format: "{LOC}" dropped, mm is the month in the date part and minutes after hh, hh is 24-hour without tt
+        static string ToFormat(string mask)
+        {
+            if (mask == null) return null;
+            string m = mask.Replace("{LOC}", "");
+            int sp = m.IndexOf(' ');
+            string date = m.Contains("/") ? (sp < 0 ? m : m.Substring(0, sp)) : "", time = m.Substring(date.Length);
+            date = date.Replace("mm", "MM");
+            if (!time.Contains("tt")) time = time.Replace("hh", "HH");
+            return date + time;
         }
         public new object Value
         {
