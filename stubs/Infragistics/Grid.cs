@@ -313,7 +313,8 @@ namespace Infragistics.Win.UltraWinGrid
         public ColumnAutoSizeMode AutoSizeMode { get; set; }
         public ButtonDisplayStyle ButtonDisplayStyle { get; set; }
         public Appearance CellAppearance { get; set; }
-        public Activation CellActivation { get; set; }
+        Activation _cellActivation;
+        public Activation CellActivation { get => _cellActivation; set { _cellActivation = value; Show(); } }
         public EmbeddableEditorBase Editor { get; set; }
         public string Format { get; set; }
         public string MaskInput { get; set; }
@@ -430,7 +431,9 @@ namespace Infragistics.Win.UltraWinGrid
         public CellsCollection Cells { get; }
         public Appearance Appearance { get; set; } = new Appearance();
         public Appearance RowSelectorAppearance { get; set; } = new Appearance();
-        public Activation Activation { get; set; }
+        Activation _activation;
+        // a row that may not be edited is read-only in the view
+        public Activation Activation { get => _activation; set { _activation = value; Grid?.ShowRowActivation(this); } }
         public bool Hidden { get; set; }
         public bool Selected { get; set; }
         bool _expanded;
@@ -852,6 +855,12 @@ namespace Infragistics.Win.UltraWinGrid
 
         internal void CancelCellEdit() { if (IsCurrentCellInEditMode) base.CancelEdit(); }
 
+        internal void ShowRowActivation(UltraGridRow r)
+        {
+            int i = ViewIndexOf(r);
+            if (i >= 0) base.Rows[i].ReadOnly = r.Activation == Activation.NoEdit || r.Activation == Activation.Disabled;
+        }
+
         internal CellUIElement CellElement(UltraGridCell cell)
         {
             DataGridViewCell c = ViewCell(cell);
@@ -924,6 +933,7 @@ namespace Infragistics.Win.UltraWinGrid
                 vc = cb;
             }
             vc.Visible = !c.Hidden;
+            if (c.CellActivation == Activation.NoEdit || c.CellActivation == Activation.Disabled) vc.ReadOnly = true;
             vc.HeaderText = c.Header.Caption;
             if (c.Width > 0) vc.Width = c.Width;
             if (c.Format != null) vc.DefaultCellStyle.Format = c.Format;
@@ -1021,7 +1031,10 @@ namespace Infragistics.Win.UltraWinGrid
             if (_binding) return;
             ShowLayout();
             foreach (UltraGridRow r in new List<UltraGridRow>(_rows.Values))
+            {
+                if (r.Activation != Activation.AllowEdit) ShowRowActivation(r);
                 foreach (UltraGridCell c in new List<UltraGridCell>(r.Cells.Made)) if (c.HasOwnEditor) ShowCellEditor(c);
+            }
         }
 
         protected override void OnCurrentCellChanged(EventArgs e)
