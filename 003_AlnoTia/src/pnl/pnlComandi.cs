@@ -962,18 +962,18 @@ namespace AlnoTia.pnl {
                 case Costanti.STATO_INVIO.ATTENDI_RISORSE:
                     lblAvanzamentoComando.Text = MDIMainForm.resourceMan.getString("wt_pnlComandi_AttendiRisorse", "Attendi Risorse");
                     break;
-                case Costanti.STATO_INVIO.COMANDO:
+                case Costanti.STATO_INVIO.INVIO_COMANDO:
                     lblAvanzamentoComando.Text = MDIMainForm.resourceMan.getString("wt_pnlComandi_InvioComando", "Invio comando");
                     break;
                 case Costanti.STATO_INVIO.ATTENDI_RISPOSTA:
                     lblAvanzamentoComando.Text = MDIMainForm.resourceMan.getString("wt_pnlComandi_AttendiRisposta", "Attendi risposta");
                     break;
-                case Costanti.STATO_INVIO.FALLITO:
+                case Costanti.STATO_INVIO.REINVIO_COMANDO:
                     // A failed attempt only changes the text. The panel stays open while the send
                     // is retried.
                     lblAvanzamentoComando.Text = MDIMainForm.resourceMan.getString("wt_pnlComandi_ReinviaComando", "Reinvio comando");
                     break;
-                case Costanti.STATO_INVIO.COMPLETOK:
+                case Costanti.STATO_INVIO.ADC_STATE_COMMAND_DONE:
                     lblAvanzamentoComando.Text = MDIMainForm.resourceMan.getString("wt_pnlComandi_ChiudiPositivamente", "Comando inviato correttamente");
                     pictSend.Visible = false;
                     pictOK.Visible = true;
@@ -981,7 +981,7 @@ namespace AlnoTia.pnl {
                     // On success the panel closes by itself after the 3000 ms timer tick.
                     tmrCloseCmd.Enabled = true;
                     break;
-                case Costanti.STATO_INVIO.COMPLETOKO:
+                case Costanti.STATO_INVIO.ADC_STATE_COMMAND_ERROR:
                     lblAvanzamentoComando.Text = MDIMainForm.resourceMan.getString("wt_pnlComandi_ChiudiNegativamente", "Comando non inviato");
                     pictSend.Visible = false;
                     pictOK.Visible = false;

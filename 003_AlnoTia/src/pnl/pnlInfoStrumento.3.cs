@@ -283,13 +283,13 @@ namespace AlnoTia.pnl
                             if (drDInd["FORM_MAX"] != DBNull.Value)
                             {
                                 string sValFormulaMax = drDInd["FORM_MAX"].ToString();
-                                drDInd["FORM_MAX"] = Utilities.TraduciFormula(sValFormulaMax, dtTabRel);
+                                drDInd["FORM_MAX"] = TraduciFormula1(sValFormulaMax, dtTabRel);
                             }
 
                             if (drDInd["FORM_MIN"] != DBNull.Value)
                             {
                                 string sValFormulaMin = drDInd["FORM_MIN"].ToString();
-                                drDInd["FORM_MIN"] = Utilities.TraduciFormula(sValFormulaMin, dtTabRel);
+                                drDInd["FORM_MIN"] = TraduciFormula1(sValFormulaMin, dtTabRel);
                             }
                         }
                     }

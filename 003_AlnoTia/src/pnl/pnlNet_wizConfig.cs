@@ -1315,8 +1315,8 @@ namespace AlnoTia.pnl
                                 string.Format(MDIMainForm.resourceMan.getString("pnlNet_wizConfig_Progress", "..."), 1.ToString(), sPorta, i.ToString()));
                             var strModello = string.Empty;
                             // True when something answered at address i; tippoApp, relSW and
-                            // strModello come back through the ref parameters.
-                            if (_autoric.InviaAutoriconoscimento(i, ref tippoApp, ref relSW, ref strModello))
+                            // strModello come back through the out and ref parameters.
+                            if (_autoric.InviaAutoriconoscimento(i, out tippoApp, out relSW, ref strModello))
                             {
 
                                 var bInsert = true;

@@ -307,10 +307,10 @@ namespace AlnoTia.pnl
 
                 // Baud rate, parity, data bits and stop bits come from the Modbus library, so the
                 // choices follow its supported settings.
-                grdElencoBaudRate.DataSource = wt_modbus.GetBaudRates();
-                grdElencoParity.DataSource = wt_modbus.GetParity();
-                grdElencoDataBit.DataSource = wt_modbus.GetDataBits();
-                grdElencoBitStop.DataSource = wt_modbus.GetStopBits();
+                grdElencoBaudRate.DataSource = wtProtocols.wt_modbus_RTU_Serial_Synchro.GetBaudRates();
+                grdElencoParity.DataSource = wtProtocols.wt_modbus_RTU_Serial_Synchro.GetParity();
+                grdElencoDataBit.DataSource = wtProtocols.wt_modbus_RTU_Serial_Synchro.GetDataBits();
+                grdElencoBitStop.DataSource = wtProtocols.wt_modbus_RTU_Serial_Synchro.GetStopBits();
 
                 // Styling comes after the data sources are set because LayoutCombo addresses
                 // Bands[0], which reflects the columns of the bound source.

@@ -153,6 +153,14 @@ namespace AlnoTia.pnl
         private AlnoTia.Dlg.dlgInfoWorking _dlgInfo = new AlnoTia.Dlg.dlgInfoWorking();
 
         private int _iStep = 1;
+        /// <summary>
+        /// Passo di partenza passato a SettaPanel da pnlSDCard_Strumento, che imposta StepInit a 0:
+        /// il wizard parte dal passo 0.
+        /// </summary>
+        public static class TipoProgress
+        {
+            public const int ValueTime = 0;
+        }
         private int _endStep = (int)2;
         private int _initStep = (int)1;
 

@@ -194,7 +194,7 @@ namespace AlnoTia.pnl
                     e.Layout.Bands[1].Columns["ST_COLOR"].Editor     = editorObject;
                     e.Layout.Bands[1].Columns["ST_COLOR"].Style      = Infragistics.Win.UltraWinGrid.ColumnStyle.Editor;
                     e.Layout.Bands[1].Columns["ST_COLOR"].Width      = 80;
-                    e.Layout.Bands[1].Columns["ST_COLOR"].ButtonDisplayStyle = ButtonDisplayStyle .Always ;
+                    e.Layout.Bands[1].Columns["ST_COLOR"].ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle .Always ;
                     e.Layout.Bands[1].Columns["ST_COLOR"].MaskDisplayMode = Infragistics.Win.UltraWinMaskedEdit.MaskMode.IncludeBoth;
                     e.Layout.Bands[1].Columns["ST_COLOR"].MaskDataMode    = Infragistics.Win.UltraWinMaskedEdit.MaskMode.IncludeLiterals;
                 }

@@ -10,9 +10,7 @@ using Infragistics.Win.UltraWinChart;
 using Infragistics.Win.UltraWinToolTip;
 
 using DBLibrary.Dati;
-using DBLibrary.Dati.Costanti;
 
-using DBLibrary.Utilities;
 
 using AlnoTia.Utilities;
 using PeltaDex;
@@ -2216,9 +2214,9 @@ namespace AlnoTia.pnl
 					// default history variable unless a measure on display 1 replaces it below.
 					// Hashtable enumeration order is not defined, so "first" is arbitrary.
 					wt_lblMis1.Visible = wt_lblUdM1.Visible = wt_descri1.Visible = wt_Display1.Visible = false;
-					IDictionaryEnumerator myEnum = value.Stati_out.GetEnumerator();
-					if (myEnum.MoveNext())
-						idVarDefault = ((MDIMainForm.Stato)myEnum.Value).idVar;
+					IDictionaryEnumerator myEnumOut = value.Stati_out.GetEnumerator();
+					if (myEnumOut.MoveNext())
+						idVarDefault = ((MDIMainForm.Stato)myEnumOut.Value).idVar;
 				}
 				else
 				{
@@ -2308,7 +2306,7 @@ namespace AlnoTia.pnl
 						// culture.
 						c_mis.mis.Text	= ((MDIMainForm.Misura)myEnum.Value).Decimali == 0 ? ((MDIMainForm.Misura)myEnum.Value).Valore.ToString("#0") : ((MDIMainForm.Misura)myEnum.Value).Valore.ToString("#0.0");
 				
-						UltraToolTipInfo toolTipInfo = new UltraToolTipInfo();
+						toolTipInfo = new UltraToolTipInfo();
 						toolTipInfo.ToolTipText= c_mis.descri.Text;
 						toolTipPanel.SetUltraToolTip(c_mis.descri, toolTipInfo);
 						if (c_mis.pnl != null)
@@ -2332,7 +2330,7 @@ namespace AlnoTia.pnl
 						c_mis.udm.Text	= ((MDIMainForm.Parametro)myEnum.Value).UdM.Trim();
 						c_mis.mis.Text	= ((MDIMainForm.Parametro)myEnum.Value).Decimali == 0 ? ((MDIMainForm.Parametro)myEnum.Value).Valore.ToString("#0") : ((MDIMainForm.Parametro)myEnum.Value).Valore.ToString("#0.0");
 				
-						UltraToolTipInfo toolTipInfo = new UltraToolTipInfo();
+						toolTipInfo = new UltraToolTipInfo();
 						toolTipInfo.ToolTipText= c_mis.descri.Text;
 						toolTipPanel.SetUltraToolTip(c_mis.descri, toolTipInfo);
 						if (c_mis.pnl != null)

@@ -1,5 +1,6 @@
 using System;
 using DBLibrary.Dati;
+using static BLLibrary.Strumenti;
 using System.Collections;
 using System.Data;
 
@@ -638,7 +639,7 @@ namespace AlnoTia.pnl
 					break;
 				case Costanti.STATO_INVIO.REINVIO_COMANDO:
 					lblAvanzamentoComando.Text = MDIMainForm.resourceMan.getString("wt_pnlComandi_ReinviaComando", "Reinvio comando"); break;
-				case Costanti.STATO_INVIO.CHIUDI_POSITIVAMENTE:
+				case Costanti.STATO_INVIO.ADC_STATE_COMMAND_DONE:
 					lblAvanzamentoComando.Text = MDIMainForm.resourceMan.getString("wt_pnlComandi_ChiudiPositivamente", "Comando inviato correttamente");
 					pictSend.Visible = false;
 					pictOK.Visible = true;
@@ -646,7 +647,7 @@ namespace AlnoTia.pnl
 					// On success the panel closes by itself after the 3000 ms timer interval.
 					tmrCloseCmd.Enabled = true;
 					break;
-				case Costanti.STATO_INVIO.CHIUDI_NEGATIVAMENTE:
+				case Costanti.STATO_INVIO.ADC_STATE_COMMAND_ERROR:
 					lblAvanzamentoComando.Text = MDIMainForm.resourceMan.getString("wt_pnlComandi_ChiudiNegativamente", "Comando non inviato");
 					pictSend.Visible = false;
 					pictOK.Visible = false;

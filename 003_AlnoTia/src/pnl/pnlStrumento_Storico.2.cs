@@ -362,7 +362,7 @@ namespace AlnoTia.pnl
                 EmbeddableEditorBase objEditor = null;
                 if (index >= 0) { objEditor = (EmbeddableEditorBase)objVL.ValueListItems[index].Tag; }
                 e.Layout.Bands[0].Columns["ST_COLOR"].Editor            = objEditor;
-                e.Layout.Bands[0].Columns["ST_COLOR"].Style             = ColumnStyle.DropDownList;
+                e.Layout.Bands[0].Columns["ST_COLOR"].Style             = Infragistics.Win.UltraWinGrid.ColumnStyle.DropDownList;
                 e.Layout.Bands[0].Columns["ST_COLOR"].Width             = 80;
                 // The drop-down button appears only on the active row, which keeps the colour
                 // column plain elsewhere.

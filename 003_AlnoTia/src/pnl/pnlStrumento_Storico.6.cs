@@ -22,7 +22,6 @@ using Infragistics.Win.UltraWinGrid;
 
 using DBLibrary.Connessione;
 using DBLibrary.Dati;
-using DBLibrary.Utilities;
 
 #endregion
 

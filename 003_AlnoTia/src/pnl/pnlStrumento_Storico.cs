@@ -94,6 +94,14 @@ namespace AlnoTia.pnl
 		private DBLibrary.Dati.dtDispositivo _dtDispositivo;
 
 		private int _iStep;
+		/// <summary>
+		/// Passo di partenza passato a SettaPanel da pnlSDCard_Strumento: 0, il wizard parte prima
+		/// del passo 1 e Avanti carica l'elenco delle grandezze.
+		/// </summary>
+		public static class enmFormatoData_Storico
+		{
+			public const int ValueTime = 0;
+		}
 		private long _lPunti;
 		private double _pixelXpunto;
 		/// <summary>
