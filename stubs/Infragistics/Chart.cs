@@ -91,7 +91,7 @@ namespace Infragistics.UltraChart.Resources.Appearance
     public class AxisAppearance
     {
         public Color BackColor { get; set; }
-        public PaintElement PE { get; set; }
+        public PaintElement PE { get; set; } = new PaintElement();
         public AxisItem X { get; } = new AxisItem();
         public AxisItem X2 { get; } = new AxisItem();
         public AxisItem Y { get; } = new AxisItem();

@@ -58,12 +58,12 @@ namespace Infragistics.Win.Misc
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
         Appearance _appearance;
-        public UltraLabel() { AutoSize = false; }
+        public UltraLabel() { AutoSize = false; Appearance = new Appearance(); }
         public Appearance Appearance { get => _appearance; set => _appearance = Look.Watch(this, value, () => ImageList); }
         // the list the appearance's image index points into (kept here: the base control's own list would draw by its ImageIndex)
         ImageList _images;
         public new ImageList ImageList { get => _images; set { _images = value; Look.Apply(this, _appearance, value); } }
-        public Appearance HotTrackAppearance { get; set; }
+        public Appearance HotTrackAppearance { get; set; } = new Appearance();
         public Color BackColorInternal { get => BackColor; set => BackColor = value; }
         public Size ImageSize { get; set; }
         public DefaultableBoolean UseHotTracking { get; set; }
@@ -77,6 +77,7 @@ namespace Infragistics.Win.Misc
 
     public class UltraButton : Button, ControlBase, UltraControlBase, ISupportInitialize
     {
+        public UltraButton() { Appearance = new Appearance(); }
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
         Appearance _appearance;
@@ -84,8 +85,8 @@ namespace Infragistics.Win.Misc
         // the list the appearance's image index points into (kept here: the base control's own list would draw by its ImageIndex)
         ImageList _images;
         public new ImageList ImageList { get => _images; set { _images = value; Look.Apply(this, _appearance, value); } }
-        public Appearance HotTrackAppearance { get; set; }
-        public Appearance PressedAppearance { get; set; }
+        public Appearance HotTrackAppearance { get; set; } = new Appearance();
+        public Appearance PressedAppearance { get; set; } = new Appearance();
         public Color BackColorInternal { get => BackColor; set => BackColor = value; }
         public Size ImageSize { get; set; }
         public DefaultableBoolean UseHotTracking { get; set; }
@@ -122,7 +123,7 @@ namespace Infragistics.Win.UltraWinEditors
     {
         public string Key { get; set; }
         public EmbeddableEditorBase Editor { get; internal set; }
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public UIElementButtonStyle ButtonStyle { get; set; }
     }
     public class EditorButton : EditorButtonBase { public EditorButton() { } public EditorButton(string key) { Key = key; } }
@@ -142,7 +143,7 @@ namespace Infragistics.Win.UltraWinEditors
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
         Appearance _appearance;
-        public UltraTextEditor() { TextChanged += (s, e) => ValueChanged?.Invoke(this, EventArgs.Empty); }
+        public UltraTextEditor() { Appearance = new Appearance(); TextChanged += (s, e) => ValueChanged?.Invoke(this, EventArgs.Empty); }
         public Appearance Appearance { get => _appearance; set => _appearance = Look.Watch(this, value, () => null); }
         public EditorButtonsCollection ButtonsLeft { get; } = new EditorButtonsCollection();
         public EditorButtonsCollection ButtonsRight { get; } = new EditorButtonsCollection();
@@ -170,6 +171,7 @@ namespace Infragistics.Win.UltraWinEditors
         readonly ValueListItemsCollection _items = new ValueListItemsCollection();
         public UltraComboEditor()
         {
+            Appearance = new Appearance();
             SelectedIndexChanged += (s, e) => { SelectionChanged?.Invoke(this, EventArgs.Empty); ValueChanged?.Invoke(this, EventArgs.Empty); };
             TextChanged += (s, e) => { if (SelectedIndex < 0) ValueChanged?.Invoke(this, EventArgs.Empty); };
         }
@@ -211,7 +213,7 @@ namespace Infragistics.Win.UltraWinEditors
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
         Appearance _appearance;
-        public UltraCheckEditor() { CheckedChanged += (s, e) => CheckedValueChanged?.Invoke(this, EventArgs.Empty); }
+        public UltraCheckEditor() { Appearance = new Appearance(); CheckedChanged += (s, e) => CheckedValueChanged?.Invoke(this, EventArgs.Empty); }
         public new Appearance Appearance { get => _appearance; set => _appearance = Look.Watch(this, value, () => null); }
         public Color BackColorInternal { get => BackColor; set => BackColor = value; }
         public DefaultableBoolean UseFlatMode { get; set; }
@@ -232,7 +234,7 @@ namespace Infragistics.Win.UltraWinEditors
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
         public UltraDateTimeEditor() { Format = DateTimePickerFormat.Short; }
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public UIElementButtonStyle ButtonStyle { get; set; }
         public UIElementBorderStyle BorderStyle { get; set; }
         public ButtonDisplayStyle DropDownButtonDisplayStyle { get; set; }
@@ -297,7 +299,7 @@ namespace Infragistics.Win.UltraWinEditors
     public class UltraPictureBox : PictureBox, UltraControlBase
     {
         public UltraPictureBox() { SizeMode = PictureBoxSizeMode.CenterImage; }
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public Color BorderShadowColor { get; set; }
         public Color ImageTransparentColor { get; set; }
         public DefaultableBoolean UseFlatMode { get; set; }
@@ -317,7 +319,7 @@ namespace Infragistics.Win.UltraWinEditors
         {
             Items.Changed += (s, e) => Build();
         }
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public new UIElementBorderStyle BorderStyle { get; set; }
         public Point ItemOrigin { get; set; }
         public int ItemSpacingHorizontal { get; set; }
@@ -385,8 +387,8 @@ namespace Infragistics.Win.UltraWinProgressBar
     {
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
-        public Appearance Appearance { get; set; }
-        public Appearance FillAppearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
+        public Appearance FillAppearance { get; set; } = new Appearance();
     }
 }
 
@@ -398,19 +400,19 @@ namespace Infragistics.Win.UltraWinScrollBar
 
     public class ScrollBarLook
     {
-        public Appearance Appearance { get; set; }
-        public Appearance AppearanceHorizontal { get; set; }
-        public Appearance AppearanceVertical { get; set; }
-        public Appearance ButtonAppearance { get; set; }
-        public Appearance ButtonAppearanceHorizontal { get; set; }
-        public Appearance ButtonAppearanceVertical { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
+        public Appearance AppearanceHorizontal { get; set; } = new Appearance();
+        public Appearance AppearanceVertical { get; set; } = new Appearance();
+        public Appearance ButtonAppearance { get; set; } = new Appearance();
+        public Appearance ButtonAppearanceHorizontal { get; set; } = new Appearance();
+        public Appearance ButtonAppearanceVertical { get; set; } = new Appearance();
         public ScrollBarArrowStyle ScrollBarArrowStyle { get; set; }
-        public Appearance ThumbAppearance { get; set; }
-        public Appearance ThumbAppearanceHorizontal { get; set; }
-        public Appearance ThumbAppearanceVertical { get; set; }
-        public Appearance TrackAppearance { get; set; }
-        public Appearance TrackAppearanceHorizontal { get; set; }
-        public Appearance TrackAppearanceVertical { get; set; }
+        public Appearance ThumbAppearance { get; set; } = new Appearance();
+        public Appearance ThumbAppearanceHorizontal { get; set; } = new Appearance();
+        public Appearance ThumbAppearanceVertical { get; set; } = new Appearance();
+        public Appearance TrackAppearance { get; set; } = new Appearance();
+        public Appearance TrackAppearanceHorizontal { get; set; } = new Appearance();
+        public Appearance TrackAppearanceVertical { get; set; } = new Appearance();
     }
 
     public class ScrollBarInfo
@@ -492,7 +494,7 @@ namespace Infragistics.Win.UltraWinStatusBar
         void ISupportInitialize.EndInit() { }
         readonly ToolStripStatusLabel _label = new ToolStripStatusLabel();
         public UltraStatusBar() { Items.Add(_label); }
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public UIElementBorderStyle BorderStyle { get; set; }
         public UIElementBorderStyle BorderStylePanel { get; set; }
         public UIElementButtonStyle ButtonStyle { get; set; }
@@ -523,7 +525,7 @@ namespace Infragistics.Win.UltraWinToolTip
         readonly Dictionary<Control, UltraToolTipInfo> _infos = new Dictionary<Control, UltraToolTipInfo>();
         public UltraToolTipManager() { }
         public UltraToolTipManager(IContainer container) { container.Add(this); }
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public Control ContainingControl { get; set; }
         public ToolTipDisplayStyle DisplayStyle { get; set; }
         public UltraToolTipInfo GetUltraToolTip(Control control)

@@ -55,7 +55,7 @@ namespace Infragistics.Win.UltraWinGrid
 
     public class UltraGridOverride
     {
-        public Appearance ActiveRowAppearance { get; set; }
+        public Appearance ActiveRowAppearance { get; set; } = new Appearance();
         public AllowAddNew AllowAddNew { get; set; }
         public AllowColMoving AllowColMoving { get; set; }
         public AllowColSizing AllowColSizing { get; set; }
@@ -70,20 +70,20 @@ namespace Infragistics.Win.UltraWinGrid
         public UIElementBorderStyle BorderStyleCell { get; set; }
         public UIElementBorderStyle BorderStyleRow { get; set; }
         public UIElementButtonStyle ButtonStyle { get; set; }
-        public Appearance CardAreaAppearance { get; set; }
-        public Appearance CellAppearance { get; set; }
+        public Appearance CardAreaAppearance { get; set; } = new Appearance();
+        public Appearance CellAppearance { get; set; } = new Appearance();
         public CellClickAction CellClickAction { get; set; }
         public DefaultableBoolean CellMultiLine { get; set; }
         public int CellPadding { get; set; }
         public int CellSpacing { get; set; }
         public ColumnAutoSizeMode ColumnAutoSizeMode { get; set; }
         public ColumnSizingArea ColumnSizingArea { get; set; }
-        public Appearance HeaderAppearance { get; set; }
+        public Appearance HeaderAppearance { get; set; } = new Appearance();
         public HeaderClickAction HeaderClickAction { get; set; }
-        public Appearance RowAppearance { get; set; }
+        public Appearance RowAppearance { get; set; } = new Appearance();
         public RowFilterMode RowFilterMode { get; set; }
-        public Appearance RowSelectorAppearance { get; set; }
-        public Appearance RowSelectorHeaderAppearance { get; set; }
+        public Appearance RowSelectorAppearance { get; set; } = new Appearance();
+        public Appearance RowSelectorHeaderAppearance { get; set; } = new Appearance();
         public RowSelectorHeaderStyle RowSelectorHeaderStyle { get; set; }
         public int RowSelectorWidth { get; set; }
         public DefaultableBoolean RowSelectors { get; set; }
@@ -94,8 +94,8 @@ namespace Infragistics.Win.UltraWinGrid
         public SelectType SelectTypeCell { get; set; }
         public SelectType SelectTypeCol { get; set; }
         public SelectType SelectTypeRow { get; set; }
-        public Appearance SelectedCellAppearance { get; set; }
-        public Appearance SelectedRowAppearance { get; set; }
+        public Appearance SelectedCellAppearance { get; set; } = new Appearance();
+        public Appearance SelectedRowAppearance { get; set; } = new Appearance();
 
         internal void CopyFrom(UltraGridOverride o)
         {
@@ -118,7 +118,7 @@ namespace Infragistics.Win.UltraWinGrid
     {
         public UltraGridLayout() { Bands = new BandsCollection(this); BandsSerializer = new BandsSerializer(this); }
         internal UltraGridBase Grid;
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public AutoFitStyle AutoFitStyle { get => _fit; set { _fit = value; Grid?.ShowLayout(); } }
         AutoFitStyle _fit;
         public BandsCollection Bands { get; }
@@ -127,7 +127,7 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridOverride Override { get; } = new UltraGridOverride();
         public Color RowConnectorColor { get; set; }
         public RowConnectorStyle RowConnectorStyle { get; set; }
-        public Infragistics.Win.UltraWinScrollBar.ScrollBarLook ScrollBarLook { get; set; }
+        public Infragistics.Win.UltraWinScrollBar.ScrollBarLook ScrollBarLook { get; set; } = new Infragistics.Win.UltraWinScrollBar.ScrollBarLook();
         public ScrollBounds ScrollBounds { get; set; }
         public ScrollStyle ScrollStyle { get; set; }
         public Scrollbars Scrollbars { get; set; }
@@ -289,7 +289,7 @@ namespace Infragistics.Win.UltraWinGrid
     {
         internal UltraGridColumn Column;
         string _caption; int _pos = -1;
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public string Caption { get => _caption ?? Column?.Key; set { _caption = value; Column?.Show(); } }
         public int VisiblePosition { get => _pos; set { _pos = value; Column?.Show(); } }
         internal void CopyFrom(HeaderBase h) { _caption = h._caption; _pos = h._pos; Appearance = h.Appearance; }
@@ -312,7 +312,7 @@ namespace Infragistics.Win.UltraWinGrid
         public int Width { get => _width; set { _width = value; Show(); } }
         public ColumnAutoSizeMode AutoSizeMode { get; set; }
         public ButtonDisplayStyle ButtonDisplayStyle { get; set; }
-        public Appearance CellAppearance { get; set; }
+        public Appearance CellAppearance { get; set; } = new Appearance();
         Activation _cellActivation;
         public Activation CellActivation { get => _cellActivation; set { _cellActivation = value; Show(); } }
         public EmbeddableEditorBase Editor { get; set; }

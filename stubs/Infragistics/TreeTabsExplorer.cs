@@ -152,9 +152,9 @@ namespace Infragistics.Win.UltraWinTree
             HideSelection = false;
         }
         public new TreeNodesCollection Nodes { get; }
-        public Infragistics.Win.Appearance Appearance { get; set; }
+        public Infragistics.Win.Appearance Appearance { get; set; } = new Infragistics.Win.Appearance();
         public Override Override { get; set; } = new Override();
-        public Infragistics.Win.UltraWinScrollBar.ScrollBarLook ScrollBarLook { get; set; }
+        public Infragistics.Win.UltraWinScrollBar.ScrollBarLook ScrollBarLook { get; set; } = new Infragistics.Win.UltraWinScrollBar.ScrollBarLook();
         public DefaultableBoolean UseFlatMode { get; set; }
         public DefaultableBoolean UseOsThemes { get; set; }
         public SelectedNodesCollection SelectedNodes => new SelectedNodesCollection(this, SelectedNode as UltraTreeNode);
@@ -273,10 +273,10 @@ namespace Infragistics.Win.UltraWinTabControl
             };
         }
         public UltraTabsCollection Tabs { get; }
-        public new Appearance Appearance { get; set; }
-        public Appearance ActiveTabAppearance { get; set; }
-        public Appearance ClientAreaAppearance { get; set; }
-        public Appearance SelectedTabAppearance { get; set; }
+        public new Appearance Appearance { get; set; } = new Appearance();
+        public Appearance ActiveTabAppearance { get; set; } = new Appearance();
+        public Appearance ClientAreaAppearance { get; set; } = new Appearance();
+        public Appearance SelectedTabAppearance { get; set; } = new Appearance();
         public Color BackColorInternal { get => BackColor; set => BackColor = value; }
         public UltraTabSharedControlsPage SharedControlsPage { get; set; }
         public UltraTabControlStyle Style { get; set; }
@@ -320,18 +320,18 @@ namespace Infragistics.Win.UltraWinExplorerBar
 
     public class AppearancesSmall
     {
-        public Appearance ActiveAppearance { get; set; }
-        public Appearance Appearance { get; set; }
-        public Appearance HeaderAppearance { get; set; }
-        public Appearance HeaderHotTrackAppearance { get; set; }
-        public Appearance HotTrackAppearance { get; set; }
-        public Appearance ItemAreaAppearance { get; set; }
+        public Appearance ActiveAppearance { get; set; } = new Appearance();
+        public Appearance Appearance { get; set; } = new Appearance();
+        public Appearance HeaderAppearance { get; set; } = new Appearance();
+        public Appearance HeaderHotTrackAppearance { get; set; } = new Appearance();
+        public Appearance HotTrackAppearance { get; set; } = new Appearance();
+        public Appearance ItemAreaAppearance { get; set; } = new Appearance();
     }
     public class AppearancesLarge
     {
-        public Appearance Appearance { get; set; }
-        public Appearance HeaderAppearance { get; set; }
-        public Appearance HotTrackAppearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
+        public Appearance HeaderAppearance { get; set; } = new Appearance();
+        public Appearance HotTrackAppearance { get; set; } = new Appearance();
     }
 
     public class UltraExplorerBarGroupSettings
@@ -493,13 +493,13 @@ namespace Infragistics.Win.UltraWinExplorerBar
             AutoScroll = true;
         }
         public UltraExplorerBarGroupsCollection Groups { get; }
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public new UIElementBorderStyle BorderStyle { get; set; }
         public UltraExplorerBarGroupSettings GroupSettings { get; } = new UltraExplorerBarGroupSettings();
         public UltraExplorerBarItemSettings ItemSettings { get; } = new UltraExplorerBarItemSettings();
         public ImageList ImageListSmall { get; set; }
         public Margins Margins { get; } = new Margins();
-        public Infragistics.Win.UltraWinScrollBar.ScrollBarLook ScrollBarLook { get; set; }
+        public Infragistics.Win.UltraWinScrollBar.ScrollBarLook ScrollBarLook { get; set; } = new Infragistics.Win.UltraWinScrollBar.ScrollBarLook();
         public bool ShowDefaultContextMenu { get; set; }
         public UltraExplorerBarStyle Style { get; set; }
         public UltraExplorerBarViewStyle ViewStyle { get; set; }
@@ -566,10 +566,13 @@ namespace Infragistics.Win.UltraWinExplorerBar
         protected override void OnLayout(LayoutEventArgs levent)
         {
             base.OnLayout(levent);
-            int width = ClientSize.Width - Margins.Left - Margins.Right;
             int visible = 0;
             foreach (UltraExplorerBarGroup g in Groups) if (g.Visible) visible++;
-            int rest = ClientSize.Height - Margins.Top - Margins.Bottom - visible * HeaderHeight;
+            int rest = Height - Margins.Top - Margins.Bottom - visible * HeaderHeight;
+            // leave room for the vertical scroll bar when the groups are taller than the bar
+            int total = Margins.Top + Margins.Bottom;
+            foreach (UltraExplorerBarGroup g in Groups) if (g.Visible) total += HeaderHeight + (Open(g) ? BodyHeight(g, rest) : 0);
+            int width = Width - Margins.Left - Margins.Right - (total > Height ? SystemInformation.VerticalScrollBarWidth : 0) - 4;
             int y = Margins.Top + AutoScrollPosition.Y;
             foreach (UltraExplorerBarGroup g in Groups)
             {
