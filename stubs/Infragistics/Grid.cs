@@ -281,6 +281,11 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridColumn Add(string key, string caption) { var c = Add(new UltraGridColumn(key)); c.Header.Caption = caption; return c; }
         internal UltraGridColumn Add(UltraGridColumn c) { c.Band = _band; c.Index = _l.Count; if (c.Header.VisiblePosition < 0) c.Header.VisiblePosition = _l.Count; _l.Add(c); return c; }
         public void AddRange(object[] columns) { foreach (UltraGridColumn c in columns) Add(c); }
+        internal void KeepOnly(DataColumnCollection cols)
+        {
+            _l.RemoveAll(c => !cols.Contains(c.Key));
+            for (int i = 0; i < _l.Count; i++) _l[i].Index = i;
+        }
         public ColumnEnumerator GetEnumerator() => new ColumnEnumerator(_l);
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -652,17 +657,18 @@ namespace Infragistics.Win.UltraWinGrid
                 base.DataMember = dataMember ?? "";
             }
             finally { _binding = false; }
-            BuildBands();
+            // no data, no layout to initialize
+            if (!BuildBands()) return;
             InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(DisplayLayout));
             ShowLayout();
             foreach (UltraGridRow r in Rows) RaiseInitializeRow(r, false);
         }
 
         // bands from the bound table and the DataSet relations below it
-        void BuildBands()
+        bool BuildBands()
         {
             DataTable top = TopTable();
-            if (top == null) return;
+            if (top == null) return false;
             var old = new List<UltraGridBand>();
             foreach (UltraGridBand b in DisplayLayout.Bands) old.Add(b);
             DisplayLayout.Bands.Clear();
@@ -676,6 +682,8 @@ namespace Infragistics.Win.UltraWinGrid
                 band.Key = rel?.RelationName ?? t.TableName;
                 band.Table = t; band.Relation = rel;
                 DisplayLayout.Bands.Add(band);
+                // the band takes the table's columns; a layout column the table lacks goes, one it has keeps its settings
+                band.Columns.KeepOnly(t.Columns);
                 foreach (DataColumn dc in t.Columns)
                 {
                     UltraGridColumn col = band.Columns.Exists(dc.ColumnName) ? band.Columns[dc.ColumnName] : band.Columns.Add(dc.ColumnName);
@@ -683,6 +691,7 @@ namespace Infragistics.Win.UltraWinGrid
                 }
                 foreach (DataRelation r in t.ChildRelations) if (queue.Count < 16) queue.Add((r.ChildTable, idx, r));
             }
+            return true;
         }
 
         DataTable TopTable()
