@@ -1199,6 +1199,13 @@ namespace Infragistics.Win.UltraWinGrid
                 e.Graphics.DrawImage(img, e.RowBounds.Left + 2, e.RowBounds.Top + Math.Max(0, (e.RowBounds.Height - 16) / 2), Math.Min(16, RowHeadersWidth - 4), 16);
         }
 
+        // a value its combo list lacks is shown as it is, not reported in a dialog
+        protected override void OnDataError(bool displayErrorDialogIfNoHandler, DataGridViewDataErrorEventArgs e)
+        {
+            e.ThrowException = false;
+            base.OnDataError(false, e);
+        }
+
         protected override void OnLeave(EventArgs e)
         {
             base.OnLeave(e);
