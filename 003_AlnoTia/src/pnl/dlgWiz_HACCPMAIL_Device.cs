@@ -1,54 +1,42 @@
 using System.Data;
-using System.Windows.Forms;
 
 namespace AlnoTia.Dlg
 {
 	/// <summary>
 	/// Finestra di scelta dei dispositivi associati a un destinatario delle mail HACCP (pnlSetup):
-	/// ospita pnlWiz_HACCPMAIL_Device e ne restituisce il risultato.
+	/// ospita pnlWiz_HACCPMAIL_Device.
 	/// </summary>
-	public class dlgWiz_HACCPMAIL_Device : System.Windows.Forms.Form
+	public class dlgWiz_HACCPMAIL_Device : dlgWiz_Pannello
 	{
-		private AlnoTia.pnl.pnlWiz_HACCPMAIL_Device pnlConfig;
+		private readonly AlnoTia.pnl.pnlWiz_HACCPMAIL_Device pnlDevice;
 
-		public dlgWiz_HACCPMAIL_Device()
+		public dlgWiz_HACCPMAIL_Device() : this(new AlnoTia.pnl.pnlWiz_HACCPMAIL_Device())
 		{
-			this.pnlConfig = new AlnoTia.pnl.pnlWiz_HACCPMAIL_Device();
-			this.pnlConfig.Dock = DockStyle.Fill;
-			this.pnlConfig.Chiudi += new AlnoTia.pnl.wt_panel.ChiudiEvent(this.pnlConfig_Chiudi);
-			this.ClientSize = this.pnlConfig.Size;
-			this.Controls.Add(this.pnlConfig);
-			this.ControlBox = false;
-			this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
-			this.ShowInTaskbar = false;
-			this.StartPosition = FormStartPosition.CenterParent;
+		}
+
+		private dlgWiz_HACCPMAIL_Device(AlnoTia.pnl.pnlWiz_HACCPMAIL_Device pnl) : base(pnl, () => pnl.Risultato)
+		{
+			pnlDevice = pnl;
 		}
 
 		public DataRow Destinatario
 		{
-			set { this.pnlConfig.Destinatario = value; }
+			set { this.pnlDevice.Destinatario = value; }
 		}
 
 		public DataTable DispositiviAssociati
 		{
-			set { this.pnlConfig.DispositiviAssociati = value; }
+			set { this.pnlDevice.DispositiviAssociati = value; }
 		}
 
 		public DataTable ElencoDispositivi
 		{
-			set { this.pnlConfig.ElencoDispositivi = value; }
+			set { this.pnlDevice.ElencoDispositivi = value; }
 		}
 
 		public bool SettaPanel()
 		{
-			return this.pnlConfig.SettaPanel();
-		}
-
-		private void pnlConfig_Chiudi()
-		{
-			// Prima di Close, così ShowDialog restituisce il risultato del pannello.
-			this.DialogResult = this.pnlConfig.Risultato;
-			this.Close();
+			return this.pnlDevice.SettaPanel();
 		}
 	}
 }

@@ -1,0 +1,34 @@
+using System;
+using System.Windows.Forms;
+
+namespace AlnoTia.Dlg
+{
+	/// <summary>
+	/// Finestra che ospita un pannello di dettaglio (pnlWiz_...) a tutta area e si chiude con il
+	/// risultato del pannello quando questo chiede la chiusura.
+	/// </summary>
+	public class dlgWiz_Pannello : System.Windows.Forms.Form
+	{
+		private readonly Func<DialogResult> _risultato;
+
+		protected dlgWiz_Pannello(AlnoTia.pnl.wt_panel pnl, Func<DialogResult> risultato)
+		{
+			_risultato = risultato;
+			pnl.Dock = DockStyle.Fill;
+			pnl.Chiudi += new AlnoTia.pnl.wt_panel.ChiudiEvent(this.pnl_Chiudi);
+			this.ClientSize = pnl.Size;
+			this.Controls.Add(pnl);
+			this.ControlBox = false;
+			this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
+			this.ShowInTaskbar = false;
+			this.StartPosition = FormStartPosition.CenterParent;
+		}
+
+		private void pnl_Chiudi()
+		{
+			// Prima di Close, così ShowDialog restituisce il risultato del pannello.
+			this.DialogResult = _risultato();
+			this.Close();
+		}
+	}
+}
