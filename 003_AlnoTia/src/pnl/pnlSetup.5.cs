@@ -225,7 +225,7 @@ namespace AlnoTia.pnl
                         if (bEliminaDB)
                         {
                             //Elimina DB
-                            if (!dtDBShare.DeleteDBSQL(_dtDBSharedConfig.GetData.Rows[0]["SHDATA_DBNAME"].ToString(), wt_Server.Value.ToString(), wt_UserID.Value.ToString(), wt_Pwd.Value.ToString(), out sErr))
+                            if (!dtDBShare.DeleteDBSQL(_dtDBSharedConfig.GetData.Rows[0]["SHDATA_DBNAME"].ToString(), wt_Server.Value.ToString(), wt_UserID.Value.ToString(), wt_Pwd.Value.ToString(), ref sErr))
                             {
                                 // A failed drop with empty sErr shows nothing, and in either case
                                 // the file deletes below still run.
@@ -311,7 +311,7 @@ namespace AlnoTia.pnl
                             , wt_Server.Value.ToString()
                             , wt_UserID.Value.ToString()
                             , wt_Pwd.Value.ToString()
-                            , out sDBPath, out sDBCond))
+                            , ref sDBPath, ref sDBCond))
                         {
                             //E' andato bene, salvo la new conn
                             _dtDBSharedConfig.GetData.Rows[0].BeginEdit();
@@ -352,8 +352,8 @@ namespace AlnoTia.pnl
                         if (dtDBShare.CreateDBACCESS(_dtDBSharedConfig.GetData.Rows[0]["SHDATA_DBPATH"].ToString()
                             , _dtDBSharedConfig.GetData.Rows[0]["SHDATA_DBNAME"].ToString()
                             , sFileDest
-                            , out sDBPath
-                            , out sDBCond))
+                            , ref sDBPath
+                            , ref sDBCond))
                         {
                             //E' andato bene, salvo la new conn
                             _dtDBSharedConfig.GetData.Rows[0].BeginEdit();
@@ -392,7 +392,7 @@ namespace AlnoTia.pnl
                         , MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
                     {
                         //Elimina DB
-                        if (!dtDBShare.DeleteDBSQL(_dtDBSharedConfig.GetData.Rows[0]["SHDATA_DBNAME"].ToString(), wt_Server.Value.ToString(), wt_UserID.Value.ToString(), wt_Pwd.Value.ToString(), out sErr))
+                        if (!dtDBShare.DeleteDBSQL(_dtDBSharedConfig.GetData.Rows[0]["SHDATA_DBNAME"].ToString(), wt_Server.Value.ToString(), wt_UserID.Value.ToString(), wt_Pwd.Value.ToString(), ref sErr))
                         {
                             // As in the enabled branch, a failed drop without text is silent and
                             // the file deletes still follow.
