@@ -24,6 +24,8 @@ namespace AlnoTia.pnl
             {
                 coppie[i].SetBounds(5, y, 183, 21);
                 coppie[i + 1].SetBounds(196, y, 300, 21);
+                if (coppie[i + 1] is AlnoTia.ctrl.wt_SimpleAttribute)
+                    ((AlnoTia.ctrl.wt_SimpleAttribute)coppie[i + 1]).TextWidth = 300;
                 contenitore.Controls.Add(coppie[i]);
                 contenitore.Controls.Add(coppie[i + 1]);
             }
