@@ -511,7 +511,7 @@ namespace AlnoTia.pnl
 		/// </summary>
 		private void wt_SizeDB_Click( object sender, EventArgs e )
 		{
-			wt_SizeDBValue.Value = Utilities.Utilities.DaiDimensioniDB( ( ( WTConnection )_conn ).connectionString );
+			wt_SizeDBValue.Value = DBLibrary.Dati.Utilities.DaiDimensioniDB( ( ( WTConnection )_conn ).connectionString );
 		}
 		#endregion
 

@@ -1847,7 +1847,7 @@ namespace AlnoTia.pnl
         {
             // This computes the size from the cached connection string and will fail if no
             // connection has been set.
-            wt_SizeDBValue.Value = Utilities.Utilities.DaiDimensioniDB(((DBLibrary.Connessione.DBConnection)_conn).connectionString);
+            wt_SizeDBValue.Value = DBLibrary.Dati.Utilities.DaiDimensioniDB(((DBLibrary.Connessione.DBConnection)_conn).connectionString);
         }
 
         private void wt_btnDelete_Click(object sender, EventArgs e)
