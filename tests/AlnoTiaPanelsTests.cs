@@ -1,0 +1,222 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using AlnoTia.pnl;
+using DBLibrary.Connessione;
+using DBLibrary.Dati;
+using Xunit;
+
+namespace AlnoTia.Tests
+{
+    /// <summary>
+    /// The statics the main window sets before it builds a panel (configuration, language texts,
+    /// node settings), over the SQL Server stand-in; an X display (Xvfb) when none is set.
+    /// </summary>
+    public class PannelliFixture : IDisposable
+    {
+        Process _xvfb;
+
+        public PannelliFixture()
+        {
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
+            {
+                string display = ":" + (90 + Process.GetCurrentProcess().Id % 100);
+                _xvfb = Process.Start(new ProcessStartInfo("Xvfb", display + " -screen 0 1024x768x24 -nolisten tcp") { UseShellExecute = false });
+                System.Threading.Thread.Sleep(1500);
+                Environment.SetEnvironmentVariable("DISPLAY", display);
+            }
+            MDIMainForm.configFile = new XML.XMLConfig();
+            MDIMainForm.configFile.Open(System.IO.Path.GetDirectoryName(typeof(PannelliFixture).Assembly.Location));
+            // English: the language of the seed's quantity descriptions.
+            MDIMainForm.resourceMan = new PeltaDex.clsResourceLanguageManagement("AlnoTia.AlnoTia", "EN", typeof(MDIMainForm).Assembly);
+            MDIMainForm.resourceMan.setCulture("EN");
+            MDIMainForm._configurazione = new dtConfigurazione(new DBConnection(Standins.SqlConn));
+            MDIMainForm._configurazione.Load();
+        }
+
+        public void Dispose()
+        {
+            if (_xvfb != null && !_xvfb.HasExited) _xvfb.Kill();
+        }
+    }
+
+    /// <summary>The panels' jobs through their own code: login, users, history.</summary>
+    public class AlnoTiaPanelsTests : IClassFixture<PannelliFixture>
+    {
+        static readonly Guid SeedInstrument = new Guid("a1a1a1a1-0000-4000-8000-000000000601");
+        static readonly Guid SeedNode = new Guid(Standins.SeedNodeId);
+        static readonly Guid VarT1 = new Guid("a1a1a1a1-0000-4000-8000-0000000000d1");
+        static readonly Guid DettT1 = new Guid("a1a1a1a1-0000-4000-8000-000000000701");
+        static readonly Guid DescriT1 = new Guid("a1a1a1a1-0000-4000-8000-0000000000f1");
+
+        /// <summary>
+        /// Runs an action while a timer answers every message box it opens, and returns their
+        /// texts (Mono's message box keeps its text in msgbox_text).
+        /// </summary>
+        static List<string> RispondiMessaggi(Action azione)
+        {
+            var testi = new List<string>();
+            using (var t = new Timer { Interval = 50 })
+            {
+                t.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        var campo = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        testi.Add(campo != null ? (string)campo.GetValue(f) : f.Text);
+                        f.DialogResult = DialogResult.OK;
+                        f.Close();
+                    }
+                };
+                t.Start();
+                azione();
+            }
+            return testi;
+        }
+
+        static T Campo<T>(Control pannello, string nome) where T : Control
+        {
+            return (T)pannello.Controls.Find(nome, true).Single();
+        }
+
+        static void Clic(Control c)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty });
+        }
+
+        static pnlLogin Accedi(string utente, string password, out bool ok, out List<string> messaggi)
+        {
+            var p = new pnlLogin();
+            bool entrato = false;
+            p.OK += () => entrato = true;
+            messaggi = RispondiMessaggi(() => p.Accedi(utente, password));
+            ok = entrato;
+            return p;
+        }
+
+        [Fact]
+        public void LoginPanelLetsTheSeedAdminInWithItsRightsAndRefusesAWrongPassword()
+        {
+            pnlLogin p = Accedi("admin", "", out bool ok, out List<string> messaggi);
+            Assert.Empty(messaggi);
+            Assert.True(ok);
+            Assert.Contains(0, p.Autorizzazioni.Cast<int>());
+
+            Accedi("admin", "sbagliata", out ok, out messaggi);
+            Assert.False(ok);
+            Assert.Equal(new[] { "Password non valida" }, messaggi);
+
+            Accedi("nessuno", "", out ok, out messaggi);
+            Assert.False(ok);
+            Assert.Equal(new[] { "Login non trovato" }, messaggi);
+        }
+
+        /// <summary>Fills the users panel for a new user with the given rights and clicks Save.</summary>
+        static List<string> NuovoUtente(string login, string password, params int[] diritti)
+        {
+            var u = new pnlUser();
+            u.Connessione = new DBConnection(Standins.SqlConn);
+            u.Nuovo();
+            Campo<ctrl.wt_SimpleAttribute>(u, "wt_Cognome").Value = "Rossi";
+            Campo<ctrl.wt_SimpleAttribute>(u, "wt_Nome").Value = "Mario";
+            Campo<ctrl.wt_SimpleAttribute>(u, "wt_Login").Value = login;
+            Campo<ctrl.wt_CheckAttribute>(u, "wt_ChangePsw").Checked = true;
+            Campo<ctrl.wt_SimpleAttribute>(u, "wt_psw").Value = password;
+            Campo<ctrl.wt_SimpleAttribute>(u, "wt_rptPsw").Value = password;
+            Campo<ctrl.wt_CheckAttribute>(u, "wt_Abilitato").Checked = true;
+            foreach (int d in diritti)
+                Campo<ctrl.wt_CheckAttribute>(u, "AUT_CHECK_" + d).Checked = true;
+            return RispondiMessaggi(() => Clic(Campo<Control>(u, "lblSave")));
+        }
+
+        [Fact]
+        public void UsersPanelSavesANewUserWithRightsWhoThenLogsIn()
+        {
+            string login = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Assert.Equal(new[] { "Salvataggio eseguito." }, NuovoUtente(login, "pw1", 3, 4));
+
+            pnlLogin p = Accedi(login, "pw1", out bool ok, out List<string> messaggi);
+            Assert.True(ok);
+            Assert.Equal(new[] { 3, 4 }, p.Autorizzazioni.Cast<int>().OrderBy(i => i));
+            Assert.Equal("Rossi Mario", p.userName);
+        }
+
+        [Fact]
+        public void UsersPanelRefusesNodeSuperAdminTogetherWithAnotherRight()
+        {
+            string login = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            List<string> messaggi = NuovoUtente(login, "pw1", 5, 3);
+            Assert.Single(messaggi);
+            Assert.StartsWith("Attenzione: all'utente è associata l'autorizzazione di super-amministrazione", messaggi[0]);
+
+            Accedi(login, "pw1", out bool ok, out messaggi);
+            Assert.False(ok);
+        }
+    
+        [Fact]
+        public void HistoryPanelShowsTheReadingLoggedForTheInstrument()
+        {
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            dtDispositivo d = new dtDispositivo(Standins.SqlConn);
+            d.IDNodo = SeedNode;
+            d.Lingua = "EN";
+            Assert.Equal(0, d.DaiMonitoraggi());
+            float val = 654f;
+            string msg = string.Empty;
+            bool changed = false;
+            d.AggiornaVariabile(SeedInstrument, VarT1, ref val, true, true, DateTime.Now, ref msg, ref changed);
+            d.CloneLocalDataset(dtDispositivo.CLONE_TYPE.log);
+            Assert.Equal(0, d.ArchiviaLog(SeedInstrument, "M", false, false, ref msg));
+
+            var p = new pnlStrumento_Storico();
+            using (var f = new Form())
+            {
+                f.Controls.Add(p);
+                f.Show();
+                p.SettaPanel(SeedInstrument, new DBConnection(Standins.SqlConn), pnlStrumento_Storico.enmFormatoData_Storico.ValueTime);
+                p.DefaultVar = DettT1;
+                var lavoratore = (System.ComponentModel.BackgroundWorker)typeof(pnlStrumento_Storico).GetField("wt_lavoratore", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p);
+                Action avanti = () =>
+                {
+                    Clic(Campo<Control>(p, "wt_btnNext"));
+                    while (lavoratore.IsBusy) Application.DoEvents();
+                    Application.DoEvents();
+                };
+                // Step 1 lists the instrument's quantities, the default one shown; step 2 reads the history.
+                List<string> messaggi = RispondiMessaggi(avanti);
+                var grandezze = (DataSet)Campo<Infragistics.Win.UltraWinGrid.UltraGrid>(p, "wt_ElencoGrandezze").DataSource;
+                Assert.Contains(grandezze.Tables["GRANDEZZE"].Rows.Cast<DataRow>(), r => r["IDDESCRI"].Equals(DescriT1) && (bool)r["ST_SHOW"]);
+                messaggi.AddRange(RispondiMessaggi(avanti));
+                Assert.Empty(messaggi);
+
+                // The data grid shows the quantities (DATI_VAR) with their logged values (DATI_LOG).
+                var dati = (DataSet)Campo<Infragistics.Win.UltraWinGrid.UltraGrid>(p, "wt_ElencoDati").DataSource;
+                Assert.Contains(dati.Tables["DATI_LOG"].Rows.Cast<DataRow>(), r => r["IDDESCRI"].Equals(DescriT1) && Convert.ToDouble(r["VALORE"]) == 654.0);
+            }
+        }
+
+        [Fact]
+        public void EveryPanelTheMainWindowCreatesOpens()
+        {
+            // Built as CreaPanel (MDIMainForm.6) builds them, plus the login panel.
+            var conn = new DBConnection(Standins.SqlConn);
+            foreach (Func<Control> crea in new Func<Control>[] { () => new pnlTPC(), () => new pnlSinottico(), () => new pnlSDCard_TPC(), () => new pnlSDCard_Import(),
+                () => new pnlSDCard_Strumento(conn), () => new pnlUser(), () => new pnlNodo(), () => new pnlInfoStrumento(), () => new pnlStrumento(true, true, conn),
+                () => new pnlStorico(), () => new pnlStoricoAllarmi(), () => new pnlGestioneCicli(), () => new pnlSetup(), () => new pnlSetupSDOnly(), () => new pnlNoLink(),
+                () => new pnlErrorMode(), () => new pnlErrorRangeMode(), () => new pnlDisabled(), () => new pnlHACCP(), () => new pnlLogin() })
+            {
+                using (var f = new Form())
+                {
+                    Control p = crea();
+                    p.Dock = DockStyle.Fill;
+                    f.Controls.Add(p);
+                    Assert.Empty(RispondiMessaggi(() => { f.Show(); Application.DoEvents(); }));
+                }
+            }
+        }
+    }
+}
