@@ -18,14 +18,6 @@ namespace AlnoTia.Utilities
         {
         }
         /// <summary>
-        /// Dimensione del database (MB): la calcola DBLibrary.Dati.Utilities, chiamata qui dai
-        /// pannelli di setup.
-        /// </summary>
-        public static string DaiDimensioniDB(string sConn)
-        {
-            return DBLibrary.Dati.Utilities.DaiDimensioniDB(sConn);
-        }
-        /// <summary>
         /// Nasconde tutti gli elementi del panel passato come parametro
         /// </summary>
         /// <param name="pnl">Pannello da gestire</param>
