@@ -434,11 +434,14 @@ def result_tokens(cols, rows, hints, browse, db):
         for c in cols:
             if c["table"] and c["table"] not in tables:
                 tables.append(c["table"])
+        notnull = set()
         for t in tables:
-            keys.append(set(r[1].lower() for r in db.run("PRAGMA table_info(\"%s\")" % t)[0][1] if r[5]))
+            info = db.run("PRAGMA table_info(\"%s\")" % t)[0][1]
+            keys.append(set(r[1].lower() for r in info if r[5]))
+            notnull.update((t, r[1].lower()) for r in info if r[3] or r[5])
     out = bytearray([TOK_COLMETADATA]) + struct.pack("<H", len(cols))
     for c, (k, long_) in zip(cols, kinds):
-        flags = 0x01 | (0x08 if c["table"] else 0)
+        flags = (0 if browse and (c["table"], (c["origin"] or "").lower()) in notnull else 0x01) | (0x08 if c["table"] else 0)
         out += struct.pack("<IH", 0, flags) + type_info(k, long_) + b_varchar(c["name"] or "")
     if browse:
         tn = bytearray()
@@ -608,6 +611,7 @@ class Session:
         self.db = None
         self.database = "ALNOTIA"
         self.tran = 0
+        self.batch_tran = False
         self.browse = False
         self.fmtonly = False
 
@@ -780,10 +784,11 @@ class Session:
             out += error_token(str(e)) + done(DONE_ERROR)
         self.send(bytes(out))
 
-    def begin(self):
+    def begin(self, in_batch=False):
         if not self.tran:
             self.db.run("BEGIN IMMEDIATE")
             self.tran = self.server.next_tran()
+            self.batch_tran = in_batch
 
     # execution
     def execute(self, sql, params, ptypes, done_token):
@@ -835,6 +840,10 @@ class Session:
             pending = b""
         if pending:
             out += pending + done(DONE_ERROR, None, done_token)
+        if self.had_error and self.tran and self.batch_tran:
+            # a transaction begun by the failed batch would hold SQLite's one write lock
+            self.db.run("ROLLBACK")
+            self.tran = 0
         return bytes(out)
 
     def execute_one(self, stmt, params, ptypes):

@@ -896,7 +896,7 @@ def special(stmt, sess, params=None):
         if u[1:3] == ["TRANSACTION", "ISOLATION"] or len(u) >= 2:
             return [(b"", None)]
     if u[0] == "BEGIN" and len(u) >= 2 and u[1] in ("TRAN", "TRANSACTION"):
-        sess.begin()
+        sess.begin(True)
         return [(b"", None)]
     if u[0] in ("COMMIT", "ROLLBACK"):
         if sess.tran:
