@@ -15,7 +15,8 @@
 -- >= 2021.1.2 (MDIMainForm.7.2). Updater compares master/slave first-column values.
 -- [used: 006: clsCheckCorrectLimits, clsSincro (via sTABLENAME_DBRel); 003: dtRelease callers]
 CREATE TABLE DBREL (
-    DBREL               varchar(10)      NOT NULL      -- (?) length; value e.g. '2025.09.01'
+    DBREL               varchar(10)      NOT NULL,     -- (?) length; value e.g. '2025.09.01'
+    CONSTRAINT PK_DBREL PRIMARY KEY (DBREL)            -- the Updater replaces the row through WTCommandBuilder
 );
 
 -- [used: 002: dtAzienda, dtAzienda.2] DELETE FROM AZIENDA then INSERT (single row, no key)
