@@ -840,6 +840,8 @@ class Session:
             pending = b""
         if pending:
             out += pending + done(DONE_ERROR, None, done_token)
+        if not self.tran and not lib.sqlite3_get_autocommit(self.db.db):
+            self.db.run("COMMIT")  # never leave SQLite's write lock behind outside a transaction
         if self.had_error and self.tran and self.batch_tran:
             # a transaction begun by the failed batch would hold SQLite's one write lock
             self.db.run("ROLLBACK")

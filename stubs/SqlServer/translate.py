@@ -250,7 +250,7 @@ def split_batch(sql):
     """Splits a T-SQL batch into statements (';', GO lines, or a new statement keyword)."""
     toks = tokenize(sql)
     sigs = [k for k, t in enumerate(toks) if t.k != "ws"]
-    stmts, cur, depth, prev, first = [], [], 0, None, None
+    stmts, cur, depth, prev, first, cases = [], [], 0, None, None, 0
     for n, k in enumerate(sigs):
         t = toks[k]
         ws = toks[sigs[n - 1] + 1:k] if n else []
@@ -285,6 +285,14 @@ def split_batch(sql):
                 new = True
             if u in ("BEGIN", "IF") and first not in ("CREATE",):
                 new = True
+            if u == "CASE":
+                cases += 1
+            elif u == "END" and cases:
+                cases -= 1
+            elif u == "END":
+                new = True  # the END of a BEGIN ... END block: a statement of its own
+        if prev is not None and prev.u == "END" and first == "END" and not cases:
+            new = True
         if new:
             stmts.append(cur)
             cur, first = [], None
@@ -898,6 +906,8 @@ def special(stmt, sess, params=None):
     if u[0] == "BEGIN" and len(u) >= 2 and u[1] in ("TRAN", "TRANSACTION"):
         sess.begin(True)
         return [(b"", None)]
+    if u in (["BEGIN"], ["END"]):
+        return [(b"", None)]  # statement block markers
     if u[0] in ("COMMIT", "ROLLBACK"):
         if sess.tran:
             db.run("COMMIT" if u[0] == "COMMIT" else "ROLLBACK")
