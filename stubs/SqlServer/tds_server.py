@@ -894,7 +894,8 @@ class Server:
         with self.lock:
             path = next((p for n, p in self.attached.items() if n.lower() == name.lower()), self.path)
         db = Database(path)
-        db.run("PRAGMA journal_mode=WAL")
+        # WAL for ALNOTIA's file; the other databases keep no -wal/-shm files beside them
+        db.run("PRAGMA journal_mode=%s" % ("WAL" if path == self.path else "DELETE"))
         return db
 
     def attach_all(self, db):
@@ -905,6 +906,7 @@ class Server:
                 if name in db.attached:
                     db.run('DETACH DATABASE "%s"' % name)
                 db.run("ATTACH DATABASE '%s' AS \"%s\"" % (path.replace("'", "''"), name))
+                db.run('PRAGMA "%s".journal_mode=DELETE' % name)
                 db.attached[name] = path
         for name in list(db.attached):
             if name not in wanted:

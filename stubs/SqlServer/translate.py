@@ -971,6 +971,9 @@ def special(stmt, sess, params=None):
             src.run("VACUUM INTO '%s'" % path.replace("'", "''"))
         finally:
             src.close()
+        copy = Database(path)
+        copy.run("PRAGMA journal_mode=DELETE")
+        copy.close()
         return [(b"", None)]
     if u[:2] == ["RESTORE", "DATABASE"]:
         path = host_path(strings(stmt, params)[0])
