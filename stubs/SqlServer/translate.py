@@ -1005,6 +1005,8 @@ def database_file(name):
 
 def attach(name, path, create):
     from tds_server import SqlError
+    if create and not os.path.isdir(os.path.dirname(os.path.abspath(path))):
+        path = os.path.join(os.path.dirname(SERVER.path), os.path.basename(path.replace("\\", "/")))
     if not create and not os.path.exists(path):
         raise SqlError("Unable to open the physical file \"%s\". Operating system error 2." % path, 5120)
     with SERVER.lock:
