@@ -9,7 +9,7 @@ through ctypes, for the column metadata) after translating the T-SQL forms the p
 
 usage: tds_server.py PORT DATABASE_FILE [SCHEMA_SQL]
 """
-import ctypes, datetime, os, re, socket, struct, sys, threading, traceback, uuid
+import ctypes, datetime, os, re, socket, struct, sys, threading, time, traceback, uuid
 from ctypes import c_void_p, c_char_p, c_int, c_int64, c_double, POINTER, byref
 
 sys.path.insert(0, os.path.dirname(os.path.abspath(__file__)))
@@ -139,7 +139,7 @@ class Database:
         self.db = c_void_p()
         if lib.sqlite3_open_v2(path.encode(), byref(self.db), 6, None) != 0:
             raise SqlError("cannot open " + path)
-        lib.sqlite3_busy_timeout(self.db, 15000)
+        lib.sqlite3_busy_timeout(self.db, 3000)
         for name, n, fn in translate.FUNCTIONS:
             add_function(self.db, name, n, fn)
         self.attached = {}
@@ -614,6 +614,9 @@ class Session:
         self.batch_tran = False
         self.browse = False
         self.fmtonly = False
+        self.lock = threading.Lock()
+        self.idle_since = time.time()
+        server.sessions.add(self)
 
     # packets
     def recv_exact(self, n):
@@ -649,34 +652,44 @@ class Session:
                 kind, status, data = self.read_message()
                 if TRACE:
                     log("packet 0x%02x status %d, %d bytes" % (kind, status, len(data)))
-                if status & 0x08 or status & 0x10:  # RESETCONNECTION
-                    self.reset()
-                if kind == 0x12:
-                    self.prelogin()
-                elif kind == 0x10:
-                    self.login(data)
-                elif kind == 0x01:
-                    self.sql_batch(data)
-                elif kind == 0x03:
-                    self.rpc(data)
-                elif kind == 0x0E:
-                    self.transaction_request(data)
-                elif kind == 0x06:
-                    self.send(done(DONE_ATTN))
-                else:
-                    log("unknown packet type 0x%02x" % kind)
-                    self.send(error_token("unsupported request") + done(DONE_ERROR))
+                with self.lock:
+                    self.dispatch(kind, status, data)
+                    self.idle_since = time.time()
         except (EOFError, ConnectionError, OSError):
             pass
         finally:
-            if self.db:
-                if self.tran:
-                    try:
-                        self.db.run("ROLLBACK")
-                    except SqlError:
-                        pass
-                self.db.close()
-            self.sock.close()
+            self.server.sessions.discard(self)
+            with self.lock:
+                self.close()
+
+    def dispatch(self, kind, status, data):
+        if status & 0x08 or status & 0x10:  # RESETCONNECTION
+            self.reset()
+        if kind == 0x12:
+            self.prelogin()
+        elif kind == 0x10:
+            self.login(data)
+        elif kind == 0x01:
+            self.sql_batch(data)
+        elif kind == 0x03:
+            self.rpc(data)
+        elif kind == 0x0E:
+            self.transaction_request(data)
+        elif kind == 0x06:
+            self.send(done(DONE_ATTN))
+        else:
+            log("unknown packet type 0x%02x" % kind)
+            self.send(error_token("unsupported request") + done(DONE_ERROR))
+
+    def close(self):
+        if self.db:
+            if self.tran:
+                try:
+                    self.db.run("ROLLBACK")
+                except SqlError:
+                    pass
+            self.db.close()
+        self.sock.close()
 
     def reset(self):
         if self.tran and self.db:
@@ -786,7 +799,7 @@ class Session:
 
     def begin(self, in_batch=False):
         if not self.tran:
-            self.db.run("BEGIN IMMEDIATE")
+            self.run_waiting("BEGIN IMMEDIATE")
             self.tran = self.server.next_tran()
             self.batch_tran = in_batch
 
@@ -848,6 +861,17 @@ class Session:
             self.tran = 0
         return bytes(out)
 
+    def run_waiting(self, sql, params=None, want_rows=True):
+        """Database.run that, while SQLite's one write lock is held by another connection's
+        transaction left idle (SQL Server would lock only rows), rolls that transaction back."""
+        for attempt in range(5):
+            try:
+                return self.db.run(sql, params, want_rows)
+            except SqlError as e:
+                if "locked" not in str(e) or attempt == 4:
+                    raise
+                self.server.release_idle(self)
+
     def execute_one(self, stmt, params, ptypes):
         """Returns a list of (tokens, rowcount) for one T-SQL statement."""
         if TRACE:
@@ -858,7 +882,7 @@ class Session:
         sql, hints = translate.translate(stmt, ptypes)
         if sql is None:
             return [(b"", None)]
-        res = self.db.run(sql, params, not self.fmtonly)
+        res = self.run_waiting(sql, params, not self.fmtonly)
         out = []
         for cols, rows, count in res:
             if cols is not None:
@@ -882,7 +906,21 @@ class Server:
         self.lock = threading.Lock()
         self.tran_seq = 0
         self.attached = {}   # database name -> SQLite file
+        self.sessions = set()
         self.attach_gen = 0
+
+    def release_idle(self, requester):
+        for s in list(self.sessions):
+            if s is not requester and s.tran and time.time() - s.idle_since > 5 and s.lock.acquire(blocking=False):
+                try:
+                    s.db.run("ROLLBACK")
+                    s.tran = 0
+                    log("rolled back a transaction left idle for %d s by another connection: it held the database's write lock"
+                        % (time.time() - s.idle_since))
+                except SqlError:
+                    pass
+                finally:
+                    s.lock.release()
 
     def next_tran(self):
         with self.lock:
