@@ -404,6 +404,7 @@ CREATE TABLE DISPOSITIVI_CORRENTI (
     MODBUS_TCPIP        varchar(1)       NULL,
     EXTRAINFOMAIL_ABILITATO varchar(1)   NULL,         -- (P) VarChar(1) on this table
     VAL_MOD             int              NULL,         -- NULL = no variant
+    MAILSEND            bit              NULL,         -- dtDispositivo.CambiaStatoMonitoraggio fills its log rows from it
     CONSTRAINT PK_DISPOSITIVI_CORRENTI PRIMARY KEY (IDDISPOSITIVO)
 );
 
