@@ -814,7 +814,14 @@ class Session:
             log("cannot split: %s\n    %s" % (e, sql))
             stmts = [sql]
         results = []
+        self.skip_next, block = False, 0
         for stmt in stmts:
+            if self.skip_next or block:
+                # the statement or BEGIN ... END block after a false IF
+                head = stmt.split(None, 1)[0].upper() if stmt.strip() else ""
+                block += (head == "BEGIN" and not re.match(r"(?i)^BEGIN\s+TRAN", stmt)) - (head == "END" and block > 0)
+                self.skip_next = False
+                continue
             try:
                 results.append(self.execute_one(stmt, params, ptypes))
             except SqlError as e:
@@ -972,6 +979,7 @@ def main():
                 translate.TEXT_COLS.add(c[1].upper())
     db.close()
     translate.SERVER = server
+    translate.SqlError, translate.Database, translate.copy_database = SqlError, Database, copy_database
     translate.VERSION = VERSION
     srv = socket.socket(socket.AF_INET, socket.SOCK_STREAM)
     srv.setsockopt(socket.SOL_SOCKET, socket.SO_REUSEADDR, 1)

@@ -5,6 +5,7 @@ import datetime, os, re, shutil, uuid
 
 SERVER = None
 VERSION = ""
+SqlError = Database = copy_database = None  # set by tds_server
 
 # ------------------------------------------------------------------------------ date helpers
 
@@ -924,6 +925,11 @@ def special(stmt, sess, params=None):
             table = s[on + 1].t if not (on + 2 < len(s) and s[on + 2].t == ".") else s[on + 3].t
             db.run("REINDEX %s" % table.strip("[]") if table.strip("[]").upper() != "DBO" else "REINDEX")
         return [(b"", None)]
+    if u[0] in ("EXEC", "EXECUTE") and len(s) > 2 and s[1].t == "(" and s[2].k == "str":
+        out = []
+        for part in split_batch(strings(stmt)[0]):
+            out += sess.execute_one(part, params, {})
+        return out
     if u[0] in ("EXEC", "EXECUTE") and len(u) > 1 or u[0].startswith("SP_"):
         names_ = [t.t.strip("[]").lower() for t in s[(1 if u[0] in ("EXEC", "EXECUTE") else 0):] if t.k in ("word", "br")]
         proc = next((n for n in names_ if n.startswith("sp_")), names_[0] if names_ else "")
@@ -944,7 +950,6 @@ def special(stmt, sess, params=None):
             return [(b"", None)]
         if proc in ("sp_executesql",):
             return None
-        from tds_server import SqlError
         raise SqlError("Could not find stored procedure '%s'." % proc, 2812)
     if u[:2] == ["CREATE", "DATABASE"]:
         name = s[2].t.strip("[]")
@@ -963,7 +968,6 @@ def special(stmt, sess, params=None):
         if u[1] == "LOG":
             return [(b"", None)]
         path = host_path(strings(stmt, params)[0])
-        from tds_server import Database
         src = Database(database_file(s[2].t.strip("[]")))
         try:
             if os.path.exists(path):
@@ -977,7 +981,6 @@ def special(stmt, sess, params=None):
         return [(b"", None)]
     if u[:2] == ["RESTORE", "DATABASE"]:
         path = host_path(strings(stmt, params)[0])
-        from tds_server import SqlError, Database, copy_database
         if not os.path.exists(path):
             raise SqlError("Cannot open backup device '%s'. Operating system error 2." % path, 3201)
         dst = Database(database_file(s[2].t.strip("[]")))
@@ -986,7 +989,16 @@ def special(stmt, sess, params=None):
         finally:
             dst.close()
         return [(b"", None)]
-    if u[0] == "IF" or u[0] == "DECLARE" or u[0] == "PRINT":
+    if u[0] == "IF" and len(u) > 2 and u[1] in ("EXISTS", "NOT"):
+        # IF [NOT] EXISTS (query): the next statement (or BEGIN ... END block) runs only if true
+        toks = sig(tokenize(stmt))
+        k = 2 if u[1] == "NOT" else 1
+        e = match_paren(toks, k + 1)
+        sql, _ = translate(join(toks[k + 2:e]), {})
+        found = bool(sess.run_waiting(sql, params)[0][1])
+        sess.skip_next = found == (u[1] == "NOT")
+        return [(b"", None)]
+    if u[0] == "DECLARE" or u[0] == "PRINT":
         return [(b"", None)] if u[0] == "PRINT" else None
     cat = catalog(stmt, u, sess)
     return cat
@@ -1004,7 +1016,6 @@ def database_file(name):
 
 
 def attach(name, path, create):
-    from tds_server import SqlError
     if create and not os.path.isdir(os.path.dirname(os.path.abspath(path))):
         path = os.path.join(os.path.dirname(SERVER.path), os.path.basename(path.replace("\\", "/")))
     if not create and not os.path.exists(path):
@@ -1063,6 +1074,10 @@ CREATE TABLE IF NOT EXISTS sys.sysprocesses (spid smallint, dbid smallint);
 
 
 def build_catalog(db):
+    stamp = (db.run("PRAGMA main.schema_version")[0][1][0][0], tuple(sorted(SERVER.attached.items())) if SERVER else ())
+    if getattr(db, "catalog_stamp", None) == stamp:
+        return
+    db.catalog_stamp = stamp
     db.run(CATALOG_DDL)
     for t in ("sysobjects", "syscolumns", "systypes", "types", "syscomments", "sysindexes", "sysindexkeys", "indexes",
               "index_columns", "objects", "tables", "columns", "sysdatabases", "databases"):
