@@ -917,7 +917,7 @@ def special(stmt, sess, params=None):
     if u[0] == "USE":
         sess.database = s[1].t.strip("[]")
         return [(b"", None)]
-    if u[0] == "DBCC" or u[:2] == ["ALTER", "DATABASE"] or u[:2] == ["CHECKPOINT"]:
+    if u[0] in ("DBCC", "KILL", "CHECKPOINT") or u[:2] == ["ALTER", "DATABASE"]:
         return [(b"", None)]
     if u[:2] == ["ALTER", "INDEX"]:
         on = u.index("ON") if "ON" in u else None
