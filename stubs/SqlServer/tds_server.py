@@ -718,6 +718,12 @@ class Session:
         ib, cch = struct.unpack("<HH", data[68:72])
         dbname = data[ib:ib + 2 * cch].decode("utf-16-le") or "ALNOTIA"
         self.database = dbname
+        known = dbname.upper() in ("ALNOTIA", "MASTER", "TEMPDB", "MODEL", "MSDB") or \
+            any(n.lower() == dbname.lower() for n in self.server.attached)
+        if not known:
+            self.send(error_token('Cannot open database "%s" requested by the login. The login failed.' % dbname, 4060, 11)
+                      + done(DONE_ERROR))
+            return
         self.db = self.server.open_db(dbname)
         out = bytearray()
         out += envchange(1, b_varchar(dbname), b_varchar("master"))
