@@ -55,7 +55,7 @@ namespace Infragistics.Win.UltraWinGrid
 
     public class UltraGridOverride
     {
-        public Appearance ActiveRowAppearance { get; set; }
+        public Appearance ActiveRowAppearance { get; set; } = new Appearance();
         public AllowAddNew AllowAddNew { get; set; }
         public AllowColMoving AllowColMoving { get; set; }
         public AllowColSizing AllowColSizing { get; set; }
@@ -70,20 +70,20 @@ namespace Infragistics.Win.UltraWinGrid
         public UIElementBorderStyle BorderStyleCell { get; set; }
         public UIElementBorderStyle BorderStyleRow { get; set; }
         public UIElementButtonStyle ButtonStyle { get; set; }
-        public Appearance CardAreaAppearance { get; set; }
-        public Appearance CellAppearance { get; set; }
+        public Appearance CardAreaAppearance { get; set; } = new Appearance();
+        public Appearance CellAppearance { get; set; } = new Appearance();
         public CellClickAction CellClickAction { get; set; }
         public DefaultableBoolean CellMultiLine { get; set; }
         public int CellPadding { get; set; }
         public int CellSpacing { get; set; }
         public ColumnAutoSizeMode ColumnAutoSizeMode { get; set; }
         public ColumnSizingArea ColumnSizingArea { get; set; }
-        public Appearance HeaderAppearance { get; set; }
+        public Appearance HeaderAppearance { get; set; } = new Appearance();
         public HeaderClickAction HeaderClickAction { get; set; }
-        public Appearance RowAppearance { get; set; }
+        public Appearance RowAppearance { get; set; } = new Appearance();
         public RowFilterMode RowFilterMode { get; set; }
-        public Appearance RowSelectorAppearance { get; set; }
-        public Appearance RowSelectorHeaderAppearance { get; set; }
+        public Appearance RowSelectorAppearance { get; set; } = new Appearance();
+        public Appearance RowSelectorHeaderAppearance { get; set; } = new Appearance();
         public RowSelectorHeaderStyle RowSelectorHeaderStyle { get; set; }
         public int RowSelectorWidth { get; set; }
         public DefaultableBoolean RowSelectors { get; set; }
@@ -94,8 +94,8 @@ namespace Infragistics.Win.UltraWinGrid
         public SelectType SelectTypeCell { get; set; }
         public SelectType SelectTypeCol { get; set; }
         public SelectType SelectTypeRow { get; set; }
-        public Appearance SelectedCellAppearance { get; set; }
-        public Appearance SelectedRowAppearance { get; set; }
+        public Appearance SelectedCellAppearance { get; set; } = new Appearance();
+        public Appearance SelectedRowAppearance { get; set; } = new Appearance();
 
         internal void CopyFrom(UltraGridOverride o)
         {
@@ -118,7 +118,7 @@ namespace Infragistics.Win.UltraWinGrid
     {
         public UltraGridLayout() { Bands = new BandsCollection(this); BandsSerializer = new BandsSerializer(this); }
         internal UltraGridBase Grid;
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public AutoFitStyle AutoFitStyle { get => _fit; set { _fit = value; Grid?.ShowLayout(); } }
         AutoFitStyle _fit;
         public BandsCollection Bands { get; }
@@ -127,7 +127,7 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridOverride Override { get; } = new UltraGridOverride();
         public Color RowConnectorColor { get; set; }
         public RowConnectorStyle RowConnectorStyle { get; set; }
-        public Infragistics.Win.UltraWinScrollBar.ScrollBarLook ScrollBarLook { get; set; }
+        public Infragistics.Win.UltraWinScrollBar.ScrollBarLook ScrollBarLook { get; set; } = new Infragistics.Win.UltraWinScrollBar.ScrollBarLook();
         public ScrollBounds ScrollBounds { get; set; }
         public ScrollStyle ScrollStyle { get; set; }
         public Scrollbars Scrollbars { get; set; }
@@ -281,6 +281,11 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridColumn Add(string key, string caption) { var c = Add(new UltraGridColumn(key)); c.Header.Caption = caption; return c; }
         internal UltraGridColumn Add(UltraGridColumn c) { c.Band = _band; c.Index = _l.Count; if (c.Header.VisiblePosition < 0) c.Header.VisiblePosition = _l.Count; _l.Add(c); return c; }
         public void AddRange(object[] columns) { foreach (UltraGridColumn c in columns) Add(c); }
+        internal void KeepOnly(DataColumnCollection cols)
+        {
+            _l.RemoveAll(c => !cols.Contains(c.Key));
+            for (int i = 0; i < _l.Count; i++) _l[i].Index = i;
+        }
         public ColumnEnumerator GetEnumerator() => new ColumnEnumerator(_l);
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -289,7 +294,7 @@ namespace Infragistics.Win.UltraWinGrid
     {
         internal UltraGridColumn Column;
         string _caption; int _pos = -1;
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public string Caption { get => _caption ?? Column?.Key; set { _caption = value; Column?.Show(); } }
         public int VisiblePosition { get => _pos; set { _pos = value; Column?.Show(); } }
         internal void CopyFrom(HeaderBase h) { _caption = h._caption; _pos = h._pos; Appearance = h.Appearance; }
@@ -312,7 +317,7 @@ namespace Infragistics.Win.UltraWinGrid
         public int Width { get => _width; set { _width = value; Show(); } }
         public ColumnAutoSizeMode AutoSizeMode { get; set; }
         public ButtonDisplayStyle ButtonDisplayStyle { get; set; }
-        public Appearance CellAppearance { get; set; }
+        public Appearance CellAppearance { get; set; } = new Appearance();
         Activation _cellActivation;
         public Activation CellActivation { get => _cellActivation; set { _cellActivation = value; Show(); } }
         public EmbeddableEditorBase Editor { get; set; }
@@ -652,17 +657,18 @@ namespace Infragistics.Win.UltraWinGrid
                 base.DataMember = dataMember ?? "";
             }
             finally { _binding = false; }
-            BuildBands();
+            // no data, no layout to initialize
+            if (!BuildBands()) return;
             InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(DisplayLayout));
             ShowLayout();
             foreach (UltraGridRow r in Rows) RaiseInitializeRow(r, false);
         }
 
         // bands from the bound table and the DataSet relations below it
-        void BuildBands()
+        bool BuildBands()
         {
             DataTable top = TopTable();
-            if (top == null) return;
+            if (top == null) return false;
             var old = new List<UltraGridBand>();
             foreach (UltraGridBand b in DisplayLayout.Bands) old.Add(b);
             DisplayLayout.Bands.Clear();
@@ -676,6 +682,8 @@ namespace Infragistics.Win.UltraWinGrid
                 band.Key = rel?.RelationName ?? t.TableName;
                 band.Table = t; band.Relation = rel;
                 DisplayLayout.Bands.Add(band);
+                // the band takes the table's columns; a layout column the table lacks goes, one it has keeps its settings
+                band.Columns.KeepOnly(t.Columns);
                 foreach (DataColumn dc in t.Columns)
                 {
                     UltraGridColumn col = band.Columns.Exists(dc.ColumnName) ? band.Columns[dc.ColumnName] : band.Columns.Add(dc.ColumnName);
@@ -683,6 +691,7 @@ namespace Infragistics.Win.UltraWinGrid
                 }
                 foreach (DataRelation r in t.ChildRelations) if (queue.Count < 16) queue.Add((r.ChildTable, idx, r));
             }
+            return true;
         }
 
         DataTable TopTable()
@@ -1188,6 +1197,13 @@ namespace Infragistics.Win.UltraWinGrid
             Image img = r?.RowSelectorAppearance.GetImage(ImageList);
             if (img != null && RowHeadersVisible)
                 e.Graphics.DrawImage(img, e.RowBounds.Left + 2, e.RowBounds.Top + Math.Max(0, (e.RowBounds.Height - 16) / 2), Math.Min(16, RowHeadersWidth - 4), 16);
+        }
+
+        // a value its combo list lacks is shown as it is, not reported in a dialog
+        protected override void OnDataError(bool displayErrorDialogIfNoHandler, DataGridViewDataErrorEventArgs e)
+        {
+            e.ThrowException = false;
+            base.OnDataError(false, e);
         }
 
         protected override void OnLeave(EventArgs e)
