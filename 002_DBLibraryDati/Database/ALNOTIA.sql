@@ -383,6 +383,7 @@ CREATE TABLE DISPOSITIVI_CORRENTI (
     MONITORAGGIO        varchar(1)       NULL,
     DATA_STATO          datetime         NULL,
     STATO               varchar(10)      NULL,
+    MAILSEND            bit              NULL,         -- set by dtDispositivo.CambiaStatoMonitoraggio before its LOG_DISPOSITIVI insert
     TIMER               int              NULL,
     IS_IO               varchar(1)       NULL,
     IS_SETUP            varchar(1)       NULL,
