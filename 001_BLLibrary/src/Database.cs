@@ -391,7 +391,7 @@ namespace BLLibrary
                         // Other errors are reported and OnPollingClosed is raised, but the loop
                         // continues with the next wait.
                         if (OnShowMessage != null)
-                            OnShowMessage("Database.Lettura HL: " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException, false);
+                            OnShowMessage("Database.Lettura HL: " + ex.Message + " - " + ex.Source + " - " + ex.StackTrace + " " + ex.InnerException, false);
                         if (OnPollingClosed != null)
                             OnPollingClosed();
                     }
@@ -439,7 +439,7 @@ namespace BLLibrary
                             // Errors are only reported here; unlike the reading loop,
                             // OnPollingClosed is not raised.
                             if (OnShowMessage != null)
-                                OnShowMessage("LetturaRemoteCommand HL: " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException, false);
+                                OnShowMessage("LetturaRemoteCommand HL: " + ex.Message + " - " + ex.Source + " - " + ex.StackTrace + " " + ex.InnerException, false);
                         }
                     }
                 }

@@ -926,7 +926,7 @@ namespace BLLibrary
             {
                 // An interrupt ends the loop. The message carries the source, stack trace and
                 // inner exception for diagnosis.
-                OnShowMessage("Strumenti.monitoraggio veloce (Thread interrupted Exception): " + Err.Message + " - " + Err.Source.ToString() + " - " + Err.StackTrace + " " + Err.InnerException, false);
+                OnShowMessage("Strumenti.monitoraggio veloce (Thread interrupted Exception): " + Err.Message + " - " + Err.Source + " - " + Err.StackTrace + " " + Err.InnerException, false);
             }
             catch (ThreadAbortException Err)
             {

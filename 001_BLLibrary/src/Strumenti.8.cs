@@ -258,7 +258,7 @@ namespace BLLibrary
                                     {
                                         // An exception in the port-down block is shown with its
                                         // details. The port loop carries on with the next port.
-                                        OnShowMessage("Strumenti.Monitoraggio: " + err.Message + " - " + err.Source.ToString() + " - " + err.StackTrace + " " + err.InnerException,false);
+                                        OnShowMessage("Strumenti.Monitoraggio: " + err.Message + " - " + err.Source + " - " + err.StackTrace + " " + err.InnerException,false);
                                     }
                                     // Paired with the successful call before the block. It is
                                     // skipped only when neither attempt returned true.
@@ -2548,7 +2548,7 @@ namespace BLLibrary
                                             // An exception outside the bus section is shown with
                                             // its details. The loop then moves to the next
                                             // instrument after the release below.
-                                            OnShowMessage("Strumenti.Monitoraggio: " + err.Message + " - " + err.Source.ToString() + " - " + err.StackTrace + " " + err.InnerException,false);
+                                            OnShowMessage("Strumenti.Monitoraggio: " + err.Message + " - " + err.Source + " - " + err.StackTrace + " " + err.InnerException,false);
                                         }
                                         // Gives back what the successful call at the top of the
                                         // block took.
@@ -2622,7 +2622,7 @@ namespace BLLibrary
                 // inside this try. The last message adds sLavoraion to name the failing step.
                 // OnMonitoraggioClosed is not raised on this path.
                 OnShowMessage("Monitoring Exception Error:" + err.Message,true);
-                OnShowMessage("Strumenti.Monitoraggio: " + err.Message + " - " + err.Source.ToString() + " - " + err.StackTrace + " " + err.InnerException,false);
+                OnShowMessage("Strumenti.Monitoraggio: " + err.Message + " - " + err.Source + " - " + err.StackTrace + " " + err.InnerException,false);
                 LiberaBus(true, string.Empty);
                 OnShowMessage("Monitoring Error:" + err.Message + " (" + sLavoraion + ")",true);
             }

@@ -135,7 +135,7 @@ namespace BLLibrary
 								}
 								catch (Exception exDB)
 								{
-									OnShowMessage("Strumenti.Salvataggio (CREATE LOG: clone exception): " + exDB.Message + " - " + exDB.Source.ToString() + " - " + exDB.StackTrace + " " + exDB.InnerException, true);
+									OnShowMessage("Strumenti.Salvataggio (CREATE LOG: clone exception): " + exDB.Message + " - " + exDB.Source + " - " + exDB.StackTrace + " " + exDB.InnerException, true);
 									bSaved = false;
 									LogFile.Log("CREATE LOG: clone exception " + exDB.Message, _nomeFileLog);
 								}
@@ -164,7 +164,7 @@ namespace BLLibrary
 								}
 								catch (Exception ex)
 								{
-									OnShowMessage("Strumenti.Salvataggio (CREATE LOG: saving exception): " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException, true);
+									OnShowMessage("Strumenti.Salvataggio (CREATE LOG: saving exception): " + ex.Message + " - " + ex.Source + " - " + ex.StackTrace + " " + ex.InnerException, true);
 									LogFile.Log("CREATE LOG: saving exception " + ex.Message, _nomeFileLog);
 								}
 								finally
@@ -181,7 +181,7 @@ namespace BLLibrary
 						{
 							// Errors inside one pass are reported and the loop goes on to the next
 							// interval.
-							OnShowMessage("Strumenti.Salvataggio (WHILE(true) Exception): " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException, false);
+							OnShowMessage("Strumenti.Salvataggio (WHILE(true) Exception): " + ex.Message + " - " + ex.Source + " - " + ex.StackTrace + " " + ex.InnerException, false);
 						}
                     }
                 }
@@ -189,12 +189,12 @@ namespace BLLibrary
 			catch(ThreadInterruptedException tiex)
 			{
 				// An interrupt leaves the while loop, so the thread ends after the finally block.
-				OnShowMessage("Strumenti.Salvataggio (Thread interrupted Exception): " + tiex.Message + " - " + tiex.Source.ToString() + " - " + tiex.StackTrace + " " + tiex.InnerException, false);
+				OnShowMessage("Strumenti.Salvataggio (Thread interrupted Exception): " + tiex.Message + " - " + tiex.Source + " - " + tiex.StackTrace + " " + tiex.InnerException, false);
             }
 			catch(ThreadAbortException taex)
 			{
 				Thread.ResetAbort ();
-				OnShowMessage("Strumenti.Salvataggio (Thread abort Exception): " + taex.Message + " - " + taex.Source.ToString() + " - " + taex.StackTrace + " " + taex.InnerException, false);
+				OnShowMessage("Strumenti.Salvataggio (Thread abort Exception): " + taex.Message + " - " + taex.Source + " - " + taex.StackTrace + " " + taex.InnerException, false);
             }
 			finally
 			{
@@ -294,7 +294,7 @@ namespace BLLibrary
 							}
 							catch (Exception exDB)
 							{
-								OnShowMessage("Strumenti.Refresh: " + exDB.Message + " - " + exDB.Source.ToString() + " - " + exDB.StackTrace + " " + exDB.InnerException, false);
+								OnShowMessage("Strumenti.Refresh: " + exDB.Message + " - " + exDB.Source + " - " + exDB.StackTrace + " " + exDB.InnerException, false);
                                 // A failed clone skips both saves, but the lock is still released
                                 // further down.
                                 bSaved = false;
@@ -349,7 +349,7 @@ namespace BLLibrary
                             }
                             catch (Exception exDB)
                             {
-                                OnShowMessage("Strumenti.Refresh: " + exDB.Message + " - " + exDB.Source.ToString() + " - " + exDB.StackTrace + " " + exDB.InnerException, false);
+                                OnShowMessage("Strumenti.Refresh: " + exDB.Message + " - " + exDB.Source + " - " + exDB.StackTrace + " " + exDB.InnerException, false);
                             }
 							finally
 							{
@@ -369,7 +369,7 @@ namespace BLLibrary
 				// Before the thread ends, the rows of a fresh clone whose ID is null are saved to
 				// the shared database. The lock is not taken for this.
 				Thread.ResetAbort ();
-				OnShowMessage("Strumenti.Refresh: " + taex.Message + " - " + taex.Source.ToString() + " - " + taex.StackTrace + " " + taex.InnerException, false);
+				OnShowMessage("Strumenti.Refresh: " + taex.Message + " - " + taex.Source + " - " + taex.StackTrace + " " + taex.InnerException, false);
 				if (_pubblica != null)
 				{
 					DataTable dtClone = _dispositivi.ClonaDettagli();
@@ -379,7 +379,7 @@ namespace BLLibrary
 			}
 			catch(ThreadInterruptedException tiex)
 			{
-				OnShowMessage("Strumenti.Refresh (Thread interrupted Exception): " + tiex.Message + " - " + tiex.Source.ToString() + " - " + tiex.StackTrace + " " + tiex.InnerException, false);
+				OnShowMessage("Strumenti.Refresh (Thread interrupted Exception): " + tiex.Message + " - " + tiex.Source + " - " + tiex.StackTrace + " " + tiex.InnerException, false);
 				if (_pubblica != null)
 				{
 					DataTable dtClone = _dispositivi.ClonaDettagli();
@@ -432,7 +432,7 @@ namespace BLLibrary
 								catch (Exception ex)
 								{
 
-									OnShowMessage("Strumenti.Cicli: " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException, false);
+									OnShowMessage("Strumenti.Cicli: " + ex.Message + " - " + ex.Source + " - " + ex.StackTrace + " " + ex.InnerException, false);
 									dtEventiScaduti = null;
 
 								}
@@ -642,7 +642,7 @@ namespace BLLibrary
 												}
 												catch (Exception ex)
 												{
-													OnShowMessage("Strumenti.Cicli: " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException, false);
+													OnShowMessage("Strumenti.Cicli: " + ex.Message + " - " + ex.Source + " - " + ex.StackTrace + " " + ex.InnerException, false);
 												}
 												finally
 												{
@@ -666,15 +666,15 @@ namespace BLLibrary
 							// An abort inside a pass is reset here, so the outer while loop keeps
 							// running.
 							Thread.ResetAbort();
-							OnShowMessage("Strumenti.Cicli: " + taex.Message + " - " + taex.Source.ToString() + " - " + taex.StackTrace + " " + taex.InnerException, false);
+							OnShowMessage("Strumenti.Cicli: " + taex.Message + " - " + taex.Source + " - " + taex.StackTrace + " " + taex.InnerException, false);
 						}
 						catch (ThreadInterruptedException tiex)
 						{
-							OnShowMessage("Strumenti.Cicli : " + tiex.Message + " - " + tiex.Source.ToString() + " - " + tiex.StackTrace + " " + tiex.InnerException, false);
+							OnShowMessage("Strumenti.Cicli : " + tiex.Message + " - " + tiex.Source + " - " + tiex.StackTrace + " " + tiex.InnerException, false);
 						}
 						catch (Exception ex)
 						{
-							OnShowMessage("Strumenti.Cicli interrupted: " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException, false);
+							OnShowMessage("Strumenti.Cicli interrupted: " + ex.Message + " - " + ex.Source + " - " + ex.StackTrace + " " + ex.InnerException, false);
 						}
 					}
 					// Clears the status text on every pass, including passes woken early by a Set.
@@ -684,15 +684,15 @@ namespace BLLibrary
 			catch(ThreadAbortException taex)
 			{
 				Thread.ResetAbort ();
-				OnShowMessage("Strumenti.Cicli: " + taex.Message + " - " + taex.Source.ToString() + " - " + taex.StackTrace + " " + taex.InnerException, false);
+				OnShowMessage("Strumenti.Cicli: " + taex.Message + " - " + taex.Source + " - " + taex.StackTrace + " " + taex.InnerException, false);
             }
 			catch(ThreadInterruptedException tiex)
 			{
-				OnShowMessage("Strumenti.Cicli interrupted: " + tiex.Message + " - " + tiex.Source.ToString() + " - " + tiex.StackTrace + " " + tiex.InnerException, false);
+				OnShowMessage("Strumenti.Cicli interrupted: " + tiex.Message + " - " + tiex.Source + " - " + tiex.StackTrace + " " + tiex.InnerException, false);
             }
 			catch(Exception ex)
 			{
-				OnShowMessage("Strumenti.Cicli: " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException, false);
+				OnShowMessage("Strumenti.Cicli: " + ex.Message + " - " + ex.Source + " - " + ex.StackTrace + " " + ex.InnerException, false);
             }
 			finally
 			{

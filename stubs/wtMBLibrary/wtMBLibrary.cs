@@ -216,6 +216,10 @@ namespace wtMBLibrary.Net
             catch (ObjectDisposedException)
             {
             }
+            catch (SocketException e) when (e.SocketErrorCode == SocketError.Interrupted || e.SocketErrorCode == SocketError.OperationAborted || e.SocketErrorCode == SocketError.NotConnected)
+            {
+                // The socket was closed on this side (Disconnect): no connection lost to report.
+            }
             catch (Exception)
             {
                 OnException?.Invoke(0, 0, ModbusCommand.ExceptionConnectionLost);
