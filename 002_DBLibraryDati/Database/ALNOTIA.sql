@@ -82,7 +82,7 @@ CREATE TABLE UTENTI_AUTORIZZAZIONI (
 
 -- Written only by missing class dtNodo; read in 002 joins (NOME, IDNODO) and via dtNodo.Nodo rows in
 -- 003 pnlNodo*, MDIMainForm*, 001 Strumenti*. [used: 002: dtDispositivo(.10,.17,.8.2), dtMaps(.2),
--- dtNodiClient(.2), dtTPC(.2)] dtNodo also has Loading_Set/Loading_Reset (column unknown).
+-- dtNodiClient(.2), dtTPC(.2)] dtNodo.Loading_* keep LOADING.
 CREATE TABLE NODI (
     IDNODO              uniqueidentifier NOT NULL,
     NOME                varchar(100)     NULL,
@@ -101,6 +101,7 @@ CREATE TABLE NODI (
     ALLARME_RELE        char(1)          NULL,         -- 'S'/'N'
     ALLARME_RITARDO     int              NULL,
     DEBUG_SERIAL_MSG    char(1)          NULL,         -- 'S'/'N'
+    LOADING             char(1)          NULL,         -- 'S' while the node loads its instruments (dtNodo.Loading_Set/Reset)
     CONSTRAINT PK_NODI PRIMARY KEY (IDNODO)
 );
 
@@ -810,3 +811,6 @@ INSERT INTO DISPOSITIVI_CORRENTI_DETTAGLIO (ID, IDDISPOSITIVO, NOME, IDDESCRI, T
 -- mail server: the SMTP stand-in
 INSERT INTO MAIL_INFO (IDMail, Mittente, Path_Log, ServerName, Aut, Usr, Pwd, IDNODO_SERVER, Porta, SSLEnable, OAuthEnable, OAuthService, OAuthTimeOut)
      VALUES (1,'alnotia@localhost','','127.0.0.1',0,'','','a1a1a1a1-0000-4000-8000-000000000001',2525,0,0,'',30);
+-- one alarm-mail recipient, every day at any hour (day flags stored negated: 0 = sent that day)
+INSERT INTO MAIL_DESTINATARI (IDDesti, Destinatario, AbilitoAllarmi, RientroAllarmi, RitardoRientro, OraInizioEsclusione, OraFineEsclusione, [Lunedì], [Martedì], [Mercoledì], [Giovedì], [Venerdì], Sabato, Domenica, FasceOrarieEsclusione, FasceGiornaliere)
+     VALUES ('a1a1a1a1-0000-4000-8000-000000000801','operator@localhost',1,1,0,NULL,NULL,0,0,0,0,0,0,0,0,1);

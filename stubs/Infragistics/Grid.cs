@@ -313,7 +313,8 @@ namespace Infragistics.Win.UltraWinGrid
         public ColumnAutoSizeMode AutoSizeMode { get; set; }
         public ButtonDisplayStyle ButtonDisplayStyle { get; set; }
         public Appearance CellAppearance { get; set; }
-        public Activation CellActivation { get; set; }
+        Activation _cellActivation;
+        public Activation CellActivation { get => _cellActivation; set { _cellActivation = value; Show(); } }
         public EmbeddableEditorBase Editor { get; set; }
         public string Format { get; set; }
         public string MaskInput { get; set; }
@@ -342,6 +343,7 @@ namespace Infragistics.Win.UltraWinGrid
         public Activation Activation { get; set; }
         EmbeddableEditorBase _editor;
         public EmbeddableEditorBase Editor { get => _editor ?? Column.Editor; set { _editor = value; Row.Grid?.ShowCellEditor(this); } }
+        internal bool HasOwnEditor => _editor != null;
         public bool Activated
         {
             get => Row.Grid?.ActiveCell == this;
@@ -391,6 +393,7 @@ namespace Infragistics.Win.UltraWinGrid
         public int Count => _row.Band.Columns.Count;
         public bool Exists(string key) => _row.Band.Columns.Exists(key);
         public IEnumerator GetEnumerator() { foreach (UltraGridColumn c in _row.Band.Columns) yield return this[c]; }
+        internal IEnumerable<UltraGridCell> Made => _d.Values;
     }
 
     public class UltraGridChildBand
@@ -428,7 +431,9 @@ namespace Infragistics.Win.UltraWinGrid
         public CellsCollection Cells { get; }
         public Appearance Appearance { get; set; } = new Appearance();
         public Appearance RowSelectorAppearance { get; set; } = new Appearance();
-        public Activation Activation { get; set; }
+        Activation _activation;
+        // a row that may not be edited is read-only in the view
+        public Activation Activation { get => _activation; set { _activation = value; Grid?.ShowRowActivation(this); } }
         public bool Hidden { get; set; }
         public bool Selected { get; set; }
         bool _expanded;
@@ -608,6 +613,7 @@ namespace Infragistics.Win.UltraWinGrid
         readonly Dictionary<object, UltraGridRow> _rows = new Dictionary<object, UltraGridRow>();
         UltraGridRow _active;
         bool _binding;
+        readonly HashSet<UltraGridRow> _inited = new HashSet<UltraGridRow>();
 
         public UltraGridBase()
         {
@@ -637,7 +643,7 @@ namespace Infragistics.Win.UltraWinGrid
             // a DataSet without a member shows its first table
             if (dataSource is DataSet set && string.IsNullOrEmpty(dataMember) && set.Tables.Count > 0) dataMember = set.Tables[0].TableName;
             _source = dataSource; _member = dataMember;
-            _rows.Clear(); _active = null;
+            _rows.Clear(); _inited.Clear(); _active = null;
             _binding = true;
             try
             {
@@ -849,6 +855,12 @@ namespace Infragistics.Win.UltraWinGrid
 
         internal void CancelCellEdit() { if (IsCurrentCellInEditMode) base.CancelEdit(); }
 
+        internal void ShowRowActivation(UltraGridRow r)
+        {
+            int i = ViewIndexOf(r);
+            if (i >= 0) base.Rows[i].ReadOnly = r.Activation == Activation.NoEdit || r.Activation == Activation.Disabled;
+        }
+
         internal CellUIElement CellElement(UltraGridCell cell)
         {
             DataGridViewCell c = ViewCell(cell);
@@ -859,7 +871,10 @@ namespace Infragistics.Win.UltraWinGrid
 
         internal void ApplySort(string sort)
         {
-            DataView v = (_source as DataView) ?? TopTable()?.DefaultView;
+            DataView v = null;
+            if (base.DataSource != null && BindingContext != null)
+                try { v = ((CurrencyManager)BindingContext[base.DataSource, _member ?? ""]).List as DataView; } catch (ArgumentException) { }
+            v = v ?? (_source as DataView) ?? TopTable()?.DefaultView;
             if (v != null) v.Sort = sort;
         }
 
@@ -887,6 +902,7 @@ namespace Infragistics.Win.UltraWinGrid
             MultiSelect = st != SelectType.Single && st != SelectType.None;
             CellClickAction cca = bo.CellClickAction != CellClickAction.Default ? bo.CellClickAction : o.CellClickAction;
             if (cca == CellClickAction.RowSelect) SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            if (DisplayLayout.Bands[0].SortedColumns.Count > 0) ApplySort(DisplayLayout.Bands[0].SortedColumns.SortString());
         }
 
         internal void ShowColumn(UltraGridColumn c)
@@ -917,6 +933,7 @@ namespace Infragistics.Win.UltraWinGrid
                 vc = cb;
             }
             vc.Visible = !c.Hidden;
+            if (c.CellActivation == Activation.NoEdit || c.CellActivation == Activation.Disabled) vc.ReadOnly = true;
             vc.HeaderText = c.Header.Caption;
             if (c.Width > 0) vc.Width = c.Width;
             if (c.Format != null) vc.DefaultCellStyle.Format = c.Format;
@@ -937,7 +954,13 @@ namespace Infragistics.Win.UltraWinGrid
                 if (cur != null && !items.Contains(cur)) items.Add(cur);
                 neu = new DataGridViewComboBoxCell { DataSource = items };
             }
-            else if (cell.Editor is CheckEditor) neu = new DataGridViewCheckBoxCell { ValueType = typeof(object), TrueValue = "S", FalseValue = "N" };
+            else if (cell.Editor is CheckEditor)
+            {
+                // the check box keeps the kind of value the cell holds: bool, "True"/"False" or "S"/"N"
+                var cb = new DataGridViewCheckBoxCell();
+                if (old.Value is string sv) { bool sn = sv == "S" || sv == "N"; cb.ValueType = typeof(string); cb.TrueValue = sn ? "S" : "True"; cb.FalseValue = sn ? "N" : "False"; }
+                neu = cb;
+            }
             else if (old is DataGridViewTextBoxCell) return;
             else neu = new DataGridViewTextBoxCell();
             if (old.GetType() == neu.GetType() && !(neu is DataGridViewComboBoxCell)) return;
@@ -978,7 +1001,19 @@ namespace Infragistics.Win.UltraWinGrid
         public event InitializePrintPreviewEventHandler InitializePrintPreview;
 
         internal void RaiseExpanded(UltraGridRow r, bool expanded) => (expanded ? AfterRowExpanded : AfterRowCollapsed)?.Invoke(this, new RowEventArgs(r));
-        internal void RaiseInitializeRow(UltraGridRow r, bool re) => InitializeRow?.Invoke(this, new InitializeRowEventArgs(r, re));
+        internal void RaiseInitializeRow(UltraGridRow r, bool re) { _inited.Add(r); InitializeRow?.Invoke(this, new InitializeRowEventArgs(r, re)); }
+
+        // rows the data gains after binding are initialized as they come
+        protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e)
+        {
+            base.OnRowsAdded(e);
+            if (_binding || DisplayLayout.Bands.Count == 0) return;
+            for (int i = e.RowIndex; i < e.RowIndex + e.RowCount; i++)
+            {
+                UltraGridRow r = RowOfView(i);
+                if (r != null && !_inited.Contains(r)) RaiseInitializeRow(r, false);
+            }
+        }
 
         internal bool RaiseBeforeRowsDeleted(UltraGridRow[] rows, bool prompt)
         {
@@ -993,7 +1028,13 @@ namespace Infragistics.Win.UltraWinGrid
         protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
         {
             base.OnDataBindingComplete(e);
-            if (!_binding) ShowLayout();
+            if (_binding) return;
+            ShowLayout();
+            foreach (UltraGridRow r in new List<UltraGridRow>(_rows.Values))
+            {
+                if (r.Activation != Activation.AllowEdit) ShowRowActivation(r);
+                foreach (UltraGridCell c in new List<UltraGridCell>(r.Cells.Made)) if (c.HasOwnEditor) ShowCellEditor(c);
+            }
         }
 
         protected override void OnCurrentCellChanged(EventArgs e)
