@@ -1,0 +1,141 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Reflection;
+using System.Threading;
+using BLLibrary;
+using DBLibrary.Connessione;
+using PeltaDex;
+using Xunit;
+using static wtProtocols.wt_modbus_TCPIP_Class;
+
+namespace AlnoTia.Tests
+{
+    public class BLLibraryTests
+    {
+        // A formula as the loaders build it: tokens split on spaces, "x" standing for an ID(...) argument.
+        static Strumenti.Formula Formula(string testo, Guid arg)
+        {
+            Strumenti.Formula f = new Strumenti.Formula { formula = new ArrayList(), argomenti = new ArrayList() };
+            foreach (string tok in testo.Split(' '))
+            {
+                Strumenti.ElementoFormula ef = new Strumenti.ElementoFormula();
+                if (tok == "x")
+                {
+                    ef.op = string.Empty;
+                    ef.idArg = arg;
+                    f.argomenti.Add(arg);
+                }
+                else
+                    ef.SetInfo(tok);
+                f.formula.Add(ef);
+            }
+            return f;
+        }
+
+        [Fact]
+        public void FormulaComputesPrefixNotationWithArguments()
+        {
+            Guid x = Guid.NewGuid();
+            Strumenti.Formula f = Formula("+ * x 2 max 0.5 4", x);
+            Assert.True(f.SettaArgomento(x, 3));
+            Assert.Equal(10, f.Calcola());
+            f.SettaArgomento(x, -1);
+            Assert.Equal(2, f.Calcola());
+            Assert.Equal(29, Formula("daymax 2 24", x).Calcola());
+        }
+
+        [Fact]
+        public void FormulaReportsErrorValue()
+        {
+            Guid x = Guid.NewGuid();
+            // An operator short of an operand, an argument holding the error value, a month out of range.
+            Assert.Equal(999999, Formula("+ 2", x).Calcola());
+            Strumenti.Formula f = Formula("* 2 x", x);
+            f.SettaArgomento(x, 999999);
+            Assert.Equal(999999, f.Calcola());
+            Assert.Equal(999999, Formula("daymax 13 24", x).Calcola());
+            Assert.False(Formula("+ 2 3", x).SettaArgomento(x, 1));
+        }
+
+        static readonly Guid Nodo = new Guid(Standins.SeedNodeId);
+        // Detail row of measure T1 (Modbus register 10) of the seed instrument.
+        static readonly Guid DettaglioT1 = new Guid("a1a1a1a1-0000-4000-8000-000000000701");
+
+        static object Esegui(string sql, Guid id, bool scalar = false)
+        {
+            WTConnection conn = new WTConnection(Standins.SqlConn);
+            conn.Open();
+            try
+            {
+                WTCommand cmd = new WTCommand(sql, conn);
+                cmd.AddParameter("@ID", SqlDbType.UniqueIdentifier, 16, (object)id);
+                return scalar ? cmd.ExecuteScalar() : cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
+        }
+
+        [Fact]
+        public void CaricaNodoBuildsNodeModelFromDatabase()
+        {
+            Strumenti s = new Strumenti(new DBConnection(Standins.SqlConn), Nodo);
+            ArrayList caricati = new ArrayList();
+            s.OnShowTitleAdvancementPanel += (cod, info, caption) => caricati.Add(info);
+            Assert.True(s.CaricaNodo(false));
+            Assert.Equal(new ArrayList { "MBT-2 line 1 - 1 di 1" }, caricati);
+
+            // The instrument sits on the node's Modbus TCP endpoint; its two registers (same GRPBY) are one read job.
+            object nodo = typeof(Strumenti).GetField("_infoNodo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s);
+            object porta = Assert.Single((ArrayList)nodo.GetType().GetField("Porte").GetValue(nodo));
+            Assert.Equal("TCP1", porta.GetType().GetField("sNome").GetValue(porta));
+            wt_modbus_TCPIP tcp = (wt_modbus_TCPIP)porta.GetType().GetField("porta_modbustcpip").GetValue(porta);
+            ModBusOperation op = Assert.Single(tcp.GetUnit(1).ReadingJobs);
+            Assert.Equal(10, op.RegistroPartenza);
+            Assert.Equal(2, op.NrRegistri);
+
+            Assert.False(new Strumenti(new DBConnection(Standins.SqlConn), Guid.NewGuid()).CaricaNodo(false));
+        }
+
+        [Fact]
+        public void MonitoraggioSavesReadingsRaisesAlarmAndStops()
+        {
+            // Short cycles, and a limit every reading of the stand-in (100..900) exceeds.
+            Esegui("UPDATE NODI SET T_EV_VELOCI = 1, T_RINFRESCO = 1 WHERE IDNODO = @ID", Nodo);
+            Esegui("UPDATE DISPOSITIVI_CORRENTI_DETTAGLIO SET VAL_MAX = 50, VALORE = NULL, STATO = '10' WHERE ID = @ID", DettaglioT1);
+            try
+            {
+                Strumenti s = new Strumenti(new DBConnection(Standins.SqlConn), Nodo);
+                ManualResetEvent allarme = new ManualResetEvent(false), chiuso = new ManualResetEvent(false);
+                s.OnMonitoraggio += (lett, dv, id) =>
+                {
+                    if (lett == Strumenti.TIPO_LETTURA.MISURA && dv.Count > 0 && new DataView(dv.ToTable(), "STATO = '22'", "", DataViewRowState.CurrentRows).Count > 0)
+                        allarme.Set();
+                };
+                // As the main window does: the close notification finishes the stop.
+                s.OnFinalizeCloseMonitoring += () => { s.FinalizzaChiusuraMonitoraggio(); chiuso.Set(); };
+                s.Lingua = "EN";    // the language of the seed's descriptions, as the main window sets it from its configuration
+                Assert.True(s.CaricaNodo(false));
+                Assert.Equal(0, s.Monitoraggio(true));
+                Assert.True(allarme.WaitOne(30000), "no alarm from the readings");
+
+                // The refresh thread saves the reading and its state.
+                DateTime fine = DateTime.Now.AddSeconds(20);
+                while (Esegui("SELECT STATO FROM DISPOSITIVI_CORRENTI_DETTAGLIO WHERE ID = @ID", DettaglioT1, true)?.ToString() != "22" && DateTime.Now < fine)
+                    Thread.Sleep(500);
+                Assert.Equal("22", Esegui("SELECT STATO FROM DISPOSITIVI_CORRENTI_DETTAGLIO WHERE ID = @ID", DettaglioT1, true));
+                Assert.InRange(Convert.ToDouble(Esegui("SELECT VALORE FROM DISPOSITIVI_CORRENTI_DETTAGLIO WHERE ID = @ID", DettaglioT1, true)), 100, 900);
+
+                Assert.Equal(0, s.Monitoraggio(false));
+                Assert.True(chiuso.WaitOne(20000), "monitoring did not stop");
+            }
+            finally
+            {
+                Esegui("UPDATE NODI SET T_EV_VELOCI = 20, T_RINFRESCO = 10 WHERE IDNODO = @ID", Nodo);
+                Esegui("UPDATE DISPOSITIVI_CORRENTI_DETTAGLIO SET VAL_MAX = 700 WHERE ID = @ID", DettaglioT1);
+            }
+        }
+    }
+}
