@@ -137,5 +137,31 @@ namespace AlnoTia.Tests
                 Esegui("UPDATE DISPOSITIVI_CORRENTI_DETTAGLIO SET VAL_MAX = 700 WHERE ID = @ID", DettaglioT1);
             }
         }
+
+        [Fact]
+        public void DatabasePollingRaisesReadingsOfMonitoredNodeUntilStopped()
+        {
+            // The seed instrument as a monitoring node leaves it; the client polls as another node.
+            Esegui("UPDATE DISPOSITIVI_CORRENTI SET MONITORAGGIO = 'S', STATO = '10' WHERE IDDISPOSITIVO = @ID", new Guid("a1a1a1a1-0000-4000-8000-000000000601"));
+            Guid client = Guid.NewGuid();
+            Database db = new Database(new DBConnection(Standins.SqlConn));
+            DataView misure = null;
+            ManualResetEvent letto = new ManualResetEvent(false);
+            db.OnPolling += (lett, dv) =>
+            {
+                if (lett == Database.TIPO_LETTURA.MISURA)
+                {
+                    misure = dv;
+                    letto.Set();
+                }
+            };
+            Assert.Equal(Database.ERR.Nessuno, db.Polling(true, 1, client, "EN"));
+            Assert.Equal(Database.ERR.ThreadInChiusura, db.Polling(true, 1, client, "EN"));
+            Assert.True(letto.WaitOne(15000), "no readings polled");
+            Assert.Equal(2, misure.Count);
+            Assert.Equal(Database.ERR.Nessuno, db.Polling(false, 1, client, "EN"));
+            Assert.Equal(Database.ERR.Nessuno, db.Polling(true, 1, client, "EN"));
+            db.Polling(false, 1, client, "EN");
+        }
     }
 }
