@@ -5,6 +5,7 @@ import datetime, os, re, shutil, uuid
 
 SERVER = None
 VERSION = ""
+SqlError = Database = copy_database = None  # set by tds_server
 
 # ------------------------------------------------------------------------------ date helpers
 
@@ -250,7 +251,7 @@ def split_batch(sql):
     """Splits a T-SQL batch into statements (';', GO lines, or a new statement keyword)."""
     toks = tokenize(sql)
     sigs = [k for k, t in enumerate(toks) if t.k != "ws"]
-    stmts, cur, depth, prev, first = [], [], 0, None, None
+    stmts, cur, depth, prev, first, cases = [], [], 0, None, None, 0
     for n, k in enumerate(sigs):
         t = toks[k]
         ws = toks[sigs[n - 1] + 1:k] if n else []
@@ -285,6 +286,14 @@ def split_batch(sql):
                 new = True
             if u in ("BEGIN", "IF") and first not in ("CREATE",):
                 new = True
+            if u == "CASE":
+                cases += 1
+            elif u == "END" and cases:
+                cases -= 1
+            elif u == "END":
+                new = True  # the END of a BEGIN ... END block: a statement of its own
+        if prev is not None and prev.u == "END" and first == "END" and not cases:
+            new = True
         if new:
             stmts.append(cur)
             cur, first = [], None
@@ -896,8 +905,10 @@ def special(stmt, sess, params=None):
         if u[1:3] == ["TRANSACTION", "ISOLATION"] or len(u) >= 2:
             return [(b"", None)]
     if u[0] == "BEGIN" and len(u) >= 2 and u[1] in ("TRAN", "TRANSACTION"):
-        sess.begin()
+        sess.begin(True)
         return [(b"", None)]
+    if u in (["BEGIN"], ["END"]):
+        return [(b"", None)]  # statement block markers
     if u[0] in ("COMMIT", "ROLLBACK"):
         if sess.tran:
             db.run("COMMIT" if u[0] == "COMMIT" else "ROLLBACK")
@@ -906,7 +917,7 @@ def special(stmt, sess, params=None):
     if u[0] == "USE":
         sess.database = s[1].t.strip("[]")
         return [(b"", None)]
-    if u[0] == "DBCC" or u[:2] == ["ALTER", "DATABASE"] or u[:2] == ["CHECKPOINT"]:
+    if u[0] in ("DBCC", "KILL", "CHECKPOINT") or u[:2] == ["ALTER", "DATABASE"]:
         return [(b"", None)]
     if u[:2] == ["ALTER", "INDEX"]:
         on = u.index("ON") if "ON" in u else None
@@ -914,6 +925,11 @@ def special(stmt, sess, params=None):
             table = s[on + 1].t if not (on + 2 < len(s) and s[on + 2].t == ".") else s[on + 3].t
             db.run("REINDEX %s" % table.strip("[]") if table.strip("[]").upper() != "DBO" else "REINDEX")
         return [(b"", None)]
+    if u[0] in ("EXEC", "EXECUTE") and len(s) > 2 and s[1].t == "(" and s[2].k == "str":
+        out = []
+        for part in split_batch(strings(stmt)[0]):
+            out += sess.execute_one(part, params, {})
+        return out
     if u[0] in ("EXEC", "EXECUTE") and len(u) > 1 or u[0].startswith("SP_"):
         names_ = [t.t.strip("[]").lower() for t in s[(1 if u[0] in ("EXEC", "EXECUTE") else 0):] if t.k in ("word", "br")]
         proc = next((n for n in names_ if n.startswith("sp_")), names_[0] if names_ else "")
@@ -934,7 +950,6 @@ def special(stmt, sess, params=None):
             return [(b"", None)]
         if proc in ("sp_executesql",):
             return None
-        from tds_server import SqlError
         raise SqlError("Could not find stored procedure '%s'." % proc, 2812)
     if u[:2] == ["CREATE", "DATABASE"]:
         name = s[2].t.strip("[]")
@@ -953,7 +968,6 @@ def special(stmt, sess, params=None):
         if u[1] == "LOG":
             return [(b"", None)]
         path = host_path(strings(stmt, params)[0])
-        from tds_server import Database
         src = Database(database_file(s[2].t.strip("[]")))
         try:
             if os.path.exists(path):
@@ -961,10 +975,12 @@ def special(stmt, sess, params=None):
             src.run("VACUUM INTO '%s'" % path.replace("'", "''"))
         finally:
             src.close()
+        copy = Database(path)
+        copy.run("PRAGMA journal_mode=DELETE")
+        copy.close()
         return [(b"", None)]
     if u[:2] == ["RESTORE", "DATABASE"]:
         path = host_path(strings(stmt, params)[0])
-        from tds_server import SqlError, Database, copy_database
         if not os.path.exists(path):
             raise SqlError("Cannot open backup device '%s'. Operating system error 2." % path, 3201)
         dst = Database(database_file(s[2].t.strip("[]")))
@@ -973,7 +989,16 @@ def special(stmt, sess, params=None):
         finally:
             dst.close()
         return [(b"", None)]
-    if u[0] == "IF" or u[0] == "DECLARE" or u[0] == "PRINT":
+    if u[0] == "IF" and len(u) > 2 and u[1] in ("EXISTS", "NOT"):
+        # IF [NOT] EXISTS (query): the next statement (or BEGIN ... END block) runs only if true
+        toks = sig(tokenize(stmt))
+        k = 2 if u[1] == "NOT" else 1
+        e = match_paren(toks, k + 1)
+        sql, _ = translate(join(toks[k + 2:e]), {})
+        found = bool(sess.run_waiting(sql, params)[0][1])
+        sess.skip_next = found == (u[1] == "NOT")
+        return [(b"", None)]
+    if u[0] == "DECLARE" or u[0] == "PRINT":
         return [(b"", None)] if u[0] == "PRINT" else None
     cat = catalog(stmt, u, sess)
     return cat
@@ -991,7 +1016,8 @@ def database_file(name):
 
 
 def attach(name, path, create):
-    from tds_server import SqlError
+    if create and not os.path.isdir(os.path.dirname(os.path.abspath(path))):
+        path = os.path.join(os.path.dirname(SERVER.path), os.path.basename(path.replace("\\", "/")))
     if not create and not os.path.exists(path):
         raise SqlError("Unable to open the physical file \"%s\". Operating system error 2." % path, 5120)
     with SERVER.lock:
@@ -1048,6 +1074,10 @@ CREATE TABLE IF NOT EXISTS sys.sysprocesses (spid smallint, dbid smallint);
 
 
 def build_catalog(db):
+    stamp = (db.run("PRAGMA main.schema_version")[0][1][0][0], tuple(sorted(SERVER.attached.items())) if SERVER else ())
+    if getattr(db, "catalog_stamp", None) == stamp:
+        return
+    db.catalog_stamp = stamp
     db.run(CATALOG_DDL)
     for t in ("sysobjects", "syscolumns", "systypes", "types", "syscomments", "sysindexes", "sysindexkeys", "indexes",
               "index_columns", "objects", "tables", "columns", "sysdatabases", "databases"):
