@@ -189,7 +189,7 @@ namespace AlnoTia.Tests
                 // Step 1 lists the instrument's quantities, the default one shown; step 2 reads the history.
                 List<string> messaggi = RispondiMessaggi(avanti);
                 var grandezze = (DataSet)Campo<Infragistics.Win.UltraWinGrid.UltraGrid>(p, "wt_ElencoGrandezze").DataSource;
-                Assert.Contains(grandezze.Tables["GRANDEZZE"].Rows.Cast<DataRow>(), r => r["IDDESCRI"].Equals(DescriT1) && (bool)r["ST_SHOW"]);
+                Assert.Contains(grandezze.Tables["GRANDEZZE"].Rows.Cast<DataRow>(), r => r["IDDESCRI"].Equals(DescriT1) && Equals(r["ST_SHOW"], true));
                 messaggi.AddRange(RispondiMessaggi(avanti));
                 Assert.Empty(messaggi);
 
