@@ -14,7 +14,7 @@ namespace AlnoTia.Tests
     /// </summary>
     public abstract class InstallazioneTest : IDisposable
     {
-        internal const string Server = "127.0.0.1,1433";
+        internal static readonly string Server = new SqlConnectionStringBuilder(Standins.SqlConn).DataSource;
         internal readonly string Dir = Path.Combine(Path.GetTempPath(), "upd_" + Guid.NewGuid().ToString("N"));
         readonly string _bak, _cwd = Environment.CurrentDirectory;
         internal readonly List<string> Messaggi = new List<string>();
@@ -22,29 +22,26 @@ namespace AlnoTia.Tests
         protected InstallazioneTest()
         {
             Directory.CreateDirectory(Dir);
-            // clsSincro writes its log under c:\Updater, a folder of the current one here
-            Environment.CurrentDirectory = Dir;
+            // clsSincro writes its log under c:\Updater, here a folder of the current one
+            Environment.CurrentDirectory = Path.GetTempPath();
             _bak = Path.Combine(Dir, "stato.dat_bak");
-            Sql(Standins.SqlConn, "BACKUP DATABASE ALNOTIA TO DISK = @file", _bak);
+            Sql(Standins.SqlConn, "BACKUP DATABASE ALNOTIA TO DISK = '" + _bak + "'");
         }
 
         public void Dispose()
         {
             SqlConnection.ClearAllPools();
-            Sql(Standins.SqlConn.Replace("ALNOTIA", "master"), "RESTORE DATABASE ALNOTIA FROM DISK = @file WITH REPLACE", _bak);
+            Sql(Standins.SqlConn.Replace("ALNOTIA", "master"), "RESTORE DATABASE ALNOTIA FROM DISK = '" + _bak + "' WITH REPLACE");
             Environment.CurrentDirectory = _cwd;
             Directory.Delete(Dir, true);
         }
 
-        internal static void Sql(string sConn, string sSql, string sFile = null)
+        internal static void Sql(string sConn, string sSql)
         {
             using (SqlConnection conn = new SqlConnection(sConn))
             {
                 conn.Open();
-                SqlCommand cmd = new SqlCommand(sSql, conn);
-                if (sFile != null)
-                    cmd.Parameters.AddWithValue("@file", sFile);
-                cmd.ExecuteNonQuery();
+                new SqlCommand(sSql, conn).ExecuteNonQuery();
             }
         }
 
@@ -83,12 +80,12 @@ namespace AlnoTia.Tests
             Directory.CreateDirectory(sPath);
             File.WriteAllText(Path.Combine(sPath, "AlnoTia.exe"), "nuovo");
             string sFile = Path.Combine(sPath, "ALNOTIA_MASTER.mdf");
-            Sql(Standins.SqlConn, "BACKUP DATABASE ALNOTIA TO DISK = @file", sFile);
-            Sql(Standins.SqlConn, "EXEC master..sp_attach_db @dbname = N'ALNOTIA_MASTER', @filename1 = @file", sFile);
+            Sql(Standins.SqlConn, "BACKUP DATABASE ALNOTIA TO DISK = '" + sFile + "'");
+            Sql(Standins.SqlConn, "EXEC sp_attach_db @dbname = N'ALNOTIA_MASTER', @filename1 = N'" + sFile + "'");
             foreach (string s in aModifiche)
                 Sql(Standins.SqlConn.Replace("ALNOTIA", "ALNOTIA_MASTER"), s);
             SqlConnection.ClearAllPools();
-            Sql(Standins.SqlConn, "EXEC master..sp_detach_db @dbname = N'ALNOTIA_MASTER'");
+            Sql(Standins.SqlConn, "EXEC sp_detach_db @dbname = N'ALNOTIA_MASTER'");
             return sPath;
         }
 

@@ -175,9 +175,10 @@ namespace Restore
                 try
                 {
                     conn.Open();
-                    SqlCommand cmd = new SqlCommand("RESTORE DATABASE " + COSTANTI.DBName + " FROM DISK = @file WITH REPLACE", conn);
+                    // the path stands in the text, quotes doubled, as RESTORE takes it
+                    SqlCommand cmd = new SqlCommand("RESTORE DATABASE " + COSTANTI.DBName + " FROM DISK = N'" +
+                        Path.Combine(sPathBak, COSTANTI.DBName + ".dat_bak").Replace("'", "''") + "' WITH REPLACE", conn);
                     cmd.CommandTimeout = 0;
-                    cmd.Parameters.AddWithValue("@file", Path.Combine(sPathBak, COSTANTI.DBName + ".dat_bak"));
                     cmd.ExecuteNonQuery();
                 }
                 finally

@@ -8,7 +8,6 @@
  * sync of the catalogue, index rebuild, detach, copy of the new program files, END_OK or END_NO.
  */
 using System;
-using System.Data;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -204,7 +203,7 @@ namespace Updater
                 string[] aFile = Directory.GetFiles(sPathUpd, COSTANTI.DBName_MASTER + ".*");
                 if (aFile.Length == 0)
                     throw new FileNotFoundException(COSTANTI.DBName_MASTER, sPathUpd);
-                Esegui(sConn, "EXEC master..sp_attach_db @dbname = N'" + COSTANTI.DBName_MASTER + "', @filename1 = @file", aFile[0]);
+                Esegui(sConn, "EXEC sp_attach_db @dbname = N'" + COSTANTI.DBName_MASTER + "', @filename1 = N'" + aFile[0].Replace("'", "''") + "'");
                 bAttached = true;
 
                 scrivi(COSTANTI.ICON_UPDATE, msg.GetMessage(msg.MSG_SINCRO_STR));
@@ -247,7 +246,7 @@ namespace Updater
                 {
                     // le connessioni rimaste nel pool tengono in uso ALNOTIA_MASTER
                     System.Data.SqlClient.SqlConnection.ClearAllPools();
-                    Esegui(sConn, "EXEC master..sp_detach_db @dbname = N'" + COSTANTI.DBName_MASTER + "'", null);
+                    Esegui(sConn, "EXEC sp_detach_db @dbname = N'" + COSTANTI.DBName_MASTER + "'");
                 }
                 catch (Exception ex)
                 {
@@ -283,7 +282,7 @@ namespace Updater
             if (Directory.Exists(sPathBak))
                 Directory.Delete(sPathBak, true);
             CopiaCartella(sPathApp, sPathBak, sPathBak);
-            Esegui(sConn, "BACKUP DATABASE " + COSTANTI.DBName + " TO DISK = @file", Path.Combine(sPathBak, COSTANTI.DBName + ".dat_bak"));
+            Esegui(sConn, "BACKUP DATABASE " + COSTANTI.DBName + " TO DISK = N'" + Path.Combine(sPathBak, COSTANTI.DBName + ".dat_bak").Replace("'", "''") + "'");
         }
 
         /// <summary>
@@ -305,9 +304,10 @@ namespace Updater
         }
 
         /// <summary>
-        /// Runs one statement on sConn, with sFile (when given) as its @file parameter.
+        /// Runs one statement on sConn. The file paths stand in its text, quotes doubled, as
+        /// BACKUP and the attach take them.
         /// </summary>
-        private static void Esegui(string sConn, string sSql, string sFile)
+        private static void Esegui(string sConn, string sSql)
         {
             WTConnection conn = new WTConnection(sConn);
             try
@@ -315,8 +315,6 @@ namespace Updater
                 conn.Open();
                 WTCommand cmd = new WTCommand(sSql, conn);
                 cmd.sqlCommand.CommandTimeout = 0;
-                if (sFile != null)
-                    cmd.AddParameter("@file", SqlDbType.NVarChar, 260, (object)sFile);
                 cmd.ExecuteNonQuery();
             }
             finally
