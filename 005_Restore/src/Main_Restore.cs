@@ -175,10 +175,9 @@ namespace Restore
                 try
                 {
                     conn.Open();
-                    // the path stands in the text, quotes doubled, as RESTORE takes it
-                    SqlCommand cmd = new SqlCommand("RESTORE DATABASE " + COSTANTI.DBName + " FROM DISK = N'" +
-                        Path.Combine(sPathBak, COSTANTI.DBName + ".dat_bak").Replace("'", "''") + "' WITH REPLACE", conn);
+                    SqlCommand cmd = new SqlCommand("RESTORE DATABASE " + COSTANTI.DBName + " FROM DISK = @file WITH REPLACE", conn);
                     cmd.CommandTimeout = 0;
+                    cmd.Parameters.AddWithValue("@file", Path.Combine(sPathBak, COSTANTI.DBName + ".dat_bak"));
                     cmd.ExecuteNonQuery();
                 }
                 finally

@@ -8,6 +8,7 @@
  * sync of the catalogue, index rebuild, detach, copy of the new program files, END_OK or END_NO.
  */
 using System;
+using System.Data;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -203,7 +204,7 @@ namespace Updater
                 string[] aFile = Directory.GetFiles(sPathUpd, COSTANTI.DBName_MASTER + ".*");
                 if (aFile.Length == 0)
                     throw new FileNotFoundException(COSTANTI.DBName_MASTER, sPathUpd);
-                Esegui(sConn, "EXEC sp_attach_db @dbname = N'" + COSTANTI.DBName_MASTER + "', @filename1 = N'" + aFile[0].Replace("'", "''") + "'");
+                Esegui(sConn, "EXEC sp_attach_db @dbname = N'" + COSTANTI.DBName_MASTER + "', @filename1 = @file", aFile[0]);
                 bAttached = true;
 
                 scrivi(COSTANTI.ICON_UPDATE, msg.GetMessage(msg.MSG_SINCRO_STR));
@@ -246,7 +247,7 @@ namespace Updater
                 {
                     // le connessioni rimaste nel pool tengono in uso ALNOTIA_MASTER
                     System.Data.SqlClient.SqlConnection.ClearAllPools();
-                    Esegui(sConn, "EXEC sp_detach_db @dbname = N'" + COSTANTI.DBName_MASTER + "'");
+                    Esegui(sConn, "EXEC sp_detach_db @dbname = N'" + COSTANTI.DBName_MASTER + "'", null);
                 }
                 catch (Exception ex)
                 {
@@ -282,7 +283,7 @@ namespace Updater
             if (Directory.Exists(sPathBak))
                 Directory.Delete(sPathBak, true);
             CopiaCartella(sPathApp, sPathBak, sPathBak);
-            Esegui(sConn, "BACKUP DATABASE " + COSTANTI.DBName + " TO DISK = N'" + Path.Combine(sPathBak, COSTANTI.DBName + ".dat_bak").Replace("'", "''") + "'");
+            Esegui(sConn, "BACKUP DATABASE " + COSTANTI.DBName + " TO DISK = @file", Path.Combine(sPathBak, COSTANTI.DBName + ".dat_bak"));
         }
 
         /// <summary>
@@ -304,10 +305,9 @@ namespace Updater
         }
 
         /// <summary>
-        /// Runs one statement on sConn. The file paths stand in its text, quotes doubled, as
-        /// BACKUP and the attach take them.
+        /// Runs one statement on sConn, with sFile (when given) as its @file parameter.
         /// </summary>
-        private static void Esegui(string sConn, string sSql)
+        private static void Esegui(string sConn, string sSql, string sFile)
         {
             WTConnection conn = new WTConnection(sConn);
             try
@@ -315,6 +315,8 @@ namespace Updater
                 conn.Open();
                 WTCommand cmd = new WTCommand(sSql, conn);
                 cmd.sqlCommand.CommandTimeout = 0;
+                if (sFile != null)
+                    cmd.AddParameter("@file", SqlDbType.NVarChar, 260, (object)sFile);
                 cmd.ExecuteNonQuery();
             }
             finally
