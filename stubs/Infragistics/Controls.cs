@@ -53,12 +53,17 @@ namespace Infragistics.Win.Misc
         DefaultableBoolean UseHotTracking { get; set; }
     }
 
-    public class UltraLabel : Label, ControlBase, UltraControlBase
+    public class UltraLabel : Label, ControlBase, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         Appearance _appearance;
-        public UltraLabel() { AutoSize = false; }
+        public UltraLabel() { AutoSize = false; Appearance = new Appearance(); }
         public Appearance Appearance { get => _appearance; set => _appearance = Look.Watch(this, value, () => ImageList); }
-        public Appearance HotTrackAppearance { get; set; }
+        // the list the appearance's image index points into (kept here: the base control's own list would draw by its ImageIndex)
+        ImageList _images;
+        public new ImageList ImageList { get => _images; set { _images = value; Look.Apply(this, _appearance, value); } }
+        public Appearance HotTrackAppearance { get; set; } = new Appearance();
         public Color BackColorInternal { get => BackColor; set => BackColor = value; }
         public Size ImageSize { get; set; }
         public DefaultableBoolean UseHotTracking { get; set; }
@@ -70,12 +75,18 @@ namespace Infragistics.Win.Misc
         public new Size Padding { get => new Size(base.Padding.Left, base.Padding.Top); set => base.Padding = new Padding(value.Width, value.Height, value.Width, value.Height); }
     }
 
-    public class UltraButton : Button, ControlBase, UltraControlBase
+    public class UltraButton : Button, ControlBase, UltraControlBase, ISupportInitialize
     {
+        public UltraButton() { Appearance = new Appearance(); }
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         Appearance _appearance;
         public Appearance Appearance { get => _appearance; set => _appearance = Look.Watch(this, value, () => ImageList); }
-        public Appearance HotTrackAppearance { get; set; }
-        public Appearance PressedAppearance { get; set; }
+        // the list the appearance's image index points into (kept here: the base control's own list would draw by its ImageIndex)
+        ImageList _images;
+        public new ImageList ImageList { get => _images; set { _images = value; Look.Apply(this, _appearance, value); } }
+        public Appearance HotTrackAppearance { get; set; } = new Appearance();
+        public Appearance PressedAppearance { get; set; } = new Appearance();
         public Color BackColorInternal { get => BackColor; set => BackColor = value; }
         public Size ImageSize { get; set; }
         public DefaultableBoolean UseHotTracking { get; set; }
@@ -112,7 +123,7 @@ namespace Infragistics.Win.UltraWinEditors
     {
         public string Key { get; set; }
         public EmbeddableEditorBase Editor { get; internal set; }
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public UIElementButtonStyle ButtonStyle { get; set; }
     }
     public class EditorButton : EditorButtonBase { public EditorButton() { } public EditorButton(string key) { Key = key; } }
@@ -127,10 +138,12 @@ namespace Infragistics.Win.UltraWinEditors
     }
     public delegate void EditorButtonEventHandler(object sender, EditorButtonEventArgs e);
 
-    public class UltraTextEditor : TextBox, UltraControlBase
+    public class UltraTextEditor : TextBox, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         Appearance _appearance;
-        public UltraTextEditor() { TextChanged += (s, e) => ValueChanged?.Invoke(this, EventArgs.Empty); }
+        public UltraTextEditor() { Appearance = new Appearance(); TextChanged += (s, e) => ValueChanged?.Invoke(this, EventArgs.Empty); }
         public Appearance Appearance { get => _appearance; set => _appearance = Look.Watch(this, value, () => null); }
         public EditorButtonsCollection ButtonsLeft { get; } = new EditorButtonsCollection();
         public EditorButtonsCollection ButtonsRight { get; } = new EditorButtonsCollection();
@@ -150,12 +163,15 @@ namespace Infragistics.Win.UltraWinEditors
         }
     }
 
-    public class UltraComboEditor : ComboBox, UltraControlBase
+    public class UltraComboEditor : ComboBox, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         Appearance _appearance;
         readonly ValueListItemsCollection _items = new ValueListItemsCollection();
         public UltraComboEditor()
         {
+            Appearance = new Appearance();
             SelectedIndexChanged += (s, e) => { SelectionChanged?.Invoke(this, EventArgs.Empty); ValueChanged?.Invoke(this, EventArgs.Empty); };
             TextChanged += (s, e) => { if (SelectedIndex < 0) ValueChanged?.Invoke(this, EventArgs.Empty); };
         }
@@ -192,10 +208,12 @@ namespace Infragistics.Win.UltraWinEditors
         }
     }
 
-    public class UltraCheckEditor : CheckBox, UltraControlBase
+    public class UltraCheckEditor : CheckBox, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         Appearance _appearance;
-        public UltraCheckEditor() { CheckedChanged += (s, e) => CheckedValueChanged?.Invoke(this, EventArgs.Empty); }
+        public UltraCheckEditor() { Appearance = new Appearance(); CheckedChanged += (s, e) => CheckedValueChanged?.Invoke(this, EventArgs.Empty); }
         public new Appearance Appearance { get => _appearance; set => _appearance = Look.Watch(this, value, () => null); }
         public Color BackColorInternal { get => BackColor; set => BackColor = value; }
         public DefaultableBoolean UseFlatMode { get; set; }
@@ -211,10 +229,12 @@ namespace Infragistics.Win.UltraWinEditors
         }
     }
 
-    public class UltraDateTimeEditor : DateTimePicker, UltraControlBase
+    public class UltraDateTimeEditor : DateTimePicker, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         public UltraDateTimeEditor() { Format = DateTimePickerFormat.Short; }
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public UIElementButtonStyle ButtonStyle { get; set; }
         public UIElementBorderStyle BorderStyle { get; set; }
         public ButtonDisplayStyle DropDownButtonDisplayStyle { get; set; }
@@ -226,8 +246,20 @@ namespace Infragistics.Win.UltraWinEditors
         // the mask the value is edited with ("dd/mm/yyyy hh:mm", ...): shown as a custom format
         public string MaskInput
         {
-            get => CustomFormat;
-            set { CustomFormat = value?.Replace("mm/", "MM/").Replace("/mm", "/MM").Replace("hh", "HH").Replace("{date}", "d").Replace("{time}", "t"); Format = DateTimePickerFormat.Custom; }
+            get => _mask;
+            set { _mask = value; CustomFormat = ToFormat(value); Format = DateTimePickerFormat.Custom; }
+        }
+        string _mask;
+        // mask to format: "{LOC}" dropped, mm is the month in the date part and minutes after hh, hh is 24-hour without tt
+        static string ToFormat(string mask)
+        {
+            if (mask == null) return null;
+            string m = mask.Replace("{LOC}", "");
+            int sp = m.IndexOf(' ');
+            string date = m.Contains("/") ? (sp < 0 ? m : m.Substring(0, sp)) : "", time = m.Substring(date.Length);
+            date = date.Replace("mm", "MM");
+            if (!time.Contains("tt")) time = time.Replace("hh", "HH");
+            return date + time;
         }
         public new object Value
         {
@@ -267,7 +299,7 @@ namespace Infragistics.Win.UltraWinEditors
     public class UltraPictureBox : PictureBox, UltraControlBase
     {
         public UltraPictureBox() { SizeMode = PictureBoxSizeMode.CenterImage; }
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public Color BorderShadowColor { get; set; }
         public Color ImageTransparentColor { get; set; }
         public DefaultableBoolean UseFlatMode { get; set; }
@@ -278,14 +310,16 @@ namespace Infragistics.Win.UltraWinEditors
     }
 
     // radio buttons built from its items, one per item
-    public class UltraOptionSet : Panel, UltraControlBase
+    public class UltraOptionSet : Panel, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         int _checked = -1;
         public UltraOptionSet()
         {
             Items.Changed += (s, e) => Build();
         }
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public new UIElementBorderStyle BorderStyle { get; set; }
         public Point ItemOrigin { get; set; }
         public int ItemSpacingHorizontal { get; set; }
@@ -332,8 +366,10 @@ namespace Infragistics.Win.UltraWinMaskedEdit
     public enum EditAsType { UseSpecifiedMask, String, Integer, Double, DateTime }
     public enum MaskMode { Raw, IncludeLiterals, IncludePromptChars, IncludeBoth }
 
-    public class UltraMaskedEdit : MaskedTextBox, UltraControlBase
+    public class UltraMaskedEdit : MaskedTextBox, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         public EditAsType EditAs { get; set; }
         public DefaultableBoolean UseFlatMode { get; set; }
         public DefaultableBoolean UseOsThemes { get; set; }
@@ -347,10 +383,12 @@ namespace Infragistics.Win.UltraWinProgressBar
 
     public class ProgressBarEditor : EmbeddableEditorBase { public ProgressBarEditor(IEditorOwner owner) : base(owner) { } }
 
-    public class UltraProgressBar : ProgressBar
+    public class UltraProgressBar : ProgressBar, ISupportInitialize
     {
-        public Appearance Appearance { get; set; }
-        public Appearance FillAppearance { get; set; }
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
+        public Appearance Appearance { get; set; } = new Appearance();
+        public Appearance FillAppearance { get; set; } = new Appearance();
     }
 }
 
@@ -362,19 +400,19 @@ namespace Infragistics.Win.UltraWinScrollBar
 
     public class ScrollBarLook
     {
-        public Appearance Appearance { get; set; }
-        public Appearance AppearanceHorizontal { get; set; }
-        public Appearance AppearanceVertical { get; set; }
-        public Appearance ButtonAppearance { get; set; }
-        public Appearance ButtonAppearanceHorizontal { get; set; }
-        public Appearance ButtonAppearanceVertical { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
+        public Appearance AppearanceHorizontal { get; set; } = new Appearance();
+        public Appearance AppearanceVertical { get; set; } = new Appearance();
+        public Appearance ButtonAppearance { get; set; } = new Appearance();
+        public Appearance ButtonAppearanceHorizontal { get; set; } = new Appearance();
+        public Appearance ButtonAppearanceVertical { get; set; } = new Appearance();
         public ScrollBarArrowStyle ScrollBarArrowStyle { get; set; }
-        public Appearance ThumbAppearance { get; set; }
-        public Appearance ThumbAppearanceHorizontal { get; set; }
-        public Appearance ThumbAppearanceVertical { get; set; }
-        public Appearance TrackAppearance { get; set; }
-        public Appearance TrackAppearanceHorizontal { get; set; }
-        public Appearance TrackAppearanceVertical { get; set; }
+        public Appearance ThumbAppearance { get; set; } = new Appearance();
+        public Appearance ThumbAppearanceHorizontal { get; set; } = new Appearance();
+        public Appearance ThumbAppearanceVertical { get; set; } = new Appearance();
+        public Appearance TrackAppearance { get; set; } = new Appearance();
+        public Appearance TrackAppearanceHorizontal { get; set; } = new Appearance();
+        public Appearance TrackAppearanceVertical { get; set; } = new Appearance();
     }
 
     public class ScrollBarInfo
@@ -391,8 +429,10 @@ namespace Infragistics.Win.UltraWinScrollBar
     }
 
     // a horizontal or vertical WinForms scroll bar, as ScrollBarInfo.Orientation says
-    public class UltraScrollBar : UserControl, UltraControlBase
+    public class UltraScrollBar : UserControl, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         ScrollBar _bar = new HScrollBar { Dock = DockStyle.Fill };
         public UltraScrollBar()
         {
@@ -448,11 +488,13 @@ namespace Infragistics.Win.UltraWinStatusBar
 
     public enum ViewStyle { Standard, Office2007 }
 
-    public class UltraStatusBar : StatusStrip
+    public class UltraStatusBar : StatusStrip, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         readonly ToolStripStatusLabel _label = new ToolStripStatusLabel();
         public UltraStatusBar() { Items.Add(_label); }
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public UIElementBorderStyle BorderStyle { get; set; }
         public UIElementBorderStyle BorderStylePanel { get; set; }
         public UIElementButtonStyle ButtonStyle { get; set; }
@@ -483,7 +525,7 @@ namespace Infragistics.Win.UltraWinToolTip
         readonly Dictionary<Control, UltraToolTipInfo> _infos = new Dictionary<Control, UltraToolTipInfo>();
         public UltraToolTipManager() { }
         public UltraToolTipManager(IContainer container) { container.Add(this); }
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public Control ContainingControl { get; set; }
         public ToolTipDisplayStyle DisplayStyle { get; set; }
         public UltraToolTipInfo GetUltraToolTip(Control control)

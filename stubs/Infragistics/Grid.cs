@@ -55,7 +55,7 @@ namespace Infragistics.Win.UltraWinGrid
 
     public class UltraGridOverride
     {
-        public Appearance ActiveRowAppearance { get; set; }
+        public Appearance ActiveRowAppearance { get; set; } = new Appearance();
         public AllowAddNew AllowAddNew { get; set; }
         public AllowColMoving AllowColMoving { get; set; }
         public AllowColSizing AllowColSizing { get; set; }
@@ -70,20 +70,20 @@ namespace Infragistics.Win.UltraWinGrid
         public UIElementBorderStyle BorderStyleCell { get; set; }
         public UIElementBorderStyle BorderStyleRow { get; set; }
         public UIElementButtonStyle ButtonStyle { get; set; }
-        public Appearance CardAreaAppearance { get; set; }
-        public Appearance CellAppearance { get; set; }
+        public Appearance CardAreaAppearance { get; set; } = new Appearance();
+        public Appearance CellAppearance { get; set; } = new Appearance();
         public CellClickAction CellClickAction { get; set; }
         public DefaultableBoolean CellMultiLine { get; set; }
         public int CellPadding { get; set; }
         public int CellSpacing { get; set; }
         public ColumnAutoSizeMode ColumnAutoSizeMode { get; set; }
         public ColumnSizingArea ColumnSizingArea { get; set; }
-        public Appearance HeaderAppearance { get; set; }
+        public Appearance HeaderAppearance { get; set; } = new Appearance();
         public HeaderClickAction HeaderClickAction { get; set; }
-        public Appearance RowAppearance { get; set; }
+        public Appearance RowAppearance { get; set; } = new Appearance();
         public RowFilterMode RowFilterMode { get; set; }
-        public Appearance RowSelectorAppearance { get; set; }
-        public Appearance RowSelectorHeaderAppearance { get; set; }
+        public Appearance RowSelectorAppearance { get; set; } = new Appearance();
+        public Appearance RowSelectorHeaderAppearance { get; set; } = new Appearance();
         public RowSelectorHeaderStyle RowSelectorHeaderStyle { get; set; }
         public int RowSelectorWidth { get; set; }
         public DefaultableBoolean RowSelectors { get; set; }
@@ -94,8 +94,8 @@ namespace Infragistics.Win.UltraWinGrid
         public SelectType SelectTypeCell { get; set; }
         public SelectType SelectTypeCol { get; set; }
         public SelectType SelectTypeRow { get; set; }
-        public Appearance SelectedCellAppearance { get; set; }
-        public Appearance SelectedRowAppearance { get; set; }
+        public Appearance SelectedCellAppearance { get; set; } = new Appearance();
+        public Appearance SelectedRowAppearance { get; set; } = new Appearance();
 
         internal void CopyFrom(UltraGridOverride o)
         {
@@ -118,7 +118,7 @@ namespace Infragistics.Win.UltraWinGrid
     {
         public UltraGridLayout() { Bands = new BandsCollection(this); BandsSerializer = new BandsSerializer(this); }
         internal UltraGridBase Grid;
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public AutoFitStyle AutoFitStyle { get => _fit; set { _fit = value; Grid?.ShowLayout(); } }
         AutoFitStyle _fit;
         public BandsCollection Bands { get; }
@@ -127,7 +127,7 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridOverride Override { get; } = new UltraGridOverride();
         public Color RowConnectorColor { get; set; }
         public RowConnectorStyle RowConnectorStyle { get; set; }
-        public Infragistics.Win.UltraWinScrollBar.ScrollBarLook ScrollBarLook { get; set; }
+        public Infragistics.Win.UltraWinScrollBar.ScrollBarLook ScrollBarLook { get; set; } = new Infragistics.Win.UltraWinScrollBar.ScrollBarLook();
         public ScrollBounds ScrollBounds { get; set; }
         public ScrollStyle ScrollStyle { get; set; }
         public Scrollbars Scrollbars { get; set; }
@@ -281,6 +281,11 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridColumn Add(string key, string caption) { var c = Add(new UltraGridColumn(key)); c.Header.Caption = caption; return c; }
         internal UltraGridColumn Add(UltraGridColumn c) { c.Band = _band; c.Index = _l.Count; if (c.Header.VisiblePosition < 0) c.Header.VisiblePosition = _l.Count; _l.Add(c); return c; }
         public void AddRange(object[] columns) { foreach (UltraGridColumn c in columns) Add(c); }
+        internal void KeepOnly(DataColumnCollection cols)
+        {
+            _l.RemoveAll(c => !cols.Contains(c.Key));
+            for (int i = 0; i < _l.Count; i++) _l[i].Index = i;
+        }
         public ColumnEnumerator GetEnumerator() => new ColumnEnumerator(_l);
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -289,7 +294,7 @@ namespace Infragistics.Win.UltraWinGrid
     {
         internal UltraGridColumn Column;
         string _caption; int _pos = -1;
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public string Caption { get => _caption ?? Column?.Key; set { _caption = value; Column?.Show(); } }
         public int VisiblePosition { get => _pos; set { _pos = value; Column?.Show(); } }
         internal void CopyFrom(HeaderBase h) { _caption = h._caption; _pos = h._pos; Appearance = h.Appearance; }
@@ -312,8 +317,9 @@ namespace Infragistics.Win.UltraWinGrid
         public int Width { get => _width; set { _width = value; Show(); } }
         public ColumnAutoSizeMode AutoSizeMode { get; set; }
         public ButtonDisplayStyle ButtonDisplayStyle { get; set; }
-        public Appearance CellAppearance { get; set; }
-        public Activation CellActivation { get; set; }
+        public Appearance CellAppearance { get; set; } = new Appearance();
+        Activation _cellActivation;
+        public Activation CellActivation { get => _cellActivation; set { _cellActivation = value; Show(); } }
         public EmbeddableEditorBase Editor { get; set; }
         public string Format { get; set; }
         public string MaskInput { get; set; }
@@ -342,6 +348,7 @@ namespace Infragistics.Win.UltraWinGrid
         public Activation Activation { get; set; }
         EmbeddableEditorBase _editor;
         public EmbeddableEditorBase Editor { get => _editor ?? Column.Editor; set { _editor = value; Row.Grid?.ShowCellEditor(this); } }
+        internal bool HasOwnEditor => _editor != null;
         public bool Activated
         {
             get => Row.Grid?.ActiveCell == this;
@@ -391,6 +398,7 @@ namespace Infragistics.Win.UltraWinGrid
         public int Count => _row.Band.Columns.Count;
         public bool Exists(string key) => _row.Band.Columns.Exists(key);
         public IEnumerator GetEnumerator() { foreach (UltraGridColumn c in _row.Band.Columns) yield return this[c]; }
+        internal IEnumerable<UltraGridCell> Made => _d.Values;
     }
 
     public class UltraGridChildBand
@@ -428,7 +436,9 @@ namespace Infragistics.Win.UltraWinGrid
         public CellsCollection Cells { get; }
         public Appearance Appearance { get; set; } = new Appearance();
         public Appearance RowSelectorAppearance { get; set; } = new Appearance();
-        public Activation Activation { get; set; }
+        Activation _activation;
+        // a row that may not be edited is read-only in the view
+        public Activation Activation { get => _activation; set { _activation = value; Grid?.ShowRowActivation(this); } }
         public bool Hidden { get; set; }
         public bool Selected { get; set; }
         bool _expanded;
@@ -608,6 +618,7 @@ namespace Infragistics.Win.UltraWinGrid
         readonly Dictionary<object, UltraGridRow> _rows = new Dictionary<object, UltraGridRow>();
         UltraGridRow _active;
         bool _binding;
+        readonly HashSet<UltraGridRow> _inited = new HashSet<UltraGridRow>();
 
         public UltraGridBase()
         {
@@ -637,7 +648,7 @@ namespace Infragistics.Win.UltraWinGrid
             // a DataSet without a member shows its first table
             if (dataSource is DataSet set && string.IsNullOrEmpty(dataMember) && set.Tables.Count > 0) dataMember = set.Tables[0].TableName;
             _source = dataSource; _member = dataMember;
-            _rows.Clear(); _active = null;
+            _rows.Clear(); _inited.Clear(); _active = null;
             _binding = true;
             try
             {
@@ -646,17 +657,18 @@ namespace Infragistics.Win.UltraWinGrid
                 base.DataMember = dataMember ?? "";
             }
             finally { _binding = false; }
-            BuildBands();
+            // no data, no layout to initialize
+            if (!BuildBands()) return;
             InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(DisplayLayout));
             ShowLayout();
             foreach (UltraGridRow r in Rows) RaiseInitializeRow(r, false);
         }
 
         // bands from the bound table and the DataSet relations below it
-        void BuildBands()
+        bool BuildBands()
         {
             DataTable top = TopTable();
-            if (top == null) return;
+            if (top == null) return false;
             var old = new List<UltraGridBand>();
             foreach (UltraGridBand b in DisplayLayout.Bands) old.Add(b);
             DisplayLayout.Bands.Clear();
@@ -670,6 +682,8 @@ namespace Infragistics.Win.UltraWinGrid
                 band.Key = rel?.RelationName ?? t.TableName;
                 band.Table = t; band.Relation = rel;
                 DisplayLayout.Bands.Add(band);
+                // the band takes the table's columns; a layout column the table lacks goes, one it has keeps its settings
+                band.Columns.KeepOnly(t.Columns);
                 foreach (DataColumn dc in t.Columns)
                 {
                     UltraGridColumn col = band.Columns.Exists(dc.ColumnName) ? band.Columns[dc.ColumnName] : band.Columns.Add(dc.ColumnName);
@@ -677,6 +691,7 @@ namespace Infragistics.Win.UltraWinGrid
                 }
                 foreach (DataRelation r in t.ChildRelations) if (queue.Count < 16) queue.Add((r.ChildTable, idx, r));
             }
+            return true;
         }
 
         DataTable TopTable()
@@ -849,6 +864,12 @@ namespace Infragistics.Win.UltraWinGrid
 
         internal void CancelCellEdit() { if (IsCurrentCellInEditMode) base.CancelEdit(); }
 
+        internal void ShowRowActivation(UltraGridRow r)
+        {
+            int i = ViewIndexOf(r);
+            if (i >= 0) base.Rows[i].ReadOnly = r.Activation == Activation.NoEdit || r.Activation == Activation.Disabled;
+        }
+
         internal CellUIElement CellElement(UltraGridCell cell)
         {
             DataGridViewCell c = ViewCell(cell);
@@ -859,7 +880,10 @@ namespace Infragistics.Win.UltraWinGrid
 
         internal void ApplySort(string sort)
         {
-            DataView v = (_source as DataView) ?? TopTable()?.DefaultView;
+            DataView v = null;
+            if (base.DataSource != null && BindingContext != null)
+                try { v = ((CurrencyManager)BindingContext[base.DataSource, _member ?? ""]).List as DataView; } catch (ArgumentException) { }
+            v = v ?? (_source as DataView) ?? TopTable()?.DefaultView;
             if (v != null) v.Sort = sort;
         }
 
@@ -887,6 +911,7 @@ namespace Infragistics.Win.UltraWinGrid
             MultiSelect = st != SelectType.Single && st != SelectType.None;
             CellClickAction cca = bo.CellClickAction != CellClickAction.Default ? bo.CellClickAction : o.CellClickAction;
             if (cca == CellClickAction.RowSelect) SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            if (DisplayLayout.Bands[0].SortedColumns.Count > 0) ApplySort(DisplayLayout.Bands[0].SortedColumns.SortString());
         }
 
         internal void ShowColumn(UltraGridColumn c)
@@ -917,6 +942,7 @@ namespace Infragistics.Win.UltraWinGrid
                 vc = cb;
             }
             vc.Visible = !c.Hidden;
+            if (c.CellActivation == Activation.NoEdit || c.CellActivation == Activation.Disabled) vc.ReadOnly = true;
             vc.HeaderText = c.Header.Caption;
             if (c.Width > 0) vc.Width = c.Width;
             if (c.Format != null) vc.DefaultCellStyle.Format = c.Format;
@@ -937,7 +963,13 @@ namespace Infragistics.Win.UltraWinGrid
                 if (cur != null && !items.Contains(cur)) items.Add(cur);
                 neu = new DataGridViewComboBoxCell { DataSource = items };
             }
-            else if (cell.Editor is CheckEditor) neu = new DataGridViewCheckBoxCell { ValueType = typeof(object), TrueValue = "S", FalseValue = "N" };
+            else if (cell.Editor is CheckEditor)
+            {
+                // the check box keeps the kind of value the cell holds: bool, "True"/"False" or "S"/"N"
+                var cb = new DataGridViewCheckBoxCell();
+                if (old.Value is string sv) { bool sn = sv == "S" || sv == "N"; cb.ValueType = typeof(string); cb.TrueValue = sn ? "S" : "True"; cb.FalseValue = sn ? "N" : "False"; }
+                neu = cb;
+            }
             else if (old is DataGridViewTextBoxCell) return;
             else neu = new DataGridViewTextBoxCell();
             if (old.GetType() == neu.GetType() && !(neu is DataGridViewComboBoxCell)) return;
@@ -978,7 +1010,19 @@ namespace Infragistics.Win.UltraWinGrid
         public event InitializePrintPreviewEventHandler InitializePrintPreview;
 
         internal void RaiseExpanded(UltraGridRow r, bool expanded) => (expanded ? AfterRowExpanded : AfterRowCollapsed)?.Invoke(this, new RowEventArgs(r));
-        internal void RaiseInitializeRow(UltraGridRow r, bool re) => InitializeRow?.Invoke(this, new InitializeRowEventArgs(r, re));
+        internal void RaiseInitializeRow(UltraGridRow r, bool re) { _inited.Add(r); InitializeRow?.Invoke(this, new InitializeRowEventArgs(r, re)); }
+
+        // rows the data gains after binding are initialized as they come
+        protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e)
+        {
+            base.OnRowsAdded(e);
+            if (_binding || DisplayLayout.Bands.Count == 0) return;
+            for (int i = e.RowIndex; i < e.RowIndex + e.RowCount; i++)
+            {
+                UltraGridRow r = RowOfView(i);
+                if (r != null && !_inited.Contains(r)) RaiseInitializeRow(r, false);
+            }
+        }
 
         internal bool RaiseBeforeRowsDeleted(UltraGridRow[] rows, bool prompt)
         {
@@ -993,7 +1037,13 @@ namespace Infragistics.Win.UltraWinGrid
         protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
         {
             base.OnDataBindingComplete(e);
-            if (!_binding) ShowLayout();
+            if (_binding) return;
+            ShowLayout();
+            foreach (UltraGridRow r in new List<UltraGridRow>(_rows.Values))
+            {
+                if (r.Activation != Activation.AllowEdit) ShowRowActivation(r);
+                foreach (UltraGridCell c in new List<UltraGridCell>(r.Cells.Made)) if (c.HasOwnEditor) ShowCellEditor(c);
+            }
         }
 
         protected override void OnCurrentCellChanged(EventArgs e)
@@ -1147,6 +1197,13 @@ namespace Infragistics.Win.UltraWinGrid
             Image img = r?.RowSelectorAppearance.GetImage(ImageList);
             if (img != null && RowHeadersVisible)
                 e.Graphics.DrawImage(img, e.RowBounds.Left + 2, e.RowBounds.Top + Math.Max(0, (e.RowBounds.Height - 16) / 2), Math.Min(16, RowHeadersWidth - 4), 16);
+        }
+
+        // a value its combo list lacks is shown as it is, not reported in a dialog
+        protected override void OnDataError(bool displayErrorDialogIfNoHandler, DataGridViewDataErrorEventArgs e)
+        {
+            e.ThrowException = false;
+            base.OnDataError(false, e);
         }
 
         protected override void OnLeave(EventArgs e)

@@ -37,7 +37,7 @@ namespace Infragistics.Win.UltraWinTree
     public class UltraTreeNode : TreeNode
     {
         bool _visible = true;
-        TreeNode _hiddenFrom;
+        TreeNodesCollection _hiddenIn;
         int _hiddenAt;
         public UltraTreeNode() { Init(); }
         public UltraTreeNode(string key, string text) : base(text) { Name = key; Init(); }
@@ -63,16 +63,26 @@ namespace Infragistics.Win.UltraWinTree
             get => TreeView != null && TreeView.SelectedNode == this;
             set { if (TreeView != null) { if (value) TreeView.SelectedNode = this; else if (TreeView.SelectedNode == this) TreeView.SelectedNode = null; } }
         }
-        // a TreeView node cannot be hidden: a hidden node leaves its parent and comes back at its place
+        // a TreeView node cannot be hidden: a hidden node leaves the view, its collection keeps it
+        // (Contains, Exists, [key]) and it comes back at its place when shown again
         public bool Visible
         {
             get => _visible;
             set
             {
                 if (_visible == value) return;
-                _visible = value;
-                if (!value && base.Parent != null) { _hiddenFrom = base.Parent; _hiddenAt = Index; base.Remove(); }
-                else if (value && _hiddenFrom != null) { _hiddenFrom.Nodes.Insert(Math.Min(_hiddenAt, _hiddenFrom.Nodes.Count), this); _hiddenFrom = null; }
+                if (!value)
+                {
+                    TreeNodesCollection owner = Parent?.Nodes ?? (TreeView as UltraTree)?.Nodes;
+                    if (owner == null) return;
+                    _visible = false; _hiddenIn = owner; _hiddenAt = Index;
+                    owner.Hidden.Add(this); base.Remove();
+                }
+                else
+                {
+                    _visible = true;
+                    if (_hiddenIn != null) { _hiddenIn.Hidden.Remove(this); _hiddenIn.Insert(_hiddenAt, this); _hiddenIn = null; }
+                }
             }
         }
     }
@@ -83,9 +93,11 @@ namespace Infragistics.Win.UltraWinTree
         readonly UltraTree _tree;
         internal TreeNodesCollection(System.Windows.Forms.TreeNodeCollection nodes, UltraTree tree) { _nodes = nodes; _tree = tree; }
         public Override Override { get; } = new Override();
+        internal readonly List<UltraTreeNode> Hidden = new List<UltraTreeNode>();
+        internal void Insert(int at, UltraTreeNode n) => _nodes.Insert(Math.Min(at, _nodes.Count), n);
         public int Count => _nodes.Count;
         public UltraTreeNode this[int index] => (UltraTreeNode)_nodes[index];
-        public UltraTreeNode this[string key] => (UltraTreeNode)_nodes[key];
+        public UltraTreeNode this[string key] => (UltraTreeNode)_nodes[key] ?? Hidden.Find(n => n.Name == key);
         public UltraTreeNode Add(string key, string text) => Add(new UltraTreeNode(key, text));
         public UltraTreeNode Add(string key) => Add(new UltraTreeNode(key, key));
         public UltraTreeNode Add(UltraTreeNode node)
@@ -99,10 +111,10 @@ namespace Infragistics.Win.UltraWinTree
             else _nodes.Add(node);
             return node;
         }
-        public bool Exists(string key) => _nodes.ContainsKey(key);
-        public bool Contains(UltraTreeNode node) => _nodes.Contains(node);
-        public void Remove(UltraTreeNode node) => _nodes.Remove(node);
-        public void Clear() => _nodes.Clear();
+        public bool Exists(string key) => _nodes.ContainsKey(key) || Hidden.Exists(n => n.Name == key);
+        public bool Contains(UltraTreeNode node) => _nodes.Contains(node) || Hidden.Contains(node);
+        public void Remove(UltraTreeNode node) { _nodes.Remove(node); Hidden.Remove(node); }
+        public void Clear() { _nodes.Clear(); Hidden.Clear(); }
         public IEnumerator GetEnumerator() => _nodes.GetEnumerator();
     }
 
@@ -130,17 +142,19 @@ namespace Infragistics.Win.UltraWinTree
     public delegate void AfterNodeSelectEventHandler(object sender, SelectEventArgs e);
     public delegate void BeforeNodeSelectEventHandler(object sender, BeforeSelectEventArgs e);
 
-    public class UltraTree : TreeView, UltraControlBase
+    public class UltraTree : TreeView, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         public UltraTree()
         {
             Nodes = new TreeNodesCollection(base.Nodes, this);
             HideSelection = false;
         }
         public new TreeNodesCollection Nodes { get; }
-        public Infragistics.Win.Appearance Appearance { get; set; }
+        public Infragistics.Win.Appearance Appearance { get; set; } = new Infragistics.Win.Appearance();
         public Override Override { get; set; } = new Override();
-        public Infragistics.Win.UltraWinScrollBar.ScrollBarLook ScrollBarLook { get; set; }
+        public Infragistics.Win.UltraWinScrollBar.ScrollBarLook ScrollBarLook { get; set; } = new Infragistics.Win.UltraWinScrollBar.ScrollBarLook();
         public DefaultableBoolean UseFlatMode { get; set; }
         public DefaultableBoolean UseOsThemes { get; set; }
         public SelectedNodesCollection SelectedNodes => new SelectedNodesCollection(this, SelectedNode as UltraTreeNode);
@@ -241,13 +255,16 @@ namespace Infragistics.Win.UltraWinTabControl
 
     // pages join the TabControl in the order of Tabs; the designer's Controls.Add of a page only
     // gives it its parent-to-be, the shared-controls page stays out of the tab strip
-    public class UltraTabControl : TabControl, UltraControlBase
+    public class UltraTabControl : TabControl, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         UltraTab _previous;
         bool _adding;
         public UltraTabControl()
         {
             Tabs = new UltraTabsCollection(this);
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             SelectedIndexChanged += (s, e) =>
             {
                 UltraTab now = SelectedTab;
@@ -256,10 +273,10 @@ namespace Infragistics.Win.UltraWinTabControl
             };
         }
         public UltraTabsCollection Tabs { get; }
-        public new Appearance Appearance { get; set; }
-        public Appearance ActiveTabAppearance { get; set; }
-        public Appearance ClientAreaAppearance { get; set; }
-        public Appearance SelectedTabAppearance { get; set; }
+        public new Appearance Appearance { get; set; } = new Appearance();
+        public Appearance ActiveTabAppearance { get; set; } = new Appearance();
+        public Appearance ClientAreaAppearance { get; set; } = new Appearance();
+        public Appearance SelectedTabAppearance { get; set; } = new Appearance();
         public Color BackColorInternal { get => BackColor; set => BackColor = value; }
         public UltraTabSharedControlsPage SharedControlsPage { get; set; }
         public UltraTabControlStyle Style { get; set; }
@@ -303,18 +320,18 @@ namespace Infragistics.Win.UltraWinExplorerBar
 
     public class AppearancesSmall
     {
-        public Appearance ActiveAppearance { get; set; }
-        public Appearance Appearance { get; set; }
-        public Appearance HeaderAppearance { get; set; }
-        public Appearance HeaderHotTrackAppearance { get; set; }
-        public Appearance HotTrackAppearance { get; set; }
-        public Appearance ItemAreaAppearance { get; set; }
+        public Appearance ActiveAppearance { get; set; } = new Appearance();
+        public Appearance Appearance { get; set; } = new Appearance();
+        public Appearance HeaderAppearance { get; set; } = new Appearance();
+        public Appearance HeaderHotTrackAppearance { get; set; } = new Appearance();
+        public Appearance HotTrackAppearance { get; set; } = new Appearance();
+        public Appearance ItemAreaAppearance { get; set; } = new Appearance();
     }
     public class AppearancesLarge
     {
-        public Appearance Appearance { get; set; }
-        public Appearance HeaderAppearance { get; set; }
-        public Appearance HotTrackAppearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
+        public Appearance HeaderAppearance { get; set; } = new Appearance();
+        public Appearance HotTrackAppearance { get; set; } = new Appearance();
     }
 
     public class UltraExplorerBarGroupSettings
@@ -464,8 +481,10 @@ namespace Infragistics.Win.UltraWinExplorerBar
 
     // groups stacked top to bottom: a header button, then the group's item links or its container.
     // Listbar style shows only the selected group's body; the other styles expand/collapse on a header click.
-    public class UltraExplorerBar : Panel, UltraControlBase
+    public class UltraExplorerBar : Panel, UltraControlBase, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         const int HeaderHeight = 26;
         UltraExplorerBarGroup _selected;
         public UltraExplorerBar()
@@ -474,13 +493,13 @@ namespace Infragistics.Win.UltraWinExplorerBar
             AutoScroll = true;
         }
         public UltraExplorerBarGroupsCollection Groups { get; }
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
         public new UIElementBorderStyle BorderStyle { get; set; }
         public UltraExplorerBarGroupSettings GroupSettings { get; } = new UltraExplorerBarGroupSettings();
         public UltraExplorerBarItemSettings ItemSettings { get; } = new UltraExplorerBarItemSettings();
         public ImageList ImageListSmall { get; set; }
         public Margins Margins { get; } = new Margins();
-        public Infragistics.Win.UltraWinScrollBar.ScrollBarLook ScrollBarLook { get; set; }
+        public Infragistics.Win.UltraWinScrollBar.ScrollBarLook ScrollBarLook { get; set; } = new Infragistics.Win.UltraWinScrollBar.ScrollBarLook();
         public bool ShowDefaultContextMenu { get; set; }
         public UltraExplorerBarStyle Style { get; set; }
         public UltraExplorerBarViewStyle ViewStyle { get; set; }
@@ -547,10 +566,13 @@ namespace Infragistics.Win.UltraWinExplorerBar
         protected override void OnLayout(LayoutEventArgs levent)
         {
             base.OnLayout(levent);
-            int width = ClientSize.Width - Margins.Left - Margins.Right;
             int visible = 0;
             foreach (UltraExplorerBarGroup g in Groups) if (g.Visible) visible++;
-            int rest = ClientSize.Height - Margins.Top - Margins.Bottom - visible * HeaderHeight;
+            int rest = Height - Margins.Top - Margins.Bottom - visible * HeaderHeight;
+            // leave room for the vertical scroll bar when the groups are taller than the bar
+            int total = Margins.Top + Margins.Bottom;
+            foreach (UltraExplorerBarGroup g in Groups) if (g.Visible) total += HeaderHeight + (Open(g) ? BodyHeight(g, rest) : 0);
+            int width = Width - Margins.Left - Margins.Right - (total > Height ? SystemInformation.VerticalScrollBarWidth : 0) - 4;
             int y = Margins.Top + AutoScrollPosition.Y;
             foreach (UltraExplorerBarGroup g in Groups)
             {

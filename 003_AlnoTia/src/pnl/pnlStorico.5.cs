@@ -9,14 +9,12 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using DBLibrary.Connessione;
 using DBLibrary.Dati;
-using BLLibrary.Dati;
-using BLLibrary.Connessione;
 
 using PeltaDex;
 
 namespace AlnoTia.pnl
 {
-    public partial class pnlStorico : PeltaDex.wt_panel
+    public partial class pnlStorico : wt_panel
     {
         private void wt_elencoGrandezze_InitializeLayout(object sender, Infragistics.Win.UltraWinGrid.InitializeLayoutEventArgs e)
         {
@@ -196,7 +194,7 @@ namespace AlnoTia.pnl
                     e.Layout.Bands[1].Columns["ST_COLOR"].Editor     = editorObject;
                     e.Layout.Bands[1].Columns["ST_COLOR"].Style      = Infragistics.Win.UltraWinGrid.ColumnStyle.Editor;
                     e.Layout.Bands[1].Columns["ST_COLOR"].Width      = 80;
-                    e.Layout.Bands[1].Columns["ST_COLOR"].ButtonDisplayStyle = ButtonDisplayStyle .Always ;
+                    e.Layout.Bands[1].Columns["ST_COLOR"].ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle .Always ;
                     e.Layout.Bands[1].Columns["ST_COLOR"].MaskDisplayMode = Infragistics.Win.UltraWinMaskedEdit.MaskMode.IncludeBoth;
                     e.Layout.Bands[1].Columns["ST_COLOR"].MaskDataMode    = Infragistics.Win.UltraWinMaskedEdit.MaskMode.IncludeLiterals;
                 }

@@ -11,15 +11,10 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Timers;
 using System.Data;
-using DBLibrary.Arti;
 using DBLibrary.Dati;
-using DBLibrary.Utility;
-using DBLibrary.CommandSet;
-using DBLibrary.CommandSet.Utility;
 using System.Drawing;
 using Infragistics.Win.UltraWinChart;
 using DBLibrary.Connessione;
-using DBLibrary.Logging;
 using Infragistics.UltraChart.Data.Series;
 using Infragistics.UltraChart.Shared.Styles;
 using Infragistics.Win.FormattedLinkLabel;
@@ -28,7 +23,6 @@ using System.Net.Mail;
 using Infragistics.Win;
 using Infragistics.Shared;
 using Infragistics.Win.UltraWinGrid;
-using DBLibrary.MasterTables;
 
 namespace AlnoTia.pnl
 {
@@ -100,6 +94,14 @@ namespace AlnoTia.pnl
 		private DBLibrary.Dati.dtDispositivo _dtDispositivo;
 
 		private int _iStep;
+		/// <summary>
+		/// Passo di partenza passato a SettaPanel da pnlSDCard_Strumento: 0, il wizard parte prima
+		/// del passo 1 e Avanti carica l'elenco delle grandezze.
+		/// </summary>
+		public static class enmFormatoData_Storico
+		{
+			public const int ValueTime = 0;
+		}
 		private long _lPunti;
 		private double _pixelXpunto;
 		/// <summary>

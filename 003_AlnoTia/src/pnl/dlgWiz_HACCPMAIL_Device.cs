@@ -1,0 +1,42 @@
+using System.Data;
+
+namespace AlnoTia.Dlg
+{
+	/// <summary>
+	/// Finestra di scelta dei dispositivi associati a un destinatario delle mail HACCP (pnlSetup):
+	/// ospita pnlWiz_HACCPMAIL_Device.
+	/// </summary>
+	public class dlgWiz_HACCPMAIL_Device : dlgWiz_Pannello
+	{
+		private readonly AlnoTia.pnl.pnlWiz_HACCPMAIL_Device pnlDevice;
+
+		public dlgWiz_HACCPMAIL_Device() : this(new AlnoTia.pnl.pnlWiz_HACCPMAIL_Device())
+		{
+		}
+
+		private dlgWiz_HACCPMAIL_Device(AlnoTia.pnl.pnlWiz_HACCPMAIL_Device pnl) : base(pnl, () => pnl.Risultato)
+		{
+			pnlDevice = pnl;
+		}
+
+		public DataRow Destinatario
+		{
+			set { this.pnlDevice.Destinatario = value; }
+		}
+
+		public DataTable DispositiviAssociati
+		{
+			set { this.pnlDevice.DispositiviAssociati = value; }
+		}
+
+		public DataTable ElencoDispositivi
+		{
+			set { this.pnlDevice.ElencoDispositivi = value; }
+		}
+
+		public bool SettaPanel()
+		{
+			return this.pnlDevice.SettaPanel();
+		}
+	}
+}
