@@ -9,7 +9,7 @@ through ctypes, for the column metadata) after translating the T-SQL forms the p
 
 usage: tds_server.py PORT DATABASE_FILE [SCHEMA_SQL]
 """
-import ctypes, datetime, os, re, socket, struct, sys, threading, traceback, uuid
+import ctypes, datetime, os, re, socket, struct, sys, threading, time, traceback, uuid
 from ctypes import c_void_p, c_char_p, c_int, c_int64, c_double, POINTER, byref
 
 sys.path.insert(0, os.path.dirname(os.path.abspath(__file__)))
@@ -139,7 +139,7 @@ class Database:
         self.db = c_void_p()
         if lib.sqlite3_open_v2(path.encode(), byref(self.db), 6, None) != 0:
             raise SqlError("cannot open " + path)
-        lib.sqlite3_busy_timeout(self.db, 15000)
+        lib.sqlite3_busy_timeout(self.db, 3000)
         for name, n, fn in translate.FUNCTIONS:
             add_function(self.db, name, n, fn)
         self.attached = {}
@@ -434,11 +434,14 @@ def result_tokens(cols, rows, hints, browse, db):
         for c in cols:
             if c["table"] and c["table"] not in tables:
                 tables.append(c["table"])
+        notnull = set()
         for t in tables:
-            keys.append(set(r[1].lower() for r in db.run("PRAGMA table_info(\"%s\")" % t)[0][1] if r[5]))
+            info = db.run("PRAGMA table_info(\"%s\")" % t)[0][1]
+            keys.append(set(r[1].lower() for r in info if r[5]))
+            notnull.update((t, r[1].lower()) for r in info if r[3] or r[5])
     out = bytearray([TOK_COLMETADATA]) + struct.pack("<H", len(cols))
     for c, (k, long_) in zip(cols, kinds):
-        flags = 0x01 | (0x08 if c["table"] else 0)
+        flags = (0 if browse and (c["table"], (c["origin"] or "").lower()) in notnull else 0x01) | (0x08 if c["table"] else 0)
         out += struct.pack("<IH", 0, flags) + type_info(k, long_) + b_varchar(c["name"] or "")
     if browse:
         tn = bytearray()
@@ -608,8 +611,12 @@ class Session:
         self.db = None
         self.database = "ALNOTIA"
         self.tran = 0
+        self.batch_tran = False
         self.browse = False
         self.fmtonly = False
+        self.lock = threading.Lock()
+        self.idle_since = time.time()
+        server.sessions.add(self)
 
     # packets
     def recv_exact(self, n):
@@ -645,34 +652,44 @@ class Session:
                 kind, status, data = self.read_message()
                 if TRACE:
                     log("packet 0x%02x status %d, %d bytes" % (kind, status, len(data)))
-                if status & 0x08 or status & 0x10:  # RESETCONNECTION
-                    self.reset()
-                if kind == 0x12:
-                    self.prelogin()
-                elif kind == 0x10:
-                    self.login(data)
-                elif kind == 0x01:
-                    self.sql_batch(data)
-                elif kind == 0x03:
-                    self.rpc(data)
-                elif kind == 0x0E:
-                    self.transaction_request(data)
-                elif kind == 0x06:
-                    self.send(done(DONE_ATTN))
-                else:
-                    log("unknown packet type 0x%02x" % kind)
-                    self.send(error_token("unsupported request") + done(DONE_ERROR))
+                with self.lock:
+                    self.dispatch(kind, status, data)
+                    self.idle_since = time.time()
         except (EOFError, ConnectionError, OSError):
             pass
         finally:
-            if self.db:
-                if self.tran:
-                    try:
-                        self.db.run("ROLLBACK")
-                    except SqlError:
-                        pass
-                self.db.close()
-            self.sock.close()
+            self.server.sessions.discard(self)
+            with self.lock:
+                self.close()
+
+    def dispatch(self, kind, status, data):
+        if status & 0x08 or status & 0x10:  # RESETCONNECTION
+            self.reset()
+        if kind == 0x12:
+            self.prelogin()
+        elif kind == 0x10:
+            self.login(data)
+        elif kind == 0x01:
+            self.sql_batch(data)
+        elif kind == 0x03:
+            self.rpc(data)
+        elif kind == 0x0E:
+            self.transaction_request(data)
+        elif kind == 0x06:
+            self.send(done(DONE_ATTN))
+        else:
+            log("unknown packet type 0x%02x" % kind)
+            self.send(error_token("unsupported request") + done(DONE_ERROR))
+
+    def close(self):
+        if self.db:
+            if self.tran:
+                try:
+                    self.db.run("ROLLBACK")
+                except SqlError:
+                    pass
+            self.db.close()
+        self.sock.close()
 
     def reset(self):
         if self.tran and self.db:
@@ -701,6 +718,12 @@ class Session:
         ib, cch = struct.unpack("<HH", data[68:72])
         dbname = data[ib:ib + 2 * cch].decode("utf-16-le") or "ALNOTIA"
         self.database = dbname
+        known = dbname.upper() in ("ALNOTIA", "MASTER", "TEMPDB", "MODEL", "MSDB") or \
+            any(n.lower() == dbname.lower() for n in self.server.attached)
+        if not known:
+            self.send(error_token('Cannot open database "%s" requested by the login. The login failed.' % dbname, 4060, 11)
+                      + done(DONE_ERROR))
+            return
         self.db = self.server.open_db(dbname)
         out = bytearray()
         out += envchange(1, b_varchar(dbname), b_varchar("master"))
@@ -780,10 +803,11 @@ class Session:
             out += error_token(str(e)) + done(DONE_ERROR)
         self.send(bytes(out))
 
-    def begin(self):
+    def begin(self, in_batch=False):
         if not self.tran:
-            self.db.run("BEGIN IMMEDIATE")
+            self.run_waiting("BEGIN IMMEDIATE")
             self.tran = self.server.next_tran()
+            self.batch_tran = in_batch
 
     # execution
     def execute(self, sql, params, ptypes, done_token):
@@ -796,7 +820,14 @@ class Session:
             log("cannot split: %s\n    %s" % (e, sql))
             stmts = [sql]
         results = []
+        self.skip_next, block = False, 0
         for stmt in stmts:
+            if self.skip_next or block:
+                # the statement or BEGIN ... END block after a false IF
+                head = stmt.split(None, 1)[0].upper() if stmt.strip() else ""
+                block += (head == "BEGIN" and not re.match(r"(?i)^BEGIN\s+TRAN", stmt)) - (head == "END" and block > 0)
+                self.skip_next = False
+                continue
             try:
                 results.append(self.execute_one(stmt, params, ptypes))
             except SqlError as e:
@@ -835,7 +866,24 @@ class Session:
             pending = b""
         if pending:
             out += pending + done(DONE_ERROR, None, done_token)
+        if not self.tran and not lib.sqlite3_get_autocommit(self.db.db):
+            self.db.run("COMMIT")  # never leave SQLite's write lock behind outside a transaction
+        if self.had_error and self.tran and self.batch_tran:
+            # a transaction begun by the failed batch would hold SQLite's one write lock
+            self.db.run("ROLLBACK")
+            self.tran = 0
         return bytes(out)
+
+    def run_waiting(self, sql, params=None, want_rows=True):
+        """Database.run that, while SQLite's one write lock is held by another connection's
+        transaction left idle (SQL Server would lock only rows), rolls that transaction back."""
+        for attempt in range(5):
+            try:
+                return self.db.run(sql, params, want_rows)
+            except SqlError as e:
+                if "locked" not in str(e) or attempt == 4:
+                    raise
+                self.server.release_idle(self)
 
     def execute_one(self, stmt, params, ptypes):
         """Returns a list of (tokens, rowcount) for one T-SQL statement."""
@@ -847,7 +895,7 @@ class Session:
         sql, hints = translate.translate(stmt, ptypes)
         if sql is None:
             return [(b"", None)]
-        res = self.db.run(sql, params, not self.fmtonly)
+        res = self.run_waiting(sql, params, not self.fmtonly)
         out = []
         for cols, rows, count in res:
             if cols is not None:
@@ -871,7 +919,21 @@ class Server:
         self.lock = threading.Lock()
         self.tran_seq = 0
         self.attached = {}   # database name -> SQLite file
+        self.sessions = set()
         self.attach_gen = 0
+
+    def release_idle(self, requester):
+        for s in list(self.sessions):
+            if s is not requester and s.tran and time.time() - s.idle_since > 5 and s.lock.acquire(blocking=False):
+                try:
+                    s.db.run("ROLLBACK")
+                    s.tran = 0
+                    log("rolled back a transaction left idle for %d s by another connection: it held the database's write lock"
+                        % (time.time() - s.idle_since))
+                except SqlError:
+                    pass
+                finally:
+                    s.lock.release()
 
     def next_tran(self):
         with self.lock:
@@ -883,7 +945,8 @@ class Server:
         with self.lock:
             path = next((p for n, p in self.attached.items() if n.lower() == name.lower()), self.path)
         db = Database(path)
-        db.run("PRAGMA journal_mode=WAL")
+        # WAL for ALNOTIA's file; the other databases keep no -wal/-shm files beside them
+        db.run("PRAGMA journal_mode=%s" % ("WAL" if path == self.path else "DELETE"))
         return db
 
     def attach_all(self, db):
@@ -894,6 +957,7 @@ class Server:
                 if name in db.attached:
                     db.run('DETACH DATABASE "%s"' % name)
                 db.run("ATTACH DATABASE '%s' AS \"%s\"" % (path.replace("'", "''"), name))
+                db.run('PRAGMA "%s".journal_mode=DELETE' % name)
                 db.attached[name] = path
         for name in list(db.attached):
             if name not in wanted:
@@ -921,6 +985,7 @@ def main():
                 translate.TEXT_COLS.add(c[1].upper())
     db.close()
     translate.SERVER = server
+    translate.SqlError, translate.Database, translate.copy_database = SqlError, Database, copy_database
     translate.VERSION = VERSION
     srv = socket.socket(socket.AF_INET, socket.SOCK_STREAM)
     srv.setsockopt(socket.SOL_SOCKET, socket.SO_REUSEADDR, 1)
