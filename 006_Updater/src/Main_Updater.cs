@@ -204,7 +204,7 @@ namespace Updater
                 string[] aFile = Directory.GetFiles(sPathUpd, COSTANTI.DBName_MASTER + ".*");
                 if (aFile.Length == 0)
                     throw new FileNotFoundException(COSTANTI.DBName_MASTER, sPathUpd);
-                Esegui(sConn, "EXEC master..sp_attach_db @dbname = N'" + COSTANTI.DBName_MASTER + "', @filename1 = @file", aFile[0]);
+                Esegui(sConn, "EXEC sp_attach_db @dbname = N'" + COSTANTI.DBName_MASTER + "', @filename1 = @file", aFile[0]);
                 bAttached = true;
 
                 scrivi(COSTANTI.ICON_UPDATE, msg.GetMessage(msg.MSG_SINCRO_STR));
@@ -247,7 +247,7 @@ namespace Updater
                 {
                     // le connessioni rimaste nel pool tengono in uso ALNOTIA_MASTER
                     System.Data.SqlClient.SqlConnection.ClearAllPools();
-                    Esegui(sConn, "EXEC master..sp_detach_db @dbname = N'" + COSTANTI.DBName_MASTER + "'", null);
+                    Esegui(sConn, "EXEC sp_detach_db @dbname = N'" + COSTANTI.DBName_MASTER + "'", null);
                 }
                 catch (Exception ex)
                 {
