@@ -3,8 +3,7 @@
 password, no TLS) and writes each one, as received, to a file NNNN.eml in the mail folder.
 Usage: smtpserver.py FOLDER [port]   (default 2525, on 127.0.0.1)"""
 import asyncio, itertools, os, sys
-from aiosmtpd.controller import Controller
-from aiosmtpd.smtp import AuthResult
+from aiosmtpd.smtp import SMTP, AuthResult
 
 
 class ToFolder:
@@ -28,7 +27,9 @@ if __name__ == '__main__':
     folder = os.path.abspath(sys.argv[1])
     port = int(sys.argv[2]) if len(sys.argv) > 2 else 2525
     os.makedirs(folder, exist_ok=True)
-    controller = Controller(ToFolder(folder), hostname='127.0.0.1', port=port,
-                            authenticator=any_login, auth_require_tls=False)
-    controller.start()
-    asyncio.new_event_loop().run_forever()
+    handler = ToFolder(folder)
+    loop = asyncio.new_event_loop()
+    asyncio.set_event_loop(loop)
+    loop.run_until_complete(loop.create_server(
+        lambda: SMTP(handler, authenticator=any_login, auth_require_tls=False), '127.0.0.1', port))
+    loop.run_forever()
