@@ -1,21 +1,19 @@
 /*
- * Dialog that hosts pnlWiz_ClonaNodo, the wizard that clones a node. It closes on the panel's
- * Chiudi event and returns the panel's result.
+ * Dialog that hosts pnlWiz_ClonaNodo, the wizard that clones a node; like the other wizard dialogs it closes
+ * with the panel's result when the panel asks to close (dlgWiz_Pannello).
  */
-using System.Windows.Forms;
 using DBLibrary.Connessione;
 
 namespace AlnoTia.Dlg
 {
-	public class dlgWiz_ClonaNodo : System.Windows.Forms.Form
+	public class dlgWiz_ClonaNodo : dlgWiz_Pannello
 	{
-		private AlnoTia.pnl.pnlWiz_ClonaNodo pnlConfig = new AlnoTia.pnl.pnlWiz_ClonaNodo();
+		public dlgWiz_ClonaNodo(DBConnection conn, string sLingua) : this(new AlnoTia.pnl.pnlWiz_ClonaNodo(), conn, sLingua) { }
 
-		public dlgWiz_ClonaNodo(DBConnection conn, string sLingua)
+		private dlgWiz_ClonaNodo(AlnoTia.pnl.pnlWiz_ClonaNodo pnl, DBConnection conn, string sLingua) : base(pnl, () => pnl.Risultato)
 		{
-			dlgWiz_TPC_Config.Ospita(this, pnlConfig, "dlgWiz_ClonaNodo_Caption", "Clona Nodo");
-			this.pnlConfig.Chiudi += delegate { this.DialogResult = pnlConfig.Risultato; Close(); };
-			this.pnlConfig.SettaPanel(conn, sLingua);
+			pnl.SettaPanel(conn, sLingua);
+			this.Text = MDIMainForm.resourceMan.getString("dlgWiz_ClonaNodo_Caption", "Clona Nodo");
 		}
 	}
 }
