@@ -407,7 +407,6 @@ CREATE TABLE DISPOSITIVI_CORRENTI (
     MODBUS_TCPIP        varchar(1)       NULL,
     EXTRAINFOMAIL_ABILITATO varchar(1)   NULL,         -- (P) VarChar(1) on this table
     VAL_MOD             int              NULL,         -- NULL = no variant
-    MAILSEND            bit              NULL,         -- dtDispositivo.CambiaStatoMonitoraggio fills its log rows from it
     CONSTRAINT PK_DISPOSITIVI_CORRENTI PRIMARY KEY (IDDISPOSITIVO)
 );
 
@@ -484,7 +483,7 @@ CREATE TABLE LOG_DISPOSITIVI (
     DATA                datetime         NOT NULL CONSTRAINT DF_LOG_DISPOSITIVI_DATA DEFAULT (getdate()),
     IDMODULO            uniqueidentifier NOT NULL,
     IDNODO              uniqueidentifier NOT NULL,
-    PORTA               varchar(10)      NOT NULL,
+    PORTA               varchar(36)      NOT NULL,     -- a port name or NODI_INDIRIZZIIP.ID, as in DISPOSITIVI_CORRENTI
     INDIRIZZO_NR        int              NOT NULL,
     DESCRI              varchar(500)     NULL,
     STATO               varchar(10)      NULL,
