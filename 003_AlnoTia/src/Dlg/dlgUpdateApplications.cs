@@ -156,7 +156,7 @@ namespace AlnoTia.Dlg
             ChangeIcon(ICON_FTPSEARCH);
             //Verifica aggiornamenti
             WISE.Utilities.clsApplicationUpdate au = new WISE.Utilities.clsApplicationUpdate();
-            au.Hostname = "ftp://updates.example/";
+            au.Hostname = Properties.Settings.Default.FTP_Host;
             au.RemoteFolder = "/";
             au.LocalDBRel = _sDBRel;
             au.LocalExeRel = _sEXERel;
@@ -202,7 +202,7 @@ namespace AlnoTia.Dlg
 
             ChangeIcon(ICON_DOWNLOAD);
             WISE.Utilities.clsApplicationUpdate au = new WISE.Utilities.clsApplicationUpdate();
-            au.Hostname = "ftp://updates.example/";
+            au.Hostname = Properties.Settings.Default.FTP_Host;
             au.RemoteFolder = "/";
             au.LocalDBRel = _sDBRel;
             au.LocalExeRel = _sEXERel;

@@ -22,5 +22,14 @@ namespace AlnoTia.Properties {
                 return ((string)(this["AlnoTia_AlnotiaDataService_AlnotiaDataService"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("ftp://updates.example/")]
+        public string FTP_Host {
+            get {
+                return ((string)(this["FTP_Host"]));
+            }
+        }
     }
 }
