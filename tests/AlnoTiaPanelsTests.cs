@@ -90,10 +90,14 @@ namespace AlnoTia.Tests
 
         static pnlLogin Accedi(string utente, string password, out bool ok, out List<string> messaggi)
         {
-            var p = new pnlLogin();
+            pnlLogin p = null;
             bool entrato = false;
-            p.OK += () => entrato = true;
-            messaggi = RispondiMessaggi(() => p.Accedi(utente, password));
+            messaggi = RispondiMessaggi(() =>
+            {
+                p = new pnlLogin();
+                p.OK += () => entrato = true;
+                p.Accedi(utente, password);
+            });
             ok = entrato;
             return p;
         }
@@ -118,19 +122,22 @@ namespace AlnoTia.Tests
         /// <summary>Fills the users panel for a new user with the given rights and clicks Save.</summary>
         static List<string> NuovoUtente(string login, string password, params int[] diritti)
         {
-            var u = new pnlUser();
-            u.Connessione = new DBConnection(Standins.SqlConn);
-            u.Nuovo();
-            Campo<ctrl.wt_SimpleAttribute>(u, "wt_Cognome").Value = "Rossi";
-            Campo<ctrl.wt_SimpleAttribute>(u, "wt_Nome").Value = "Mario";
-            Campo<ctrl.wt_SimpleAttribute>(u, "wt_Login").Value = login;
-            Campo<ctrl.wt_CheckAttribute>(u, "wt_ChangePsw").Checked = true;
-            Campo<ctrl.wt_SimpleAttribute>(u, "wt_psw").Value = password;
-            Campo<ctrl.wt_SimpleAttribute>(u, "wt_rptPsw").Value = password;
-            Campo<ctrl.wt_CheckAttribute>(u, "wt_Abilitato").Checked = true;
-            foreach (int d in diritti)
-                Campo<ctrl.wt_CheckAttribute>(u, "AUT_CHECK_" + d).Checked = true;
-            return RispondiMessaggi(() => Clic(Campo<Control>(u, "lblSave")));
+            return RispondiMessaggi(() =>
+            {
+                var u = new pnlUser();
+                u.Connessione = new DBConnection(Standins.SqlConn);
+                u.Nuovo();
+                Campo<ctrl.wt_SimpleAttribute>(u, "wt_Cognome").Value = "Rossi";
+                Campo<ctrl.wt_SimpleAttribute>(u, "wt_Nome").Value = "Mario";
+                Campo<ctrl.wt_SimpleAttribute>(u, "wt_Login").Value = login;
+                Campo<ctrl.wt_CheckAttribute>(u, "wt_ChangePsw").Checked = true;
+                Campo<ctrl.wt_SimpleAttribute>(u, "wt_psw").Value = password;
+                Campo<ctrl.wt_SimpleAttribute>(u, "wt_rptPsw").Value = password;
+                Campo<ctrl.wt_CheckAttribute>(u, "wt_Abilitato").Checked = true;
+                foreach (int d in diritti)
+                    Campo<ctrl.wt_CheckAttribute>(u, "AUT_CHECK_" + d).Checked = true;
+                Clic(Campo<Control>(u, "lblSave"));
+            });
         }
 
         [Fact]
@@ -172,22 +179,27 @@ namespace AlnoTia.Tests
             d.CloneLocalDataset(dtDispositivo.CLONE_TYPE.log);
             Assert.Equal(0, d.ArchiviaLog(SeedInstrument, "M", false, false, ref msg));
 
-            var p = new pnlStrumento_Storico();
+            pnlStrumento_Storico p = null;
             using (var f = new Form())
             {
-                f.Controls.Add(p);
-                f.Show();
-                p.SettaPanel(SeedInstrument, new DBConnection(Standins.SqlConn), pnlStrumento_Storico.enmFormatoData_Storico.ValueTime);
-                p.DefaultVar = DettT1;
+                List<string> messaggi = RispondiMessaggi(() =>
+                {
+                    p = new pnlStrumento_Storico();
+                    f.Controls.Add(p);
+                    f.Show();
+                    p.SettaPanel(SeedInstrument, new DBConnection(Standins.SqlConn), pnlStrumento_Storico.enmFormatoData_Storico.ValueTime);
+                    p.DefaultVar = DettT1;
+                });
                 var lavoratore = (System.ComponentModel.BackgroundWorker)typeof(pnlStrumento_Storico).GetField("wt_lavoratore", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p);
                 Action avanti = () =>
                 {
                     Clic(Campo<Control>(p, "wt_btnNext"));
-                    while (lavoratore.IsBusy) Application.DoEvents();
+                    DateTime limite = DateTime.Now.AddMinutes(1);
+                    while (lavoratore.IsBusy && DateTime.Now < limite) Application.DoEvents();
                     Application.DoEvents();
                 };
                 // Step 1 lists the instrument's quantities, the default one shown; step 2 reads the history.
-                List<string> messaggi = RispondiMessaggi(avanti);
+                messaggi.AddRange(RispondiMessaggi(avanti));
                 var grandezze = (DataSet)Campo<Infragistics.Win.UltraWinGrid.UltraGrid>(p, "wt_ElencoGrandezze").DataSource;
                 Assert.Contains(grandezze.Tables["GRANDEZZE"].Rows.Cast<DataRow>(), r => r["IDDESCRI"].Equals(DescriT1) && Equals(r["ST_SHOW"], true));
                 messaggi.AddRange(RispondiMessaggi(avanti));
@@ -211,10 +223,14 @@ namespace AlnoTia.Tests
             {
                 using (var f = new Form())
                 {
-                    Control p = crea();
-                    p.Dock = DockStyle.Fill;
-                    f.Controls.Add(p);
-                    Assert.Empty(RispondiMessaggi(() => { f.Show(); Application.DoEvents(); }));
+                    Assert.Empty(RispondiMessaggi(() =>
+                    {
+                        Control p = crea();
+                        p.Dock = DockStyle.Fill;
+                        f.Controls.Add(p);
+                        f.Show();
+                        Application.DoEvents();
+                    }));
                 }
             }
         }
