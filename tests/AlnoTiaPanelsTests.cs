@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -14,21 +13,12 @@ namespace AlnoTia.Tests
 {
     /// <summary>
     /// The statics the main window sets before it builds a panel (configuration, language texts,
-    /// node settings), over the SQL Server stand-in; an X display (Xvfb) when none is set.
+    /// node settings), over the SQL Server stand-in (tests/run.sh gives the X display).
     /// </summary>
-    public class PannelliFixture : IDisposable
+    public class PannelliFixture
     {
-        Process _xvfb;
-
         public PannelliFixture()
         {
-            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
-            {
-                string display = ":" + (90 + Process.GetCurrentProcess().Id % 100);
-                _xvfb = Process.Start(new ProcessStartInfo("Xvfb", display + " -screen 0 1024x768x24 -nolisten tcp") { UseShellExecute = false });
-                System.Threading.Thread.Sleep(1500);
-                Environment.SetEnvironmentVariable("DISPLAY", display);
-            }
             MDIMainForm.configFile = new XML.XMLConfig();
             MDIMainForm.configFile.Open(System.IO.Path.GetDirectoryName(typeof(PannelliFixture).Assembly.Location));
             // English: the language of the seed's quantity descriptions.
@@ -36,11 +26,6 @@ namespace AlnoTia.Tests
             MDIMainForm.resourceMan.setCulture("EN");
             MDIMainForm._configurazione = new dtConfigurazione(new DBConnection(Standins.SqlConn));
             MDIMainForm._configurazione.Load();
-        }
-
-        public void Dispose()
-        {
-            if (_xvfb != null && !_xvfb.HasExited) _xvfb.Kill();
         }
     }
 

@@ -114,7 +114,7 @@ namespace DBLibrary.Dati
                         WTCommand cmd = new WTCommand(msTable, oConn);
                         // Only the variable query binds the language as @IDLINGUA. The device
                         // query above carries it inline, with its single quotes doubled.
-                        cmd.AddParameter("@IDLINGUA", SqlDbType.VarChar, 50, _sLingua);
+                        cmd.AddParameter("@IDLINGUA", SqlDbType.VarChar, 50, (object)_sLingua);
                         //
                         da.SetSelectCommand(cmd);
                         da.Fill(dsRet, "DATI_VAR");
@@ -305,7 +305,7 @@ namespace DBLibrary.Dati
                     msTable = LOG_DISP_ELENCOVAR_ACCESS + msFilter + LOG_DISP_ELENCOVAR_GROUP_ACCESS;
 
                 WTCommand cmd = new WTCommand(msTable, oConn);
-                cmd.AddParameter("@IDLINGUA", SqlDbType.VarChar, 50, _sLingua);
+                cmd.AddParameter("@IDLINGUA", SqlDbType.VarChar, 50, (object)_sLingua);
                 //
                 da.SetSelectCommand(cmd);
                 da.Fill(dsRet, "DATI_VAR");

@@ -390,10 +390,12 @@ namespace Infragistics.Win.UltraWinExplorerBar
         readonly UltraExplorerBarGroup _group;
         readonly List<UltraExplorerBarItem> _l = new List<UltraExplorerBarItem>();
         internal UltraExplorerBarItemsCollection(UltraExplorerBarGroup group) { _group = group; }
+        // Keys of groups and items are found regardless of case ("Net" finds the group "NET").
+        internal static bool SameKey(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
         public int Count => _l.Count;
         public UltraExplorerBarItem this[int index] => _l[index];
-        public UltraExplorerBarItem this[string key] => _l.Find(i => i.Key == key) ?? throw new KeyNotFoundException(key);
-        public bool Exists(string key) => _l.Exists(i => i.Key == key);
+        public UltraExplorerBarItem this[string key] => _l.Find(i => SameKey(i.Key, key)) ?? throw new KeyNotFoundException(key);
+        public bool Exists(string key) => _l.Exists(i => SameKey(i.Key, key));
         public UltraExplorerBarItem Add(string key, string text) { var it = new UltraExplorerBarItem(key, text); AddRange(new[] { it }); return it; }
         public void AddRange(UltraExplorerBarItem[] items)
         {
@@ -439,8 +441,8 @@ namespace Infragistics.Win.UltraWinExplorerBar
         internal UltraExplorerBarGroupsCollection(UltraExplorerBar bar) { _bar = bar; }
         public int Count => _l.Count;
         public UltraExplorerBarGroup this[int index] => _l[index];
-        public UltraExplorerBarGroup this[string key] => _l.Find(g => g.Key == key) ?? throw new KeyNotFoundException(key);
-        public bool Exists(string key) => _l.Exists(g => g.Key == key);
+        public UltraExplorerBarGroup this[string key] => _l.Find(g => UltraExplorerBarItemsCollection.SameKey(g.Key, key)) ?? throw new KeyNotFoundException(key);
+        public bool Exists(string key) => _l.Exists(g => UltraExplorerBarItemsCollection.SameKey(g.Key, key));
         public int IndexOf(UltraExplorerBarGroup g) => _l.IndexOf(g);
         public UltraExplorerBarGroup Add(string key, string text) { var g = new UltraExplorerBarGroup(key, text); AddRange(new[] { g }); return g; }
         public void AddRange(UltraExplorerBarGroup[] groups)

@@ -283,13 +283,13 @@ namespace AlnoTia.pnl
                             if (drDInd["FORM_MAX"] != DBNull.Value)
                             {
                                 string sValFormulaMax = drDInd["FORM_MAX"].ToString();
-                                drDInd["FORM_MAX"] = TraduciFormula1(sValFormulaMax, dtTabRel);
+                                drDInd["FORM_MAX"] = DBLibrary.Dati.Utilities.TraduciFormula(sValFormulaMax, dtTabRel);
                             }
 
                             if (drDInd["FORM_MIN"] != DBNull.Value)
                             {
                                 string sValFormulaMin = drDInd["FORM_MIN"].ToString();
-                                drDInd["FORM_MIN"] = TraduciFormula1(sValFormulaMin, dtTabRel);
+                                drDInd["FORM_MIN"] = DBLibrary.Dati.Utilities.TraduciFormula(sValFormulaMin, dtTabRel);
                             }
                         }
                     }
