@@ -149,11 +149,10 @@ namespace AlnoTia.Tests
             Assert.False(ok);
         }
     
-        [Fact(Skip = "flaky: in some runs the panel's first step leaves the quantities grid without data (no message); to be found")]
+        [Fact]
         public void HistoryPanelShowsTheReadingLoggedForTheInstrument()
         {
             new PannelliFixture(); // English again: opening the setup panels sets the language of the configuration
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             dtDispositivo d = new dtDispositivo(Standins.SqlConn);
             d.IDNodo = SeedNode;
             d.Lingua = "EN";
@@ -175,6 +174,8 @@ namespace AlnoTia.Tests
                     f.Show();
                     p.SettaPanel(SeedInstrument, new DBConnection(Standins.SqlConn), pnlStrumento_Storico.enmFormatoData_Storico.ValueTime);
                     p.DefaultVar = DettT1;
+                    // The period ends at the second the panel opens: a minute on, as the user sets it.
+                    Campo<Infragistics.Win.UltraWinEditors.UltraDateTimeEditor>(p, "wt_end").Value = DateTime.Now.AddMinutes(1);
                 });
                 var lavoratore = (System.ComponentModel.BackgroundWorker)typeof(pnlStrumento_Storico).GetField("wt_lavoratore", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p);
                 Action avanti = () =>
