@@ -73,6 +73,12 @@ namespace Infragistics.Win.Misc
         public UIElementBorderStyle BorderStyleOuter { get; set; }
         public bool WrapText { get; set; } = true;
         public new Size Padding { get => new Size(base.Padding.Left, base.Padding.Top); set => base.Padding = new Padding(value.Width, value.Height, value.Width, value.Height); }
+        // an auto-sized label fits its image as well as its text
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            Size s = base.GetPreferredSize(proposedSize);
+            return new Size(Math.Max(s.Width, ImageSize.Width), Math.Max(s.Height, ImageSize.Height));
+        }
     }
 
     public class UltraButton : Button, ControlBase, UltraControlBase, ISupportInitialize

@@ -527,8 +527,10 @@ namespace Infragistics.Win.UltraWinGrid
     public class Selected
     {
         readonly UltraGridBase _grid;
+        readonly List<UltraGridRow> _rows;
         internal Selected(UltraGridBase grid) { _grid = grid; }
-        public SelectedRowsCollection Rows => new SelectedRowsCollection(_grid.SelectedGridRows());
+        internal Selected(List<UltraGridRow> rows) { _rows = rows; }
+        public SelectedRowsCollection Rows => new SelectedRowsCollection(_rows ?? _grid.SelectedGridRows());
     }
 
     // ---- events ----
@@ -826,8 +828,13 @@ namespace Infragistics.Win.UltraWinGrid
             return rc.Count == 0 ? null : which == ChildRow.First ? rc[0] : rc[rc.Count - 1];
         }
 
+        // The selection before the change: what Selected reports while BeforeSelectChange runs.
+        List<UltraGridRow> _selezionePrima = new List<UltraGridRow>();
+        bool _inSelectChange;
+
         internal List<UltraGridRow> SelectedGridRows()
         {
+            if (_inSelectChange) return new List<UltraGridRow>(_selezionePrima);
             var l = new List<UltraGridRow>();
             foreach (DataGridViewRow vr in SelectedRows) { var r = RowOfView(vr.Index); if (r != null) l.Add(r); }
             l.Sort((a, b) => ViewIndexOf(a).CompareTo(ViewIndexOf(b)));
@@ -1166,7 +1173,14 @@ namespace Infragistics.Win.UltraWinGrid
         protected override void OnSelectionChanged(EventArgs e)
         {
             base.OnSelectionChanged(e);
-            if (!_binding) BeforeSelectChange?.Invoke(this, new BeforeSelectChangeEventArgs(typeof(UltraGridRow), Selected));
+            List<UltraGridRow> nuova = SelectedGridRows();
+            if (!_binding && (nuova.Count > 0 || _selezionePrima.Count > 0))
+            {
+                _inSelectChange = true;
+                try { BeforeSelectChange?.Invoke(this, new BeforeSelectChangeEventArgs(typeof(UltraGridRow), new Selected(nuova))); }
+                finally { _inSelectChange = false; }
+            }
+            _selezionePrima = nuova;
         }
 
         protected override void OnColumnDisplayIndexChanged(DataGridViewColumnEventArgs e)
