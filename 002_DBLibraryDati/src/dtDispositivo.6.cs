@@ -542,8 +542,8 @@ namespace DBLibrary.Dati
         /// <param name="dtStato">Data ultimo stato</param>
         /// <param name="iTimer">Timer</param>
         /// <returns>Se diverso da 0 --> Fallito</returns>
-        public int AggiornaStato(Guid IDDisp, string sStato, string sDettStato, DateTime dtStato, int iTimer = -1,
-            bool bSendMail = false, bool bSaveForced = false)
+        public int AggiornaStato(Guid IDDisp, string sStato, string sDettStato, DateTime dtStato, int iTimer,
+            bool bSendMail, bool bSaveForced)
         {
             // Return codes: 0 when done, 2 when a needed table is not loaded, 1 on an error. When
             // saving is forced, the code comes from ArchiviaStati.

@@ -1,6 +1,6 @@
 /*
  * A small ID/Descri list built in memory for combo boxes (ValueMember "ID", DisplayMember
- * "Descri"). With bIntID the ID column is an int, otherwise a string.
+ * "Descri"). The ID column is an int.
  */
 using System;
 using System.Data;
@@ -13,7 +13,7 @@ namespace DBLibrary.Dati
 
         public dtGenericList(bool bIntID)
         {
-            _dt.Columns.Add("ID", bIntID ? typeof(int) : typeof(string));
+            _dt.Columns.Add("ID", typeof(int));
             _dt.Columns.Add("Descri", typeof(string));
         }
 
