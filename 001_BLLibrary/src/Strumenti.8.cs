@@ -9,6 +9,7 @@
  */
 using DBLibrary;
 using DBLibrary.Connessione;
+using Dati = DBLibrary.Dati;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -378,7 +379,7 @@ namespace BLLibrary
                                                                 // throws on DBNull; the per-instrument catch then
                                                                 // reports it and the device gets no views this
                                                                 // cycle.
-                                                                foreach (DataRowView drw in _dispositivi.DaiMisure(((char)DBLibrary.Dati.dtDispositivo.TIPO_VARIABILE.ALLARME).ToString(), strID))
+                                                                foreach (DataRowView drw in _dispositivi.DaiMisure(((char)Dati.dtDispositivo.TIPO_VARIABILE.ALLARME).ToString(), strID))
                                                                 {
                                                                         if (Convert.ToBoolean(drw["VALORE"]))
                                                                         {
@@ -579,15 +580,15 @@ namespace BLLibrary
                                                                 // before every call so that an escaped exception
                                                                 // names the view that failed.
                                                                 sLavoraion = "onmisura";
-                                                                OnMonitoraggio((TIPO_LETTURA)0, _dispositivi.DaiMisure(((char)(DBLibrary.Dati.dtDispositivo.TIPO_VARIABILE.MISURA)).ToString(), strID), iStru.idDispositivo);
+                                                                OnMonitoraggio((TIPO_LETTURA)0, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.MISURA)).ToString(), strID), iStru.idDispositivo);
                                                                 sLavoraion = "onparametri";
-                                                                OnMonitoraggio((TIPO_LETTURA)4, _dispositivi.DaiMisure(((char)(DBLibrary.Dati.dtDispositivo.TIPO_VARIABILE.PARAMETRO)).ToString(), strID), iStru.idDispositivo);
+                                                                OnMonitoraggio((TIPO_LETTURA)4, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.PARAMETRO)).ToString(), strID), iStru.idDispositivo);
                                                                 sLavoraion = "onallarme";
-                                                                OnMonitoraggio((TIPO_LETTURA)3, _dispositivi.DaiMisure(((char)(DBLibrary.Dati.dtDispositivo.TIPO_VARIABILE.ALLARME)).ToString(), strID), iStru.idDispositivo);
+                                                                OnMonitoraggio((TIPO_LETTURA)3, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.ALLARME)).ToString(), strID), iStru.idDispositivo);
                                                                 sLavoraion = "oninput";
-                                                                OnMonitoraggio((TIPO_LETTURA)1, _dispositivi.DaiMisure(((char)(DBLibrary.Dati.dtDispositivo.TIPO_VARIABILE.DI)).ToString(), strID), iStru.idDispositivo);
+                                                                OnMonitoraggio((TIPO_LETTURA)1, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DI)).ToString(), strID), iStru.idDispositivo);
                                                                 sLavoraion = "onoutput";
-                                                                OnMonitoraggio((TIPO_LETTURA)2, _dispositivi.DaiMisure(((char)(DBLibrary.Dati.dtDispositivo.TIPO_VARIABILE.DO)).ToString(), strID), iStru.idDispositivo);
+                                                                OnMonitoraggio((TIPO_LETTURA)2, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DO)).ToString(), strID), iStru.idDispositivo);
                                                                 sLavoraion = "ontutto";
                                                                 OnMonitoraggio(TIPO_LETTURA.TUTTO, _dispositivi.DaiMisure(string.Empty, strID), iStru.idDispositivo);
                                                                 sLavoraion = "onfinemonitoraggio";
@@ -1138,15 +1139,15 @@ namespace BLLibrary
                                                                     ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).Stato != "ER")
                                                                 {
                                                                     sLavoraion = "onmisura";
-                                                                    OnMonitoraggio((TIPO_LETTURA)0, _dispositivi.DaiMisure(((char)(DBLibrary.Dati.dtDispositivo.TIPO_VARIABILE.MISURA)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio((TIPO_LETTURA)0, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.MISURA)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavoraion = "onparametri";
-                                                                    OnMonitoraggio((TIPO_LETTURA)4, _dispositivi.DaiMisure(((char)(DBLibrary.Dati.dtDispositivo.TIPO_VARIABILE.PARAMETRO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio((TIPO_LETTURA)4, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.PARAMETRO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavoraion = "onallarme";
-                                                                    OnMonitoraggio((TIPO_LETTURA)3, _dispositivi.DaiMisure(((char)(DBLibrary.Dati.dtDispositivo.TIPO_VARIABILE.ALLARME)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio((TIPO_LETTURA)3, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.ALLARME)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavoraion = "oninput";
-                                                                    OnMonitoraggio((TIPO_LETTURA)1, _dispositivi.DaiMisure(((char)(DBLibrary.Dati.dtDispositivo.TIPO_VARIABILE.DI)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio((TIPO_LETTURA)1, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DI)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavoraion = "onoutput";
-                                                                    OnMonitoraggio((TIPO_LETTURA)2, _dispositivi.DaiMisure(((char)(DBLibrary.Dati.dtDispositivo.TIPO_VARIABILE.DO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio((TIPO_LETTURA)2, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavoraion = "ontutto";
                                                                     OnMonitoraggio(TIPO_LETTURA.TUTTO, _dispositivi.DaiMisure(string.Empty, strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavoraion = "onfinemonitoraggio";
@@ -1389,13 +1390,13 @@ namespace BLLibrary
                                                                                         // it.
                                                                                         if (((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).ToConfigByMOD)
                                                                                         {
-                                                                                            if (DBLibrary.Dati.dtModuli.DaiMaxMOD(((WTConnection)_dbConn).connectionString, ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idModulo) < iRet)
+                                                                                            if (Dati.dtModuli.DaiMaxMOD(((WTConnection)_dbConn).connectionString, ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idModulo) < iRet)
                                                                                             {
                                                                                                 bres_errConfToSend = true;
                                                                                             }
                                                                                             else
                                                                                             {
-                                                                                                int iConfRet = DBLibrary.Dati.dtDispositivo.ConfiguraStrumento(((WTConnection)_dbConn).connectionString, ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo, iRet);
+                                                                                                int iConfRet = Dati.dtDispositivo.ConfiguraStrumento(((WTConnection)_dbConn).connectionString, ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo, iRet);
                                                                                                 // When ConfiguraStrumento does not return -1, the
                                                                                                 // Strumento object is rebuilt and replaces the old
                                                                                                 // one in the port list, and its variables are added
@@ -2494,15 +2495,15 @@ namespace BLLibrary
                                                                     ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).Stato != "ER")
                                                                 {
                                                                     sLavoraion = "onmisura";
-                                                                    OnMonitoraggio((TIPO_LETTURA)0, _dispositivi.DaiMisure(((char)(DBLibrary.Dati.dtDispositivo.TIPO_VARIABILE.MISURA)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio((TIPO_LETTURA)0, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.MISURA)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavoraion = "onparametri";
-                                                                    OnMonitoraggio((TIPO_LETTURA)4, _dispositivi.DaiMisure(((char)(DBLibrary.Dati.dtDispositivo.TIPO_VARIABILE.PARAMETRO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio((TIPO_LETTURA)4, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.PARAMETRO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavoraion = "onallarme";
-                                                                    OnMonitoraggio((TIPO_LETTURA)3, _dispositivi.DaiMisure(((char)(DBLibrary.Dati.dtDispositivo.TIPO_VARIABILE.ALLARME)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio((TIPO_LETTURA)3, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.ALLARME)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavoraion = "oninput";
-                                                                    OnMonitoraggio((TIPO_LETTURA)1, _dispositivi.DaiMisure(((char)(DBLibrary.Dati.dtDispositivo.TIPO_VARIABILE.DI)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio((TIPO_LETTURA)1, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DI)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavoraion = "onoutput";
-                                                                    OnMonitoraggio((TIPO_LETTURA)2, _dispositivi.DaiMisure(((char)(DBLibrary.Dati.dtDispositivo.TIPO_VARIABILE.DO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio((TIPO_LETTURA)2, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavoraion = "ontutto";
                                                                     OnMonitoraggio(TIPO_LETTURA.TUTTO, _dispositivi.DaiMisure(string.Empty, strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavoraion = "onfinemonitoraggio";
@@ -2570,8 +2571,8 @@ namespace BLLibrary
                         if (CheckMails && !st.cTokenSource.IsCancellationRequested)
                         {
                             string Log_error = string.Empty;
-                            _dispositivi.CloneLocalDataset(DBLibrary.Dati.dtDispositivo.CLONE_TYPE.log);
-                            if (_dispositivi.ArchiviaLog(Guid.Empty, ((char)DBLibrary.Dati.dtDispositivo.TIPO_VARIABILE.MISURA).ToString(), false, false, ref Log_error) != 0)
+                            _dispositivi.CloneLocalDataset(Dati.dtDispositivo.CLONE_TYPE.log);
+                            if (_dispositivi.ArchiviaLog(Guid.Empty, ((char)Dati.dtDispositivo.TIPO_VARIABILE.MISURA).ToString(), false, false, ref Log_error) != 0)
                             {
                                 OnShowMessage("CREATE LOG MONITORING Error: error in monitoring forced data saving! " + 
                                     ((Log_error != string.Empty) ? " Custom MSG: " + Log_error : string.Empty),true);

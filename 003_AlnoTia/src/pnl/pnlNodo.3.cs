@@ -7,6 +7,8 @@ using DBLibrary;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinGrid;
+using wtMBLibrary;
+using wt_modbus = wtProtocols.wt_modbus_RTU_Serial_Synchro;
 
 namespace AlnoTia.pnl
 {
@@ -307,10 +309,10 @@ namespace AlnoTia.pnl
 
                 // Baud rate, parity, data bits and stop bits come from the Modbus library, so the
                 // choices follow its supported settings.
-                grdElencoBaudRate.DataSource = wtProtocols.wt_modbus_RTU_Serial_Synchro.GetBaudRates();
-                grdElencoParity.DataSource = wtProtocols.wt_modbus_RTU_Serial_Synchro.GetParity();
-                grdElencoDataBit.DataSource = wtProtocols.wt_modbus_RTU_Serial_Synchro.GetDataBits();
-                grdElencoBitStop.DataSource = wtProtocols.wt_modbus_RTU_Serial_Synchro.GetStopBits();
+                grdElencoBaudRate.DataSource = wt_modbus.GetBaudRates();
+                grdElencoParity.DataSource = wt_modbus.GetParity();
+                grdElencoDataBit.DataSource = wt_modbus.GetDataBits();
+                grdElencoBitStop.DataSource = wt_modbus.GetStopBits();
 
                 // Styling comes after the data sources are set because LayoutCombo addresses
                 // Bands[0], which reflects the columns of the bound source.

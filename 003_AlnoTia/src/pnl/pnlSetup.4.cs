@@ -136,17 +136,17 @@ namespace AlnoTia.pnl
 			e.Layout.Bands[0].Columns["FasceGiornaliere"].Hidden = true;
 
 			//------ Localizzazioni ------
-			e.Layout.Bands[0].Columns["Destinatario"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_Desti", "" );
-			e.Layout.Bands[0].Columns["AbilitoAllarmi"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_alarm", "" );
-			e.Layout.Bands[0].Columns["RientroAllarmi"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_rientro", "" );
-			e.Layout.Bands[0].Columns["Lunedì"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_lun", "" );
-			e.Layout.Bands[0].Columns["Martedì"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_mar", "" );
-			e.Layout.Bands[0].Columns["Mercoledì"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_mer", "" );
-			e.Layout.Bands[0].Columns["Giovedì"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_gio", "" );
-			e.Layout.Bands[0].Columns["Venerdì"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_ven", "" );
-			e.Layout.Bands[0].Columns["Sabato"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_sab", "" );
-			e.Layout.Bands[0].Columns["Domenica"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_dom", "" );
-			e.Layout.Bands[0].Columns["FasceOrarieEsclusione"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_fasce", "" );
+			e.Layout.Bands[0].Columns["Destinatario"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_Desti" );
+			e.Layout.Bands[0].Columns["AbilitoAllarmi"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_alarm" );
+			e.Layout.Bands[0].Columns["RientroAllarmi"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_rientro" );
+			e.Layout.Bands[0].Columns["Lunedì"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_lun" );
+			e.Layout.Bands[0].Columns["Martedì"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_mar" );
+			e.Layout.Bands[0].Columns["Mercoledì"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_mer" );
+			e.Layout.Bands[0].Columns["Giovedì"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_gio" );
+			e.Layout.Bands[0].Columns["Venerdì"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_ven" );
+			e.Layout.Bands[0].Columns["Sabato"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_sab" );
+			e.Layout.Bands[0].Columns["Domenica"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_dom" );
+			e.Layout.Bands[0].Columns["FasceOrarieEsclusione"].Header.Caption = MDIMainForm.resourceMan.getString( "mail_fasce" );
 		}
 
 		private void wt_MailDestinatari_BeforeRowInsert( object sender, BeforeRowInsertEventArgs e )

@@ -79,7 +79,7 @@ namespace PeltaDex
 		/// <summary>
 		/// Returns defaultValue when the key is missing or the lookup throws.
 		/// </summary>
-		public string getString(string sVariableName, string defaultValue)
+		public string getString(string sVariableName, string defaultValue = "")
 		{
 			try
 			{
