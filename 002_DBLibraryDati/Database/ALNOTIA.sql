@@ -67,7 +67,7 @@ CREATE TABLE UTENTI (
     COGNOME             varchar(100)     NULL,         -- (?) sizes
     NOME                varchar(100)     NULL,
     LOGIN               varchar(50)      NULL,
-    PASSWORD            varchar(255)     NULL,         -- base64 3DES-ECB, key = MD5(ASCII key const)
+    PASSWORD            varchar(255)     NULL,
     INUSO               char(1)          NULL,         -- 'S'/'N'
     CONSTRAINT PK_UTENTI PRIMARY KEY (IDUTENTE)
 );

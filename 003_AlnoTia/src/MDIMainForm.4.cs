@@ -293,8 +293,8 @@ public partial class MDIMainForm : Form
 				}
 				break;
 			}
-			// TPC readings bypass the tree claim. They always overwrite _dvMon and _lettMon, set
-			// aggiornaMon and call GestioneAlbero without forcing. _IdStrMon is left as it was.
+			// The node tree sent as monitoring ends bypasses the tree claim: it overwrites _dvMon and
+			// _lettMon, sets aggiornaMon and calls GestioneAlbero unforced. _IdStrMon is left as it was.
 			case Strumenti.TIPO_LETTURA.TERMINE:
 				_dvMon = dtLett;
 				_lettMon = tipoLett;
