@@ -1,11 +1,12 @@
+/*
+ * Dialog that hosts pnlWiz_HACCPMAIL_Device, the choice of the devices tied to a HACCP mail recipient
+ * (pnlSetup); like the other wizard dialogs it closes with the panel's result when the panel asks to
+ * close (dlgWiz_Pannello).
+ */
 using System.Data;
 
 namespace AlnoTia.Dlg
 {
-	/// <summary>
-	/// Finestra di scelta dei dispositivi associati a un destinatario delle mail HACCP (pnlSetup):
-	/// ospita pnlWiz_HACCPMAIL_Device.
-	/// </summary>
 	public class dlgWiz_HACCPMAIL_Device : dlgWiz_Pannello
 	{
 		private readonly AlnoTia.pnl.pnlWiz_HACCPMAIL_Device pnlDevice;

@@ -1,11 +1,12 @@
+/*
+ * Dialog that hosts pnlWiz_MAIL_FasceOrarie, the excluded time bands of a mail recipient (pnlSetup);
+ * like the other wizard dialogs it closes with the panel's result when the panel asks to close
+ * (dlgWiz_Pannello).
+ */
 using System.Data;
 
 namespace AlnoTia.Dlg
 {
-	/// <summary>
-	/// Finestra di dettaglio delle fasce orarie di esclusione di un destinatario mail (pnlSetup):
-	/// ospita pnlWiz_MAIL_FasceOrarie.
-	/// </summary>
 	public class dlgWiz_MAIL_FasceOrarie : dlgWiz_Pannello
 	{
 		private readonly AlnoTia.pnl.pnlWiz_MAIL_FasceOrarie pnlConfig;

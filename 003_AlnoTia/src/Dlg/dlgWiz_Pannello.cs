@@ -1,12 +1,12 @@
+/*
+ * Base of the wizard dialogs: hosts a detail panel (pnlWiz_...) over its whole area and closes with
+ * the panel's result when the panel asks to close.
+ */
 using System;
 using System.Windows.Forms;
 
 namespace AlnoTia.Dlg
 {
-	/// <summary>
-	/// Finestra che ospita un pannello di dettaglio (pnlWiz_...) a tutta area e si chiude con il
-	/// risultato del pannello quando questo chiede la chiusura.
-	/// </summary>
 	public class dlgWiz_Pannello : System.Windows.Forms.Form
 	{
 		private readonly Func<DialogResult> _risultato;
