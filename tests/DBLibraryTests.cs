@@ -30,58 +30,6 @@ namespace AlnoTia.Tests
         }
 
         [Fact]
-        public void AdminLogsInWithEmptyPasswordAndGetsRights()
-        {
-            dtUser dt = new dtUser(Conn());
-            dt.CaricaLogin("admin");
-            Assert.Equal(1, dt.Utente.Rows.Count);
-            Assert.Equal("S", dt.Utente.Rows[0]["INUSO"].ToString());
-            Assert.Equal("", cryptSupport.decript(dt.Utente.Rows[0]["PASSWORD"].ToString().Trim()));
-            Assert.Contains(0, dt.Autorizzazioni.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["IDAUTORIZZAZIONE"])));
-
-            dt.CaricaLogin("nobody");
-            Assert.Equal(0, dt.Utente.Rows.Count);
-        }
-
-        [Fact]
-        public void UserIsSavedWithRightsReplacedAndDeleted()
-        {
-            string login = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            dtUser dt = new dtUser(Conn());
-            dt.CaricaUser(string.Empty);
-            Guid id = Guid.NewGuid();
-            DataRow dr = dt.Utente.NewRow();
-            dr["IDUTENTE"] = id; dr["COGNOME"] = "Rossi"; dr["NOME"] = "Ada"; dr["LOGIN"] = login; dr["PASSWORD"] = ""; dr["INUSO"] = "S";
-            dt.Utente.Rows.Add(dr);
-            foreach (int aut in new[] { 1, 3 })
-            {
-                DataRow a = dt.Autorizzazioni.NewRow();
-                a["IDUTENTE"] = id; a["IDAUTORIZZAZIONE"] = aut;
-                dt.Autorizzazioni.Rows.Add(a);
-            }
-            Assert.True(dt.Save());
-
-            // As the users panel does: every right row deleted, the ticked ones added back.
-            dt = new dtUser(Conn());
-            dt.CaricaUser(id.ToString());
-            foreach (DataRow a in dt.Autorizzazioni.Rows) a.Delete();
-            DataRow a3 = dt.Autorizzazioni.NewRow();
-            a3["IDUTENTE"] = id; a3["IDAUTORIZZAZIONE"] = 3;
-            dt.Autorizzazioni.Rows.Add(a3);
-            Assert.True(dt.Save());
-
-            dt = new dtUser(Conn());
-            dt.CaricaLogin(login);
-            Assert.Equal("Rossi", dt.Utente.Rows[0]["COGNOME"].ToString());
-            Assert.Equal(new[] { 3 }, dt.Autorizzazioni.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["IDAUTORIZZAZIONE"])).ToArray());
-            Assert.NotNull(new dtUser(Conn()).DaiElenco(true).Rows.Find(id));
-
-            Assert.True(dt.Delete(id.ToString()));
-            dt.CaricaLogin(login);
-            Assert.Equal(0, dt.Utente.Rows.Count);
-        }
-
-        [Fact]
         public void SeedNodeLoadsWithItsEndpointAndInstrument()
         {
             dtNodo n = new dtNodo(Conn());

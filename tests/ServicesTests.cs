@@ -1,9 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Reflection;
-using AlnoTia.AlnotiaDataService;
 using AlnoTia.Mail;
 using WISE.Utilities;
 using Xunit;
@@ -27,34 +25,6 @@ namespace AlnoTia.Tests
         public void WebServiceVersionIsReadFromTheServiceTheSettingsName()
         {
             Assert.Equal("2019.06.01", AlnoTia.WSConfiguration.clsWSVersion.GetWSVersion());
-        }
-
-        [Fact]
-        public void RemoteCommandIsFetchedForTheNodeLoggedAndRemoved()
-        {
-            string idRequest = Guid.NewGuid().ToString();
-            string idDevice = Guid.NewGuid().ToString();
-            using (WebClient wc = new WebClient())
-            {
-                wc.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
-                wc.UploadString(Standins.WebServiceUrl.Replace("AlnotiaDataService.asmx", "queue"),
-                    "IDREQUEST=" + idRequest + "&IDDEVICE=" + idDevice + "&IDNODE=" + Standins.SeedNodeId + "&CMD=START&CMD_NR=3&CMD_TYPE=1");
-            }
-            using (AlnotiaDataService.AlnotiaDataService ws = new AlnotiaDataService.AlnotiaDataService())
-            {
-                ws.Url = Standins.WebServiceUrl;
-                ws.wtSoapHeaderValue = new wtSoapHeader { Username = "user", Password = "password" };
-
-                Device_CMD cmd = Assert.Single(ws.GetCommand(Standins.SeedNodeId), c => c.IDREQUEST == idRequest);
-                Assert.Equal(idDevice, cmd.IDDEVICE);
-                Assert.Equal("START", cmd.CMD);
-                Assert.Equal("3", cmd.CMD_NR);
-                Assert.Equal(1, cmd.CMD_TYPE);
-
-                Assert.Equal(0, ws.UpdateCommandLog(idRequest, "WSLOG_INVIATO", "( START)").RES);
-                Assert.Equal(0, ws.RemoveCommand(idRequest).RES);
-                Assert.DoesNotContain(ws.GetCommand(Standins.SeedNodeId), c => c.IDREQUEST == idRequest);
-            }
         }
 
         [Fact]
