@@ -2,13 +2,15 @@
 """Instrument stand-in: a plain Modbus TCP device (not the real instrument) for the monitoring
 of BLLibrary.Strumenti through 004_wtProtocols. Registers 0..99 (holding and input) read
 500 + round(400*sin(2*pi*t/60 + r)), t in seconds, so values move and cross the alarm limits;
-a holding register written by function 6 or 16 then reads back the written value. Coils 0..99
+the lowest bit of register 11 is an alarm flag, set for 70 s and then clear for 20 s, over and
+over (longer than the seed's alarm delay plus the minute before its mail); a holding register written by function 6 or 16 then reads back the written value. Coils 0..99
 are kept for function 5 (and read by 1 and 2). Addresses from 100 up answer exception 02,
 unknown function codes exception 01. Any unit id; several connections at once.
 Usage: instrument.py [port]   (default 5020, on 127.0.0.1)"""
 import math, socketserver, struct, sys, threading, time
 
 N = 100
+ALARM_REGISTER, ALARM_ON, ALARM_OFF = 11, 70, 20
 holding = {}          # registers written by fc 6/16
 coils = [False] * N
 lock = threading.Lock()
@@ -18,7 +20,11 @@ def register(r, fc):
     with lock:
         if fc == 3 and r in holding:
             return holding[r]
-    return (500 + round(400 * math.sin(2 * math.pi * time.time() / 60 + r))) & 0xFFFF
+    t = time.time()
+    value = (500 + round(400 * math.sin(2 * math.pi * t / 60 + r))) & 0xFFFF
+    if r == ALARM_REGISTER:
+        value = (value & ~1) | (t % (ALARM_ON + ALARM_OFF) < ALARM_ON)
+    return value
 
 
 def pdu_answer(pdu):
