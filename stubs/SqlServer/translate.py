@@ -572,6 +572,47 @@ def top_to_limit(toks):
     return toks
 
 
+def order_by_names(toks):
+    """ORDER BY name of a SELECT: SQL Server takes the select-list column of that name before the
+    tables' columns (SQLite only an alias, and reports a name two joined tables have as ambiguous),
+    so a bare name that one qualified select-list column ends in becomes that column."""
+    depth, sel, frm, order = 0, None, None, None
+    for i, t in enumerate(toks):
+        if t.t == "(":
+            depth += 1
+        elif t.t == ")":
+            depth -= 1
+        elif depth == 0 and t.k == "word":
+            if t.u == "SELECT" and sel is None:
+                sel = i
+            elif t.u == "FROM" and sel is not None and frm is None:
+                frm = i
+            elif t.u in ("UNION", "EXCEPT", "INTERSECT"):
+                return toks
+            elif t.u == "ORDER":
+                order = i
+    if sel is None or frm is None or order is None:
+        return toks
+    columns = {}
+    for item in split_top(toks[sel + 1:frm]):
+        s = sig(item)
+        if len(s) >= 3 and s[-2].t == "." and s[-1].k in ("word", "br", "dq"):
+            name = s[-1].t.strip('[]"').upper()
+            columns[name] = None if name in columns else s
+    toks = list(toks)
+    for i in range(order + 1, len(toks)):
+        t = toks[i]
+        if t.k == "word" and t.u in ("LIMIT", "FOR", "OPTION"):
+            break
+        if t.k in ("word", "br", "dq") and columns.get(t.t.strip('[]"').upper()):
+            before = sig(toks[order + 1:i])
+            after = sig(toks[i + 1:])
+            if (before and before[-1].t == ".") or (after and after[0].t in (".", "(")):
+                continue
+            toks[i] = Tok("word", join(columns[t.t.strip('[]"').upper()]))
+    return toks
+
+
 def dml_joins(toks):
     """DELETE TOP (n) FROM t ..., DELETE t FROM t JOIN ..., UPDATE t SET ... FROM t JOIN ... ."""
     s = sig(toks)
@@ -849,6 +890,7 @@ def translate(stmt, ptypes):
     hints = select_hints(toks)
     toks = functions(toks)
     toks = top_to_limit(toks)
+    toks = order_by_names(toks)
     toks = dml_joins(toks)
     if any(t.u == "JOIN" for t in toks):
         toks = nested_joins(toks)
@@ -1074,6 +1116,12 @@ CREATE TABLE IF NOT EXISTS sys.sysprocesses (spid smallint, dbid smallint);
 
 
 def build_catalog(db):
+    # sys.database_files: the SQLite file of ALNOTIA as its data file, size in 8 KB pages, read anew each time
+    db.run("CREATE TABLE IF NOT EXISTS sys.database_files (file_id int, type tinyint, type_desc varchar(60), name varchar(128) COLLATE NOCASE, physical_name varchar(260), size int)")
+    db.run("DELETE FROM sys.database_files")
+    if SERVER:
+        db.run("INSERT INTO sys.database_files VALUES (1, 0, 'ROWS', 'ALNOTIA', @p, @s)",
+               {"@p": SERVER.path, "@s": (os.path.getsize(SERVER.path) + 8191) // 8192})
     stamp = (db.run("PRAGMA main.schema_version")[0][1][0][0], tuple(sorted(SERVER.attached.items())) if SERVER else ())
     if getattr(db, "catalog_stamp", None) == stamp:
         return
