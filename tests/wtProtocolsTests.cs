@@ -86,19 +86,19 @@ namespace AlnoTia.Tests
         }
 
         [Fact]
-        public void TcpExceptionReplyEndsInTimeoutAndNolink()
+        public void TcpExceptionReplyReachesOnModBusError()
         {
             ModbusUnit mu = Unit(100);
             wt_modbus_TCPIP mb = Connect(mu);
-            List<ErrInfo> timeouts = new List<ErrInfo>();
-            mb.OnTimeOutError += i => timeouts.Add(i);
+            List<ErrInfo> errors = new List<ErrInfo>();
+            mb.OnModBusError += i => { lock (errors) errors.Add(i); };
             string msg = "";
             try
             {
-                Assert.True(mb.SynchReadingJob(ref msg), msg);
-                Assert.Equal(ModbusUnit.UNITState.nolink, mu.State);
-                Assert.Single(timeouts);
-                Assert.Equal(1, timeouts[0].UnitID);
+                mb.SynchReadingJob(ref msg);
+                // the stand-in answers a read from address 100 with exception 02 (illegal data address)
+                lock (errors)
+                    Assert.Contains(errors, e => e.ErrorMSG.Contains("function: 3") && e.ErrorMSG.EndsWith("exception: 2"));
             }
             finally
             {

@@ -3,7 +3,9 @@
  * 001_BLLibrary (Strumenti.11) call, written from those callers only: ModbusCommand carries one
  * request, ModbusTcpCodec frames it (MBAP header + PDU), ModbusClient sends it through an
  * ICommClient, and IpClient (from Socket.GetClient) reads the replies off the socket and raises
- * OnResponseData with the whole frame from the transaction id on, or OnException when the link fails.
+ * OnResponseData with the whole frame from the transaction id on, or OnException with the
+ * transaction id, function and exception code for an exception reply (function | 0x80) and when
+ * the link fails.
  */
 using System;
 using System.Collections.Generic;
@@ -207,6 +209,11 @@ namespace wtMBLibrary.Net
                             _pending.Remove(id);
                     }
                     p.Value?.Invoke(frame);
+                    if ((frame[7] & 0x80) != 0)
+                    {
+                        OnException?.Invoke(id, (byte)(frame[7] & 0x7F), frame.Length > 8 ? frame[8] : (byte)0);
+                        continue;
+                    }
                     CommResponse r = new CommResponse();
                     r.Data.IncomingData = new ByteArrayReader(frame);
                     r.Data.UserData = p.Key;
