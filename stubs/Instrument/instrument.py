@@ -2,15 +2,15 @@
 """Instrument stand-in: a plain Modbus TCP device (not the real instrument) for the monitoring
 of BLLibrary.Strumenti through 004_wtProtocols. Registers 0..99 (holding and input) read
 500 + round(400*sin(2*pi*t/60 + r)), t in seconds, so values move and cross the alarm limits;
-the lowest bit of register 11 is an alarm flag, set for 70 s and then clear for 20 s, over and
-over (longer than the seed's alarm delay plus the minute before its mail); a holding register written by function 6 or 16 then reads back the written value. Coils 0..99
+the lowest bit of register 11 is an alarm flag, set for 140 s and then clear for 20 s, over and
+over (longer than the seed's alarm delay of a minute plus the minute before its mail); a holding register written by function 6 or 16 then reads back the written value. Coils 0..99
 are kept for function 5 (and read by 1 and 2). Addresses from 100 up answer exception 02,
 unknown function codes exception 01. Any unit id; several connections at once.
 Usage: instrument.py [port]   (default 5020, on 127.0.0.1)"""
 import math, socketserver, struct, sys, threading, time
 
 N = 100
-ALARM_REGISTER, ALARM_ON, ALARM_OFF = 11, 70, 20
+ALARM_REGISTER, ALARM_ON, ALARM_OFF = 11, 140, 20
 holding = {}          # registers written by fc 6/16
 coils = [False] * N
 lock = threading.Lock()
