@@ -42,20 +42,10 @@ namespace AlnoTia.Tests
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty });
         }
 
+        // BLLibraryTests' statement runner (one @ID parameter).
         static object Esegui(string sql, Guid id, bool scalar = false)
         {
-            WTConnection conn = new WTConnection(Standins.SqlConn);
-            conn.Open();
-            try
-            {
-                WTCommand cmd = new WTCommand(sql, conn);
-                cmd.AddParameter("@ID", SqlDbType.UniqueIdentifier, 16, (object)id);
-                return scalar ? cmd.ExecuteScalar() : cmd.ExecuteNonQuery();
-            }
-            finally
-            {
-                conn.Close();
-            }
+            return typeof(BLLibraryTests).GetMethod("Esegui", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { sql, id, scalar });
         }
 
         static void Statico(string nome, object valore)
@@ -102,6 +92,7 @@ namespace AlnoTia.Tests
                         Campo<ctrl.wt_ComboAttribute>(p, "wt_Porta").SelectedValue = SeedEndpoint;
                         var modulo = Campo<ctrl.wt_ComboAttribute>(p, "wt_Modulo");
                         Assert.True(modulo.Enabled);
+                        // (chosen by its text: the stand-in combo keeps item 0 selected once its text is cleared)
                         modulo.Text = modulo.DataSource.Rows.Find(SeedModel)["DESCRI"].ToString();
                         Campo<ctrl.wt_ComboAttribute>(p, "wt_Indirizzo").SelectedValue = "2";
                         Campo<ctrl.wt_SimpleAttribute>(p, "wt_Descri").Value = descri;
