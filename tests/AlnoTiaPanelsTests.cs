@@ -97,11 +97,11 @@ namespace AlnoTia.Tests
 
             Accedi("admin", "sbagliata", out ok, out messaggi);
             Assert.False(ok);
-            Assert.Equal(new[] { "Password non valida" }, messaggi);
+            Assert.Equal(new[] { "Invalid password" }, messaggi);
 
             Accedi("nessuno", "", out ok, out messaggi);
             Assert.False(ok);
-            Assert.Equal(new[] { "Login non trovato" }, messaggi);
+            Assert.Equal(new[] { "Login not found" }, messaggi);
         }
 
         /// <summary>Fills the users panel for a new user with the given rights and clicks Save.</summary>
@@ -129,7 +129,7 @@ namespace AlnoTia.Tests
         public void UsersPanelSavesANewUserWithRightsWhoThenLogsIn()
         {
             string login = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            Assert.Equal(new[] { "Salvataggio eseguito." }, NuovoUtente(login, "pw1", 3, 4));
+            Assert.Equal(new[] { "Saved." }, NuovoUtente(login, "pw1", 3, 4));
 
             pnlLogin p = Accedi(login, "pw1", out bool ok, out List<string> messaggi);
             Assert.True(ok);
@@ -143,7 +143,7 @@ namespace AlnoTia.Tests
             string login = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
             List<string> messaggi = NuovoUtente(login, "pw1", 5, 3);
             Assert.Single(messaggi);
-            Assert.StartsWith("Attenzione: all'utente è associata l'autorizzazione di super-amministrazione", messaggi[0]);
+            Assert.StartsWith("Warning: the user holds the node super-administration authorization", messaggi[0]);
 
             Accedi(login, "pw1", out bool ok, out messaggi);
             Assert.False(ok);
