@@ -236,13 +236,13 @@ namespace DBLibrary.Dati
 
         #region Metodi statici
         /// <summary>
-        /// Esegue sql sul nodo idNodo (se non vuoto) con una connessione aperta e chiusa qui;
+        /// Esegue sql sul nodo idNodo (se sql lo nomina) con una connessione aperta e chiusa qui;
         /// restituisce il risultato scalare o, per i comandi, il numero di righe.
         /// </summary>
         private static object Esegui(WTConnection conn, string sql, Guid idNodo, bool bScalare)
         {
             WTCommand cmd = new WTCommand(sql, conn);
-            if (idNodo != Guid.Empty)
+            if (sql.Contains("@IDNODO"))
                 cmd.AddParameter("@IDNODO", SqlDbType.UniqueIdentifier, 16, (object)idNodo);
             if (bScalare)
                 return cmd.ExecuteScalar();
