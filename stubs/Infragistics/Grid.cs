@@ -663,7 +663,8 @@ namespace Infragistics.Win.UltraWinGrid
             if (!BuildBands()) return;
             InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(DisplayLayout));
             ShowLayout();
-            foreach (UltraGridRow r in Rows) RaiseInitializeRow(r, false);
+            foreach (UltraGridRow r in Rows) { RaiseInitializeRow(r, false); foreach (UltraGridChildBand cb in r.ChildBands) foreach (UltraGridRow c in cb.Rows) RaiseInitializeRow(c, false); }
+            ShowChildRows(ActiveRow);
         }
 
         // bands from the bound table and the DataSet relations below it
@@ -800,6 +801,7 @@ namespace Infragistics.Win.UltraWinGrid
         {
             if (r == _active) return;
             _active = r;
+            if (r != null && r.Band.Index == 0) ShowChildRows(r);
             if (r != null) AfterRowActivate?.Invoke(this, EventArgs.Empty);
         }
 
@@ -841,13 +843,24 @@ namespace Infragistics.Win.UltraWinGrid
             return l;
         }
 
-        // writes the pending edit back to the data
+        // writes the edit in progress back to the data; the view's row for new entries, not typed in, is dropped
         public void UpdateData()
         {
             if (IsCurrentCellInEditMode) EndEdit();
+            if (_children?.DataSource != null)
+            {
+                _children.EndEdit();
+                _children.BindingContext[_children.DataSource].EndCurrentEdit();
+            }
             if (base.DataSource != null && BindingContext != null)
             {
-                try { BindingContext[base.DataSource, _member ?? ""].EndCurrentEdit(); } catch (ArgumentException) { }
+                try
+                {
+                    BindingManagerBase bm = BindingContext[base.DataSource, _member ?? ""];
+                    if (CurrentRow?.IsNewRow != false && bm.Count > 0 && bm.Current is DataRowView v && v.IsNew) bm.CancelCurrentEdit();
+                    else bm.EndCurrentEdit();
+                }
+                catch (ArgumentException) { }
             }
         }
 
@@ -892,6 +905,76 @@ namespace Infragistics.Win.UltraWinGrid
                 try { v = ((CurrencyManager)BindingContext[base.DataSource, _member ?? ""]).List as DataView; } catch (ArgumentException) { }
             v = v ?? (_source as DataView) ?? TopTable()?.DefaultView;
             if (v != null) v.Sort = sort;
+        }
+
+        // ---- the second band: the rows under the active top row, in a view of their own at the bottom ----
+        DataGridView _children;
+        UltraGridRow _childParent;
+
+        void ShowChildRows(UltraGridRow parent)
+        {
+            UltraGridBand b = DisplayLayout.Bands.Count > 1 ? DisplayLayout.Bands[1] : null;
+            if (_children == null)
+            {
+                if (b?.Relation == null) return;
+                _children = new DataGridView { AllowUserToAddRows = false, AllowUserToResizeRows = false, RowHeadersWidth = 24, BackgroundColor = SystemColors.Window, BindingContext = new BindingContext() };
+                _children.CurrentCellChanged += (s, e) => ChildActivated();
+                _children.CellValueChanged += (s, e) => { UltraGridCell c = ChildCell(e.RowIndex, e.ColumnIndex); if (c != null) { AfterCellUpdate?.Invoke(this, new CellEventArgs(c)); RaiseInitializeRow(c.Row, true); } };
+                _children.CurrentCellDirtyStateChanged += (s, e) =>
+                {
+                    UltraGridCell c = _children.IsCurrentCellDirty && _children.CurrentCell != null ? ChildCell(_children.CurrentCell.RowIndex, _children.CurrentCell.ColumnIndex) : null;
+                    if (c != null) CellChange?.Invoke(this, new CellEventArgs(c));
+                };
+                _children.DataError += (s, e) => e.ThrowException = false;
+                Controls.Add(_children);
+                PlaceChildRows();
+            }
+            _childParent = parent;
+            _children.DataSource = b?.Relation != null && parent?.ListObject is DataRowView v ? v.CreateChildView(b.Relation) : null;
+            _children.Visible = _children.DataSource != null;
+            if (!_children.Visible) return;
+            foreach (UltraGridColumn c in b.Columns)
+            {
+                if (!_children.Columns.Contains(c.Key)) continue;
+                DataGridViewColumn vc = _children.Columns[c.Key];
+                vc.Visible = !c.Hidden;
+                vc.HeaderText = c.Header.Caption;
+                if (c.Width > 0) vc.Width = c.Width;
+                vc.ReadOnly = c.CellActivation == Activation.NoEdit || c.CellActivation == Activation.Disabled;
+            }
+            DefaultableBoolean upd = b.Override.AllowUpdate != DefaultableBoolean.Default ? b.Override.AllowUpdate : DisplayLayout.Override.AllowUpdate;
+            _children.ReadOnly = upd == DefaultableBoolean.False;
+        }
+
+        void PlaceChildRows() => _children?.SetBounds(0, ClientSize.Height / 2, ClientSize.Width, ClientSize.Height - ClientSize.Height / 2);
+
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            PlaceChildRows();
+        }
+
+        UltraGridRow ChildViewRow(int index)
+        {
+            DataRow d = index >= 0 && index < _children.Rows.Count ? (_children.Rows[index].DataBoundItem as DataRowView)?.Row : null;
+            return d == null ? null : RowFor(DisplayLayout.Bands[1], d, d, _childParent);
+        }
+
+        UltraGridCell ChildCell(int row, int col)
+        {
+            UltraGridRow r = ChildViewRow(row);
+            return r != null && col >= 0 && r.Band.Columns.Exists(_children.Columns[col].Name) ? r.Cells[_children.Columns[col].Name] : null;
+        }
+
+        // a row chosen in the second band becomes the grid's active row
+        void ChildActivated()
+        {
+            UltraGridRow r = _children.CurrentCell != null ? ChildViewRow(_children.CurrentCell.RowIndex) : null;
+            if (r == null || r == _active) return;
+            if (_active != null) BeforeRowDeactivate?.Invoke(this, new CancelEventArgs());
+            BeforeRowActivate?.Invoke(this, new RowEventArgs(r));
+            SetActive(r);
+            AfterCellActivate?.Invoke(this, EventArgs.Empty);
         }
 
         // ---- showing the layout on the DataGridView columns ----
