@@ -177,6 +177,8 @@ namespace Infragistics.Win.UltraWinEditors
         readonly ValueListItemsCollection _items = new ValueListItemsCollection();
         public UltraComboEditor()
         {
+            // each combo keeps its own position in a list that others show too
+            BindingContext = new BindingContext();
             Appearance = new Appearance();
             SelectedIndexChanged += (s, e) => { SelectionChanged?.Invoke(this, EventArgs.Empty); ValueChanged?.Invoke(this, EventArgs.Empty); };
             TextChanged += (s, e) => { if (SelectedIndex < 0) ValueChanged?.Invoke(this, EventArgs.Empty); };
@@ -206,10 +208,31 @@ namespace Infragistics.Win.UltraWinEditors
             }
             set
             {
-                if (DataSource != null && !string.IsNullOrEmpty(ValueMember)) { if (value == null) SelectedIndex = -1; else SelectedValue = value; return; }
-                for (int i = 0; i < Items.Count; i++)
-                    if (Items[i] is ValueListItem it && Equals(it.DataValue, value)) { SelectedIndex = i; return; }
+                if (DataSource != null && !string.IsNullOrEmpty(ValueMember)) { SelectedIndex = IndexOfValue(value, o => FilterItemOnProperty(o, ValueMember)); return; }
+                int i = IndexOfValue(value, o => (o as ValueListItem)?.DataValue);
+                if (i >= 0) { SelectedIndex = i; return; }
                 Text = value?.ToString() ?? "";
+            }
+        }
+        // the item whose value equals the one given; numbers of different types match by value (1 and (short)1)
+        int IndexOfValue(object value, Func<object, object> valueOf)
+        {
+            for (int i = 0; value != null && i < Items.Count; i++)
+            {
+                object v = valueOf(Items[i]);
+                if (Equals(v, value) || (Numero(v) && Numero(value) && Convert.ToDouble(v) == Convert.ToDouble(value))) return i;
+            }
+            return -1;
+        }
+        static bool Numero(object o) => o is short || o is int || o is long || o is byte || o is sbyte || o is ushort || o is uint || o is ulong || o is float || o is double || o is decimal;
+        // choosing an item shows its text, also when the same item was chosen before and the text emptied
+        public override int SelectedIndex
+        {
+            get => base.SelectedIndex;
+            set
+            {
+                base.SelectedIndex = value;
+                if (value >= 0 && value < Items.Count && Text != GetItemText(Items[value])) Text = GetItemText(Items[value]);
             }
         }
     }
@@ -379,7 +402,12 @@ namespace Infragistics.Win.UltraWinMaskedEdit
         public EditAsType EditAs { get; set; }
         public DefaultableBoolean UseFlatMode { get; set; }
         public DefaultableBoolean UseOsThemes { get; set; }
-        public object Value { get => Text; set => Text = value?.ToString() ?? ""; }
+        // edited as a date, the value is the date shown (DBNull when the text is none)
+        public object Value
+        {
+            get => EditAs != EditAsType.DateTime ? Text : DateTime.TryParse(Text, out DateTime d) ? (object)d : DBNull.Value;
+            set => Text = value?.ToString() ?? "";
+        }
     }
 }
 
