@@ -42,7 +42,7 @@ namespace AlnoTia.Tests
         /// Runs an action while a timer answers every message box it opens, and returns their
         /// texts (Mono's message box keeps its text in msgbox_text).
         /// </summary>
-        static List<string> RispondiMessaggi(Action azione)
+        internal static List<string> RispondiMessaggi(Action azione)
         {
             var testi = new List<string>();
             using (var t = new Timer { Interval = 50 })
@@ -63,17 +63,17 @@ namespace AlnoTia.Tests
             return testi;
         }
 
-        static T Campo<T>(Control pannello, string nome) where T : Control
+        internal static T Campo<T>(Control pannello, string nome) where T : Control
         {
             return (T)pannello.Controls.Find(nome, true).Single();
         }
 
-        static void Clic(Control c)
+        internal static void Clic(Control c)
         {
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty });
         }
 
-        static pnlLogin Accedi(string utente, string password, out bool ok, out List<string> messaggi)
+        internal static pnlLogin Accedi(string utente, string password, out bool ok, out List<string> messaggi)
         {
             pnlLogin p = null;
             bool entrato = false;
@@ -172,7 +172,7 @@ namespace AlnoTia.Tests
                     p = new pnlStrumento_Storico();
                     f.Controls.Add(p);
                     f.Show();
-                    p.SettaPanel(SeedInstrument, new DBConnection(Standins.SqlConn), pnlStrumento_Storico.enmFormatoData_Storico.ValueTime);
+                    p.SettaPanel(SeedInstrument, new DBConnection(Standins.SqlConn), 0);
                     p.DefaultVar = DettT1;
                     // The period ends at the second the panel opens: a minute on, as the user sets it.
                     Campo<Infragistics.Win.UltraWinEditors.UltraDateTimeEditor>(p, "wt_end").Value = DateTime.Now.AddMinutes(1);

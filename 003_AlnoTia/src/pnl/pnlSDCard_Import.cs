@@ -155,11 +155,11 @@ namespace AlnoTia.pnl
         private int _iStep = 1;
         /// <summary>
         /// Passo di partenza passato a SettaPanel da pnlSDCard_Strumento, che imposta StepInit a 0:
-        /// il wizard parte dal passo 0.
+        /// il wizard mostra l'elenco dei file (passo 1) e Indietro torna alla scelta della cartella.
         /// </summary>
         public static class TipoProgress
         {
-            public const int ValueTime = 0;
+            public const int ValueTime = 1;
         }
         private int _endStep = (int)2;
         private int _initStep = (int)1;

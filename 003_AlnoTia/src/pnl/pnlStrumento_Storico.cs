@@ -95,12 +95,12 @@ namespace AlnoTia.pnl
 
 		private int _iStep;
 		/// <summary>
-		/// Passo di partenza passato a SettaPanel da pnlSDCard_Strumento: 0, il wizard parte prima
-		/// del passo 1 e Avanti carica l'elenco delle grandezze.
+		/// Passo di partenza passato a SettaPanel da pnlSDCard_Strumento, che poi chiama Calcola
+		/// (grandezze e storico insieme): 2, il passo dei risultati, come fa pnlStrumento.
 		/// </summary>
 		public static class enmFormatoData_Storico
 		{
-			public const int ValueTime = 0;
+			public const int ValueTime = 2;
 		}
 		private long _lPunti;
 		private double _pixelXpunto;
