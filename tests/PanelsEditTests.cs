@@ -1,0 +1,302 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using AlnoTia.pnl;
+using DBLibrary.Connessione;
+using DBLibrary.Dati;
+using PeltaDex;
+using Xunit;
+using static AlnoTia.Tests.AlnoTiaPanelsTests;
+
+namespace AlnoTia.Tests
+{
+    /// <summary>
+    /// The panels' editing jobs through their own code: a new node, the history wizard's quantities,
+    /// the setup saved into Configurazione.xml, a started cycle, the SD card import list.
+    /// </summary>
+    public class PanelsEditTests : IClassFixture<PannelliFixture>
+    {
+        static readonly Guid SeedInstrument = new Guid("a1a1a1a1-0000-4000-8000-000000000601");
+        static readonly Guid SeedNode = new Guid(Standins.SeedNodeId);
+        static readonly Guid VarT1 = new Guid("a1a1a1a1-0000-4000-8000-0000000000d1");
+        static readonly Guid DescriT1 = new Guid("a1a1a1a1-0000-4000-8000-0000000000f1");
+
+        /// <summary>Runs parameterised SQL (pairs of name and value) on the SQL Server stand-in.</summary>
+        static object Sql(string sql, params object[] parametri)
+        {
+            WTConnection conn = new WTConnection(Standins.SqlConn);
+            conn.Open();
+            try
+            {
+                WTCommand cmd = new WTCommand(sql, conn);
+                for (int i = 0; i < parametri.Length; i += 2)
+                {
+                    object v = parametri[i + 1];
+                    SqlDbType t = v is Guid ? SqlDbType.UniqueIdentifier : v is DateTime ? SqlDbType.DateTime : v is int ? SqlDbType.Int : SqlDbType.VarChar;
+                    cmd.AddParameter((string)parametri[i], t, t == SqlDbType.VarChar ? 500 : 16, v);
+                }
+                return sql.StartsWith("SELECT") ? cmd.ExecuteScalar() : cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
+        }
+
+        internal static T Privato<T>(object o, string nome)
+        {
+            return (T)o.GetType().GetField(nome, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        static void Statico(string nome, object valore)
+        {
+            typeof(MDIMainForm).GetField(nome, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, valore);
+        }
+
+        [Fact]
+        public void NodePanelSavesANewNodeWithinSeconds()
+        {
+            // What the main window sets up after login and after the key check: the user, the
+            // serial ports and alarm addresses the node's combos list.
+            pnlLogin l = Accedi("admin", "", out bool ok, out List<string> messaggi);
+            MDIMainForm._user = new Utilities.clsActualUser(l.userId.ToString(), l.userName, l.Autorizzazioni);
+            var porte = new dtPorteSeriali();
+            var nodo = new dtNodo(new DBConnection(Standins.SqlConn));
+            nodo.CaricaNodo(SeedNode);
+            porte.SettaPorte(new System.Collections.ArrayList(), nodo.Nodo_Porte, nodo.Nodo_IndirizziIP);
+            Statico("_porte", porte);
+            var indirizzi = new dtIndirizzo();
+            indirizzi.SettaIndirizziAllarme(new System.Collections.ArrayList());
+            Statico("_indirizzi", indirizzi);
+
+            Guid id = Guid.NewGuid();
+            string nome = "N" + id.ToString("N").Substring(0, 8);
+            try
+            {
+                using (var f = new Form())
+                {
+                    var tempo = new Stopwatch();
+                    messaggi = RispondiMessaggi(() =>
+                    {
+                        var p = new pnlNodo { Dock = DockStyle.Fill };
+                        f.Controls.Add(p);
+                        f.Show();
+                        p.Connessione = new DBConnection(Standins.SqlConn);
+                        p.Nuovo(id);
+                        Application.DoEvents();
+                        Campo<ctrl.wt_SimpleAttribute>(p, "wt_Nome").Value = nome;
+                        Campo<ctrl.wt_SimpleAttribute>(p, "wt_Descri").Value = "nodo di prova";
+                        tempo.Start();
+                        Clic(Campo<Control>(p, "lblSave"));
+                        tempo.Stop();
+                    });
+                    Assert.Equal("Salvataggio eseguito.", messaggi.First());
+                    Assert.True(tempo.Elapsed < TimeSpan.FromSeconds(15), tempo.Elapsed.ToString());
+                }
+                Assert.Equal(nome, Sql("SELECT NOME FROM NODI WHERE IDNODO = @ID", "@ID", id));
+            }
+            finally
+            {
+                Sql("DELETE FROM NODI_PORTE WHERE IDNODO = @ID", "@ID", id);
+                Sql("DELETE FROM NODI WHERE IDNODO = @ID", "@ID", id);
+            }
+        }
+
+        [Fact]
+        public void HistoryWizardStep3ChangesTheSelectionOfAnInstrumentsQuantity()
+        {
+            new PannelliFixture();
+            dtDispositivo d = new dtDispositivo(Standins.SqlConn) { IDNodo = SeedNode, Lingua = "EN" };
+            Assert.Equal(0, d.DaiMonitoraggi());
+            float val = 321f;
+            string msg = string.Empty;
+            bool changed = false;
+            d.AggiornaVariabile(SeedInstrument, VarT1, ref val, true, true, DateTime.Now, ref msg, ref changed);
+            d.CloneLocalDataset(dtDispositivo.CLONE_TYPE.log);
+            Assert.Equal(0, d.ArchiviaLog(SeedInstrument, "M", false, false, ref msg));
+
+            using (var f = new Form())
+            {
+                pnlStorico p = null;
+                List<string> messaggi = RispondiMessaggi(() =>
+                {
+                    p = new pnlStorico { Dock = DockStyle.Fill };
+                    f.Controls.Add(p);
+                    f.Show();
+                    p.Connessione = new DBConnection(Standins.SqlConn);
+                    p.OnlyDatalogger = false;
+                    p.InizializzaWizard();
+                    // Step 1: the user selects the instrument; step 2: the period up to a minute on.
+                    var strumenti = (DataGridView)Campo<Infragistics.Win.UltraWinGrid.UltraGrid>(p, "wt_ElencoStrumenti");
+                    strumenti.Rows.Cast<DataGridViewRow>().Single(r => Equals(((DataRowView)r.DataBoundItem)["IDDISPOSITIVO"], SeedInstrument)).Selected = true;
+                    Clic(Campo<Control>(p, "wt_btnNext"));
+                    Campo<Infragistics.Win.UltraWinEditors.UltraDateTimeEditor>(p, "wt_end").Value = DateTime.Now.AddMinutes(1);
+                    Clic(Campo<Control>(p, "wt_btnNext"));
+                    Application.DoEvents();
+
+                    // Step 3: under the instrument's row, the user clears "show" of quantity T1.
+                    var grandezze = Campo<Infragistics.Win.UltraWinGrid.UltraGrid>(p, "wt_ElencoGrandezze");
+                    grandezze.ActiveRow = grandezze.Rows[0];
+                    DataGridView figli = grandezze.Controls.OfType<DataGridView>().Single(v => v.Visible);
+                    DataGridViewRow t1 = figli.Rows.Cast<DataGridViewRow>().Single(r => Equals(((DataRowView)r.DataBoundItem)["IDDESCRI"], DescriT1));
+                    Assert.True((bool)t1.Cells["ST_SHOW"].Value);
+                    figli.CurrentCell = t1.Cells["ST_SHOW"];
+                    figli.BeginEdit(false);
+                    ((DataGridViewCheckBoxCell)t1.Cells["ST_SHOW"]).EditingCellFormattedValue = false;
+                    figli.NotifyCurrentCellDirty(true);
+                    Clic(Campo<Control>(p, "wt_btnNext"));
+                });
+                Assert.Empty(messaggi);
+                DataSet ds = (DataSet)Campo<Infragistics.Win.UltraWinGrid.UltraGrid>(p, "wt_ElencoGrandezze").DataSource;
+                Assert.False((bool)ds.Tables["GRANDEZZE"].Select().Single(r => r["IDDESCRI"].Equals(DescriT1))["ST_SHOW"]);
+                Assert.True(Campo<Control>(p, "pnlStep4").Visible);
+            }
+        }
+
+        /// <summary>
+        /// Saves pnlSetup with the language set to English, in a domain of its own whose program is
+        /// AlnoTia.exe: the save also writes the web-service address into the program's own
+        /// AlnoTia.exe.config, which the test runner's process would not find as its own.
+        /// </summary>
+        public class SalvaSetup : MarshalByRefObject
+        {
+            public string[] Salva(string cartella)
+            {
+                new PannelliFixture();
+                MDIMainForm.backupFile = new XML.XMLBackup();
+                MDIMainForm.backupFile.Default(cartella);
+                using (var f = new Form())
+                {
+                    return RispondiMessaggi(() =>
+                    {
+                        var p = new pnlSetup { Dock = DockStyle.Fill };
+                        f.Controls.Add(p);
+                        f.Show();
+                        p.Connessione = new DBConnection(Standins.SqlConn);
+                        p.Accedi(false);
+                        Application.DoEvents();
+                        Clic(Privato<Control>(p, "lblModify"));
+                        Privato<Infragistics.Win.UltraWinEditors.UltraComboEditor>(p, "wt_Lingua").Value = "EN";
+                        Clic(Privato<Control>(p, "lblSave"));
+                    }).ToArray();
+                }
+            }
+        }
+
+        [Fact]
+        public void SetupPanelSavesLanguageAndSynopticModeIntoConfigurazione()
+        {
+            string cartella = Path.GetDirectoryName(typeof(PanelsEditTests).Assembly.Location);
+            string file = Path.Combine(cartella, "Configurazione.xml"), exeConfig = Path.Combine(cartella, "AlnoTia.exe.config");
+            string prima = File.ReadAllText(file), primaExe = File.ReadAllText(exeConfig);
+            string tmp = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            AppDomain dominio = AppDomain.CreateDomain("setup", null, new AppDomainSetup { ApplicationBase = cartella, ConfigurationFile = exeConfig });
+            try
+            {
+                File.Copy(Path.Combine(cartella, "Backup.xsd"), Path.Combine(tmp, "Backup.xsd"));
+                var salva = (SalvaSetup)dominio.CreateInstanceAndUnwrap(typeof(SalvaSetup).Assembly.FullName, typeof(SalvaSetup).FullName);
+                Assert.Contains("Salvataggio eseguito.", salva.Salva(tmp));
+                var salvata = new XML.XMLConfig();
+                salvata.Open(cartella);
+                Assert.Equal("EN", salvata.DaiLingua());
+                Assert.Contains("<SINOTTICO_MODE>1</SINOTTICO_MODE>", File.ReadAllText(file));
+            }
+            finally
+            {
+                AppDomain.Unload(dominio);
+                File.WriteAllText(file, prima);
+                File.WriteAllText(exeConfig, primaExe);
+                Directory.Delete(tmp, true);
+            }
+        }
+
+        [Fact]
+        public void CyclePanelLoadsAStartedCycle()
+        {
+            Guid modulo = (Guid)Sql("SELECT IDMODULO FROM DISPOSITIVI_CORRENTI WHERE IDDISPOSITIVO = @ID", "@ID", SeedInstrument);
+            Guid ciclo = Guid.NewGuid();
+            DateTime inizio = DateTime.Now.AddMinutes(-10);
+            try
+            {
+                Sql("INSERT INTO CICLI (IDCICLO, IDMODULO, NOME, DESCRI, INUSO) VALUES (@C, @M, 'Ciclo prova', 'Ciclo prova', 'S')", "@C", ciclo, "@M", modulo);
+                Sql("INSERT INTO CICLI_FASI (IDFASE, IDCICLO, FASE, DESCRI, DURATA) VALUES (@F, @C, 1, 'Fase 1', 60)", "@F", Guid.NewGuid(), "@C", ciclo);
+                Sql("INSERT INTO DISPOSITIVI_CORRENTI_CICLIPIANIFICATI (IDDISPOSITIVO, IDCICLO, AVVIATO, DATAPIANIFICAZIONE, FASE, DURATA, RESIDUO, CICLICO, DATA_INIZIO_FASE, DATA_FINE_FASE) " +
+                    "VALUES (@D, @C, 'S', @I, 1, 60, 60, 'N', @I, @E)", "@D", SeedInstrument, "@C", ciclo, "@I", inizio, "@E", inizio.AddMinutes(60));
+
+                using (var f = new Form())
+                {
+                    pnlStrumento_Ciclo p = null;
+                    List<string> messaggi = RispondiMessaggi(() =>
+                    {
+                        p = new pnlStrumento_Ciclo { Dock = DockStyle.Fill };
+                        f.Controls.Add(p);
+                        f.Show();
+                        p.Connessione = new DBConnection(Standins.SqlConn);
+                        p.IDStrumento = SeedInstrument;
+                        p.CaricaCiclo();
+                    });
+                    Assert.Empty(messaggi);
+                    Assert.True(Campo<CheckBox>(p, "wt_Avviato").Checked);
+                    Assert.Equal("Ciclo prova", Campo<Control>(p, "wt_Ciclo").Text);
+                    Assert.InRange(Convert.ToInt32(Campo<ctrl.wt_SimpleAttribute>(p, "wt_Residuo").Value), 48, 50);
+                }
+            }
+            finally
+            {
+                Sql("DELETE FROM DISPOSITIVI_CORRENTI_CICLIPIANIFICATI WHERE IDDISPOSITIVO = @D", "@D", SeedInstrument);
+                Sql("DELETE FROM CICLI_FASI WHERE IDCICLO = @C", "@C", ciclo);
+                Sql("DELETE FROM CICLI WHERE IDCICLO = @C", "@C", ciclo);
+            }
+        }
+
+        [Fact]
+        public void SdCardInstrumentImportGroupListsTheInstrumentsDataloggerFile()
+        {
+            Guid modulo = (Guid)Sql("SELECT IDMODULO FROM DISPOSITIVI_CORRENTI WHERE IDDISPOSITIVO = @ID", "@ID", SeedInstrument);
+            string carta = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            DataRow config = MDIMainForm._configurazione.TNET_Config.Rows[0];
+            object percorso = config["SDCard_PathDefault"];
+            try
+            {
+                // The card: a file of the instrument (serial 12345, number 007) and one of another.
+                File.WriteAllBytes(Path.Combine(carta, "12345007.q7z"), new byte[600]);
+                File.WriteAllBytes(Path.Combine(carta, "54321001.q7z"), new byte[600]);
+                Sql("INSERT INTO SDCARD_EXT (IDMODULO, ESTENSIONE) VALUES (@M, 'q7z')", "@M", modulo);
+                config["SDCard_PathDefault"] = carta;
+
+                using (var f = new Form())
+                {
+                    pnlSDCard_Strumento p = null;
+                    List<string> messaggi = RispondiMessaggi(() =>
+                    {
+                        // As MDIMainForm's SDCardStrumento opens it for an instrument of the tree.
+                        p = new pnlSDCard_Strumento(new DBConnection(Standins.SqlConn)) { Dock = DockStyle.Fill };
+                        f.Controls.Add(p);
+                        f.Show();
+                        p.IDStrumento = SeedInstrument;
+                        p.IDModulo = modulo;
+                        p.Serie = "12345";
+                        Campo<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(p, "wt_MonitoraggioStrumento").Groups["IMPORT"].Selected = true;
+                        Application.DoEvents();
+                    });
+                    Assert.Empty(messaggi);
+                    var elenco = (DataSet)Campo<Infragistics.Win.UltraWinGrid.UltraGrid>(p, "grdFiles").DataSource;
+                    DataRow file = elenco.Tables[0].Rows.Cast<DataRow>().Single();
+                    Assert.Equal("12345007.q7z", file["FILENAME"]);
+                    Assert.Equal(7, file["PROG"]);
+                }
+            }
+            finally
+            {
+                config["SDCard_PathDefault"] = percorso;
+                Sql("DELETE FROM SDCARD_EXT WHERE ESTENSIONE = 'q7z'");
+                Directory.Delete(carta, true);
+            }
+        }
+    }
+}
