@@ -255,7 +255,7 @@ namespace AlnoTia.pnl
             // Barra dei comandi
             this.pnlTabs.BackColor = Color.FromArgb(81, 94, 102);
             this.pnlTabs.Dock = DockStyle.Top;
-            this.pnlTabs.Height = 30;
+            this.pnlTabs.Size = new Size(740, 30);
             this.wt_caption.SetBounds(4, 4, 400, 22);
             this.wt_caption.ForeColor = Color.White;
             this.wt_caption.Font = new Font("Tahoma", 9.75F, FontStyle.Bold);
