@@ -149,20 +149,25 @@ namespace AlnoTia.Tests
             Assert.False(ok);
         }
     
-        [Fact]
-        public void HistoryPanelShowsTheReadingLoggedForTheInstrument()
+        /// <summary>Logs a reading of the seed instrument's T1 now, as monitoring does.</summary>
+        internal static void RegistraLettura(float val)
         {
-            new PannelliFixture(); // English again: opening the setup panels sets the language of the configuration
             dtDispositivo d = new dtDispositivo(Standins.SqlConn);
             d.IDNodo = SeedNode;
             d.Lingua = "EN";
             Assert.Equal(0, d.DaiMonitoraggi());
-            float val = 654f;
             string msg = string.Empty;
             bool changed = false;
             d.AggiornaVariabile(SeedInstrument, VarT1, ref val, true, true, DateTime.Now, ref msg, ref changed);
             d.CloneLocalDataset(dtDispositivo.CLONE_TYPE.log);
             Assert.Equal(0, d.ArchiviaLog(SeedInstrument, "M", false, false, ref msg));
+        }
+
+        [Fact]
+        public void HistoryPanelShowsTheReadingLoggedForTheInstrument()
+        {
+            new PannelliFixture(); // English again: opening the setup panels sets the language of the configuration
+            RegistraLettura(654f);
 
             pnlStrumento_Storico p = null;
             using (var f = new Form())

@@ -23,7 +23,6 @@ namespace AlnoTia.Tests
     {
         static readonly Guid SeedInstrument = new Guid("a1a1a1a1-0000-4000-8000-000000000601");
         static readonly Guid SeedNode = new Guid(Standins.SeedNodeId);
-        static readonly Guid VarT1 = new Guid("a1a1a1a1-0000-4000-8000-0000000000d1");
         static readonly Guid DescriT1 = new Guid("a1a1a1a1-0000-4000-8000-0000000000f1");
 
         /// <summary>Runs parameterised SQL (pairs of name and value) on the SQL Server stand-in.</summary>
@@ -111,14 +110,7 @@ namespace AlnoTia.Tests
         public void HistoryWizardStep3ChangesTheSelectionOfAnInstrumentsQuantity()
         {
             new PannelliFixture();
-            dtDispositivo d = new dtDispositivo(Standins.SqlConn) { IDNodo = SeedNode, Lingua = "EN" };
-            Assert.Equal(0, d.DaiMonitoraggi());
-            float val = 321f;
-            string msg = string.Empty;
-            bool changed = false;
-            d.AggiornaVariabile(SeedInstrument, VarT1, ref val, true, true, DateTime.Now, ref msg, ref changed);
-            d.CloneLocalDataset(dtDispositivo.CLONE_TYPE.log);
-            Assert.Equal(0, d.ArchiviaLog(SeedInstrument, "M", false, false, ref msg));
+            RegistraLettura(321f);
 
             using (var f = new Form())
             {

@@ -1,8 +1,8 @@
 // Stand-in for the Infragistics grid 003_AlnoTia uses: UltraGrid on DataGridView. The layout,
 // bands, columns, rows and cells are plain data classes over the grid's data source (DataTable,
 // DataView, DataSet + member, with child bands from the DataSet relations); the DataGridView shows
-// the first band and its events raise the grid events the code handles. Written from the callers,
-// no vendor code.
+// the first band, a second view at its bottom the second band's rows under the active row, and their
+// events raise the grid events the code handles. Written from the callers, no vendor code.
 using System;
 using System.Collections;
 using System.Collections.Generic;
