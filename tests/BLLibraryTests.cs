@@ -62,7 +62,7 @@ namespace AlnoTia.Tests
         // Detail row of measure T1 (Modbus register 10) of the seed instrument.
         static readonly Guid DettaglioT1 = new Guid("a1a1a1a1-0000-4000-8000-000000000701");
 
-        static object Esegui(string sql, Guid id, bool scalar = false)
+        internal static object Esegui(string sql, Guid id, bool scalar = false)
         {
             WTConnection conn = new WTConnection(Standins.SqlConn);
             conn.Open();

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using AlnoTia.pnl;
 using Xunit;
+using static AlnoTia.Tests.AlnoTiaPanelsTests;
 
 namespace AlnoTia.Tests
 {
@@ -65,11 +66,6 @@ namespace AlnoTia.Tests
             {
                 File.WriteAllText(sConfig, sOriginale);
             }
-        }
-
-        static void Clic(Control c)
-        {
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty });
         }
 
         [Fact]

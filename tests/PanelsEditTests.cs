@@ -94,7 +94,7 @@ namespace AlnoTia.Tests
                         Clic(Campo<Control>(p, "lblSave"));
                         tempo.Stop();
                     });
-                    Assert.Equal("Salvataggio eseguito.", messaggi.First());
+                    Assert.Equal("Saved.", messaggi.First());
                     Assert.True(tempo.Elapsed < TimeSpan.FromSeconds(15), tempo.Elapsed.ToString());
                 }
                 Assert.Equal(nome, Sql("SELECT NOME FROM NODI WHERE IDNODO = @ID", "@ID", id));
@@ -192,7 +192,7 @@ namespace AlnoTia.Tests
             {
                 File.Copy(Path.Combine(cartella, "Backup.xsd"), Path.Combine(tmp, "Backup.xsd"));
                 var salva = (SalvaSetup)dominio.CreateInstanceAndUnwrap(typeof(SalvaSetup).Assembly.FullName, typeof(SalvaSetup).FullName);
-                Assert.Contains("Salvataggio eseguito.", salva.Salva(tmp));
+                Assert.Contains("Saved.", salva.Salva(tmp));
                 var salvata = new XML.XMLConfig();
                 salvata.Open(cartella);
                 Assert.Equal("EN", salvata.DaiLingua());

@@ -12,6 +12,8 @@ using DBLibrary.Connessione;
 using DBLibrary.Dati;
 using PeltaDex;
 using Xunit;
+using static AlnoTia.Tests.AlnoTiaPanelsTests;
+using static AlnoTia.Tests.BLLibraryTests;
 
 namespace AlnoTia.Tests
 {
@@ -25,28 +27,6 @@ namespace AlnoTia.Tests
         static readonly Guid VarAL1 = new Guid("a1a1a1a1-0000-4000-8000-0000000000d3");
         static readonly Guid DettAL1 = new Guid("a1a1a1a1-0000-4000-8000-000000000703");
         static readonly Guid VarSP1 = new Guid("a1a1a1a1-0000-4000-8000-0000000000d4");
-
-        // The panel tests' helpers: answer the message boxes an action opens, find a control, click it.
-        static List<string> RispondiMessaggi(Action azione)
-        {
-            return (List<string>)typeof(AlnoTiaPanelsTests).GetMethod("RispondiMessaggi", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { azione });
-        }
-
-        static T Campo<T>(Control pannello, string nome) where T : Control
-        {
-            return (T)pannello.Controls.Find(nome, true).Single();
-        }
-
-        static void Clic(Control c)
-        {
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty });
-        }
-
-        // BLLibraryTests' statement runner (one @ID parameter).
-        static object Esegui(string sql, Guid id, bool scalar = false)
-        {
-            return typeof(BLLibraryTests).GetMethod("Esegui", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { sql, id, scalar });
-        }
 
         static void Statico(string nome, object valore)
         {
@@ -99,7 +79,7 @@ namespace AlnoTia.Tests
                         Clic(Campo<Control>(p, "lblSave"));
                     });
                     // (the panel asks whether to add it to the TPC too, and confirms the save)
-                    Assert.Equal("Salvataggio eseguito.", messaggi.Last());
+                    Assert.Equal("Saved.", messaggi.Last());
                     nuovo = (Guid)Esegui("SELECT IDDISPOSITIVO FROM DISPOSITIVI_CORRENTI WHERE IDNODO = @ID AND DESCRI = '" + descri + "'", SeedNode, true);
                 }
                 Assert.Equal(4L, Convert.ToInt64(Esegui("SELECT COUNT(*) FROM DISPOSITIVI_CORRENTI_DETTAGLIO WHERE IDDISPOSITIVO = @ID", nuovo, true)));
