@@ -79,6 +79,23 @@ namespace Infragistics.Win.Misc
             Size s = base.GetPreferredSize(proposedSize);
             return new Size(Math.Max(s.Width, ImageSize.Width), Math.Max(s.Height, ImageSize.Height));
         }
+        // a line taller than the label shows cut at its edges; Mono's Label draws no line that does not fit whole
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (Text.Length == 0) return;
+            Rectangle r = new Rectangle(base.Padding.Left, base.Padding.Top, ClientSize.Width - base.Padding.Horizontal, ClientSize.Height - base.Padding.Vertical);
+            int a = (int)TextAlign, i = 0;
+            while (a > 1) { a >>= 1; i++; }
+            using (var sf = new StringFormat(StringFormatFlags.LineLimit) { Alignment = (StringAlignment)(i % 4), LineAlignment = (StringAlignment)(i / 4) })
+            using (var b = new SolidBrush(Enabled ? ForeColor : SystemColors.GrayText))
+            {
+                e.Graphics.MeasureString(Text, Font, r.Size, sf, out int chars, out int lines);
+                if (lines > 0) return;
+                sf.FormatFlags = WrapText ? 0 : StringFormatFlags.NoWrap;
+                e.Graphics.DrawString(Text, Font, b, r, sf);
+            }
+        }
     }
 
     public class UltraButton : Button, ControlBase, UltraControlBase, ISupportInitialize
