@@ -95,7 +95,7 @@ namespace AlnoTia.Tests
         }
 
         [Fact]
-        public void TpcShowsTheSeededInstrumentsTileWithItsMeasures()
+        public void TpcShowsTheSeededInstrumentsTilePaintedWithItsMeasures()
         {
             using (var f = new Form())
             {
@@ -106,6 +106,17 @@ namespace AlnoTia.Tests
                 p.RicostruisciTPC();
                 Assert.True(p.ExistMeasure(SeedInstrument, new Guid("a1a1a1a1-0000-4000-8000-000000000701")));
                 Assert.True(p.ExistMeasure(SeedInstrument, new Guid("a1a1a1a1-0000-4000-8000-000000000702")));
+                // the tile's caption is painted: white text on the tile
+                var tile = (ctrl.wt_TPCCtrl)p.Controls.Find(SeedInstrument.ToString(), true).Single();
+                var caption = tile.Controls.Find("wt_caption", false).Single();
+                Assert.Equal("MBT-2 line 1", caption.Text);
+                var bmp = new System.Drawing.Bitmap(caption.Width, caption.Height);
+                caption.DrawToBitmap(bmp, new System.Drawing.Rectangle(System.Drawing.Point.Empty, caption.Size));
+                int bianchi = 0;
+                for (int x = 0; x < bmp.Width; x++)
+                    for (int y = 0; y < bmp.Height; y++)
+                        if (bmp.GetPixel(x, y).ToArgb() == System.Drawing.Color.White.ToArgb()) bianchi++;
+                Assert.True(bianchi > 20, "caption pixels: " + bianchi);
             }
         }
 
