@@ -547,6 +547,7 @@ namespace AlnoTia
                 // Mail settings are loaded only for a full setup, not for a datalogger-only one.
                 _mail.AccediInfoMail(_conn);
                 _mailAlive.AccediInfoMailForAlive(_conn.connectionString);
+                AvviaThreadMailHACCP();
             }
 
 			// With no company row the name stays empty. Otherwise five fields are joined with

@@ -37,8 +37,8 @@ namespace AlnoTia
 			none,
 			aggiornaMon,
 			aggiornaPolling,
-			rilascio,
-			libero
+			rilascio = none,
+			libero = none
 		}
 		#endregion
 
