@@ -1,0 +1,154 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BLLibrary;
+using DBLibrary.Connessione;
+using PeltaDex;
+using Xunit;
+
+namespace AlnoTia.Tests
+{
+    /// <summary>
+    /// Client Mode monitoring and the HACCP mail schedule through the main form's own start
+    /// (SQL Server, instrument and SMTP stand-ins; tests/run.sh gives the X display).
+    /// </summary>
+    public class MonitoringTests
+    {
+        static readonly Guid Nodo = new Guid(Standins.SeedNodeId);
+        static readonly Guid SeedInstrument = new Guid("a1a1a1a1-0000-4000-8000-000000000601");
+
+        static void Esegui(string sql, params object[] valori)
+        {
+            WTConnection conn = new WTConnection(Standins.SqlConn);
+            conn.Open();
+            try
+            {
+                WTCommand cmd = new WTCommand(sql, conn);
+                for (int i = 0; i < valori.Length; i++)
+                    cmd.sqlCommand.Parameters.AddWithValue("@P" + i, valori[i]);
+                cmd.ExecuteNonQuery();
+            }
+            finally { conn.Close(); }
+        }
+
+        static object Campo(MDIMainForm frm, string nome)
+        {
+            return typeof(MDIMainForm).GetField(nome, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frm);
+        }
+
+        /// <summary>Runs the form's loop (closing message boxes) until passo returns true or the time is up.</summary>
+        static void Esegui(MDIMainForm frm, int secondi, Func<bool> passo)
+        {
+            DateTime limite = DateTime.Now.AddSeconds(secondi);
+            Timer t = new Timer { Interval = 500 };
+            t.Tick += delegate
+            {
+                foreach (Form o in Application.OpenForms.Cast<Form>().Where(o => o != frm && o.Visible && o.Modal).ToArray())
+                    o.Close();
+                if (passo() || DateTime.Now > limite)
+                {
+                    t.Stop();
+                    frm.Close();
+                }
+            };
+            t.Start();
+            Application.Run(frm);
+        }
+
+        [Fact]
+        public void ClientModeShowsTheEngineReadingInTheTreeAndOpensTheInstrument()
+        {
+            // 001's engine monitors the seeded node, as the node's own station does after the key check.
+            Esegui("UPDATE NODI SET T_EV_VELOCI = 1, T_RINFRESCO = 1 WHERE IDNODO = @P0", Nodo);
+            Strumenti s = new Strumenti(new DBConnection(Standins.SqlConn), Nodo);
+            s.OnShowMessageEvent += (m, b) => { };
+            s.OnShowStateEvent += (m, b) => { };
+            s.OnMonitoraggio += (l, dv, id) => { };
+            s.OnGetMessageEvent += (id, def) => def;
+            s.OnGetLocaleDescri += id => id;
+            s.OnFinalizeCloseMonitoring += () => s.FinalizzaChiusuraMonitoraggio();
+            s.Lingua = "IT";
+            Assert.True(s.CaricaNodo(false));
+            Assert.Equal(0, s.Monitoraggio(true));
+
+            // The client station: another node in its Configurazione.xml, started with -A.
+            string bin = Path.GetDirectoryName(typeof(MonitoringTests).Assembly.Location);
+            string dir = Path.Combine(Path.GetTempPath(), "client" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            foreach (string f in new[] { "Configurazione.xsd", "Backup.xsd" })
+                File.Copy(Path.Combine(bin, f), Path.Combine(dir, f));
+            File.WriteAllText(Path.Combine(dir, "Configurazione.xml"), File.ReadAllText(Path.Combine(bin, "Configurazione.xml")).Replace(Standins.SeedNodeId, Guid.NewGuid().ToString()));
+            Environment.CurrentDirectory = dir;
+            string lettura = null;
+            Control pannello = null;
+            int misure = 0;
+            try
+            {
+                MDIMainForm frm = new MDIMainForm("admin", "", true);
+                Esegui(frm, 90, () =>
+                {
+                    TreeView albero = (TreeView)Campo(frm, "AlberoStrumenti");
+                    TreeNode strumento = albero.Nodes.Cast<TreeNode>().SelectMany(Discendenti).FirstOrDefault(n => n.Text.Contains("MBT-2 line 1"));
+                    if (lettura == null)
+                    {
+                        lettura = strumento?.Nodes.Cast<TreeNode>().Select(n => n.Text).FirstOrDefault(x => x.StartsWith("Misura 1 = "));
+                        if (lettura != null) albero.SelectedNode = strumento;
+                        return false;
+                    }
+                    pannello = ((Control)Campo(frm, "pnlWork")).Controls.Cast<Control>().FirstOrDefault(c => c is pnl.pnlStrumento && c.Visible);
+                    if (pannello == null) return false;
+                    misure = ((pnl.pnlStrumento)pannello).Strumento.Misure.Count;
+                    typeof(MDIMainForm).GetMethod("GestioneMonitoraggio", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, null);
+                    return true;
+                });
+            }
+            finally
+            {
+                s.Monitoraggio(false);
+                Environment.CurrentDirectory = bin;
+                Esegui("UPDATE NODI SET T_EV_VELOCI = 20, T_RINFRESCO = 10 WHERE IDNODO = @P0", Nodo);
+            }
+            Assert.NotNull(lettura);
+            Assert.NotNull(pannello);
+            MDIMainForm.Strumento st = ((pnl.pnlStrumento)pannello).Strumento;
+            Assert.Equal(SeedInstrument, st.idDispositivo);
+            Assert.True(misure > 0);
+        }
+
+        static System.Collections.Generic.IEnumerable<TreeNode> Discendenti(TreeNode n)
+        {
+            return new[] { n }.Concat(n.Nodes.Cast<TreeNode>().SelectMany(Discendenti));
+        }
+
+        [Fact]
+        public void HaccpScheduleMailsTheReportToARecipientDueNow()
+        {
+            string destinatario = "haccp" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@localhost";
+            Guid idDesti = Guid.NewGuid();
+            Esegui("DELETE FROM MAIL_HACCP");
+            Esegui("INSERT INTO MAIL_HACCP (Mail_Enable, Mail_Subject, Mail_Text, Mail_FolderDesti, Mail_FolderSource) VALUES (1, 'HACCP', 'Report', '', '')");
+            // Due at the next minute, every day.
+            Esegui("INSERT INTO MAIL_HACCP_DESTINATARI (IDDesti, Destinatario, OraInvio, [Lunedì], [Martedì], [Mercoledì], [Giovedì], [Venerdì], Sabato, Domenica, Tutti, Ritenta) VALUES (@P0, @P1, @P2, 1, 1, 1, 1, 1, 1, 1, 0, 0)",
+                idDesti, destinatario, DateTime.Now.AddMinutes(1).ToString("HH:mm"));
+            Esegui("INSERT INTO MAIL_HACCP_DISPOSITIVI_DESTINATARIO (IDDestiDispositivo, IDDesti, IDDISPOSITIVO) VALUES (@P0, @P1, @P2)", Guid.NewGuid(), idDesti, SeedInstrument);
+            string cartella = Path.Combine(Environment.GetEnvironmentVariable("STANDIN_DIR"), "mail");
+            Func<string> posta = () => Directory.Exists(cartella) ? Directory.GetFiles(cartella).Select(File.ReadAllText).FirstOrDefault(m => m.Contains(destinatario)) : null;
+            string mail = null;
+            Environment.CurrentDirectory = Path.GetDirectoryName(typeof(MonitoringTests).Assembly.Location);
+            try
+            {
+                Esegui(new MDIMainForm("admin", "", false), 150, () => (mail = posta()) != null);
+            }
+            finally
+            {
+                Esegui("DELETE FROM MAIL_HACCP");
+                Esegui("DELETE FROM MAIL_HACCP_DESTINATARI WHERE IDDesti = @P0", idDesti);
+            }
+            Assert.NotNull(mail);
+            Assert.Contains(".pdf", mail);
+        }
+    }
+}
