@@ -40,7 +40,7 @@ namespace AlnoTia.Tests
         }
 
         /// <summary>Runs the form's loop (closing message boxes) until passo returns true or the time is up.</summary>
-        static void Esegui(MDIMainForm frm, int secondi, Func<bool> passo)
+        static void Esegui(MDIMainForm frm, int secondi, Func<bool> passo, Action fine = null)
         {
             DateTime limite = DateTime.Now.AddSeconds(secondi);
             Timer t = new Timer { Interval = 500 };
@@ -51,6 +51,7 @@ namespace AlnoTia.Tests
                 if (passo() || DateTime.Now > limite)
                 {
                     t.Stop();
+                    fine?.Invoke();
                     frm.Close();
                 }
             };
@@ -101,9 +102,8 @@ namespace AlnoTia.Tests
                     pannello = ((Control)Campo(frm, "pnlWork")).Controls.Cast<Control>().FirstOrDefault(c => c is pnl.pnlStrumento && c.Visible);
                     if (pannello == null) return false;
                     misure = ((pnl.pnlStrumento)pannello).Strumento.Misure.Count;
-                    typeof(MDIMainForm).GetMethod("GestioneMonitoraggio", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, null);
                     return true;
-                });
+                }, () => typeof(MDIMainForm).GetMethod("GestioneMonitoraggio", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, null));
             }
             finally
             {
