@@ -48,7 +48,7 @@ namespace AlnoTia.Tests
             {
                 foreach (Form o in Application.OpenForms.Cast<Form>().Where(o => o != frm && o.Visible && o.Modal).ToArray())
                     o.Close();
-                if (passo() || DateTime.Now > limite)
+                if (DateTime.Now > limite || passo())
                 {
                     t.Stop();
                     fine?.Invoke();
@@ -64,6 +64,7 @@ namespace AlnoTia.Tests
         {
             // 001's engine monitors the seeded node, as the node's own station does after the key check.
             Esegui("UPDATE NODI SET T_EV_VELOCI = 1, T_RINFRESCO = 1 WHERE IDNODO = @P0", Nodo);
+            Esegui("UPDATE DISPOSITIVI_CORRENTI SET HACCP_CONSENTITO = 'S', HACCP_ABILITATO = 'S' WHERE IDDISPOSITIVO = @P0", SeedInstrument);
             Strumenti s = new Strumenti(new DBConnection(Standins.SqlConn), Nodo);
             s.OnShowMessageEvent += (m, b) => { };
             s.OnShowStateEvent += (m, b) => { };
@@ -86,6 +87,10 @@ namespace AlnoTia.Tests
             string lettura = null;
             Control pannello = null;
             int misure = 0;
+            string[] valore = null;
+            object grandezze = null;
+            string[] seguente = null;
+            System.Collections.Generic.List<string> aperti = new System.Collections.Generic.List<string>(), messaggi = new System.Collections.Generic.List<string>();
             try
             {
                 MDIMainForm frm = new MDIMainForm("admin", "", true);
@@ -101,8 +106,31 @@ namespace AlnoTia.Tests
                     }
                     pannello = ((Control)Campo(frm, "pnlWork")).Controls.Cast<Control>().FirstOrDefault(c => c is pnl.pnlStrumento && c.Visible);
                     if (pannello == null) return false;
+                    if (aperti.Count > 0)
+                    {
+                        // The history computes on its own worker, then lists the instrument's quantities (or says there are none).
+                        object storico = typeof(pnl.pnlStrumento).GetField("pnlStorico", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pannello);
+                        if (((System.ComponentModel.BackgroundWorker)storico.GetType().GetField("wt_lavoratore", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(storico)).IsBusy) return false;
+                        // The display follows the next readings.
+                        MDIMainForm.Misura ora = ((pnl.pnlStrumento)pannello).Strumento.Misure.Values.Cast<MDIMainForm.Misura>().First(x => x.nrDisplay == 1);
+                        seguente = new[] { pannello.Controls.Find("wt_lblMis1", true).Single().Text, ora.Valore.ToString("#0") };
+                        if (seguente[0] == valore[0]) return false;
+                        grandezze = ((Infragistics.Win.UltraWinGrid.UltraGrid)pannello.Controls.Find("wt_ElencoGrandezze", true).Single()).DataSource;
+                        return true;
+                    }
                     misure = ((pnl.pnlStrumento)pannello).Strumento.Misure.Count;
-                    return true;
+                    // The panel's first display shows the reading the tree shows; then the user opens each group shown.
+                    MDIMainForm.Misura m = ((pnl.pnlStrumento)pannello).Strumento.Misure.Values.Cast<MDIMainForm.Misura>().First(x => x.nrDisplay == 1);
+                    valore = new[] { pannello.Controls.Find("wt_lblMis1", true).Single().Text, m.Valore.ToString("#0"),
+                        strumento.Nodes.Cast<TreeNode>().Select(n => n.Text).FirstOrDefault(x => x.StartsWith(m.Nome + " = ")), m.Nome + " = " + m.Valore + " " + m.UdM };
+                    Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar barra = (Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar)pannello.Controls.Find("wt_MonitoraggioStrumento", true).Single();
+                    foreach (Infragistics.Win.UltraWinExplorerBar.UltraExplorerBarGroup g in barra.Groups)
+                        if (g.Visible)
+                        {
+                            messaggi.AddRange(AlnoTiaPanelsTests.RispondiMessaggi(() => g.Selected = true));
+                            if (g.Container.Visible && g.Container.Controls.Cast<Control>().Any(c => c.Visible)) aperti.Add(g.Key);
+                        }
+                    return false;
                 }, () => typeof(MDIMainForm).GetMethod("GestioneMonitoraggio", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, null));
             }
             finally
@@ -110,12 +138,21 @@ namespace AlnoTia.Tests
                 s.Monitoraggio(false);
                 Environment.CurrentDirectory = bin;
                 Esegui("UPDATE NODI SET T_EV_VELOCI = 20, T_RINFRESCO = 10 WHERE IDNODO = @P0", Nodo);
+                Esegui("UPDATE DISPOSITIVI_CORRENTI SET HACCP_CONSENTITO = 'N', HACCP_ABILITATO = 'N' WHERE IDDISPOSITIVO = @P0", SeedInstrument);
             }
             Assert.NotNull(lettura);
             Assert.NotNull(pannello);
             MDIMainForm.Strumento st = ((pnl.pnlStrumento)pannello).Strumento;
             Assert.Equal(SeedInstrument, st.idDispositivo);
             Assert.True(misure > 0);
+            Assert.Equal(valore[1], valore[0]);
+            Assert.Equal(valore[3], valore[2]);
+            Assert.NotEqual(valore[0], seguente[0]);
+            Assert.Equal(seguente[1], seguente[0]);
+            // Another node's instrument: read only (no commands, no clock setting; a Modbus instrument has no cycles).
+            Assert.Equal(new[] { "Monitoraggio", "STORICO", "HACCP" }, aperti);
+            Assert.Empty(messaggi);
+            Assert.NotNull(grandezze);
         }
 
         static System.Collections.Generic.IEnumerable<TreeNode> Discendenti(TreeNode n)
