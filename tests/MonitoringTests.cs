@@ -167,9 +167,9 @@ namespace AlnoTia.Tests
             Guid idDesti = Guid.NewGuid();
             Esegui("DELETE FROM MAIL_HACCP");
             Esegui("INSERT INTO MAIL_HACCP (Mail_Enable, Mail_Subject, Mail_Text, Mail_FolderDesti, Mail_FolderSource) VALUES (1, 'HACCP', 'Report', '', '')");
-            // Due at the next minute, every day.
+            // Due at a minute that starts at least 30 s on (the start of the form must come first), every day.
             Esegui("INSERT INTO MAIL_HACCP_DESTINATARI (IDDesti, Destinatario, OraInvio, [Lunedì], [Martedì], [Mercoledì], [Giovedì], [Venerdì], Sabato, Domenica, Tutti, Ritenta) VALUES (@P0, @P1, @P2, 1, 1, 1, 1, 1, 1, 1, 0, 0)",
-                idDesti, destinatario, DateTime.Now.AddMinutes(1).ToString("HH:mm"));
+                idDesti, destinatario, DateTime.Now.AddSeconds(90).ToString("HH:mm"));
             Esegui("INSERT INTO MAIL_HACCP_DISPOSITIVI_DESTINATARIO (IDDestiDispositivo, IDDesti, IDDISPOSITIVO) VALUES (@P0, @P1, @P2)", Guid.NewGuid(), idDesti, SeedInstrument);
             string cartella = Path.Combine(Environment.GetEnvironmentVariable("STANDIN_DIR"), "mail");
             Func<string> posta = () => Directory.Exists(cartella) ? Directory.GetFiles(cartella).Select(File.ReadAllText).FirstOrDefault(m => m.Contains(destinatario)) : null;
@@ -177,7 +177,7 @@ namespace AlnoTia.Tests
             Environment.CurrentDirectory = Path.GetDirectoryName(typeof(MonitoringTests).Assembly.Location);
             try
             {
-                Esegui(new MDIMainForm("admin", "", false), 150, () => (mail = posta()) != null);
+                Esegui(new MDIMainForm("admin", "", false), 180, () => (mail = posta()) != null);
             }
             finally
             {
