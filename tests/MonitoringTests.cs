@@ -8,6 +8,7 @@ using BLLibrary;
 using DBLibrary.Connessione;
 using PeltaDex;
 using Xunit;
+using static AlnoTia.Tests.PanelsEditTests;
 
 namespace AlnoTia.Tests
 {
@@ -19,20 +20,6 @@ namespace AlnoTia.Tests
     {
         static readonly Guid Nodo = new Guid(Standins.SeedNodeId);
         static readonly Guid SeedInstrument = new Guid("a1a1a1a1-0000-4000-8000-000000000601");
-
-        static void Esegui(string sql, params object[] valori)
-        {
-            WTConnection conn = new WTConnection(Standins.SqlConn);
-            conn.Open();
-            try
-            {
-                WTCommand cmd = new WTCommand(sql, conn);
-                for (int i = 0; i < valori.Length; i++)
-                    cmd.sqlCommand.Parameters.AddWithValue("@P" + i, valori[i]);
-                cmd.ExecuteNonQuery();
-            }
-            finally { conn.Close(); }
-        }
 
         static object Campo(MDIMainForm frm, string nome)
         {
@@ -63,8 +50,8 @@ namespace AlnoTia.Tests
         public void ClientModeShowsTheEngineReadingInTheTreeAndOpensTheInstrument()
         {
             // 001's engine monitors the seeded node, as the node's own station does after the key check.
-            Esegui("UPDATE NODI SET T_EV_VELOCI = 1, T_RINFRESCO = 1 WHERE IDNODO = @P0", Nodo);
-            Esegui("UPDATE DISPOSITIVI_CORRENTI SET HACCP_CONSENTITO = 'S', HACCP_ABILITATO = 'S' WHERE IDDISPOSITIVO = @P0", SeedInstrument);
+            Sql("UPDATE NODI SET T_EV_VELOCI = 1, T_RINFRESCO = 1 WHERE IDNODO = @P0", "@P0", Nodo);
+            Sql("UPDATE DISPOSITIVI_CORRENTI SET HACCP_CONSENTITO = 'S', HACCP_ABILITATO = 'S' WHERE IDDISPOSITIVO = @P0", "@P0", SeedInstrument);
             Strumenti s = new Strumenti(new DBConnection(Standins.SqlConn), Nodo);
             s.OnShowMessageEvent += (m, b) => { };
             s.OnShowStateEvent += (m, b) => { };
@@ -137,8 +124,8 @@ namespace AlnoTia.Tests
             {
                 s.Monitoraggio(false);
                 Environment.CurrentDirectory = bin;
-                Esegui("UPDATE NODI SET T_EV_VELOCI = 20, T_RINFRESCO = 10 WHERE IDNODO = @P0", Nodo);
-                Esegui("UPDATE DISPOSITIVI_CORRENTI SET HACCP_CONSENTITO = 'N', HACCP_ABILITATO = 'N' WHERE IDDISPOSITIVO = @P0", SeedInstrument);
+                Sql("UPDATE NODI SET T_EV_VELOCI = 20, T_RINFRESCO = 10 WHERE IDNODO = @P0", "@P0", Nodo);
+                Sql("UPDATE DISPOSITIVI_CORRENTI SET HACCP_CONSENTITO = 'N', HACCP_ABILITATO = 'N' WHERE IDDISPOSITIVO = @P0", "@P0", SeedInstrument);
             }
             Assert.NotNull(lettura);
             Assert.NotNull(pannello);
@@ -165,12 +152,12 @@ namespace AlnoTia.Tests
         {
             string destinatario = "haccp" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@localhost";
             Guid idDesti = Guid.NewGuid();
-            Esegui("DELETE FROM MAIL_HACCP");
-            Esegui("INSERT INTO MAIL_HACCP (Mail_Enable, Mail_Subject, Mail_Text, Mail_FolderDesti, Mail_FolderSource) VALUES (1, 'HACCP', 'Report', '', '')");
+            Sql("DELETE FROM MAIL_HACCP");
+            Sql("INSERT INTO MAIL_HACCP (Mail_Enable, Mail_Subject, Mail_Text, Mail_FolderDesti, Mail_FolderSource) VALUES (1, 'HACCP', 'Report', '', '')");
             // Due at a minute that starts at least 30 s on (the start of the form must come first), every day.
-            Esegui("INSERT INTO MAIL_HACCP_DESTINATARI (IDDesti, Destinatario, OraInvio, [Lunedì], [Martedì], [Mercoledì], [Giovedì], [Venerdì], Sabato, Domenica, Tutti, Ritenta) VALUES (@P0, @P1, @P2, 1, 1, 1, 1, 1, 1, 1, 0, 0)",
-                idDesti, destinatario, DateTime.Now.AddSeconds(90).ToString("HH:mm"));
-            Esegui("INSERT INTO MAIL_HACCP_DISPOSITIVI_DESTINATARIO (IDDestiDispositivo, IDDesti, IDDISPOSITIVO) VALUES (@P0, @P1, @P2)", Guid.NewGuid(), idDesti, SeedInstrument);
+            Sql("INSERT INTO MAIL_HACCP_DESTINATARI (IDDesti, Destinatario, OraInvio, [Lunedì], [Martedì], [Mercoledì], [Giovedì], [Venerdì], Sabato, Domenica, Tutti, Ritenta) VALUES (@P0, @P1, @P2, 1, 1, 1, 1, 1, 1, 1, 0, 0)",
+                "@P0", idDesti, "@P1", destinatario, "@P2", DateTime.Now.AddSeconds(90).ToString("HH:mm"));
+            Sql("INSERT INTO MAIL_HACCP_DISPOSITIVI_DESTINATARIO (IDDestiDispositivo, IDDesti, IDDISPOSITIVO) VALUES (@P0, @P1, @P2)", "@P0", Guid.NewGuid(), "@P1", idDesti, "@P2", SeedInstrument);
             string cartella = Path.Combine(Environment.GetEnvironmentVariable("STANDIN_DIR"), "mail");
             Func<string> posta = () => Directory.Exists(cartella) ? Directory.GetFiles(cartella).Select(File.ReadAllText).FirstOrDefault(m => m.Contains(destinatario)) : null;
             string mail = null;
@@ -181,8 +168,8 @@ namespace AlnoTia.Tests
             }
             finally
             {
-                Esegui("DELETE FROM MAIL_HACCP");
-                Esegui("DELETE FROM MAIL_HACCP_DESTINATARI WHERE IDDesti = @P0", idDesti);
+                Sql("DELETE FROM MAIL_HACCP");
+                Sql("DELETE FROM MAIL_HACCP_DESTINATARI WHERE IDDesti = @P0", "@P0", idDesti);
             }
             Assert.NotNull(mail);
             Assert.Contains(".pdf", mail);

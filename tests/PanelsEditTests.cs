@@ -26,7 +26,7 @@ namespace AlnoTia.Tests
         static readonly Guid DescriT1 = new Guid("a1a1a1a1-0000-4000-8000-0000000000f1");
 
         /// <summary>Runs parameterised SQL (pairs of name and value) on the SQL Server stand-in.</summary>
-        static object Sql(string sql, params object[] parametri)
+        internal static object Sql(string sql, params object[] parametri)
         {
             WTConnection conn = new WTConnection(Standins.SqlConn);
             conn.Open();
