@@ -42,7 +42,7 @@ namespace AlnoTia.Tests
         /// Runs an action while a timer answers every message box it opens, and returns their
         /// texts (Mono's message box keeps its text in msgbox_text).
         /// </summary>
-        internal static List<string> RispondiMessaggi(Action azione)
+        internal static List<string> RispondiMessaggi(Action azione, DialogResult risposta = DialogResult.OK)
         {
             var testi = new List<string>();
             using (var t = new Timer { Interval = 50 })
@@ -53,7 +53,7 @@ namespace AlnoTia.Tests
                     {
                         var campo = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                         testi.Add(campo != null ? (string)campo.GetValue(f) : f.Text);
-                        f.DialogResult = DialogResult.OK;
+                        f.DialogResult = risposta;
                         f.Close();
                     }
                 };
@@ -126,7 +126,7 @@ namespace AlnoTia.Tests
         }
 
         [Fact]
-        public void UsersPanelSavesANewUserWithRightsWhoThenLogsIn()
+        public void UsersPanelSavesANewUserWithRightsWhoThenLogsInUntilDeleted()
         {
             string login = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
             Assert.Equal(new[] { "Saved." }, NuovoUtente(login, "pw1", 3, 4));
@@ -135,6 +135,19 @@ namespace AlnoTia.Tests
             Assert.True(ok);
             Assert.Equal(new[] { 3, 4 }, p.Autorizzazioni.Cast<int>().OrderBy(i => i));
             Assert.Equal("Rossi Mario", p.userName);
+
+            // The user opened from the users' tree and deleted, the question answered Yes.
+            messaggi = RispondiMessaggi(() =>
+            {
+                var u = new pnlUser();
+                u.Connessione = new DBConnection(Standins.SqlConn);
+                u.IDUser = p.userId.ToString();
+                u.Accedi();
+                Clic(Campo<Control>(u, "lblElimina"));
+            }, DialogResult.Yes);
+            Assert.Single(messaggi);
+            Accedi(login, "pw1", out ok, out messaggi);
+            Assert.False(ok);
         }
 
         [Fact]
