@@ -499,9 +499,10 @@ namespace AlnoTia.pnl
 
                   // refresha
                   AggiungiRigaVuota();
-                  // New blank rows are appended for the mail and mail-alive recipient tables so
-                  // the grids are ready for more input.
+                  // New blank rows are appended for the mail, mail-alive and HACCP recipient
+                  // tables so the grids are ready for more input.
                   AggiungiRigaVuota_MailAliveDesti();
+                  AggiungiRigaVuota_MailHACCPDesti();
             }
             catch (Exception eF)
             {
