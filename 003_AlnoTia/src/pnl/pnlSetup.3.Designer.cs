@@ -62,9 +62,9 @@ namespace AlnoTia.pnl
             this.lblBackupPathWARNING.SetBounds(5, y, 640, 21);
             this.pnlBack.Controls.AddRange(new Control[] { this.btnPath, this.btnRestorePath, this.wt_btnRestore, this.lblBackupPathWARNING });
             this.pnlBack.SetBounds(0, 0, 700, y + 25);
-            this.wt_BackAbilita.CheckedChanged += this.ModicaDati;
-            this.wt_BackInizio.ValueChanged += this.ModicaDati;
-            this.wt_BackupPath.txtEditDoneEvent += this.ModicaDati;
+            this.wt_BackAbilita.CheckedChanged += this.ModificaDatiCritici;
+            this.wt_BackInizio.ValueChanged += this.ModificaDatiCritici;
+            this.wt_BackupPath.txtEditDoneEvent += this.ModificaDatiCritici;
             this.btnPath.Click += this.btnPath_Click;
             this.btnRestorePath.Click += this.btnRestorePath_Click;
             this.wt_btnRestore.Click += this.wt_btnRestore_Click;
