@@ -215,7 +215,7 @@ namespace AlnoTia
                 return;
             }
             // The web-service check is skipped in SD-card-only (data logger) mode. A mismatch only
-            // warns, with the compatible and the current release put into the message format, and
+            // warns, with the service's current and the required release put into the message format, and
             // loading continues.
             if (!_bOnlyDatalogger)
             {
