@@ -174,6 +174,10 @@ namespace AlnoTia.Tests
                         Application.DoEvents();
                         Clic(Privato<Control>(p, "lblModify"));
                         Privato<Infragistics.Win.UltraWinEditors.UltraComboEditor>(p, "wt_Lingua").Value = "EN";
+                        Privato<ctrl.wt_CheckAttribute>(p, "wt_BackAbilita").Checked = true;
+                        Clic(Privato<Control>(p, "lblSave"));
+                        // The panel stays open for changes after a save (Modify is hidden until Undo).
+                        Privato<ctrl.wt_SimpleAttribute>(p, "wt_Polling").Value = 12;
                         Clic(Privato<Control>(p, "lblSave"));
                     }).ToArray();
                 }
@@ -192,10 +196,13 @@ namespace AlnoTia.Tests
             {
                 File.Copy(Path.Combine(cartella, "Backup.xsd"), Path.Combine(tmp, "Backup.xsd"));
                 var salva = (SalvaSetup)dominio.CreateInstanceAndUnwrap(typeof(SalvaSetup).Assembly.FullName, typeof(SalvaSetup).FullName);
-                Assert.Contains("Saved.", salva.Salva(tmp));
+                // Both saves ask for the restart: the first for the backup, the second for the polling.
+                string riavvio = "To apply the changes, AlnoTia must be restarted.";
+                Assert.Equal(new[] { "Saved.", riavvio, "Saved.", riavvio }, salva.Salva(tmp));
                 var salvata = new XML.XMLConfig();
                 salvata.Open(cartella);
                 Assert.Equal("EN", salvata.DaiLingua());
+                Assert.Equal(12, salvata.DaiTimer());
                 Assert.Contains("<SINOTTICO_MODE>1</SINOTTICO_MODE>", File.ReadAllText(file));
             }
             finally
