@@ -38,7 +38,7 @@ namespace AlnoTia.Tests
             Assert.Equal(wt_modbus_RTU_Serial_Synchro.EXCEPTION_ExceptionConnectionLost, err);
         }
 
-        static ModbusUnit Unit(ushort registro)
+        internal static ModbusUnit Unit(ushort registro)
         {
             ModbusUnit mu = new ModbusUnit { UnitID = 1, RetryNr = 1, Timeout = TimeSpan.FromSeconds(2),
                 UnitIntertimeReading = TimeSpan.Zero, OperationReadingIntertime = TimeSpan.Zero };
@@ -50,7 +50,7 @@ namespace AlnoTia.Tests
             return mu;
         }
 
-        static wt_modbus_TCPIP Connect(ModbusUnit mu)
+        internal static wt_modbus_TCPIP Connect(ModbusUnit mu)
         {
             wt_modbus_TCPIP mb = new wt_modbus_TCPIP();
             ManualResetEvent connected = new ManualResetEvent(false);
@@ -64,19 +64,30 @@ namespace AlnoTia.Tests
             return mb;
         }
 
+        /// <summary>Reads the unit's variable V1 through a synchronous reading job.</summary>
+        internal static int Leggi(wt_modbus_TCPIP mb)
+        {
+            string msg = "";
+            Assert.True(mb.SynchReadingJob(ref msg), msg);
+            VariableValue val = new VariableValue();
+            Assert.True(mb.GetVar(new VariableInfo { UnitID = 1, VariableID = "V1" }, ref val, ref msg), msg);
+            return (int)val.IVal;
+        }
+
         [Fact]
-        public void TcpSynchReadStoresRegistersAndDecodesVariable()
+        public void TcpSynchReadStoresRegistersAndDecodesVariableAndWritesIt()
         {
             ModbusUnit mu = Unit(3);
             wt_modbus_TCPIP mb = Connect(mu);
             string msg = "";
             try
             {
-                Assert.True(mb.SynchReadingJob(ref msg), msg);
-                VariableValue val = new VariableValue();
-                Assert.True(mb.GetVar(new VariableInfo { UnitID = 1, VariableID = "V1" }, ref val, ref msg), msg);
-                Assert.InRange((int)val.IVal, 100, 900);
+                Assert.InRange(Leggi(mb), 100, 900);
                 Assert.NotEqual(ModbusUnit.UNITState.nolink, mu.State);
+                // A write by function 16 (multiple registers) is confirmed by the reply's quantity.
+                mu.Vars[0].WritingCmd = 16;
+                Assert.True(mb.SetVars(new List<VariableValue> { new VariableValue { UnitID = 1, VariableID = "V1", TipoDati_Applicazione = Application_Type.ap_int, IVal = 950 } }, ref msg), msg);
+                Assert.Equal(950, Leggi(mb));
             }
             finally
             {

@@ -615,13 +615,14 @@ namespace wtProtocols
                                     //Scrittura registri
                                     ushort iStartingRegister = (response.Data.UserData as wtMBLibrary.Protocols.Modbus.ModbusCommand).Offset;
                                     // Single-register and coil writes count as one register. For
-                                    // FuncWriteMultipleRegisters the count comes from the next
-                                    // reply byte halved. A pending operation is removed only when
+                                    // FuncWriteMultipleRegisters the count is the reply's quantity,
+                                    // after its start address. A pending operation is removed only when
                                     // unit, function, start register and this count all match.
                                     short iNrWords = 1;
                                     if (FunctionCode == wtMBLibrary.Protocols.Modbus.ModbusCommand.FuncWriteMultipleRegisters)
                                     {
-                                        iNrWords = (short)(response.Data.IncomingData.ReadByte() / 2);
+                                        response.Data.IncomingData.ReadUInt16BE();
+                                        iNrWords = (short)response.Data.IncomingData.ReadUInt16BE();
                                     }
                                     // Removing the last pending local write releases SetVars,
                                     // which then finds its list empty and reports success.
