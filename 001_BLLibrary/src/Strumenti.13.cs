@@ -1307,7 +1307,6 @@ namespace BLLibrary
                 catch (System.Threading.ThreadInterruptedException)
                 {
                     //Scende per fine attività
-                    System.Threading.Thread.ResetAbort();
                     _bErrTimeout = true;
                     _attesaRisposta.Set();
                 }
