@@ -87,24 +87,32 @@ namespace AlnoTia.Tests
             Assert.True(s.CaricaNodo(false));
             Assert.Equal(new ArrayList { "MBT-2 line 1 - 1 di 1" }, caricati);
 
-            // The instrument sits on the node's Modbus TCP endpoint; its two registers (same GRPBY) are one read job.
+            // The instrument sits on the node's Modbus TCP endpoint; its three registers (same GRPBY: measures and set point) are one read job.
             object nodo = typeof(Strumenti).GetField("_infoNodo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s);
             object porta = Assert.Single((ArrayList)nodo.GetType().GetField("Porte").GetValue(nodo));
             Assert.Equal("TCP1", porta.GetType().GetField("sNome").GetValue(porta));
             wt_modbus_TCPIP tcp = (wt_modbus_TCPIP)porta.GetType().GetField("porta_modbustcpip").GetValue(porta);
             ModBusOperation op = Assert.Single(tcp.GetUnit(1).ReadingJobs);
             Assert.Equal(10, op.RegistroPartenza);
-            Assert.Equal(2, op.NrRegistri);
+            Assert.Equal(3, op.NrRegistri);
 
             Assert.False(new Strumenti(new DBConnection(Standins.SqlConn), Guid.NewGuid()).CaricaNodo(false));
         }
 
         [Fact]
-        public void MonitoraggioSavesReadingsRaisesAlarmAndStops()
+        public void MonitoraggioSavesReadingsRaisesAlarmStartsAPlannedCycleAndStops()
         {
             // Short cycles, and a limit every reading of the stand-in (100..900) exceeds.
             Esegui("UPDATE NODI SET T_EV_VELOCI = 1, T_RINFRESCO = 1 WHERE IDNODO = @ID", Nodo);
             Esegui("UPDATE DISPOSITIVI_CORRENTI_DETTAGLIO SET VAL_MAX = 50, VALORE = NULL, STATO = '10' WHERE ID = @ID", DettaglioT1);
+            // A cycle of the instrument planned a minute ago, whose phase 1 sets SP1 (register 12) to 950.
+            Guid ciclo = Guid.NewGuid(), fase = Guid.NewGuid(), strumento = new Guid("a1a1a1a1-0000-4000-8000-000000000601");
+            PanelsEditTests.Sql("INSERT INTO CICLI (IDCICLO, IDMODULO, NOME, INUSO) VALUES (@C, @M, 'SP1', 'S')", "@C", ciclo, "@M", new Guid("a1a1a1a1-0000-4000-8000-0000000000b1"));
+            PanelsEditTests.Sql("INSERT INTO CICLI_FASI (IDFASE, IDCICLO, FASE, DURATA) VALUES (@F, @C, 1, 60)", "@F", fase, "@C", ciclo);
+            PanelsEditTests.Sql("INSERT INTO CICLI_FASI_DETTAGLIO (IDDETT, IDFASE, IDVAR, VALORE) VALUES (@D, @F, @V, 950)", "@D", Guid.NewGuid(), "@F", fase, "@V", new Guid("a1a1a1a1-0000-4000-8000-0000000000d4"));
+            PanelsEditTests.Sql("INSERT INTO DISPOSITIVI_CORRENTI_CICLIPIANIFICATI (IDDISPOSITIVO, IDCICLO, AVVIATO, DATAPIANIFICAZIONE, FASE, DURATA, RESIDUO, CICLICO) VALUES (@D, @C, 'N', @I, 0, 60, 60, 'N')",
+                "@D", strumento, "@C", ciclo, "@I", DateTime.Now.AddMinutes(-1));
+            wt_modbus_TCPIP registro12 = wtProtocolsTests.Connect(wtProtocolsTests.Unit(12));
             try
             {
                 Strumenti s = new Strumenti(new DBConnection(Standins.SqlConn), Nodo);
@@ -128,11 +136,25 @@ namespace AlnoTia.Tests
                 Assert.Equal("22", Esegui("SELECT STATO FROM DISPOSITIVI_CORRENTI_DETTAGLIO WHERE ID = @ID", DettaglioT1, true));
                 Assert.InRange(Convert.ToDouble(Esegui("SELECT VALORE FROM DISPOSITIVI_CORRENTI_DETTAGLIO WHERE ID = @ID", DettaglioT1, true)), 100, 900);
 
+                // The cycle thread starts phase 1, writing SP1 to the instrument.
+                fine = DateTime.Now.AddSeconds(20);
+                while (wtProtocolsTests.Leggi(registro12) != 950 && DateTime.Now < fine)
+                    Thread.Sleep(500);
+                Assert.Equal(950, wtProtocolsTests.Leggi(registro12));
+                Assert.Equal(1, Convert.ToInt32(Esegui("SELECT FASE FROM DISPOSITIVI_CORRENTI_CICLIPIANIFICATI WHERE IDDISPOSITIVO = @ID", strumento, true)));
+
                 Assert.Equal(0, s.Monitoraggio(false));
                 Assert.True(chiuso.WaitOne(20000), "monitoring did not stop");
             }
             finally
             {
+                string msg = "";
+                registro12.StartHandlingJob(false, false, ref msg);
+                registro12.Disconnect(ref msg);
+                Esegui("DELETE FROM DISPOSITIVI_CORRENTI_CICLIPIANIFICATI WHERE IDDISPOSITIVO = @ID", strumento);
+                Esegui("DELETE FROM CICLI_FASI_DETTAGLIO WHERE IDFASE = @ID", fase);
+                Esegui("DELETE FROM CICLI_FASI WHERE IDFASE = @ID", fase);
+                Esegui("DELETE FROM CICLI WHERE IDCICLO = @ID", ciclo);
                 Esegui("UPDATE NODI SET T_EV_VELOCI = 20, T_RINFRESCO = 10 WHERE IDNODO = @ID", Nodo);
                 Esegui("UPDATE DISPOSITIVI_CORRENTI_DETTAGLIO SET VAL_MAX = 700 WHERE ID = @ID", DettaglioT1);
             }
