@@ -51,7 +51,6 @@ namespace AlnoTia.Tests
         {
             // 001's engine monitors the seeded node, as the node's own station does after the key check.
             Sql("UPDATE NODI SET T_EV_VELOCI = 1, T_RINFRESCO = 1 WHERE IDNODO = @P0", "@P0", Nodo);
-            Sql("UPDATE DISPOSITIVI_CORRENTI SET HACCP_CONSENTITO = 'S', HACCP_ABILITATO = 'S' WHERE IDDISPOSITIVO = @P0", "@P0", SeedInstrument);
             Strumenti s = new Strumenti(new DBConnection(Standins.SqlConn), Nodo);
             s.OnShowMessageEvent += (m, b) => { };
             s.OnShowStateEvent += (m, b) => { };
@@ -125,7 +124,6 @@ namespace AlnoTia.Tests
                 s.Monitoraggio(false);
                 Environment.CurrentDirectory = bin;
                 Sql("UPDATE NODI SET T_EV_VELOCI = 20, T_RINFRESCO = 10 WHERE IDNODO = @P0", "@P0", Nodo);
-                Sql("UPDATE DISPOSITIVI_CORRENTI SET HACCP_CONSENTITO = 'N', HACCP_ABILITATO = 'N' WHERE IDDISPOSITIVO = @P0", "@P0", SeedInstrument);
             }
             Assert.NotNull(lettura);
             Assert.NotNull(pannello);

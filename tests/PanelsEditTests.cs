@@ -249,16 +249,16 @@ namespace AlnoTia.Tests
         [Fact]
         public void SdCardInstrumentImportGroupListsTheInstrumentsDataloggerFile()
         {
-            Guid modulo = (Guid)Sql("SELECT IDMODULO FROM DISPOSITIVI_CORRENTI WHERE IDDISPOSITIVO = @ID", "@ID", SeedInstrument);
+            // The seed's SD-card datalogger model, whose files end in P2E.
+            Guid modulo = new Guid("56f6e3e9-9b9d-42a4-a451-fd06429f0227");
             string carta = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
             DataRow config = MDIMainForm._configurazione.TNET_Config.Rows[0];
             object percorso = config["SDCard_PathDefault"];
             try
             {
                 // The card: a file of the instrument (serial 12345, number 007) and one of another.
-                File.WriteAllBytes(Path.Combine(carta, "12345007.q7z"), new byte[600]);
-                File.WriteAllBytes(Path.Combine(carta, "54321001.q7z"), new byte[600]);
-                Sql("INSERT INTO SDCARD_EXT (IDMODULO, ESTENSIONE) VALUES (@M, 'q7z')", "@M", modulo);
+                File.WriteAllBytes(Path.Combine(carta, "12345007.P2E"), new byte[600]);
+                File.WriteAllBytes(Path.Combine(carta, "54321001.P2E"), new byte[600]);
                 config["SDCard_PathDefault"] = carta;
 
                 using (var f = new Form())
@@ -279,14 +279,13 @@ namespace AlnoTia.Tests
                     Assert.Empty(messaggi);
                     var elenco = (DataSet)Campo<Infragistics.Win.UltraWinGrid.UltraGrid>(p, "grdFiles").DataSource;
                     DataRow file = elenco.Tables[0].Rows.Cast<DataRow>().Single();
-                    Assert.Equal("12345007.q7z", file["FILENAME"]);
+                    Assert.Equal("12345007.P2E", file["FILENAME"]);
                     Assert.Equal(7, file["PROG"]);
                 }
             }
             finally
             {
                 config["SDCard_PathDefault"] = percorso;
-                Sql("DELETE FROM SDCARD_EXT WHERE ESTENSIONE = 'q7z'");
                 Directory.Delete(carta, true);
             }
         }
