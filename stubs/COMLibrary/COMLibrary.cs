@@ -119,7 +119,8 @@ namespace COMLibrary
 
         /// <summary>
         /// Writes the frame and returns; in the background collects lenRisposta bytes of reply and
-        /// raises OnReadBufferByte with them, or OnErrorTimeOut when timeoutMs passes first.
+        /// raises OnReadBufferByte with them, or OnErrorTimeOut when timeoutMs passes first; nothing
+        /// once the port is closed.
         /// </summary>
         public void SendBuffer(byte[] msg, int lenRisposta, int timeoutMs)
         {
@@ -143,8 +144,12 @@ namespace COMLibrary
                 }
                 catch (Exception e)
                 {
-                    OnShowMessage?.Invoke(e.Message);
+                    if (sp.IsOpen)
+                        OnShowMessage?.Invoke(e.Message);
                 }
+                // A port closed meanwhile raises nothing more: its reading ends with it.
+                if (!sp.IsOpen)
+                    return;
                 if (rx.Count >= lenRisposta)
                     OnReadBufferByte?.Invoke(rx);
                 else
