@@ -517,7 +517,10 @@ namespace AlnoTia.pnl
 			wt_ElencoPorte.UpdateData();
 			EliminaRigaVuota();
 			if (!VerificaCompilazione())
+			{
+				AggiungiRigaVuota();
 				return;
+			}
 
 			// Nodes with HACCP modules may save at most every 60 minutes. With wt_Salva = 61 the
 			// save is refused; 60 is accepted.
