@@ -649,6 +649,15 @@ namespace Infragistics.Win.UltraWinGrid
         {
             // a DataSet without a member shows its first table
             if (dataSource is DataSet set && string.IsNullOrEmpty(dataMember) && set.Tables.Count > 0) dataMember = set.Tables[0].TableName;
+            // a list of plain values (numbers, texts) shows as one column, Value
+            Type plain = (dataSource as Array)?.GetType().GetElementType();
+            if (plain != null && (plain.IsPrimitive || plain == typeof(string)))
+            {
+                var t = new DataTable();
+                t.Columns.Add("Value", plain);
+                foreach (object o in (Array)dataSource) t.Rows.Add(o);
+                dataSource = t;
+            }
             _source = dataSource; _member = dataMember;
             _rows.Clear(); _inited.Clear(); _active = null;
             _binding = true;
@@ -994,7 +1003,7 @@ namespace Infragistics.Win.UltraWinGrid
             DefaultableBoolean del = bo.AllowDelete != DefaultableBoolean.Default ? bo.AllowDelete : o.AllowDelete;
             AllowUserToDeleteRows = del != DefaultableBoolean.False;
             AllowAddNew add = bo.AllowAddNew != AllowAddNew.Default ? bo.AllowAddNew : o.AllowAddNew;
-            AllowUserToAddRows = add == AllowAddNew.Yes || add == AllowAddNew.TemplateOnBottom || add == AllowAddNew.TemplateOnTop;
+            AllowUserToAddRows = add == AllowAddNew.TemplateOnBottom || add == AllowAddNew.TemplateOnTop;
             DefaultableBoolean sel = bo.RowSelectors != DefaultableBoolean.Default ? bo.RowSelectors : o.RowSelectors;
             RowHeadersVisible = sel != DefaultableBoolean.False;
             SelectType st = bo.SelectTypeRow != SelectType.Default ? bo.SelectTypeRow : o.SelectTypeRow;
@@ -1013,7 +1022,7 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 var cb = new DataGridViewComboBoxColumn
                 {
-                    Name = vc.Name, DataPropertyName = vc.DataPropertyName, DisplayMember = "DisplayText", ValueMember = "DataValue",
+                    CellTemplate = new ListCell(), Name = vc.Name, DataPropertyName = vc.DataPropertyName, DisplayMember = "DisplayText", ValueMember = "DataValue",
                     DataSource = vl.ValueListItems.Cast<ValueListItem>().ToList(), DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing,
                 };
                 int at = vc.Index;
@@ -1022,9 +1031,11 @@ namespace Infragistics.Win.UltraWinGrid
             }
             else if (c.ValueList is UltraDropDown dd && !(vc is DataGridViewComboBoxColumn) && dd.DataSource != null)
             {
+                // without a ValueMember the list's first column is the value; without a DisplayMember the value is shown
+                string value = dd.ValueMember ?? (dd.DisplayLayout.Bands.Count > 0 && dd.DisplayLayout.Bands[0].Columns.Count > 0 ? dd.DisplayLayout.Bands[0].Columns[0].Key : null);
                 var cb = new DataGridViewComboBoxColumn
                 {
-                    Name = vc.Name, DataPropertyName = vc.DataPropertyName, DisplayMember = dd.DisplayMember, ValueMember = dd.ValueMember,
+                    CellTemplate = new ListCell(), Name = vc.Name, DataPropertyName = vc.DataPropertyName, DisplayMember = dd.DisplayMember ?? value, ValueMember = value,
                     DataSource = dd.DataSource, DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing,
                 };
                 int at = vc.Index;
@@ -1168,6 +1179,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
         {
+            _editing = null;
             base.OnCellBeginEdit(e);
             if (e.Cancel) return;
             var c = new CancelEventArgs();
@@ -1212,10 +1224,22 @@ namespace Infragistics.Win.UltraWinGrid
             RaiseInitializeRow(cell.Row, true);
         }
 
-        protected override void OnCurrentCellDirtyStateChanged(EventArgs e)
+        // Mono never reports an edit in progress (no CurrentCellDirtyStateChanged): the editing control's
+        // own changes, typed text or a choice from the list, raise the grid's cell change events
+        Control _editing;
+
+        protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
         {
-            base.OnCurrentCellDirtyStateChanged(e);
-            if (_binding || CurrentCell == null || !IsCurrentCellDirty) return;
+            base.OnEditingControlShowing(e);
+            e.Control.TextChanged -= CellEdited;
+            if (e.Control is ComboBox box) { box.SelectedIndexChanged -= CellEdited; box.SelectedIndexChanged += CellEdited; }
+            else e.Control.TextChanged += CellEdited;
+            _editing = e.Control;
+        }
+
+        void CellEdited(object sender, EventArgs e)
+        {
+            if (_binding || CurrentCell == null || sender != _editing) return;
             UltraGridCell cell = CellOfView(CurrentCell.RowIndex, CurrentCell.ColumnIndex);
             if (cell == null) return;
             CellChange?.Invoke(this, new CellEventArgs(cell));
@@ -1376,6 +1400,32 @@ namespace Infragistics.Win.UltraWinGrid
     }
 
     public class UltraGrid : UltraGridBase { }
+
+    // a list column's cell: Mono's combo cell shows a value as it is and takes the chosen text as the value;
+    // this one goes through the list's display and value members both ways
+    class ListCell : DataGridViewComboBoxCell
+    {
+        object Map(object v, string from, string to)
+        {
+            if (v == null || string.IsNullOrEmpty(from) || string.IsNullOrEmpty(to) || from == to) return null;
+            foreach (object it in (IList)ListBindingHelper.GetList(DataSource))
+            {
+                PropertyDescriptorCollection p = TypeDescriptor.GetProperties(it);
+                if (Convert.ToString(p[from]?.GetValue(it)) == Convert.ToString(v)) return p[to]?.GetValue(it);
+            }
+            return null;
+        }
+        // Mono's editing combo starts on the item chosen last, whatever the cell holds: this one starts on the cell's
+        public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
+        {
+            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            if (DataGridView.EditingControl is ComboBox box) box.SelectedIndex = box.FindStringExact(Convert.ToString(initialFormattedValue));
+        }
+        protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
+            => Map(value, ValueMember, DisplayMember) ?? base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
+        public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+            => Map(formattedValue, DisplayMember, ValueMember) ?? base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+    }
 
     // a drop-down list of rows that grid columns take as their value list
     public class UltraDropDown : UltraGridBase, IValueList
