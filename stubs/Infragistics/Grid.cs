@@ -642,13 +642,16 @@ namespace Infragistics.Win.UltraWinGrid
         public ColScrollRegion ActiveColScrollRegion { get; } = new ColScrollRegion();
         public Selected Selected => new Selected(this);
 
-        public new object DataSource { get => _source; set => SetDataBinding(value, _member); }
+        // a member the grid picked itself (a DataSet's first table) is no member for the next source
+        bool _picked;
+        public new object DataSource { get => _source; set => SetDataBinding(value, _picked ? null : _member); }
         public new string DataMember { get => _member; set => SetDataBinding(_source, value); }
 
         public void SetDataBinding(object dataSource, string dataMember)
         {
             // a DataSet without a member shows its first table
-            if (dataSource is DataSet set && string.IsNullOrEmpty(dataMember) && set.Tables.Count > 0) dataMember = set.Tables[0].TableName;
+            _picked = dataSource is DataSet set && string.IsNullOrEmpty(dataMember) && set.Tables.Count > 0;
+            if (_picked) dataMember = ((DataSet)dataSource).Tables[0].TableName;
             // a list of plain values (numbers, texts) shows as one column, Value
             Type plain = (dataSource as Array)?.GetType().GetElementType();
             if (plain != null && (plain.IsPrimitive || plain == typeof(string)))
@@ -664,6 +667,8 @@ namespace Infragistics.Win.UltraWinGrid
             try
             {
                 base.DataSource = null;
+                // the list columns put in place of the bound ones are not the view's own: they go with the old source
+                Columns.Clear();
                 base.DataSource = dataSource;
                 base.DataMember = dataMember ?? "";
             }
@@ -689,7 +694,8 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 var (t, parent, rel) = queue[q];
                 int idx = DisplayLayout.Bands.Count;
-                UltraGridBand band = idx < old.Count ? old[idx] : new UltraGridBand(rel?.RelationName ?? t.TableName, parent);
+                // a band laid out for another table is no band of this one
+                UltraGridBand band = idx < old.Count && (old[idx].Table == null || old[idx].Key == (rel?.RelationName ?? t.TableName)) ? old[idx] : new UltraGridBand(rel?.RelationName ?? t.TableName, parent);
                 if (band.ParentIndex != parent) { var nb = new UltraGridBand(band.Key, parent); foreach (UltraGridColumn c in band.Columns) nb.Columns.Add(c); band = nb; }
                 band.Key = rel?.RelationName ?? t.TableName;
                 band.Table = t; band.Relation = rel;
