@@ -947,7 +947,8 @@ namespace Infragistics.Win.UltraWinGrid
             _childParent = parent;
             _children.DataSource = b?.Relation != null && parent?.ListObject is DataRowView v ? v.CreateChildView(b.Relation) : null;
             _children.Visible = _children.DataSource != null;
-            if (!_children.Visible) return;
+            // (Visible reads false too while the grid itself is out of sight)
+            if (_children.DataSource == null) return;
             foreach (UltraGridColumn c in b.Columns)
             {
                 if (!_children.Columns.Contains(c.Key)) continue;
