@@ -678,7 +678,8 @@ namespace Infragistics.Win.UltraWinGrid
             InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(DisplayLayout));
             ShowLayout();
             foreach (UltraGridRow r in Rows) { RaiseInitializeRow(r, false); foreach (UltraGridChildBand cb in r.ChildBands) foreach (UltraGridRow c in cb.Rows) RaiseInitializeRow(c, false); }
-            ShowChildRows(ActiveRow);
+            // the second band's view makes its first row current, and so the active row, as it is filled
+            ShowChildRows(ActiveRow?.ParentRow ?? ActiveRow);
         }
 
         // bands from the bound table and the DataSet relations below it
