@@ -67,7 +67,7 @@ namespace AlnoTia.Tests
             var porte = new dtPorteSeriali();
             var nodo = new dtNodo(new DBConnection(Standins.SqlConn));
             nodo.CaricaNodo(SeedNode);
-            porte.SettaPorte(new System.Collections.ArrayList(), nodo.Nodo_Porte, nodo.Nodo_IndirizziIP);
+            porte.SettaPorte(new System.Collections.ArrayList { "COM7" }, nodo.Nodo_Porte, nodo.Nodo_IndirizziIP);
             Statico("_porte", porte);
             var indirizzi = new dtIndirizzo();
             indirizzi.SettaIndirizziAllarme(new System.Collections.ArrayList());
@@ -88,16 +88,27 @@ namespace AlnoTia.Tests
                         p.Connessione = new DBConnection(Standins.SqlConn);
                         p.Nuovo(id);
                         Application.DoEvents();
-                        Campo<ctrl.wt_SimpleAttribute>(p, "wt_Nome").Value = nome;
                         Campo<ctrl.wt_SimpleAttribute>(p, "wt_Descri").Value = "nodo di prova";
+                        // Saved without a name: refused.
+                        Clic(Campo<Control>(p, "lblSave"));
+                        // In the port list the user picks COM7 for the blank row.
+                        Campo<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(p, "wt_NodoExplorer").Groups["Porte"].Selected = true;
+                        var griglia = Campo<DataGridView>(p, "wt_ElencoPorte");
+                        griglia.CurrentCell = griglia.Rows[0].Cells["PORTA"];
+                        griglia.BeginEdit(false);
+                        var lista = (ComboBox)griglia.EditingControl;
+                        lista.SelectedIndex = lista.FindStringExact("COM7");
+                        griglia.EndEdit();
+                        Campo<ctrl.wt_SimpleAttribute>(p, "wt_Nome").Value = nome;
                         tempo.Start();
                         Clic(Campo<Control>(p, "lblSave"));
                         tempo.Stop();
                     });
-                    Assert.Equal("Saved.", messaggi.First());
+                    Assert.Equal(new[] { "Warning: the node name is required!", "Saved." }, messaggi.Take(2));
                     Assert.True(tempo.Elapsed < TimeSpan.FromSeconds(15), tempo.Elapsed.ToString());
                 }
                 Assert.Equal(nome, Sql("SELECT NOME FROM NODI WHERE IDNODO = @ID", "@ID", id));
+                Assert.Equal("COM7", Sql("SELECT PORTA FROM NODI_PORTE WHERE IDNODO = @ID", "@ID", id));
             }
             finally
             {
