@@ -23,6 +23,7 @@ namespace AlnoTia.Tests
     {
         static readonly Guid SeedInstrument = new Guid("a1a1a1a1-0000-4000-8000-000000000601");
         static readonly Guid SeedNode = new Guid(Standins.SeedNodeId);
+        const string SeedTcpPort = "a1a1a1a1-0000-4000-8000-0000000000e1";
         static readonly Guid DescriT1 = new Guid("a1a1a1a1-0000-4000-8000-0000000000f1");
 
         /// <summary>Runs parameterised SQL (pairs of name and value) on the SQL Server stand-in.</summary>
@@ -91,13 +92,13 @@ namespace AlnoTia.Tests
                         Campo<ctrl.wt_SimpleAttribute>(p, "wt_Descri").Value = "nodo di prova";
                         // Saved without a name: refused.
                         Clic(Campo<Control>(p, "lblSave"));
-                        // In the port list the user picks COM7 for the blank row.
+                        // In the port list the user picks the seeded node's Modbus TCP/IP port (stored by its 36-character ID) for the blank row.
                         Campo<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(p, "wt_NodoExplorer").Groups["Porte"].Selected = true;
                         var griglia = Campo<DataGridView>(p, "wt_ElencoPorte");
                         griglia.CurrentCell = griglia.Rows[0].Cells["PORTA"];
                         griglia.BeginEdit(false);
                         var lista = (ComboBox)griglia.EditingControl;
-                        lista.SelectedIndex = lista.FindStringExact("COM7");
+                        lista.SelectedIndex = lista.FindStringExact(SeedTcpPort);
                         griglia.EndEdit();
                         Campo<ctrl.wt_SimpleAttribute>(p, "wt_Nome").Value = nome;
                         tempo.Start();
@@ -108,7 +109,7 @@ namespace AlnoTia.Tests
                     Assert.True(tempo.Elapsed < TimeSpan.FromSeconds(15), tempo.Elapsed.ToString());
                 }
                 Assert.Equal(nome, Sql("SELECT NOME FROM NODI WHERE IDNODO = @ID", "@ID", id));
-                Assert.Equal("COM7", Sql("SELECT PORTA FROM NODI_PORTE WHERE IDNODO = @ID", "@ID", id));
+                Assert.Equal(SeedTcpPort, Sql("SELECT PORTA FROM NODI_PORTE WHERE IDNODO = @ID", "@ID", id));
             }
             finally
             {

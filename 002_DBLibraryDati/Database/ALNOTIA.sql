@@ -106,11 +106,11 @@ CREATE TABLE NODI (
     CONSTRAINT PK_NODI PRIMARY KEY (IDNODO)
 );
 
--- Serial port setup per node (dtNodo.Nodo_Porte). [used: 002: dtDispositivo.2, dtDispositivo_ (LEFT JOIN)]
+-- Port setup per node (dtNodo.Nodo_Porte). [used: 002: dtDispositivo.2, dtDispositivo_ (LEFT JOIN)]
 CREATE TABLE NODI_PORTE (
     ID                  uniqueidentifier NOT NULL,     -- pnlNodo.3 sets Guid.NewGuid()
     IDNODO              uniqueidentifier NOT NULL,
-    PORTA               varchar(10)      NOT NULL,     -- 'COM1'
+    PORTA               varchar(36)      NOT NULL,     -- 'COM1', or the NODI_INDIRIZZIIP.ID of a Modbus TCP/IP port
     BAUDRATE            int              NULL,         -- (C) Convert.ToInt32
     DATABIT             int              NULL,
     PATITY              int              NULL,         -- sic

@@ -161,7 +161,7 @@ namespace DBLibrary.Dati
 
         private void ParametriPorta(WTCommand cmd)
         {
-            cmd.AddParameter("@PORTA", SqlDbType.VarChar, 10, "PORTA");
+            cmd.AddParameter("@PORTA", SqlDbType.VarChar, 36, "PORTA");
             cmd.AddParameter("@BAUDRATE", SqlDbType.Int, 4, "BAUDRATE");
             cmd.AddParameter("@DATABIT", SqlDbType.Int, 4, "DATABIT");
             cmd.AddParameter("@PATITY", SqlDbType.Int, 4, "PATITY");
