@@ -45,10 +45,12 @@ namespace wtProtocols.Utilities
                         cts.cTokenSource.Cancel();
                     }
 
-                    if (cts.AutoResEvent != null)
+                    // The thread may dispose and null its event as soon as it sees the cancel.
+                    AutoResetEvent ev = cts.AutoResEvent;
+                    if (ev != null)
                     {
-                        cts.AutoResEvent.Set();
-                    }                      
+                        try { ev.Set(); } catch (ObjectDisposedException) { }
+                    }
                 }
                 else
                 {
