@@ -1856,6 +1856,8 @@ namespace wtProtocols
 
                 string sstate = string.Empty;
                 AutoResetEvent resEvent = new AutoResetEvent(false);
+                // A connect still pending when the thread starts reports its outcome first.
+                try { _connectionEvent?.WaitOne(WaitingReadingTime, true); } catch (ThreadInterruptedException) { }
                 while (!sinctherad.cTokenSource.IsCancellationRequested)
                 {
                     try
