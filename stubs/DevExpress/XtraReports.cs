@@ -122,12 +122,28 @@ namespace DevExpress.XtraReports.UI
                 double width = 0;
                 var cols = new List<DataColumn>();
                 if (t != null) foreach (DataColumn c in t.Columns) cols.Add(c);
+                // each column as wide as its widest value, the spare width shared out; a landscape page, then a
+                // smaller font, when they don't fit the portrait width, so that no value is cut
+                var wide = new string[cols.Count];
+                var cw = new double[cols.Count];
+                bool landscape;
+                using (XGraphics m = XGraphics.CreateMeasureContext(new XSize(842, 842), XGraphicsUnit.Point, XPageDirection.Downwards))
+                {
+                    double W(string s) => m.MeasureString(s ?? "", font).Width;
+                    if (t != null) foreach (DataRow r in t.Rows) for (int i = 0; r.RowState != DataRowState.Deleted && i < cols.Count; i++) if (W(Text(r[cols[i]])) > W(wide[i])) wide[i] = Text(r[cols[i]]);
+                    double need = 0, room = 595 - 2 * left;
+                    foreach (string s in wide) need += W(s) + 4;
+                    if (landscape = need > room) room = 842 - 2 * left;
+                    if (need > room) { font = new XFont(PdfFonts.Family, 8 * (room - 4 * cols.Count) / (need - 4 * cols.Count)); bold = new XFont(PdfFonts.Family, font.Size, XFontStyleEx.Bold); }
+                    for (int i = 0; i < cols.Count; i++) cw[i] = W(wide[i]) + 4 + Math.Max(0, room - need) / cols.Count;
+                }
 
                 void NewPage()
                 {
                     g?.Dispose();
                     page = doc.AddPage();
                     page.Size = PdfSharp.PageSize.A4;
+                    if (landscape) page.Orientation = PdfSharp.PageOrientation.Landscape;
                     g = XGraphics.FromPdfPage(page);
                     width = page.Width.Point - 2 * left;
                     y = 36;
@@ -136,8 +152,8 @@ namespace DevExpress.XtraReports.UI
                 }
                 void Header()
                 {
-                    double cw = cols.Count == 0 ? width : width / cols.Count;
-                    for (int i = 0; i < cols.Count; i++) g.DrawString(Clip(g, cols[i].Caption, bold, cw), bold, XBrushes.Black, left + i * cw, y);
+                    double x = left;
+                    for (int i = 0; i < cols.Count; x += cw[i++]) g.DrawString(Clip(g, cols[i].Caption, bold, cw[i]), bold, XBrushes.Black, x, y);
                     y += lh;
                     g.DrawLine(XPens.Black, left, y - 9, left + width, y - 9);
                 }
@@ -155,8 +171,8 @@ namespace DevExpress.XtraReports.UI
                     {
                         if (r.RowState == DataRowState.Deleted) continue;
                         if (y > page.Height.Point - 48) { NewPage(); Header(); }
-                        double cw = cols.Count == 0 ? width : width / cols.Count;
-                        for (int i = 0; i < cols.Count; i++) g.DrawString(Clip(g, Text(r[cols[i]]), font, cw), font, XBrushes.Black, left + i * cw, y);
+                        double x = left;
+                        for (int i = 0; i < cols.Count; x += cw[i++]) g.DrawString(Clip(g, Text(r[cols[i]]), font, cw[i]), font, XBrushes.Black, x, y);
                         y += lh;
                     }
                 g.Dispose();
