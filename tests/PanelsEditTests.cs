@@ -104,8 +104,18 @@ namespace AlnoTia.Tests
                         tempo.Start();
                         Clic(Campo<Control>(p, "lblSave"));
                         tempo.Stop();
+                        // The seeded node (its instrument has HACCP on, it has no port rows): saving every 61 minutes is refused, every 60 is saved.
+                        p.IDNodo = SeedNode;
+                        p.Accedi();
+                        Clic(Campo<Control>(p, "lblModify"));
+                        Campo<ctrl.wt_SimpleAttribute>(p, "wt_Descri").Value = "nodo";
+                        Campo<ctrl.wt_SimpleAttribute>(p, "wt_Salva").Value = "61";
+                        Clic(Campo<Control>(p, "lblSave"));
+                        Campo<ctrl.wt_SimpleAttribute>(p, "wt_Salva").Value = "60";
+                        Clic(Campo<Control>(p, "lblSave"));
                     });
                     Assert.Equal(new[] { "Warning: the node name is required!", "Saved." }, messaggi.Take(2));
+                    Assert.Equal(new[] { "WARNING: to handle HACCP correctly, the node saving time must be 60 minutes or less.", "Saved." }, messaggi.Skip(3).Take(2));
                     Assert.True(tempo.Elapsed < TimeSpan.FromSeconds(15), tempo.Elapsed.ToString());
                 }
                 Assert.Equal(nome, Sql("SELECT NOME FROM NODI WHERE IDNODO = @ID", "@ID", id));
@@ -115,6 +125,7 @@ namespace AlnoTia.Tests
             {
                 Sql("DELETE FROM NODI_PORTE WHERE IDNODO = @ID", "@ID", id);
                 Sql("DELETE FROM NODI WHERE IDNODO = @ID", "@ID", id);
+                Sql("UPDATE NODI SET DESCRI = '', T_SALVATAGGIO = 15 WHERE IDNODO = @ID", "@ID", SeedNode);
             }
         }
 

@@ -529,6 +529,7 @@ namespace AlnoTia.pnl
 				if ( Convert.ToInt32(wt_Salva.Value) > 60)
 				{
 					MessageBox.Show(MDIMainForm.resourceMan.getString("pnlNodo_TimeForHACCP","ATTENZIONE: per gestire correttamente l'HACCP il tempo di salvataggio del nodo deve essere inferiore o uguale a 60 minuti."), "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					AggiungiRigaVuota();
 					return;
 				}
 			}
