@@ -89,6 +89,7 @@ namespace AlnoTia
                     // The scan stops at the first matching instance because the loop condition
                     // checks !bAssocLog.
                     for (int x = 0; (!bAssocLog && x < pArray.Length); x++)
+                        try {
                         if (pArray[x].ProcessName.Contains("AlnoTia"))
                         {
                             // The Contains test is only a prefilter; a real match needs the exact
@@ -113,6 +114,10 @@ namespace AlnoTia
                                     catch (Exception) { /* fallito killata - attendi e riprova */ break;}
                             }
                         }
+                        }
+                        // A process that ended since GetProcesses has no name to read (under Mono it is
+                        // read when asked, and throws): it is passed over.
+                        catch (InvalidOperationException) { }
                     // Retries are capped by count: count runs from 0 to 100 with a 5 second wait
                     // each time, so 101 waits (about 505 seconds). On the next pass count is 101,
                     // bWAIT goes false and the loop exits with the instance still found.
