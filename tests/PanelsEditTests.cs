@@ -319,5 +319,53 @@ namespace AlnoTia.Tests
                 Directory.Delete(carta, true);
             }
         }
+
+        [Fact]
+        public void SdCardAutomaticImportWarnsOfABadFirstFileAndImportsTheNext()
+        {
+            pnlLogin l = Accedi("admin", "", out bool ok, out List<string> messaggi);
+            MDIMainForm._user = new Utilities.clsActualUser(l.userId.ToString(), l.userName, l.Autorizzazioni);
+            string carta = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                // Two instruments of the seed's SD-card model; the file the scan reads first holds a bad record
+                // (day 0), the other two readings of 15 June 2024 (25.3 and 26.0).
+                File.WriteAllBytes(Path.Combine(carta, "97531001.P2E"), new byte[0]);
+                File.WriteAllBytes(Path.Combine(carta, "97532001.P2E"), new byte[0]);
+                string[] file = Directory.GetFiles(carta);
+                File.WriteAllBytes(file[0], new byte[512 + 7]);
+                File.WriteAllBytes(file[1], new byte[512].Concat(new byte[] { 0x15, 0x06, 0x24, 0x10, 0x30, 70, 3, 0x15, 0x06, 0x24, 0x10, 0x45, 71, 0 }).ToArray());
+                using (var f = new Form())
+                {
+                    messaggi = RispondiMessaggi(() =>
+                    {
+                        // As MDIMainForm's SDCard_Import(true) opens it for SD Card -> Automatico.
+                        var p = new pnlSDCard_Import { Dock = DockStyle.Fill };
+                        f.Controls.Add(p);
+                        f.Show();
+                        p.OnlyDatalogger = false;
+                        p.Auto = true;
+                        p.Connessione = new DBConnection(Standins.SqlConn);
+                        p.SettaPanel(true, new DBConnection(Standins.SqlConn), "EN", 1);
+                        Campo<ctrl.wt_SimpleAttribute>(p, "wt_SDCardPath").Value = carta;
+                        Clic(Campo<Control>(p, "wt_btnNext"));
+                        Clic(Campo<Control>(p, "wt_btnEnd"));
+                        var lavoratore = Privato<System.ComponentModel.BackgroundWorker>(p, "wt_lavoratore");
+                        var attesa = Stopwatch.StartNew();
+                        while (lavoratore.IsBusy && attesa.Elapsed < TimeSpan.FromSeconds(30))
+                            Application.DoEvents();
+                    });
+                }
+                Assert.Equal(new[] { "WARNING: an error was found in file " + Path.GetFileName(file[0]) + " that stops the import of the data it holds.", "Import done." },
+                    messaggi.Where(m => m != string.Empty));
+                Assert.Equal(2, Convert.ToInt32(Sql("SELECT COUNT(*) FROM LOG_DISPOSITIVI_DETTAGLIO WHERE IDDISPOSITIVO IN (SELECT IDDISPOSITIVO FROM DISPOSITIVI_CORRENTI WHERE SERIAL_NR = @S)", "@S", Path.GetFileName(file[1]).Substring(0, 5))));
+            }
+            finally
+            {
+                foreach (string tabella in new[] { "LOG_DISPOSITIVI_DETTAGLIO", "LOG_DISPOSITIVI", "SDCARD_TPC", "DISPOSITIVI_CORRENTI_DETTAGLIO", "DISPOSITIVI_CORRENTI" })
+                    Sql("DELETE FROM " + tabella + " WHERE IDDISPOSITIVO IN (SELECT IDDISPOSITIVO FROM DISPOSITIVI_CORRENTI WHERE SERIAL_NR LIKE @S)", "@S", "9753%");
+                Directory.Delete(carta, true);
+            }
+        }
     }
 }
