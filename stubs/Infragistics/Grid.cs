@@ -667,6 +667,8 @@ namespace Infragistics.Win.UltraWinGrid
             try
             {
                 base.DataSource = null;
+                // the old member names no list of the new source (a view out of sight would bind the two later)
+                base.DataMember = "";
                 // the list columns put in place of the bound ones are not the view's own: they go with the old source
                 Columns.Clear();
                 base.DataSource = dataSource;
