@@ -944,6 +944,8 @@ namespace Infragistics.Win.UltraWinGrid
                     if (c != null) CellChange?.Invoke(this, new CellEventArgs(c));
                 };
                 _children.DataError += (s, e) => e.ThrowException = false;
+                // a view bound while out of sight makes its columns later, when it binds
+                _children.DataBindingComplete += (s, e) => ShowChildLayout();
                 Controls.Add(_children);
                 PlaceChildRows();
             }
@@ -951,7 +953,14 @@ namespace Infragistics.Win.UltraWinGrid
             _children.DataSource = b?.Relation != null && parent?.ListObject is DataRowView v ? v.CreateChildView(b.Relation) : null;
             _children.Visible = _children.DataSource != null;
             // (Visible reads false too while the grid itself is out of sight)
-            if (_children.DataSource == null) return;
+            if (_children.DataSource != null) ShowChildLayout();
+        }
+
+        // the second band's layout on the columns its view has
+        void ShowChildLayout()
+        {
+            UltraGridBand b = DisplayLayout.Bands.Count > 1 ? DisplayLayout.Bands[1] : null;
+            if (b == null) return;
             foreach (UltraGridColumn c in b.Columns)
             {
                 if (!_children.Columns.Contains(c.Key)) continue;
