@@ -97,9 +97,12 @@ namespace AlnoTia.Tests
                         var griglia = Campo<DataGridView>(p, "wt_ElencoPorte");
                         griglia.CurrentCell = griglia.Rows[0].Cells["PORTA"];
                         griglia.BeginEdit(false);
+                        // As the mouse picks it: the cell's list dropped down and the button released on the item.
                         var lista = (ComboBox)griglia.EditingControl;
-                        lista.SelectedIndex = lista.FindStringExact(SeedTcpPort);
-                        griglia.EndEdit();
+                        lista.DroppedDown = true;
+                        var elenco = (Control)typeof(ComboBox).GetField("listbox_ctrl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(lista);
+                        typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(elenco,
+                            new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, lista.ItemHeight * lista.FindStringExact(SeedTcpPort) + 1, 0) });
                         Campo<ctrl.wt_SimpleAttribute>(p, "wt_Nome").Value = nome;
                         tempo.Start();
                         Clic(Campo<Control>(p, "lblSave"));
@@ -110,6 +113,8 @@ namespace AlnoTia.Tests
                 }
                 Assert.Equal(nome, Sql("SELECT NOME FROM NODI WHERE IDNODO = @ID", "@ID", id));
                 Assert.Equal(SeedTcpPort, Sql("SELECT PORTA FROM NODI_PORTE WHERE IDNODO = @ID", "@ID", id));
+                // The new unticked port row is stored with its ID and ModBus off.
+                Assert.Equal(0, Convert.ToInt32(Sql("SELECT ISMODBUS FROM NODI_PORTE WHERE IDNODO = @ID AND ID IS NOT NULL", "@ID", id)));
             }
             finally
             {

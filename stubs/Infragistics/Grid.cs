@@ -876,7 +876,8 @@ namespace Infragistics.Win.UltraWinGrid
                 {
                     BindingManagerBase bm = BindingContext[base.DataSource, _member ?? ""];
                     if (CurrentRow?.IsNewRow != false && bm.Count > 0 && bm.Current is DataRowView v && v.IsNew) bm.CancelCurrentEdit();
-                    else bm.EndCurrentEdit();
+                    // the active row's changes pass BeforeRowUpdate, as when the row is left; a cancel keeps them pending
+                    else if (RaiseBeforeRowUpdate(CurrentRow != null ? RowOfView(CurrentRow.Index) : null)) bm.EndCurrentEdit();
                 }
                 catch (ArgumentException) { }
             }
@@ -1185,15 +1186,20 @@ namespace Infragistics.Win.UltraWinGrid
             if (_binding || e.Cancel) return;
             UltraGridRow r = RowOfView(e.RowIndex);
             if (r == null) return;
-            if (r.Data != null && r.Data.HasVersion(DataRowVersion.Proposed))
-            {
-                var u = new CancelableRowEventArgs(r);
-                BeforeRowUpdate?.Invoke(this, u);
-                if (u.Cancel) { e.Cancel = true; return; }
-            }
+            if (!RaiseBeforeRowUpdate(r)) { e.Cancel = true; return; }
             var c = new CancelEventArgs();
             BeforeRowDeactivate?.Invoke(this, c);
             e.Cancel = c.Cancel;
+        }
+
+        // BeforeRowUpdate for a row whose changes are not committed yet (or whose cell just changed: Mono's view may
+        // have written the value through already); false when the handler cancels
+        bool RaiseBeforeRowUpdate(UltraGridRow r, bool changed = false)
+        {
+            if (r?.Data == null || !changed && !r.Data.HasVersion(DataRowVersion.Proposed)) return true;
+            var u = new CancelableRowEventArgs(r);
+            BeforeRowUpdate?.Invoke(this, u);
+            return !u.Cancel;
         }
 
         protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
@@ -1238,7 +1244,8 @@ namespace Infragistics.Win.UltraWinGrid
             if (_binding || e.RowIndex < 0) return;
             UltraGridCell cell = CellOfView(e.RowIndex, e.ColumnIndex);
             if (cell == null) return;
-            if (UpdateMode == UpdateMode.OnCellChange || UpdateMode == UpdateMode.OnCellChangeOrLostFocus) (cell.Row.ListObject as IEditableObject)?.EndEdit();
+            // a row updated on each cell change is committed through BeforeRowUpdate too
+            if ((UpdateMode == UpdateMode.OnCellChange || UpdateMode == UpdateMode.OnCellChangeOrLostFocus) && RaiseBeforeRowUpdate(cell.Row, true)) (cell.Row.ListObject as IEditableObject)?.EndEdit();
             AfterCellUpdate?.Invoke(this, new CellEventArgs(cell));
             RaiseInitializeRow(cell.Row, true);
         }
