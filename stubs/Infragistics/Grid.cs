@@ -945,8 +945,8 @@ namespace Infragistics.Win.UltraWinGrid
                     if (c != null) CellChange?.Invoke(this, new CellEventArgs(c));
                 };
                 _children.DataError += (s, e) => e.ThrowException = false;
-                // a view bound while out of sight makes its columns later, when it binds
-                _children.DataBindingComplete += (s, e) => ShowChildLayout();
+                // its list's changes are taken on this thread; a view bound while out of sight makes its columns later, when it binds
+                _children.DataBindingComplete += (s, e) => { TakeListChangesOnOwnThread(_children); ShowChildLayout(); };
                 Controls.Add(_children);
                 PlaceChildRows();
             }
@@ -1155,9 +1155,33 @@ namespace Infragistics.Win.UltraWinGrid
         }
         internal void RaiseAfterRowsDeleted() => AfterRowsDeleted?.Invoke(this, EventArgs.Empty);
 
+        // A change of the bound list made on another thread (the SD import deletes the imported files' rows from its
+        // worker) is taken on the view's own thread, so that painting never meets a row half removed: Mono's view
+        // takes the list's changes in a private handler, which is put behind one that invokes it on that thread.
+        static readonly System.Reflection.PropertyInfo ListManager = typeof(DataGridView).GetProperty("DataManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        static readonly System.Reflection.MethodInfo ListChangedOf = typeof(DataGridView).GetMethod("OnListChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        readonly Dictionary<DataGridView, KeyValuePair<CurrencyManager, ListChangedEventHandler>> _listHooks = new Dictionary<DataGridView, KeyValuePair<CurrencyManager, ListChangedEventHandler>>();
+
+        void TakeListChangesOnOwnThread(DataGridView view)
+        {
+            if (_listHooks.TryGetValue(view, out var old)) old.Key.ListChanged -= old.Value;
+            _listHooks.Remove(view);
+            if (!(ListManager?.GetValue(view) is CurrencyManager cm) || ListChangedOf == null) return;
+            var own = (ListChangedEventHandler)Delegate.CreateDelegate(typeof(ListChangedEventHandler), view, ListChangedOf);
+            cm.ListChanged -= own;
+            ListChangedEventHandler hook = (s, a) =>
+            {
+                if (ListManager.GetValue(view) != s) return;
+                if (view.InvokeRequired) view.Invoke(own, s, a); else own(s, a);
+            };
+            cm.ListChanged += hook;
+            _listHooks[view] = new KeyValuePair<CurrencyManager, ListChangedEventHandler>(cm, hook);
+        }
+
         protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
         {
             base.OnDataBindingComplete(e);
+            TakeListChangesOnOwnThread(this);
             if (_binding) return;
             ShowLayout();
             foreach (UltraGridRow r in new List<UltraGridRow>(_rows.Values))
