@@ -667,6 +667,8 @@ namespace Infragistics.Win.UltraWinGrid
             try
             {
                 base.DataSource = null;
+                // the old member names no list of the new source (a view out of sight would bind the two later)
+                base.DataMember = "";
                 // the list columns put in place of the bound ones are not the view's own: they go with the old source
                 Columns.Clear();
                 base.DataSource = dataSource;
@@ -874,7 +876,8 @@ namespace Infragistics.Win.UltraWinGrid
                 {
                     BindingManagerBase bm = BindingContext[base.DataSource, _member ?? ""];
                     if (CurrentRow?.IsNewRow != false && bm.Count > 0 && bm.Current is DataRowView v && v.IsNew) bm.CancelCurrentEdit();
-                    else bm.EndCurrentEdit();
+                    // the active row's changes pass BeforeRowUpdate, as when the row is left; a cancel keeps them pending
+                    else if (RaiseBeforeRowUpdate(CurrentRow != null ? RowOfView(CurrentRow.Index) : null)) bm.EndCurrentEdit();
                 }
                 catch (ArgumentException) { }
             }
@@ -942,6 +945,8 @@ namespace Infragistics.Win.UltraWinGrid
                     if (c != null) CellChange?.Invoke(this, new CellEventArgs(c));
                 };
                 _children.DataError += (s, e) => e.ThrowException = false;
+                // its list's changes are taken on this thread; a view bound while out of sight makes its columns later, when it binds
+                _children.DataBindingComplete += (s, e) => { TakeListChangesOnOwnThread(_children); ShowChildLayout(); };
                 Controls.Add(_children);
                 PlaceChildRows();
             }
@@ -949,7 +954,14 @@ namespace Infragistics.Win.UltraWinGrid
             _children.DataSource = b?.Relation != null && parent?.ListObject is DataRowView v ? v.CreateChildView(b.Relation) : null;
             _children.Visible = _children.DataSource != null;
             // (Visible reads false too while the grid itself is out of sight)
-            if (_children.DataSource == null) return;
+            if (_children.DataSource != null) ShowChildLayout();
+        }
+
+        // the second band's layout on the columns its view has
+        void ShowChildLayout()
+        {
+            UltraGridBand b = DisplayLayout.Bands.Count > 1 ? DisplayLayout.Bands[1] : null;
+            if (b == null) return;
             foreach (UltraGridColumn c in b.Columns)
             {
                 if (!_children.Columns.Contains(c.Key)) continue;
@@ -1143,9 +1155,33 @@ namespace Infragistics.Win.UltraWinGrid
         }
         internal void RaiseAfterRowsDeleted() => AfterRowsDeleted?.Invoke(this, EventArgs.Empty);
 
+        // A change of the bound list made on another thread (the SD import deletes the imported files' rows from its
+        // worker) is taken on the view's own thread, so that painting never meets a row half removed: Mono's view
+        // takes the list's changes in a private handler, which is put behind one that invokes it on that thread.
+        static readonly System.Reflection.PropertyInfo ListManager = typeof(DataGridView).GetProperty("DataManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        static readonly System.Reflection.MethodInfo ListChangedOf = typeof(DataGridView).GetMethod("OnListChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        readonly Dictionary<DataGridView, KeyValuePair<CurrencyManager, ListChangedEventHandler>> _listHooks = new Dictionary<DataGridView, KeyValuePair<CurrencyManager, ListChangedEventHandler>>();
+
+        void TakeListChangesOnOwnThread(DataGridView view)
+        {
+            if (_listHooks.TryGetValue(view, out var old)) old.Key.ListChanged -= old.Value;
+            _listHooks.Remove(view);
+            if (!(ListManager?.GetValue(view) is CurrencyManager cm) || ListChangedOf == null) return;
+            var own = (ListChangedEventHandler)Delegate.CreateDelegate(typeof(ListChangedEventHandler), view, ListChangedOf);
+            cm.ListChanged -= own;
+            ListChangedEventHandler hook = (s, a) =>
+            {
+                if (ListManager.GetValue(view) != s) return;
+                if (view.InvokeRequired) view.Invoke(own, s, a); else own(s, a);
+            };
+            cm.ListChanged += hook;
+            _listHooks[view] = new KeyValuePair<CurrencyManager, ListChangedEventHandler>(cm, hook);
+        }
+
         protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
         {
             base.OnDataBindingComplete(e);
+            TakeListChangesOnOwnThread(this);
             if (_binding) return;
             ShowLayout();
             foreach (UltraGridRow r in new List<UltraGridRow>(_rows.Values))
@@ -1174,15 +1210,20 @@ namespace Infragistics.Win.UltraWinGrid
             if (_binding || e.Cancel) return;
             UltraGridRow r = RowOfView(e.RowIndex);
             if (r == null) return;
-            if (r.Data != null && r.Data.HasVersion(DataRowVersion.Proposed))
-            {
-                var u = new CancelableRowEventArgs(r);
-                BeforeRowUpdate?.Invoke(this, u);
-                if (u.Cancel) { e.Cancel = true; return; }
-            }
+            if (!RaiseBeforeRowUpdate(r)) { e.Cancel = true; return; }
             var c = new CancelEventArgs();
             BeforeRowDeactivate?.Invoke(this, c);
             e.Cancel = c.Cancel;
+        }
+
+        // BeforeRowUpdate for a row whose changes are not committed yet (or whose cell just changed: Mono's view may
+        // have written the value through already); false when the handler cancels
+        bool RaiseBeforeRowUpdate(UltraGridRow r, bool changed = false)
+        {
+            if (r?.Data == null || !changed && !r.Data.HasVersion(DataRowVersion.Proposed)) return true;
+            var u = new CancelableRowEventArgs(r);
+            BeforeRowUpdate?.Invoke(this, u);
+            return !u.Cancel;
         }
 
         protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
@@ -1227,7 +1268,8 @@ namespace Infragistics.Win.UltraWinGrid
             if (_binding || e.RowIndex < 0) return;
             UltraGridCell cell = CellOfView(e.RowIndex, e.ColumnIndex);
             if (cell == null) return;
-            if (UpdateMode == UpdateMode.OnCellChange || UpdateMode == UpdateMode.OnCellChangeOrLostFocus) (cell.Row.ListObject as IEditableObject)?.EndEdit();
+            // a row updated on each cell change is committed through BeforeRowUpdate too
+            if ((UpdateMode == UpdateMode.OnCellChange || UpdateMode == UpdateMode.OnCellChangeOrLostFocus) && RaiseBeforeRowUpdate(cell.Row, true)) (cell.Row.ListObject as IEditableObject)?.EndEdit();
             AfterCellUpdate?.Invoke(this, new CellEventArgs(cell));
             RaiseInitializeRow(cell.Row, true);
         }
