@@ -49,7 +49,8 @@ namespace AlnoTia.Tests
             {
                 t.Tick += (s, e) =>
                 {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    // (the progress dialog is closed by its own work, as for the user)
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !(f is Dlg.dlgInfoWorking)).ToList())
                     {
                         var campo = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                         testi.Add(campo != null ? (string)campo.GetValue(f) : f.Text);
