@@ -131,8 +131,9 @@ namespace AlnoTia.Dlg
             if (this.InvokeRequired)
             {
                 MSGCbk CallBack = new MSGCbk(this.MSG);
-                // From a worker thread this returns before the user dismisses the box.
-                this.BeginInvoke(CallBack, new object[]{msg});
+                // From a worker thread this returns once the user dismisses the box, so a Chiudi
+                // that follows is not refused while the box is still open over the dialog.
+                this.Invoke(CallBack, new object[]{msg});
             }
             else
                 MessageBox.Show(this,msg,string.Empty,MessageBoxButtons.OK,MessageBoxIcon.Information);
