@@ -339,6 +339,7 @@ namespace AlnoTia.Tests
                 File.WriteAllBytes(Path.Combine(carta, "97532001.P2E"), new byte[0]);
                 string[] file = Directory.GetFiles(carta);
                 File.WriteAllBytes(file[0], new byte[512 + 7]);
+                bool bloccato = false;
                 File.WriteAllBytes(file[1], new byte[512].Concat(new byte[] { 0x15, 0x06, 0x24, 0x10, 0x30, 70, 3, 0x15, 0x06, 0x24, 0x10, 0x45, 71, 0 }).ToArray());
                 using (var f = new Form())
                 {
@@ -354,13 +355,21 @@ namespace AlnoTia.Tests
                         p.SettaPanel(true, new DBConnection(Standins.SqlConn), "EN", 1);
                         Campo<ctrl.wt_SimpleAttribute>(p, "wt_SDCardPath").Value = carta;
                         Clic(Campo<Control>(p, "wt_btnNext"));
-                        Clic(Campo<Control>(p, "wt_btnEnd"));
+                        // A progress dialog still open after 30 s fails the test instead of holding it.
+                        var dialogo = Privato<Form>(p, "_dlgInfo");
+                        using (var limite = new Timer { Interval = 30000 })
+                        {
+                            limite.Tick += (s, e) => { limite.Stop(); if (dialogo.Visible) { bloccato = true; dialogo.Close(); } };
+                            limite.Start();
+                            Clic(Campo<Control>(p, "wt_btnEnd"));
+                        }
                         var lavoratore = Privato<System.ComponentModel.BackgroundWorker>(p, "wt_lavoratore");
                         var attesa = Stopwatch.StartNew();
                         while (lavoratore.IsBusy && attesa.Elapsed < TimeSpan.FromSeconds(30))
                             Application.DoEvents();
                     });
                 }
+                Assert.False(bloccato, "the progress dialog stayed open");
                 Assert.Equal(new[] { "WARNING: an error was found in file " + Path.GetFileName(file[0]) + " that stops the import of the data it holds.", "Import done." },
                     messaggi.Where(m => m != string.Empty));
                 Assert.Equal(2, Convert.ToInt32(Sql("SELECT COUNT(*) FROM LOG_DISPOSITIVI_DETTAGLIO WHERE IDDISPOSITIVO IN (SELECT IDDISPOSITIVO FROM DISPOSITIVI_CORRENTI WHERE SERIAL_NR = @S)", "@S", Path.GetFileName(file[1]).Substring(0, 5))));
