@@ -113,10 +113,12 @@ namespace AlnoTia.Tests
             PanelsEditTests.Sql("INSERT INTO DISPOSITIVI_CORRENTI_CICLIPIANIFICATI (IDDISPOSITIVO, IDCICLO, AVVIATO, DATAPIANIFICAZIONE, FASE, DURATA, RESIDUO, CICLICO) VALUES (@D, @C, 'N', @I, 0, 60, 60, 'N')",
                 "@D", strumento, "@C", ciclo, "@I", DateTime.Now.AddMinutes(-1));
             wt_modbus_TCPIP registro12 = wtProtocolsTests.Connect(wtProtocolsTests.Unit(12));
+            Strumenti s = null;
+            ManualResetEvent allarme = new ManualResetEvent(false), chiuso = new ManualResetEvent(false);
+            bool avviato = false;
             try
             {
-                Strumenti s = new Strumenti(new DBConnection(Standins.SqlConn), Nodo);
-                ManualResetEvent allarme = new ManualResetEvent(false), chiuso = new ManualResetEvent(false);
+                s = new Strumenti(new DBConnection(Standins.SqlConn), Nodo);
                 s.OnMonitoraggio += (lett, dv, id) =>
                 {
                     if (lett == Strumenti.TIPO_LETTURA.MISURA && dv.Count > 0 && new DataView(dv.ToTable(), "STATO = '22'", "", DataViewRowState.CurrentRows).Count > 0)
@@ -127,6 +129,7 @@ namespace AlnoTia.Tests
                 s.Lingua = "EN";    // the language of the seed's descriptions, as the main window sets it from its configuration
                 Assert.True(s.CaricaNodo(false));
                 Assert.Equal(0, s.Monitoraggio(true));
+                avviato = true;
                 Assert.True(allarme.WaitOne(30000), "no alarm from the readings");
 
                 // The refresh thread saves the reading and its state.
@@ -136,18 +139,22 @@ namespace AlnoTia.Tests
                 Assert.Equal("22", Esegui("SELECT STATO FROM DISPOSITIVI_CORRENTI_DETTAGLIO WHERE ID = @ID", DettaglioT1, true));
                 Assert.InRange(Convert.ToDouble(Esegui("SELECT VALORE FROM DISPOSITIVI_CORRENTI_DETTAGLIO WHERE ID = @ID", DettaglioT1, true)), 100, 900);
 
-                // The cycle thread starts phase 1, writing SP1 to the instrument.
+                // The cycle thread starts phase 1, writing SP1 to the instrument, then records the phase.
                 fine = DateTime.Now.AddSeconds(20);
-                while (wtProtocolsTests.Leggi(registro12) != 950 && DateTime.Now < fine)
+                while ((wtProtocolsTests.Leggi(registro12) != 950 || Convert.ToInt32(Esegui("SELECT FASE FROM DISPOSITIVI_CORRENTI_CICLIPIANIFICATI WHERE IDDISPOSITIVO = @ID", strumento, true)) != 1) && DateTime.Now < fine)
                     Thread.Sleep(500);
                 Assert.Equal(950, wtProtocolsTests.Leggi(registro12));
                 Assert.Equal(1, Convert.ToInt32(Esegui("SELECT FASE FROM DISPOSITIVI_CORRENTI_CICLIPIANIFICATI WHERE IDDISPOSITIVO = @ID", strumento, true)));
 
+                avviato = false;
                 Assert.Equal(0, s.Monitoraggio(false));
                 Assert.True(chiuso.WaitOne(20000), "monitoring did not stop");
             }
             finally
             {
+                // A failed check does not leave the engine's threads running (they keep the test run alive).
+                if (avviato && s.Monitoraggio(false) == 0)
+                    chiuso.WaitOne(20000);
                 string msg = "";
                 registro12.StartHandlingJob(false, false, ref msg);
                 registro12.Disconnect(ref msg);
