@@ -315,7 +315,7 @@ namespace AlnoTia.pnl
 
 				grdFiles.UpdateData();
 				// The dialog's window is made before the worker starts, so a MSG or Chiudi the
-				// worker calls before ShowDialog still goes to the UI thread through BeginInvoke.
+				// worker calls before ShowDialog still goes to the UI thread.
 				IntPtr hDlg = _dlgInfo.Handle;
 				// The delete choice is passed as the worker argument, and DoWork reads it back as
 				// (bool)e.Argument.
