@@ -100,6 +100,25 @@ namespace AlnoTia.Tests
         }
 
         [Fact]
+        public void AThreadQueuedOnTheEnginesLockIsWokenByTheRelease()
+        {
+            // Freed as the monitoring start does; the refresh thread is refused while the monitoring
+            // thread holds the lock, which is then released before the refresh thread begins its
+            // wait, as happens under load.
+            Strumenti s = new Strumenti(new DBConnection(Standins.SqlConn), Nodo);
+            MethodInfo sem = typeof(Strumenti).GetMethod("semMonitoraggio", BindingFlags.NonPublic | BindingFlags.Instance);
+            MethodInfo attendi = typeof(Strumenti).GetMethod("handSemMon", BindingFlags.NonPublic | BindingFlags.Instance);
+            sem.Invoke(s, new object[] { true, Strumenti.THREAD_ALL });
+            Assert.True((bool)sem.Invoke(s, new object[] { false, Strumenti.THREAD_MON }));
+            Assert.False((bool)sem.Invoke(s, new object[] { false, Strumenti.THREAD_REFRESH }));
+            sem.Invoke(s, new object[] { true, Strumenti.THREAD_MON });
+            bool preso = false;
+            Thread t = new Thread(() => preso = (bool)attendi.Invoke(s, new object[] { Strumenti.THREAD_REFRESH })) { IsBackground = true };
+            t.Start();
+            Assert.True(t.Join(10000) && preso, "the refresh thread was not woken by the release");
+        }
+
+        [Fact]
         public void MonitoraggioSavesReadingsRaisesAlarmStartsAPlannedCycleAndStops()
         {
             // Short cycles, and a limit every reading of the stand-in (100..900) exceeds.

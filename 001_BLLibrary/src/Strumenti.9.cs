@@ -848,6 +848,11 @@ namespace BLLibrary
 					{
 						_waitQueue.Add(sThreadName);
 					}
+					// The waiter's event is made here, under the lock, so the release that dequeues
+					// it can always signal it.
+					if (sThreadName == THREAD_REFRESH && _autoEvent_REFRESH == null) _autoEvent_REFRESH = new AutoResetEvent(false);
+					if (sThreadName == THREAD_SAVE && _autoEvent_LOG == null) _autoEvent_LOG = new AutoResetEvent(false);
+					if (sThreadName == THREAD_MON && _autoEvent_MON == null) _autoEvent_MON = new AutoResetEvent(false);
 
 					bRet = false;
 				}
@@ -857,6 +862,8 @@ namespace BLLibrary
 					{
 						_waitCmd.Add(sThreadName);
 					}
+					if (sThreadName == THREAD_CMD && _autoEvent_CMD == null) _autoEvent_CMD = new AutoResetEvent(false);
+					if (sThreadName == THREAD_CYCLE && _autoEvent_CYCLE == null) _autoEvent_CYCLE = new AutoResetEvent(false);
 
 					bRet = false;
 				}
@@ -880,8 +887,7 @@ namespace BLLibrary
 				{
 					if (_autoEvent_REFRESH == null)
 					{
-						// The events are created lazily. Until a thread's event exists, a release
-						// does not signal that thread, and its wait only ends by timeout. An
+						// semMonitoraggio has made the event when it queued this thread. An
 						// AutoResetEvent set while nobody waits stays signalled, so the next wait
 						// returns at once.
 						_autoEvent_REFRESH = new AutoResetEvent(false);

@@ -611,16 +611,20 @@ namespace AlnoTia
 					{
 						if (!this._waitTreeMonQueue.Contains(sWho))
 							this._waitTreeMonQueue.Add(sWho);
+						// The waiter's event is made here, under the lock, so the release that dequeues it can signal it.
+						if (this._autoEvent_MON == null) this._autoEvent_MON = new AutoResetEvent(false);
 					}
 					else if (sWho == "POLL_ALARMS" || sWho == "POLL_MIS" || sWho == "POLL" || sWho == "POLL_NOLINK" )
 					{
 						if (!this._waitTreePollingQueue.Contains(sWho))
 							this._waitTreePollingQueue.Add(sWho);
+						if (this._autoEvent_POLLING == null) this._autoEvent_POLLING = new AutoResetEvent(false);
 					}
 					else if (bGestore)
 					{
 						if (!this._waitTreeManagerQueue.Contains(sWho))
 							this._waitTreeManagerQueue.Add(sWho);
+						if (this._autoEvent_MANAGER == null) this._autoEvent_MANAGER = new AutoResetEvent(false);
 					}
 
 					bret = false;
