@@ -151,15 +151,15 @@ namespace AlnoTia.Tests
                 avviato = true;
                 Assert.True(allarme.WaitOne(30000), "no alarm from the readings");
 
-                // The refresh thread saves the reading and its state (with room for one of the engine's pauses of about 3 minutes).
-                DateTime fine = DateTime.Now.AddSeconds(240);
+                // The refresh thread saves the reading and its state.
+                DateTime fine = DateTime.Now.AddSeconds(60);
                 while (Esegui("SELECT STATO FROM DISPOSITIVI_CORRENTI_DETTAGLIO WHERE ID = @ID", DettaglioT1, true)?.ToString() != "22" && DateTime.Now < fine)
                     Thread.Sleep(500);
                 Assert.Equal("22", Esegui("SELECT STATO FROM DISPOSITIVI_CORRENTI_DETTAGLIO WHERE ID = @ID", DettaglioT1, true));
                 Assert.InRange(Convert.ToDouble(Esegui("SELECT VALORE FROM DISPOSITIVI_CORRENTI_DETTAGLIO WHERE ID = @ID", DettaglioT1, true)), 100, 900);
 
                 // The cycle thread starts phase 1, writing SP1 to the instrument, then records the phase.
-                fine = DateTime.Now.AddSeconds(240);
+                fine = DateTime.Now.AddSeconds(60);
                 while ((wtProtocolsTests.Leggi(registro12) != 950 || Convert.ToInt32(Esegui("SELECT FASE FROM DISPOSITIVI_CORRENTI_CICLIPIANIFICATI WHERE IDDISPOSITIVO = @ID", strumento, true)) != 1) && DateTime.Now < fine)
                     Thread.Sleep(500);
                 Assert.Equal(950, wtProtocolsTests.Leggi(registro12));

@@ -178,9 +178,8 @@ namespace AlnoTia.Tests
                 Assert.True(s.CaricaNodo(false));
                 Assert.Equal(0, s.Monitoraggio(true));
                 avviato = true;
-                // The stand-in holds the alarm 140 s and clears it 20 s: within one round it lasts its minute
-                // (with room for one of the engine's pauses of about 3 minutes, seen now and then and not yet explained).
-                Assert.True(inviata.WaitOne(TimeSpan.FromSeconds(420)), "no alarm mail");
+                // The stand-in holds the alarm 140 s and clears it 20 s: within one round it lasts its minute.
+                Assert.True(inviata.WaitOne(TimeSpan.FromSeconds(240)), "no alarm mail");
                 avviato = false;
                 Assert.Equal(0, s.Monitoraggio(false));
                 Assert.True(chiuso.WaitOne(20000), "monitoring did not stop");
