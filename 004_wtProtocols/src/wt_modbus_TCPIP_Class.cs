@@ -1334,6 +1334,12 @@ namespace wtProtocols
                     }
                     if (ret)
                     {
+                        // Reset before the writes are queued, so a confirmation that comes before the
+                        // wait below is not lost.
+                        if (_waitingForWriting == null)
+                            _waitingForWriting = new ManualResetEvent(false);
+
+                        _waitingForWriting.Reset();
                         // Total wait is the sum of Timeout × RetryNr over all operations: two
                         // operations at 50 s and 3 retries give 300 s.
                         TimeSpan timeout = new TimeSpan(0);
@@ -1353,10 +1359,6 @@ namespace wtProtocols
                                 }
                             }
                         }
-                        if (_waitingForWriting == null)
-                            _waitingForWriting = new ManualResetEvent(false);
-
-                        _waitingForWriting.Reset();
                         // The wait happens outside the lock so the handling thread can take the
                         // queue and send. A false result means the summed timeout ran out.
                         ret = _waitingForWriting.WaitOne(timeout, true);
@@ -1430,6 +1432,11 @@ namespace wtProtocols
                     // 256 + 0xFE = 65534.
                     mo.Data[0] = (byte)(value >> 8);
                     mo.Data[0] = (ushort)(mo.Data[0] * 256 + (byte)value);
+                    // Reset before the write is queued, as in SetVars.
+                    if (_waitingForRemoteWriting == null)
+                        _waitingForRemoteWriting = new ManualResetEvent(false);
+
+                    _waitingForRemoteWriting.Reset();
                     //Invio comando
                     TimeSpan timeout = new TimeSpan(0);
                     lock (_lstRemoteQueueWriting)
@@ -1443,10 +1450,6 @@ namespace wtProtocols
                             _attesaJob?.Set();
                         }
                     }
-                    if (_waitingForRemoteWriting == null)
-                        _waitingForRemoteWriting = new ManualResetEvent(false);
-
-                    _waitingForRemoteWriting.Reset();
                     ret = _waitingForRemoteWriting.WaitOne(timeout, true);
 
                     if (ret)
