@@ -887,9 +887,9 @@ namespace BLLibrary
 				{
 					if (_autoEvent_REFRESH == null)
 					{
-						// semMonitoraggio has made the event when it queued this thread. An
-						// AutoResetEvent set while nobody waits stays signalled, so the next wait
-						// returns at once.
+						// semMonitoraggio makes the event when it queues this thread; it is null here
+						// only if the monitoring's close has cleared it since. An AutoResetEvent set
+						// while nobody waits stays signalled, so the next wait returns at once.
 						_autoEvent_REFRESH = new AutoResetEvent(false);
 					}
 					
