@@ -192,7 +192,7 @@ namespace BLLibrary
                     // Cleared so that the timeout flag does not carry over into a later call.
                     _bErrTimeout = false;
                 }
-                catch (Exception) { }
+                catch (Exception) { bRet = false; }
                 return bRet;
             }
 
