@@ -247,7 +247,7 @@ namespace BLLibrary
         /// </summary>
         private void Lettura()
         {
-            dtPolling dt = new dtPolling(_conn.connectionString);
+            dtPolling dt = new dtPolling(_sConn);
             dt.IDNodo = _idNodo;
             int iWarnNrConn = 0;
             while (true)
@@ -264,6 +264,7 @@ namespace BLLibrary
                     AutoResetEvent a = new AutoResetEvent(false);
                     TimeSpan ts = new TimeSpan(0, 0, 0, _IntervalSecond, 0);
                     a.WaitOne(ts, false);
+                    a.Close();
                     try
                     {
 
@@ -377,7 +378,7 @@ namespace BLLibrary
         /// </summary>
         private void LetturaRemoteCommand()
         {
-            dtPolling dt = new dtPolling(_conn.connectionString);
+            dtPolling dt = new dtPolling(_sConn);
             dt.IDNodo = _idNodo;
             if ((OnPolling != null) && (OnDBRequireWS != null))
             {
@@ -389,6 +390,7 @@ namespace BLLibrary
                         AutoResetEvent a = new AutoResetEvent(false);
                         TimeSpan ts = new TimeSpan(0, 0, 0, _IntervalSecond, 0);
                         a.WaitOne(ts, false);
+                        a.Close();
                         try
                         {
                             //COMANDI
