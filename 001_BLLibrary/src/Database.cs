@@ -301,7 +301,7 @@ namespace BLLibrary
 
                 // One dtPolling per thread, bound to the node chosen at start; a later change of
                 // _idNodo does not reach it.
-                dtPolling oPolling = new dtPolling(_conn.connectionString);
+                dtPolling oPolling = new dtPolling(_sConn);
                 oPolling.IDNodo = _idNodo;
 
                 // Counts consecutive refresh failures; any success resets it.
@@ -410,7 +410,7 @@ namespace BLLibrary
             {
                 ThreadUtilities.SincroThread thrd = (ThreadUtilities.SincroThread)sincrothread;
 
-                dtPolling oPolling = new dtPolling(_conn.connectionString);
+                dtPolling oPolling = new dtPolling(_sConn);
                 oPolling.IDNodo = _idNodo;
 
                 // Both handlers are checked once at start; if either is missing, the thread
