@@ -79,7 +79,7 @@ namespace BLLibrary
 					iRet += (int) int.Parse(sVal[sVal.Length-1-i].ToString()) * (int) Math.Pow(16 , i);
 				else
 				{
-					asciiEncoding.GetBytes(sVal, sVal.Length-1-i , 1, byteArray, 0);
+					asciiEncoding.GetBytes(sVal.ToUpperInvariant(), sVal.Length-1-i , 1, byteArray, 0);
 					iRet += (int) (byteArray[0]-55) * (int) Math.Pow(16 , i);
 				}
 			}
