@@ -169,6 +169,8 @@ namespace BLLibrary
                     AutoResetEvent dummyEvent = new AutoResetEvent(false);
                     TimeSpan timeOut = new TimeSpan(0, 0, 0, (int)_infoNodo.dtNodo.Rows[0]["T_RINFRESCO"], 0);
                     dummyEvent.WaitOne(timeOut, false);
+                    try
+                    {
 
                     // dVuotoPartenza marks when SalvaMonitoraggi first returned LOADING_NODES. If
                     // nodes keep loading longer than max(PC_VER, 10 × T_RINFRESCO) seconds, for
@@ -260,6 +262,12 @@ namespace BLLibrary
                         // Unlike Salvataggio, the gate is held through the whole save, including
                         // the shared-store write, and released only at the end.
                         semMonitoraggio(true, THREAD_REFRESH);
+                    }
+                    }
+                    catch (Exception e)
+                    {
+                        if (errorMessageCallback != null)
+                            errorMessageCallback("Strumenti.Refresh: " + e.Message + " - " + e.Source.ToString() + " - " + e.StackTrace + " " + e.InnerException, false);
                     }
                 }
             }
@@ -459,9 +467,9 @@ namespace BLLibrary
                                                     if (dtCmd != null && dtCmd.Rows.Count > 0)
                                                     {
                                                         DateTime dInizio = DateTime.Now;
-                                                        // Here DURATA has no null check, unlike in the
+                                                        // A null DURATA gives a zero-length phase, as in the
                                                         // running-phase branches.
-                                                        DateTime dFine = dInizio.AddMinutes(double.Parse(dtCmd.Rows[0]["DURATA"].ToString()));
+                                                        DateTime dFine = dInizio.AddMinutes(dtCmd.Rows[0]["DURATA"] != DBNull.Value ? double.Parse(dtCmd.Rows[0]["DURATA"].ToString()) : 0);
 
                                                         DataTable dtAll = _dispositivi.ClonaDettagli();
                                                         DataView dvAll = new DataView(dtAll, "IDDISPOSITIVO = '" + dr["IDDISPOSITIVO"].ToString() + "'", "IDVAR", System.Data.DataViewRowState.CurrentRows);
