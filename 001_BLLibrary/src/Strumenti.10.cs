@@ -303,13 +303,13 @@ namespace BLLibrary
                                         _ut.waitTime = ((int)_infoNodo.dtNodo.Rows[0]["T_ATTESA_RISPOSTA"]) * 1000;
                                         _ut.sIdMessaggio = sIdMessage;
 
-                                        Thread tstart = new Thread(new ParameterizedThreadStart(InviaMessaggio));
-                                        tstart.Start(new object[] { _ut });
-                                        tstart.Name = "ONE_SHOT_MSG";
                                         if (_sendOneMsgEvent == null)
                                             _sendOneMsgEvent = new ManualResetEvent(false);
 
                                         _sendOneMsgEvent.Reset();
+                                        Thread tstart = new Thread(new ParameterizedThreadStart(InviaMessaggio));
+                                        tstart.Name = "ONE_SHOT_MSG";
+                                        tstart.Start(new object[] { _ut });
                                         _sendOneMsgEvent.WaitOne();
                                         if (_sendOneMsgResult.Contains(sIdMessage))
                                         {
@@ -330,6 +330,11 @@ namespace BLLibrary
                                     }
                                     #endregion
                                 }
+                                else
+                                {
+                                    iCodRet = -1;
+                                    sMsg += "unknown command '" + rcmd.CMD + "'";
+                                }
                             }
                         }
                         // True only if the loop ended with iCodRet 0; with an empty command list
@@ -341,11 +346,12 @@ namespace BLLibrary
                         sMsg = "WARNING: device is not controlled by the node";
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    sMsg += ex.Message;
                 }
                 // Placed after the try/catch, so the guard is given back even when an exception
-                // was swallowed and bRet stayed false.
+                // was caught and bRet stayed false.
                 semMonitoraggio(true, THREAD_CMD);
             }
             else
