@@ -443,6 +443,10 @@ namespace BLLibrary
                                                 iNextPos = rCMD.CMD.IndexOf('.', indiceCMD);
                                             }
 
+                                            //il valore finale (un punto finale non ne porta)
+                                            if (indiceCMD < rCMD.CMD.Length)
+                                                msgToInvia[byteIndex++] = byte.Parse(rCMD.CMD.Substring(indiceCMD));
+
                                             errDecCom = (msgToInvia.Length == byteIndex);
                                         }
                                         catch
@@ -465,17 +469,17 @@ namespace BLLibrary
                                             NewMessage.sIdMessaggio = IdMessaggio;
 
 
-                                            ParameterizedThreadStart smStart = new ParameterizedThreadStart(InviaMessaggio);
-                                            Thread smThread = new Thread(smStart);
-                                            smThread.Name = "ONE_SHOT_MSG";
-                                            smThread.Start(new object[] { NewMessage });
-
                                             if (this._sendOneMsgEvent == null)
                                             {
                                                 this._sendOneMsgEvent = new ManualResetEvent(false);
                                             }
 
                                             this._sendOneMsgEvent.Reset();
+
+                                            ParameterizedThreadStart smStart = new ParameterizedThreadStart(InviaMessaggio);
+                                            Thread smThread = new Thread(smStart);
+                                            smThread.Name = "ONE_SHOT_MSG";
+                                            smThread.Start(new object[] { NewMessage });
 
                                             this._sendOneMsgEvent.WaitOne();
 
@@ -499,6 +503,11 @@ namespace BLLibrary
                                             sMsg = sMsg + "not decoded msg '" + rCMD.CMD + "'";
                                         }
                                     }
+                                    else
+                                    {
+                                        res = -1; // comando non trovato
+                                        sMsg = sMsg + "command not found '" + rCMD.CMD + "'";
+                                    }
                                 }
                             }
                         }
@@ -515,6 +524,8 @@ namespace BLLibrary
                 }
                 catch (Exception ex)
                 {
+                    sMsg = sMsg + "error: " + ex.Message;
+                    LogFile.Log("GestioneComandoRemoto: " + ex.Message + " - " + ex.StackTrace, this._nomeFileLog);
                 }
 
                 semMonitoraggio(true, THREAD_CMD);
@@ -600,6 +611,7 @@ namespace BLLibrary
                         }
                         catch (Exception ex)
                         {
+                            LogFile.Log("Single Refresh: Salva monitoraggio error " + ex.Message, this._nomeFileLog);
                         }
                         finally
                         {
@@ -610,8 +622,9 @@ namespace BLLibrary
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                LogFile.Log("MonitoringAndSaving: " + ex.Message + " - " + ex.StackTrace, this._nomeFileLog);
             }
         }
 
