@@ -95,7 +95,7 @@ namespace BLLibrary
                         {
                             #region esegui monotoraggio
 
-                            // Any exception inside this block is swallowed, so bRitorno keeps its
+                            // Any exception inside this block is logged, so bRitorno keeps its
                             // last value and execution still reaches the release of the monitoring
                             // lock below. For example, a T_RITARDO value that is not an int throws
                             // here and the call returns false.
@@ -122,6 +122,8 @@ namespace BLLibrary
 
                                     if (bBusOk)
                                     {
+                                        try
+                                        {
                                         // One timestamp is taken before the first command and
                                         // passed to every AggiornaVariabile call, so all values
                                         // from this pass share the same time.
@@ -596,8 +598,11 @@ namespace BLLibrary
                                         // false, though the first command's values were already
                                         // stored.
                                         bRitorno = !bEsegui;  //se esegui è vero è giusto che il risultato sia negativo
-
+                                        }
+                                        finally
+                                        {
                                         LiberaBus(true, string.Empty);
+                                        }
                                     }
                                     else
                                     {
@@ -608,8 +613,9 @@ namespace BLLibrary
                                     }
                                 }
                             }
-                            catch (Exception)
+                            catch (Exception eMon)
                             {
+                                LogFile.Log("MonitoringTo: " + eMon.Message, this._nomeFileLog);
                             }
 
                             //sblocco il monitoraggio
@@ -637,7 +643,7 @@ namespace BLLibrary
         /// <summary>
         /// Builds one ModbusUnit for the instrument: limits grouped per parameter, read and
         /// bit-write operations from the command rows, then the write formulas, and finally adds
-        /// the unit to the port. Any exception aborts the whole build without a message, and since
+        /// the unit to the port. Any exception aborts the whole build and is logged, and since
         /// AddUnit is the last step the unit is then never registered.
         /// </summary>
         private void CaricaProtocolloModbusTCPIP(wt_modbus_TCPIP_Class.wt_modbus_TCPIP porta_modbustcpip, Strumento str, dtModBus dtModBus, dtComando dtCom)
@@ -847,8 +853,9 @@ namespace BLLibrary
                 porta_modbustcpip.AddUnit(unit);
 
             }
-            catch
+            catch (Exception eUnit)
             {
+                LogFile.Log("CaricaProtocolloModbusTCPIP: " + eUnit.Message, this._nomeFileLog);
             }
         }
 
