@@ -54,6 +54,7 @@ namespace BLLibrary
 				if (trovato && str != null && str.Abilitato)
 				{
 					bool semaforosuo = false;
+					bool occupato = false;
                     
 					// Takes the monitoring semaphore without waiting first; only if that fails
 					// does handSemMon get a chance to obtain it. Nothing below runs unless one of
@@ -71,7 +72,7 @@ namespace BLLibrary
 							// the semaphore.
 							if (str.Abilitato)
 							{
-								bool occupato = false;
+								occupato = false;
 								// The bus is acquired the same way; it is released only after all
 								// commands have been sent, so no other thread talks on the port
 								// mid-sequence.
@@ -97,6 +98,7 @@ namespace BLLibrary
 										AutoResetEvent ev = new AutoResetEvent(false);
 										TimeSpan time = new TimeSpan(0, 0, 0, 0, (int)_infoNodo.dtNodo.Rows[0]["T_RITARDO"]);
 										ev.WaitOne(time, false);
+										ev.Close();
 
 
 										int ret = 0;
@@ -442,10 +444,11 @@ namespace BLLibrary
 										}
 									}
 									// The bus is released whether or not the polling succeeded; an
-									// exception before this line skips the release and ends in the
-									// empty catch.
+									// exception before this line skips the release here and the
+									// catch below releases it instead.
 									bRetVal = !bInterno;
 									this.LiberaBus(true, string.Empty);
+									occupato = false;
 								}
 								else
 								{
@@ -455,6 +458,10 @@ namespace BLLibrary
 						}
 						catch (System.Exception)
 						{
+							if (occupato)
+							{
+								this.LiberaBus(true, string.Empty);
+							}
 						}
 						semMonitoraggio(true, THREAD_MON);
 					}
