@@ -197,8 +197,8 @@ namespace BLLibrary
         /// </summary>
         private void CaricaProtocolloModbus(Strumento str, dtModBus dtModBus, dtComando dtCom)
         {
-            // Every failure in this method ends in the empty catch below, leaving str.ProtMon and
-            // str.ProtCom with whatever was built before the exception.
+            // Every failure in this method ends in the catch below, which reports it and leaves
+            // str.ProtMon and str.ProtCom with whatever was built before the exception.
             try
             {
                 // ********************************************************************************************************
@@ -306,8 +306,9 @@ namespace BLLibrary
                                 str.ProtCom[str.ProtCom.Count - 1] = oPcom;
                             }
                         }
-                        catch
+                        catch (Exception err)
                         {
+                            LogFile.Log("CaricaProtocolloModbus: " + err.Message, _nomeFileLog);
                         }
                     }
 
@@ -341,8 +342,9 @@ namespace BLLibrary
                     }
                 }
             }
-            catch
+            catch (Exception err)
             {
+                this.OnShowMessage("Monitoring: " + err.Message, true);
             }
         }
 
@@ -360,7 +362,7 @@ namespace BLLibrary
                 p.RegistroPartenza = Convert.ToUInt16(dr["REGISTER"]);
                 p.RegistroFinale = p.RegistroPartenza;
                 p.NrRegistri = 1;
-                p.Raggruppamento = Convert.ToInt16(dr["GRPBY"]);
+                p.Raggruppamento = dr["GRPBY"] == System.DBNull.Value ? (short)-1 : Convert.ToInt16(dr["GRPBY"]);
             }
             else
             {
@@ -1026,8 +1028,8 @@ namespace BLLibrary
 				{
 				}
 
-				// Same port selection as the full close. Here a non-TCP port always closes porta,
-				// whatever bIsModBus says.
+				// Same port selection as the full close. A non-TCP port closes either its Modbus
+				// or its plain port.
 				for (int i = 0; i < _infoNodo.Porte.Count; i++)
 				{
 					if ((_infoNodo.Porte[i] as Porta).Stato == "10" || ((Porta)_infoNodo.Porte[i]).bIsModBusTCPIP)
@@ -1048,7 +1050,14 @@ namespace BLLibrary
 						}
 						else
 						{
-							((Porta)_infoNodo.Porte[i]).porta.Close();
+							if (((Porta)_infoNodo.Porte[i]).bIsModBus)
+							{
+								((Porta)_infoNodo.Porte[i]).porta_modbus.Close();
+							}
+							else
+							{
+								((Porta)_infoNodo.Porte[i]).porta.Close();
+							}
 						}
 					}
 				}
