@@ -175,9 +175,9 @@ namespace BLLibrary
             {
                 try
                 {
-                    // Any text containing an operator symbol is taken as an operator, so a
-                    // negative number such as "-3" is stored as an operator, not a value.
-                    if (sInfo.Contains("+") || sInfo.Contains("-") || sInfo.Contains("/") 
+                    // Any text containing an operator symbol is taken as an operator; only a lone
+                    // "-" is the subtraction operator, so a negative number such as "-3" is a value.
+                    if (sInfo.Contains("+") || sInfo.Trim() == "-" || sInfo.Contains("/") 
                         || sInfo.Contains("*") || sInfo.Contains("min") || sInfo.Contains("max") || sInfo.Contains("daymax"))
                     {
                         op = sInfo;
@@ -853,6 +853,7 @@ namespace BLLibrary
                     _iSecondTimeout = iSecondTimeout;
                     _com = new Porta();
                     _com.sNome = sName;
+                    _com.bIsModBus = bIsModBus;
                     if (bIsModBus)
                     {
                         _com.porta_modbus = new wt_modbus();
@@ -912,12 +913,13 @@ namespace BLLibrary
                     {
                         _attesaRisposta = new ManualResetEvent(false);
                     }
+                    bRis = true;
                 }
                 catch
                 {
                 }
 
-                // This always returns false, even when setup succeeds.
+                // This returns true only when setup completes without errors.
                 return bRis;
             }
             public bool DeepLog
@@ -946,13 +948,15 @@ namespace BLLibrary
                 {
                     _ReceiveBuffer = c;
                     _attesaRisposta.Set();
-                    showMessageHandler("Ricezione messaggio", true);
+                    if (showMessageHandler != null)
+                        showMessageHandler("Ricezione messaggio", true);
                 }
                 else
                 {                    
                     _ReceiveBuffer = c;
                     _attesaRisposta.Set();
-                    showMessageHandler("Ricezione messaggio INATTESO", true);
+                    if (showMessageHandler != null)
+                        showMessageHandler("Ricezione messaggio INATTESO", true);
                 }
             }
 
@@ -964,7 +968,8 @@ namespace BLLibrary
                     // sees it when it wakes.
                     _bErrTimeout = true;
                     _attesaRisposta.Set();
-                    showMessageHandler("ComTIMEOUT", true);
+                    if (showMessageHandler != null)
+                        showMessageHandler("ComTIMEOUT", true);
                 }
             }
 
@@ -1018,7 +1023,7 @@ namespace BLLibrary
             else if (p.RegistroFinale != Convert.ToUInt16(dr["REGISTER"]))
             {
                 p.RegistroFinale = Convert.ToUInt16(dr["REGISTER"]);
-                p.NrRegistri++;
+                p.NrRegistri = (ushort)(p.RegistroFinale - p.RegistroPartenza + 1);
             }
 
             VariabileModBus varMod = new VariabileModBus();
@@ -1093,7 +1098,7 @@ namespace BLLibrary
                     // Consecutive variables on the same register reuse the value already read
                     // instead of indexing the array again.
                     bool bLeggiRegistro = uUltimoRegistro != varMod.Registro;
-                    if (varMod.TipoDati_ModBus == dtModBus.ModBus_Type.UINT)
+                    if (varMod.TipoDati_ModBus == dtModBus.ModBus_Type.UINT || varMod.TipoDati_ModBus == dtModBus.ModBus_Type.BYTE)
                     {
                         if (bLeggiRegistro)
                             sValoreRegistro = values[varMod.Registro - uRegPartenza];
