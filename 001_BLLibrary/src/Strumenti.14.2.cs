@@ -281,7 +281,7 @@ namespace BLLibrary
                     bFlgErr = impostato;
                     _bErrTimeout = false;
                 }
-                catch (Exception) { }
+                catch (Exception) { throw; }
                 return bFlgErr;
             }
 
