@@ -247,7 +247,7 @@ namespace BLLibrary {
             bool bRes = true;
             // Once the node row is loaded, this returns true straight away and reads nothing from
             // the database again.
-            if (_infoNodo.dtNodo != null) return bRes;
+            if (_infoNodo.dtNodo != null && _infoNodo.dtNodo.Rows.Count > 0) return bRes;
             else {
                 // Without a node id nothing can be loaded, so the caller is told and false is
                 // returned.
@@ -549,6 +549,8 @@ namespace BLLibrary {
             }
             catch (Exception ex) {
                 if (errorMessageCallback != null) errorMessageCallback("CaricaNodo: " + ex.Message, true);
+                _infoNodo.dtNodo = null;
+                _infoNodo.Porte.Clear();
                 bRes = false;
             }
 
