@@ -376,8 +376,8 @@ namespace BLLibrary
         private Strumento RicreaOggettoStrumento(Guid idDisp)
         {
             // This rebuilds the same instrument data as AggiungiStrumento, but it does not touch
-            // ports, alarm fields or monitoring. When the id does not match exactly one row, an
-            // empty Strumento is returned instead of null.
+            // ports, alarm fields or monitoring. When the id does not match exactly one row, null
+            // is returned.
             Strumento s = new Strumento();
             try
             {
@@ -538,6 +538,8 @@ namespace BLLibrary
                         }
                     }
                 }
+                else
+                    s = null;
             }
             catch (Exception ex) //Eccezione BL
             {
