@@ -345,8 +345,7 @@ namespace BLLibrary
         public int AggiungiStrumento(Guid idDisp)
         {
             // Returns 0 when the instrument was added or the device row was not exactly one, 7
-            // when its port is in neither port table; exceptions are reported and return the value
-            // reached so far.
+            // when its port is in neither port table; exceptions are reported and return 1.
             int iRis = 0;
 
             try
@@ -707,6 +706,7 @@ namespace BLLibrary
             catch (Exception ex)
             {
                 OnShowMessage("Strumenti.AggiungiStrumento: " + ex.Message + " - " + ex.Source + " - " + ex.StackTrace + " " + ex.InnerException, false);
+                iRis = 1;
             }
 
             return iRis;
