@@ -340,8 +340,9 @@ namespace BLLibrary
 				ThreadUtilities.AvviaThread(ref _refreshThread, _refreshSincroThread, Refresh, "REF", ThreadPriority.Normal);
 				ThreadUtilities.AvviaThread(ref _cicliThread, _cicliSincroThread, Cicli, "CICLO", ThreadPriority.Normal);
 			}
-			catch (Exception)
+			catch (Exception ex3)
 			{
+				OnShowMessage("Strumenti.RiavviaMonitoraggio: " + ex3.Message + " - " + ex3.Source.ToString() + " - " + ex3.StackTrace + " " + ex3.InnerException, false);
 			}
 			finally
 			{
@@ -510,16 +511,21 @@ namespace BLLibrary
 										OnShowMessage("TCPIP ERROR: " + bErrMessage2 + ", " + ((Porta)_infoNodo.Porte[n]).sNome, false);
 										((Porta)_infoNodo.Porte[n]).Stato = "1";
 									}
+									else
+									{
+										((Porta)_infoNodo.Porte[n]).Stato = "10";
+									}
 								}
 								else if (((Porta)_infoNodo.Porte[n]).bIsModBus)
 								{
 									((Porta)_infoNodo.Porte[n]).porta_modbus.Open();
+									((Porta)_infoNodo.Porte[n]).Stato = "10";
 								}
 								else
 								{
 									((Porta)_infoNodo.Porte[n]).porta.Open();
+									((Porta)_infoNodo.Porte[n]).Stato = "10";
 								}
-								((Porta)_infoNodo.Porte[n]).Stato = "10";
 							}
 							catch (CommPortException ex)
 							{
