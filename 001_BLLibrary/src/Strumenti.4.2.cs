@@ -240,9 +240,19 @@ namespace BLLibrary
 						try
 						{							
 							// In this branch the DB state is written before the threads are
-							// created. On -1 the ports stay open and no monitoring thread runs.
+							// created. On -1 the opened ports are closed and no monitoring thread runs.
 							if(!dtDisp.CambiaStatoMonitoraggio(_infoNodo.IDNodo, bStato))	// cambia lo stato del monitoraggio nel DB						
 							{
+								for (int p=0; p < _infoNodo.Porte.Count; p++)
+								{
+									if (((Porta)_infoNodo.Porte[p]).Stato == "10")
+									{
+										if(((Porta)_infoNodo.Porte[p]).bIsModBus)
+											((Porta)_infoNodo.Porte[p]).porta_modbus.Close();
+										else
+											((Porta)_infoNodo.Porte[p]).porta.Close();
+									}
+								}
 								iRis = -1;
 								return iRis;
 							}
@@ -364,10 +374,22 @@ namespace BLLibrary
 								_dispositivi.ArchiviaLog( Guid.Empty, 'M'.ToString(),true, true, out err);
 								// pulisce la tabella degli stati
 								_dispositivi.ResettaTabellaStati();
-								// On -1 the method returns before the semaphore and the bus lock
-								// are released and before the ports are closed.
+								// On -1 the semaphore and the bus lock are released and the ports
+								// are closed before the method returns.
 								if(!dtDisp.CambiaStatoMonitoraggio(_infoNodo.IDNodo, bStato))	// cambia lo stato del monitoraggio nel DB
 								{
+									this.semMonitoraggio(true, THREAD_ALL);
+									this.LiberaBus(true, THREAD_ALL);
+									for (int p=0; p < _infoNodo.Porte.Count; p++)
+									{
+										if (((Porta)_infoNodo.Porte[p]).Stato == "10")
+										{
+											if(((Porta)_infoNodo.Porte[p]).bIsModBus)
+												((Porta)_infoNodo.Porte[p]).porta_modbus.Close();
+											else
+												((Porta)_infoNodo.Porte[p]).porta.Close();
+										}
+									}
 									iRis = -1;
 									return iRis;
 								}
@@ -517,7 +539,7 @@ namespace BLLibrary
 							// trasforma il risultato finale dell'addizione
 							if (dVal >= 0.0)
 								bPkt[p1] = byte.Parse(dVal.ToString());
-							else
+							else if (errorMessageCallback != null)
 							{
 								if (_bDeepLog)
 									errorMessageCallback("MaskError",true);
