@@ -192,8 +192,9 @@ namespace BLLibrary
 
         private void porta_OnShowMessage(string msg)
         {
-            if (errorMessageCallback != null)
-                errorMessageCallback(msg, true);
+            ShowMessage handler = errorMessageCallback;
+            if (handler != null)
+                handler(msg, true);
         }
 
         private void porta_OnCloseChannel()
@@ -337,14 +338,15 @@ namespace BLLibrary
                                     info.waitTime = (int)this._infoNodo.dtNodo.Rows[0]["T_ATTESA_RISPOSTA"] * 1000;
                                     info.sIdMessaggio = sMsgId;
 
+                                    if (_sendOneMsgEvent == null)
+                                        _sendOneMsgEvent = new ManualResetEvent(false);
+                                    _sendOneMsgEvent.Reset();
+
                                     ParameterizedThreadStart praram = new ParameterizedThreadStart(InviaMessaggio);
                                     Thread inviaMsg = new Thread(praram);
                                     inviaMsg.Start(new object[] { info });
                                     inviaMsg.Name = "ONE_SHOT_MSG";
 
-                                    if (_sendOneMsgEvent == null)
-                                        _sendOneMsgEvent = new ManualResetEvent(false);
-                                    _sendOneMsgEvent.Reset();
                                     // Blocks this thread until the sending thread signals that it
                                     // has finished, whatever the outcome.
                                     _sendOneMsgEvent.WaitOne();
@@ -500,14 +502,15 @@ namespace BLLibrary
                                     info.waitTime = (int)this._infoNodo.dtNodo.Rows[0]["T_ATTESA_RISPOSTA"] * 1000;
                                     info.sIdMessaggio = sMsgId;
 
+                                    if (_sendOneMsgEvent == null)
+                                        _sendOneMsgEvent = new ManualResetEvent(false);
+                                    _sendOneMsgEvent.Reset();
+
                                     ParameterizedThreadStart praram = new ParameterizedThreadStart(InviaMessaggio);
                                     Thread inviaMsg = new Thread(praram);
                                     inviaMsg.Start(new object[] { info });
                                     inviaMsg.Name = "ONE_SHOT_MSG";
 
-                                    if (_sendOneMsgEvent == null)
-                                        _sendOneMsgEvent = new ManualResetEvent(false);
-                                    _sendOneMsgEvent.Reset();
                                     _sendOneMsgEvent.WaitOne();
 
                                     if (_sendOneMsgResult.Contains(sMsgId))
