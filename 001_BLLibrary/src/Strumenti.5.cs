@@ -368,13 +368,13 @@ namespace BLLibrary
                             mess.sIdMessaggio = sMsgLog;
 
                             Thread t = new Thread(new ParameterizedThreadStart(InviaMessaggio));
-                            // The worker is started before the event is reset just below, and each
+                            // The event is reset before the worker is started just below, and each
                             // frame is confirmed before the next protocol entry is built.
-                            t.Start(new object[1] { mess });
                             t.Name = "ONE_SHOT_MSG";
                             if (_sendOneMsgEvent == null)
                                 _sendOneMsgEvent = new ManualResetEvent(false);
                             _sendOneMsgEvent.Reset();
+                            t.Start(new object[1] { mess });
                             // Imposta waits until InviaMessaggio sets _sendOneMsgEvent, which it
                             // does whether or not the bus was claimed.
                             _sendOneMsgEvent.WaitOne();
@@ -408,7 +408,9 @@ namespace BLLibrary
                         DataView dvDett = new DataView(dtDettagli, filter, "", DataViewRowState.CurrentRows);
                         foreach (DataRowView row in dvDett)
                         {
-                            if (row["VALORE"] != row["IMPOSTAZIONE"])
+                            // VALORE may be read as a Double and IMPOSTAZIONE as a Single, so a
+                            // current value is compared as a Single.
+                            if (!object.Equals(row["VALORE"] == DBNull.Value ? row["VALORE"] : Convert.ToSingle(row["VALORE"]), row["IMPOSTAZIONE"]))
                             {
                                 // The cast unboxes the cell directly, so IMPOSTAZIONE must be
                                 // stored as a Single in this table.
@@ -433,8 +435,9 @@ namespace BLLibrary
             }
             catch (Exception e2)
             {
-                // An exception ends the method with ret unchanged and is reported with its source,
+                // An exception ends the method with ret set to -1 and is reported with its source,
                 // stack trace and inner exception.
+                ret = -1;
                 OnShowMessage("Strumenti.Imposta: " + e2.Message + " - " + e2.Source.ToString() + " - " + e2.StackTrace + " " + e2.InnerException, false);
             }
 
@@ -654,13 +657,20 @@ namespace BLLibrary
                 {
                     int i;
                     ArrayList msgReturn = new ArrayList();
-                    // Invia runs before the i < 3 test, so when the first three calls fail a
-                    // fourth call is made and i ends at 3.
-                    for (i = 0; (!(Invia(mess.msgCom, mess.protCom, mess.portaCom,
+                    // The i < 3 test runs before Invia, so at most three calls are made, and the
+                    // bus is claimed again before each retry because Invia releases it.
+                    for (i = 0; i < 3 && !(Invia(mess.msgCom, mess.protCom, mess.portaCom,
                         mess.descriStrumento, mess.waitTime,
-                        true, ref msgReturn)) && i < 3); i++) ;
-                    // i reaches 3 only when the first three attempts fail, and the method then
-                    // returns after reporting that the relay did not switch.
+                        true, ref msgReturn)); i++)
+                    {
+                        if (i < 2 && !LiberaBus(false, "Invia TWMA") && !handSemBus("Invia TWMA"))
+                        {
+                            i = 3;
+                            break;
+                        }
+                    }
+                    // i reaches 3 only when the three attempts fail or the bus cannot be claimed
+                    // again, and the method then returns after reporting that the relay did not switch.
                     if (i >= 3)
                     {
                         OnShowMessage("RelèNonCommutato", true);
@@ -705,9 +715,9 @@ namespace BLLibrary
                 // failure adds one to tentativiErrTimeout.
                 while ((tentativiErrTimeout < 3) && !bRispOk)
                 {
-                    // Without the reply event there is nothing to wait on, so the method returns
-                    // false at once.
-                    if (_attesaRisposta == null) return false;
+                    // Without the reply event there is nothing to wait on, so the loop ends and
+                    // the method returns false after releasing the bus.
+                    if (_attesaRisposta == null) break;
                     // Any earlier timeout thread is reset and the flag, the receive buffer and the
                     // event are cleared before sending, so a late signal from an earlier try is
                     // not counted.
