@@ -216,9 +216,10 @@ namespace BLLibrary
                                             LogFile.Log("indirizzo: " + strcom.Indirizzo, _nomeFileLog);
                                             LogFile.Log("Valore: " + somma.ToString(), _nomeFileLog);
                                             LogFile.Log("******************************", _nomeFileLog);
-                                            errorMessageCallback("MaskError", true );
+                                            if( errorMessageCallback != null )
+                                                errorMessageCallback("MaskError", true );
                                         }
-                                        else
+                                        else if( errorMessageCallback != null )
                                             errorMessageCallback("ERRORE DI MASCHERA", true );
                                     }
                                 }
@@ -248,13 +249,13 @@ namespace BLLibrary
                             
                             ParameterizedThreadStart generaMessaggio = new ParameterizedThreadStart( InviaMessaggio );
                             Thread threadGeneraMessaggio = new Thread( generaMessaggio );
-                            threadGeneraMessaggio.Start( new object[] { infoMsg } );
                             threadGeneraMessaggio.Name = "ONE_SHOT_MSG";
                             if (_sendOneMsgEvent == null)
                             {
                                 _sendOneMsgEvent = new ManualResetEvent(false);
                             }
                             _sendOneMsgEvent.Reset();
+                            threadGeneraMessaggio.Start( new object[] { infoMsg } );
                             _sendOneMsgEvent.WaitOne();
 
                             if (_sendOneMsgResult.Contains(infoMsg.sIdMessaggio))
@@ -308,6 +309,7 @@ namespace BLLibrary
             {
                 if( errorMessageCallback != null )
                     errorMessageCallback("Strumenti.Imposta: " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException, false);
+                ret = -1;
             }
             return ret;
         }
@@ -423,8 +425,10 @@ namespace BLLibrary
                         _sendOneMsgResult.Add(modbusmsg.IdMessaggio, true);
                     }
                 }
-                catch( Exception )
+                catch( Exception ex )
                 {
+                    if (errorMessageCallback != null)
+                        errorMessageCallback("Strumenti.InviaMessaggioModBus: " + ex.Message, false);
                 }
                 finally
                 {
@@ -467,8 +471,8 @@ namespace BLLibrary
                         if(infoMsg.protCom.Tipo != 'C'.ToString() )
                         {
                             // For non-C protocols the reply bytes are stored under RETURNMSG for
-                            // the caller. Add throws if that key is already present.
-                            _sendOneMsgResult.Add("RETURNMSG", al);
+                            // the caller. An earlier entry under that key is replaced.
+                            _sendOneMsgResult["RETURNMSG"] = al;
                         }
                     }	
                     _sendOneMsgResult.Add(infoMsg.sIdMessaggio, true);
@@ -497,12 +501,15 @@ namespace BLLibrary
                 {
                     int counter = 0;
                     ArrayList al = new ArrayList();
-                    while (!Invia(infoMsg.msgCom, infoMsg.protCom, infoMsg.portaCom, infoMsg.descriStrumento, infoMsg.waitTime, true, ref al) && counter < 3)
+                    bool bInviato;
+                    while (!(bInviato = Invia(infoMsg.msgCom, infoMsg.protCom, infoMsg.portaCom, infoMsg.descriStrumento, infoMsg.waitTime, true, ref al)) && counter < 3)
                     {
                         counter++;
+                        if (!LiberaBus(false, "Invia TWMA") && !handSemBus("Invia TWMA"))
+                            break;
                     }
 
-                    if (counter >= 3)
+                    if (!bInviato)
                     {
                         errorMessageCallback("RelèNonCommutato", true);
                         return;
@@ -557,7 +564,7 @@ namespace BLLibrary
                     {
                         // _attesaRisposta is signalled by the receive side or by the TimeOut
                         // thread. TimeOut sets _bErrTimeout before signalling.
-                        if (_attesaRisposta == null) return false;  //can happen if application close and the msg to be send is not the first one
+                        if (_attesaRisposta == null) break;  //can happen if application close and the msg to be send is not the first one
                         ResettaThread(_timeoutSendMsgThread);
                         _bErrTimeout = false;
                         // The receive buffer and event are reset before sending, so bytes from a
@@ -710,6 +717,7 @@ namespace BLLibrary
                 {
                     if( errorMessageCallback != null)
                         errorMessageCallback("Strumenti.Invia: " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException, false);
+                    ret = false;
                 }
                 lock (_busLibero)
                 {
