@@ -49,6 +49,7 @@ namespace BLLibrary
                     // throws and ends the loop through the general catch.
                     TimeSpan tsAtt = new TimeSpan(0, 0, 0, 0, (int)this._infoNodo.dtNodo.Rows[0]["T_EV_VELOCI"]);
                     autostart.WaitOne(tsAtt, false);
+                    autostart.Close();
                     // INUSO is checked after the sleep, so a node switched off during the wait
                     // skips the whole cycle, archiving included.
                     if (!(_infoNodo.dtNodo.Rows[0]["INUSO"].ToString() == "N"))
@@ -153,6 +154,7 @@ namespace BLLibrary
                                 sHand = "ciclo monitoraggio, strumenti";
                                 if (bSem)
                                 {
+                                    bool bBusOccupato = false;
                                     try
                                     {
 
@@ -188,6 +190,7 @@ namespace BLLibrary
                                             {
                                                 bSemBus = handSemBus("MonitoraggioVeloce");
                                             }
+                                            bBusOccupato = bSemBus;
                                             if (bSemBus)
                                             {
                                                 //ModBus
@@ -413,6 +416,7 @@ namespace BLLibrary
                                                             // The normal Modbus outcome passes 0 countdown
                                                             // minutes and no localized text.
                                                             this._dispositivi.AggiornaStato(((Strumento)((Porta)this._infoNodo.Porte[i]).strumenti[j]).idDispositivo, "10", string.Empty, tdataannotazione, 0, false, false);
+                                                            ((Strumento)((Porta)this._infoNodo.Porte[i]).strumenti[j]).Stato = "10";
                                                         }
 
                                                         string sidDis = ((Strumento)((Porta)this._infoNodo.Porte[i]).strumenti[j]).idDispositivo.ToString();
@@ -784,11 +788,14 @@ namespace BLLibrary
                                             else if (errorMessageCallback != null)
                                                 errorMessageCallback("MonError", false);
 
+                                            bBusOccupato = false;
                                             sHand = "addormento prima di altro strumento";
                                         }
                                     }
                                     catch (Exception)
                                     {
+                                        if (bBusOccupato)
+                                            LiberaBus(true, string.Empty);
                                     }
                                     // Released even if handling the instrument threw, because the
                                     // empty catch swallows the exception. The semaphore is
