@@ -224,23 +224,25 @@ namespace BLLibrary
                                                     // The list holds only the string 4. This is how this
                                                     // path identifies the condition to OnSendMail.
                                                     ArrayList alAllarmi = new ArrayList() { "4" };
-                                                    // OnSendMail writes its own text into errMsg through
-                                                    // the out parameter, replacing the localized one.
+                                                    // OnSendMail writes its own text into errMsgMail
+                                                    // through the out parameter; errMsg keeps the
+                                                    // localized one for the other instruments.
                                                     // When it succeeds but returns an empty text, the
                                                     // localized text is fetched again so the record is
                                                     // not blank whenever a localizer exists.
-                                                    if (OnSendMail(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo, alAllarmi, null, out errMsg))
+                                                    string errMsgMail;
+                                                    if (OnSendMail(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo, alAllarmi, null, out errMsgMail))
                                                     {
-                                                        if (errMsg == string.Empty && OnGetLocaleDescri != null) 
+                                                        if (errMsgMail == string.Empty && OnGetLocaleDescri != null) 
                                                         { 
-                                                            errMsg = OnGetLocaleDescri("pnlStorico_4"); 
+                                                            errMsgMail = OnGetLocaleDescri("pnlStorico_4"); 
                                                         }
                                                         ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).NOLINK_SendMail = true;
                                                         // A second record for the same reading time carries
                                                         // both flags set to true. SendMail is raised so that
                                                         // the first clean cycle later sends a recovery mail
                                                         // with an empty list.
-                                                        _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo, "4", errMsg, dtLetturaInizio, -1, true, true);
+                                                        _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo, "4", errMsgMail, dtLetturaInizio, -1, true, true);
                                                         ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).SendMail = true;
                                                     }
                                                 }
@@ -249,7 +251,8 @@ namespace BLLibrary
                                         // Listeners get a single ERR_PORTA_SERIALE notice that
                                         // carries the collected ids, with Guid.Empty as the device
                                         // argument, instead of one notice per instrument.
-                                        OnMonitoraggio(TIPO_LETTURA.ERR_PORTA_SERIALE,new DataView(dtPortaNoLink),Guid.Empty);
+                                        if (OnMonitoraggio != null)
+                                            OnMonitoraggio(TIPO_LETTURA.ERR_PORTA_SERIALE,new DataView(dtPortaNoLink),Guid.Empty);
                                         // The sound is raised only after every record is written.
                                         // If the handler throws, the catch below reports it and
                                         // the release still follows.
@@ -337,8 +340,8 @@ namespace BLLibrary
                                             if (bCaricato)
                                             {
                                                 // Any exception from the protocol work below is
-                                                // caught by the empty catch at the end of this
-                                                // block, with no message and no state change, and
+                                                // caught by the catch at the end of this block,
+                                                // which shows it with no state change, and
                                                 // the finally then releases the bus. The
                                                 // per-instrument catch outside is reached only by
                                                 // failures outside this block.
@@ -647,6 +650,7 @@ namespace BLLibrary
                                                                 AutoResetEvent a = new AutoResetEvent(false);
                                                                 TimeSpan ts = new TimeSpan(0, 0, 0, 0, (int)_infoNodo.dtNodo.Rows[0]["T_RITARDO"]);
                                                                 a.WaitOne(ts, false);
+                                                                a.Close();
                                                                 // Disabling the instrument while it is being read
                                                                 // ends the attempts at once. The Abilitato check
                                                                 // after the loop then writes no state for it.
@@ -1214,6 +1218,7 @@ namespace BLLibrary
                                                             AutoResetEvent a = new AutoResetEvent(false);
                                                             TimeSpan ts = new TimeSpan(0, 0, 0, 0, (int)_infoNodo.dtNodo.Rows[0]["T_RITARDO"]);
                                                             a.WaitOne(ts, false);
+                                                            a.Close();
 
                                                             int nrTent = 0;
                                                             // bSendOrRespOK ends the attempts once an entry is
@@ -1413,12 +1418,14 @@ namespace BLLibrary
                                                                                                         AggiornaTPC();
                                                                                                     }
                                                                                                 }
-                                                                                                // p is set to -1 so that the for loop's increment
-                                                                                                // restarts at entry 0 with the rebuilt instrument.
+                                                                                                // When the instrument was rebuilt, p is set to -1 so
+                                                                                                // that the for loop's increment restarts at entry 0
+                                                                                                // with the rebuilt instrument.
                                                                                                 // bSendOrRespOK makes the continue leave the attempt
                                                                                                 // loop first.
                                                                                                 bSendOrRespOK = true;
-                                                                                                p = -1;
+                                                                                                if (iConfRet != -1)
+                                                                                                    p = -1;
                                                                                                 continue;
                                                                                             }
                                                                                         }
@@ -2533,8 +2540,13 @@ namespace BLLibrary
                                                     //-----------------------------------------------
                                                     sLavoraion = "libero il bus";
                                                 }
-                                                catch (Exception)
+                                                catch (ThreadInterruptedException)
                                                 {
+                                                    throw;
+                                                }
+                                                catch (Exception errBus)
+                                                {
+                                                    OnShowMessage("Strumenti.Monitoraggio: " + errBus.Message + " - " + errBus.Source + " - " + errBus.StackTrace + " " + errBus.InnerException, false);
                                                 }
                                                 finally { LiberaBus(true, string.Empty); }
                                             }
@@ -2543,6 +2555,10 @@ namespace BLLibrary
                                             // Marks the end of this instrument's work before the
                                             // release and the pause.
                                             sLavoraion = "addormento prima di altro strumento";
+                                        }
+                                        catch (ThreadInterruptedException)
+                                        {
+                                            throw;
                                         }
                                         catch (Exception err)
                                         {
@@ -2559,8 +2575,9 @@ namespace BLLibrary
                                     // of T_RITARDO milliseconds between instruments. It runs even
                                     // when the hold calls failed.
                                     AutoResetEvent estr = new AutoResetEvent(false);
-                                    delayTime = new TimeSpan(0, 0, 0, 0, (int)_infoNodo.dtNodo.Rows[0]["T_RITARDO"]);
-                                    estr.WaitOne(delayTime, false);
+                                    TimeSpan tsStr = new TimeSpan(0, 0, 0, 0, (int)_infoNodo.dtNodo.Rows[0]["T_RITARDO"]);
+                                    estr.WaitOne(tsStr, false);
+                                    estr.Close();
                                 }
                             }
                         }
