@@ -119,16 +119,17 @@ namespace BLLibrary
                                                 {
                                                     ArrayList alComandi = new ArrayList();
                                                     alComandi.Add("4");
+                                                    string sMailLog = string.Empty;
                                                     // Status "4" is mailed once per outage, using the
                                                     // NOLINK_SendMail latch. The row is rewritten with
                                                     // the mail flags only when the send succeeds.
-                                                    if (mailSending(((Strumento)((Porta)_infoNodo.Porte[p]).strumenti[j]).idDispositivo, alComandi, null, out sLog))
+                                                    if (mailSending(((Strumento)((Porta)_infoNodo.Porte[p]).strumenti[j]).idDispositivo, alComandi, null, out sMailLog))
                                                     {
-                                                        if (sLog == string.Empty && localeDescriHandler != null)
-                                                            sLog = localeDescriHandler("pnlStorico_4"); //"ERRORE PORTA COMUNICAZIONE";
+                                                        if (sMailLog == string.Empty)
+                                                            sMailLog = sLog; //"ERRORE PORTA COMUNICAZIONE";
 
                                                         ((Strumento)((Porta)_infoNodo.Porte[p]).strumenti[j]).NOLINK_SendMail = true;
-                                                        _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[p]).strumenti[j]).idDispositivo, "4", sLog, BeginMonitoring, -1, true, true);
+                                                        _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[p]).strumenti[j]).idDispositivo, "4", sMailLog, BeginMonitoring, -1, true, true);
                                                         ((Strumento)((Porta)_infoNodo.Porte[p]).strumenti[j]).SendMail = true;
                                                     }
                                                 }
@@ -917,9 +918,15 @@ namespace BLLibrary
                                                                                                         // code must read through strumenti[j] and not
                                                                                                         // through an earlier reference.
                                                                                                         Strumento str = RicreaOggettoStrumento(((Strumento)((Porta)_infoNodo.Porte[p]).strumenti[j]).idDispositivo);
-                                                                                                        ((Porta)_infoNodo.Porte[p]).strumenti[j] = str;
+                                                                                                        // A failed rebuild (null) keeps the old object and counts as -1.
+                                                                                                        if (str == null)
+                                                                                                            nRet = -1;
+                                                                                                        else
+                                                                                                        {
+                                                                                                            ((Porta)_infoNodo.Porte[p]).strumenti[j] = str;
 
-                                                                                                        _dispositivi.AggiungiMonitoraggi(((Strumento)((Porta)_infoNodo.Porte[p]).strumenti[j]).idDispositivo);
+                                                                                                            _dispositivi.AggiungiMonitoraggi(((Strumento)((Porta)_infoNodo.Porte[p]).strumenti[j]).idDispositivo);
+                                                                                                        }
 
                                                                                                         // A return value of 1 also notifies listeners that
                                                                                                         // the configuration has changed.
@@ -933,7 +940,8 @@ namespace BLLibrary
                                                                                                     // protocol list at 0 on the new object. bTrovato =
                                                                                                     // true ends the retry loop, so the restart happens
                                                                                                     // straight away.
-                                                                                                    icom = -1;
+                                                                                                    if (nRet != -1)
+                                                                                                        icom = -1;
                                                                                                     // This continue acts on the retry while loop, not on
                                                                                                     // the for loop. Because bTrovato is already true,
                                                                                                     // the while loop exits and control reaches the for
@@ -1555,6 +1563,7 @@ namespace BLLibrary
                                                                                                             for (int k = 0; k < ((AlgoritmoParametro)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[p]).strumenti[j]).ProtMon[icom]).Parametri[i]).limiteDi.Count; k++)
                                                                                                             {
                                                                                                                 float minmaxval = fltTmp;
+                                                                                                                bool bLimiteAgg = true;
                                                                                                                 Formula frm;
 
                                                                                                                 if (((ParametroLimite)((AlgoritmoParametro)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[p]).strumenti[j]).ProtMon[icom]).Parametri[i]).limiteDi[k]).bIsFormula)
@@ -1565,16 +1574,16 @@ namespace BLLibrary
                                                                                                                         frm = (Formula)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[p]).strumenti[j]).ProtMon[icom]).FormuleLimite_Max[((ParametroLimite)((AlgoritmoParametro)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[p]).strumenti[j]).ProtMon[icom]).Parametri[i]).limiteDi[k]).idVariabile];
 
                                                                                                                     // The formula is recalculated only if the parameter
-                                                                                                                    // is one of its arguments. Otherwise bAggModificato
+                                                                                                                    // is one of its arguments. Otherwise bLimiteAgg
                                                                                                                     // turns false, and this limit is not written on this
                                                                                                                     // pass.
-                                                                                                                    bAggModificato = frm.SettaArgomento(((AlgoritmoParametro)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[p]).strumenti[j]).ProtMon[icom]).Parametri[i]).idParametro, fltTmp);
-                                                                                                                    if (bAggModificato)
+                                                                                                                    bLimiteAgg = frm.SettaArgomento(((AlgoritmoParametro)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[p]).strumenti[j]).ProtMon[icom]).Parametri[i]).idParametro, fltTmp);
+                                                                                                                    if (bLimiteAgg)
                                                                                                                         minmaxval = (float)frm.Calcola();
                                                                                                                 }
 
                                                                                                                 // A result of 999999 is never written as a limit.
-                                                                                                                if (bAggModificato && minmaxval != 999999)
+                                                                                                                if (bLimiteAgg && minmaxval != 999999)
                                                                                                                     _dispositivi.AggiornaLimiti(((Strumento)((Porta)_infoNodo.Porte[p]).strumenti[j]).idDispositivo, ((ParametroLimite)((AlgoritmoParametro)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[p]).strumenti[j]).ProtMon[icom]).Parametri[i]).limiteDi[k]).idVariabile,
                                                                                                                         ((ParametroLimite)((AlgoritmoParametro)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[p]).strumenti[j]).ProtMon[icom]).Parametri[i]).limiteDi[k]).bIsMin, minmaxval);
 
@@ -1984,14 +1993,16 @@ namespace BLLibrary
 
                                                     sLastOperation = "libero il bus";
                                                 }
-                                                catch
+                                                catch (Exception ex)
                                                 {
+                                                    if (errorMessageCallback != null)
+                                                        errorMessageCallback("Strumenti.Monitoraggio: " + ex.Message + " - " + ex.Source + " - " + ex.StackTrace + " " + ex.InnerException, false);
                                                 }
                                                 finally
                                                 {
                                                     // The bus is released on every exit from the polling
-                                                    // block, including exceptions, which the empty catch
-                                                    // swallows.
+                                                    // block, including exceptions, which the catch
+                                                    // logs.
                                                     LiberaBus(true, string.Empty);
                                                 }
                                             }
@@ -2071,6 +2082,7 @@ namespace BLLibrary
                     _statusNotifier("", true);
                 if (communicationClosed != null)
                     communicationClosed();
+                semMonitoraggio(true, THREAD_MON);
 			}
 			catch (Exception ex)
 			{
