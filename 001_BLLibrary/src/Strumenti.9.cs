@@ -70,17 +70,20 @@ namespace BLLibrary
 				// is still released so it is not left blocked.
 				Thread.ResetAbort ();
 				_bErrTimeout = false;
-				_attesaRisposta.Set();
+				if (_attesaRisposta != null)
+					_attesaRisposta.Set();
 			}
 			catch(ThreadInterruptedException)
 			{
 				_bErrTimeout = false;
-				_attesaRisposta.Set();
+				if (_attesaRisposta != null)
+					_attesaRisposta.Set();
 			}
 			catch(Exception)
 			{
 				_bErrTimeout = false;
-				_attesaRisposta.Set();
+				if (_attesaRisposta != null)
+					_attesaRisposta.Set();
 			}
             finally
             {
@@ -262,7 +265,14 @@ namespace BLLibrary
 							// other than 6.
 							if (DateTime.Now.Subtract(dtTimeStamp).TotalSeconds > Math.Max(PC_VER, 10 * (int)_infoNodo.dtNodo.Rows[0]["T_RINFRESCO"]))
 							{
-								DBLibrary.Dati.dtNodo.Loading_ResetNodes(_sConn);
+								try
+								{
+									DBLibrary.Dati.dtNodo.Loading_ResetNodes(_sConn);
+								}
+								catch (Exception exDB)
+								{
+									OnShowMessage("Strumenti.Refresh: " + exDB.Message + " - " + exDB.Source.ToString() + " - " + exDB.StackTrace + " " + exDB.InnerException, false);
+								}
 							}
 						}
 
@@ -386,6 +396,10 @@ namespace BLLibrary
 					DataView deviceLoggingData = new DataView(dtClone, "ID is null", "", DataViewRowState.CurrentRows);
 					_pubblica.Save(deviceLoggingData);
 				}
+			}
+			catch(Exception ex)
+			{
+				OnShowMessage("Strumenti.Refresh: " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException, false);
 			}
             finally
             {
@@ -717,6 +731,8 @@ namespace BLLibrary
 				{
 					_sThreadMon = sThreadName;
 					_bThreadMon[0] = bLibero;
+					_waitQueue.Remove(sThreadName);
+					_waitCmd.Remove(sThreadName);
 					bRet = true;
 				}
 				else if(bLibero)
