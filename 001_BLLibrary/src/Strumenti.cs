@@ -770,14 +770,17 @@ namespace BLLibrary
                 else
                 {
                     // No node row exists for the ID, so the call returns false.
+                    _infoNodo.dtNodo = null;
                     bRet = false;
                 }
             }
                     catch (Exception Ex)
                     {
                         // Any exception, such as a failed cast or parse in one row, stops the rest
-                        // of the load. Ports and instruments added before it stay in the node.
+                        // of the load. Ports and instruments added before it are dropped.
                         OnShowMessage("CaricaNodo: " + Ex.Message, true);
+                        _infoNodo.dtNodo = null;
+                        _infoNodo.Porte.Clear();
                         bRet = false;
                     }
             
@@ -931,7 +934,7 @@ namespace BLLibrary
                     //update station recover!
                     if (!bMailSuccess)
                     {
-                        _dispositivi.AggiornaStato(strum.idDispositivo, "1", sMessage, NOLINK_TimeAlarm, (int)strum.NOLINK_Timer_CountDown.TotalMinutes, false, false);
+                        _dispositivi.AggiornaStato(strum.idDispositivo, "10", sMessage, NOLINK_TimeAlarm, 0, false, false);
                     }
 
                     #region No more instrument in NOLINK: stop the ALARM RELE
