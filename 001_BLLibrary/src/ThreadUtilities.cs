@@ -87,8 +87,10 @@ namespace BLLibrary
                 // returns while that thread keeps running.
                 while (t != null && t.IsAlive)
                 {
-                    AutoResetEvent ev = new AutoResetEvent(false);
-                    ev.WaitOne(100);
+                    using (AutoResetEvent ev = new AutoResetEvent(false))
+                    {
+                        ev.WaitOne(100);
+                    }
                 }
             
                 // A new source and event are made for each start, because a source that has been
@@ -119,8 +121,10 @@ namespace BLLibrary
             {
                 while (t != null && t.IsAlive)
                 {
-                    AutoResetEvent ev = new AutoResetEvent(false);
-                    ev.WaitOne(100);
+                    using (AutoResetEvent ev = new AutoResetEvent(false))
+                    {
+                        ev.WaitOne(100);
+                    }
                 }
 
                 t = new Thread(function);
