@@ -165,13 +165,13 @@ namespace DBLibrary
                                         tableMon.Rows.Add(viewChildRow.Row.ItemArray);
                                     }
                                     WTConnection theConn = new WTConnection(_sConn);
-                                    if (theConn.State != System.Data.ConnectionState.Open)
-                                        theConn.Open();
                                     // Each attempt opens a new connection and transaction, and the
                                     // finally block disposes both whatever the outcome.
-                                    curTrans = theConn.BeginTrans();
                                     try
                                     {
+                                        if (theConn.State != System.Data.ConnectionState.Open)
+                                            theConn.Open();
+                                        curTrans = theConn.BeginTrans();
                                         if (curTrans != null)
                                         {
                                             myAdapter.SetConnection(theConn);
@@ -287,7 +287,8 @@ namespace DBLibrary
                                     }
                                     finally
                                     {
-                                        curTrans.Dispose();
+                                        if (curTrans != null)
+                                            curTrans.Dispose();
                                         curTrans = null;
                                         if (theConn.State == System.Data.ConnectionState.Open)
                                             theConn.Close();
@@ -700,10 +701,10 @@ namespace DBLibrary
                     DataTable table = new System.Data.DataTable();
                     table.Columns.Add("IDDISPOSITIVO", typeof(System.Guid));
                     table.Columns.Add("IDDESCRI", typeof(System.Guid));
-                    table.Columns.Add("VAL_MAX", typeof(System.Single));
-                    table.Columns.Add("VAL_MIN", typeof(System.Single));
-                    table.Columns.Add("VAL_OFFSET", typeof(System.Single));
-                    table.Columns.Add("VALORE", typeof(System.Single));
+                    table.Columns.Add("VAL_MAX", typeof(System.Double));
+                    table.Columns.Add("VAL_MIN", typeof(System.Double));
+                    table.Columns.Add("VAL_OFFSET", typeof(System.Double));
+                    table.Columns.Add("VALORE", typeof(System.Double));
                     table.Columns.Add("DATA", typeof(System.DateTime));
                     table.Columns.Add("STATO", typeof(System.String));
 
@@ -751,6 +752,7 @@ namespace DBLibrary
                             // A missing VALORE is archived as 0, not as null.
                             row["VALORE"] = (view[i]["VALORE"] == System.DBNull.Value) ? 0 : view[i]["VALORE"];
                             row["DATA"] = dtSave;
+                            row["STATO"] = view[i]["STATO"];
                             table.Rows.Add(row);
 
                             // Only the in-memory source row changes. The archived copy already
@@ -802,9 +804,10 @@ namespace DBLibrary
                             }
                             catch (Exception ex)
                             {
-                                // Exceptions other than SQL errors set 1 and leave result false
-                                // without raising iCount.
+                                // Exceptions other than SQL errors set 1, leave result false
+                                // and raise iCount.
                                 curTrans.Rollback();
+                                iCount++;
                                 iRetVal = 1;
                                 sMsg = ex.Message;
                             }
