@@ -94,13 +94,22 @@ namespace DBLibrary.Dati
             {
                 return this._dt;
             }
+            WTDataAdapter adapter = null;
             try
             {
-                WTDataAdapter adapter = new WTDataAdapter(this._conn.isSql ? ELENCO_NOLOCK : ELENCO, this._conn);
+                adapter = new WTDataAdapter(this._conn.isSql ? ELENCO_NOLOCK : ELENCO, this._conn);
                 adapter.Fill(this._dt);
             }
             catch
             {
+                return null;
+            }
+            finally
+            {
+                if (adapter != null)
+                {
+                    adapter.Dispose();
+                }
             }
             return this._dt;
         }
@@ -115,7 +124,10 @@ namespace DBLibrary.Dati
                     if (this._dt != null)
                     {
                         this._dt.Rows.Clear();
-                        this._da.Dispose();
+                        if (this._da != null)
+                        {
+                            this._da.Dispose();
+                        }
                     }
                     else
                     {
