@@ -108,13 +108,19 @@ namespace DBLibrary.Dati
             if (_dt == null || _dt.Rows.Count > 0)
                 return _dt;
 
+            WTDataAdapter da = null;
             try
             {
-                WTDataAdapter da = new WTDataAdapter((_conn.isSql ? ELENCO_NOLOCK : ELENCO), _conn);
+                da = new WTDataAdapter((_conn.isSql ? ELENCO_NOLOCK : ELENCO), _conn);
                 da.Fill(_dt);
             }
             catch
             {
+            }
+            finally
+            {
+                if (da != null)
+                    da.Dispose();
             }
 
             return _dt;
@@ -132,7 +138,8 @@ namespace DBLibrary.Dati
                         _dt.Rows.Clear();
                         // Rows are cleared so Fill does not append duplicates, and the old adapter
                         // is released before a new one replaces it.
-                        _da.Dispose();
+                        if (_da != null)
+                            _da.Dispose();
                     }
                     else
                         _dt = new DataTable(TABLE);
