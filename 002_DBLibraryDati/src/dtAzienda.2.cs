@@ -123,13 +123,13 @@ namespace DBLibrary.Dati
             while (!bFine && (numTry <= 300))
             {
                 WTConnection conn = new WTConnection(this._conn.connectionString);
-                if (conn.State != ConnectionState.Open)
-                {
-                    conn.Open();
-                }
-                transaction = conn.BeginTrans();
                 try
                 {
+                    if (conn.State != ConnectionState.Open)
+                    {
+                        conn.Open();
+                    }
+                    transaction = conn.BeginTrans();
                     WTCommand command = new WTCommand("DELETE FROM AZIENDA", conn, transaction);
                     command.ExecuteNonQuery();
                     if (this._ds.Tables["ELENCO"].Rows.Count > 0)
@@ -163,6 +163,7 @@ namespace DBLibrary.Dati
                         AutoResetEvent event2 = new AutoResetEvent(false);
                         TimeSpan timeout = new TimeSpan(0, 0, 0, 2, 10);
                         event2.WaitOne(timeout, false);
+                        event2.Close();
                         numTry++;
                     }
                     continue;
@@ -182,6 +183,7 @@ namespace DBLibrary.Dati
                         AutoResetEvent event3 = new AutoResetEvent(false);
                         TimeSpan span2 = new TimeSpan(0, 0, 0, 2, 10);
                         event3.WaitOne(span2, false);
+                        event3.Close();
                         numTry++;
                     }
                     continue;
@@ -192,6 +194,7 @@ namespace DBLibrary.Dati
                     {
                         transaction.Rollback();
                     }
+                    numTry = 300;
                     if (numTry >= 300)
                     {
                         numTry++;
@@ -201,13 +204,17 @@ namespace DBLibrary.Dati
                         AutoResetEvent event4 = new AutoResetEvent(false);
                         TimeSpan span3 = new TimeSpan(0, 0, 0, 2, 10);
                         event4.WaitOne(span3, false);
+                        event4.Close();
                         numTry++;
                     }
                     continue;
                 }
                 finally
                 {
-                    transaction.Dispose();
+                    if (transaction != null)
+                    {
+                        transaction.Dispose();
+                    }
                     transaction = null;
                     if (conn.State == ConnectionState.Open)
                     {
