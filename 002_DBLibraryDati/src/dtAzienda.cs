@@ -3,7 +3,7 @@
  * back. Accedi loads the table once, on a connection it opens and closes itself, and later calls
  * return the cached table. Salva then saves the first row of that table, replacing the whole
  * AZIENDA contents. Inside one transaction it deletes every row and, if the cached table has a
- * row, inserts it again, retrying after any failure.
+ * row, inserts it again, retrying after a deadlock.
  */
 using System.Data;
 using System.Threading;
@@ -156,9 +156,19 @@ namespace DBLibrary.Dati
 			{
 				WTConnection conn = new WTConnection(_conn.connectionString);
 
-				if (conn.State != ConnectionState.Open)
-					conn.Open();
-				trans = conn.BeginTrans();
+				try
+				{
+					if (conn.State != ConnectionState.Open)
+						conn.Open();
+					trans = conn.BeginTrans();
+				}
+				catch
+				{
+					if (conn.State == ConnectionState.Open)
+						conn.Close();
+					conn.Dispose();
+					throw;
+				}
 
 				try 
 				{
@@ -185,10 +195,12 @@ namespace DBLibrary.Dati
 					trans.Commit();
 					bEnd = true;
 				}
-				catch(System.Data.SqlClient.SqlException)
+				catch(System.Data.SqlClient.SqlException ex)
 				{
 					if (trans != null)
 						trans.Rollback();
+					// only a deadlock clears on its own; any other SQL error is not tried again
+					if (ex.Number != 1205) nCount = 300;
 
 					if (nCount < 300)
 					{
@@ -197,6 +209,7 @@ namespace DBLibrary.Dati
 						// wait is 2 s plus 10 ms.
 						System.TimeSpan ts = new System.TimeSpan(0,0, 0, 2, 10);
 						at.WaitOne(ts, false);
+						at.Close();
 						nCount ++;
 					}
 					else
@@ -212,6 +225,7 @@ namespace DBLibrary.Dati
 						AutoResetEvent at = new AutoResetEvent(false);
 						System.TimeSpan ts = new System.TimeSpan(0,0, 0, 2, 10);
 						at.WaitOne(ts, false);
+						at.Close();
 						nCount ++;
 					}
 					else
@@ -221,12 +235,15 @@ namespace DBLibrary.Dati
 				{
 					if (trans != null)
 						trans.Rollback();
+					// a non-SQL error does not clear on its own, so no further attempt is made
+					nCount = 300;
 
 					if (nCount < 300)
 					{
 						AutoResetEvent at = new AutoResetEvent(false);
 						System.TimeSpan ts = new System.TimeSpan(0,0, 0, 2, 10);
 						at.WaitOne(ts, false);
+						at.Close();
 						nCount ++;
 					}
 					else
