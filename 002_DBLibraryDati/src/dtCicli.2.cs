@@ -545,14 +545,14 @@ public class dtCicli
             // half-used transaction for the next try.
             WTConnection conn = new WTConnection(_conn.connectionString);
 
-            if (conn.State != ConnectionState.Open)
-            {
-                conn.Open();
-            }
-            trans = conn.BeginTrans();
-
             try
             {
+                if (conn.State != ConnectionState.Open)
+                {
+                    conn.Open();
+                }
+                trans = conn.BeginTrans();
+
                 string sql = DETT_DELALL;
                 WTCommand cmd = new WTCommand(sql, conn, trans);
                 cmd.AddParameter("@IDCICLO", SqlDbType.UniqueIdentifier, 16, idCiclo);
@@ -627,7 +627,10 @@ public class dtCicli
             }
             finally
             {
-                trans.Dispose();
+                if (trans != null)
+                {
+                    trans.Dispose();
+                }
                 trans = null;
                 if (conn.State == ConnectionState.Open)
                 {
