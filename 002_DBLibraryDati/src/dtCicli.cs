@@ -5,7 +5,7 @@
  * fills the CICLO table of _ds and the FASI and DETTAGLIO tables of _dsDett, linked by IDFASE.
  * Nuovo and direct edits change those tables in memory, Undo rejects the edits, and Salva writes
  * them back in one transaction. Salva and DeleteCiclo open a fresh connection for each attempt and
- * retry a failed transaction after a pause.
+ * retry a deadlocked transaction after a pause.
  */
 using System;
 using System.Data;
@@ -482,15 +482,15 @@ namespace DBLibrary.Dati
 			while (!bExit && numTry <= maxTry)
 			{
 				// Each attempt opens its own connection and transaction, and finally closes them;
-				// an exception from this Open is outside the try and is not caught by this method.
+				// a failure to open is caught below like any other error.
 				WTConnection conn = new WTConnection( _conn.connectionString );
-				if (conn.State != ConnectionState.Open)
-					conn.Open();
-
-				// apro la transazione
-				trans = conn.BeginTrans();
 				try
 				{
+					if (conn.State != ConnectionState.Open)
+						conn.Open();
+
+					// apro la transazione
+					trans = conn.BeginTrans();
 					// cancello il dettaglio	
 					string strDelDett = DETT_DELALL;
 					// Order matters: details are found through their phases, and phases through
@@ -519,14 +519,15 @@ namespace DBLibrary.Dati
 					bExit = true;
 					continue;
 				}
-				catch (SqlException)
+				catch (SqlException ex)
 				{
 					// rollback delle modifiche e check per exit
 					if (trans != null) trans.Rollback();
+					// only a deadlock clears on its own; any other SQL error is not tried again
+					if (ex.Number != 1205) numTry = maxTry;
 					{
-						// All three catch blocks act the same way: roll back, wait only while
-						// attempts remain, and count the attempt, so the 301st failure ends the
-						// loop without a wait.
+						// Roll back, wait only while attempts remain, and count the attempt, so
+						// the 301st failure ends the loop without a wait.
 						if( numTry < maxTry )
 						{
 							// WaitOne on an event that is never signalled simply blocks for ts,
@@ -570,7 +571,8 @@ namespace DBLibrary.Dati
 					// rollback delle modifiche e check per exit
 					if (trans != null) trans.Rollback();
 					// Error occurred ...	
-					// retry N times	
+					// a non-SQL error does not clear on its own, so no further attempt is made
+					numTry = maxTry;
 					// se p^ essere risolta automaticamente
 					if( numTry < maxTry )
 					{
@@ -590,7 +592,7 @@ namespace DBLibrary.Dati
 				finally
 				{
 					// clean
-					trans.Dispose();  trans = null;
+					if (trans != null) trans.Dispose();  trans = null;
 					//  close connection
 					if (conn.State == ConnectionState.Open)
 						conn.Close();
@@ -698,16 +700,19 @@ namespace DBLibrary.Dati
 							// attempt's connection.
 							continue;
 						}
-						catch (SqlException)
+						catch (SqlException ex)
 						{
 							// rollback delle modifiche e check per exit
 							if (trans != null) trans.Rollback();
+							// only a deadlock clears on its own; any other SQL error is not tried again
+							if (ex.Number != 1205) num_try = max_tentativi;
 							// se p^ essere risolta automaticamente
 							if( num_try < max_tentativi )
 							{
 								AutoResetEvent ev = new AutoResetEvent(false);
 								TimeSpan ts = new TimeSpan(0,0,0,0,ritardo);
 								ev.WaitOne(ts,false);
+								ev.Close();
 								num_try ++;
 								continue;
 							}
@@ -722,12 +727,15 @@ namespace DBLibrary.Dati
 						{
 							// rollback delle modifiche e check per exit
 							if (trans != null) trans.Rollback();
+							// a row changed or removed by someone else stays so, so no further attempt is made
+							num_try = max_tentativi;
 							// se p^ essere risolta automaticamente
 							if( num_try < max_tentativi )
 							{
 								AutoResetEvent ev = new AutoResetEvent(false);
 								TimeSpan ts = new TimeSpan(0,0,0,0,ritardo);
 								ev.WaitOne(ts,false);
+								ev.Close();
 								num_try ++;
 								continue;
 							}
@@ -742,6 +750,8 @@ namespace DBLibrary.Dati
 						{
 							// rollback delle modifiche e check per exit
 							if (trans != null) trans.Rollback();
+							// a non-SQL error does not clear on its own, so no further attempt is made
+							num_try = max_tentativi;
 
 							// se p^ essere risolta automaticamente
 							if( num_try < max_tentativi )
