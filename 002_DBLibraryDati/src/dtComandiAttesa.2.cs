@@ -94,6 +94,7 @@ namespace DBLibrary.Dati
                         // The event is never signalled, so WaitOne just sleeps for the whole
                         // interval.
                         ars.WaitOne(t, false);
+                        ars.Close();
                         iRetry++;
                     }
                     else
@@ -112,6 +113,7 @@ namespace DBLibrary.Dati
                         AutoResetEvent ars = new AutoResetEvent(false);
                         TimeSpan t = new TimeSpan(0, 0, 0, 2, 10);
                         ars.WaitOne(t, false);
+                        ars.Close();
                         iRetry++;
                     }
                     else
@@ -128,6 +130,7 @@ namespace DBLibrary.Dati
                         AutoResetEvent ars = new AutoResetEvent(false);
                         TimeSpan t = new TimeSpan(0, 0, 0, 2, 10);
                         ars.WaitOne(t, false);
+                        ars.Close();
                         iRetry++;
                     }
                     else
@@ -181,9 +184,9 @@ namespace DBLibrary.Dati
 
                     WTCommand cmd = new WTCommand(cmdTxt, conn, SqlTran);
                     cmd.AddParameter("@IDNODO", SqlDbType.UniqueIdentifier, 16, idNodo);
-                    // The parameter is declared with size 10, so the command text sent is limited
+                    // The parameter is declared with size 8000, so the command text sent is limited
                     // to that length.
-                    cmd.AddParameter("@STRINGA", SqlDbType.VarChar, 10, sCommand);
+                    cmd.AddParameter("@STRINGA", SqlDbType.VarChar, 8000, sCommand);
                     cmd.ExecuteNonQuery();
                     SqlTran.Commit();
                     bExe = true;
@@ -197,6 +200,7 @@ namespace DBLibrary.Dati
                         AutoResetEvent ars = new AutoResetEvent(false);
                         TimeSpan t = new TimeSpan(0, 0, 0, 2, 10);
                         ars.WaitOne(t, false);
+                        ars.Close();
                         iRetry++;
                     }
                     else
@@ -213,6 +217,7 @@ namespace DBLibrary.Dati
                         AutoResetEvent ars = new AutoResetEvent(false);
                         TimeSpan t = new TimeSpan(0, 0, 0, 2, 10);
                         ars.WaitOne(t, false);
+                        ars.Close();
                         iRetry++;
                     }
                     else
@@ -229,6 +234,7 @@ namespace DBLibrary.Dati
                         AutoResetEvent ars = new AutoResetEvent(false);
                         TimeSpan t = new TimeSpan(0, 0, 0, 2, 10);
                         ars.WaitOne(t, false);
+                        ars.Close();
                         iRetry++;
                     }
                     else
@@ -278,8 +284,8 @@ namespace DBLibrary.Dati
                     WTCommand cmd = new WTCommand(cmdTxt, conn, SqlTran);
                     cmd.AddParameter("@IDNODO", SqlDbType.UniqueIdentifier, 16);
                     cmd.SetParameter("@IDNODO", idNodo);
-                    // The match is made on the value as it arrives in a VarChar(10) parameter.
-                    cmd.AddParameter("@STRINGA", SqlDbType.VarChar, 10);
+                    // The match is made on the value as it arrives in a VarChar(8000) parameter.
+                    cmd.AddParameter("@STRINGA", SqlDbType.VarChar, 8000);
                     cmd.SetParameter("@STRINGA", sCommand);
                     cmd.AddParameter("@TNCMD", SqlDbType.VarChar, 10);
                     cmd.SetParameter("@TNCMD", "TN");
@@ -297,6 +303,7 @@ namespace DBLibrary.Dati
                         AutoResetEvent ars = new AutoResetEvent(false);
                         TimeSpan t = new TimeSpan(0, 0, 0, 2, 10);
                         ars.WaitOne(t, false);
+                        ars.Close();
                         iRetry++;
                     }
                     else
@@ -313,6 +320,7 @@ namespace DBLibrary.Dati
                         AutoResetEvent ars = new AutoResetEvent(false);
                         TimeSpan t = new TimeSpan(0, 0, 0, 2, 10);
                         ars.WaitOne(t, false);
+                        ars.Close();
                         iRetry++;
                     }
                     else
@@ -329,6 +337,7 @@ namespace DBLibrary.Dati
                         AutoResetEvent ars = new AutoResetEvent(false);
                         TimeSpan t = new TimeSpan(0, 0, 0, 2, 10);
                         ars.WaitOne(t, false);
+                        ars.Close();
                         iRetry++;
                     }
                     else
