@@ -212,7 +212,7 @@ namespace DBLibrary.Dati {
                     // checked against NODI_CLIENT.
                     WTCommand cmd = new WTCommand(sSqlCmd, conn, tran);
                     cmd.AddParameter("@IDNODO", SqlDbType.UniqueIdentifier, 16, idNodo);
-                    cmd.AddParameter("@STRINGA", SqlDbType.VarChar, 10, sCommand);
+                    cmd.AddParameter("@STRINGA", SqlDbType.VarChar, 8000, sCommand);
                     cmd.ExecuteNonQuery();
                     tran.Commit();
                     // Reached only when ExecuteNonQuery and Commit both succeed.
@@ -320,7 +320,7 @@ namespace DBLibrary.Dati {
                     WTCommand cmd = new WTCommand(sSqlCmd, conn, tran);
                     cmd.AddParameter("@IDNODO", SqlDbType.UniqueIdentifier, 16);
                     cmd.SetParameter("@IDNODO", idNodo);
-                    cmd.AddParameter("@STRINGA", SqlDbType.VarChar, 10);
+                    cmd.AddParameter("@STRINGA", SqlDbType.VarChar, 8000);
                     cmd.SetParameter("@STRINGA", sCommand);
                     cmd.AddParameter("@TNCMD", SqlDbType.VarChar, 10);
                     cmd.SetParameter("@TNCMD", "TN");
