@@ -286,7 +286,7 @@ namespace DBLibrary.Dati
 				
 				// Each pass runs CREATE DATABASE once. Error 1801 detaches the existing database
 				// and retries only if the detach succeeded; error 1802 removes the data and log
-				// files and retries. Any other error ends the method.
+				// files and retries only if any of them existed. Any other error ends the method.
 				bool bSQLCycle=true;
 				while(bSQLCycle)
 				{
@@ -306,10 +306,10 @@ namespace DBLibrary.Dati
 						}
 						else if(sqlexCreating.Number==1802)	// Remove the old file
 						{
+							bSQLCycle = System.IO.File.Exists(sDBPath + "\\" + sDBName + ".mdf") || System.IO.File.Exists(sDBPath + "\\" + sDBName + "_log.ldf") || System.IO.File.Exists(sDBPath + "\\" + sDBName + ".ldf");
               System.IO.File.Delete(sDBPath + "\\" + sDBName + ".mdf");
               System.IO.File.Delete(sDBPath + "\\" + sDBName + "_log.ldf");
               System.IO.File.Delete(sDBPath + "\\" + sDBName + ".ldf");
-							bSQLCycle=true;
 						}
 
 						if(!bSQLCycle)
@@ -524,6 +524,7 @@ namespace DBLibrary.Dati
 				// empty sMSGErr.
 				sMSGErr = string.Empty;
 				bRes = DetachDBSQL(sDBName, myConnection);
+				myConnection.Close();
 			}
 			catch
 			{}
