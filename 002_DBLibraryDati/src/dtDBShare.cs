@@ -258,6 +258,7 @@ namespace DBLibrary.Dati
         {
             bool bRet = false;
             sConnString = sMSGErr = string.Empty;
+            SqlConnection myConnection = null;
             try
             {
                 // Stops early only when all four strings are empty; if any one is given, creation
@@ -265,7 +266,7 @@ namespace DBLibrary.Dati
                 if (sSourceFile.Length == 0 && sServerName.Length == 0 && sDBName.Length == 0 && sDBPath.Length == 0) return false;
                 bool bFile = false;
 
-                SqlConnection myConnection = new SqlConnection();
+                myConnection = new SqlConnection();
 
                 // Tries Windows authentication first and keeps its error text, so the SQL-login
                 // attempt below can append to it.
@@ -336,10 +337,10 @@ namespace DBLibrary.Dati
                     {
                         // Error 1801 detaches the named database and retries only if the detach
                         // succeeded. Error 1802 deletes the .mdf and both log file names, then
-                        // always retries. A File.Delete failure there is thrown from inside the
+                        // retries only if any of them existed. A File.Delete failure there is thrown from inside the
                         // catch, so it reaches the outer catch and the method returns false.
                         if (ex.Number == 1801) { bFile = DetachDBSQL(sDBName, myConnection); }
-                        else if (ex.Number == 1802) { File.Delete(sDBPath + "\\" + sDBName + ".mdf"); File.Delete(sDBPath + "\\" + sDBName + "_log.ldf"); File.Delete(sDBPath + "\\" + sDBName + ".ldf"); bFile = true; }
+                        else if (ex.Number == 1802) { bFile = File.Exists(sDBPath + "\\" + sDBName + ".mdf") || File.Exists(sDBPath + "\\" + sDBName + "_log.ldf") || File.Exists(sDBPath + "\\" + sDBName + ".ldf"); File.Delete(sDBPath + "\\" + sDBName + ".mdf"); File.Delete(sDBPath + "\\" + sDBName + "_log.ldf"); File.Delete(sDBPath + "\\" + sDBName + ".ldf"); }
                         // Any other SQL error, or a failed detach, returns false with the message
                         // followed by the CREATE statement.
                         if (!bFile)
@@ -425,6 +426,7 @@ namespace DBLibrary.Dati
             }
             catch
             {
+                if (myConnection != null) myConnection.Close();
                 bRet = false;
             }
             return bRet;
@@ -551,6 +553,7 @@ namespace DBLibrary.Dati
                 // connection failure.
                 sMSGErr = string.Empty;
                 bRet = DetachDBSQL(sDBName, myConnection);
+                myConnection.Close();
             }
             catch
             {
