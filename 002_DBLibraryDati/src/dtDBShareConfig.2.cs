@@ -212,9 +212,10 @@ namespace DBLibrary.Dati
         public static bool GetEnabledDBSharing(string sConn)
         {
             bool bRet = false;
+            DBConnection conn = null;
             try
             {
-                DBConnection conn = new DBConnection(sConn);
+                conn = new DBConnection(sConn);
                 if (conn.State != ConnectionState.Open)
                 {
                     conn.Open();
@@ -231,7 +232,10 @@ namespace DBLibrary.Dati
             }
             catch
             {
-
+                if (conn != null)
+                {
+                    conn.Close();
+                }
             }
             return bRet;
         }
@@ -242,9 +246,10 @@ namespace DBLibrary.Dati
         public static string GetConnstringDBSharing(string sConn)
         {
             string sRet = string.Empty;
+            DBConnection conn = null;
             try
             {
-                DBConnection conn = new DBConnection(sConn);
+                conn = new DBConnection(sConn);
                 if (conn.State != ConnectionState.Open)
                 {
                     conn.Open();
@@ -259,7 +264,10 @@ namespace DBLibrary.Dati
             }
             catch
             {
-
+                if (conn != null)
+                {
+                    conn.Close();
+                }
             }
             return sRet;
         }
