@@ -196,9 +196,10 @@ namespace DBLibrary.Dati
 		public static bool GetEnabledDBSharing(string sConn)
 		{
 			bool bRet=false;
+			DBConnection conn = null;
 			try
 			{
-				DBConnection conn = new DBConnection(sConn);
+				conn = new DBConnection(sConn);
 				if(conn.State!=ConnectionState.Open) conn.Open();
                 WTCommand cmd = new WTCommand(SEL_ENABLE, conn);
 
@@ -215,15 +216,20 @@ namespace DBLibrary.Dati
 			{
 				// Errori nella connessione
 			}
+			finally
+			{
+				if(conn!=null && conn.State==ConnectionState.Open) conn.Close();
+			}
 			return bRet;
 		}
 		private const string SEL_CONNSTRING="SELECT TOP 1 SHDATA_CONN FROM SHDATA_CONFIG;";
 		public static string GetConnstringDBSharing(string sConn)
 		{
 			string sRet=string.Empty;
+			DBConnection conn = null;
 			try
 			{
-				DBConnection conn = new DBConnection(sConn);
+				conn = new DBConnection(sConn);
 				if(conn.State!=ConnectionState.Open) conn.Open();
                 WTCommand cmd = new WTCommand(SEL_CONNSTRING, conn);
 
@@ -239,6 +245,10 @@ namespace DBLibrary.Dati
 			catch
 			{
 				// Errori nella connessione
+			}
+			finally
+			{
+				if(conn!=null && conn.State==ConnectionState.Open) conn.Close();
 			}
 			return sRet;
 		}
