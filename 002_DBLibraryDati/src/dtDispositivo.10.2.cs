@@ -725,7 +725,8 @@ namespace DBLibrary.Dati
                     }
                     finally
                     {
-                        transaction.Dispose();
+                        if (transaction != null)
+                            transaction.Dispose();
                         transaction = null;
 
                         if (cn.State == System.Data.ConnectionState.Open)
@@ -748,6 +749,7 @@ namespace DBLibrary.Dati
                     {
                         // The database name ALNOTIA is fixed in the statement and does not come
                         // from the connection string.
+                        cnSH.Open();
                         WTCommand cmdSH = new WTCommand(@"DBCC SHRINKDATABASE (ALNOTIA)", cnSH);
                         cmdSH.ExecuteNonQuery();
                     }
@@ -769,8 +771,9 @@ namespace DBLibrary.Dati
                     cnSH = null;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                sERRMsg += (sERRMsg != string.Empty ? " - " : "DeleteLog ") + "Exception err " + ex.Message;
             }
             return blnReturn;
         }
