@@ -156,6 +156,7 @@ namespace DBLibrary.Dati
                         cmd.AddParameter("@DATAEND", SqlDbType.DateTime, 8, dtEnd);
 
                         da.SetSelectCommand(cmd);
+                        if (ds.Tables.Contains("LOG")) ds.Tables["LOG"].Clear();
                         // completed is set only after the fill returns, so any exception while
                         // building or filling leads to another attempt.
                         da.Fill(ds, "LOG");
@@ -275,6 +276,7 @@ namespace DBLibrary.Dati
                         cmd.AddParameter("@DATAEND", SqlDbType.DateTime, 8, dtEnd);
 
                         da.SetSelectCommand(cmd);
+                        if (ds.Tables.Contains("LOG")) ds.Tables["LOG"].Clear();
                         da.Fill(ds, "LOG");
                         completed = true;
                     }
@@ -460,18 +462,20 @@ namespace DBLibrary.Dati
                         string dispStrs = string.Empty;
                         // Quotes each Guid and adds a trailing comma that the next line removes,
                         // so two ids give 'a','b', before trimming. With an empty idDispS the
-                        // string is empty, Substring(0, -1) throws, every attempt fails the same
-                        // way, and the result has no tables.
+                        // string stays empty, no measure is read, and the result holds an empty
+                        // grid.
                         foreach (Guid id in idDispS)
                             dispStrs = dispStrs + "'" + id.ToString() + "',";                        
-                        dispStrs = dispStrs.Substring(0, dispStrs.Length - 1);
+                        if (dispStrs.Length > 0)
+                            dispStrs = dispStrs.Substring(0, dispStrs.Length - 1);
 
                         // Selects the measures of the chosen devices in the current language; this
                         // text is inserted into SEL_HACCP_MIS by string.Format.
                         string query = "AND (DETTAGLIO_DESCRI.IDLINGUA = '" + EscapeSqlText(_sLingua) + "') AND (DISPOSITIVI_CORRENTI.IDDISPOSITIVO IN (" + dispStrs + "))";
 
                         WTDataAdapter daDS = new WTDataAdapter(string.Format(SEL_HACCP_MIS, query), conn);
-                        daDS.Fill(dtDS);
+                        if (idDispS.Length > 0)
+                            daDS.Fill(dtDS);
                         foreach (DataRow dr in dtDS.Rows)
                         {
                             // Both scratch tables are cleared for each measure because Fill
@@ -629,18 +633,17 @@ namespace DBLibrary.Dati
 
                 while (!completed && tentativo <= 300)
                 {
-                    // Unlike the other retry methods, the connection is opened outside the inner
-                    // try. A failure to open therefore skips the remaining retries and goes to the
-                    // outer catch, which returns ds as it stands.
+                    // The connection is created outside the inner try and opened inside it, so a
+                    // failure to open is retried like any other error.
                     if (conn == null)
                     {
                         conn = new WTConnection(_sConn);
                     }
 
-                    if (conn.State != System.Data.ConnectionState.Open)
-                        conn.Open();
                     try
                     {
+                        if (conn.State != System.Data.ConnectionState.Open)
+                            conn.Open();
                         //tutti
                         string converti = " AND (IDLINGUA = '" + EscapeSqlText(_sLingua) + "')";
                         string stringa = string.Empty;
@@ -725,6 +728,7 @@ namespace DBLibrary.Dati
                         da.Fill(ds, "DATI_LOG");
 
                         //relazioni
+                        ds.Relations.Clear();
                         ds.Relations.Add("DATI_DISP_VAR", ds.Tables["DATI_DISP"].Columns["IDDISPOSITIVO"], ds.Tables["DATI_VAR"].Columns["IDDISPOSITIVO"]);
 
                         // DATI_VAR links to DATI_LOG on the pair of descriptor and device. The two
