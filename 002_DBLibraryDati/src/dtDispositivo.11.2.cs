@@ -78,7 +78,7 @@ namespace DBLibrary.Dati
                                         // untouched.
                                         while (i < 3 && !bTrovato && iRes != 1)
                                         {
-                                            bTrovato = true;
+                                            bTrovato = false;
                                             // In DataView filter syntax the Guid and ID are
                                             // compared as quoted strings.
                                             sFilter = "IDDISPOSITIVO = '" + IDDisp + "' AND ID = '" + drR["ID"].ToString() + "'";
@@ -106,7 +106,7 @@ namespace DBLibrary.Dati
                                         bTrovato = false;
                                         while (i < 3 && !bTrovato && iRes != 1)
                                         {
-                                            bTrovato = true;
+                                            bTrovato = false;
                                             // Selects the rows whose minimum or maximum limit is
                                             // defined by this setting, so the limit follows the
                                             // setting's new value.
@@ -202,8 +202,9 @@ namespace DBLibrary.Dati
                 }
                 catch (Exception ex)
                 {
-                    // Exceptions that escape the retry loop are absorbed here, and iRes keeps
-                    // whatever value it had at that moment, which may still be 0.
+                    // Exceptions that escape the retry loop are absorbed here, and iRes is set
+                    // to 1 so the caller restores everything.
+                    iRes = 1;
                     string s;
                     s = ex.Message;
                     s = s + "";
