@@ -153,6 +153,7 @@ namespace DBLibrary.Dati
                         da.Fill(dsRet, "DATI_LOG");
                         //
                         //ver5.6.4 [3]
+                        dsRet.Relations.Clear();
                         dsRet.Relations.Add("DATI_DISP_VAR",
                                             dsRet.Tables["DATI_DISP"].Columns["IDDISPOSITIVO"],
                                             dsRet.Tables["DATI_VAR"].Columns["IDDISPOSITIVO"]);
@@ -382,7 +383,7 @@ namespace DBLibrary.Dati
 		/// <summary>
 		/// Loads the planned cycles of one device into the shared _ds under DISP_TABCICLO and
 		/// prepares _da_CICLO for SalvaCiclo. Guid.Empty selects the rows whose IDDISPOSITIVO is
-		/// null. Errors are swallowed, and the method returns whatever DISP_TABCICLO _ds holds.
+		/// null. Errors reach the caller, so no table of an earlier device is returned.
 		/// </summary>
 		public DataTable DaiCiclo(Guid idDispositivo)
 		{
@@ -427,13 +428,12 @@ namespace DBLibrary.Dati
 				dCmd.AddParameter("@CICLICO", SqlDbType.Char, 1, CIC_CICLICO);
 				_da_CICLO.SetUpdateCommand(dCmd);
 
-				// Unlike DaiCicloDettagliato, this does not remove an existing DISP_TABCICLO
-				// first. Fill therefore loads into the table already held in _ds.
+				// As in DaiCicloDettagliato, an existing DISP_TABCICLO is removed first. Fill
+				// therefore loads into a new table.
+				if (_ds.Tables.Contains(DISP_TABCICLO))
+					_ds.Tables.Remove(DISP_TABCICLO);
 				_da_CICLO.Fill(_ds, DISP_TABCICLO);
 				return _ds.Tables[DISP_TABCICLO];
-			}
-			catch
-			{
 			}
 			finally
 			{
@@ -444,9 +444,6 @@ namespace DBLibrary.Dati
 					oConn = null;
 				}
 			}
-			// Reached only after a swallowed error. The DataTableCollection indexer returns null
-			// when no table has that name.
-			return _ds.Tables[DISP_TABCICLO];
 		}
 
 		/// <summary>
@@ -561,9 +558,9 @@ namespace DBLibrary.Dati
                     #region codice corretto
                     while (!bFlag && iTentativi <= 300)
                     {
-                        // Each attempt opens its own connection and transaction. If Open or
-                        // BeginTrans throws, that is outside the inner try: the loop ends through
-                        // the outer catch and returns false without resetting the backup.
+                        // Each attempt opens its own connection and transaction. If Open throws,
+                        // that is outside the inner try: the loop ends through the outer catch and
+                        // returns false. A null transaction fails the attempt inside it.
                         WTConnection oConn = new WTConnection(_sConn);
                         if (oConn.State != ConnectionState.Open) oConn.Open();
                         oTrans = oConn.BeginTrans();
@@ -647,11 +644,18 @@ namespace DBLibrary.Dati
                         {
                             // The transaction and connection are disposed after every attempt,
                             // whether or not it committed.
-                            oTrans.Dispose();
+                            if (oTrans != null) oTrans.Dispose();
                             oTrans = null;
                             if (oConn.State == ConnectionState.Open) oConn.Close();
                             oConn.Dispose();
                             oConn = null;
+                            if (!bFlag)
+                            {
+                                DataTable dtRip = new DataTable();
+                                _da_CICLO.DataBackup_Restore(ref dtRip);
+                                _ds.Tables.Remove(DISP_TABCICLO);
+                                _ds.Tables.Add(dtRip);
+                            }
                         }
                     }
                     #endregion
@@ -748,7 +752,7 @@ namespace DBLibrary.Dati
                     }
                     finally
                     {
-                        oTrans.Dispose();
+                        if (oTrans != null) oTrans.Dispose();
                         oTrans = null;
                         if (oConn.State == ConnectionState.Open) oConn.Close();
                         oConn.Dispose();
@@ -989,7 +993,7 @@ namespace DBLibrary.Dati
                     }
                     finally
                     {
-                        oTrans.Dispose();
+                        if (oTrans != null) oTrans.Dispose();
                         oTrans = null;
                         if (oConn.State == ConnectionState.Open) oConn.Close();
                         oConn.Dispose();
