@@ -166,7 +166,7 @@ namespace DBLibrary.Dati
                     // Module templates and their parameters are loaded here; dtTPC.Load supplies
                     // the layout tables and the three adapters used for saving.
                     bRes = dtModuli.CaricaModuli(_sConn, false, false, ref dtModuliCaricati, ref dtModuleParameter);
-                    bRes = dtTPC.Load(_sConn, ref tpc_id, ref dsTpc, ref daHead, ref daRow, ref daDet);
+                    bRes = dtTPC.Load(_sConn, ref tpc_id, ref dsTpc, ref daHead, ref daRow, ref daDet) && bRes;
                 }
                 catch (Exception)
                 {
@@ -510,11 +510,11 @@ namespace DBLibrary.Dati
 
                             // Devices are written first, then their detail rows, then the layout
                             // head, rows and measures, so each row follows the rows it refers to.
-                            ada.update(dsModuliConfiguratiSuNodo.Tables[DISP_TABDETTAGLIO]);
-                            adaDett.update(dsModuliConfiguratiSuNodo.Tables[DISP_TABCONFIG]);
-                            daHead.update(dsTpc.Tables["HEAD"]);
-                            daRow.update(dsTpc.Tables["ROW"]);
-                            daDet.update(dsTpc.Tables["DET"]);
+                            ada.update(dsModuliConfiguratiSuNodo.Tables[DISP_TABDETTAGLIO].Copy());
+                            adaDett.update(dsModuliConfiguratiSuNodo.Tables[DISP_TABCONFIG].Copy());
+                            daHead.update(dsTpc.Tables["HEAD"].Copy());
+                            daRow.update(dsTpc.Tables["ROW"].Copy());
+                            daDet.update(dsTpc.Tables["DET"].Copy());
 
                             // Commit is reached only if all five updates succeed. Any failure
                             // rolls back the whole attempt.
@@ -536,6 +536,7 @@ namespace DBLibrary.Dati
                                 // WaitOne on an event that is never signalled just pauses this
                                 // thread for the interval.
                                 waitHandle1.WaitOne(interval1, false);
+                                waitHandle1.Close();
                                 iTry++;
                             }
                             else
@@ -550,6 +551,7 @@ namespace DBLibrary.Dati
                                 AutoResetEvent waitHandle1 = new AutoResetEvent(false);
                                 TimeSpan interval1 = new TimeSpan(0, 0, 0, 2, 10);
                                 waitHandle1.WaitOne(interval1, false);
+                                waitHandle1.Close();
                                 iTry++;
                             }
                             else
@@ -564,6 +566,7 @@ namespace DBLibrary.Dati
                                 AutoResetEvent waitHandle1 = new AutoResetEvent(false);
                                 TimeSpan interval1 = new TimeSpan(0, 0, 0, 2, 10);
                                 waitHandle1.WaitOne(interval1, false);
+                                waitHandle1.Close();
                                 iTry++;
                             }
                             else
