@@ -82,7 +82,7 @@ namespace DBLibrary.Dati {
 					} finally {
 						// Every attempt disposes its own transaction and connection, so a retry
 						// always starts on fresh ones.
-						trans.Dispose();
+						if (trans != null) trans.Dispose();
 						trans = null;
 						if (conn.State == ConnectionState.Open) conn.Close();
 						conn.Dispose();
@@ -244,7 +244,7 @@ namespace DBLibrary.Dati {
 							iREs++;
 						}
 					} finally {
-						trans.Dispose();
+						if (trans != null) trans.Dispose();
 						trans = null;
 						if (conn.State == ConnectionState.Open) conn.Close();
 						conn.Dispose();
@@ -257,6 +257,7 @@ namespace DBLibrary.Dati {
 				WTConnection connW = new WTConnection(_sConn);
 				try {
 					if (!connW.isOleDb) {
+						if (connW.State != ConnectionState.Open) connW.Open();
 						WTCommand cmdW = new WTCommand("DBCC SHRINKDATABASE (ALNOTIA)", connW);
 						cmdW.ExecuteNonQuery();
 					}
@@ -270,11 +271,12 @@ namespace DBLibrary.Dati {
 					connW.Dispose();
 					connW = null;
 				}
-			} catch {
+			} catch (Exception exc) {
+				sERRMsg = sERRMsg + (sERRMsg != string.Empty ? " - " : "DeleteLog ") + "Exception err " + exc.Message;
 			}
 
-			// Any exception outside the retry loop is swallowed, and the method returns the last
-			// value of bFlOk.
+			// An exception outside the retry loop, such as a failed Open, is appended to sERRMsg,
+			// and the method returns the last value of bFlOk.
 			return bFlOk;
 		}
 		#endregion
@@ -343,12 +345,13 @@ namespace DBLibrary.Dati {
 							AutoResetEvent rEvent = new AutoResetEvent(false);
 							TimeSpan tSpan = new TimeSpan(0, 0, 0, 2, 10);
 							rEvent.WaitOne(tSpan, false);
+							rEvent.Close();
 							iREs++;
 						} else {
 							iREs++;
 						}
 					} finally {
-						trans.Dispose();
+						if (trans != null) trans.Dispose();
 						trans = null;
 						if (conn.State == ConnectionState.Open) conn.Close();
 						conn.Dispose();
@@ -513,6 +516,7 @@ namespace DBLibrary.Dati {
 											} catch (Exception) {
 												if (iTry < (3 - 1)) {
 													iTry++;
+													bFatto = false;
 												} else {
 													iRE = 1;
 												}
@@ -543,13 +547,13 @@ namespace DBLibrary.Dati {
 											} catch (Exception) {
 												if (iTry < (3 - 1)) {
 													iTry++;
+													bFatto = false;
 												} else {
 													iRE = 1;
 												}
 												continue;
 											}
 										} else {
-											bFatto = true;
 											continue;
 										}
 										#endregion
@@ -595,6 +599,7 @@ namespace DBLibrary.Dati {
 				}
 			} catch (Exception exc) {
 				string err = exc.Message;
+				iRE = 1;
 			} finally {
 				// Closes a connection left open if something fails before the retry loop's own
 				// cleanup runs.
