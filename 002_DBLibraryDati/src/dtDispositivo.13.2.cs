@@ -71,10 +71,11 @@ namespace DBLibrary.Dati
 		public static DataTable GetInfoNetNodo(string sConn, Guid idNodo, string sLingua)
 		{
 			DataTable objDB = null;
+			WTConnection objCon = null;
 			try
 			{
 				objDB = new DataTable();
-                WTConnection objCon = new WTConnection(sConn);
+                objCon = new WTConnection(sConn);
 				if (objCon.State != System.Data.ConnectionState.Open)
 					objCon.Open();
                 WTDataAdapter objDA = new WTDataAdapter(SEL_INFONET, objCon);
@@ -94,6 +95,14 @@ namespace DBLibrary.Dati
 				// On failure the method returns null rather than a partly filled table.
 				objDB.Dispose();
 				objDB = null;
+			}
+			finally
+			{
+				if (objCon != null)
+				{
+					objCon.Close();
+					objCon.Dispose();
+				}
 			}
 			return objDB;
 		}
@@ -121,11 +130,11 @@ namespace DBLibrary.Dati
 				while (bDb == false && iTentativi <= 300) //Max 10 minuti.
 				{
 					WTConnection objConI = new WTConnection(sConn);
-					if (objConI.State != System.Data.ConnectionState.Open)
-						objConI.Open();
-					objT = objConI.BeginTrans();
 					try
 					{
+						if (objConI.State != System.Data.ConnectionState.Open)
+							objConI.Open();
+						objT = objConI.BeginTrans();
 						string sSQL = LOG_DISP_INS;
 						WTCommand objCmd = new WTCommand(sSQL, objConI, objT);
 						objCmd.AddParameter("@IDDISPOSITIVO", SqlDbType.UniqueIdentifier, 16, idDisp);
@@ -173,7 +182,7 @@ namespace DBLibrary.Dati
 									if (iV == -1)
 										sDescri = sDettStato.Substring(iSep + 1);
 									else
-										sDescri = sDettStato.Substring(iSep + 1, iV - (iSep+2));
+										sDescri = sDettStato.Substring(iSep + 1, iV - (iSep+1));
 									iSep = iV;
 								}
 								else
@@ -241,7 +250,8 @@ namespace DBLibrary.Dati
 					{
 						// This runs on both success and failure, so each attempt releases its own
 						// transaction and connection before the next one begins.
-						objT.Dispose();
+						if (objT != null)
+							objT.Dispose();
 						objT = null;
 						if (objConI.State == ConnectionState.Open)
 							objConI.Close();
@@ -398,6 +408,7 @@ namespace DBLibrary.Dati
 		public static DataTable DaiIcone(Guid id, string sConnString, string sLingua)
 		{
 			DataTable objDB = new DataTable();
+			WTConnection objConI = null;
 			try
 			{
 				string sSQL = "SELECT DETTAGLIO_DESCRI.DESCRI AS NOME,  DISPOSITIVI_CORRENTI_DETTAGLIO.ID," +
@@ -413,7 +424,7 @@ namespace DBLibrary.Dati
                     "(DISPOSITIVI_CORRENTI_DETTAGLIO.IDDISPOSITIVO = @IDDISPOSITIVO) " +
                     "ORDER BY DISPOSITIVI_CORRENTI_DETTAGLIO.TIPO, DISPOSITIVI_CORRENTI_DETTAGLIO.ORDINE_VIS";
 
-				WTConnection objConI = new WTConnection(sConnString);
+				objConI = new WTConnection(sConnString);
 				if (objConI.State != System.Data.ConnectionState.Open)
 					objConI.Open();
 				WTDataAdapter objDA = new WTDataAdapter(sSQL, objConI);
@@ -425,6 +436,14 @@ namespace DBLibrary.Dati
 			catch
 			{
 				objDB = null;
+			}
+			finally
+			{
+				if (objConI != null)
+				{
+					objConI.Close();
+					objConI.Dispose();
+				}
 			}
 			return objDB;
 		}
