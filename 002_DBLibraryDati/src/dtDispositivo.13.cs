@@ -614,11 +614,13 @@ namespace DBLibrary.Dati
                             adB.SetTransaction(oTrans);
                             adC.SetTransaction(oTrans);
                             //--------Salvo le modifiche alle Tabelle
-                            da0.update(ds.Tables[DISP_TABDETTAGLIO]);
-                            da1.update(ds.Tables[DISP_TABCONFIG]);
-                            adC.update(dsTPC.Tables["HEAD"]);
-                            adB.update(dsTPC.Tables["ROW"]);
-                            adA.update(dsTPC.Tables["DET"]);
+                            DataSet dsTry = ds.Copy();
+                            DataSet dsTPCTry = dsTPC.Copy();
+                            da0.update(dsTry.Tables[DISP_TABDETTAGLIO]);
+                            da1.update(dsTry.Tables[DISP_TABCONFIG]);
+                            adC.update(dsTPCTry.Tables["HEAD"]);
+                            adB.update(dsTPCTry.Tables["ROW"]);
+                            adA.update(dsTPCTry.Tables["DET"]);
 
                             oTrans.Commit();
                             bSaved = true;
@@ -689,7 +691,7 @@ namespace DBLibrary.Dati
                             // The transaction and connection are released after every attempt,
                             // successful or not. Each retry therefore starts with a new
                             // connection.
-                            oTrans.Dispose();
+                            if (oTrans != null) oTrans.Dispose();
                             oTrans = null;
 
                             if (connSave.State == System.Data.ConnectionState.Open)
