@@ -18,10 +18,11 @@ namespace DBLibrary.Dati
 		public static int ConfiguraStrumento(string sConn, Guid	idDisp, int iValMOD)
 		{
 			int ret	= -1;
+			DBConnection xConn	= null;
 
 			try
 			{
-				DBConnection xConn	= new DBConnection(sConn);
+				xConn	= new DBConnection(sConn);
 				if (xConn.State	!= ConnectionState.Open) xConn.Open();
 
 				string sel			= "SELECT IDMODULO FROM DISPOSITIVI_CORRENTI WHERE (IDDISPOSITIVO = @IDDISPOSITIVO)";
@@ -237,6 +238,7 @@ namespace DBLibrary.Dati
 
 					try
 					{
+						ret			= -1;
 						sel			= "UPDATE DISPOSITIVI_CORRENTI SET " + " VAL_MOD=@VAL_MOD " + " WHERE (IDDISPOSITIVO=@IDDISPOSITIVO)";
 						cmdMod		= new PeltaDex.WTCommand(sel, xConn, tr);
 						cmdMod.AddParameter("@IDDISPOSITIVO",		SqlDbType.UniqueIdentifier, 16, idDisp);
@@ -349,6 +351,14 @@ namespace DBLibrary.Dati
 				ss.DataBackup_Reset();
 			}
 			catch {}
+			finally
+			{
+				if (xConn != null)
+				{
+					if (xConn.State != ConnectionState.Closed)	xConn.Close();
+					xConn.Dispose();
+				}
+			}
 			return ret;
 		}
 
