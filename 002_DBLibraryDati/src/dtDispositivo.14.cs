@@ -76,10 +76,11 @@ namespace DBLibrary.Dati
         public static DataTable GetInfoNetNodo(string sConn, Guid idNodo, string sLingua)
         {
             DataTable dtResult = null;
+            WTConnection conn = null;
             try
             {
                 dtResult = new DataTable();
-                WTConnection conn = new WTConnection(sConn);
+                conn = new WTConnection(sConn);
                 if (conn.State != ConnectionState.Open)
                     conn.Open();
                 WTDataAdapter wtdaLeggi = new WTDataAdapter(SEL_INFONET, conn);
@@ -96,6 +97,8 @@ namespace DBLibrary.Dati
             }
             catch
             {
+                if (conn != null)
+                    conn.Dispose();
                 dtResult.Dispose();
                 dtResult = null;
             }
@@ -134,14 +137,14 @@ namespace DBLibrary.Dati
                     // Each attempt opens a fresh connection and transaction, and the finally below
                     // disposes both, so no state carries over from a failed try.
                     WTConnection conn = new WTConnection(sConn);
-                    if (conn.State != System.Data.ConnectionState.Open)
-                        conn.Open();
 
                     // All rows of one event share this transaction. A failure on any row rolls
                     // back the rows already written, and the next attempt starts again from NR 0.
-                    tran = conn.BeginTrans();
                     try
                     {
+                        if (conn.State != System.Data.ConnectionState.Open)
+                            conn.Open();
+                        tran = conn.BeginTrans();
                         string strSql = LOG_DISP_INS;
                         WTCommand daLog = new WTCommand(strSql, conn, tran);
                         daLog.AddParameter("@IDDISPOSITIVO", SqlDbType.UniqueIdentifier, 16, idDisp);
@@ -206,7 +209,7 @@ namespace DBLibrary.Dati
                                     }
                                     else
                                     {
-                                        sDettValore = sDettStato.Substring(iPos + 1, iPos2 - (iPos + 2));
+                                        sDettValore = sDettStato.Substring(iPos + 1, iPos2 - (iPos + 1));
                                     }
                                     iPos = iPos2;
                                 }
@@ -239,6 +242,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent attesa = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             attesa.WaitOne(ts, false);
+                            attesa.Close();
                             iContaTentativi++;
                         }
                         else
@@ -253,6 +257,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent attesa = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             attesa.WaitOne(ts, false);
+                            attesa.Close();
                             iContaTentativi++;
                         }
                         else
@@ -267,6 +272,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent attesa = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             attesa.WaitOne(ts, false);
+                            attesa.Close();
                             iContaTentativi++;
                         }
                         else
@@ -276,7 +282,8 @@ namespace DBLibrary.Dati
                     {
                         // The transaction and connection are disposed after every attempt, whether
                         // it succeeded or failed; the next pass creates new ones.
-                        tran.Dispose();
+                        if (tran != null)
+                            tran.Dispose();
                         tran = null;
                         if (conn.State == ConnectionState.Open)
                             conn.Close();
@@ -466,6 +473,7 @@ namespace DBLibrary.Dati
         public static DataTable DaiIcone(Guid id, string sConnString, string sLingua)
         {
             DataTable dt = new DataTable();
+            WTConnection conn = null;
             try
             {
                 // Joins each detail row to its description in the requested language. It keeps
@@ -479,7 +487,7 @@ namespace DBLibrary.Dati
                                 "WHERE (DETTAGLIO_DESCRI.IDLINGUA = @IDLingua) AND (DISPOSITIVI_CORRENTI_DETTAGLIO.TIPO = 'O' OR DISPOSITIVI_CORRENTI_DETTAGLIO.TIPO = 'I' OR DISPOSITIVI_CORRENTI_DETTAGLIO.TIPO = 'A') AND " +
                                 "(DISPOSITIVI_CORRENTI_DETTAGLIO.VISUALIZZA = 'S') AND (DISPOSITIVI_CORRENTI_DETTAGLIO.ICONATPCNR IS NOT NULL) AND (DISPOSITIVI_CORRENTI_DETTAGLIO.IDDISPOSITIVO = @IDDISPOSITIVO) " +
                                 "ORDER BY DISPOSITIVI_CORRENTI_DETTAGLIO.TIPO, DISPOSITIVI_CORRENTI_DETTAGLIO.ORDINE_VIS";
-                WTConnection conn = new WTConnection(sConnString);
+                conn = new WTConnection(sConnString);
                 if (conn.State != ConnectionState.Open) conn.Open();
                 WTDataAdapter da = new WTDataAdapter(sLeggi, conn);
                 da.AddSelectParameter("@IDLINGUA", SqlDbType.VarChar, sLingua);
@@ -489,6 +497,8 @@ namespace DBLibrary.Dati
             }
             catch
             {
+                if (conn != null)
+                    conn.Dispose();
                 dt = null;
             }
             return dt;
