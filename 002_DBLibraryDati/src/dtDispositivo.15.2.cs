@@ -126,6 +126,7 @@ namespace DBLibrary.Dati
                         row["VAL_OFFSET"] = view[i]["VAL_OFFSET"];
                         row["VALORE"] = (view[i]["VALORE"] == DBNull.Value) ? ((object)0) : view[i]["VALORE"];
                         row["DATA"] = now;
+                        row["STATO"] = view[i]["STATO"];
                         table.Rows.Add(row);
                         if (bResetValue)
                         {
@@ -231,6 +232,7 @@ namespace DBLibrary.Dati
                     {
                         ret = 1;
                         sMsg = "ERRORE ArchiviaMisure: la transazione non è stata aperta!";
+                        bFine = true;
                     }
                     else
                     {
@@ -277,6 +279,7 @@ namespace DBLibrary.Dati
                             transaction.Rollback();
                             ret = 1;
                             sMsg = exc.Message;
+                            bFine = true;
                             continue;
                         }
                         finally
