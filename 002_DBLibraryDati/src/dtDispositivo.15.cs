@@ -23,12 +23,13 @@ namespace DBLibrary.Dati
 		/// </summary>
 		public static int ConfiguraStrumento(string sConn, Guid idDisp, int iValMOD) {
 			int iRes = -1;
+			DBConnection wtConn = null;
 
 			try {
 				// This connection is used for all the reads, and for the first save attempt only.
 				// The finally block of each attempt disposes it and sets it to null, so a retry
 				// builds a new one.
-				DBConnection wtConn = new DBConnection(sConn);
+				wtConn = new DBConnection(sConn);
 				if(wtConn.State != ConnectionState.Open) wtConn.Open();
 
 				// Modulo dello Strumento
@@ -373,12 +374,13 @@ namespace DBLibrary.Dati
 							System.Threading.AutoResetEvent oEvent = new System.Threading.AutoResetEvent(false);
 							TimeSpan toTime = new TimeSpan(0,0,0,2,10);
 							oEvent.WaitOne(toTime, false);
+							oEvent.Close();
 							contatore++;
 						} else {
 							contatore++;
 						}
 					} finally {
-						trans.Dispose();
+						if (trans != null) trans.Dispose();
 						trans = null;
 						if(wtConn.State==ConnectionState.Open) wtConn.Close();
 						wtConn.Dispose();
@@ -391,6 +393,11 @@ namespace DBLibrary.Dati
 
 			}
 			catch {
+				if(wtConn != null) {
+					if(wtConn.State == ConnectionState.Open) wtConn.Close();
+					wtConn.Dispose();
+					wtConn = null;
+				}
 			}
 
 			return iRes;
@@ -690,7 +697,7 @@ namespace DBLibrary.Dati
 											if (iInd == -1)
 												oldTDescri = oldDescri.Substring(iPos + 1);
 											else // passo quella da continuare con iPos
-												oldTDescri = oldDescri.Substring(iPos + 1, iInd - (iPos + 2));
+												oldTDescri = oldDescri.Substring(iPos + 1, iInd - (iPos + 1));
 
 											// proseguo
 											iPos = iInd;
@@ -756,6 +763,7 @@ namespace DBLibrary.Dati
 								wtTrans.Rollback();
 								iRes = 1;
 								sMsg = oexc.Message;
+								break;
 							} finally {
 								wtTrans.Dispose();
 								wtTrans = null;
@@ -766,6 +774,7 @@ namespace DBLibrary.Dati
 						} else {
 							iRes = 1;
 							sMsg = "ERRORE ArchiviaMisure: la transazione non è stata aperta!";
+							break;
 						}
 						#endregion Aggiornamento del database
 					}
