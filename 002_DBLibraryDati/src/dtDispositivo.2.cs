@@ -242,7 +242,7 @@ namespace DBLibrary.Dati
                 // dispositivi su porta seriale;
                 if (idNodo != Guid.Empty)
                 {
-                    sSQL = SEL_PORTE_SERIALI + WHERE_PORTE_SERIALI + " AND (IDNODO = '" + idNodo + "') "
+                    sSQL = SEL_PORTE_SERIALI + WHERE_PORTE_SERIALI + " AND (DISPOSITIVI_CORRENTI.IDNODO = '" + idNodo + "') "
                            + GRUP_PORTE_SERIALI;
                 }
                 else
@@ -256,7 +256,7 @@ namespace DBLibrary.Dati
                 // here because SEL_PORTE_TCPIP has none.
                 if (idNodo != Guid.Empty)
                 {
-                    sSQL = sSQL + SEL_PORTE_TCPIP + " WHERE (IDNODO = '" + idNodo + "') " + GRUP_PORTE_TCPIP;
+                    sSQL = sSQL + SEL_PORTE_TCPIP + " WHERE (DISPOSITIVI_CORRENTI.IDNODO = '" + idNodo + "') " + GRUP_PORTE_TCPIP;
                 }
                 else
                 {
@@ -449,7 +449,7 @@ namespace DBLibrary.Dati
                         // Runs after either commit or rollback on every attempt, so each pass
                         // releases its own transaction and connection before the next pass opens
                         // new ones.
-                        trans.Dispose();
+                        if (trans != null) trans.Dispose();
                         trans = null;
                         if (oCn.State == ConnectionState.Open)
                         {
@@ -598,7 +598,7 @@ namespace DBLibrary.Dati
                     }
                     finally
                     {
-                        trans.Dispose();
+                        if (trans != null) trans.Dispose();
                         trans = null;
                         if (oCn.State == ConnectionState.Open)
                         {
