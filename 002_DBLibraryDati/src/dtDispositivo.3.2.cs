@@ -391,7 +391,7 @@ namespace DBLibrary.Dati
                     // each must convert to a Guid.
                     cmd1.AddParameter("@ID", SqlDbType.UniqueIdentifier, 16, "ID");
                     cmd1.AddParameter("@NOME", SqlDbType.VarChar, 100, "NOME");
-                    cmd1.AddParameter("@IDDISPOSITIVO", SqlDbType.UniqueIdentifier, 16, "IDDISPOSITIVO");
+                    cmd1.AddParameter("@IDDISPOSITIVO", SqlDbType.BigInt, 8, "IDDISPOSITIVO");
                     cmd1.AddParameter("@IDDESCRI", SqlDbType.UniqueIdentifier, 16, "IDDESCRI");
                     cmd1.AddParameter("@TIPO", SqlDbType.Char, 1, DETT_TIPO);
                     cmd1.AddParameter("@IMPOSTAZIONI", SqlDbType.Char, 1, DETT_IMPOSTAZIONI);
@@ -491,8 +491,8 @@ namespace DBLibrary.Dati
                     cmd2.AddParameter("@SHARED_DATA", SqlDbType.Bit, 1, DETT_SHDATA);
                     cmd2.AddParameter("@HACCP_ABILITATO", SqlDbType.Bit, 1, "HACCP_ABILITATO");
                     cmd2.AddParameter("@CUSTOM_DESCRI", SqlDbType.VarChar, 500, DETT_DESCRI_CUSTOM);
-                    // On SQL Server both key parameters are UniqueIdentifier.
-                    cmd2.AddParameter("@IDDISP", SqlDbType.UniqueIdentifier, 16, "IDDISPOSITIVO");
+                    // On SQL Server the device key is BigInt and the variable key is UniqueIdentifier.
+                    cmd2.AddParameter("@IDDISP", SqlDbType.BigInt, 8, "IDDISPOSITIVO");
                     cmd2.AddParameter("@IDVAR", SqlDbType.UniqueIdentifier, 16, DETT_IDVAR);
                 }
                 // Edited configuration rows are written back through this command.
