@@ -262,8 +262,8 @@ namespace DBLibrary.Dati
                 #endregion
 
                 #region " FILL "
-                // Fills run in this order. If a later fill throws, the tables already filled stay
-                // in _ds while the method still returns null.
+                // Fills run in this order. If a later fill throws, the tables already filled are
+                // removed from _ds and the method returns null.
                 _da_DETT.Fill(_ds, DISP_TABDETTAGLIO);
                 _da_CONFIG.Fill(_ds, DISP_TABCONFIG);
                 // The configuration and offset tables are not returned. Callers reach them in _ds
@@ -275,9 +275,19 @@ namespace DBLibrary.Dati
             }
             catch (System.Exception ex)
             {
-                // The message is read into a local variable only. Any failure in opening, building
+                // The exception is written to the trace output. Any failure in opening, building
                 // or filling ends up here with no exception passed on to the caller.
                 string sErr = ex.Message;
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                if (_ds != null)
+                {
+                    if (_ds.Tables.Contains(DISP_TABDETTAGLIO))
+                        _ds.Tables.Remove(DISP_TABDETTAGLIO);
+                    if (_ds.Tables.Contains(DISP_TABCONFIG))
+                        _ds.Tables.Remove(DISP_TABCONFIG);
+                    if (_ds.Tables.Contains(DISP_TABOFFSET))
+                        _ds.Tables.Remove(DISP_TABOFFSET);
+                }
                 // This resets the result even if the detail table was filled before the failure,
                 // so the caller gets null for any partial load.
                 tbElenco = null;
