@@ -354,9 +354,9 @@ namespace DBLibrary.Dati
                             else
                                 bRet = dtSDCardTPC.EliminaStrumento(IDDisp, conn, tr);
 
-                            // This result overwrites bRet from the TPC step, so only the dtMaps
-                            // outcome decides between commit and rollback.
-                            bRet = dtMaps.EliminaStrumento(IDDisp, conn, tr);
+                            // This result is combined with bRet from the TPC step, so both
+                            // outcomes decide between commit and rollback.
+                            bRet = dtMaps.EliminaStrumento(IDDisp, conn, tr) && bRet;
 
                             // A false bRet rolls back but still sets bExit, so the method returns
                             // false with no retry. The retry loop handles only exceptions.
@@ -365,8 +365,8 @@ namespace DBLibrary.Dati
                             else
                                 tr.Rollback();
 
-                            // If the loop ends by running out of tries, bRet stays at its initial
-                            // true, because this overload never copies bExit into bRet.
+                            // If the loop ends by running out of tries, bRet is set to false
+                            // after the loop.
                             bExit = true;                            
                         }
                     }
@@ -426,6 +426,8 @@ namespace DBLibrary.Dati
                         conn = null;
                     }
                 }
+                if (!bExit)
+                    bRet = false;
 
             }
             catch (Exception ex)
@@ -533,6 +535,11 @@ namespace DBLibrary.Dati
                             WTCommand cmd = new WTCommand(sSQL, conn, tr);
                             cmd.ExecuteNonQuery();
 
+                            sSQL = "DELETE FROM DISPOSITIVI_CORRENTI_DETTAGLIO  WHERE (IDDISPOSITIVO = @IDDISPOSITIVO)";
+                            cmd = new WTCommand(sSQL, conn, tr);
+                            cmd.AddParameter("@IDDISPOSITIVO", SqlDbType.BigInt, 8, IDDisp);
+                            cmd.ExecuteNonQuery();
+
                            
                             sSQL = "DELETE FROM LOG_DISPOSITIVI WHERE (IDDISPOSITIVO = " + IDDisp.ToString() + ")";
                             cmd = new WTCommand(sSQL, conn, tr);
@@ -571,14 +578,14 @@ namespace DBLibrary.Dati
                             else
                                 bRet = dtSDCardTPC.EliminaStrumento(IDDisp, conn, tr);
 
-                            // On this branch the DISPOSITIVI_CORRENTI_DETTAGLIO rows are not
-                            // deleted, unlike the SQLite/OleDb branch and the Guid overload.
+                            // On this branch the map entries are also removed, and that result
+                            // is combined with the TPC or SD-card step.
                             if (conn.isSql)
-                                bRet = dtMaps.EliminaStrumento(IDDisp, conn, tr);
+                                bRet = dtMaps.EliminaStrumento(IDDisp, conn, tr) && bRet;
                         }
 
-                        // Commit or rollback rests on the last step that set bRet: dtMaps on SQL
-                        // Server, otherwise the TPC or SD-card step.
+                        // Commit or rollback rests on bRet: on SQL Server both dtMaps and the TPC
+                        // or SD-card step, otherwise the TPC or SD-card step.
                         if (bRet)
                             tr.Commit();
                         else
@@ -643,6 +650,8 @@ namespace DBLibrary.Dati
                         conn = null;
                     }
                 }
+                if (!bExit)
+                    bRet = false;
 
             }
             catch (Exception ex)
