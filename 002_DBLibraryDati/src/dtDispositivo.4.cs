@@ -264,7 +264,7 @@ namespace DBLibrary.Dati
                 {
                     Comando.AddParameter("@ID", SqlDbType.UniqueIdentifier, 16, "ID");
                     Comando.AddParameter("@NOME", SqlDbType.VarChar, 100, "NOME");
-                    Comando.AddParameter("@IDDISPOSITIVO", SqlDbType.UniqueIdentifier, 16, "IDDISPOSITIVO");
+                    Comando.AddParameter("@IDDISPOSITIVO", SqlDbType.BigInt, 8, "IDDISPOSITIVO");
                     Comando.AddParameter("@IDDESCRI", SqlDbType.UniqueIdentifier, 16, "IDDESCRI");
                     Comando.AddParameter("@TIPO", SqlDbType.Char, 1, DETT_TIPO);
                     Comando.AddParameter("@IMPOSTAZIONI", SqlDbType.Char, 1, DETT_IMPOSTAZIONI);
@@ -334,7 +334,7 @@ namespace DBLibrary.Dati
                     Comando1.AddParameter("@VAL_OFFSET", SqlDbType.Float, 8, "VAL_OFFSET");
                     Comando1.AddParameter("@VALORE", SqlDbType.Float, 8, "VALORE");
                     Comando1.AddParameter("@RITARDO_ALLARME", SqlDbType.Int, 4, "RITARDO_ALLARME");
-                    Comando1.AddParameter("@IDDISP", SqlDbType.UniqueIdentifier, 16, "IDDISPOSITIVO");
+                    Comando1.AddParameter("@IDDISP", SqlDbType.BigInt, 8, "IDDISPOSITIVO");
                     Comando1.AddParameter("@IDVAR", SqlDbType.UniqueIdentifier, 16, DETT_IDVAR);
 
                     Comando1.AddParameter("@SHARED_DATA", SqlDbType.Bit, 1, DETT_SHDATA);
@@ -502,6 +502,7 @@ namespace DBLibrary.Dati
                             // The pause is 2 seconds and 10 milliseconds.
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             waitevent.WaitOne(ts, false);
+                            waitevent.Dispose();
                             conta++;
                         }
                         else
@@ -519,6 +520,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent waitevent = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             waitevent.WaitOne(ts, false);
+                            waitevent.Dispose();
                             conta++;
                         }
                         else
@@ -536,6 +538,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent waitevent = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             waitevent.WaitOne(ts, false);
+                            waitevent.Dispose();
                             conta++;
                         }
                         else
@@ -546,7 +549,7 @@ namespace DBLibrary.Dati
                         // Runs after every attempt. The transaction is disposed, and the
                         // connection is closed only if still open and then disposed, before the
                         // next attempt opens a new one.
-                        WTTrans.Dispose();
+                        if (WTTrans != null) WTTrans.Dispose();
                         WTTrans = null;
                         if (WTConn.State == ConnectionState.Open)
                             WTConn.Close();
