@@ -151,7 +151,7 @@ namespace DBLibrary.Dati
 					{
 						// Runs after every attempt, successful or not, so the next iteration
 						// starts with a brand-new connection and transaction.
-						trans.Dispose();
+						if (trans != null) trans.Dispose();
 						trans=null;
 
 						if (conn.State == ConnectionState.Open)
@@ -288,9 +288,10 @@ namespace DBLibrary.Dati
                         {
                             bRit = dtSDCardTPC.EliminaStrumento(IDDisp, conn, trans);
                         }
-                        // This assignment replaces the result from the TPC or SD-card helper, so
-                        // only the map removal's result decides between commit and rollback.
-                        bRit = dtMaps.EliminaStrumento(IDDisp, conn, trans);
+                        // The map removal runs only when the TPC or SD-card helper succeeded, so
+                        // a false result from either helper decides a rollback.
+                        if (bRit)
+                            bRit = dtMaps.EliminaStrumento(IDDisp, conn, trans);
 
                         // A false result rolls back every delete made in this attempt.
                         if (bRit)
@@ -365,7 +366,7 @@ namespace DBLibrary.Dati
                     }
                     finally
                     {
-                        trans.Dispose();
+                        if (trans != null) trans.Dispose();
                         trans = null;
 
                         if (conn.State == ConnectionState.Open)
@@ -487,11 +488,16 @@ namespace DBLibrary.Dati
 
                             trans = conn.BeginTrans();
 
-                            // Unlike the OleDb path, this path does not delete from
+                            // Like the OleDb path, this path also deletes from
                             // DISPOSITIVI_CORRENTI_DETTAGLIO.
                             sql = "DELETE FROM DISPOSITIVI_CORRENTI ";
                             sql = sql + " WHERE (IDDISPOSITIVO = " + IDDisp.ToString() + ")";
                             WTCommand cmd = new WTCommand(sql, conn, trans);
+                            cmd.ExecuteNonQuery();
+
+                            sql = "DELETE FROM DISPOSITIVI_CORRENTI_DETTAGLIO ";
+                            sql = sql + " WHERE (IDDISPOSITIVO = " + IDDisp.ToString() + ")";
+                            cmd = new WTCommand(sql, conn, trans);
                             cmd.ExecuteNonQuery();
 
                             sql = "DELETE FROM LOG_DISPOSITIVI";
@@ -519,7 +525,7 @@ namespace DBLibrary.Dati
                                 // Elimino anche la sincronizzazione dei cicli pianificati
                                 sql = CIC_DEL;
                                 WTCommand cmdCIC = new WTCommand(sql, conn, trans);
-                                cmdCIC.AddParameter("@IDDISPOSITIVO", SqlDbType.UniqueIdentifier, 16, IDDisp);
+                                cmdCIC.AddParameter("@IDDISPOSITIVO", SqlDbType.BigInt, 8, IDDisp);
                                 cmdCIC.ExecuteNonQuery();
                             }
                             else
@@ -527,9 +533,9 @@ namespace DBLibrary.Dati
                                 bRit = dtSDCardTPC.EliminaStrumento(IDDisp, conn, trans);
                             }
 
-                            // Map links are removed only when the connection reports isSql. When
-                            // this call runs, its result alone decides the commit.
-                            if (conn.isSql)
+                            // Map links are removed only when the connection reports isSql and
+                            // the TPC or SD-card helper succeeded, so a false result of either rolls back.
+                            if (conn.isSql && bRit)
                                 bRit = dtMaps.EliminaStrumento(IDDisp, conn, trans);
                         }
                         // Shared by both paths: a false result from the last helper that ran
@@ -603,7 +609,7 @@ namespace DBLibrary.Dati
 					}
 					finally
 					{
-						trans.Dispose();
+						if (trans != null) trans.Dispose();
 						trans=null;
 
 						if (conn.State == ConnectionState.Open)
@@ -740,7 +746,7 @@ namespace DBLibrary.Dati
 					}
 					finally
 					{
-						trans.Dispose();
+						if (trans != null) trans.Dispose();
 						trans=null;
 
 						if (conn.State == ConnectionState.Open)
