@@ -156,7 +156,7 @@ namespace DBLibrary.Dati
                   // nextPos becomes -1. A trailing newline therefore leaves an empty segment,
                   // which ends the loop without writing a row.
                   if( curPos == -1 ) result = sDettaglio.Substring( nextPos + 1 );
-                  else result = sDettaglio.Substring( nextPos + 1, ( curPos - ( nextPos + 2 ) ) );
+                  else result = sDettaglio.Substring( nextPos + 1, ( curPos - ( nextPos + 1 ) ) );
                   nextPos = curPos;
                 }
                 else result = string.Empty;
@@ -235,6 +235,7 @@ namespace DBLibrary.Dati
           {
             ret = 1;
             sMsg = "ERRORE ArchiviaStati: la transazione non è stata aperta!";
+            break;
           }
         }
       }
