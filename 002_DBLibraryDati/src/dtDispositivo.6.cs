@@ -573,7 +573,7 @@ namespace DBLibrary.Dati
                     // not marked as modified.
                     if (sStato == "1" || sStato == "0" || sStato == "4" || sStato == "EM")
                     {
-                        DataView dvTemp1 = new DataView(_ds.Tables[MON], filter + " AND STATO<>'" + sStato + "'", "",
+                        DataView dvTemp1 = new DataView(_ds.Tables[MON], filter + " AND (STATO IS NULL OR STATO<>'" + sStato + "')", "",
                             DataViewRowState.CurrentRows);
                         foreach (DataRowView dr in dvTemp1)
                         {
