@@ -36,6 +36,7 @@ namespace DBLibrary.Dati
 
                     try
                     {
+                        dtLog = new DataTable();
                         if (!bminMax)
                         {
                             // Format "u" gives the form "yyyy-MM-dd HH:mm:ssZ". Substring removes
@@ -198,7 +199,7 @@ namespace DBLibrary.Dati
                                         // including @IDLINGUA and @IDDESCRIVAL, stay attached.
                                         cmdRS.sqlCommand.CommandText = "SELECT DESCRI FROM DETTAGLIO_DESCRI WITH(NOLOCK) WHERE ((IDLINGUA=@IDLINGUA) AND (IDDESCRI = @IDDESCRIVAL))";
                                         cmdRS.sqlCommand.Parameters["@IDDESCRIVAL"].Value = dtLog.Rows[j]["IDDESCRI"].ToString();
-                                        sDescri = cmdRS.ExecuteScalar().ToString();
+                                        sDescri = Convert.ToString(cmdRS.ExecuteScalar());
                                     }
                                     dtLog.Rows[j].BeginEdit();
                                     dtLog.Rows[j]["ID"] = dtAppo[0]["ID"];
@@ -256,9 +257,11 @@ namespace DBLibrary.Dati
                         // waits add up to about 603 s. Other exceptions retry at once.
                         if (nErr < 300)
                         {
-                            AutoResetEvent waitEvent = new AutoResetEvent(false);
-                            TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10); //2 secondi e 10 millisecondi
-                            waitEvent.WaitOne(ts, false);
+                            using (AutoResetEvent waitEvent = new AutoResetEvent(false))
+                            {
+                                TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10); //2 secondi e 10 millisecondi
+                                waitEvent.WaitOne(ts, false);
+                            }
                             nErr += 1;
                         }
                         else
