@@ -251,26 +251,29 @@ namespace DBLibrary.Dati
 
                         da.SetSelectCommand(Cmd);
                         da.Fill(ds, "LOG");
-                        // Set only after the fill completes, so any exception leads to another
-                        // attempt.
+                        // Set only after the fill completes, so a deadlock or concurrency error
+                        // leads to another attempt.
                         fine = true;
                     }
                     catch (SqlException ex)
                     {
                         //revolo il tentativo se sono in deadlock
-                        if (tent < 300)
+                        if (ex.Number == 1205 && tent < 300)
                         {
-                            // Waits 2 s 10 ms, from TimeSpan(days, h, m, s, ms). Only SqlException
-                            // waits; the other exceptions retry at once.
+                            // Waits 2 s 10 ms, from TimeSpan(days, h, m, s, ms). Only a deadlock
+                            // waits; DBConcurrencyException retries at once, other errors end the loop.
                             AutoResetEvent ev = new AutoResetEvent(false);
                             TimeSpan span = new TimeSpan(0, 0, 0, 2, 10);
 
                             ev.WaitOne(span, false);
+                            ev.Close();
 
                             tent++;
                         }
-                        else
+                        else if (ex.Number == 1205)
                             tent++;
+                        else
+                            throw;
                     }
                     catch (DBConcurrencyException ex)
                     {
@@ -282,11 +285,8 @@ namespace DBLibrary.Dati
                     }
                     catch (Exception ex)
                     {
-                        //revolo il tentativo se sono in deadlock
-                        if (tent < 300)
-                            tent++;
-                        else
-                            tent++;
+                        //nessun nuovo tentativo: l'errore non e' un deadlock
+                        throw;
                     }
                     finally
                     {
@@ -303,8 +303,8 @@ namespace DBLibrary.Dati
             catch (Exception ex)
             {
                 string s = ex.Message;
-                // Reached only if the retry machinery itself throws. Failed attempts are absorbed
-                // by the inner catches.
+                // Reached when an attempt fails with an error that is not retried, or if the retry
+                // machinery itself throws.
                 ds.Tables.Clear();
             }
             finally
@@ -332,7 +332,7 @@ namespace DBLibrary.Dati
             DataSet ds = new DataSet();
 
             // Same retry scheme as the Guid overload: up to 301 attempts, with a 2.01 s pause only
-            // after a SqlException.
+            // after a deadlock SqlException.
             WTConnection cmd = new WTConnection(_sConn);
             try
             {
@@ -391,24 +391,27 @@ namespace DBLibrary.Dati
                             da.SetSelectCommand(Cmd);
                             da.Fill(ds, "LOG");
                         }
-                        // Only after a full fill is the loop allowed to stop.
+                        // Only after a full fill does the loop end normally.
                         fine = true;
                     }
                     catch (SqlException ex)
                     {
                         //revolo il tentativo se sono in deadlock
-                        if (tent < 300)
+                        if (ex.Number == 1205 && tent < 300)
                         {
-                            // The pause between attempts after a SqlException is 2 s 10 ms.
+                            // The pause between attempts after a deadlock is 2 s 10 ms.
                             AutoResetEvent ev = new AutoResetEvent(false);
                             TimeSpan span = new TimeSpan(0, 0, 0, 2, 10);
 
                             ev.WaitOne(span, false);
+                            ev.Close();
 
                             tent++;
                         }
-                        else
+                        else if (ex.Number == 1205)
                             tent++;
+                        else
+                            throw;
                     }
                     catch (DBConcurrencyException ex)
                     {
@@ -420,11 +423,8 @@ namespace DBLibrary.Dati
                     }
                     catch (Exception ex)
                     {
-                        //revolo il tentativo se sono in deadlock
-                        if (tent < 300)
-                            tent++;
-                        else
-                            tent++;
+                        //nessun nuovo tentativo: l'errore non e' un deadlock
+                        throw;
                     }
                     finally
                     {
@@ -567,7 +567,7 @@ ORDER BY IIF(NODI.IDNODO IS NULL, 'SD', 'NET'), IIF(NODI.IDNODO IS NULL, 'S.N. '
             DataSet ds = new DataSet();
 
             // Connection handling and retries follow the single-device DaiEventi: up to 301
-            // attempts, with a 2.01 s pause only after a SqlException.
+            // attempts, with a 2.01 s pause only after a deadlock SqlException.
             WTConnection cmd = new WTConnection(_sConn);
             try
             {
@@ -652,7 +652,7 @@ ORDER BY IIF(NODI.IDNODO IS NULL, 'SD', 'NET'), IIF(NODI.IDNODO IS NULL, 'S.N. '
                             // Builds a format string from the number of decimals. Example:
                             // DECIMALI 2 gives "#.00", so 3.456 is shown as 3.46.
                             if (Convert.ToInt32(drArt[DETT_DECIMALI]) == 0)
-                                sDec = "#";
+                                sDec = "0";
                             else
                             {
                                 sDec = "#.";
@@ -709,17 +709,20 @@ ORDER BY IIF(NODI.IDNODO IS NULL, 'SD', 'NET'), IIF(NODI.IDNODO IS NULL, 'S.N. '
                     catch (SqlException ex)
                     {
                         //revolo il tentativo se sono in deadlock
-                        if (tent < 300)
+                        if (ex.Number == 1205 && tent < 300)
                         {
                             AutoResetEvent ev = new AutoResetEvent(false);
                             TimeSpan span = new TimeSpan(0, 0, 0, 2, 10);
 
                             ev.WaitOne(span, false);
+                            ev.Close();
 
                             tent++;
                         }
-                        else
+                        else if (ex.Number == 1205)
                             tent++;
+                        else
+                            throw;
                     }
                     catch (DBConcurrencyException ex)
                     {
@@ -731,11 +734,8 @@ ORDER BY IIF(NODI.IDNODO IS NULL, 'SD', 'NET'), IIF(NODI.IDNODO IS NULL, 'S.N. '
                     }
                     catch (Exception ex)
                     {
-                        //revolo il tentativo se sono in deadlock
-                        if (tent < 300)
-                            tent++;
-                        else
-                            tent++;
+                        //nessun nuovo tentativo: l'errore non e' un deadlock
+                        throw;
                     }
                     finally
                     {
@@ -750,8 +750,8 @@ ORDER BY IIF(NODI.IDNODO IS NULL, 'SD', 'NET'), IIF(NODI.IDNODO IS NULL, 'S.N. '
             catch (Exception ex)
             {
                 string s = ex.Message;
-                // Reached only if the retry machinery itself throws. The caller then gets an empty
-                // DataSet.
+                // Reached when an attempt fails with an error that is not retried, or if the retry
+                // machinery itself throws. The caller then gets an empty DataSet.
                 ds.Tables.Clear();
             }
             finally
