@@ -177,7 +177,7 @@ namespace DBLibrary.Dati
                                     if (iPos2 == -1)
                                         sRiga = sDescriOld.Substring(iPos + 1);
                                     else
-                                        sRiga = sDescriOld.Substring(iPos + 1, iPos2 - (iPos + 2));
+                                        sRiga = sDescriOld.Substring(iPos + 1, iPos2 - (iPos + 1));
                                     // iPos becomes -1 once no newline is left. The next pass
                                     // writes the last piece and then clears sRiga to end the loop.
                                     iPos = iPos2;
@@ -264,6 +264,7 @@ namespace DBLibrary.Dati
                     {
                         nRes = 1;
                         sMsg = "ERRORE ArchiviaStati: la transazione non è stata aperta!";
+                        break;
                     }
                 }
                 #endregion
@@ -393,8 +394,8 @@ namespace DBLibrary.Dati
                 {
                     //Open della connessione
                     WTConnection conn = new WTConnection(_sConn);
-                    // Open and BeginTrans sit outside the inner try. A failure there goes to the
-                    // outer catch and returns false without a retry.
+                    // Open sits outside the inner try: a failure there goes to the outer catch and
+                    // returns false without a retry. A null transaction fails the attempt inside it.
                     if (conn.State != ConnectionState.Open) conn.Open();
                     conn1Transaction = conn.BeginTrans();
                     try
@@ -480,7 +481,7 @@ namespace DBLibrary.Dati
                     }
                     finally
                     {
-                        conn1Transaction.Dispose();
+                        if (conn1Transaction != null) conn1Transaction.Dispose();
                         conn1Transaction = null;
                         if (conn.State == ConnectionState.Open)
                             conn.Close();
