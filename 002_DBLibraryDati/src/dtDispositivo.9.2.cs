@@ -137,6 +137,7 @@ namespace DBLibrary.Dati
                         da.SetSelectCommand(cmd);
                         da.Fill(ds, "DATI_LOG");
                         // Creo le relazioni
+                        ds.Relations.Clear();
                         ds.Relations.Add("DATI_DISP_VAR", ds.Tables["DATI_DISP"].Columns["IDDISPOSITIVO"], ds.Tables["DATI_VAR"].Columns["IDDISPOSITIVO"]);
                         myCol = new DataColumn[2];
                         myCol[0] = ds.Tables["DATI_VAR"].Columns["IDDESCRI"];
@@ -641,12 +642,17 @@ namespace DBLibrary.Dati
                 cmd.AddParameter("@CICLICO", SqlDbType.Char, 1, CIC_CICLICO);
 
                 _da_CICLO.SetUpdateCommand(cmd);
-                // Any table already named DISP_TABCICLO is not removed, so Fill merges these rows
-                // into it, and rows from earlier loads stay.
+                // Any table already named DISP_TABCICLO is removed first, so rows and schema from
+                // earlier loads do not stay.
+                if (_ds.Tables.Contains(DISP_TABCICLO))
+                {
+                    _ds.Tables.Remove(DISP_TABCICLO);
+                }
                 _da_CICLO.Fill(_ds, DISP_TABCICLO);
             }
             catch
             {
+                throw;
             }
             finally
             {
@@ -718,6 +724,7 @@ namespace DBLibrary.Dati
             }
             catch
             {
+                throw;
             }
             finally
             {
