@@ -250,7 +250,7 @@ namespace DBLibrary.Dati
                                             // Runs one scalar query for each row that has no
                                             // custom text, reusing com with its CommandText
                                             // replaced.
-                                            nameDescri = com.ExecuteScalar().ToString();
+                                            nameDescri = Convert.ToString(com.ExecuteScalar());
                                         }
 
                                         // In this branch DESCRI gets no unit suffix, and ID is
@@ -330,6 +330,7 @@ namespace DBLibrary.Dati
                             // blocks for the full timeout.
                             System.TimeSpan tsWaitTime = new System.TimeSpan(0, 0, 0, 2, 10);
                             stopWait.WaitOne(tsWaitTime, false);
+                            stopWait.Close();
                             i++;
                         }
                         else
@@ -547,6 +548,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent stopWait = new AutoResetEvent(false);
                             System.TimeSpan tsWaitTime = new System.TimeSpan(0, 0, 0, 2, 10);
                             stopWait.WaitOne(tsWaitTime, false);
+                            stopWait.Close();
                             i++;
                         }
                         else
