@@ -22,9 +22,9 @@ namespace DBLibrary.Dati
         /// SQL text and column names for the mail settings table.
         /// </summary>
         private const string SEL = "SELECT * FROM MAIL_INFO ";
-        private const string INS = "INSERT INTO MAIL_INFO (IDMail, Mittente, Path_Log, ServerName, Aut, Usr, Pwd, IDNODO_SERVER) VALUES (@IDMail, @Mittente, @Path_Log, @ServerName, @Aut, @Usr, @Pwd, @IDNODO_SERVER)";
+        private const string INS = "INSERT INTO MAIL_INFO (IDMail, Mittente, Path_Log, ServerName, Aut, Usr, Pwd, IDNODO_SERVER, Porta, SSLEnable) VALUES (@IDMail, @Mittente, @Path_Log, @ServerName, @Aut, @Usr, @Pwd, @IDNODO_SERVER, @Porta, @SSLEnable)";
         private const string UPD = "UPDATE MAIL_INFO SET Mittente=@Mittente, Path_Log=@Path_Log, ServerName=@ServerName, Aut=@Aut, Usr=@Usr, Pwd=@Pwd, IDNODO_SERVER=@IDNODO_SERVER, Porta=@Porta, SSLEnable=@SSLEnable WHERE IDMail=@IDMail";
-        private const string DEL = "DELETE FROM MAIL_INFO";
+        private const string DEL = "DELETE FROM MAIL_INFO WHERE IDMail=@IDMail";
 
         public const string MAIL_IDMail = "IDMail";
         public const string MAIL_Mittente = "Mittente";
@@ -130,6 +130,8 @@ namespace DBLibrary.Dati
                     cmd.AddParameter("@Usr", SqlDbType.VarChar, 50, MAIL_Usr);
                     cmd.AddParameter("@Pwd", SqlDbType.VarChar, 50, MAIL_Pwd);
                     cmd.AddParameter("@IDNODO_SERVER", SqlDbType.UniqueIdentifier, 16, MAIL_NODO);
+                    cmd.AddParameter("@Porta", SqlDbType.Int, 4, MAIL_PORTA);
+                    cmd.AddParameter("@SSLEnable", SqlDbType.Bit, 1, MAIL_SSLENABLED);
                     _da.SetInsertCommand(cmd);
 
                     STMT = UPD;
@@ -142,14 +144,14 @@ namespace DBLibrary.Dati
                     cmd.AddParameter("@Usr", SqlDbType.VarChar, 50, MAIL_Usr);
                     cmd.AddParameter("@Pwd", SqlDbType.VarChar, 50, MAIL_Pwd);
                     cmd.AddParameter("@IDNODO_SERVER", SqlDbType.UniqueIdentifier, 16, MAIL_NODO);
-                    // Porta and SSLEnable are written by the update only; the insert command
-                    // carries no parameters for them.
+                    // Porta and SSLEnable are written by both the insert and the update.
                     cmd.AddParameter("@Porta", SqlDbType.Int, 4, MAIL_PORTA);
                     cmd.AddParameter("@SSLEnable", SqlDbType.Bit, 1, MAIL_SSLENABLED);
                     _da.SetUpdateCommand(cmd);
 
                     STMT = DEL;
                     cmd = new WTCommand(STMT, cn);
+                    cmd.AddParameter("@IDMail", SqlDbType.Int, 4, MAIL_IDMail);
 
                     _da.SetDeleteCommand(cmd);
 
@@ -250,7 +252,8 @@ namespace DBLibrary.Dati
                 _da.DataBackup_Backup(_ds);
 
                 // Allows up to 301 tries, with attempts running from 0 to 300. Each failed try
-                // except the last waits about 2.01 seconds, so a save that never succeeds gives up
+                // except the last waits about 2.01 seconds, so a save that keeps failing on database
+                // or concurrency errors gives up
                 // after roughly 300 × 2.01 s ≈ 603 s.
                 while ((!retVal) && (attempts <= 300))
                 {
@@ -309,10 +312,12 @@ namespace DBLibrary.Dati
                         // which ends the loop.
                         if (attempts < 300)
                         {
-                            System.Threading.AutoResetEvent autoResetEvent = new System.Threading.AutoResetEvent(false);
-                            // Days, hours, minutes, seconds, milliseconds: 2 s plus 10 ms.
-                            System.TimeSpan delay = new TimeSpan(0, 0, 0, 2, 10);
-                            autoResetEvent.WaitOne(delay, false);
+                            using (System.Threading.AutoResetEvent autoResetEvent = new System.Threading.AutoResetEvent(false))
+                            {
+                                // Days, hours, minutes, seconds, milliseconds: 2 s plus 10 ms.
+                                System.TimeSpan delay = new TimeSpan(0, 0, 0, 2, 10);
+                                autoResetEvent.WaitOne(delay, false);
+                            }
                             attempts++;
                         }
                         else
@@ -329,9 +334,11 @@ namespace DBLibrary.Dati
 
                         if (attempts < 300)
                         {
-                            System.Threading.AutoResetEvent autoResetEvent = new System.Threading.AutoResetEvent(false);
-                            System.TimeSpan delay = new TimeSpan(0, 0, 0, 2, 10);
-                            autoResetEvent.WaitOne(delay, false);
+                            using (System.Threading.AutoResetEvent autoResetEvent = new System.Threading.AutoResetEvent(false))
+                            {
+                                System.TimeSpan delay = new TimeSpan(0, 0, 0, 2, 10);
+                                autoResetEvent.WaitOne(delay, false);
+                            }
                             attempts++;
                         }
                         else
@@ -346,17 +353,8 @@ namespace DBLibrary.Dati
                             transaction.Rollback();
                         }
 
-                        if (attempts < 300)
-                        {
-                            System.Threading.AutoResetEvent autoResetEvent = new System.Threading.AutoResetEvent(false);
-                            System.TimeSpan delay = new TimeSpan(0, 0, 0, 2, 10);
-                            autoResetEvent.WaitOne(delay, false);
-                            attempts++;
-                        }
-                        else
-                        {
-                            attempts++;
-                        }
+                        // Other errors do not clear on a retry, so the loop ends at once.
+                        attempts = 301;
                     }
                     finally
                     {
