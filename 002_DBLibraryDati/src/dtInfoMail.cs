@@ -4,7 +4,7 @@
  * per table on a short-lived connection and fills the tables INFO, DESTI and FASCE. When bOnlyRead
  * is false, Load also gives each adapter its insert, update and delete commands. Save then writes
  * all three tables in one transaction on a fresh connection and retries the whole batch after a
- * pause when it fails. Undo discards pending edits. Load must run before Save, and Load(false)
+ * pause when it deadlocks. Undo discards pending edits. Load must run before Save, and Load(false)
  * must run before any edits are to be written.
  */
 using System;
@@ -150,8 +150,8 @@ namespace DBLibrary.Dati
 						cn.Open();
 					}
 
-					// Clearing first keeps rows from an earlier Load out of the refreshed INFO and
-					// DESTI tables.
+					// Clearing first keeps rows from an earlier Load out of the refreshed INFO,
+					// DESTI and FASCE tables.
 					if (this._ds.Tables.Contains(dtInfoMail.TAB_INFO))
 					{
 						this._ds.Tables[dtInfoMail.TAB_INFO].Clear();
@@ -159,6 +159,10 @@ namespace DBLibrary.Dati
 					if (this._ds.Tables.Contains(dtInfoMail.TAB_DESTI))
 					{
 						this._ds.Tables[dtInfoMail.TAB_DESTI].Clear();
+					}
+					if (this._ds.Tables.Contains(dtInfoMail.TAB_FASCE))
+					{
+						this._ds.Tables[dtInfoMail.TAB_FASCE].Clear();
 					}
 
                     string sSelect = dtInfoMail.SEL;
@@ -321,9 +325,9 @@ namespace DBLibrary.Dati
 
 		/// <summary>
 		/// Writes INFO, then DESTI, then FASCE inside one transaction and returns true only after a
-		/// commit. Any exception during an attempt rolls the transaction back and, while num is
-		/// below 300, waits before the next attempt. The loop allows attempts for num 0 through
-		/// 300, which gives at most 301 attempts and 300 pauses.
+		/// commit. Any exception during an attempt rolls the transaction back; a deadlock, while num
+		/// is below 300, waits before the next attempt, and any other error ends the loop. The loop
+		/// allows attempts for num 0 through 300, which gives at most 301 attempts and 300 pauses.
 		/// </summary>
 		public bool Save()
 		{
@@ -379,12 +383,20 @@ namespace DBLibrary.Dati
 						trans.Commit();
 						done = true;
 					}
-					catch (SqlException)
+					catch (SqlException ex)
 					{
 						if (trans != null)
 						{
-							trans.Rollback();
+							try
+							{
+								trans.Rollback();
+							}
+							catch
+							{
+							}
 						}
+						// only a deadlock clears on its own; any other SQL error is not tried again
+						if (ex.Number != 1205) num = 300;
 						if (num < 300)
 						{
 							AutoResetEvent reset = new AutoResetEvent(false);
@@ -394,6 +406,7 @@ namespace DBLibrary.Dati
 							// gives up.
 							TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
 							reset.WaitOne(ts, false);
+							reset.Dispose();
 							num++;
 						}
 						else
@@ -405,13 +418,22 @@ namespace DBLibrary.Dati
 					{
 						if (trans != null)
 						{
-							trans.Rollback();
+							try
+							{
+								trans.Rollback();
+							}
+							catch
+							{
+							}
 						}
+						// a row changed or removed by someone else stays so, so no further attempt is made
+						num = 300;
 						if (num < 300)
 						{
 							AutoResetEvent reset = new AutoResetEvent(false);
 							TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
 							reset.WaitOne(ts, false);
+							reset.Dispose();
 							num++;
 						}
 						else
@@ -423,13 +445,22 @@ namespace DBLibrary.Dati
 					{
 						if (trans != null)
 						{
-							trans.Rollback();
+							try
+							{
+								trans.Rollback();
+							}
+							catch
+							{
+							}
 						}
+						// a non-SQL error does not clear on its own, so no further attempt is made
+						num = 300;
 						if (num < 300)
 						{
 							AutoResetEvent reset = new AutoResetEvent(false);
 							TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
 							reset.WaitOne(ts, false);
+							reset.Dispose();
 							num++;
 						}
 						else
@@ -453,6 +484,10 @@ namespace DBLibrary.Dati
 					}
 				}
 				// Reached both after a commit and after the last failed attempt.
+				if (done == false)
+				{
+					this._da.DataBackup_Restore(ref this._ds);
+				}
 				this._da.DataBackup_Reset();
 
 				return done;
