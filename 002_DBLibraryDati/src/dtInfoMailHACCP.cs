@@ -4,7 +4,7 @@
  * each recipient. Load opens a connection, clears the tables of the shared DataSet, builds one
  * adapter per table with its insert, update and delete commands, and fills the tables named INFO,
  * DESTI and DEVICE. Callers edit those tables through Dati. Save then writes all three in one
- * transaction and retries on failure, while Undo discards the pending edits. Save relies on the
+ * transaction and retries on a deadlock, while Undo discards the pending edits. Save relies on the
  * adapters built by Load, so Load must run first.
  */
 using System;
@@ -243,8 +243,8 @@ namespace DBLibrary.Dati
 		/// <summary>
 		/// Writes the pending changes of all three tables in one transaction per attempt and
 		/// returns true once an attempt commits. The loop allows iCount from 0 to 300, so up to 301
-		/// attempts are made, and a lasting failure returns false after 300 waits of 2.01 s, about
-		/// 603 s.
+		/// attempts are made, and a lasting deadlock returns false after 300 waits of 2.01 s, about
+		/// 603 s; any other error returns false at once.
 		/// </summary>
 		public bool Save()
 		{
@@ -297,14 +297,21 @@ namespace DBLibrary.Dati
 						trans.Commit();
 						bOk  = true;
 					}
-					catch(SqlException)
+					catch(SqlException ex)
 					{
-						// Every failure type is handled the same way: roll back, then wait and
-						// count.
+						// Every failure type rolls back, then waits and counts; only a deadlock clears
+						// on its own, so any other error is not tried again.
 						if(trans != null)
 						{
-							trans.Rollback();
+							try
+							{
+								trans.Rollback();
+							}
+							catch
+							{
+							}
 						}
+						if(ex.Number != 1205) iCount = 300;
 						// On the 301st failure iCount is 300, so no wait is made; the increment to
 						// 301 ends the loop with bOk still false.
 						if(iCount < 300)
@@ -314,6 +321,7 @@ namespace DBLibrary.Dati
 							// milliseconds.
 							TimeSpan ts = new TimeSpan(0,0,0,2,10);
 							ev.WaitOne(ts ,false); //sleep 2,010 sec
+							ev.Close();
 							iCount ++;
 						}
 						else
@@ -325,13 +333,21 @@ namespace DBLibrary.Dati
 					{
 						if(trans != null)
 						{
-							trans.Rollback();
+							try
+							{
+								trans.Rollback();
+							}
+							catch
+							{
+							}
 						}
+						iCount = 300;
 						if(iCount < 300)
 						{
 							AutoResetEvent ev = new AutoResetEvent(false);
 							TimeSpan ts = new TimeSpan(0,0,0,2,10);
 							ev.WaitOne(ts ,false); //sleep 2,010 sec
+							ev.Close();
 							iCount ++;
 						}
 						else
@@ -343,13 +359,21 @@ namespace DBLibrary.Dati
 					{
 						if(trans != null)
 						{
-							trans.Rollback();
+							try
+							{
+								trans.Rollback();
+							}
+							catch
+							{
+							}
 						}
+						iCount = 300;
 						if(iCount < 300)
 						{
 							AutoResetEvent ev = new AutoResetEvent(false);
 							TimeSpan ts = new TimeSpan(0,0,0,2,10);
 							ev.WaitOne(ts ,false); //sleep 2,010 sec
+							ev.Close();
 							iCount ++;
 						}
 						else
@@ -370,6 +394,10 @@ namespace DBLibrary.Dati
 					}
 				}
 				// Runs whether the save committed or gave up after the last attempt.
+				if(bOk == false)
+				{
+					_da.DataBackup_Restore(ref _ds);
+				}
 				_da.DataBackup_Reset();
 				return bOk ;
 			}
