@@ -118,6 +118,7 @@ namespace DBLibrary.Dati
                     }
                     catch
                     {
+                        blnToRet = false;
                     }
                 }
             }
@@ -141,12 +142,12 @@ namespace DBLibrary.Dati
                 {
                     WTConnection cn = null;
                     cn = new WTConnection(_conn.connectionString);
-                    if (cn.State != ConnectionState.Open)
-                    {
-                        cn.Open();
-                    }
                     try
                     {
+                        if (cn.State != ConnectionState.Open)
+                        {
+                            cn.Open();
+                        }
                         string sSelect = dtMailToken.DEL;
                         DataTable tb = new DataTable();
 
@@ -157,6 +158,7 @@ namespace DBLibrary.Dati
                     }
                     catch (Exception)
                     {
+                        blnToRet = false;
                     }
                     finally
                     {
@@ -198,7 +200,7 @@ namespace DBLibrary.Dati
                     {
                         string sSelect = dtMailToken.DEL_ALL;
                         DataTable tb = new DataTable();
-                        WTCommand cm = new WTCommand(sSelect, (WTConnection)_conn);
+                        WTCommand cm = new WTCommand(sSelect, (WTConnection)_conn, trans);
                         cm.ExecuteNonQuery();
 
                         trans.Commit();
@@ -206,6 +208,7 @@ namespace DBLibrary.Dati
                     catch
                     {
                         trans.Rollback();
+                        blnToRet = false;
                     }
                 }
             }
