@@ -46,7 +46,7 @@ namespace DBLibrary.Dati
         /// DispPath reads node name\port\address. For example, node "N1", port "COM3" and address 5
         /// give "N1\COM3\5", and rows are sorted by this text.
         /// </summary>
-        private const string DEVICES_SEL = "SELECT MAPS_DEVICES.IDMAPDEVICE, MAPS_DEVICES.IDMAP, MAPS_DEVICES.TPC_ROW_ID, TPC_ROW.IDDISPOSITIVO, DISPOSITIVI_CORRENTI.DESCRI, NODI.NOME + '\\' + DISPOSITIVI_CORRENTI.PORTA + '\\' + CAST(DISPOSITIVI_CORRENTI.INDIRIZZO_NR AS VarChar(2)) AS DispPath, MAPS_DEVICES.TOP_LOCATION, MAPS_DEVICES.LEFT_LOCATION FROM TPC_ROW INNER JOIN DISPOSITIVI_CORRENTI ON TPC_ROW.IDDISPOSITIVO = DISPOSITIVI_CORRENTI.IDDISPOSITIVO INNER JOIN NODI ON DISPOSITIVI_CORRENTI.IDNODO = NODI.IDNODO INNER JOIN MAPS_DEVICES ON TPC_ROW.TPC_ROW_ID = MAPS_DEVICES.TPC_ROW_ID WHERE (MAPS_DEVICES.IDMAP = @IDMAP) ORDER BY DispPath";
+        private const string DEVICES_SEL = "SELECT MAPS_DEVICES.IDMAPDEVICE, MAPS_DEVICES.IDMAP, MAPS_DEVICES.TPC_ROW_ID, TPC_ROW.IDDISPOSITIVO, DISPOSITIVI_CORRENTI.DESCRI, NODI.NOME + '\\' + DISPOSITIVI_CORRENTI.PORTA + '\\' + CAST(DISPOSITIVI_CORRENTI.INDIRIZZO_NR AS VarChar(30)) AS DispPath, MAPS_DEVICES.TOP_LOCATION, MAPS_DEVICES.LEFT_LOCATION FROM TPC_ROW INNER JOIN DISPOSITIVI_CORRENTI ON TPC_ROW.IDDISPOSITIVO = DISPOSITIVI_CORRENTI.IDDISPOSITIVO INNER JOIN NODI ON DISPOSITIVI_CORRENTI.IDNODO = NODI.IDNODO INNER JOIN MAPS_DEVICES ON TPC_ROW.TPC_ROW_ID = MAPS_DEVICES.TPC_ROW_ID WHERE (MAPS_DEVICES.IDMAP = @IDMAP) ORDER BY DispPath";
         private const string DEVICES_INS = "INSERT INTO MAPS_DEVICES (IDMAPDEVICE,IDMAP,TPC_ROW_ID, TOP_LOCATION,LEFT_LOCATION) VALUES (@IDMAPDEVICE,@IDMAP,@TPC_ROW_ID,@TOP_LOCATION,@LEFT_LOCATION)";
         private const string DEVICES_DEL = "DELETE FROM MAPS_DEVICES WHERE (IDMAPDEVICE=@IDMAPDEVICE)";
         private const string DEVICES_UP = "UPDATE MAPS_DEVICES SET TOP_LOCATION=@TOP_LOCATION, LEFT_LOCATION=@LEFT_LOCATION WHERE (IDMAPDEVICE=@IDMAPDEVICE)";
@@ -310,6 +310,7 @@ namespace DBLibrary.Dati
                                     // between attempts.
                                     TimeSpan span = new TimeSpan(0, 0, 0, 2, 10);
                                     wait.WaitOne(span, false);
+                                    wait.Close();
                                     ++nErr;
                                 }
                                 else
@@ -325,6 +326,7 @@ namespace DBLibrary.Dati
                                     AutoResetEvent wait = new AutoResetEvent(false);
                                     TimeSpan span = new TimeSpan(0, 0, 0, 2, 10);
                                     wait.WaitOne(span, false);
+                                    wait.Close();
                                     ++nErr;
                                 }
                                 else
@@ -341,6 +343,7 @@ namespace DBLibrary.Dati
                                     AutoResetEvent wait = new AutoResetEvent(false);
                                     TimeSpan span = new TimeSpan(0, 0, 0, 2, 10);
                                     wait.WaitOne(span, false);
+                                    wait.Close();
                                     ++nErr;
                                 }
                                 else
