@@ -39,7 +39,7 @@ namespace DBLibrary.Dati
         /// single backslashes (the C# escape yields one backslash in SQL). Rows are sorted by that
         /// path.
         /// </summary>
-        private const string DEVICES_SEL = "SELECT MAPS_DEVICES.IDMAPDEVICE, MAPS_DEVICES.IDMAP, MAPS_DEVICES.TPC_ROW_ID, TPC_ROW.IDDISPOSITIVO, DISPOSITIVI_CORRENTI.DESCRI, NODI.NOME + '\\' + CASE WHEN NODI_INDIRIZZIIP.NOME IS NULL THEN DISPOSITIVI_CORRENTI.PORTA ELSE NODI_INDIRIZZIIP.NOME END + '\\' + CAST(DISPOSITIVI_CORRENTI.INDIRIZZO_NR AS VarChar(2)) AS DispPath, MAPS_DEVICES.TOP_LOCATION, MAPS_DEVICES.LEFT_LOCATION " +
+        private const string DEVICES_SEL = "SELECT MAPS_DEVICES.IDMAPDEVICE, MAPS_DEVICES.IDMAP, MAPS_DEVICES.TPC_ROW_ID, TPC_ROW.IDDISPOSITIVO, DISPOSITIVI_CORRENTI.DESCRI, NODI.NOME + '\\' + CASE WHEN NODI_INDIRIZZIIP.NOME IS NULL THEN DISPOSITIVI_CORRENTI.PORTA ELSE NODI_INDIRIZZIIP.NOME END + '\\' + CAST(DISPOSITIVI_CORRENTI.INDIRIZZO_NR AS VarChar(20)) AS DispPath, MAPS_DEVICES.TOP_LOCATION, MAPS_DEVICES.LEFT_LOCATION " +
                                             "FROM TPC_ROW INNER JOIN DISPOSITIVI_CORRENTI ON TPC_ROW.IDDISPOSITIVO = DISPOSITIVI_CORRENTI.IDDISPOSITIVO INNER JOIN NODI ON DISPOSITIVI_CORRENTI.IDNODO = NODI.IDNODO INNER JOIN MAPS_DEVICES ON TPC_ROW.TPC_ROW_ID = MAPS_DEVICES.TPC_ROW_ID " +
                                             "LEFT OUTER JOIN NODI_INDIRIZZIIP ON DISPOSITIVI_CORRENTI.PORTA = NODI_INDIRIZZIIP.ID " +
                                             "WHERE (MAPS_DEVICES.IDMAP = @IDMAP) ORDER BY DispPath";
@@ -159,6 +159,7 @@ namespace DBLibrary.Dati
         /// </summary>
         public DataSet Load(Guid sIDMap,bool bOnlyRead,string sLingua)
         {
+            Guid sIDMapPrev = _sIDMap;
             _sIDMap = sIDMap;
             // Forced to true until the whole load succeeds, so an exception partway through leaves
             // the instance read-only and Save returns false.
@@ -275,6 +276,7 @@ namespace DBLibrary.Dati
                     {
                         // Any failure while loading leaves no partial data behind: the DataSet is
                         // disposed, and null is returned.
+                        _sIDMap = sIDMapPrev;
                         if(_ds!=null)
                         {
                             _ds.Clear();_ds.Dispose(); _ds=null;
