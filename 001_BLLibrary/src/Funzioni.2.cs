@@ -78,7 +78,7 @@ namespace BLLibrary
 
         /// <summary>
         /// Reads digits from the right with weight 16^k; e.g. "1A" gives 10*1 + 1*16 = 26. Letters
-        /// are mapped by their ASCII code minus 55, so only uppercase A-F give correct values.
+        /// are mapped by their ASCII code minus 55 after upper-casing, so a-f count as A-F.
         /// </summary>
         public static int HexToDec(string sVal)
         {
@@ -96,7 +96,7 @@ namespace BLLibrary
                 //se il carattere non è un numero, deve essere compreso tra A e F
                 else
                 {
-                    asc.GetBytes(sVal, sVal.Length - 1 - k, 1, tmpByte, 0);
+                    asc.GetBytes(sVal.ToUpperInvariant(), sVal.Length - 1 - k, 1, tmpByte, 0);
                     iRet += (tmpByte[0] - 55) * (int)Math.Pow(16, k);
                 }
             }
