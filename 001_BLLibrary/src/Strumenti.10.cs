@@ -275,16 +275,18 @@ namespace BLLibrary
                                     try
                                     {
                                         iPos = rcmd.CMD.IndexOf('.');
-                                        // Each byte must end with a dot, and text after the last
-                                        // dot is ignored. Example: with Domanda.Count 3, "2.5.7."
-                                        // gives bytes 2, 5, 7 and index 3, so go is true, while
-                                        // "2.5.7" yields only two bytes and is rejected.
+                                        // Bytes are separated by dots and the last one is read
+                                        // to the end of the string; a trailing dot adds none.
+                                        // Example: with Domanda.Count 3, "2.5.7" and "2.5.7."
+                                        // both give bytes 2, 5, 7 and index 3, so go is true.
                                         while (iPos > 0)
                                         {
                                             bytesToSend[index++] = byte.Parse(rcmd.CMD.Substring(iPrev, iPos - iPrev));
                                             iPrev = iPos + 1;
                                             iPos = rcmd.CMD.IndexOf('.', iPrev);
                                         }
+                                        if (iPrev < rcmd.CMD.Length)
+                                            bytesToSend[index++] = byte.Parse(rcmd.CMD.Substring(iPrev));
                                         go = bytesToSend.Length == index;
                                     }
                                     catch
