@@ -365,8 +365,7 @@ namespace BLLibrary
 
         /// <summary>
         /// Refreshes one device through MonitoringTo, then clones the local dataset state under the
-        /// guard and saves the monitoring data. Every exception is swallowed, and failures show up
-        /// only in the log.
+        /// guard and saves the monitoring data. Every exception is caught and written to the log.
         /// </summary>
         public void MonitoringAndSaving(Guid iddispositivo)
         {
@@ -416,8 +415,9 @@ namespace BLLibrary
                                 LogFile.Log(sMsg, _nomeFileLog);
                             }
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            LogFile.Log("Single Refresh: Salva monitoraggio error " + ex.Message, _nomeFileLog);
                         }
                         finally
                         {
@@ -429,8 +429,9 @@ namespace BLLibrary
                 }
                 #endregion
             }
-            catch
+            catch (Exception ex)
             {
+                LogFile.Log("MonitoringAndSaving: " + ex.Message + " - " + ex.StackTrace, _nomeFileLog);
             }
         }
     }
