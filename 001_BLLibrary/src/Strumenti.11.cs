@@ -147,6 +147,7 @@ namespace BLLibrary
                                             TimeSpan attesa = new TimeSpan(0, 0, 0, 0, (int)_infoNodo.dtNodo.Rows[0]["T_RITARDO"]);
 
                                             evt.WaitOne(attesa, false);
+                                            evt.Close();
 
                                             #endregion
 

@@ -535,6 +535,7 @@ namespace DBLibrary.Dati
 							AutoResetEvent ev = new AutoResetEvent(false);
 							TimeSpan ts = new TimeSpan(0,0,0,0,timeDelay);
 							ev.WaitOne(ts,false);
+							ev.Close();
 							numTry ++;
 							continue;
 						}
@@ -556,6 +557,7 @@ namespace DBLibrary.Dati
 						AutoResetEvent ev = new AutoResetEvent(false);
 						TimeSpan ts = new TimeSpan(0,0,0,0,timeDelay);
 						ev.WaitOne(ts,false);
+						ev.Close();
 						numTry ++;
 						continue;
 					}
@@ -579,6 +581,7 @@ namespace DBLibrary.Dati
 						AutoResetEvent ev = new AutoResetEvent(false);
 						TimeSpan ts = new TimeSpan(0,0,0,0,timeDelay);
 						ev.WaitOne(ts,false);
+						ev.Close();
 						numTry ++;
 						continue;
 					}
@@ -759,6 +762,7 @@ namespace DBLibrary.Dati
 								AutoResetEvent ev = new AutoResetEvent(false);
 								TimeSpan ts = new TimeSpan(0,0,0,0,ritardo);
 								ev.WaitOne(ts,false);
+								ev.Close();
 								num_try ++;
 								continue;
 							}

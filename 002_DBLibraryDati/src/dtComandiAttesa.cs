@@ -119,6 +119,7 @@ namespace DBLibrary.Dati {
                         AutoResetEvent ev = new AutoResetEvent(false);
                         TimeSpan time = new TimeSpan(0, 0, 0, 2, 10);
                         ev.WaitOne(time, false);// 2 secondi 10 ms
+                        ev.Close();
                         nTry++;
                     }
                     else {
@@ -136,6 +137,7 @@ namespace DBLibrary.Dati {
                         AutoResetEvent ev = new AutoResetEvent(false);
                         TimeSpan time = new TimeSpan(0, 0, 0, 2, 10);
                         ev.WaitOne(time, false);// 2 secondi 10 ms
+                        ev.Close();
                         nTry++;
                     }
                     else {
@@ -152,6 +154,7 @@ namespace DBLibrary.Dati {
                         AutoResetEvent ev = new AutoResetEvent(false);
                         TimeSpan time = new TimeSpan(0, 0, 0, 2, 10);
                         ev.WaitOne(time, false);// 2 secondi 10 ms
+                        ev.Close();
                         nTry++;
                     }
                     else {
@@ -227,6 +230,7 @@ namespace DBLibrary.Dati {
                         AutoResetEvent ev = new AutoResetEvent(false);
                         TimeSpan time = new TimeSpan(0, 0, 0, 2, 10);
                         ev.WaitOne(time, false);// 2 secondi 10 ms
+                        ev.Close();
                         nTry++;
                     }
                     else {
@@ -242,6 +246,7 @@ namespace DBLibrary.Dati {
                         AutoResetEvent ev = new AutoResetEvent(false);
                         TimeSpan time = new TimeSpan(0, 0, 0, 2, 10);
                         ev.WaitOne(time, false);// 2 secondi 10 ms
+                        ev.Close();
                         nTry++;
                     }
                     else {
@@ -258,6 +263,7 @@ namespace DBLibrary.Dati {
                         AutoResetEvent ev = new AutoResetEvent(false);
                         TimeSpan time = new TimeSpan(0, 0, 0, 2, 10);
                         ev.WaitOne(time, false);// 2 secondi 10 ms
+                        ev.Close();
                         nTry++;
                     }
                     else {
@@ -338,6 +344,7 @@ namespace DBLibrary.Dati {
                         AutoResetEvent ev = new AutoResetEvent(false);
                         TimeSpan time = new TimeSpan(0, 0, 0, 2, 10);
                         ev.WaitOne(time, false);// 2 secondi 10 ms
+                        ev.Close();
                         nTry++;
                     }
                     else {
@@ -352,6 +359,7 @@ namespace DBLibrary.Dati {
                         AutoResetEvent ev = new AutoResetEvent(false);
                         TimeSpan time = new TimeSpan(0, 0, 0, 2, 10);
                         ev.WaitOne(time, false);// 2 secondi 10 ms
+                        ev.Close();
                         nTry++;
                     }
                     else {
@@ -368,6 +376,7 @@ namespace DBLibrary.Dati {
                         AutoResetEvent ev = new AutoResetEvent(false);
                         TimeSpan time = new TimeSpan(0, 0, 0, 2, 10);
                         ev.WaitOne(time, false);// 2 secondi 10 ms
+                        ev.Close();
                         nTry++;
                     }
                     else {

@@ -757,6 +757,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false);
                             TimeSpan attesa = new TimeSpan(0, 0, 0, 2, 10);
                             autoEvent.WaitOne(attesa, false);
+                            autoEvent.Close();
                             tentativo = tentativo + 1;
                         }
                         else

@@ -186,6 +186,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent oEvent = new System.Threading.AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             oEvent.WaitOne(ts, false);
+                            oEvent.Close();
                             iTentativi = iTentativi + 1;
                         }
                         else
@@ -606,6 +607,7 @@ namespace DBLibrary.Dati
                                 System.Threading.AutoResetEvent oEvent = new System.Threading.AutoResetEvent(false);
                                 TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                                 oEvent.WaitOne(ts, false);
+                                oEvent.Close();
 
                                 iTentativi = iTentativi + 1;
                             }
@@ -621,6 +623,7 @@ namespace DBLibrary.Dati
                                 System.Threading.AutoResetEvent oEvent = new System.Threading.AutoResetEvent(false);
                                 TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                                 oEvent.WaitOne(ts, false);
+                                oEvent.Close();
                                 iTentativi = iTentativi + 1;
                             }
                             else
@@ -635,6 +638,7 @@ namespace DBLibrary.Dati
                                 System.Threading.AutoResetEvent oEvent = new System.Threading.AutoResetEvent(false);
                                 TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                                 oEvent.WaitOne(ts, false);
+                                oEvent.Close();
                                 iTentativi = iTentativi + 1;
                             }
                             else
@@ -717,6 +721,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent oEvent = new System.Threading.AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             oEvent.WaitOne(ts, false);
+                            oEvent.Close();
                             iTentativi = iTentativi + 1;
                         }
                         else
@@ -731,6 +736,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent oEvent = new System.Threading.AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             oEvent.WaitOne(ts, false);
+                            oEvent.Close();
                             iTentativi = iTentativi + 1;
                         }
                         else
@@ -745,6 +751,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent oEvent = new System.Threading.AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             oEvent.WaitOne(ts, false);
+                            oEvent.Close();
                             iTentativi = iTentativi + 1;
                         }
                         else
@@ -958,6 +965,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent oEvent = new System.Threading.AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             oEvent.WaitOne(ts, false);
+                            oEvent.Close();
                             iTentativi = iTentativi + 1;
                         }
                         else
@@ -972,6 +980,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent oEvent = new System.Threading.AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             oEvent.WaitOne(ts, false);
+                            oEvent.Close();
                             iTentativi = iTentativi + 1;
                         }
                         else
@@ -986,6 +995,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent oEvent = new System.Threading.AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             oEvent.WaitOne(ts, false);
+                            oEvent.Close();
                             iTentativi = iTentativi + 1;
                         }
                         else

@@ -55,6 +55,7 @@ namespace DBLibrary.Dati {
 							// increment to 301 ends the loop.
 							TimeSpan tSpan = new TimeSpan(0, 0, 0, 2, 10);
 							rEvent.WaitOne(tSpan, false);
+							rEvent.Close();
 							iREs++;
 						} else {
 							iREs++;
@@ -65,6 +66,7 @@ namespace DBLibrary.Dati {
 							AutoResetEvent rEvent = new AutoResetEvent(false);
 							TimeSpan tSpan = new TimeSpan(0, 0, 0, 2, 10);
 							rEvent.WaitOne(tSpan, false);
+							rEvent.Close();
 							iREs++;
 						} else {
 							iREs++;
@@ -75,6 +77,7 @@ namespace DBLibrary.Dati {
 							AutoResetEvent rEvent = new AutoResetEvent(false);
 							TimeSpan tSpan = new TimeSpan(0, 0, 0, 2, 10);
 							rEvent.WaitOne(tSpan, false);
+							rEvent.Close();
 							iREs++;
 						} else {
 							iREs++;
@@ -217,6 +220,7 @@ namespace DBLibrary.Dati {
 							AutoResetEvent rEvent = new AutoResetEvent(false);
 							TimeSpan tSpan = new TimeSpan(0, 0, 0, 2, 10);
 							rEvent.WaitOne(tSpan, false);
+							rEvent.Close();
 							iREs++;
 						} else {
 							iREs++;
@@ -228,6 +232,7 @@ namespace DBLibrary.Dati {
 							AutoResetEvent rEvent = new AutoResetEvent(false);
 							TimeSpan tSpan = new TimeSpan(0, 0, 0, 2, 10);
 							rEvent.WaitOne(tSpan, false);
+							rEvent.Close();
 							iREs++;
 						} else {
 							iREs++;
@@ -239,6 +244,7 @@ namespace DBLibrary.Dati {
 							AutoResetEvent rEvent = new AutoResetEvent(false);
 							TimeSpan tSpan = new TimeSpan(0, 0, 0, 2, 10);
 							rEvent.WaitOne(tSpan, false);
+							rEvent.Close();
 							iREs++;
 						} else {
 							iREs++;
@@ -325,6 +331,7 @@ namespace DBLibrary.Dati {
 							AutoResetEvent rEvent = new AutoResetEvent(false);
 							TimeSpan tSpan = new TimeSpan(0, 0, 0, 2, 10);
 							rEvent.WaitOne(tSpan, false);
+							rEvent.Close();
 							iREs++;
 						} else {
 							iREs++;
@@ -335,6 +342,7 @@ namespace DBLibrary.Dati {
 							AutoResetEvent rEvent = new AutoResetEvent(false);
 							TimeSpan tSpan = new TimeSpan(0, 0, 0, 2, 10);
 							rEvent.WaitOne(tSpan, false);
+							rEvent.Close();
 							iREs++;
 						} else {
 							iREs++;
@@ -571,6 +579,7 @@ namespace DBLibrary.Dati {
 							AutoResetEvent rEvent = new AutoResetEvent(false);
 							TimeSpan tSpan = new TimeSpan(0, 0, 0, 2, 10);
 							rEvent.WaitOne(tSpan, false);
+							rEvent.Close();
 							iRep++;
 						} else {
 							// Attempts are exhausted, and the method reports failure with code 1.

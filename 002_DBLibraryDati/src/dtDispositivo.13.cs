@@ -641,6 +641,7 @@ namespace DBLibrary.Dati
                                 AutoResetEvent oEvent = new AutoResetEvent(false);
                                 TimeSpan tsTime = new TimeSpan(0, 0, 0, 2, 10);
                                 oEvent.WaitOne(tsTime, false);
+                                oEvent.Close();
                                 iRetry += 1;
                             }
                             else
@@ -661,6 +662,7 @@ namespace DBLibrary.Dati
                                 AutoResetEvent oEvent = new AutoResetEvent(false);
                                 TimeSpan tsTime = new TimeSpan(0, 0, 0, 2, 10);
                                 oEvent.WaitOne(tsTime, false);
+                                oEvent.Close();
                                 iRetry += 1;
                             }
                             else
@@ -679,6 +681,7 @@ namespace DBLibrary.Dati
                                 AutoResetEvent oEvent = new AutoResetEvent(false);
                                 TimeSpan tsTime = new TimeSpan(0, 0, 0, 2, 10);
                                 oEvent.WaitOne(tsTime, false);
+                                oEvent.Close();
                                 iRetry += 1;
                             }
                             else

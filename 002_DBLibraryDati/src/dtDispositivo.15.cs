@@ -352,6 +352,7 @@ namespace DBLibrary.Dati
 							System.Threading.AutoResetEvent oEvent = new System.Threading.AutoResetEvent(false);
 							TimeSpan toTime = new TimeSpan(0,0,0,2,10);
 							oEvent.WaitOne(toTime, false);
+							oEvent.Close();
 							contatore++;
 
 						} else {
@@ -363,6 +364,7 @@ namespace DBLibrary.Dati
 							System.Threading.AutoResetEvent oEvent = new System.Threading.AutoResetEvent(false);
 							TimeSpan toTime = new TimeSpan(0,0,0,2,10);
 							oEvent.WaitOne(toTime, false);
+							oEvent.Close();
 							contatore++;
 
 						} else {
@@ -751,6 +753,7 @@ namespace DBLibrary.Dati
 									System.Threading.AutoResetEvent oEvent = new System.Threading.AutoResetEvent(false);
 									TimeSpan toTime = new TimeSpan(0,0,0,2,10);
 									oEvent.WaitOne(toTime, false);
+									oEvent.Close();
 									iNrTentativi++;
 								} else {
 									sMsg = "SqlException: " + oexc.Message;

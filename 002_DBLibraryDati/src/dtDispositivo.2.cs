@@ -398,6 +398,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent Wait = new System.Threading.AutoResetEvent(false);
                             System.TimeSpan timeout = new System.TimeSpan(0, 0, 0, 2, 10);
                             Wait.WaitOne(timeout, false);
+                            Wait.Close();
                             tentativi++;
                         }
                         else
@@ -418,6 +419,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent Wait = new System.Threading.AutoResetEvent(false);
                             System.TimeSpan timeout = new System.TimeSpan(0, 0, 0, 2, 10);
                             Wait.WaitOne(timeout, false);
+                            Wait.Close();
                             tentativi++;
                         }
                         else
@@ -437,6 +439,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent Wait = new System.Threading.AutoResetEvent(false);
                             System.TimeSpan timeout = new System.TimeSpan(0, 0, 0, 2, 10);
                             Wait.WaitOne(timeout, false);
+                            Wait.Close();
                             tentativi++;
                         }
                         else
@@ -552,6 +555,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent Wait = new System.Threading.AutoResetEvent(false);
                             System.TimeSpan timeout = new System.TimeSpan(0, 0, 0, 2, 10);
                             Wait.WaitOne(timeout, false);
+                            Wait.Close();
                             tentativi++;
                         }
                         else
@@ -570,6 +574,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent Wait = new System.Threading.AutoResetEvent(false);
                             System.TimeSpan timeout = new System.TimeSpan(0, 0, 0, 2, 10);
                             Wait.WaitOne(timeout, false);
+                            Wait.Close();
                             tentativi++;
                         }
                         else
@@ -589,6 +594,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent Wait = new System.Threading.AutoResetEvent(false);
                             System.TimeSpan timeout = new System.TimeSpan(0, 0, 0, 2, 10);
                             Wait.WaitOne(timeout, false);
+                            Wait.Close();
                             tentativi++;
                         }
                         else

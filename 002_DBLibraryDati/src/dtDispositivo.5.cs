@@ -99,6 +99,7 @@ namespace DBLibrary.Dati
 							// an unsignalled event simply blocks the calling thread for that long.
 							System.TimeSpan x = new System.TimeSpan(0, 0, 0, 2, 10);
 							myEvent.WaitOne(x, false);
+							myEvent.Close();
 							
 							iRetry ++;
 						}
@@ -119,6 +120,7 @@ namespace DBLibrary.Dati
 							System.Threading.AutoResetEvent myEvent = new System.Threading.AutoResetEvent(false);
 							System.TimeSpan x = new System.TimeSpan(0, 0, 0, 2, 10);
 							myEvent.WaitOne(x, false);
+							myEvent.Close();
 							
 							iRetry ++;
 						}
@@ -139,6 +141,7 @@ namespace DBLibrary.Dati
 							System.Threading.AutoResetEvent myEvent = new System.Threading.AutoResetEvent(false);
 							System.TimeSpan x = new System.TimeSpan(0, 0, 0, 2, 10);
 							myEvent.WaitOne(x, false);
+							myEvent.Close();
 							
 							iRetry ++;
 						}
@@ -316,6 +319,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent myEvent = new System.Threading.AutoResetEvent(false);
                             System.TimeSpan x = new System.TimeSpan(0, 0, 0, 2, 10);
                             myEvent.WaitOne(x, false);
+                            myEvent.Close();
 
                             iRetry++;
                         }
@@ -336,6 +340,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent myEvent = new System.Threading.AutoResetEvent(false);
                             System.TimeSpan x = new System.TimeSpan(0, 0, 0, 2, 10);
                             myEvent.WaitOne(x, false);
+                            myEvent.Close();
 
                             iRetry++;
                         }
@@ -356,6 +361,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent myEvent = new System.Threading.AutoResetEvent(false);
                             System.TimeSpan x = new System.TimeSpan(0, 0, 0, 2, 10);
                             myEvent.WaitOne(x, false);
+                            myEvent.Close();
 
                             iRetry++;
                         }
@@ -559,6 +565,7 @@ namespace DBLibrary.Dati
 							System.Threading.AutoResetEvent myEvent = new System.Threading.AutoResetEvent(false);
 							System.TimeSpan x = new System.TimeSpan(0, 0, 0, 2, 10);
 							myEvent.WaitOne(x, false);
+							myEvent.Close();
 							
 							iRetry ++;
 						}
@@ -579,6 +586,7 @@ namespace DBLibrary.Dati
 							System.Threading.AutoResetEvent myEvent = new System.Threading.AutoResetEvent(false);
 							System.TimeSpan x = new System.TimeSpan(0, 0, 0, 2, 10);
 							myEvent.WaitOne(x, false);
+							myEvent.Close();
 							
 							iRetry ++;
 						}
@@ -599,6 +607,7 @@ namespace DBLibrary.Dati
 							System.Threading.AutoResetEvent myEvent = new System.Threading.AutoResetEvent(false);
 							System.TimeSpan x = new System.TimeSpan(0, 0, 0, 2, 10);
 							myEvent.WaitOne(x, false);
+							myEvent.Close();
 							
 							iRetry ++;
 						}
@@ -696,6 +705,7 @@ namespace DBLibrary.Dati
 							System.Threading.AutoResetEvent myEvent = new System.Threading.AutoResetEvent(false);
 							System.TimeSpan x = new System.TimeSpan(0, 0, 0, 2, 10);
 							myEvent.WaitOne(x, false);
+							myEvent.Close();
 							
 							iRetry ++;
 						}
@@ -716,6 +726,7 @@ namespace DBLibrary.Dati
 							System.Threading.AutoResetEvent myEvent = new System.Threading.AutoResetEvent(false);
 							System.TimeSpan x = new System.TimeSpan(0, 0, 0, 2, 10);
 							myEvent.WaitOne(x, false);
+							myEvent.Close();
 							
 							iRetry ++;
 						}
@@ -736,6 +747,7 @@ namespace DBLibrary.Dati
 							System.Threading.AutoResetEvent myEvent = new System.Threading.AutoResetEvent(false);
 							System.TimeSpan x = new System.TimeSpan(0, 0, 0, 2, 10);
 							myEvent.WaitOne(x, false);
+							myEvent.Close();
 							
 							iRetry ++;
 						}

@@ -221,6 +221,7 @@ namespace DBLibrary.Dati
                                                 System.Threading.AutoResetEvent autoTimeout = new System.Threading.AutoResetEvent(false);
                                                 System.TimeSpan oTimeout = new TimeSpan(0, 0, 0, 2, 10);
                                                 autoTimeout.WaitOne(oTimeout, false);
+                                                autoTimeout.Close();
                                                 // Rows the previous update left Unchanged would be
                                                 // skipped, so they are marked Modified to be sent
                                                 // again through the same statement.
@@ -274,6 +275,7 @@ namespace DBLibrary.Dati
                                             System.Threading.AutoResetEvent autoTimeout = new System.Threading.AutoResetEvent(false);
                                             System.TimeSpan oTimeout = new TimeSpan(0, 0, 0, 2, 10);
                                             autoTimeout.WaitOne(oTimeout, false);
+                                            autoTimeout.Close();
                                             i++;
                                         }
                                         else
@@ -408,6 +410,7 @@ namespace DBLibrary.Dati
                                             System.Threading.AutoResetEvent autoTimeout = new System.Threading.AutoResetEvent(false);
                                             System.TimeSpan oTimeout = new TimeSpan(0, 0, 0, 2, 10);
                                             autoTimeout.WaitOne(oTimeout, false);
+                                            autoTimeout.Close();
                                             i++;
                                         }
                                         else
@@ -643,6 +646,7 @@ namespace DBLibrary.Dati
                                                 System.Threading.AutoResetEvent autoTimeout = new System.Threading.AutoResetEvent(false);
                                                 System.TimeSpan oTimeout = new TimeSpan(0, 0, 0, 2, 10);
                                                 autoTimeout.WaitOne(oTimeout, false);
+                                                autoTimeout.Close();
                                                 if (dtSTATE.Rows[0].RowState == DataRowState.Unchanged)
                                                 { dtSTATE.Rows[0].SetModified(); }
                                                 for (int r = 0; r < dtVAR.Rows.Count; r++)
@@ -684,6 +688,7 @@ namespace DBLibrary.Dati
                                             System.Threading.AutoResetEvent autoTimeout = new System.Threading.AutoResetEvent(false);
                                             System.TimeSpan oTimeout = new TimeSpan(0, 0, 0, 2, 10);
                                             autoTimeout.WaitOne(oTimeout, false);
+                                            autoTimeout.Close();
                                             i++;
                                         }
                                         else
@@ -910,6 +915,7 @@ namespace DBLibrary.Dati
                                 System.Threading.AutoResetEvent autoTimeout = new System.Threading.AutoResetEvent(false);
                                 System.TimeSpan oTimeout = new TimeSpan(0, 0, 0, 2, 10);
                                 autoTimeout.WaitOne(oTimeout, false);
+                                autoTimeout.Close();
                                 i++;
                             }
                             else
@@ -1044,6 +1050,7 @@ namespace DBLibrary.Dati
                         System.Threading.AutoResetEvent autoTimeout = new System.Threading.AutoResetEvent(false);
                         System.TimeSpan oTimeout = new TimeSpan(0, 0, 0, 2, 10);
                         autoTimeout.WaitOne(oTimeout, false);
+                        autoTimeout.Close();
                         i++;
                     }
                     else
@@ -1061,6 +1068,7 @@ namespace DBLibrary.Dati
                         System.Threading.AutoResetEvent autoTimeout = new System.Threading.AutoResetEvent(false);
                         System.TimeSpan oTimeout = new TimeSpan(0, 0, 0, 2, 10);
                         autoTimeout.WaitOne(oTimeout, false);
+                        autoTimeout.Close();
                         i++;
                     }
                     else
@@ -1078,6 +1086,7 @@ namespace DBLibrary.Dati
                         System.Threading.AutoResetEvent autoTimeout = new System.Threading.AutoResetEvent(false);
                         System.TimeSpan oTimeout = new TimeSpan(0, 0, 0, 2, 10);
                         autoTimeout.WaitOne(oTimeout, false);
+                        autoTimeout.Close();
                         i++;
                     }
                     else

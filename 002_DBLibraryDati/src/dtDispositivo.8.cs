@@ -219,6 +219,7 @@ namespace DBLibrary.Dati
                                 AutoResetEvent waitHandle = new AutoResetEvent(false);
                                 TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                                 waitHandle.WaitOne(ts, false);
+                                waitHandle.Close();
                                 nTime++;
                             }
                             else
@@ -240,6 +241,7 @@ namespace DBLibrary.Dati
                                 AutoResetEvent waitHandle = new AutoResetEvent(false);
                                 TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                                 waitHandle.WaitOne(ts, false);
+                                waitHandle.Close();
                                 nTime++;
                             }
                             else
@@ -442,6 +444,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent waitHandle = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             waitHandle.WaitOne(ts, false);
+                            waitHandle.Close();
                             iTime++;
                         }
                         else
@@ -457,6 +460,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent waitHandle = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             waitHandle.WaitOne(ts, false);
+                            waitHandle.Close();
                             iTime++;
                         }
                         else
@@ -472,6 +476,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent waitHandle = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             waitHandle.WaitOne(ts, false);
+                            waitHandle.Close();
                             iTime++;
                         }
                         else
@@ -570,6 +575,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent waitHandle = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             waitHandle.WaitOne(ts, false);
+                            waitHandle.Close();
                             iTime++;
                         }
                         else
@@ -690,6 +696,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent waitHandle = new System.Threading.AutoResetEvent(false);
                             System.TimeSpan ts = new System.TimeSpan(0, 0, 0, 2, 10);
                             waitHandle.WaitOne(ts, false);
+                            waitHandle.Close();
                             iTime++;
                         }
                         else
@@ -778,6 +785,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent waitHandle = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             waitHandle.WaitOne(ts, false);
+                            waitHandle.Close();
                             iTime++;
                         }
                         else
@@ -794,6 +802,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent waitHandle = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             waitHandle.WaitOne(ts, false);
+                            waitHandle.Close();
                             iTime++;
                         }
                         else
@@ -871,6 +880,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent waitHandle = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             waitHandle.WaitOne(ts, false);
+                            waitHandle.Close();
                             iTime++;
                         }
                         else
@@ -887,6 +897,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent waitHandle = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             waitHandle.WaitOne(ts, false);
+                            waitHandle.Close();
                             iTime++;
                         }
                         else

@@ -404,6 +404,7 @@ namespace DBLibrary.Dati
                                     AutoResetEvent ev = new AutoResetEvent(false);
                                     TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                                     ev.WaitOne(ts, false);
+                                    ev.Close();
                                     iCount++;
                                 }
                                 else
@@ -425,6 +426,7 @@ namespace DBLibrary.Dati
                                     AutoResetEvent ev = new AutoResetEvent(false);
                                     TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                                     ev.WaitOne(ts, false);
+                                    ev.Close();
                                     iCount++;
                                 }
                                 else
@@ -446,6 +448,7 @@ namespace DBLibrary.Dati
                                     AutoResetEvent ev = new AutoResetEvent(false);
                                     TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                                     ev.WaitOne(ts, false);
+                                    ev.Close();
                                     iCount++;
                                 }
                                 else
@@ -660,6 +663,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent ev = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             ev.WaitOne(ts, false);
+                            ev.Close();
                             iCount++;
                         }
                         else
@@ -679,6 +683,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent ev = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             ev.WaitOne(ts, false);
+                            ev.Close();
                             iCount++;
                         }
                         else
@@ -698,6 +703,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent ev = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             ev.WaitOne(ts, false);
+                            ev.Close();
                             iCount++;
                         }
                         else
@@ -768,6 +774,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent ev = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             ev.WaitOne(ts, false);
+                            ev.Close();
                             iCount++;
                         }
                         else
@@ -787,6 +794,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent ev = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             ev.WaitOne(ts, false);
+                            ev.Close();
                             iCount++;
                         }
                         else
@@ -806,6 +814,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent ev = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             ev.WaitOne(ts, false);
+                            ev.Close();
                             iCount++;
                         }
                         else

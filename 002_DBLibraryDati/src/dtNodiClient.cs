@@ -159,6 +159,7 @@ namespace DBLibrary.Dati
                             // 2.01 s; 300 pauses come to 603 s, about ten minutes.
                             TimeSpan ti = new TimeSpan(0, 0, 0, 2, 10);
                             ev.WaitOne(ti, false);
+                            ev.Close();
                             // Trace: failures at vCount 0..299 each pause and increment; a failure
                             // at 300 increments to 301 without pausing, the loop test vCount<=300
                             // fails, and the method returns false after 301 attempts.
@@ -181,6 +182,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent ev = new AutoResetEvent(false);
                             TimeSpan ti = new TimeSpan(0, 0, 0, 2, 10);
                             ev.WaitOne(ti, false);
+                            ev.Close();
                             vCount++;
                         }
                         else
@@ -201,6 +203,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent ev = new AutoResetEvent(false);
                             TimeSpan ti = new TimeSpan(0, 0, 0, 2, 10);
                             ev.WaitOne(ti, false);
+                            ev.Close();
                             vCount++;
                         }
                         else
@@ -311,6 +314,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent ev = new AutoResetEvent(false);
                             TimeSpan ti = new TimeSpan(0, 0, 0, 2, 10);
                             ev.WaitOne(ti, false);
+                            ev.Close();
                             vCount++;
                         }
                         else
@@ -328,6 +332,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent ev = new AutoResetEvent(false);
                             TimeSpan ti = new TimeSpan(0, 0, 0, 2, 10);
                             ev.WaitOne(ti, false);
+                            ev.Close();
                             vCount++;
                         }
                         else
@@ -347,6 +352,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent ev = new AutoResetEvent(false);
                             TimeSpan ti = new TimeSpan(0, 0, 0, 2, 10);
                             ev.WaitOne(ti, false);
+                            ev.Close();
                             vCount++;
                         }
                         else
@@ -449,6 +455,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent ev = new AutoResetEvent(false);
                             TimeSpan ti = new TimeSpan(0, 0, 0, 2, 10);
                             ev.WaitOne(ti, false);
+                            ev.Close();
                             vCount++;
                         }
                         else
@@ -463,6 +470,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent ev = new AutoResetEvent(false);
                             TimeSpan ti = new TimeSpan(0, 0, 0, 2, 10);
                             ev.WaitOne(ti, false);
+                            ev.Close();
                             vCount++;
                         }
                         else
@@ -477,6 +485,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent ev = new AutoResetEvent(false);
                             TimeSpan ti = new TimeSpan(0, 0, 0, 2, 10);
                             ev.WaitOne(ti, false);
+                            ev.Close();
                             vCount++;
                         }
                         else

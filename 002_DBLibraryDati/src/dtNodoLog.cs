@@ -106,6 +106,7 @@ namespace DBLibrary.Dati
                         // just blocks the thread for the full interval.
                         TimeSpan time = new TimeSpan(0, 0, 0, 2, 10);
                         temp.WaitOne(time, false);
+                        temp.Close();
                         countTry++;
                     }
                     else
@@ -130,6 +131,7 @@ namespace DBLibrary.Dati
                         AutoResetEvent temp = new AutoResetEvent(false);
                         TimeSpan time = new TimeSpan(0, 0, 0, 2, 10);
                         temp.WaitOne(time, false);
+                        temp.Close();
                         countTry++;
                     }
                     else
@@ -150,6 +152,7 @@ namespace DBLibrary.Dati
                         AutoResetEvent temp = new AutoResetEvent(false);
                         TimeSpan time = new TimeSpan(0, 0, 0, 2, 10);
                         temp.WaitOne(time, false);
+                        temp.Close();
                         countTry++;
                     }
                     else
@@ -242,6 +245,7 @@ namespace DBLibrary.Dati
                         AutoResetEvent temp = new AutoResetEvent(false);
                         TimeSpan time = new TimeSpan(0, 0, 0, 2, 10);
                         temp.WaitOne(time, false);
+                        temp.Close();
                         countTry++;
                     }
                     else

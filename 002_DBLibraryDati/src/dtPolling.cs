@@ -294,6 +294,7 @@ namespace DBLibrary.Dati
                                 AutoResetEvent anEvent = new AutoResetEvent(false);
                                 TimeSpan aSpan = new TimeSpan(0, 0, 0, 2, 0);
                                 anEvent.WaitOne(aSpan);
+                                anEvent.Close();
                             }
                             else
                             {
@@ -310,6 +311,7 @@ namespace DBLibrary.Dati
                                 AutoResetEvent anEvent = new AutoResetEvent(false);
                                 TimeSpan aSpan = new TimeSpan(0, 0, 0, 2, 0);
                                 anEvent.WaitOne(aSpan);
+                                anEvent.Close();
                             }
                             else
                             {

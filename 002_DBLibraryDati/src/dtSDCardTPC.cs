@@ -406,6 +406,7 @@ namespace DBLibrary.Dati
                             // unsignalled event, so WaitOne simply waits out the timeout.
                             TimeSpan tout = new TimeSpan(0, 0, 0, 2, 10);
                             resetEvent.WaitOne(tout, false);
+                            resetEvent.Close();
                             idx += 1;
                         }
                         else
@@ -428,6 +429,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent resetEvent = new AutoResetEvent(false);
                             TimeSpan tout = new TimeSpan(0, 0, 0, 2, 10);
                             resetEvent.WaitOne(tout, false);
+                            resetEvent.Close();
                             idx += 1;
                         }
                         else
@@ -450,6 +452,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent resetEvent = new AutoResetEvent(false);
                             TimeSpan tout = new TimeSpan(0, 0, 0, 2, 10);
                             resetEvent.WaitOne(tout, false);
+                            resetEvent.Close();
                             idx += 1;
                         }
                         else

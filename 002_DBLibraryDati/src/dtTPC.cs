@@ -658,6 +658,7 @@ namespace DBLibrary.Dati
                                     AutoResetEvent myWaitPeriod = new AutoResetEvent(false);
                                     TimeSpan nPeriod = new TimeSpan(0, 0, 0, 2, 10); // 2 sec 10 ms
                                     myWaitPeriod.WaitOne(nPeriod, false);
+                                    myWaitPeriod.Close();
                                     j++;
                                 }
                                 else
@@ -681,6 +682,7 @@ namespace DBLibrary.Dati
                                     AutoResetEvent myWaitPeriod = new AutoResetEvent(false);
                                     TimeSpan nPeriod = new TimeSpan(0, 0, 0, 2, 10); // 2 sec 10 ms
                                     myWaitPeriod.WaitOne(nPeriod, false);
+                                    myWaitPeriod.Close();
                                     j++;
                                 }
                                 else
@@ -700,6 +702,7 @@ namespace DBLibrary.Dati
                                     AutoResetEvent myWaitPeriod = new AutoResetEvent(false);
                                     TimeSpan nPeriod = new TimeSpan(0, 0, 0, 2, 10); // 2 sec 10 ms
                                     myWaitPeriod.WaitOne(nPeriod, false);
+                                    myWaitPeriod.Close();
                                     j++;
                                 }
                                 else
@@ -945,6 +948,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent myWaitPeriod = new AutoResetEvent(false);
                             TimeSpan nPeriod = new TimeSpan(0, 0, 0, 2, 10); // 2 sec 10 ms
                             myWaitPeriod.WaitOne(nPeriod, false);
+                            myWaitPeriod.Close();
                             j++;
                         }
                         else
@@ -964,6 +968,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent myWaitPeriod = new AutoResetEvent(false);
                             TimeSpan nPeriod = new TimeSpan(0, 0, 0, 2, 10); // 2 sec 10 ms
                             myWaitPeriod.WaitOne(nPeriod, false);
+                            myWaitPeriod.Close();
                             j++;
                         }
                         else
@@ -984,6 +989,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent myWaitPeriod = new AutoResetEvent(false);
                             TimeSpan nPeriod = new TimeSpan(0, 0, 0, 2, 10); // 2 sec 10 ms
                             myWaitPeriod.WaitOne(nPeriod, false);
+                            myWaitPeriod.Close();
                             j++;
                         }
                         else
@@ -1446,6 +1452,7 @@ namespace DBLibrary.Dati
                                 AutoResetEvent myWaitPeriod = new AutoResetEvent(false);
                                 TimeSpan nPeriod = new TimeSpan(0, 0, 0, 2, 10); // 2 sec 10 ms
                                 myWaitPeriod.WaitOne(nPeriod, false);
+                                myWaitPeriod.Close();
                                 j++;
                             }
                             else
@@ -1465,6 +1472,7 @@ namespace DBLibrary.Dati
                                 AutoResetEvent myWaitPeriod = new AutoResetEvent(false);
                                 TimeSpan nPeriod = new TimeSpan(0, 0, 0, 2, 10); // 2 sec 10 ms
                                 myWaitPeriod.WaitOne(nPeriod, false);
+                                myWaitPeriod.Close();
                                 j++;
                             }
                             else
@@ -1485,6 +1493,7 @@ namespace DBLibrary.Dati
                                 AutoResetEvent myWaitPeriod = new AutoResetEvent(false);
                                 TimeSpan nPeriod = new TimeSpan(0, 0, 0, 2, 10); // 2 sec 10 ms
                                 myWaitPeriod.WaitOne(nPeriod, false);
+                                myWaitPeriod.Close();
                                 j++;
                             }
                             else
@@ -1620,6 +1629,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent myWaitPeriod = new AutoResetEvent(false);
                             TimeSpan nPeriod = new TimeSpan(0, 0, 0, 2, 10); // 2 sec 10 ms
                             myWaitPeriod.WaitOne(nPeriod, false);
+                            myWaitPeriod.Close();
                             iRetries++;
                         }
                         else
@@ -1639,6 +1649,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent myWaitPeriod = new AutoResetEvent(false);
                             TimeSpan nPeriod = new TimeSpan(0, 0, 0, 2, 10); // 2 sec 10 ms
                             myWaitPeriod.WaitOne(nPeriod, false);
+                            myWaitPeriod.Close();
                             iRetries++;
                         }
                         else
@@ -1659,6 +1670,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent myWaitPeriod = new AutoResetEvent(false);
                             TimeSpan nPeriod = new TimeSpan(0, 0, 0, 2, 10); // 2 sec 10 ms
                             myWaitPeriod.WaitOne(nPeriod, false);
+                            myWaitPeriod.Close();
                             iRetries++;
                         }
                         else
