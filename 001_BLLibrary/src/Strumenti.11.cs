@@ -491,12 +491,12 @@ namespace BLLibrary
                                                                                             // the same value but is replaced by the formula's
                                                                                             // result.
                                                                                             float fValL = fValPar;
+                                                                                            bool bLimite = true;
                                                                                             // The formula comes from FormuleLimite_Min or
                                                                                             // FormuleLimite_Max, keyed by the limit variable's
                                                                                             // id. Its argument for this parameter is set to the
-                                                                                            // new value. SettaArgomento's result overwrites
-                                                                                            // bShowMessage, so a false here also skips the
-                                                                                            // remaining limits of this parameter.
+                                                                                            // new value. SettaArgomento's result decides this
+                                                                                            // limit only.
                                                                                             if (((ParametroLimite)((AlgoritmoParametro)((Protocollo)strMonitorato.ProtMon[i]).Parametri[nPar]).limiteDi[nLimite]).bIsFormula == true)
                                                                                             {
                                                                                                 Formula frmLim;
@@ -508,8 +508,8 @@ namespace BLLibrary
                                                                                                 {
                                                                                                     frmLim = (Formula)((Protocollo)strMonitorato.ProtMon[i]).FormuleLimite_Max[((ParametroLimite)((AlgoritmoParametro)((Protocollo)strMonitorato.ProtMon[i]).Parametri[nPar]).limiteDi[nLimite]).idVariabile];
                                                                                                 }
-                                                                                                bShowMessage = frmLim.SettaArgomento(((AlgoritmoParametro)((Protocollo)strMonitorato.ProtMon[i]).Parametri[nPar]).idParametro, fValPar);
-                                                                                                if (bShowMessage)
+                                                                                                bLimite = frmLim.SettaArgomento(((AlgoritmoParametro)((Protocollo)strMonitorato.ProtMon[i]).Parametri[nPar]).idParametro, fValPar);
+                                                                                                if (bLimite)
                                                                                                 {
                                                                                                     // Calcola runs only when SettaArgomento returned
                                                                                                     // true, and its result is narrowed to float before
@@ -518,7 +518,7 @@ namespace BLLibrary
                                                                                                 }
 
                                                                                             }
-                                                                                            if (bShowMessage && fValL != 999999) //modificato per la conversione a maggiore => 999999 è non definito nela formula varia da 32700 a 32766 funzione RINT
+                                                                                            if (bLimite && fValL != 999999) //modificato per la conversione a maggiore => 999999 è non definito nela formula varia da 32700 a 32766 funzione RINT
                                                                                             {
                                                                                                 _dispositivi.AggiornaLimiti(strMonitorato.idDispositivo, ((ParametroLimite)((AlgoritmoParametro)((Protocollo)strMonitorato.ProtMon[i]).Parametri[nPar]).limiteDi[nLimite]).idVariabile, ((ParametroLimite)((AlgoritmoParametro)((Protocollo)strMonitorato.ProtMon[i]).Parametri[nPar]).limiteDi[nLimite]).bIsMin, fValL);
                                                                                             }

@@ -2103,11 +2103,12 @@ namespace BLLibrary
                                                                                                         for (int j = 0; j < ((AlgoritmoParametro)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).ProtMon[p]).Parametri[k]).limiteDi.Count; j++)
                                                                                                         {
                                                                                                             float fValoreOttenuto = fParAttuale;
+                                                                                                            bool bLimite = true;
                                                                                                             // A limit is either the parameter value itself or a
                                                                                                             // formula from FormuleLimite_Min or
                                                                                                             // FormuleLimite_Max, keyed by the target variable
                                                                                                             // and fed with the parameter under its id.
-                                                                                                            // SettaArgomento's result replaces bres_misura and
+                                                                                                            // SettaArgomento's result, kept for this limit only,
                                                                                                             // decides whether the formula is evaluated.
                                                                                                             if (((ParametroLimite)((AlgoritmoParametro)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).ProtMon[p]).Parametri[k]).limiteDi[j]).bIsFormula)
                                                                                                             {
@@ -2116,11 +2117,11 @@ namespace BLLibrary
                                                                                                                     iForm = (Formula)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).ProtMon[p]).FormuleLimite_Min[((ParametroLimite)((AlgoritmoParametro)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).ProtMon[p]).Parametri[k]).limiteDi[j]).idVariabile];
                                                                                                                 else
                                                                                                                     iForm = (Formula)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).ProtMon[p]).FormuleLimite_Max[((ParametroLimite)((AlgoritmoParametro)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).ProtMon[p]).Parametri[k]).limiteDi[j]).idVariabile];
-                                                                                                                bres_misura = iForm.SettaArgomento(((AlgoritmoParametro)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).ProtMon[p]).Parametri[k]).idParametro, fParAttuale);
-                                                                                                                if (bres_misura)
+                                                                                                                bLimite = iForm.SettaArgomento(((AlgoritmoParametro)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).ProtMon[p]).Parametri[k]).idParametro, fParAttuale);
+                                                                                                                if (bLimite)
                                                                                                                     fValoreOttenuto = (float)iForm.Calcola();
                                                                                                             }
-                                                                                                            if (bres_misura && fValoreOttenuto != 999999)
+                                                                                                            if (bLimite && fValoreOttenuto != 999999)
                                                                                                             {
                                                                                                                 _dispositivi.AggiornaLimiti(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo,
                                                                                                                     ((ParametroLimite)((AlgoritmoParametro)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).ProtMon[p]).Parametri[k]).limiteDi[j]).idVariabile,
