@@ -369,7 +369,7 @@ namespace BLLibrary
                 if (p.RegistroFinale != Convert.ToUInt16(dr["REGISTER"]))
                 {
                     p.RegistroFinale = Convert.ToUInt16(dr["REGISTER"]);
-                    p.NrRegistri++;
+                    p.NrRegistri = (ushort)(p.RegistroFinale - p.RegistroPartenza + 1);
                 }
             }
             VariabileModBus v = new VariabileModBus();
@@ -478,7 +478,7 @@ namespace BLLibrary
                 foreach (VariabileModBus v in prot.Variabili)
                 {
                     bNewRegister = (LastReg != v.Registro);
-                    if (v.TipoDati_ModBus == dtModBus.ModBus_Type.TipoUINT)
+                    if (v.TipoDati_ModBus == dtModBus.ModBus_Type.TipoUINT || v.TipoDati_ModBus == dtModBus.ModBus_Type.TipoBYTE)
                     {
                         if (bNewRegister)
                         {
