@@ -119,11 +119,12 @@ namespace BLLibrary
                 // from loading; the element just keeps whatever op and dVal it had reached.
                 try
                 {
-                    // Detection works by substring: any token containing an arithmetic sign or the
-                    // word min or max is stored verbatim as the operator, and everything else goes
-                    // to the numeric branch. A "daymax" token also matches the "max" test, which
-                    // does no harm because the whole string is kept either way.
-                    if (sInfo.Contains("+") || sInfo.Contains("-") || sInfo.Contains("/") || sInfo.Contains("*") || sInfo.Contains("min") || sInfo.Contains("max")  || sInfo.Contains("daymax"))
+                    // Detection works by substring: any token containing +, /, * or the word min or
+                    // max, or a lone "-", is stored verbatim as the operator, and everything else
+                    // (a negative constant such as "-3" too) goes to the numeric branch. A "daymax"
+                    // token also matches the "max" test, which does no harm because the whole string
+                    // is kept either way.
+                    if (sInfo.Contains("+") || sInfo.Trim() == "-" || sInfo.Contains("/") || sInfo.Contains("*") || sInfo.Contains("min") || sInfo.Contains("max")  || sInfo.Contains("daymax"))
                         op = sInfo;
                     else
                     {
@@ -1078,6 +1079,7 @@ namespace BLLibrary
                     // RTU object and names its port.
                     _com = new Porta();
                     _com.sNome = sName;
+                    _com.bIsModBus = bIsModBus;
                     if (bIsModBus)
                     {
                         _com.porta_modbus = new wt_modbus_RTU_Serial_Synchro();
@@ -1158,7 +1160,8 @@ namespace BLLibrary
             private void porta_OnShowMessage(string msg)
             {
                     // Serial port messages are forwarded with bShow set to true.
-                    OnShowMessage(msg, true);
+                    if (OnShowMessage != null)
+                        OnShowMessage(msg, true);
             }
             private void porta_OnCloseChannel()
             {
@@ -1176,13 +1179,15 @@ namespace BLLibrary
                 {
                     _ReceiveBuffer = bytes;
                     _attesaRisposta.Set();
-                    OnShowMessage("Ricezione messaggio", true);
+                    if (OnShowMessage != null)
+                        OnShowMessage("Ricezione messaggio", true);
                 }
                 else
                 {
                     _ReceiveBuffer = bytes;
                     _attesaRisposta.Set();
-                    OnShowMessage("Ricezione messaggio INATTESO", true);
+                    if (OnShowMessage != null)
+                        OnShowMessage("Ricezione messaggio INATTESO", true);
                 }
             }
             private void porta_OnErrorTimeOut()
@@ -1193,7 +1198,8 @@ namespace BLLibrary
                     // sees the error as soon as it wakes.
                     _bErrTimeout = true;
                     _attesaRisposta.Set();
-                    OnShowMessage("ComTIMEOUT", true);
+                    if (OnShowMessage != null)
+                        OnShowMessage("ComTIMEOUT", true);
                 }
             }
             /// <summary>
