@@ -718,8 +718,7 @@ namespace BLLibrary
         /// </summary>
         private Strumento RicreaOggettoStrumento(Guid idDisp)
         {
-            // When the device detail is not exactly one row, this freshly created Strumento is
-            // returned with none of its fields set.
+            // When the device detail is not exactly one row, null is returned.
             Strumento strum = new Strumento();
             try
             {
@@ -848,6 +847,8 @@ namespace BLLibrary
                         }
                     }
                 }
+                else
+                    strum = null;
             }
             catch (Exception ex)
             {

@@ -1411,8 +1411,14 @@ namespace BLLibrary
                                                                                                 if (iConfRet != -1)
                                                                                                 {
                                                                                                     Strumento strum = RicreaOggettoStrumento(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
-                                                                                                    ((Porta)_infoNodo.Porte[i]).strumenti[s] = strum;
-                                                                                                    _dispositivi.AggiungiMonitoraggi(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                                                    // A failed rebuild (null) keeps the old object and counts as -1.
+                                                                                                    if (strum == null)
+                                                                                                        iConfRet = -1;
+                                                                                                    else
+                                                                                                    {
+                                                                                                        ((Porta)_infoNodo.Porte[i]).strumenti[s] = strum;
+                                                                                                        _dispositivi.AggiungiMonitoraggi(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                                                    }
                                                                                                     if (iConfRet == 1 && AggiornaTPC != null)
                                                                                                     {
                                                                                                         AggiornaTPC();
