@@ -560,13 +560,28 @@ namespace BLLibrary
 						}
 						_dispositivi.Lingua = _sIDLingua;
 						_dispositivi.ResettaVariabiliRefresh();
-						// The state is saved before the threads start. A false result returns -1
-						// at once, with no thread started and _bMonitoraggio unchanged. An
-						// exception is only reported, and startup goes on.
+						// The state is saved before the threads start. A false result closes the
+						// ports opened above and returns -1, with no thread started and
+						// _bMonitoraggio unchanged. An exception is only reported, and startup goes on.
 						try
 						{
 							if (!dispositivo.CambiaStatoMonitoraggio(_infoNodo.IDNodo, bStato))
 							{
+								for (int c = 0; c < _infoNodo.Porte.Count; c++)
+								{
+									if (((Porta)_infoNodo.Porte[c]).Stato != "10")
+										continue;
+									string sErrClose = string.Empty;
+									if (((Porta)_infoNodo.Porte[c]).bIsModBusTCPIP)
+									{
+										((Porta)_infoNodo.Porte[c]).porta_modbustcpip.StartHandlingJob(false, _infoNodo.NodoTCPIPModbusReadingType == Nodo.TCPIPModbusReadingType.Asynch, ref sErrClose);
+										((Porta)_infoNodo.Porte[c]).porta_modbustcpip.Disconnect(ref sErrClose);
+									}
+									else if (((Porta)_infoNodo.Porte[c]).bIsModBus)
+										((Porta)_infoNodo.Porte[c]).porta_modbus.Close();
+									else
+										((Porta)_infoNodo.Porte[c]).porta.Close();
+								}
 								result = -1;
 								return result;
 							}
