@@ -520,13 +520,13 @@ namespace BLLibrary {
                                     // before the wait. WaitOne has no timeout, so this thread goes
                                     // on only when the event is set.
                                     Thread oneShot = new Thread(new ParameterizedThreadStart(InviaMessaggio));
-                                    oneShot.Start(new object[] { msgInfo });
                                     oneShot.Name = "ONE_SHOT_MSG";
                                     if (_sendOneMsgEvent == null)
                                     {
                                         _sendOneMsgEvent = new ManualResetEvent(false);
                                     }
                                     _sendOneMsgEvent.Reset();
+                                    oneShot.Start(new object[] { msgInfo });
                                     _sendOneMsgEvent.WaitOne();
 
                                     // An entry under the message id counts as a correct reply.
@@ -706,13 +706,13 @@ namespace BLLibrary {
                                     // The same one-shot send and unbounded wait on
                                     // _sendOneMsgEvent as for constant frames.
                                     Thread oneShotModBus = new Thread(new ParameterizedThreadStart(InviaMessaggio));
-                                    oneShotModBus.Start(new object[] { msgInfo });
                                     oneShotModBus.Name = "ONE_SHOT_MSG";
                                     if (_sendOneMsgEvent == null)
                                     {
                                         _sendOneMsgEvent = new ManualResetEvent(false);
                                     }
                                     _sendOneMsgEvent.Reset();
+                                    oneShotModBus.Start(new object[] { msgInfo });
                                     _sendOneMsgEvent.WaitOne();
 
                                     // Here the reply is checked only for an entry under the
