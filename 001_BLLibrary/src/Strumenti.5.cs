@@ -624,11 +624,11 @@ namespace BLLibrary
                 else
                 {
                     // For protocols whose Tipo is neither empty nor C, the reply copy is stored
-                    // under the fixed key RETURNMSG next to the success flag.
+                    // under the fixed key RETURNMSG next to the success flag, replacing an earlier one.
                     if (mess.protCom.Tipo != string.Empty)
                         if (mess.protCom.Tipo != "C")
                         {
-                            _sendOneMsgResult.Add("RETURNMSG", msgReturn);
+                            _sendOneMsgResult["RETURNMSG"] = msgReturn;
                         }
                     _sendOneMsgResult.Add(mess.sIdMessaggio, true);
                 }
