@@ -454,8 +454,9 @@ namespace BLLibrary
                                                                 else
                                                                 {
                                                                     // No error: state "10" is written with an empty
-                                                                    // description and a zero countdown.
+                                                                    // description and a zero countdown, and stored.
                                                                     _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo, "10", string.Empty, dataIn, 0, false, false);
+                                                                    ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).Stato = "10";
                                                                 }
 
                                                                 // The device id as text, which is the key the Dai*
