@@ -571,12 +571,14 @@ public class dtCicli
                 trans.Commit();
                 bSalvato = true;
             }
-            catch (SqlException)
+            catch (SqlException ex)
             {
                 if (trans != null)
                 {
                     trans.Rollback();
                 }
+                // only a deadlock clears on its own; any other SQL error is not tried again
+                if (ex.Number != 1205) iRip = TRYAGAIN;
                 if (iRip < TRYAGAIN)
                 {
                     AutoResetEvent wait = new AutoResetEvent(false);
@@ -729,12 +731,14 @@ public class dtCicli
                         trans.Commit();
                         bSalvato = true;
                     }
-                    catch (SqlException)
+                    catch (SqlException ex)
                     {
                         if (trans != null)
                         {
                             trans.Rollback();
                         }
+                        // only a deadlock clears on its own; any other SQL error is not tried again
+                        if (ex.Number != 1205) iRip = TRYAGAIN;
                         if (iRip < TRYAGAIN)
                         {
                             AutoResetEvent wait = new AutoResetEvent(false);

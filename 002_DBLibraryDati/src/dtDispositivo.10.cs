@@ -157,32 +157,37 @@ namespace DBLibrary.Dati
 
                         da.SetSelectCommand(cmd);
                         if (ds.Tables.Contains("LOG")) ds.Tables["LOG"].Clear();
-                        // completed is set only after the fill returns, so any exception while
-                        // building or filling leads to another attempt.
+                        // completed is set only after the fill returns, so a deadlock or concurrency
+                        // error while building or filling leads to another attempt.
                         da.Fill(ds, "LOG");
                         completed = true;
                     }
-                    catch (System.Data.SqlClient.SqlException)
+                    catch (System.Data.SqlClient.SqlException ex)
                     {
-                        // Waits 2 seconds and 10 milliseconds (the TimeSpan arguments are days,
-                        // hours, minutes, seconds, milliseconds) on an event nothing signals,
-                        // which acts as a sleep. After the 301st failure no wait is taken and the
-                        // loop ends.
-                        if (tentativo < 300)
+                        // Only a deadlock (1205) is retried, after a wait of 2 seconds and 10
+                        // milliseconds (the TimeSpan arguments are days, hours, minutes, seconds,
+                        // milliseconds) on an event nothing signals, which acts as a sleep. Any
+                        // other SQL error ends the loop at once.
+                        if (ex.Number == 1205 && tentativo < 300)
                         {
                             System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false);
                             TimeSpan attesa = new TimeSpan(0, 0, 0, 2, 10);
                             autoEvent.WaitOne(attesa, false);
+                            autoEvent.Close();
+                            tentativo = tentativo + 1;
+                        }
+                        else if (ex.Number == 1205)
+                        {
                             tentativo = tentativo + 1;
                         }
                         else
                         {
-                            tentativo = tentativo + 1;
+                            throw;
                         }
                     }
                     catch (System.Data.DBConcurrencyException)
                     {
-                        // Concurrency and other exceptions are retried at once, without waiting.
+                        // Concurrency exceptions are retried at once, without waiting.
                         if (tentativo < 300)
                         {
                             tentativo = tentativo + 1;
@@ -194,14 +199,8 @@ namespace DBLibrary.Dati
                     }
                     catch (Exception)
                     {
-                        if (tentativo < 300)
-                        {
-                            tentativo = tentativo + 1;
-                        }
-                        else
-                        {
-                            tentativo = tentativo + 1;
-                        }
+                        // An error that is not SQL or concurrency does not clear on a retry.
+                        throw;
                     }
                     finally
                     {
@@ -280,21 +279,25 @@ namespace DBLibrary.Dati
                         da.Fill(ds, "LOG");
                         completed = true;
                     }
-                    catch (System.Data.SqlClient.SqlException)
+                    catch (System.Data.SqlClient.SqlException ex)
                     {
-                        // Retry handling matches the Guid overload: a wait of about 2.01 seconds
-                        // after a SqlException, an immediate retry otherwise, and 301 attempts at
-                        // most.
-                        if (tentativo < 300)
+                        // Retry handling matches the Guid overload: only a deadlock is retried,
+                        // after a wait of about 2.01 seconds, and 301 attempts at most.
+                        if (ex.Number == 1205 && tentativo < 300)
                         {
                             System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false);
                             TimeSpan attesa = new TimeSpan(0, 0, 0, 2, 10);
                             autoEvent.WaitOne(attesa, false);
+                            autoEvent.Close();
+                            tentativo = tentativo + 1;
+                        }
+                        else if (ex.Number == 1205)
+                        {
                             tentativo = tentativo + 1;
                         }
                         else
                         {
-                            tentativo = tentativo + 1;
+                            throw;
                         }
                     }
                     catch (System.Data.DBConcurrencyException)
@@ -310,14 +313,8 @@ namespace DBLibrary.Dati
                     }
                     catch (Exception)
                     {
-                        if (tentativo < 300)
-                        {
-                            tentativo = tentativo + 1;
-                        }
-                        else
-                        {
-                            tentativo = tentativo + 1;
-                        }
+                        // An error that is not SQL or concurrency does not clear on a retry.
+                        throw;
                     }
                     finally
                     {
@@ -553,20 +550,25 @@ namespace DBLibrary.Dati
                         ds.Tables.Add(dtM);
                         completed = true;
                     }
-                    catch (System.Data.SqlClient.SqlException)
+                    catch (System.Data.SqlClient.SqlException ex)
                     {
-                        // Retry handling: a wait of about 2.01 seconds after a SqlException, an
-                        // immediate retry for any other exception, and 301 attempts at most.
-                        if (tentativo < 300)
+                        // Retry handling: a wait of about 2.01 seconds after a deadlock, an
+                        // immediate retry after a concurrency error, and 301 attempts at most.
+                        if (ex.Number == 1205 && tentativo < 300)
                         {
                             System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false);
                             TimeSpan attesa = new TimeSpan(0, 0, 0, 2, 10);
                             autoEvent.WaitOne(attesa, false);
+                            autoEvent.Close();
+                            tentativo = tentativo + 1;
+                        }
+                        else if (ex.Number == 1205)
+                        {
                             tentativo = tentativo + 1;
                         }
                         else
                         {
-                            tentativo = tentativo + 1;
+                            throw;
                         }
                     }
                     catch (System.Data.DBConcurrencyException)
@@ -582,14 +584,8 @@ namespace DBLibrary.Dati
                     }
                     catch (Exception)
                     {
-                        if (tentativo < 300)
-                        {
-                            tentativo = tentativo + 1;
-                        }
-                        else
-                        {
-                            tentativo = tentativo + 1;
-                        }
+                        // An error that is not SQL or concurrency does not clear on a retry.
+                        throw;
                     }
                     finally
                     {
