@@ -222,10 +222,10 @@ namespace DBLibrary.Dati
 
                     //------------------------  
                     bReturn = dtModuli.CaricaModuli(_sConn, false, false, ref dt0, ref dtModuliConf);
-                    // This overwrites the module-load result, so only this call's outcome decides
-                    // whether editing goes ahead. The string it returns through sLog is used below
-                    // as TPC_ID for the new layout rows.
-                    bReturn = dtTPC.Load(_sConn, ref sLog, ref dsTPC, ref adC, ref adB, ref adA);
+                    // Combined with the module-load result, so editing goes ahead only when both
+                    // loads succeed. The string it returns through sLog is used below as TPC_ID for
+                    // the new layout rows.
+                    bReturn = dtTPC.Load(_sConn, ref sLog, ref dsTPC, ref adC, ref adB, ref adA) && bReturn;
                 }
                 catch
                 {
