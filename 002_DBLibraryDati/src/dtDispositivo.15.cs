@@ -274,6 +274,7 @@ namespace DBLibrary.Dati
 					if(wtConn.State != ConnectionState.Open) wtConn.Open();
 					trans = wtConn.BeginTrans();
 					try {
+						iRes = -1;
 
 						strSql = "UPDATE DISPOSITIVI_CORRENTI SET "
 							+ " VAL_MOD=@VAL_MOD"
@@ -593,6 +594,7 @@ namespace DBLibrary.Dati
 							// are, DBNull included.
 							dr["VALORE"] = dv[i]["VALORE"] == System.DBNull.Value ? 0 : dv[i]["VALORE"];
 							dr["DATA"] = dtLOG;
+							dr["STATO"] = dv[i]["STATO"];
 
 							dt.Rows.Add(dr);
 
