@@ -383,6 +383,8 @@ namespace DBLibrary.Dati
                         conn = null;
                     }
                 }
+                // Attempts used up without reaching the commit leave nothing deleted.
+                if (!boutRetry) bRit = false;
             }
             catch(Exception e)
             {
@@ -629,6 +631,8 @@ namespace DBLibrary.Dati
 						conn = null;
 					}
 				}
+				// Attempts used up without reaching the commit leave nothing deleted.
+				if (!boutRetry) bRit = false;
 			}
 			catch(Exception e)
 			{
