@@ -179,11 +179,11 @@ namespace DBLibrary.Dati
                                     // Each attempt opens its own connection, so a rollback or
                                     // broken connection never carries over to the next attempt.
                                     PeltaDex.WTConnection oSQL2 = new PeltaDex.WTConnection(_sConn);
-                                    if (oSQL2.State != System.Data.ConnectionState.Open)
-                                    { oSQL2.Open(); }
-                                    oCommit = oSQL2.BeginTrans();
                                     try
                                     {
+                                        if (oSQL2.State != System.Data.ConnectionState.Open)
+                                        { oSQL2.Open(); }
+                                        oCommit = oSQL2.BeginTrans();
                                         if (oCommit != null)
                                         {
                                             // Both adapters must be bound to the new connection
@@ -327,7 +327,7 @@ namespace DBLibrary.Dati
                                         // The transaction and connection are disposed after every
                                         // attempt, whether it committed or not. The next attempt
                                         // starts from a new connection.
-                                        oCommit.Dispose();
+                                        if (oCommit != null) oCommit.Dispose();
                                         oCommit = null;
                                         if (oSQL2.State == System.Data.ConnectionState.Open)
                                         {
@@ -354,11 +354,11 @@ namespace DBLibrary.Dati
                                     drwSTATE.EndEdit();
                                     dtSTATE.Rows.Add(drwSTATE.Row.ItemArray);
                                     PeltaDex.WTConnection oSQL2 = new PeltaDex.WTConnection(_sConn);
-                                    if (oSQL2.State != System.Data.ConnectionState.Open)
-                                    { oSQL2.Open(); }
-                                    oCommit = oSQL2.BeginTrans();
                                     try
                                     {
+                                        if (oSQL2.State != System.Data.ConnectionState.Open)
+                                        { oSQL2.Open(); }
+                                        oCommit = oSQL2.BeginTrans();
                                         if (oCommit != null)
                                         {
                                             oCmdAdpSTATE.SetConnection(oSQL2);
@@ -456,7 +456,7 @@ namespace DBLibrary.Dati
                                     {
                                         // Each attempt's transaction and connection are released
                                         // here, as in the branch above.
-                                        oCommit.Dispose();
+                                        if (oCommit != null) oCommit.Dispose();
                                         oCommit = null;
                                         if (oSQL2.State == System.Data.ConnectionState.Open)
                                         {
@@ -614,11 +614,11 @@ namespace DBLibrary.Dati
                                         dtVAR.Rows.Add(drwVAR.Row.ItemArray);
                                     }
                                     PeltaDex.WTConnection oSQL2 = new PeltaDex.WTConnection(_sConn);
-                                    if (oSQL2.State != System.Data.ConnectionState.Open)
-                                    { oSQL2.Open(); }
-                                    oCommit = oSQL2.BeginTrans();
                                     try
                                     {
+                                        if (oSQL2.State != System.Data.ConnectionState.Open)
+                                        { oSQL2.Open(); }
+                                        oCommit = oSQL2.BeginTrans();
                                         if (oCommit != null)
                                         {
                                             // Both adapters are rebound to this attempt's
@@ -734,7 +734,7 @@ namespace DBLibrary.Dati
                                     }
                                     finally
                                     {
-                                        oCommit.sql.Dispose();
+                                        if (oCommit != null) oCommit.sql.Dispose();
                                         oCommit = null;
                                         if (oSQL2.State == System.Data.ConnectionState.Open)
                                         {
@@ -928,10 +928,12 @@ namespace DBLibrary.Dati
                         }
                         catch (Exception ex)
                         {
-                            // Other exceptions roll back and set error 1 with the raw message.
+                            // Other exceptions roll back, set error 1 with the raw message and end
+                            // the loop.
                             oCommit.Rollback();
                             iERR = 1;
                             sMsg = ex.Message;
+                            break;
                         }
                         finally
                         {
@@ -948,7 +950,7 @@ namespace DBLibrary.Dati
                         }
                     }
                     else
-                    { iERR = 1; sMsg = "ERRORE ArchiviaMisure: la transazione non è stata aperta!"; }
+                    { iERR = 1; sMsg = "ERRORE ArchiviaMisure: la transazione non è stata aperta!"; break; }
                 }
             }
             catch (Exception ex)
