@@ -1623,10 +1623,10 @@ namespace DBLibrary.Dati
 
         /// <summary>
         /// DispPath is node name, port and address joined with a backslash. The address is cast to
-        /// VarChar(2), so only up to two characters of it are kept. AVVIATO comes from a left join
+        /// VarChar(20), so every address is kept whole. AVVIATO comes from a left join
         /// and is null for devices with no entry.
         /// </summary>
-        private const string ROW_SEL                = "SELECT TPC_ROW.TPC_ROW_ID, TPC_ROW.TPC_ID, TPC_ROW.IDDISPOSITIVO, TPC_ROW.POS, DISPOSITIVI_CORRENTI.DESCRI, NODI.NOME + '\\' + DISPOSITIVI_CORRENTI.PORTA + '\\' + CAST(DISPOSITIVI_CORRENTI.INDIRIZZO_NR AS VarChar(2)) AS DispPath, DISPOSITIVI_CORRENTI_CICLIPIANIFICATI.AVVIATO, DISPOSITIVI_CORRENTI.Is_IO " +
+        private const string ROW_SEL                = "SELECT TPC_ROW.TPC_ROW_ID, TPC_ROW.TPC_ID, TPC_ROW.IDDISPOSITIVO, TPC_ROW.POS, DISPOSITIVI_CORRENTI.DESCRI, NODI.NOME + '\\' + DISPOSITIVI_CORRENTI.PORTA + '\\' + CAST(DISPOSITIVI_CORRENTI.INDIRIZZO_NR AS VarChar(20)) AS DispPath, DISPOSITIVI_CORRENTI_CICLIPIANIFICATI.AVVIATO, DISPOSITIVI_CORRENTI.Is_IO " +
                                                       "FROM TPC_ROW INNER JOIN DISPOSITIVI_CORRENTI ON TPC_ROW.IDDISPOSITIVO = DISPOSITIVI_CORRENTI.IDDISPOSITIVO INNER JOIN NODI ON DISPOSITIVI_CORRENTI.IDNODO = NODI.IDNODO LEFT OUTER JOIN " +
                                                       "dbo.DISPOSITIVI_CORRENTI_CICLIPIANIFICATI ON dbo.TPC_ROW.IDDISPOSITIVO = dbo.DISPOSITIVI_CORRENTI_CICLIPIANIFICATI.IDDISPOSITIVO " +
                                                       "WHERE (TPC_ID=@TPC_ID) ORDER BY POS";
