@@ -43,6 +43,8 @@ namespace AlnoTia.Tests
             f.SettaArgomento(x, -1);
             Assert.Equal(2, f.Calcola());
             Assert.Equal(29, Formula("daymax 2 24", x).Calcola());
+            // A negative constant is a number, not an operator.
+            Assert.Equal(13, Formula("- 10 -3", x).Calcola());
         }
 
         [Fact]
@@ -115,6 +117,28 @@ namespace AlnoTia.Tests
             bool preso = false;
             Thread t = new Thread(() => preso = (bool)attendi.Invoke(s, new object[] { Strumenti.THREAD_REFRESH })) { IsBackground = true };
             t.Start();
+            Assert.True(t.Join(10000) && preso, "the refresh thread was not woken by the release");
+        }
+
+        [Fact]
+        public void ReleaseWakesTheQueuedThreadAfterAnotherQueuedThreadTookTheFreeLock()
+        {
+            // The save thread, queued behind a command, takes the lock freed for the command; the
+            // refresh thread queued after it must be woken when the save thread releases.
+            Strumenti s = new Strumenti(new DBConnection(Standins.SqlConn), Nodo);
+            MethodInfo sem = typeof(Strumenti).GetMethod("semMonitoraggio", BindingFlags.NonPublic | BindingFlags.Instance);
+            MethodInfo attendi = typeof(Strumenti).GetMethod("handSemMon", BindingFlags.NonPublic | BindingFlags.Instance);
+            sem.Invoke(s, new object[] { true, Strumenti.THREAD_ALL });
+            Assert.True((bool)sem.Invoke(s, new object[] { false, Strumenti.THREAD_MON }));
+            Assert.False((bool)sem.Invoke(s, new object[] { false, Strumenti.THREAD_CMD }));
+            Assert.False((bool)sem.Invoke(s, new object[] { false, Strumenti.THREAD_SAVE }));
+            sem.Invoke(s, new object[] { true, Strumenti.THREAD_MON });
+            Assert.True((bool)sem.Invoke(s, new object[] { false, Strumenti.THREAD_SAVE }));
+            Assert.False((bool)sem.Invoke(s, new object[] { false, Strumenti.THREAD_REFRESH }));
+            bool preso = false;
+            Thread t = new Thread(() => preso = (bool)attendi.Invoke(s, new object[] { Strumenti.THREAD_REFRESH })) { IsBackground = true };
+            t.Start();
+            sem.Invoke(s, new object[] { true, Strumenti.THREAD_SAVE });
             Assert.True(t.Join(10000) && preso, "the refresh thread was not woken by the release");
         }
 
@@ -210,6 +234,25 @@ namespace AlnoTia.Tests
             Assert.Equal(Database.ERR.Nessuno, db.Polling(false, 1, client, "EN"));
             Assert.Equal(Database.ERR.Nessuno, db.Polling(true, 1, client, "EN"));
             db.Polling(false, 1, client, "EN");
+        }
+
+        [Fact]
+        public void CaricaNodoLoadsTheNodeAfterAFailedLoad()
+        {
+            // As the main window does: a load of an unknown node fails, then the configured node is set and loaded.
+            Strumenti s = new Strumenti(new DBConnection(Standins.SqlConn), Guid.NewGuid());
+            ArrayList caricati = new ArrayList();
+            s.OnShowTitleAdvancementPanel += (cod, info, caption) => caricati.Add(info);
+            Assert.False(s.CaricaNodo(false));
+            s.IDNodo = Nodo;
+            Assert.True(s.CaricaNodo(true));
+            Assert.Equal(new ArrayList { "MBT-2 line 1 - 1 di 1" }, caricati);
+        }
+
+        [Fact]
+        public void HexToDecReadsLowercaseDigits()
+        {
+            Assert.Equal(31, Funzioni.HexToDec("1f"));
         }
     }
 }
