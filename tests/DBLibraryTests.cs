@@ -132,5 +132,51 @@ namespace AlnoTia.Tests
             Assert.Equal(4, d.AggiornaVariabile(SeedInstrument, VarT1, ref val, true, true, DateTime.Now, ref msg, ref changed));
             Assert.Equal("22", d.DaiMisure("M", SeedInstrument.ToString()).Cast<DataRowView>().First(r => (Guid)r["IDVAR"] == VarT1)["STATO"].ToString());
         }
+
+        [Fact]
+        public void CycleTheDatabaseRefusesFailsWithoutMinutesOfRetries()
+        {
+            dtCicli c = new dtCicli(Conn());
+            Assert.True(c.CaricaCiclo(Guid.Empty));
+            Assert.True(c.Nuovo());
+            c.Ciclo.Rows[0][dtCicli.CIC_NOME] = "no module";    // IDMODULO, NOT NULL, is left empty
+            var save = System.Threading.Tasks.Task.Run(() => c.Salva());
+            // Waited on this thread: an await would move the following Windows Forms tests to another thread.
+            Assert.True(save.Wait(TimeSpan.FromSeconds(30)), "the save was still retrying after 30 s");
+            Assert.False(save.Result);
+        }
+
+        [Fact]
+        public void DeleteAllEmptiesTheMailTokens()
+        {
+            dtMailToken t = new dtMailToken(Conn());
+            Assert.True(t.Save("test@example.org", "token"));
+            Assert.True(t.DeleteAll());
+            Assert.Equal(string.Empty, t.Load("test@example.org"));
+        }
+
+        [Fact]
+        public void PortsOfANodeAreListed()
+        {
+            DataTable t = new dtDispositivo(Standins.SqlConn).DaiPorteSeriali(SeedNode);
+            Assert.Contains("TCP1", t.Rows.Cast<DataRow>().Select(r => r["NOMEPORTA"].ToString()));
+        }
+
+        [Fact]
+        public void EventDetailOfThreeLinesIsLoggedLineByLine()
+        {
+            Guid id = Guid.NewGuid();
+            DateTime t0 = DateTime.Now.AddSeconds(-1);
+            Assert.True(dtDispositivo.AddEventi(Standins.SqlConn, SeedNode.ToString(), "COM1", SeedModule, id, 1, "ab\ncd\nef", "4", DateTime.Now, false));
+            DataTable log = new dtDispositivo(Standins.SqlConn).DaiEventi(id, t0, DateTime.Now.AddMinutes(1)).Tables["LOG"];
+            Assert.Equal(new[] { "ab", "cd", "ef" }, log.Rows.Cast<DataRow>().Select(r => r["DESCRI"].ToString()).OrderBy(x => x));
+        }
+
+        [Fact]
+        public void HaccpOfNoInstrumentIsAnEmptyGrid()
+        {
+            DataSet ds = new dtDispositivo(Standins.SqlConn).DaiHACCP(new Guid[0], DateTime.Today);
+            Assert.Equal(0, ds.Tables[0].Rows.Count);
+        }
     }
 }
