@@ -168,7 +168,11 @@ namespace DBLibrary.Dati
                         // milliseconds (the TimeSpan arguments are days, hours, minutes, seconds,
                         // milliseconds) on an event nothing signals, which acts as a sleep. Any
                         // other SQL error ends the loop at once.
-                        if (ex.Number == 1205 && tentativo < 300)
+                        if (ex.Number != 1205)
+                        {
+                            throw;
+                        }
+                        if (tentativo < 300)
                         {
                             System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false);
                             TimeSpan attesa = new TimeSpan(0, 0, 0, 2, 10);
@@ -176,18 +180,15 @@ namespace DBLibrary.Dati
                             autoEvent.Close();
                             tentativo = tentativo + 1;
                         }
-                        else if (ex.Number == 1205)
-                        {
-                            tentativo = tentativo + 1;
-                        }
                         else
                         {
-                            throw;
+                            tentativo = tentativo + 1;
                         }
                     }
                     catch (System.Data.DBConcurrencyException)
                     {
-                        // Concurrency exceptions are retried at once, without waiting.
+                        // Concurrency exceptions are retried at once, without waiting; any other
+                        // error ends the loop.
                         if (tentativo < 300)
                         {
                             tentativo = tentativo + 1;
@@ -196,11 +197,6 @@ namespace DBLibrary.Dati
                         {
                             tentativo = tentativo + 1;
                         }
-                    }
-                    catch (Exception)
-                    {
-                        // An error that is not SQL or concurrency does not clear on a retry.
-                        throw;
                     }
                     finally
                     {
@@ -283,7 +279,11 @@ namespace DBLibrary.Dati
                     {
                         // Retry handling matches the Guid overload: only a deadlock is retried,
                         // after a wait of about 2.01 seconds, and 301 attempts at most.
-                        if (ex.Number == 1205 && tentativo < 300)
+                        if (ex.Number != 1205)
+                        {
+                            throw;
+                        }
+                        if (tentativo < 300)
                         {
                             System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false);
                             TimeSpan attesa = new TimeSpan(0, 0, 0, 2, 10);
@@ -291,13 +291,9 @@ namespace DBLibrary.Dati
                             autoEvent.Close();
                             tentativo = tentativo + 1;
                         }
-                        else if (ex.Number == 1205)
-                        {
-                            tentativo = tentativo + 1;
-                        }
                         else
                         {
-                            throw;
+                            tentativo = tentativo + 1;
                         }
                     }
                     catch (System.Data.DBConcurrencyException)
@@ -310,11 +306,6 @@ namespace DBLibrary.Dati
                         {
                             tentativo = tentativo + 1;
                         }
-                    }
-                    catch (Exception)
-                    {
-                        // An error that is not SQL or concurrency does not clear on a retry.
-                        throw;
                     }
                     finally
                     {
@@ -554,7 +545,11 @@ namespace DBLibrary.Dati
                     {
                         // Retry handling: a wait of about 2.01 seconds after a deadlock, an
                         // immediate retry after a concurrency error, and 301 attempts at most.
-                        if (ex.Number == 1205 && tentativo < 300)
+                        if (ex.Number != 1205)
+                        {
+                            throw;
+                        }
+                        if (tentativo < 300)
                         {
                             System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false);
                             TimeSpan attesa = new TimeSpan(0, 0, 0, 2, 10);
@@ -562,13 +557,9 @@ namespace DBLibrary.Dati
                             autoEvent.Close();
                             tentativo = tentativo + 1;
                         }
-                        else if (ex.Number == 1205)
-                        {
-                            tentativo = tentativo + 1;
-                        }
                         else
                         {
-                            throw;
+                            tentativo = tentativo + 1;
                         }
                     }
                     catch (System.Data.DBConcurrencyException)
@@ -581,11 +572,6 @@ namespace DBLibrary.Dati
                         {
                             tentativo = tentativo + 1;
                         }
-                    }
-                    catch (Exception)
-                    {
-                        // An error that is not SQL or concurrency does not clear on a retry.
-                        throw;
                     }
                     finally
                     {
