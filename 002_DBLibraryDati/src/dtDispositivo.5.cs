@@ -438,9 +438,9 @@ namespace DBLibrary.Dati
                             WTCommand cmd = new WTCommand(sql, conn, trans);
                             cmd.ExecuteNonQuery();
 
-                            sql = "DELETE FROM DISPOSITIVI_CORRENTI_DETTAGLIO ";
-                            sql = sql + " WHERE (IDDISPOSITIVO = " + IDDisp.ToString() + ")";
+                            sql = "DELETE FROM DISPOSITIVI_CORRENTI_DETTAGLIO WHERE (IDDISPOSITIVO = @IDDISPOSITIVO)";
                             cmd = new WTCommand(sql, conn, trans);
+                            cmd.AddParameter("@IDDISPOSITIVO", SqlDbType.BigInt, 8, IDDisp);
                             cmd.ExecuteNonQuery();
 
                             sql = "DELETE FROM LOG_DISPOSITIVI";
@@ -503,9 +503,9 @@ namespace DBLibrary.Dati
                             WTCommand cmd = new WTCommand(sql, conn, trans);
                             cmd.ExecuteNonQuery();
 
-                            sql = "DELETE FROM DISPOSITIVI_CORRENTI_DETTAGLIO ";
-                            sql = sql + " WHERE (IDDISPOSITIVO = " + IDDisp.ToString() + ")";
+                            sql = "DELETE FROM DISPOSITIVI_CORRENTI_DETTAGLIO WHERE (IDDISPOSITIVO = @IDDISPOSITIVO)";
                             cmd = new WTCommand(sql, conn, trans);
+                            cmd.AddParameter("@IDDISPOSITIVO", SqlDbType.BigInt, 8, IDDisp);
                             cmd.ExecuteNonQuery();
 
                             sql = "DELETE FROM LOG_DISPOSITIVI";
