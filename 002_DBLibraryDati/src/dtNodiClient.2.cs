@@ -33,7 +33,7 @@ namespace DBLibrary.Dati
 
        
         /// <summary>
-        /// Inserts the node id, retrying on any failure; returns true only if a commit succeeded,
+        /// Inserts the node id, retrying on any failure except an id already present; returns true only if a commit succeeded,
         /// false once the attempts run out.
         /// </summary>
         public static bool Add(WTConnection conn, Guid id)
@@ -77,6 +77,10 @@ namespace DBLibrary.Dati
                         {
                             trans.Rollback();
                         }
+                        if (sqlE.Number == 2627 || sqlE.Number == 2601)
+                        {
+                            break;
+                        }
                         // On the last allowed attempt there is no wait; retry still increments so
                         // the loop condition ends it.
                         if (retry < 300)
@@ -88,6 +92,7 @@ namespace DBLibrary.Dati
                             // Days, hours, minutes, seconds, milliseconds: 2 s and 10 ms.
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             asw.WaitOne(ts, false);
+                            asw.Dispose();
                             retry++;
 
                         }
@@ -108,6 +113,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent asw = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             asw.WaitOne(ts, false);
+                            asw.Dispose();
                             retry++;
 
                         }
@@ -128,6 +134,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent asw = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             asw.WaitOne(ts, false);
+                            asw.Dispose();
                             retry++;
                             
                         }
@@ -202,6 +209,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent asw = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             asw.WaitOne(ts, false);
+                            asw.Dispose();
                             retry++;
 
                         }
@@ -222,6 +230,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent asw = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             asw.WaitOne(ts, false);
+                            asw.Dispose();
                             retry++;
 
                         }
@@ -242,6 +251,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent asw = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             asw.WaitOne(ts, false);
+                            asw.Dispose();
                             retry++;
                             
                         }
@@ -314,6 +324,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent asw = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             asw.WaitOne(ts, false);
+                            asw.Dispose();
                             retry++;
 
                         }
@@ -331,6 +342,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent asw = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             asw.WaitOne(ts, false);
+                            asw.Dispose();
                             retry++;
 
                         }
@@ -348,6 +360,7 @@ namespace DBLibrary.Dati
                             AutoResetEvent asw = new AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             asw.WaitOne(ts, false);
+                            asw.Dispose();
                             retry++;
                             
                         }
