@@ -94,9 +94,8 @@ namespace DBLibrary.Dati
 			// attempts leaves it false.
 			bool ok=false;
 			
-			// Anything that escapes the loop, such as an error from Open or BeginTrans (both
-			// outside the inner try), ends here and is swallowed, so the caller gets false instead
-			// of an exception.
+			// Anything that escapes the loop, such as an error from Open (outside the inner try),
+			// ends here and is swallowed, so the caller gets false instead of an exception.
 			try
 			{
 				// disponibilità transazione
@@ -121,8 +120,15 @@ namespace DBLibrary.Dati
                         connection.Open();
 
                     // The transaction is opened before the inner try, so every catch below can
-                    // roll back the insert before the next attempt.
+                    // roll back the insert before the next attempt. BeginTrans returns null when
+                    // it fails; the connection is then closed and the attempts end with false.
                     tr = connection.BeginTrans();
+                    if (tr == null)
+                    {
+                        if (connection.State == ConnectionState.Open) connection.Close();
+                        connection.Dispose();
+                        break;
+                    }
 
                     // ADO.NET requires a command on a connection with an open transaction to carry
                     // that transaction, hence both are passed in.
@@ -255,8 +261,8 @@ namespace DBLibrary.Dati
 			// zero rows, commits and yields true.
 			bool ok=false;
 			
-			// As in Add, errors raised while opening the connection or the transaction skip the
-			// retries and land in the outer catch.
+			// As in Add, an error raised while opening the connection lands in the outer catch,
+			// and a transaction that cannot begin ends the attempts; neither is retried.
 			try
 			{
 				// disponibilità transazione
@@ -280,6 +286,12 @@ namespace DBLibrary.Dati
                         connection.Open();
 
                     tr = connection.BeginTrans();
+                    if (tr == null)
+                    {
+                        if (connection.State == ConnectionState.Open) connection.Close();
+                        connection.Dispose();
+                        break;
+                    }
                     try
 					{
 						// The command is created inside the try, so a failure while building it is
@@ -432,7 +444,7 @@ namespace DBLibrary.Dati
 						DataTable dt=new DataTable();
 						// EXIST selects every column of rows with the given IDNODO; only how many
 						// rows come back is used.
-						WTDataAdapter rm=new WTDataAdapter(dtNodiClient.EXIST, conn);
+						WTDataAdapter rm=new WTDataAdapter(dtNodiClient.EXIST, connection);
                         // The id is bound as a uniqueidentifier select parameter.
                         rm.AddSelectParameter("@IDNODO", SqlDbType.UniqueIdentifier, id);
 
