@@ -150,9 +150,10 @@ namespace DBLibrary.Dati
             int numTry = 0;
             while (!bFine && (numTry <= 300))
             {
+                WTConnection newConn = null;
                 try
                 {
-                    WTConnection newConn = new WTConnection(conn.connectionString);
+                    newConn = new WTConnection(conn.connectionString);
                     if (newConn.State != ConnectionState.Open)
                     {
                         newConn.Open();
@@ -172,7 +173,8 @@ namespace DBLibrary.Dati
                     }
                     catch
                     {
-                        tableFill = null;
+                        tableFill = new DataTable();
+                        throw;
                     }
                     finally
                     {
@@ -195,6 +197,19 @@ namespace DBLibrary.Dati
                     }
                 }
                 
+                finally
+                {
+                    if (newConn != null)
+                    {
+                        if (newConn.State == ConnectionState.Open)
+                        {
+                            newConn.Close();
+                        }
+
+                        newConn.Dispose();
+                        newConn = null;
+                    }
+                }
             }
             return tableFill;
         }
