@@ -199,9 +199,10 @@ namespace DBLibrary.Dati
             //tenta fino a quando non riesce
             while ((!bStop) && (countTry <= 300))
             {
+                WTConnection connection_inner = null;
                 try
                 {
-                    WTConnection connection_inner = new WTConnection(conn.connectionString);
+                    connection_inner = new WTConnection(conn.connectionString);
                     if (connection_inner.State != ConnectionState.Open)
                     {
                         connection_inner.Open();
@@ -253,11 +254,21 @@ namespace DBLibrary.Dati
                         countTry++;
                     }
                 }
+                finally
+                {
+                    if (connection_inner != null)
+                    {
+                        if (connection_inner.State == ConnectionState.Open)
+                        {
+                            connection_inner.Close();
+                        }
+                        connection_inner.Dispose();
+                        connection_inner = null;
+                    }
+                }
             }
-            // After a success this is the filled table. If every attempt failed, it is null when
-            // the last failure came from the fill, and the initial empty table when only opening
-            // the connection ever failed.
-            return dt;
+            // After a success this is the filled table. If every attempt failed, it is null.
+            return bStop ? dt : null;
         }
     }
 }
