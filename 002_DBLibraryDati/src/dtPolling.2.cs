@@ -260,11 +260,12 @@ namespace DBLibrary.Dati
 						{
 							// Waits 2 seconds before the next attempt so a busy or unreachable
 							// server is not queried again at once.
-							if (iRepeat < 300)
+							if (iRepeat < 30)
 							{
 								System.Threading.AutoResetEvent myEvent = new System.Threading.AutoResetEvent(false);
 								System.TimeSpan myTimeSpan = new TimeSpan(0, 0, 0, 2, 0);
 								myEvent.WaitOne(myTimeSpan);
+								myEvent.Close();
 							}
 							else
 							{
@@ -273,11 +274,12 @@ namespace DBLibrary.Dati
 						}
 						catch (Exception)
 						{
-							if (iRepeat < 300)
+							if (iRepeat < 30)
 							{
 								System.Threading.AutoResetEvent myEvent = new System.Threading.AutoResetEvent(false);
 								System.TimeSpan myTimeSpan = new TimeSpan(0, 0, 0, 2, 0);
 								myEvent.WaitOne(myTimeSpan);
+								myEvent.Close();
 							}
 							else
 							{
@@ -304,6 +306,13 @@ namespace DBLibrary.Dati
 				catch (Exception)
 				{
 					result = false;
+				}
+				finally
+				{
+					if (wtConn != null)
+					{
+						wtConn.Dispose();
+					}
 				}
 			}
 			else
