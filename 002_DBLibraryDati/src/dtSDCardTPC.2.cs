@@ -219,6 +219,7 @@ namespace DBLibrary.Dati
                 while (!bUpdatata && errori<=300)
                 {
                     dt.Clear();
+                    da.SetConnection(conn);
                     da.Fill(dt);
                     WTCommand cmd = new WTCommand("SELECT  MIN(DATA) AS minData FROM LOG_DISPOSITIVI_DETTAGLIO WHERE (IDDISPOSITIVO = @ID)", conn);
                     if(conn.isSQLite || conn.isOleDb)
@@ -304,6 +305,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             autoEvent.WaitOne(ts, false);
+                            autoEvent.Close();
                             errori++;
                         }
                         else
@@ -323,6 +325,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             autoEvent.WaitOne(ts, false);
+                            autoEvent.Close();
                             errori++;
                         }
                         else
@@ -342,6 +345,7 @@ namespace DBLibrary.Dati
                             System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false);
                             TimeSpan ts = new TimeSpan(0, 0, 0, 2, 10);
                             autoEvent.WaitOne(ts, false);
+                            autoEvent.Close();
                             errori++;
                         }
                         else
