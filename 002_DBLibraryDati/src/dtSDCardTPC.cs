@@ -278,6 +278,7 @@ namespace DBLibrary.Dati
                     // Each pass rereads the table, so a retry works on current rows rather than on
                     // those from the failed pass.
                     tbSD.Clear();
+                    idDispDel.Clear();
                     daSel.Fill(tbSD);
 
                     #region Command
@@ -472,6 +473,8 @@ namespace DBLibrary.Dati
                             conn2.Close();
                         conn2.Dispose();
                         conn2 = null;
+
+                        daSel.SetConnection(conn);
                     }
                 }
                 // The outer catch swallows every exception, which leaves ret false.
