@@ -499,7 +499,7 @@ namespace DBLibrary.Dati
                     //tutti gli strumenti dentro la mappa
                     DataSet dsIN = new DataSet();
                     // Each call opens its own connection. A failure inside AccediInfoStr is
-                    // swallowed there, so a dataset here can be partly filled.
+                    // passed on here, and the list is returned empty.
                     AccediInfoStr(dsIN, true, _sLingua);
 
                     //in questo caso sono tutti gli altri strumenti fuori dalla mappa
@@ -1013,6 +1013,7 @@ namespace DBLibrary.Dati
                         da.SetUpdateCommand(cmd);
 
                         da.SetTransaction(t);
+                        dt1 = new DataTable();
                         da.Fill(dt1);
 
                         bool bInterno = false;
@@ -1411,7 +1412,10 @@ namespace DBLibrary.Dati
                 if (ds == null)
                     ds = new DataSet();
                 else
+                {
+                    ds.Relations.Clear();
                     ds.Clear();
+                }
 
                 daRow.Fill(ds, TABLE_ROW);
                 daDetail.Fill(ds, TABLE_DETAIL);
@@ -1546,20 +1550,20 @@ namespace DBLibrary.Dati
                 }
                 else
                 {
-                    // This query has no panel filter. It returns the readings of every panel row
-                    // in the database, and only the SM relation ties them to devices loaded above.
+                    // This query returns the readings of the rows of the loaded panel only, and
+                    // the SM relation ties them to devices loaded above.
                     s = "SELECT TPC_ROW_DETAILS.MIS_ID, DETTAGLIO_DESCRI.DESCRI,DISPOSITIVI_CORRENTI_DETTAGLIO.TIPO, DISPOSITIVI_CORRENTI_DETTAGLIO.IDDISPOSITIVO, TPC_ROW_DETAILS.TPC_ROW_ID, TPC_ROW_DETAILS.MIS_POS, TPC_ROW_DETAILS.MIS_VISIBLE " +
-                           "FROM DETTAGLIO_DESCRI INNER JOIN DISPOSITIVI_CORRENTI_DETTAGLIO ON DETTAGLIO_DESCRI.IDDESCRI = DISPOSITIVI_CORRENTI_DETTAGLIO.IDDESCRI INNER JOIN TPC_ROW_DETAILS ON DISPOSITIVI_CORRENTI_DETTAGLIO.ID = TPC_ROW_DETAILS.MIS_ID " +
-                           "WHERE (DETTAGLIO_DESCRI.IDLINGUA = @IDLINGUA)";
+                           "FROM DETTAGLIO_DESCRI INNER JOIN DISPOSITIVI_CORRENTI_DETTAGLIO ON DETTAGLIO_DESCRI.IDDESCRI = DISPOSITIVI_CORRENTI_DETTAGLIO.IDDESCRI INNER JOIN TPC_ROW_DETAILS ON DISPOSITIVI_CORRENTI_DETTAGLIO.ID = TPC_ROW_DETAILS.MIS_ID INNER JOIN TPC_ROW ON TPC_ROW_DETAILS.TPC_ROW_ID = TPC_ROW.TPC_ROW_ID " +
+                           "WHERE (DETTAGLIO_DESCRI.IDLINGUA = @IDLINGUA) AND (TPC_ROW.TPC_ID = @ID)";
 
                     da = new WTDataAdapter(s, conn);
+                    da.AddSelectParameter("@ID", SqlDbType.UniqueIdentifier, new Guid(_sID));
                     da.AddSelectParameter("@IDLINGUA", SqlDbType.VarChar, idLingua);
                     da.Fill(ds, TABLE_MIS);
                 }
                 
                 // Primary keys are set after all fills. A duplicate node, port pair, device or
-                // reading throws here, the catch below swallows it, and the dataset is left
-                // without relations.
+                // reading throws here, and the failure is passed on to the caller.
                 DataColumn[] dcPK = new DataColumn[1];
                 dcPK[0] = ds.Tables[TABLE_NODO].Columns["IDNODO"];
                 ds.Tables[TABLE_NODO].PrimaryKey = dcPK;
@@ -1591,8 +1595,8 @@ namespace DBLibrary.Dati
                 // Ports are keyed by node and port together, because the same port name can exist
                 // on different nodes.
                 ds.Relations.Add("PS", dcParent, dcChild);
-                // Every reading must belong to a device in TABLE_STR, or this add throws and is
-                // silently ignored.
+                // Every reading must belong to a device in TABLE_STR, or this add throws and the
+                // failure is passed on to the caller.
                 ds.Relations.Add("SM", ds.Tables[TABLE_STR].Columns[TPC_ROW_IDDISP], ds.Tables[TABLE_MIS].Columns[TPC_ROW_IDDISP]);
 
 
@@ -1600,6 +1604,7 @@ namespace DBLibrary.Dati
             }
             catch
             {
+                throw;
             }
             finally
             {
