@@ -51,6 +51,7 @@ public class dtVariabili
         }
         catch
         {
+            throw;
         }
         return t;
     }
