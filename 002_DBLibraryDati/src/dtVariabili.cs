@@ -51,7 +51,9 @@ namespace DBLibrary.Dati
 				adapter.Fill(tabella);
 			}
 			catch
-			{}
+			{
+				throw;
+			}
 			return tabella;
 		}
 	}
