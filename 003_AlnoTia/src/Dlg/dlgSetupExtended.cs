@@ -546,8 +546,8 @@ namespace AlnoTia.Dlg
 				MDIMainForm.configFile.SettaUser(wt_UserID.Value.ToString());
 				MDIMainForm.configFile.SettaPwd(wt_Pwd.Value.ToString());
 				MDIMainForm.configFile.SettaConnstring();
-				// A failed save and any exception both close with Cancel and show no message, so
-				// the caller cannot tell them apart.
+				// A failed save closes with Cancel and shows no message; an exception is shown to
+				// the user before closing with Cancel.
 				if (MDIMainForm.configFile.Save())
 				{
 					this.DialogResult = DialogResult.OK;
@@ -559,8 +559,9 @@ namespace AlnoTia.Dlg
 					this.Close();
 				}
 			}
-			catch(System.Exception)
+			catch(System.Exception ex)
 			{
+				MessageBox.Show(ex.Message, wt_caption.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				this.DialogResult = DialogResult.Cancel;
 				this.Close();
 			}
