@@ -315,6 +315,10 @@ namespace AlnoTia.Dlg
                 p.StartInfo.FileName = System.IO.Directory.GetCurrentDirectory() + @"\updater\" + _sFileNameUpdate;
                 p.Start();
             }
+            else
+            {
+                return;
+            }
 
             System.Diagnostics.Process[] lst = System.Diagnostics.Process.GetProcesses();
             for (int iN = 0; iN < lst.Length; iN++)
