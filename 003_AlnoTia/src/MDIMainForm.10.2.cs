@@ -185,8 +185,8 @@ namespace AlnoTia
                                     {
                                         // The device is in error only if no newer DATA has arrived
                                         // since the last check (LastReg is still at or past
-                                        // lastOra). lastOra holds the DATA of the last row read,
-                                        // and that row belongs to this device.
+                                        // lastOra). lastOra holds the DATA of this device's last
+                                        // row read, or its LastReg if it had none.
                                         curStrumento.InErrPC = curStrumento.LastReg >= lastOra;
                                         if (curStrumento.InErrPC)
                                         {
@@ -269,10 +269,11 @@ namespace AlnoTia
                                     curStrumento = (Strumento)_strumenti[curr];
                                 }
                             }
-                            // The per-device mail queues and the icon are reset for the next
-                            // device.
+                            // The per-device mail queues, the icon and lastOra are reset for the
+                            // next device.
                             alMail.Clear();
                             alMailVar.Clear(); alMailCod.Clear(); icona = 0;
+                            lastOra = curStrumento.LastReg;
                         }
                         if (esiste)
                         {
@@ -536,7 +537,7 @@ namespace AlnoTia
 
                 // Closing step for the last device in the view. It keeps the same rules as the
                 // block inside the loop, so both copies must be changed together.
-                if (curr != Guid.Empty)
+                if (curr != Guid.Empty && esiste)
                 {
                     if (alMail.Count > 0)
                     {
@@ -781,7 +782,7 @@ namespace AlnoTia
                 }
             }
             // The last device gets the same push as the others, since no id change follows it.
-            if (curr != Guid.Empty && !curStrumento.InErrPC)
+            if (curr != Guid.Empty && esiste && !curStrumento.InErrPC)
             {
                 if (curStrumento.treeNode.Text != curStrumento.Descri)
                     curStrumento.treeNode.Text = curStrumento.Descri;
