@@ -377,7 +377,7 @@ namespace AlnoTia
                 #region "POLLING STRUM N/N"
                 // Closes the last instrument of the view with the same steps as the per-instrument
                 // block. The view ends without an id change, so that block never runs for it.
-                if (id_dis_prec != Guid.Empty)
+                if (id_dis_prec != Guid.Empty && bStrumentoFound)
                 {
                     if (_strumento.IsStrumentoIO)
                     {
@@ -717,7 +717,7 @@ namespace AlnoTia
             #region "POLLING STRUM N/N"
             // The last instrument is closed here. When its id was not found, _strumento still
             // holds the previous instrument or a new empty one.
-            if (id_dis_prec != Guid.Empty && !_strumento.InErrPC)
+            if (id_dis_prec != Guid.Empty && bStrumentoFound && !_strumento.InErrPC)
             {
                 if (_strumento.treeNode.Text != _strumento.Descri)
                 {
