@@ -261,7 +261,7 @@ namespace AlnoTia
                 
                 // SD-card menu labels are set only when the first configuration row has
                 // SDCard_Attiva true.
-                if (Convert.ToBoolean(_configurazione.TNET_Config.Rows[0]["SDCard_Attiva"])) {
+                if (_configurazione.TNET_Config.Rows.Count > 0 && Convert.ToBoolean(_configurazione.TNET_Config.Rows[0]["SDCard_Attiva"])) {
                     this.wt_mnuExplorer.Groups["MNU_SD"].Items["MNU_SD_AUTO"].Text = resourceMan.getString("SDCard_AUTO", "Automatico");
                     this.wt_mnuExplorer.Groups["MNU_SD"].Items["MNU_SD_MAN"].Text = resourceMan.getString("SDCard_MAN", "Manuale");
                 }
@@ -290,6 +290,8 @@ namespace AlnoTia
                         // Paired with Loading_Reset at the end of the method; everything in
                         // between runs while the node is marked as loading.
                         DBLibrary.Dati.dtNodo.Loading_Set(this._sConn, _idNodo);
+                        try
+                        {
 
                         // Replaces any previous Strumenti object; the handlers below are attached
                         // to this new instance only.
@@ -384,10 +386,13 @@ namespace AlnoTia
                             _lstIndirizzi.Add(ixInd.ToString());
                         }
                         _indirizzi.SettaIndirizziAllarme(_lstIndirizzi);
-
-                        // Clears the loading mark set at the start, but only when the steps above
-                        // finish without an exception.
+                        }
+                        finally
+                        {
+                        // Clears the loading mark set at the start, even when the steps above
+                        // throw an exception.
                         DBLibrary.Dati.dtNodo.Loading_Reset(this._sConn, _idNodo);
+                        }
                     }
                 }
             }
@@ -519,7 +524,7 @@ namespace AlnoTia
 
 
             // Users with EliminaNodo never get the SD-card panel. For everyone else it is built
-            // hidden and only when the first configuration row enables the SD card; unlike the
+            // hidden and only when the first configuration row enables the SD card; like the
             // menu code, this check first makes sure the table has rows.
             if (!_user.IsAuthorized(clsActualUser.autorizzazioni.EliminaNodo))
             {
