@@ -80,10 +80,13 @@ namespace AlnoTia
 								#endregion
 							#region "---Aggiorno Albero/Pannelli---"
 								//Aggiorno icona dell'albero
-								this.RefreshIconeAlbero(s.treeNode, iUpdIcon, true, true, true, true);
-								if(s.treeNode.Text != s.Descri)
+								if(s.treeNode != null)
 								{
-									s.treeNode.Text = s.Descri;
+									this.RefreshIconeAlbero(s.treeNode, iUpdIcon, true, true, true, true);
+									if(s.treeNode.Text != s.Descri)
+									{
+										s.treeNode.Text = s.Descri;
+									}
 								}
 
 								int iPosPan = -1;
@@ -772,7 +775,7 @@ namespace AlnoTia
 		{
 
 			int iCount = dtTPC.ContaStrumenti(this._conn);
-			if(this._pnlTPC.CountElement != iCount)
+			if(this._pnlTPC != null && this._pnlTPC.CountElement != iCount)
 			{
 				this.AggiornaTPC();
 			}
@@ -783,7 +786,7 @@ namespace AlnoTia
 			if(this._iSinottico_Modalita == 1)
 			{
 				int iCount = dtMaps.ContaStrumenti(this._conn,dtMaps.IDMAP_NET);
-				if(this._pnlSinottico.CountElement != iCount)
+				if(this._pnlSinottico != null && this._pnlSinottico.CountElement != iCount)
 				{
 					this.AggiornaSinottico();
 				}
