@@ -96,10 +96,10 @@ namespace AlnoTia
 
 									str.Allarmi.Add(dr["ID"].ToString(), all);
 
-									// Timer_CountDown was just set to zero, so this test can pass
-									// only when RITARDO_ALLARME is negative; with a null or zero
-									// delay a new alarm stays hidden until its next reading.
-									if(all.Timer_CountDown.TotalMinutes > (dr["RITARDO_ALLARME"] != DBNull.Value ? (int)dr["RITARDO_ALLARME"] : 0))
+									// Timer_CountDown was just set to zero, so this test passes
+									// only when RITARDO_ALLARME is null, zero or negative; with a
+									// positive delay a new alarm stays hidden until a later reading.
+									if(all.Timer_CountDown.TotalMinutes >= (dr["RITARDO_ALLARME"] != DBNull.Value ? (int)dr["RITARDO_ALLARME"] : 0))
 									{
 										all.treeNode.Text		= all.Nome + " - " + (int)all.Timer_CountDown.TotalMinutes + " min" ;
 										all.treeNode.Visible	= true ;
