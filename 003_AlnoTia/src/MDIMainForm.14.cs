@@ -172,10 +172,9 @@ namespace AlnoTia
 								{
 									DateTime dw = File.GetLastWriteTime(sPathBack + @"\" + fileName);
 									TimeSpan ts = (System.DateTime.Now.Subtract(dw));
-									// TimeSpan.Hours is the 0–23 hour component, so this test is
-									// never true. Only the file being missing triggers the
-									// warning.
-									if (ts.Hours > 26)
+									// A file last written more than 26 hours ago also triggers
+									// the warning.
+									if (ts.TotalHours > 26)
 									{
 										STR_OnShowMessage(resourceMan.getString("NoBackup", "Attenzione: non è stato eseguito correttamente il backup. Verificare che questo PC corrisponda al server SQL ovvero che il percorso di destinazione sia raggiungibile!"), true);
 									}
@@ -455,6 +454,8 @@ namespace AlnoTia
 		// risveglia tutti i processi eventualmente in ascolto del semaforo
 		private void ResettaAttesaAlbero(string sWho)
 		{
+			lock (this._AlberoLibero)
+			{
 			if (sWho == "CLOSE_MON")
 			{
 				if (_autoEvent_MON != null)
@@ -503,6 +504,7 @@ namespace AlnoTia
 			this._waitTreeMonQueue.Clear();
 			this._waitTreePollingQueue.Clear();
 			this.LiberaAlberoStrumenti(true, false, "ALL");
+			}
 		}
 
 		/// <summary>
@@ -740,8 +742,8 @@ namespace AlnoTia
 					if (r == null)
 					{
 						// lo cancello
-						if (_strumentiSD.Contains(node.Nodes[i].DataKey.ToString()))
-							_strumentiSD.Remove(node.Nodes[i].DataKey.ToString());
+						if (_strumentiSD.Contains(node.Nodes[i].DataKey))
+							_strumentiSD.Remove(node.Nodes[i].DataKey);
 
 						node.Nodes[i].Remove();
 					}
