@@ -113,9 +113,10 @@ namespace AlnoTia
 
                 if (System.IO.File.Exists(sScriptFile))
                 {
+                    System.IO.StreamReader reader = null;
                     try
                     {
-                        System.IO.StreamReader reader = System.IO.File.OpenText(sScriptFile);
+                        reader = System.IO.File.OpenText(sScriptFile);
 
                         String sCmd = String.Empty;
                         String cmdl = reader.ReadLine();
@@ -156,8 +157,11 @@ namespace AlnoTia
                     catch (Exception exc)
                     {
                         // Exceptions are reported as a message and never rethrown. The reader is
-                        // not closed on this path, so the file stays open and cannot be deleted
-                        // until it is released.
+                        // closed on this path as well, so the file is released.
+                        if (reader != null)
+                        {
+                            reader.Close();
+                        }
                         STR_OnShowMessage("RunScript: " + exc.Message + " - " + exc.Source.ToString() + " - " + exc.StackTrace + " " + exc.InnerException, false);
                     }
 
@@ -258,17 +262,16 @@ namespace AlnoTia
         private void InviaMailAlive()
         {
             ArrayList dest = new ArrayList();
-            try
+            // An invalid address throws and is skipped. The other entries are still used.
+            for (int i = 0; i < _MailPollingMailingList.Count; i++)
             {
-                // An invalid address throws, and the remaining entries are not added. The
-                // addresses added before it are still used.
-                for (int i = 0; i < _MailPollingMailingList.Count; i++)
+                try
                 {
                     dest.Add(new System.Net.Mail.MailAddress(_MailPollingMailingList[i].ToString()));
                 }
-            }
-            catch
-            {
+                catch
+                {
+                }
             }
 
             String sErr = String.Empty;
