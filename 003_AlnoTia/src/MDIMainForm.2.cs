@@ -328,9 +328,9 @@ namespace AlnoTia
                                 if (dvPorte.Count > 0)
                                     s = dvPorte[0]["NOMEPORTA"].ToString();
                             }
-                            // The key uses the displayed port text, so for Modbus TCP it holds
-                            // NOMEPORTA rather than the raw PORTA value.
-                            string key = dtNodo.Rows[i]["IDNODO"].ToString() + "_" + s;
+                            // The key uses the raw PORTA value, so for Modbus TCP it differs
+                            // from the displayed NOMEPORTA text.
+                            string key = dtNodo.Rows[i]["IDNODO"].ToString() + "_" + dtNodo.Rows[i][_PORTA].ToString();
                             porta = modbus.Nodes.Add(key, s);
                             porta.Tag = _PORTA;
                             porta.Override.NodeAppearance.Image = -1;
