@@ -82,7 +82,7 @@ namespace AlnoTia
             {
                 // For administrators, the network-control group is shown on the root node, or on
                 // an SD-card node that is the first top-level node of the tree.
-                wt_mnuExplorer.Groups["MNU_CONTNET"].Visible = (AlberoStrumenti.SelectedNodes.Count == 1 && (AlberoStrumenti.SelectedNodes[0].Tag.ToString() == _ROOT || (AlberoStrumenti.SelectedNodes[0].Tag.ToString() == _SDCARD && AlberoStrumenti.SelectedNodes[0] == AlberoStrumenti.Nodes[0]))) && _idNodo.ToString().CompareTo(string.Empty) != 0;
+                wt_mnuExplorer.Groups["MNU_CONTNET"].Visible = (AlberoStrumenti.SelectedNodes.Count == 1 && AlberoStrumenti.SelectedNodes[0].Tag != null && (AlberoStrumenti.SelectedNodes[0].Tag.ToString() == _ROOT || (AlberoStrumenti.SelectedNodes[0].Tag.ToString() == _SDCARD && AlberoStrumenti.SelectedNodes[0] == AlberoStrumenti.Nodes[0]))) && _idNodo.ToString().CompareTo(string.Empty) != 0;
             }
             else
             {
