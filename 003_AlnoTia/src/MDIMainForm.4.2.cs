@@ -404,7 +404,7 @@ namespace AlnoTia
 
 							// Modbus devices always hide the cycle; others hide it when their
 							// module does not allow cycles.
-							if (DBNull.Value.Equals(dr["MODBUS_ABILITATO"]) || dr["MODBUS_ABILITATO"].ToString() == "N")
+							if (! bModbus)
 							{
 								str3.HideCycle = ! dtModuli.AllowCycle(_sConn, str3.idModulo);
 							}
