@@ -693,6 +693,7 @@ public partial class MDIMainForm : Form
 			string sID = string.Empty;
 			for (int i = 0; i < arrAlarms.Count; i++)
 			{
+				sID = string.Empty;
 				string sAlarm = arrAlarms[i].ToString();
 				string sDescri = DecodificaAllarme(sAlarm);
 				if (sDescri == string.Empty)
@@ -925,8 +926,9 @@ public partial class MDIMainForm : Form
 			nodeByKey = AlberoUtenti.Nodes[0].Nodes.Add(key, sNome);
 			nodeByKey.DataKey = dataKey;
 		}
-		foreach (UltraTreeNode current in AlberoUtenti.Nodes[0].Nodes)
+		for (int n = AlberoUtenti.Nodes[0].Nodes.Count - 1; n >= 0; n--)
 		{
+			UltraTreeNode current = AlberoUtenti.Nodes[0].Nodes[n];
 			// Rows.Find needs a primary key on the returned table and looks the user up by the
 			// node's Guid DataKey.
 			if (elenco.Rows.Find(new object[1] { current.DataKey }) == null)
