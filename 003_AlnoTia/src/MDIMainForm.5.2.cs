@@ -341,7 +341,7 @@ namespace AlnoTia
 			if (AlberoStrumenti.SelectedNodes.Count == 1 && AlberoStrumenti.SelectedNodes[0].Tag != null &&
 				(AlberoStrumenti.SelectedNodes[0].Tag.ToString() == _ROOT ||
 					(AlberoStrumenti.SelectedNodes[0].Tag.ToString() == _SDCARD && AlberoStrumenti.SelectedNodes[0] == AlberoStrumenti.Nodes[0])) &&
-						_idNodo.ToString().CompareTo(string.Empty) != 0)
+						_idNodo != System.Guid.Empty)
 			{
 				e.Visible = true;
 			}
@@ -381,7 +381,7 @@ namespace AlnoTia
 				(AlberoStrumenti.SelectedNodes.Count == 1 &&
 					AlberoStrumenti.SelectedNodes[0].Tag != null &&
 						AlberoStrumenti.SelectedNodes[0].Tag.ToString() == _SDCARD &&
-							_idNodo.ToString().CompareTo(string.Empty) != 0);
+							_idNodo != System.Guid.Empty);
 			wt_mnuExplorer.Groups["MNU_SD"].Visible = e.Visible;
 		}
 
@@ -500,6 +500,7 @@ namespace AlnoTia
 				// node so the other stations reload it.
 				dtComandiAttesa.AddCommandAll(_conn.connectionString, MDIMainForm._idNodo, "TPC_UP");
 			}
+			frmTPC_Config.Dispose();
 		}
 		
 		private void
