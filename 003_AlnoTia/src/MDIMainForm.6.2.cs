@@ -768,6 +768,7 @@ namespace AlnoTia
                 {
                     tmp = arrAlarms[i].ToString();
                     descriAlarm = DecodificaAllarme(tmp);
+                    id = string.Empty;
 
                     if (descriAlarm == string.Empty)
                         id = tmp;
