@@ -466,6 +466,10 @@ namespace AlnoTia
 							{
 								nodeStrum.Override.NodeAppearance.Image = (_bStrOnMonitoraggio ? ICONA_MODBUS : -1);
 							}
+							else if (nodeStrum.Key.EndsWith("_MBTCP"))
+							{
+								nodeStrum.Override.NodeAppearance.Image = (_bStrOnMonitoraggio ? ICONA_MODBUS_TCPIP : -1);
+							}
 							else
 							{
 								nodeStrum.Override.NodeAppearance.Image = (_bStrOnMonitoraggio ? 8 : -1);
@@ -552,6 +556,9 @@ namespace AlnoTia
 			}
 		}
 
+		// True while pictStato shows the alarm image set by ResettaStato
+		private bool _bStatoAllarmeMostrato = false;
+
 		/// <summary>
 		/// Maps a monitoring state to image 0, 1 or 2 of imgLstStato on pictStato. Disabilitato and
 		/// Abilitato always switch the sound off, while Allarme can only switch it on, under the
@@ -563,22 +570,25 @@ namespace AlnoTia
 			{
 				case COSTANTI.StatoMonitoraggio.Disabilitato:
 					pictStato.Image = imgLstStato.Images[0];
+					_bStatoAllarmeMostrato = false;
 					SettaAllarmeSonoro(false);
 					break;
 				case COSTANTI.StatoMonitoraggio.Abilitato:
 					pictStato.Image = imgLstStato.Images[1];
+					_bStatoAllarmeMostrato = false;
 					SettaAllarmeSonoro(false);
 					break;
 				case COSTANTI.StatoMonitoraggio.Allarme:
 					// Dato che la settaggio è chiamato spesso, mi preoccupo di non metterlo se era già impostato
 					// questo per mantenere il ritmo delle notifiche
-					if (_EnableAudioAlarm && pictStato.Image != imgLstStato.Images[2])
+					if (_EnableAudioAlarm && !_bStatoAllarmeMostrato)
 					{
 						SettaAllarmeSonoro(true);
 					}
-					// The image is assigned after the test, so the comparison above sees what was
-					// shown before this call.
+					// The image and flag are assigned after the test, so the test above sees what
+					// was shown before this call.
 					pictStato.Image = imgLstStato.Images[2];
+					_bStatoAllarmeMostrato = true;
 					break;
 			}
 		}
