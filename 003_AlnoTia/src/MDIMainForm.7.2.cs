@@ -81,8 +81,9 @@ namespace AlnoTia
 			}
 
 			//Rimuovo gli utenti che non esistono più
-			foreach(Infragistics.Win.UltraWinTree.UltraTreeNode r in AlberoUtenti.Nodes[0].Nodes)
+			for(int k = AlberoUtenti.Nodes[0].Nodes.Count - 1; k >= 0; k--)
 			{
+				Infragistics.Win.UltraWinTree.UltraTreeNode r = AlberoUtenti.Nodes[0].Nodes[k];
 				// Rows.Find needs a primary key on the table, presumably ID; nodes whose DataKey
 				// has no matching row are removed from the tree.
 				DataRow rw = tabella.Rows.Find(r.DataKey) ;
