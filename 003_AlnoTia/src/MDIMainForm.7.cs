@@ -302,7 +302,10 @@ namespace AlnoTia
                                 if (str.Allarmi.Count == 0)
                                 {
                                     RefreshIconeAlbero(str.treeNode, 0, false, false, false, true);
-                                    _pnlTPC.Stato(str.idDispositivo.ToString(), COSTANTI.StatoStrumento.Abilitato);
+                                    if (_pnlTPC != null)
+                                    {
+                                        _pnlTPC.Stato(str.idDispositivo.ToString(), COSTANTI.StatoStrumento.Abilitato);
+                                    }
                                     if (_bSinottico_abilitato && _pnlSinottico != null)
                                     {
                                         _pnlSinottico.Stato(str.idDispositivo.ToString(), COSTANTI.StatoStrumento.Abilitato);
@@ -527,6 +530,8 @@ namespace AlnoTia
                         str.Stati_out = new System.Collections.Hashtable();
                         str.Nodo = nodoN.Text;
                         str.Porta = nodoP.Text;
+                        // The refresh interval comes from the site row loaded above, 60 without it.
+                        str.IntervalRefresh = dtNodo.Rows.Count > 0 ? System.Convert.ToInt32(dtNodo.Rows[0]["T_RINFRESCO"]) : 60;
                         str.Locale = false;
                         str.CicloBloccabile = false;
                         str.CicloBloccato = false;
