@@ -465,11 +465,11 @@ namespace AlnoTia
 
                             if (ParentNode.Key.EndsWith("_MB"))
                             {
-                                ParentNode.Override.NodeAppearance.Image = _bStrOnMonitoraggio ? ICONA_MODBUS : -1;
+                                ParentNode.Override.NodeAppearance.Image = _bReadOnMonitoraggio ? ICONA_MODBUS : -1;
                             }
                             else
                             {
-                                ParentNode.Override.NodeAppearance.Image = _bStrOnMonitoraggio ? 8 : -1; //RS_232 o RS_485
+                                ParentNode.Override.NodeAppearance.Image = _bReadOnMonitoraggio ? 8 : -1; //RS_232 o RS_485
                             }
 
                             for (Int32 iCount3 = 0; iCount3 < ParentNode.Nodes.Count; iCount3++)
@@ -531,6 +531,8 @@ namespace AlnoTia
             }
         }
 
+        private COSTANTI.StatoMonitoraggio? _statoLampada = null;
+
         private void RicostruisciSinottico_TWMIO()
         {
             if (_pnlSinottico != null)
@@ -567,10 +569,10 @@ namespace AlnoTia
                     break;
                 case (COSTANTI.StatoMonitoraggio.Allarme):
                     {
-                        // The sound starts only on the way into the alarm state, checked by
-                        // comparing with the image currently shown, so repeated alarm refreshes do
+                        // The sound starts only on the way into the alarm state, checked against
+                        // the last state set on the lamp, so repeated alarm refreshes do
                         // not restart it.
-                        if (_EnableAudioAlarm && pictStato.Image != imgLstStato.Images[2])
+                        if (_EnableAudioAlarm && _statoLampada != COSTANTI.StatoMonitoraggio.Allarme)
                         {
                             SettaAllarmeSonoro(true);
                         }
@@ -578,6 +580,7 @@ namespace AlnoTia
                         break;
                     }
             }
+            _statoLampada = st;
         }
 
         /// <summary>
@@ -699,15 +702,14 @@ namespace AlnoTia
                             case (1):
                             case (11):
                             case (12):
-                                // Leaving an error state for ok or disabled removes its alarm; the
-                                // -1 test inside the case 0/5 branch can never hold. Moving to
-                                // another alarm state adds one more count without removing the old
-                                // one.
+                                // Leaving an error state for ok or disabled removes its alarm.
+                                // Moving to another alarm state adds one more count without
+                                // removing the old one.
                                 switch (iIconaState)
                                 {
                                     case (0):
                                     case (5):
-                                        if (iIconaState == 0 || iIconaState == -1)
+                                        if (iIconaState == 0 || iIconaState == 5)
                                         {
                                             AggiornaAllarmi(_allarmiPorta, nodeSlave, false, bInMonitoraggio);
                                             AggiornaAllarmi(_allarmiTipoPorta, nodePorta, false, bInMonitoraggio);
@@ -744,8 +746,7 @@ namespace AlnoTia
                             case (2):
                                 // From 2, the alarm is removed when ok arrives while the alarm
                                 // flag is set, or on blanking. Otherwise the icon is replaced only
-                                // by 1, 3 or 4, and a change to 5 removes the alarm while the icon
-                                // keeps showing 2.
+                                // by 1, 3, 4 or 5, and a change to 5 also removes the alarm.
                                 if ((bAlarm && iIconaState == 0) || iIconaState == -1)
                                 {
                                     AggiornaAllarmi(_allarmiPorta, nodeSlave, false, bInMonitoraggio);
@@ -755,7 +756,7 @@ namespace AlnoTia
                                 }
                                 else
                                 {
-                                    bGrafica = (iIconaState == 1 || iIconaState == 3 || iIconaState == 4);
+                                    bGrafica = (iIconaState == 1 || iIconaState == 3 || iIconaState == 4 || iIconaState == 5);
 
                                     if (iIconaState == 5)
                                     {
