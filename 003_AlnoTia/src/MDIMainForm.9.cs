@@ -562,14 +562,14 @@ namespace AlnoTia
                                 try
                                 {
                                     AlnoTia.AlnotiaDataService.Result res = WSAlnotia.UpdateCommandLog(_dtCmd.idrequest, "WSLOG_INVIATO", ErrMessage + _allCMD);
-                                    // Each service call is repeated until it returns RES 0.
-                                    while (res.RES != 0)
+                                    // Each service call is repeated once if it does not return RES 0.
+                                    if (res.RES != 0)
                                     {
                                         res = WSAlnotia.UpdateCommandLog(_dtCmd.idrequest, "WSLOG_INVIATO", ErrMessage + _allCMD);
                                     }
 
                                     res = WSAlnotia.RemoveCommand(_dtCmd.idrequest);
-                                    while (res.RES != 0)
+                                    if (res.RES != 0)
                                     {
                                         res = WSAlnotia.RemoveCommand(_dtCmd.idrequest);
                                     }
@@ -591,13 +591,13 @@ namespace AlnoTia
                                     // Failed requests are logged as not sent, then removed the
                                     // same way.
                                     AlnoTia.AlnotiaDataService.Result res = WSAlnotia.UpdateCommandLog(_dtCmd.idrequest, "WSLOG_NONINVIATO", ErrMessage + _allCMD);
-                                    while (res.RES != 0)
+                                    if (res.RES != 0)
                                     {
                                         res = WSAlnotia.UpdateCommandLog(_dtCmd.idrequest, "WSLOG_NONINVIATO", ErrMessage + _allCMD);
                                     }
 
                                     res = WSAlnotia.RemoveCommand(_dtCmd.idrequest);
-                                    while (res.RES != 0)
+                                    if (res.RES != 0)
                                     {
                                         res = WSAlnotia.RemoveCommand(_dtCmd.idrequest);
                                     }
