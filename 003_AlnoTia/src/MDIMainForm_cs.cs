@@ -339,9 +339,9 @@ namespace AlnoTia
                     }
                 }  
 
-                // Same flush for the last instrument, which no id change closes; it runs whenever
-                // at least one row was read.
-                if (iddisp != Guid.Empty)
+                // Same flush for the last instrument, which no id change closes; it runs when at
+                // least one row was read and that instrument is known.
+                if (iddisp != Guid.Empty && bInfo)
                 {
                     if (strumento.IsStrumentoIO)
                     {
@@ -618,7 +618,7 @@ namespace AlnoTia
                 }
             }
             // Flushes the last instrument read, which no id change closes.
-            if (iddisp != Guid.Empty && !strumento.InErrPC)
+            if (iddisp != Guid.Empty && bInfo && !strumento.InErrPC)
             {
                 if (strumento.treeNode.Text != strumento.Descri)
                     strumento.treeNode.Text = strumento.Descri;
