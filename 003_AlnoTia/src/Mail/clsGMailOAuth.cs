@@ -20,7 +20,7 @@ namespace AlnoTia.Mail
 {
     internal class clsGMailOAuth
     {
-        public int TIMEOUT { get; set; } = 60000;
+        public int TIMEOUT { get; set; } = 60;
         private string ConnString { get; set; } = string.Empty;
         public enum ErrorCode
         {
@@ -52,17 +52,19 @@ namespace AlnoTia.Mail
 
                 // Set the cancellation token to timeout
                 // when authorizing the client 
-                CancellationTokenSource cts = new CancellationTokenSource();
-                cts.CancelAfter(this.TIMEOUT * 1000);
-                CancellationToken ct = cts.Token;
+                using (CancellationTokenSource cts = new CancellationTokenSource())
+                {
+                    cts.CancelAfter(this.TIMEOUT * 1000);
+                    CancellationToken ct = cts.Token;
 
-                // Authorize the client 
-                credential = GoogleWebAuthorizationBroker.AuthorizeAsync(
-                    clientSecret,
-                    scopes,
-                    sMittente,
-                    ct,
-                    fds).Result;
+                    // Authorize the client 
+                    credential = GoogleWebAuthorizationBroker.AuthorizeAsync(
+                        clientSecret,
+                        scopes,
+                        sMittente,
+                        ct,
+                        fds).Result;
+                }
             }
             catch(Exception)
             {
@@ -90,13 +92,15 @@ namespace AlnoTia.Mail
                 UserCredential credential = this.Login(sMittente, _scopes);
                 if (credential != null)
                 {
-                    GmailService gmailService = new GmailService(new BaseClientService.Initializer()
+                    using (GmailService gmailService = new GmailService(new BaseClientService.Initializer()
                     {
                         HttpClientInitializer = credential,
                         ApplicationName = "GMail API",
-                    });
-                    UsersResource.MessagesResource.SendRequest request = gmailService.Users.Messages.Send(message, sMittente);
-                    Google.Apis.Gmail.v1.Data.Message msg = request.Execute();
+                    }))
+                    {
+                        UsersResource.MessagesResource.SendRequest request = gmailService.Users.Messages.Send(message, sMittente);
+                        Google.Apis.Gmail.v1.Data.Message msg = request.Execute();
+                    }
                 }
                 else
                 {
@@ -109,6 +113,7 @@ namespace AlnoTia.Mail
             {
                 bRtn = false;
                 sErrMessage = e.Message;
+                errorCode = ErrorCode.GenericError;
             }
             catch (TokenResponseException)
             {
@@ -120,6 +125,7 @@ namespace AlnoTia.Mail
             {
                 bRtn = false;
                 sErrMessage = e.Message;
+                errorCode = ErrorCode.GenericError;
             }
             return bRtn;
         }
@@ -179,9 +185,10 @@ namespace AlnoTia.Mail
                 mail.Priority = MailPriority.Normal;
                 bRtn = SendGMail(sMittente, mail, ref sErrMessage, out errorCode);
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 bRtn = false;
+                sErrMessage = e.Message;
                 errorCode = ErrorCode.GenericError;
             }
             return bRtn;
@@ -192,21 +199,24 @@ namespace AlnoTia.Mail
             try
             {
                 //creazione del mail message
-                MailMessage mail = new MailMessage();
-                mail.From = new MailAddress(sMittente);
-                for (int i = 0; i < arrDesti.Count; i++)
+                using (MailMessage mail = new MailMessage())
                 {
-                    mail.To.Add((MailAddress)arrDesti[i]);
+                    mail.From = new MailAddress(sMittente);
+                    for (int i = 0; i < arrDesti.Count; i++)
+                    {
+                        mail.To.Add((MailAddress)arrDesti[i]);
+                    }
+                    mail.Subject = sSubject;
+                    mail.Body = sText;
+                    mail.Attachments.Add(new Attachment(sPathAttachment));
+                    mail.Priority = MailPriority.Normal;
+                    bRtn = SendGMail(sMittente, mail, ref sErrMessage, out errorCode);
                 }
-                mail.Subject = sSubject;
-                mail.Body = sText;
-                mail.Attachments.Add(new Attachment(sPathAttachment));
-                mail.Priority = MailPriority.Normal;
-                bRtn = SendGMail(sMittente, mail, ref sErrMessage, out errorCode);
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 bRtn = false;
+                sErrMessage = e.Message;
                 errorCode = ErrorCode.GenericError;
             }
             return bRtn;
@@ -228,9 +238,10 @@ namespace AlnoTia.Mail
                 mail.Priority = MailPriority.Normal;
                 bRtn = SendGMail(sMittente, mail, ref sErrMessage, out errorCode);
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 bRtn = false;
+                sErrMessage = e.Message;
                 errorCode = ErrorCode.GenericError;
             }
             return bRtn;
