@@ -402,8 +402,9 @@ namespace AlnoTia.Mail
                            bRetVal = false;
                         }
                      }
-                     catch (Exception) 
+                     catch (Exception exc) 
                      {
+                        sErrMessage = "Mail Exception: " + exc.Message;
                         bRetVal = false;
                      }
                   }
@@ -753,6 +754,10 @@ namespace AlnoTia.Mail
                            // SMTP exceptions
                            sErrMessage = "Mail Exception: " + exc.Message;
                            bRetVal = false;
+                        }
+                        finally
+                        {
+                           mailMessage.Dispose();
                         }
                      }
                      catch (Exception) 
