@@ -49,6 +49,9 @@ namespace AlnoTia.Mail
       }
       catch (Exception e)
       {
+        var failed = new TaskCompletionSource<bool>();
+        failed.SetException(e);
+        return failed.Task;
       }
       finally
       {
@@ -74,6 +77,9 @@ namespace AlnoTia.Mail
       }
       catch (Exception e)
       {
+        var failed = new TaskCompletionSource<bool>();
+        failed.SetException(e);
+        return failed.Task;
       }
       finally
       {
@@ -107,7 +113,7 @@ namespace AlnoTia.Mail
       }
       catch (Exception e)
       {
-      // Unlike the other methods, a load failure faults the returned task, so the exception
+      // As in the other methods, a load failure faults the returned task, so the exception
       // reaches whoever awaits it.
       tcs.SetException(e);
       }
@@ -130,6 +136,9 @@ namespace AlnoTia.Mail
       }
       catch (Exception e)
       {
+        var failed = new TaskCompletionSource<bool>();
+        failed.SetException(e);
+        return failed.Task;
       }
       finally
       {
