@@ -42,15 +42,15 @@ namespace AlnoTia.USBDevice
         #endregion bool ExistInterfaceUSB(ref string sMsgErr)
 
         /// <summary>
-        /// This list lives on the instance and is never cleared, so each GetUSBDevices call on the
-        /// same object appends the matches again and returns the same list, which then holds
-        /// duplicates.
+        /// This list lives on the instance and is replaced by each GetUSBDevices call, which fills
+        /// it with the current matches and returns it.
         /// </summary>
         List<wtUSBDeviceInfo> devices = new List<wtUSBDeviceInfo>();
         public List<wtUSBDeviceInfo> GetUSBDevices()
         {
             // Unlike ExistInterfaceUSB, nothing here catches WMI errors, so a failed query throws
             // to the caller.
+            devices = new List<wtUSBDeviceInfo>();
             ManagementObjectCollection collection = null;
             string sTengTable = "Win32_USBHub";
             string sWhereClause = "WHERE DeviceID like '%PGTNW1S3'";
