@@ -63,7 +63,7 @@ namespace AlnoTia.USBDevice
         /// </summary>
         public List<wtUSBDeviceInfo> GetUSBDevices()
         {
-            ManagementObjectCollection collection;
+            ManagementObjectCollection collection = null;
 
             string sClasse = "Win32_USBHub";
             string sCondizione = "WHERE DeviceID like '%PGTNW1S3'";
@@ -71,6 +71,8 @@ namespace AlnoTia.USBDevice
 
             ManagementObjectSearcher searchUsb = new ManagementObjectSearcher(String.Format(sQuery, sClasse, sCondizione));
 
+            try
+            {
             collection = searchUsb.Get();
 
             foreach (ManagementObject obj in collection)
@@ -101,6 +103,7 @@ namespace AlnoTia.USBDevice
                 Console.WriteLine("+++++++");
             }
 
+            devices.Clear();
             foreach (ManagementObject regKey in collection)
             {
                 devices.Add(new wtUSBDeviceInfo(
@@ -109,8 +112,14 @@ namespace AlnoTia.USBDevice
                 (string)regKey.GetPropertyValue("Description")
                 ));
             }
-            collection.Dispose();
             return devices;
+            }
+            finally
+            {
+                if (collection != null)
+                    collection.Dispose();
+                searchUsb.Dispose();
+            }
         }
 
         private List<wtUSBDeviceInfo> devices = new List<wtUSBDeviceInfo>();
