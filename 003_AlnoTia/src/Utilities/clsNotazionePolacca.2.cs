@@ -38,7 +38,7 @@ namespace AlnoTia.Utilities
 				//operatore?
 				try
 				{
-					if (sInfo.Contains("+") || sInfo.Contains("-") || sInfo.Contains("/") || sInfo.Contains("*") || sInfo.Contains("min") || sInfo.Contains("max"))
+					if (sInfo == "+" || sInfo == "-" || sInfo == "/" || sInfo == "*" || sInfo == "min" || sInfo == "max")
 						op=sInfo;
 					else
 					{
