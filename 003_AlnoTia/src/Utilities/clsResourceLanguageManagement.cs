@@ -82,7 +82,8 @@ namespace AlnoTia.Utilities
                             this.adjustCulture(sBase, c);
                         }
                         string str = rm.GetString(sVariableName, culture);
-                        c.Text = str;
+                        if (str != null)
+                            c.Text = str;
                     }
                     catch (Exception){}
                 }
@@ -98,7 +99,7 @@ namespace AlnoTia.Utilities
         {
             try
             {
-                return rm.GetString(sVariableName, culture);
+                return rm.GetString(sVariableName, culture) ?? defaultValue;
             }
             catch (ThreadAbortException)
             {
