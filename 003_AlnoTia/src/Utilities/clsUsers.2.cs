@@ -17,7 +17,7 @@ namespace AlnoTia.Utilities
 		public void RefreshContents(bool bAll)
 		{
 			DBLibrary.Dati.dtUser du = new DBLibrary.Dati.dtUser(_conn);
-			_dtUsers = du.DaiElenco(true);
+			_dtUsers = du.DaiElenco(bAll);
 		}
 
 		public string decodeUser(string idUser)
