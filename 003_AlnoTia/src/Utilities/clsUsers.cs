@@ -29,7 +29,7 @@ namespace AlnoTia.Utilities
         public void RefreshContents(bool bAll)
         {
             DBLibrary.Dati.dtUser dtu = new DBLibrary.Dati.dtUser(_conn);
-            _dtUsers = dtu.DaiElenco(true);            
+            _dtUsers = dtu.DaiElenco(bAll);            
         }
 
         /// <summary>
