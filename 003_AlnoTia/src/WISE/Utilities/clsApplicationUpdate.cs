@@ -28,6 +28,7 @@ namespace WISE.Utilities
 		public double RemoteFileDim	= 0;
 
 		private WISE.Utilities.FTP.clsFTPClient ftp;
+		private string execErrMsg = string.Empty;
 
 		public clsApplicationUpdate()
 		{
@@ -257,7 +258,7 @@ namespace WISE.Utilities
 							if(!Exec())
 							{
 								bRetVal = false;
-								this.Description = MDIMainForm.resourceMan.getString("wt_TeleneUpdate_ErrUpdate","Si sono verificati problemi durante l'installazione dell'aggiornamento Software");
+								this.Description = MDIMainForm.resourceMan.getString("wt_TeleneUpdate_ErrUpdate","Si sono verificati problemi durante l'installazione dell'aggiornamento Software") + ((execErrMsg!=string.Empty) ? " \r\n "+execErrMsg : "");
 							}
 						}
 						else
@@ -297,6 +298,7 @@ namespace WISE.Utilities
 		private bool Exec()
 		{
 			bool ret = false;
+			execErrMsg = string.Empty;
 
 			// start setup file
 			string downloadedFile = this.LocalFolder + this.LocalFilename;
@@ -308,8 +310,11 @@ namespace WISE.Utilities
 					ret = true;
 				}
 			}
-			catch
-			{ret = false;}
+			catch(Exception ex)
+			{
+				execErrMsg = ex.Message;
+				ret = false;
+			}
 
 			return ret;
 		}
