@@ -87,7 +87,7 @@ namespace AlnoTia.WSConfiguration
 
             prfSection.SectionInformation.ForceSave = true;
             prfFileConfig.Save();
-            ConfigurationManager.RefreshSection("applicationSettings");
+            ConfigurationManager.RefreshSection("applicationSettings/AlnoTia.Properties.Settings");
         }
     }
 }
