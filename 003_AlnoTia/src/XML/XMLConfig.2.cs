@@ -198,9 +198,9 @@ namespace AlnoTia.XML
 
 		public int DaiTimeout()
 		{
-			// When there is no row, this falls back to TMR_DEFAULT (10), not TIMEOUT_DEFAULT (30).
+			// When there is no row, this falls back to TIMEOUT_DEFAULT (30).
 			// With a row present, a null timeout makes int.Parse throw.
-			int iVal = TMR_DEFAULT;
+			int iVal = TIMEOUT_DEFAULT;
 			if(this._ds.Tables.Contains(TABELLA) && this._ds.Tables[TABELLA].Rows.Count > 0)
 			{
 				iVal = int.Parse(this._ds.Tables[TABELLA].Rows[0][TIMEOUT].ToString());
