@@ -201,12 +201,13 @@ namespace AlnoTia.XML
 
         public int DaiTimeout()
         {
-            // When nothing is loaded the fallback is TMR_DEFAULT (10), not TIMEOUT_DEFAULT.
-            int iVal = TMR_DEFAULT;
+            // When nothing is loaded the fallback is TIMEOUT_DEFAULT (30).
+            int iVal = TIMEOUT_DEFAULT;
 
             if (_ds.Tables.Contains(TABELLA))
                 if (_ds.Tables[TABELLA].Rows.Count > 0)
-                    iVal = int.Parse(_ds.Tables[TABELLA].Rows[0][TIMEOUT].ToString());
+                    if (_ds.Tables[TABELLA].Rows[0][TIMEOUT] != DBNull.Value)
+                        iVal = int.Parse(_ds.Tables[TABELLA].Rows[0][TIMEOUT].ToString());
 
             return iVal;
         }
