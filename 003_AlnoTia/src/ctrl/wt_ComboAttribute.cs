@@ -193,6 +193,7 @@ namespace AlnoTia.ctrl
 					if(_dtValues == null) return;
 
 					int nFindIndex = -1;
+					int nLiveIndex = -1;
 					// The loop also stops once a display text is found, so the first matching live
 					// row wins; a matching row whose display text is empty does not stop it and a
 					// later match replaces it.
@@ -200,17 +201,18 @@ namespace AlnoTia.ctrl
 					{
 						if(_dtValues.Rows[i].RowState != DataRowState.Deleted)
 						{
+							nLiveIndex++;
 							// Codes are compared as strings, so the integer 5 and the string "5"
 							// select the same row; a null value throws here.
 							if(_dtValues.Rows[i][_valueColumn].ToString() == oSearchValue.ToString())
 							{
 								sText = _dtValues.Rows[i][_displayColumn].ToString();
-								nFindIndex = i;
+								nFindIndex = nLiveIndex;
 							}
 						}
 					}
-					// The row index is used as the list index, which holds only while the bound
-					// list keeps the table's row order and contains no filtered or deleted rows.
+					// The index among live rows is used as the list index, which holds only while
+					// the bound list keeps the table's row order and contains no filtered rows.
 					if(nFindIndex >= 0)
 						this.SelectedIndex = nFindIndex;
 					else
