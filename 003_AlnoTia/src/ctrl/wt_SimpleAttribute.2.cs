@@ -66,7 +66,7 @@ namespace AlnoTia.ctrl
 
 		private void txtText_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			if (nonNumberEntered == true)
+			if (nonNumberEntered == true && !char.IsControl(e.KeyChar))
 			{
 				e.Handled = true;
 			}
@@ -74,7 +74,7 @@ namespace AlnoTia.ctrl
 
 		/// <summary>
 		/// KeyDown decides whether the following KeyPress is swallowed; digits, numpad digits,
-		/// Backspace and the numpad decimal key (except for integers) pass.
+		/// Backspace, the numpad decimal key (except for integers) and control characters pass.
 		/// </summary>
 		private void txtText_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
@@ -148,6 +148,8 @@ namespace AlnoTia.ctrl
 			this.txtText.TabIndex = 2;
 			this.txtText.Text = "ultraTextEditor1";
 			this.txtText.Leave += new System.EventHandler(this.txtText_Leave);
+			this.txtText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtText_KeyDown);
+			this.txtText.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtText_KeyPress);
 			this.txtText.TextChanged += new System.EventHandler(this.txtText_TextChanged);
 			// 
 			// wt_SimpleAttribute
