@@ -93,6 +93,8 @@ namespace AlnoTia.ctrl
             this.txtText.TabIndex = 2;
             this.txtText.Text = "ultraTextEditor1";
             this.txtText.Leave += new System.EventHandler(this.txtText_Leave);
+            this.txtText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtText_KeyDown);
+            this.txtText.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtText_KeyPress);
             this.txtText.TextChanged += new System.EventHandler(this.txtText_TextChanged);
             // 
             // wt_SimpleAttribute
@@ -214,7 +216,8 @@ namespace AlnoTia.ctrl
 
 		private void txtText_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			if(nonNumberEntered == true)
+			// Control characters (Ctrl+C, Ctrl+V, Ctrl+X) pass, so copy and paste still work.
+			if(nonNumberEntered == true && !char.IsControl(e.KeyChar))
 			{
 				// Stop the character from being entered into the control since it is non-numeric.
 				e.Handled = true;
@@ -322,7 +325,12 @@ namespace AlnoTia.ctrl
 						decimal dPercVal = 0;
 						try 
 						{
-							dPercVal = Convert.ToDecimal(value);
+							string sPerc = (value as string ?? "").Trim();
+							string sPercSym = System.Globalization.NumberFormatInfo.CurrentInfo.PercentSymbol;
+							if (sPerc.Length > 0 && sPerc.EndsWith(sPercSym, StringComparison.Ordinal))
+								dPercVal = Convert.ToDecimal(sPerc.Substring(0, sPerc.Length - sPercSym.Length)) / 100;
+							else
+								dPercVal = Convert.ToDecimal(value);
 						}
 						catch (Exception) 
 						{
@@ -335,7 +343,10 @@ namespace AlnoTia.ctrl
 						decimal dValoreMoney = 0;
 						try 
 						{
-							dValoreMoney = Convert.ToDecimal(value);
+							if (value is string)
+								dValoreMoney = decimal.Parse((string)value, System.Globalization.NumberStyles.Currency);
+							else
+								dValoreMoney = Convert.ToDecimal(value);
 						}
 						catch (Exception) 
 						{
