@@ -117,7 +117,7 @@ namespace AlnoTia.ctrl
 				}
 			}
 			
-			return false;
+			return base.PreProcessMessage(ref msg);
 		}
 
 		public wt_Spin()
