@@ -353,7 +353,6 @@ namespace AlnoTia.ctrl
 				{
 					base.BorderStyle = BorderStyle.None;
 					DisegnaBordo();
-					ControlPaint.DrawBorder(this.CreateGraphics(), this.ClientRectangle, this._ColorSelection, ButtonBorderStyle.Solid);
 				}
 				else
 					base.BorderStyle = value;
@@ -369,7 +368,8 @@ namespace AlnoTia.ctrl
 		{
 			if(_BorderStyle == BorderStyle.FixedSingle)
 			{
-				ControlPaint.DrawBorder(this.CreateGraphics(), this.ClientRectangle, this._ColorSelection, ButtonBorderStyle.Solid);
+				using(Graphics g = this.CreateGraphics())
+					ControlPaint.DrawBorder(g, this.ClientRectangle, this._ColorSelection, ButtonBorderStyle.Solid);
 			}
 		}
 		protected override void OnMouseDown(MouseEventArgs e)
@@ -393,8 +393,8 @@ namespace AlnoTia.ctrl
 			if(_movable && e.Button == MouseButtons.Left)
 			{
 				this.Cursor = Cursors.Default;
-				// Restores the grey background after the red used while dragging.
-				this.BackColor = Color.FromArgb(173, 182, 187);
+				// Restores the transparent background after the red used while dragging.
+				this.BackColor = Color.Transparent;
 			}
 		}
 
