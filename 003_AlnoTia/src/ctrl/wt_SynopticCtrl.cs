@@ -540,11 +540,6 @@ namespace AlnoTia.ctrl
                     {
                         base.BorderStyle = BorderStyle.None;
                         DisegnaBordo();
-                        ControlPaint.DrawBorder(
-                        this.CreateGraphics(),
-                        this.ClientRectangle,
-                        _ColorSelection,
-                        System.Windows.Forms.ButtonBorderStyle.Solid);
                     }
                     else
                     {
@@ -566,11 +561,14 @@ namespace AlnoTia.ctrl
 			{
 				if (_BorderStyle == BorderStyle.FixedSingle)
 				{
-					ControlPaint.DrawBorder(
-						this.CreateGraphics(),
-						this.ClientRectangle,
-						_ColorSelection,
-						System.Windows.Forms.ButtonBorderStyle.Solid);
+					using (Graphics g = this.CreateGraphics())
+					{
+						ControlPaint.DrawBorder(
+							g,
+							this.ClientRectangle,
+							_ColorSelection,
+							System.Windows.Forms.ButtonBorderStyle.Solid);
+					}
 				}
 			}
 			BorderStyle _BorderStyle = BorderStyle.None;
