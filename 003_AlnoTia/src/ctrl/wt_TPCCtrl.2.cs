@@ -988,7 +988,7 @@ namespace AlnoTia.ctrl
 									&& ((MDIMainForm.Stato)value[((CTRLIco)this._ctrlsIco[i]).idVar]).Valore != ((CTRLIco)this._ctrlsIco[i]).bStato)
 									|| ((CTRLIco)this._ctrlsIco[i]).ico.Image == null)
 								{
-									this.SettaIcona(i, ((MDIMainForm.Stato)value[((CTRLIco)this._ctrlsIco[i]).idVar]).Valore, false);
+									this.SettaIcona(i, value.Contains(((CTRLIco)this._ctrlsIco[i]).idVar) ? ((MDIMainForm.Stato)value[((CTRLIco)this._ctrlsIco[i]).idVar]).Valore : ((CTRLIco)this._ctrlsIco[i]).bStato, false);
 								}
 							}
 						}
