@@ -590,7 +590,8 @@ namespace AlnoTia.pnl
 		}
 
 		/// <summary>
-		/// Setting ReadOnly true disables the grid as well as its updates.
+		/// Setting ReadOnly true enables the grid for browsing and blocks its updates, as the cycle
+		/// information dialog needs after loading; false leaves the grid disabled until editing.
 		/// </summary>
 		public bool ReadOnly
 		{
@@ -646,6 +647,8 @@ namespace AlnoTia.pnl
 			this.wt_Modulo.txtEditDoneEvent		-=new AlnoTia.ctrl.wt_ComboAttribute.txtEditDone(wt_txtChange);
 			this.wt_Modulo.txtSelectedIndexChangedEvent -=new AlnoTia.ctrl.wt_ComboAttribute.txtSelectedIndexChanged(wt_Modulo_txtSelectedIndexChangedEvent);
 			this.wt_Modulo.SelectionChanged-=new EventHandler(this.wt_Modulo_txtSelectedIndexChangedEvent);
+			this.wt_MOD.txtSelectedIndexChangedEvent -=new AlnoTia.ctrl.wt_ComboAttribute.txtSelectedIndexChanged(wt_Modulo_txtSelectedIndexChangedEvent);
+			this.wt_MOD.SelectionChanged-=new EventHandler(this.wt_Modulo_txtSelectedIndexChangedEvent);
 			this.wt_Nome.txtEditDoneEvent		-=new AlnoTia.ctrl.wt_SimpleAttribute.txtEditDone(wt_txtChange);	
 			this.wt_Descri.txtEditDoneEvent		-=new AlnoTia.ctrl.wt_SimpleAttribute.txtEditDone(wt_txtChange);
 			this.wt_Abilitato.CheckedChanged	-=new EventHandler(wt_txtChange);
@@ -654,6 +657,8 @@ namespace AlnoTia.pnl
 			this.wt_Modulo.txtEditDoneEvent		+=new AlnoTia.ctrl.wt_ComboAttribute.txtEditDone(wt_txtChange);
 			this.wt_Modulo.txtSelectedIndexChangedEvent +=new AlnoTia.ctrl.wt_ComboAttribute.txtSelectedIndexChanged(wt_Modulo_txtSelectedIndexChangedEvent);
 			this.wt_Modulo.SelectionChanged+=new EventHandler(this.wt_Modulo_txtSelectedIndexChangedEvent);
+			this.wt_MOD.txtSelectedIndexChangedEvent +=new AlnoTia.ctrl.wt_ComboAttribute.txtSelectedIndexChanged(wt_Modulo_txtSelectedIndexChangedEvent);
+			this.wt_MOD.SelectionChanged+=new EventHandler(this.wt_Modulo_txtSelectedIndexChangedEvent);
 			this.wt_Nome.txtEditDoneEvent		+=new AlnoTia.ctrl.wt_SimpleAttribute.txtEditDone(wt_txtChange);	
 			this.wt_Descri.txtEditDoneEvent		+=new AlnoTia.ctrl.wt_SimpleAttribute.txtEditDone(wt_txtChange);
 			this.wt_Abilitato.CheckedChanged	+=new EventHandler(wt_txtChange);
@@ -972,7 +977,7 @@ namespace AlnoTia.pnl
                     ulgc.Row.Cells["VALORE"].Value = 0;
                 grdSpinEditor.Valore = double.Parse(ulgc.Row.Cells["VALORE"].Value.ToString());
                 //Limiti MAX
-                if ((ulgc.Row.Cells["FORM_MAX"].Value != DBNull.Value) || (ulgc.Row.Cells["FORM_MAX"].Value.ToString() != string.Empty))
+                if ((ulgc.Row.Cells["FORM_MAX"].Value != DBNull.Value) && (ulgc.Row.Cells["FORM_MAX"].Value.ToString() != string.Empty))
                 {
                     // The formula limit takes precedence over fixed and linked limits; if
                     // evaluation fails (999999) the fixed VAL_MAX is parsed instead, which throws
@@ -982,7 +987,7 @@ namespace AlnoTia.pnl
                     // with VAL_MAX "100" sets MaxVal to 100.
                     grdSpinEditor.MaxVal = (valMax != 999999) ? valMax : double.Parse(ulgc.Row.Cells["VAL_MAX"].Value.ToString());
                 }
-                else if ((ulgc.Row.Cells["VAL_MAX"].Value != DBNull.Value) || (ulgc.Row.Cells["VAL_MAX"].Value.ToString() != string.Empty))
+                else if ((ulgc.Row.Cells["VAL_MAX"].Value != DBNull.Value) && (ulgc.Row.Cells["VAL_MAX"].Value.ToString() != string.Empty))
                 {
                     grdSpinEditor.MaxVal = double.Parse(ulgc.Row.Cells["VAL_MAX"].Value.ToString());
                 }
@@ -998,9 +1003,9 @@ namespace AlnoTia.pnl
                     DataTable dtDettaglio = ((DataSet)this.cc.DataSource).Tables["DETTAGLI"];
                     while (!bFound && i < dtDettaglio.Rows.Count)
                     {
-                        // Comparison is on the string form of the Guid; deleted rows are not
-                        // excluded here, so reading IDDETT of a deleted row would throw.
-                        if (dtDettaglio.Rows[i]["IDDETT"].ToString().CompareTo(idLimite) == 0)
+                        // Comparison is on the string form of the Guid; deleted rows are
+                        // skipped.
+                        if (dtDettaglio.Rows[i].RowState != DataRowState.Deleted && dtDettaglio.Rows[i]["IDDETT"].ToString().CompareTo(idLimite) == 0)
                         {
                             bFound = true;
                             iPos = i;
@@ -1013,7 +1018,7 @@ namespace AlnoTia.pnl
 
 
                 //Limiti MIN
-                if ((ulgc.Row.Cells["FORM_MIN"].Value != DBNull.Value) || (ulgc.Row.Cells["FORM_MIN"].Value.ToString() != string.Empty))
+                if ((ulgc.Row.Cells["FORM_MIN"].Value != DBNull.Value) && (ulgc.Row.Cells["FORM_MIN"].Value.ToString() != string.Empty))
                 {
                     // Same precedence as the max side: formula first, then fixed VAL_MIN, then the
                     // linked IDMIN row.
@@ -1035,7 +1040,7 @@ namespace AlnoTia.pnl
                     DataTable dtDettaglio = ((DataSet)this.cc.DataSource).Tables["DETTAGLI"];
                     while (!bFound && i < dtDettaglio.Rows.Count)
                     {
-                        if (dtDettaglio.Rows[i]["IDDETT"].ToString().CompareTo(idLimite) == 0)
+                        if (dtDettaglio.Rows[i].RowState != DataRowState.Deleted && dtDettaglio.Rows[i]["IDDETT"].ToString().CompareTo(idLimite) == 0)
                         {
                             bFound = true;
                             iPos = i;
@@ -1559,7 +1564,7 @@ namespace AlnoTia.pnl
                     keys[0] = dr["ID_MIN"];
                     DataRow drChild = _dtVariabili.Rows.Find(keys);
                     if (drChild != null)
-                        this.AggiungiRiga(1, drChild, true, (Guid)dr["ID_MIN"]);
+                        drDett["IDMIN"] = this.AggiungiRiga(1, drChild, true, idRif);
                 }
                 if (dr["FORM_MAX"] != System.DBNull.Value)
                 {
@@ -1580,7 +1585,7 @@ namespace AlnoTia.pnl
                         drChild = null;
                     }
                     if (drChild != null)
-                        this.AggiungiRiga(1, drChild, false, (Guid)dr["ID_MAX"]);
+                        drDett["IDMAX"] = this.AggiungiRiga(1, drChild, false, idRif);
                 }
             }
             return idRif;
@@ -1739,8 +1744,8 @@ namespace AlnoTia.pnl
 			}
 		}
 		/// <summary>
-		/// Numbers the last phase with the row count, so the N-th phase gets N; deleted rows still
-		/// in the table are counted.
+		/// Numbers the last phase with the count of rows not deleted, so the N-th phase gets N;
+		/// deleted rows still in the table are not counted.
 		/// </summary>
 		private void NumeraRiga()
 		{
@@ -1748,7 +1753,7 @@ namespace AlnoTia.pnl
 			DataRow dr = ((DataSet)this.cc.DataSource).Tables["FASI"].Rows[((DataSet)this.cc.DataSource).Tables["FASI"].Rows.Count-1];
 			if(dr["FASE"].ToString() == String.Empty)
 			{
-				dr["FASE"]=((DataSet)this.cc.DataSource).Tables["FASI"].Rows.Count;
+				dr["FASE"]=((DataSet)this.cc.DataSource).Tables["FASI"].Select().Length;
 			}
 		}
 
@@ -1774,11 +1779,11 @@ namespace AlnoTia.pnl
             try
             {
                 BLLibrary.Strumenti.Formula f = null;
-                // When bIsMin is true but no min formula exists for idDett, the else branch still
-                // looks in the max table, so a min request can return a max formula's value.
+                // A min request looks only in the min table and a max request only in the max
+                // table.
                 if (bIsMin && this._Formule_Min.Contains(idDett))
                     f = (BLLibrary.Strumenti.Formula)this._Formule_Min[idDett];
-                else if (this._Formule_Max.Contains(idDett))
+                else if (!bIsMin && this._Formule_Max.Contains(idDett))
                     f = (BLLibrary.Strumenti.Formula)this._Formule_Max[idDett];
                 if (f != null)
                 {
@@ -1937,6 +1942,7 @@ namespace AlnoTia.pnl
 		{
 			this._bEdit=false;
 			bool bretVal=true;
+			bool bRigheVuoteEliminate=false;
 			try
 			{
 				this.cc.UpdateData();
@@ -1959,6 +1965,7 @@ namespace AlnoTia.pnl
 				{
 					//cancellazione variabili vuote
 					this.EliminaRigheVuote();
+					bRigheVuoteEliminate=true;
 
 					this._dtCiclo.Ciclo.Rows[0]["IDMODULO"]=this.wt_Modulo.SelectedValue;
 					this._dtCiclo.Ciclo.Rows[0]["DESCRI"]=this.wt_Descri.Value;
@@ -1978,11 +1985,18 @@ namespace AlnoTia.pnl
 					//reinserimento variabili vuote 
 					this.AggiungiRigheVuote();
 					this.AggiungiRigaVuota((int)0);
+					bRigheVuoteEliminate=false;
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
 				bretVal = false;
+				MessageBox.Show(MDIMainForm.resourceMan.getString("GenericError","Errore generico: ")+ex.Message,"",MessageBoxButtons.OK,MessageBoxIcon.Error);
+				if(bRigheVuoteEliminate)
+				{
+					this.AggiungiRigheVuote();
+					this.AggiungiRigaVuota((int)0);
+				}
 			}
 			this._bEdit=true;
 			return bretVal;
