@@ -911,7 +911,7 @@ namespace AlnoTia.pnl {
                 BLLibrary.Strumenti.Formula oForm = null;
                 if(bIsMin && Form_min.Contains(idVar))
                     oForm = (BLLibrary.Strumenti.Formula)Form_min[idVar];
-                else if(Form_max.Contains(idVar))
+                else if(!bIsMin && Form_max.Contains(idVar))
                     oForm = (BLLibrary.Strumenti.Formula)Form_max[idVar];
 
                 if(oForm != null) {
