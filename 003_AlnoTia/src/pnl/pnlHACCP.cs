@@ -626,6 +626,7 @@ namespace AlnoTia.pnl
             this.lblEsciElaborazione.TabIndex = 42;
             this.lblEsciElaborazione.UseHotTracking = Infragistics.Win.DefaultableBoolean.True;
             this.lblEsciElaborazione.UseOsThemes = Infragistics.Win.DefaultableBoolean.False;
+            this.lblEsciElaborazione.Click += new System.EventHandler(this.lblEsciElaborazione_Click);
             // 
             // pictSend
             // 
@@ -1553,8 +1554,11 @@ namespace AlnoTia.pnl
                 // reset at the start of each run so a prior abort does not leak into the next.
                 _bHideAll = true;
             }
-            catch
+            catch (Exception ex)
             {
+                // Restores the step panels through the UI thread and reports the load error.
+                ElencoDati_Show(false);
+                MessageBox.Show(ex.Message, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
