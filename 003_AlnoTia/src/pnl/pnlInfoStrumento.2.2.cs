@@ -590,6 +590,7 @@ namespace AlnoTia.pnl
 					else if (_dtDispositivo.Strumento.Rows.Count == 1)
 					{
 						this.CaricaDati(_dtDispositivo.Strumento.Rows[0]);
+						bRv = true;
 						// Datalogger instruments get only the SD configuration. For the others, a
 						// monitored instrument gets delays and an I/O instrument gets
 						// configuration, never both. HACCP, setup and shared data are added
@@ -629,6 +630,7 @@ namespace AlnoTia.pnl
 				else if (_dtDispositivo.Strumento.Rows.Count == 1)
 				{
 					this.CaricaDati(_dtDispositivo.Strumento.Rows[0]);
+					bRv = true;
 					if (_bIS_SDCard == false)
 					{
 						if (_bIS_IO == false)
