@@ -31,6 +31,7 @@ namespace AlnoTia.pnl
                 // Resetta moves the labels back to the layout without the MOD row and clears the
                 // IO, setup and HACCP flags, so the branches below start from that baseline.
                 Resetta();
+                DisassociaDelegati();
                 wt_caption.Text = dr["DESCRI"].ToString();
                 if (!_bIS_SDCard)
                 {
