@@ -416,6 +416,7 @@ namespace AlnoTia.pnl
                                 {
                                     drvTemp["VAL_OFFSET"] = Double.Parse(drv["OFFS"].ToString()) * Double.Parse(drv["VALORE"].ToString());
                                 }
+                                dvTemp.Dispose();
                             }
                         }
 
