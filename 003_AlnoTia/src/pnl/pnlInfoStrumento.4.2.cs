@@ -94,6 +94,12 @@ namespace AlnoTia.pnl
                 // default value for any template reference.
                 records.PrimaryKey = new DataColumn[] { records.Columns["ModuloID"] };
                 bool accaptable;
+                for (int iOld = _dtDispositivo.Strumento_Configurazione.Rows.Count - 1; iOld >= 0; iOld--)
+                {
+                    DataRow drOld = _dtDispositivo.Strumento_Configurazione.Rows[iOld];
+                    if (drOld.RowState == DataRowState.Added && drOld["IDDISPOSITIVO"].ToString() == _ID.ToString())
+                        drOld.Delete();
+                }
                     
                 foreach (DataRow drModuloCopy in dtModuloCopy.Rows)
                 {
@@ -356,6 +362,7 @@ namespace AlnoTia.pnl
               {
                 drOffset["VAL_OFFSET"] = (double.Parse(drv["OFFS"].ToString()) * double.Parse(drv["VALORE"].ToString()));
               }
+              dv.Dispose();
 
             }
 
