@@ -251,6 +251,7 @@ namespace AlnoTia.pnl
 			// Widths come from grdConfigStrum, not this grid, so both grids line up. With a 518 px
 			// grid and an 18 px selector, width is 500: NOME and VALORE get 200 each and UDM gets
 			// 50, leaving 50 unused.
+			e.Layout.Override.RowSelectorWidth = 18;
 			int width = grdConfigStrum.Width - e.Layout.Override.RowSelectorWidth;
 
 			for (int i = 0; i < e.Layout.Bands[0].Columns.Count; i++)
