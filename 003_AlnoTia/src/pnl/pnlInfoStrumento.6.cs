@@ -202,7 +202,7 @@ namespace AlnoTia.pnl
         /// </summary>
         private void wt_lavoratore_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
-            if ((bool)e.Result)
+            if (e.Error == null && (bool)e.Result)
             {
                 // The null check skips the call when nobody has subscribed to AggiornaTPC.
                 if (AggiornaTPC != null)
