@@ -560,6 +560,7 @@ namespace AlnoTia.pnl
                     if (1 == this._dtDispositivo.Strumento.Rows.Count)
                     {
                         this.CaricaDati(this._dtDispositivo.Strumento.Rows[0]);
+                        retVal = true;
 
                         // Non-SD devices load either the alarm delays or the configuration,
                         // depending on _bIS_IO, and then the optional HACCP, setup and
@@ -625,6 +626,7 @@ namespace AlnoTia.pnl
                     if (1 == this._dtDispositivo.Strumento.Rows.Count)
                     {
                         this.CaricaDati(this._dtDispositivo.Strumento.Rows[0]);
+                        retVal = true;
 
                         if (this._bIS_SDCard == false)
                         {
