@@ -238,7 +238,7 @@ namespace AlnoTia.pnl
 		private void wt_OK_Click(object sender, System.EventArgs e)
 		{
 			// se non è presente la connessione apro il dialog di personalizzazione
-			if (_conn.connectionString == string.Empty)
+			if (_conn == null || _conn.connectionString == string.Empty)
 			{
 				dlgSetupExtended frm = new dlgSetupExtended();
 				frm.CaricaDati();
@@ -343,7 +343,7 @@ namespace AlnoTia.pnl
 					{
 						// decripto la password
 						string sPswUtente = dt.Utente.Rows[0]["PASSWORD"].ToString();
-						sPswUtente.TrimEnd();
+						sPswUtente = sPswUtente.TrimEnd();
 						if (sPswUtente == " ")
 							sPswUtente = "";
 						if  (Utilities.cryptSupport.decript(sPswUtente) == sPassword)
