@@ -378,6 +378,10 @@ namespace AlnoTia.pnl
 				return _str.Misure;
 			}
 			set{
+				if (this.InvokeRequired) {
+					this.Invoke(new MethodInvoker(delegate { Misure = value; }));
+					return;
+				}
 				_str.Misure=value;
 				if (value!=null){
 					//MONITORAGGIO Di MISURE [AGGIORNAMENTO grdMonitoraggio L'UTILIZZO DELLA TABELLA RIGHE]
@@ -406,6 +410,10 @@ namespace AlnoTia.pnl
 			}
 
 			set{
+				if (this.InvokeRequired) {
+					this.Invoke(new MethodInvoker(delegate { Parametri = value; }));
+					return;
+				}
 				_str.Parametri=value;
 
 				
@@ -434,6 +442,10 @@ namespace AlnoTia.pnl
 			set{
 				
 
+				if (this.InvokeRequired) {
+					this.Invoke(new MethodInvoker(delegate { Stato_in = value; }));
+					return;
+				}
 				_str.Stati_in=value;
 
 				//MONITORAGGIO Di STATI INGRESSO [AGGIORNAMENTO grdMonitoraggio L'UTILIZZO DELLA TABELLA RIGHE]
@@ -459,6 +471,10 @@ namespace AlnoTia.pnl
 			set{
 				
 
+				if (this.InvokeRequired) {
+					this.Invoke(new MethodInvoker(delegate { Stato_out = value; }));
+					return;
+				}
 				_str.Stati_out=value;
 
 				//MONITORAGGIO Di STATI USCITA [AGGIORNAMENTO grdMonitoraggio L'UTILIZZO DELLA TABELLA RIGHE]
@@ -482,6 +498,10 @@ namespace AlnoTia.pnl
 
 			set
 			{
+				if (this.InvokeRequired) {
+					this.Invoke(new MethodInvoker(delegate { Allarmi = value; }));
+					return;
+				}
 				_str.Allarmi=value;
 
 				//MONITORAGGIO Di ALLARMI [AGGIORNAMENTO grdMonitoraggio L'UTILIZZO DELLA TABELLA RIGHE]
