@@ -497,6 +497,12 @@ namespace AlnoTia.pnl
             {
                 try
                 { 
+                    // The table is bound to the grid, so the update runs on the UI thread.
+                    if (this.InvokeRequired)
+                    {
+                        this.Invoke((MethodInvoker)delegate { Misure = value; });
+                        return;
+                    }
                     // The assignment comes before the null check, so a null value still replaces
                     // _str.Misure but leaves the rows and the grid untouched.
                     _str.Misure = value;	//assegna le nuove misure
@@ -553,6 +559,11 @@ namespace AlnoTia.pnl
                     _str.Parametri = value;//assegna i nuovi parametri 
                     if (value != null)
                     {
+                        if (this.InvokeRequired)
+                        {
+                            this.Invoke((MethodInvoker)delegate { Parametri = value; });
+                            return;
+                        }
                         IDictionaryEnumerator en = _str.Parametri.GetEnumerator();
                         while (en.MoveNext())
                         {
@@ -595,6 +606,11 @@ namespace AlnoTia.pnl
                     _str.Stati_in = value;//assegna i nuovi stati di ingresso
                     if (value != null)
                     {
+                        if (this.InvokeRequired)
+                        {
+                            this.Invoke((MethodInvoker)delegate { Stato_in = value; });
+                            return;
+                        }
                         IDictionaryEnumerator en = _str.Stati_in.GetEnumerator();
                         while (en.MoveNext())
                         {
@@ -627,9 +643,8 @@ namespace AlnoTia.pnl
         ///</summary>
         public System.Collections.Hashtable Stato_out
         {
-            // Same as Stato_in for output states. Matching is by DESCRI over the whole table, so
-            // an output state named like an input state updates whichever of the two rows comes
-            // first.
+            // Same as Stato_in for output states, except that matching is by DESCRI within the
+            // STATI_O rows only.
             set 
             {
                 try
@@ -637,6 +652,11 @@ namespace AlnoTia.pnl
                     _str.Stati_out = value;//assegna i nuovi stati di uscita
                     if (value != null)
                     {
+                        if (this.InvokeRequired)
+                        {
+                            this.Invoke((MethodInvoker)delegate { Stato_out = value; });
+                            return;
+                        }
                         IDictionaryEnumerator en = _str.Stati_out.GetEnumerator();
                         while (en.MoveNext())
                         {
@@ -645,7 +665,8 @@ namespace AlnoTia.pnl
                                 bool bFind=false;
                                 for (int i=0;i<_ds.Tables["RIGHE"].Rows.Count && !bFind;i++)
                                 {
-                                    if (_ds.Tables["RIGHE"].Rows[i]["DESCRI"].ToString() == ((MDIMainForm.Stato) en.Value).Nome)
+                                    if (_ds.Tables["RIGHE"].Rows[i]["IDHEAD"].ToString() == "STATI_O" &&
+                                        _ds.Tables["RIGHE"].Rows[i]["DESCRI"].ToString() == ((MDIMainForm.Stato) en.Value).Nome)
                                     {
                                         bFind=true;
                                         _ds.Tables["RIGHE"].Rows[i]["VALORE"]=((MDIMainForm.Stato) en.Value).Valore.ToString();
@@ -679,6 +700,11 @@ namespace AlnoTia.pnl
                     _str.Allarmi = value;//assegna i nuovi allarmi
                     if (value!=null) 
                     {
+                        if (this.InvokeRequired)
+                        {
+                            this.Invoke((MethodInvoker)delegate { Allarmi = value; });
+                            return;
+                        }
                         // Both passes run inside one lock, so MonRefresh cannot repaint between
                         // deleting the cleared alarms and adding the new ones.
                         lock (_locker) 
@@ -757,17 +783,18 @@ namespace AlnoTia.pnl
         ///</summary>
         private void SettaGriglia()
         {
-            // For each row in grdMonitoraggio.Rows that has both TIPO and VALORE cells, sets
+            // For each child of a group row in grdMonitoraggio.Rows that has both TIPO and VALORE cells, sets
             // VALORE's editor to the list entry whose display text equals the TIPO text. When no
             // entry matches, as with an empty TIPO, the editor is set to null so the grid default
             // applies. Errors are caught per row, so one bad row does not stop the loop.
             for (int i = 0; i < grdMonitoraggio.Rows.Count; i++)
+            for (UltraGridRow row = grdMonitoraggio.Rows[i].GetChild(ChildRow.First); row != null; row = row.GetSibling(SiblingRow.Next))
             {
                 try
                 {
-                    if (grdMonitoraggio.Rows[i].Cells.Exists("TIPO") && grdMonitoraggio.Rows[i].Cells.Exists("VALORE"))
+                    if (row.Cells.Exists("TIPO") && row.Cells.Exists("VALORE"))
                     {
-                        string strType = grdMonitoraggio.Rows[i].Cells["TIPO"].Text;
+                        string strType = row.Cells["TIPO"].Text;
 
                         // After the first call this returns the cached list, so fetching it for
                         // every row costs only the lookup.
@@ -781,7 +808,7 @@ namespace AlnoTia.pnl
                         {
                             editor = (Infragistics.Win.EmbeddableEditorBase)vlEditors.ValueListItems[nEditorIndex].Tag;
                         }
-                        grdMonitoraggio.Rows[i].Cells["VALORE"].Editor = editor;
+                        row.Cells["VALORE"].Editor = editor;
                     }
                 }
                 catch (System.Exception exc)
@@ -1331,6 +1358,14 @@ namespace AlnoTia.pnl
                 // Disabled activation makes every row read-only; the editors given to VALORE only
                 // draw the values.
                 e.Row.Activation = Activation.Disabled; //blocco editing.
+                // Value rows, including rows added while their group is open, get the editor
+                // their TIPO text names.
+                if (e.Row.Band != grdMonitoraggio.DisplayLayout.Bands[0])
+                {
+                    Infragistics.Win.ValueList vlEditors = GetEditorsValueList();
+                    int nEditorIndex = vlEditors.FindStringExact(e.Row.Cells["TIPO"].Text);
+                    e.Row.Cells["VALORE"].Editor = nEditorIndex >= 0 ? (Infragistics.Win.EmbeddableEditorBase)vlEditors.ValueListItems[nEditorIndex].Tag : null;
+                }
             }
             catch (System.Exception exc)
             {
