@@ -764,6 +764,9 @@ namespace AlnoTia.pnl
                     lblAvanzamento.Text = MDIMainForm.resourceMan.getString("pnlNet_wizConfig_ProgressStart", "...");
                     pnlProgBar.Value = 0;
 					pnlAvanzamento.Visible = true;
+					// grdTPC is unbound while the worker rebuilds _dsNet. RunWorkerCompleted binds
+					// it again.
+					grdTPC.DataSource = null;
 					// The argument selects the branch in DoWork: WORK_TO_ASK scans, WORK_TO_SAVE
 					// saves.
 					wt_bckRequestInfo.RunWorkerAsync(WORK_TO_ASK);
@@ -786,7 +789,7 @@ namespace AlnoTia.pnl
 			wt_btnCancel.Enabled = false;
             lblAvanzamento.Text = MDIMainForm.resourceMan.getString("pnlNet_wizConfig_ProgressSaving_1", "...");
             pnlProgBar.Value =0;
-			pnlAvanzamento.Visible = false;			
+			pnlAvanzamento.Visible = true;
 			wt_bckRequestInfo.RunWorkerAsync(WORK_TO_SAVE);
 		}
 
@@ -1136,6 +1139,7 @@ namespace AlnoTia.pnl
                 ToolTipPanel.SetUltraToolTip(wt_collapse,tti);
 
                 VisualizzaStep();
+                bRes = true;
 			}
 			catch
 			{
@@ -1822,11 +1826,12 @@ namespace AlnoTia.pnl
 					_bAbort = true;
 					e.Result = false;
                 }
-                catch
+                catch (Exception ex)
                 {
                     id.TerminaAutoriconoscimento();
                     _bAbort = true;
 				    e.Result = false;
+                    this.Invoke((MethodInvoker)delegate { MessageBox.Show(ex.Message); });
 				}
 				#endregion
             }//chiuso WORK_TO_ASK
@@ -1880,10 +1885,11 @@ namespace AlnoTia.pnl
 					_bAbort = true;
                     e.Result = false;
                 }
-                catch
+                catch (Exception ex)
                 {
 					_bAbort = true;
 				    e.Result = false;
+                    this.Invoke((MethodInvoker)delegate { MessageBox.Show(ex.Message); });
 				}
                 #endregion
             }//chiudo else
