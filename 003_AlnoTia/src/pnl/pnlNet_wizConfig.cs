@@ -131,6 +131,10 @@ namespace AlnoTia.pnl
         /// </summary>
         private bool _bAbort = false;
         /// <summary>
+        /// Message of the last failure inside the worker, shown by the completion handler.
+        /// </summary>
+        private string _sErrore = null;
+        /// <summary>
         /// Recognizer used only during a scan: created when first needed, then disposed and set
         /// back to null at the end of every scan, so btnExit checks it for null before asking it to
         /// abort.
@@ -226,6 +230,8 @@ namespace AlnoTia.pnl
                     // The progress panel with its Stop button is shown for the scan; from here on
                     // ProgressChanged fills its label and bar.
                     pnlAvanzamento.Visible = true;
+                    // The step 2 grid is unbound so the worker refills tables no control is bound to.
+                    this.grdTPC.DataSource = null;
                     this.wt_bckRequestInfo.RunWorkerAsync(WORK_TO_ASK);
                 } else
                     MessageBox.Show(MDIMainForm.resourceMan.getString("pnlNet_wizConfig_Warning1", "ATTENZIONE: occorre indicare almeno una porta su cui lanciare la procedura di autoriconoscimento ..."));
@@ -603,6 +609,7 @@ namespace AlnoTia.pnl
                 // _iStep is still 1 here, so the wizard opens on the port list with only Next
                 // enabled.
                 VisualizzaStep();
+                res = true;
             }
             catch {
                 res = false;
@@ -1221,6 +1228,7 @@ namespace AlnoTia.pnl
             
             // Cleared at the start so that only a stop requested during this run counts.
             _bAbort = false;
+            _sErrore = null;
             if ((int)e.Argument == WORK_TO_ASK) {
                 if (_autoric == null)
                 {
@@ -1258,7 +1266,7 @@ namespace AlnoTia.pnl
                     int tippoApp = 0;
                     int relSW = 0;
                     // Only ticked ports are scanned, in PORTA order.
-                    DataRow[] drPorte = this._dtPorteTNet.Select("SEL <> 0", "PORTA");
+                    DataRow[] drPorte = this._dtPorteTNet.Select("SEL = true", "PORTA");
                     foreach (var row in drPorte)
                     {
                         // _bAbort is tested before each port here and before each address below.
@@ -1416,9 +1424,10 @@ namespace AlnoTia.pnl
                     _bAbort = true;
                     e.Result = false;
                 }
-                catch { //Interrompo il backgroud!
+                catch (Exception ex) { //Interrompo il backgroud!
                     // Any other failure closes the port session and reports false, so the wizard
                     // stays on step 1.
+                    _sErrore = ex.Message;
                     _autoric.TerminaAutoriconoscimento();
                     _bAbort = true;
                     e.Result = false;
@@ -1470,8 +1479,9 @@ namespace AlnoTia.pnl
                     var dtDisp = new dtDispositivo(_sConn);
                     // Removals and insertions for the node go to the database in one call,
                     // together with the current monitoring flag.
-                    dtDisp.AggiornaDispositivi(this._sID, this._sNomeNodo, MDIMainForm.InMonitoraggio, arrInfoRimuovi, arrInfoInserisci);
-                    e.Result = true;
+                    e.Result = dtDisp.AggiornaDispositivi(this._sID, this._sNomeNodo, MDIMainForm.InMonitoraggio, arrInfoRimuovi, arrInfoInserisci);
+                    if (!(bool)e.Result)
+                        _sErrore = MDIMainForm.resourceMan.getString("NoSaveMsg", "Salvataggio non eseguito.");
                 }
                 catch (ThreadAbortException)
                 {
@@ -1479,7 +1489,8 @@ namespace AlnoTia.pnl
                     _bAbort = true;
                     e.Result = false;
                 }
-                catch {
+                catch (Exception ex) {
+                    _sErrore = ex.Message;
                     _bAbort = true; e.Result = false;
                 }
 
@@ -1536,6 +1547,8 @@ namespace AlnoTia.pnl
             try
             {
                 bOk = (bool)e.Result;
+                if (_sErrore != null)
+                    MessageBox.Show(_sErrore);
                 // A stopped run that still returned true asks Yes/No, and Yes counts as success.
                 // Example: Stop pressed mid-scan gives Result true with _bAbort set; answering No
                 // keeps step 1, with the partial data left in _dsNet.
