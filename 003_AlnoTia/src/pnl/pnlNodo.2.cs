@@ -299,9 +299,10 @@ namespace AlnoTia.pnl
 				}
 
 			}
-			catch(Exception)
+			catch(Exception ce)
 			{
 				bRes = false;
+				MessageBox.Show(MDIMainForm.resourceMan.getString("GenericError","Errore generico: ") + ce.Message ,this.Caption,MessageBoxButtons.OK,MessageBoxIcon.Error);
 			}
 			
 			return bRes;
@@ -316,6 +317,7 @@ namespace AlnoTia.pnl
 			if (dr != null)
 			{
 				Resetta();
+				DisassociaDelegati();
 				wt_caption.Text = dr["NOME"].ToString();
 				wt_Nome.Value = dr["NOME"].ToString();
 				wt_Descri.Value = dr["DESCRI"].ToString();
@@ -636,7 +638,7 @@ namespace AlnoTia.pnl
 		/// </summary>
 		private void EliminaRigaVuota()
 		{
-			if (_dtNodo.Nodo_Porte.Rows[_dtNodo.Nodo_Porte.Rows.Count-1]["PORTA"] == System.DBNull.Value)
+			if (_dtNodo.Nodo_Porte.Rows.Count > 0 && _dtNodo.Nodo_Porte.Rows[_dtNodo.Nodo_Porte.Rows.Count-1]["PORTA"] == System.DBNull.Value)
 				_dtNodo.Nodo_Porte.Rows[_dtNodo.Nodo_Porte.Rows.Count-1].Delete();
 
 		}
