@@ -326,6 +326,7 @@ namespace Infragistics.Win.UltraWinGrid
         public Infragistics.Win.UltraWinMaskedEdit.MaskMode MaskDataMode { get; set; }
         public Infragistics.Win.UltraWinMaskedEdit.MaskMode MaskDisplayMode { get; set; }
         public SortIndicator SortIndicator { get; set; }
+        public object DefaultCellValue { get; set; }
         public Type DataType { get; internal set; }
         public ColumnStyle Style { get => _style; set { _style = value; Show(); } }
         public IValueList ValueList { get => _valueList; set { _valueList = value; Show(); } }
@@ -1323,7 +1324,10 @@ namespace Infragistics.Win.UltraWinGrid
             base.OnUserAddedRow(e);
             var b = new BeforeRowInsertEventArgs(DisplayLayout.Bands.Count > 0 ? DisplayLayout.Bands[0] : null, null);
             BeforeRowInsert?.Invoke(this, b);
-            UltraGridRow r = RowOfView(e.Row.Index - 1);
+            // The added row is the one before the add-row placeholder (under Mono e.Row is not always that placeholder).
+            UltraGridRow r = RowOfView(NewRowIndex - 1);
+            if (r != null && b.Band != null)
+                foreach (UltraGridColumn c in b.Band.Columns) if (c.DefaultCellValue != null) r.Cells[c.Key].Value = c.DefaultCellValue;
             if (r != null) AfterRowInsert?.Invoke(this, new RowEventArgs(r));
         }
 

@@ -160,13 +160,13 @@ namespace AlnoTia.pnl
 
         #region Evento BeforeRowInsert
         /// <summary>
-        /// Sets the Modbus flag on the row active when the insert starts. The new row gets its own
+        /// Sets the default Modbus flag for the row about to be inserted. The new row gets its own
         /// flag after insertion.
         /// </summary>
         private void wt_ElencoPorte_BeforeRowInsert(object sender, Infragistics.Win.UltraWinGrid.BeforeRowInsertEventArgs e)
         {
 
-            ((Infragistics.Win.UltraWinGrid.UltraGrid)sender).ActiveRow.Cells["ISMODBUS"].Value = 1;
+            e.Band.Columns["ISMODBUS"].DefaultCellValue = 1;
             
         }
 
