@@ -517,7 +517,6 @@ namespace AlnoTia.pnl
             this.lblSalva.Size = new System.Drawing.Size(174, 21);
             this.lblSalva.TabIndex = 48;
             this.lblSalva.Text = "Temp. salvataggio (min)";
-            this.lblSalva.Click += new System.EventHandler(this.lblSave_Click);
             // 
             // lblAttesa
             // 
