@@ -28,6 +28,7 @@ namespace AlnoTia.pnl
         private DataSet _dsElencoFile;
         private DBLibrary.Dati.dtSDCardImport _dtImport;
         private bool _bAbort;
+        private ArrayList _fileErr = new ArrayList();
 
         #endregion // Members
 
@@ -1136,6 +1137,7 @@ namespace AlnoTia.pnl
 			{
 				System.Threading.Thread.ResetAbort();
 				_bAbort = true;
+				bRes = false;
 			}
 			catch
 			{
@@ -1147,8 +1149,8 @@ namespace AlnoTia.pnl
 
 		/// <summary>
 		/// Imports every selected file in grid order. It returns false only if every file failed,
-		/// or on an unexpected exception, so a partial failure still lets DoWork save and delete
-		/// files.
+		/// or on an unexpected exception, so a partial failure still lets DoWork save, and delete
+		/// the files that were imported.
 		/// </summary>
 		private bool ImportaDati()
 		{
@@ -1266,6 +1268,7 @@ namespace AlnoTia.pnl
 					{
 						_dlgInfo.MSG(string.Format(MDIMainForm.resourceMan.getString("wt_SDErr_File1","ATTENZIONE: rilevato un errore nel file {0} che impedisce la continuazione dell'importazione dei dati in esso contenuti."),drView[COL_FILENAME].ToString()));
 						iNoFound ++;
+						_fileErr.Add(drView[COL_FILENAME].ToString());
 					}
 				}
 				// Worked value: with 3 files and 2 failures, 2 < 3 gives true. With 3 failures it
@@ -1276,6 +1279,7 @@ namespace AlnoTia.pnl
 			{
 				System.Threading.Thread.ResetAbort();
 				_bAbort = true;
+				bRes = false;
 			}
 			catch
 			{
@@ -1296,6 +1300,7 @@ namespace AlnoTia.pnl
 		{
 			bool bRes = true;
 			
+			FileStream fs = null;
 			try
 			{
 				Invalidate();
@@ -1303,7 +1308,7 @@ namespace AlnoTia.pnl
 				// The path is rebuilt from the current folder field, so the folder must not change
 				// between the scan and the import.
 				FileInfo fi = new FileInfo(Path.Combine(this.wt_SDCardPath.StringValue, sFile));
-				FileStream fs = fi.Open(FileMode.Open, FileAccess.Read, FileShare.None);
+				fs = fi.Open(FileMode.Open, FileAccess.Read, FileShare.None);
 
 				// A module ID that matches no case reads nothing and returns true.
 				switch((string)idMod.ToString())
@@ -2493,6 +2498,11 @@ namespace AlnoTia.pnl
 			{
 				bRes = false;
 			}
+			finally
+			{
+				if (fs != null)
+					fs.Close();
+			}
 
 			return bRes;
 		}
@@ -2836,6 +2846,7 @@ namespace AlnoTia.pnl
 		private void wt_lavoratore_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
 		{
 			_bAbort = false;
+			_fileErr.Clear();
 			// The thread is stored so that the abort label can call Abort on it.
 			_worker = System.Threading.Thread.CurrentThread;
 
@@ -2862,11 +2873,13 @@ namespace AlnoTia.pnl
 						for(int ix = dv.Count -1; ix >= 0; ix--)
 						{
 							DataRowView drV = dv[ix];
+							if (_fileErr.Contains(drV[COL_FILENAME].ToString()))
+								continue;
 							// File.Delete on a missing file does nothing. Any other I/O error goes
 							// to the general catch, so e.Result becomes false after the data has
 							// already been saved.
 							System.IO.File.Delete(System.IO.Path.Combine(wt_SDCardPath.StringValue, drV[COL_FILENAME].ToString()));
-							drV.Delete();
+							this.grdFiles.Invoke((MethodInvoker)delegate { drV.Delete(); });
 						}
 					}
 
