@@ -101,6 +101,8 @@ namespace AlnoTia.pnl
                 _sLingua = sLingua;
 
                 wt_lblCaption.Text = MDIMainForm.resourceMan.getString("pnlSDTPC_Caption", "SDC Control");
+
+                bRet = true;
             }
             catch
             {
