@@ -360,13 +360,11 @@ namespace AlnoTia.pnl
                     dtRelease info = new dtRelease(_dtAzienda.Connection);
                     wt_DBVersion.Value = info.DaiRel();
 
-                    // Application.ProductVersion is cut to its first 10 characters; Substring
-                    // throws if the version string is shorter, and the catch in this method then
-                    // swallows it, leaving the rest of the panel unloaded.
-                    string splitVer = Application.ProductVersion.Substring(0, 10);
-                    // This inner branch only runs when the cut string is not 10 characters, and
-                    // after Substring(0, 10) it always is, so the padding below never takes
-                    // effect.
+                    // Application.ProductVersion is cut to its first 10 characters when it is
+                    // longer; a shorter version string is kept whole.
+                    string splitVer = Application.ProductVersion.Length > 10 ? Application.ProductVersion.Substring(0, 10) : Application.ProductVersion;
+                    // This inner branch only runs when the version string is shorter than 10
+                    // characters, and pads it below.
                     if (splitVer.Length != 10)
                     {
                         int ixPoint;
@@ -435,9 +433,9 @@ namespace AlnoTia.pnl
                     MessageBox.Show(MDIMainForm.resourceMan.getString("pnlSetup.ErrAccedi", "ERRORE: si sta tentando di accedere ad un nodo senza prima esprimerne l'identificatore e/o specificare la connessione al database."), this.wt_caption.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                MessageBox.Show(MDIMainForm.resourceMan.getString("GenericError", "Errore generico: ") + e.Message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             // bRet is never set to true, so callers always receive false.
             return bRet;
@@ -541,8 +539,9 @@ namespace AlnoTia.pnl
                     wt_MailPorta.Value = 25;
                 }
             }
-            catch
+            catch (Exception e)
             {
+                MessageBox.Show(MDIMainForm.resourceMan.getString("GenericError", "Errore generico: ") + e.Message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -604,7 +603,7 @@ namespace AlnoTia.pnl
             AlnoTia.Utilities.Utilities.ConsentiModifica(wt_Nodo_InfoContainer, true, false);
             AlnoTia.Utilities.Utilities.ConsentiModifica(wt_Nodo_AllarmiContainer, true, false);
             AlnoTia.Utilities.Utilities.ConsentiModifica(wt_ServerContainer, true, false);
-            AlnoTia.Utilities.Utilities.ConsentiModifica(wt_nodoMailContainer, true, false);
+            AlnoTia.Utilities.Utilities.ConsentiModifica(wt_nodoMailContainer, false, false);
             AlnoTia.Utilities.Utilities.ConsentiModifica(wt_TNET_Container, true, false);
             AlnoTia.Utilities.Utilities.ConsentiModifica(wt_UpdateContainer, true, false);
             AlnoTia.Utilities.Utilities.ConsentiModifica(wt_BackupContainer, true, false);
@@ -620,8 +619,8 @@ namespace AlnoTia.pnl
                 ModificaDBShare(false);
             }
 
-            // The mail container is enabled again here, already unconditionally above, so the
-            // check does not restrict anything.
+            // The mail container is enabled only when no mail server node is set or this node
+            // is the mail server node.
             if (_currentNodoID == Guid.Empty || _currentNodoID == MDIMainForm.IDNodo)
             {
                 AlnoTia.Utilities.Utilities.ConsentiModifica(wt_nodoMailContainer, true, false);
