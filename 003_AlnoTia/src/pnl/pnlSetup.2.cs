@@ -430,10 +430,9 @@ namespace AlnoTia.pnl
 					DBLibrary.Dati.dtRelease release = new DBLibrary.Dati.dtRelease(_dtAzienda.Connection);
 					wt_DBVersion.Value = release.DaiRel();
 
-					// Only the first ten characters of the product version are kept. The product
-					// version must be at least that long; otherwise Substring throws and the catch
-					// below ends the load here.
-					string appVersion = Application.ProductVersion.Substring(0, 10);
+					// Only the first ten characters of the product version are kept. A shorter
+					// version is kept whole and padded below.
+					string appVersion = Application.ProductVersion.Substring(0, Math.Min(10, Application.ProductVersion.Length));
 
 					if(appVersion.Length != 10)
 					{
@@ -513,6 +512,7 @@ namespace AlnoTia.pnl
                     _bModificatoCritica = false;
 
 					Modificato = false;
+					Ok = true;
 				}
 				else
 				{
