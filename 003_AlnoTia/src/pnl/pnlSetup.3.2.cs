@@ -218,7 +218,7 @@ namespace AlnoTia.pnl
                                 // Problemi sulla scrittura del file di configurazione.
                                 catch (Exception)
                                 {
-                                    bGestito = true;
+                                    bGestito = false;
                                 }
                             }
                         }
@@ -555,8 +555,8 @@ namespace AlnoTia.pnl
         // Setto valori di default per le check al click del bottone + dentro la griglia.
         private void wt_MailDestinatari_BeforeRowInsert(object sender, BeforeRowInsertEventArgs e)
         {
-            ((UltraGrid)sender).ActiveRow.Cells["AbilitoAllarmi"].Value = 1;
-            ((UltraGrid)sender).ActiveRow.Cells["RientroAllarmi"].Value = 1;
+            e.Band.Columns["AbilitoAllarmi"].DefaultCellValue = 1;
+            e.Band.Columns["RientroAllarmi"].DefaultCellValue = 1;
         }
 
         /// <summary>
@@ -644,10 +644,10 @@ namespace AlnoTia.pnl
                         // ":" as separator, "830" gives ":30" and then "8:30". A value shorter
                         // than two characters makes Substring throw.
                         string spr = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.TimeSeparator + s.Substring(s.Length - 2,2);
-                        // A five-character value keeps its first two characters as hours; every
-                        // other length keeps only the first character, so a four-character "1000"
-                        // yields "1" + ":00" and the third character is lost.
-                        if (s.Length == 5)
+                        // A value of four or more characters keeps its first two characters as
+                        // hours, so "1000" yields "10" + ":00"; a shorter value keeps only the
+                        // first character.
+                        if (s.Length >= 4)
                             s = s.Substring(0, 2) + spr;
                         else
                             s = s.Substring(0, 1) + spr;
