@@ -36,10 +36,9 @@ namespace AlnoTia.pnl
 			{
 				if( _currCellChange != null )
 				{
-					// Keeps the first five characters of the long time string as HH:mm. For
-					// 09:05:00 this gives "09:05". The result depends on the culture's time
-					// format.
-					_currCellChange.Value = wt_ora.DateTime.ToLongTimeString().Substring(0, 5);
+					// Formats the time as HH:mm. For 09:05:00 this gives "09:05", whatever the
+					// culture's time format.
+					_currCellChange.Value = wt_ora.DateTime.ToString("HH:mm");
 					// Image index 4 on the row selector marks the row as modified.
 					_currCellChange.Row.RowSelectorAppearance.Image = 4;
 				}
@@ -101,8 +100,8 @@ namespace AlnoTia.pnl
 				//
 				DataRow oRow = this._dtDBSharedConfig.GetData.Rows[0];
 
-				// The cast throws on DBNull, and the empty catch then skips every field after it.
-				wt_SHData_Enable.Checked = (bool)oRow["SHDATA_ENAB"];
+				// A DBNull enable flag leaves the box unticked, so the fields after it still load.
+				wt_SHData_Enable.Checked = oRow["SHDATA_ENAB"] != DBNull.Value && (bool)oRow["SHDATA_ENAB"];
 				this.wt_SHDATA_SQL_DB.Text = oRow["SHDATA_DBNAME"].ToString();
 				wt_SHDATA_ACCESS_PATH.StringValue = oRow["SHDATA_DBPATH"].ToString();
 				// Only "A" (Access) and "S" (SQL) check a box. Any other value leaves both boxes
@@ -131,10 +130,11 @@ namespace AlnoTia.pnl
 			{
 				DataRow oRow = this._dtConfig.TNET_Config.Rows[0];
 
-				wt_SDCardAbilitata.Checked			= (bool)oRow["SDCard_Attiva"];
+				wt_SDCardAbilitata.Checked			= oRow["SDCard_Attiva"] != DBNull.Value && (bool)oRow["SDCard_Attiva"];
 				wt_SDCardOnly.Checked				= (MDIMainForm.configFile.DaiSDCardOnly() == "S");
 				wt_SDCardPathDefault.Value			= oRow["SDCard_PathDefault"].ToString();
-				wt_PeriodoStorico.Value				= (int)oRow["TNET_DurataStorico"];
+				if (oRow["TNET_DurataStorico"] != DBNull.Value)
+					wt_PeriodoStorico.Value				= (int)oRow["TNET_DurataStorico"];
 				// Fills a missing ALLARME_ACUSTICO with "S" in the data row itself, not only on
 				// screen.
 				if (this._dtConfig.TNET_Config.Rows[0]["ALLARME_ACUSTICO"] == DBNull.Value)
@@ -298,9 +298,9 @@ namespace AlnoTia.pnl
 
 		private void wt_lavoratore_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
 		{
-			// Casting e.Result throws if DoWork raised an exception, because e.Result then
-			// rethrows it.
-			if ((bool)e.Result)
+			// An exception raised in DoWork is reported as a failed deletion, and e.Result is
+			// not read in that case.
+			if (e.Error == null && (bool)e.Result)
 			{
 				MessageBox.Show( MDIMainForm.resourceMan.getString("wt_DeleteDB_OK", "Eliminazione completata con successo!"), Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
 
@@ -505,10 +505,11 @@ namespace AlnoTia.pnl
 					dSecurity	= System.IO.Directory.GetAccessControl(this._dtDBSharedConfig.GetData.Rows[0]["SHDATA_DBPATH"].ToString());
 					// Grants Everyone full control on the share folder, inherited by files and
 					// subfolders, so every client node can open the shared database files. The
-					// rule is only set on the in-memory DirectorySecurity object, and nothing
-					// shown writes it back to the folder.
+					// rule is set on the DirectorySecurity object, which is then written back to
+					// the folder.
 					dRule		= new System.Security.AccessControl.FileSystemAccessRule (new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.WorldSid, null), System.Security.AccessControl.FileSystemRights.FullControl, System.Security.AccessControl.InheritanceFlags.ObjectInherit | System.Security.AccessControl.InheritanceFlags.ContainerInherit ,System.Security.AccessControl.PropagationFlags.None , System.Security.AccessControl.AccessControlType.Allow);
 					dSecurity.SetAccessRule(dRule);
+					System.IO.Directory.SetAccessControl(this._dtDBSharedConfig.GetData.Rows[0]["SHDATA_DBPATH"].ToString(), dSecurity);
 
 					// SQL Server
 					if ( this.wt_SHDATA_SQL_CHK.Checked)
@@ -609,16 +610,23 @@ namespace AlnoTia.pnl
 
 		/// <summary>
 		/// Removes every file form of the share, then saves SHDATA_ENAB = false and unticks the
-		/// box. Any exception stops the remaining steps and is swallowed, so a locked file leaves
-		/// the config still enabled.
+		/// box. A file that cannot be deleted does not stop the config update, and any error is
+		/// shown to the user.
 		/// </summary>
 		private void ResettaDBShare(string sFileName)
 		{
 			try
 			{
-				File.Delete(sFileName + ".mdb");
-				File.Delete(sFileName + ".mdf");
-				File.Delete(sFileName + "_log.ldf");
+				try
+				{
+					File.Delete(sFileName + ".mdb");
+					File.Delete(sFileName + ".mdf");
+					File.Delete(sFileName + "_log.ldf");
+				}
+				catch (Exception exFile)
+				{
+					MessageBox.Show(exFile.Message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				}
 
 				this._dtDBSharedConfig.GetData.Rows[0].BeginEdit();
 				this._dtDBSharedConfig.GetData.Rows[0]["SHDATA_ENAB"] = false;
@@ -627,8 +635,9 @@ namespace AlnoTia.pnl
 
 				this.wt_SHData_Enable.Checked = false;
 			}
-			catch
+			catch (Exception ex)
 			{
+				MessageBox.Show(ex.Message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 		}
 
