@@ -151,8 +151,8 @@ namespace AlnoTia.pnl
 
 		private void wt_MailDestinatari_BeforeRowInsert( object sender, BeforeRowInsertEventArgs e )
 		{
-			( sender as UltraGrid ).ActiveRow.Cells["AbilitoAllarmi"].Value = 1;
-			( sender as UltraGrid ).ActiveRow.Cells["RientroAllarmi"].Value = 1;
+			e.Band.Columns["AbilitoAllarmi"].DefaultCellValue = 1;
+			e.Band.Columns["RientroAllarmi"].DefaultCellValue = 1;
 		}
 
 		/// <summary>
@@ -239,7 +239,7 @@ namespace AlnoTia.pnl
 					if( sValue.IndexOf( DateTimeFormatInfo.CurrentInfo.TimeSeparator ) < 0 )
 					{
 						String s = DateTimeFormatInfo.CurrentInfo.TimeSeparator + sValue.Substring( sValue.Length - 2, 2 );
-						if( sValue.Length == 5 )
+						if( sValue.Length == 5 || ( sValue.Length == 4 && Char.IsDigit( sValue[1] ) ) )
 						{
 							sValue = sValue.Substring( 0, 2 ) + s;
 						}
@@ -600,7 +600,8 @@ namespace AlnoTia.pnl
 						dtDispositivo dtD = new dtDispositivo( _sConn );
 						// Only the calendar day of wt_DeleteDBFrom reaches DeteteLog; the time
 						// part is dropped.
-						DateTime data = new DateTime( wt_DeleteDBFrom.Value.Year, wt_DeleteDBFrom.Value.Month, wt_DeleteDBFrom.Value.Day );
+						DateTime data = DateTime.MinValue;
+						Invoke( ( MethodInvoker )delegate { data = new DateTime( wt_DeleteDBFrom.Value.Year, wt_DeleteDBFrom.Value.Month, wt_DeleteDBFrom.Value.Day ); } );
 						_sMSG = String.Empty;
 						// A successful deletion returns the result of AllineaTPC on the same
 						// connection; a failed one returns false without aligning.
@@ -617,15 +618,23 @@ namespace AlnoTia.pnl
 						// The error code is reset to none before sending, so a code left by an
 						// earlier attempt can't be read afterwards.
 						_gmailError = AlnoTia.Mail.clsGMailOAuth.ErrorCode.none;
-						DataView dwListaDestinatari = new DataView( ( DataTable )wt_MailDestinatari.DataSource );
+						DataView dwListaDestinatari = null;
+						String sMittente = null;
+						Object oTimeout = null;
+						Invoke( ( MethodInvoker )delegate
+						{
+							dwListaDestinatari = new DataView( ( ( DataTable )wt_MailDestinatari.DataSource ).Copy() );
+							sMittente = ( string )wt_MailMittente.StringValue;
+							oTimeout = wt_MailOAuth_Timeout.Value;
+						} );
 						AlnoTia.Mail.clsGMailOAuth mailOAuth = new AlnoTia.Mail.clsGMailOAuth( _sConn );
 						// An empty timeout means 60; a non-numeric value throws from
 						// Convert.ToInt32 and ends the job through the catch.
-						mailOAuth.TIMEOUT = String.IsNullOrEmpty( wt_MailOAuth_Timeout.Value.ToString() ) ? 60 : Convert.ToInt32( wt_MailOAuth_Timeout.Value ) ;
+						mailOAuth.TIMEOUT = String.IsNullOrEmpty( oTimeout.ToString() ) ? 60 : Convert.ToInt32( oTimeout ) ;
 						// The test mail goes from the sender field to every row of the grid's
-						// recipient table, through a new DataView over that table; the message and
+						// recipient table, through a new DataView over a copy of that table; the message and
 						// error code come back through _sMSG and _gmailError.
-						e.Result = mailOAuth.SendMail( ( string )wt_MailMittente.StringValue, dwListaDestinatari, "Tele.NET Test mail", String.Format( "Tele.NET Test mail: {0} - {1}", DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString() ), ref _sMSG, out _gmailError );
+						e.Result = mailOAuth.SendMail( sMittente, dwListaDestinatari, "Tele.NET Test mail", String.Format( "Tele.NET Test mail: {0} - {1}", DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString() ), ref _sMSG, out _gmailError );
 						break;
 				}
 			}
