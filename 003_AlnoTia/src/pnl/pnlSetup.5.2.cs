@@ -63,15 +63,15 @@ namespace AlnoTia.pnl
             }
             catch
             {
-                // Any failure, such as a cell holding DBNull that cannot be cast to bool, resets
-                // the list. The finally block then saves an empty hours setting, so the previous
-                // value is not kept.
-                cStr = string.Empty;
+                // Any failure, such as a cell holding DBNull that cannot be cast to bool, marks
+                // the list as unread. The finally block then leaves the previous hours setting.
+                cStr = null;
             }
             finally
             {
-                // This runs on success and on failure, so the hours setting is always overwritten.
-                MDIMainForm.configFile.SettaWarningPollingHours(cStr);
+                // The hours setting is overwritten only when the grid was read successfully.
+                if (cStr != null)
+                    MDIMainForm.configFile.SettaWarningPollingHours(cStr);
             }
 
             try
@@ -103,13 +103,13 @@ namespace AlnoTia.pnl
             }
             catch
             {
-                // As with the hours, any failure here saves an empty weekday list rather than
-                // leaving the old one.
-                cStr = string.Empty;
+                // As with the hours, any failure here leaves the old weekday list in place.
+                cStr = null;
             }
             finally
             {
-                MDIMainForm.configFile.SettaWarningPollingWeekDays(cStr);
+                if (cStr != null)
+                    MDIMainForm.configFile.SettaWarningPollingWeekDays(cStr);
             }
 
             try
@@ -179,13 +179,13 @@ namespace AlnoTia.pnl
                         try
                         {
                             // Empty cells are skipped. An address that MailAddress rejects throws
-                            // and is dropped by the empty catch, so the test can go to fewer
-                            // recipients than listed, or to none.
+                            // and is reported to the user, then left out of the test.
                             if (!String.IsNullOrEmpty(dt.Rows[n]["DESTI"].ToString()))
                                 arrDesti.Add(new System.Net.Mail.MailAddress(dt.Rows[n]["DESTI"].ToString()));
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            MessageBox.Show(dt.Rows[n]["DESTI"].ToString() + ": " + ex.Message, this.Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }
                     }
                 }
