@@ -76,8 +76,8 @@ namespace AlnoTia.pnl
                     break;
                 case WorkType.convalidaMailAsincrona:
                     // Reading e.Result throws when the background work ended with an exception;
-                    // the empty catch swallows that, so no message appears and only the finally
-                    // re-enables the button that btn_MailTest_Click disabled.
+                    // the catch shows that error text, and the finally re-enables the button
+                    // that btn_MailTest_Click disabled.
                     try
                     {
                         if ((bool)e.Result == true)
@@ -110,7 +110,10 @@ namespace AlnoTia.pnl
                             }
                         }
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show((e.Error ?? ex).Message, "Tele.NET Test mail", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
                     finally
                     {
                         // Runs even when a message or the token delete throws, so the test button
@@ -293,6 +296,7 @@ namespace AlnoTia.pnl
                         System.Security.AccessControl.PropagationFlags.None,
                         System.Security.AccessControl.AccessControlType.Allow);
                     dirSecurity.SetAccessRule(rule);
+                    System.IO.Directory.SetAccessControl(_dtDBSharedConfig.GetData.Rows[0]["SHDATA_DBPATH"].ToString(), dirSecurity);
 
                     // SQL is checked first; if neither box is checked nothing is created and
                     // SHDATA_CONN keeps its previous value.
@@ -419,8 +423,9 @@ namespace AlnoTia.pnl
         }
         /// <summary>
         /// Undoes a failed creation: deletes the .mdb, .mdf and _log.ldf forms of sFileName, stores
-        /// SHDATA_ENAB false and unchecks the enable box. Because of the empty catch, if any step
-        /// throws, the later steps are skipped without notice.
+        /// SHDATA_ENAB false and unchecks the enable box. Because of the empty catches, a failed
+        /// delete skips the other deletes but not the reset of the flag, and if a later step
+        /// throws, the steps after it are skipped without notice.
         /// </summary>
         private void ResettaDBShare(string sFileName)
         {
@@ -429,7 +434,10 @@ namespace AlnoTia.pnl
                 System.IO.File.Delete(sFileName + ".mdb");
                 System.IO.File.Delete(sFileName + ".mdf");
                 System.IO.File.Delete(sFileName + "_log.ldf");
-
+            }
+            catch { }
+            try
+            {
                 _dtDBSharedConfig.GetData.Rows[0].BeginEdit();
                 _dtDBSharedConfig.GetData.Rows[0]["SHDATA_ENAB"] = false;
                 _dtDBSharedConfig.GetData.Rows[0].EndEdit();
