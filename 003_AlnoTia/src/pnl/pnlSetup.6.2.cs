@@ -308,11 +308,12 @@ namespace AlnoTia.pnl
                         PeltaDex.WTTransaction myTransaction = _conn.BeginTrans();
                         bool blnTransaction = false;
                         string bufferMB = string.Empty;
+                        StreamReader sr = null;
                         try
                         {
                             string myLine;
                             // Open the text file using a stream reader.
-                            StreamReader sr = System.IO.File.OpenText(sFilePath);
+                            sr = System.IO.File.OpenText(sFilePath);
                             // Read the first line from the file.
                             myLine = sr.ReadLine();
                             // Read to the end of the file
@@ -358,15 +359,16 @@ namespace AlnoTia.pnl
                         }
                         catch (System.Exception ex)
                         {
-                            // The second assignment replaces the first, so the log holds the block
-                            // that failed but not the exception text.
+                            // The second assignment appends to the first, so the log holds both the
+                            // exception text and the block that failed.
                             sMsgErrMB = "RunScript MB: " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException;
-                            sMsgErrMB = "Script with err: " + bufferMB;
+                            sMsgErrMB += " - Script with err: " + bufferMB;
                         }
                         finally
                         {
                             // The commit or rollback sits in finally so the transaction is always
                             // closed. blnTransaction is set only after the last block has run.
+                            if (sr != null) sr.Close();
                             if (blnTransaction)
                             {
                                 myTransaction.Commit();
