@@ -126,12 +126,13 @@ namespace AlnoTia.pnl
                     WTTransaction tr = _conn.BeginTrans();
                     bool Done = false;
                     string riga = string.Empty;
+                    StreamReader f = null;
                     try
                     {
                         string line;
                         // The second pass reads the file again from the start and builds batches
                         // line by line.
-                        StreamReader f = File.OpenText(_nomeFile);
+                        f = File.OpenText(_nomeFile);
                         line = f.ReadLine();
                         while (line != null)
                         {
@@ -173,10 +174,11 @@ namespace AlnoTia.pnl
                     catch (Exception ex)
                     {
                         err = "RunScript MB: " + ex.Message + " - " + ex.Source.ToString() + " - " + ex.StackTrace + " " + ex.InnerException?.ToString();
-                        err = "Script with err: " + riga;
+                        err += Environment.NewLine + "Script with err: " + riga;
                     }
                     finally
                     {
+                        f?.Close();
                         // Commits only when the loop has finished. Any exception in any batch
                         // rolls back every batch, so the script is applied completely or not at
                         // all.
@@ -336,8 +338,9 @@ namespace AlnoTia.pnl
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
         
