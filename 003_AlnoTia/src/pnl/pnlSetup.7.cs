@@ -329,7 +329,7 @@ namespace AlnoTia.pnl
                         if (strTemp.Length == 5)
                             strTemp = strTemp.Substring(0, 2) + strTimeSeparator;
                         else
-                            strTemp = strTemp.Substring(0, 1) + strTimeSeparator;
+                            strTemp = strTemp.Substring(0, strTemp.Length - 2) + strTimeSeparator;
                     }
                     // Parses with the current culture and throws on text that still is not a time.
                     DateTime dtCompare = DateTime.Parse(strTemp);
@@ -391,6 +391,7 @@ namespace AlnoTia.pnl
                 {
                     ModificaDatiMailHACCP(null, null);
                 }
+                f.Dispose();
                 e.Cancel = true;
             }
         }
