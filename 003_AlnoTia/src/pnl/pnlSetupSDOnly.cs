@@ -1495,11 +1495,10 @@ namespace AlnoTia.pnl
                     wt_DBVersion.Value = dtRelease.DaiRel();
 
                     // trattare la release
-                    string rel = Application.ProductVersion.Substring(0, 10);
+                    string rel = Application.ProductVersion.Substring(0, Math.Min(10, Application.ProductVersion.Length));
                     // ProductVersion is cut to its first 10 characters and padded to a fixed width
-                    // so it compares with the database release. Substring(0, 10) throws when the
-                    // version string is shorter than 10 characters, and the exception is swallowed
-                    // by the catch at the end of Accedi, so the rest of the load is skipped.
+                    // so it compares with the database release. A version string shorter than 10
+                    // characters is taken whole and padded below.
                     if (rel.Length != 10)
                     {
                         // A dot found at index 7 means the middle part already has two digits.
@@ -1541,7 +1540,7 @@ namespace AlnoTia.pnl
             }
             catch (Exception ex)
             {
-                _ = ex.Message;
+                MessageBox.Show(MDIMainForm.resourceMan.getString("GenericError", "Errore generico: ") + ex.Message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             // bRet is never set to true, so callers always receive false.
             return bRet;
@@ -1672,9 +1671,9 @@ namespace AlnoTia.pnl
                 try
                 {
                     DataRow drAzienda;
-                    // Exactly one existing row is updated. With zero rows, or more than one, a new
+                    // The first existing row, the one displayed, is updated. With zero rows, a new
                     // row is appended.
-                    if (_dtAzienda.Azienda.Rows.Count == 1)
+                    if (_dtAzienda.Azienda.Rows.Count > 0)
                     {
                         drAzienda = _dtAzienda.Azienda.Rows[0];
                     }
@@ -1730,7 +1729,7 @@ namespace AlnoTia.pnl
                         }
                         catch (Exception ex)
                         {
-                            _ = ex.Message;
+                            MessageBox.Show(MDIMainForm.resourceMan.getString("GenericError", "Errore generico: ") + ex.Message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
                     else
@@ -1892,9 +1891,9 @@ namespace AlnoTia.pnl
 
         private void wt_lavoratore_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // e.Result is a bool set by DoWork. If DoWork throws, reading Result here rethrows
-            // that exception.
-            if ((bool)e.Result)
+            // e.Result is a bool set by DoWork. If DoWork throws, Result is not read and the
+            // failure message is shown.
+            if (e.Error == null && (bool)e.Result)
             {
                 MessageBox.Show(MDIMainForm.resourceMan.getString("wt_DeleteDB_OK", "Eliminazione completata con successo!"), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 // Subscribers are told the device data was realigned only when both the purge and
