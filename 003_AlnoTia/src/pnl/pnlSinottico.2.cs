@@ -63,6 +63,7 @@ namespace AlnoTia.pnl
 
 				//Imposta descrizione schermata
 				this.wt_lblCaption.Text = MDIMainForm.resourceMan.getString("pnlSinottico_caption", "Sinottico");
+				bSucc = true;
 			}
 			catch
 			{
@@ -101,6 +102,7 @@ namespace AlnoTia.pnl
 					wt_ctrl.Dispose();
 				}
 				_ctrls.Clear();
+				_currentHighLightStrum = null;
 
 				if (_dtStrumentiSinottico != null)
 				{
@@ -120,7 +122,10 @@ namespace AlnoTia.pnl
 				if (ds != null && ds.Tables["MAP"].Rows.Count > 0 && !DBNull.Value.Equals(ds.Tables["MAP"].Rows[0]["MAPIMAGE"]))
 				{
 					System.IO.MemoryStream ms = new System.IO.MemoryStream((byte[])ds.Tables["MAP"].Rows[0]["MAPIMAGE"]);
+					Image oldImage = wt_PlanimetriaPreview.Image;
 					wt_PlanimetriaPreview.Image = Image.FromStream(ms);
+					if (oldImage != null)
+						oldImage.Dispose();
 					// This runs after the image is set: with AutoSize the picture box takes the
 					// image's size, and the scroll panel needs that size to size its scroll area.
 					pnlWork.Resizing();
