@@ -127,6 +127,7 @@ namespace AlnoTia.pnl
                 this._sLingua = sLingua;
                 this._idmap = idmap;
                 wt_lblCaption.Text = MDIMainForm.resourceMan.getString("pnlSinottico_caption", "Sinottico");
+                bRet = true;
             }
             catch
             {
@@ -156,6 +157,7 @@ namespace AlnoTia.pnl
                     ctrl.Dispose();
                 }
                 this._ctrls.Clear();
+                this._currentHighLightStrum = null;
 
                 if (this._dtStrumentiSinottico != null)
                 {
@@ -177,7 +179,10 @@ namespace AlnoTia.pnl
                     // The stream is not disposed because Image.FromStream needs it to stay open
                     // for as long as the image is in use.
                     MemoryStream ms = new MemoryStream((byte[])dsMappa.Tables["MAP"].Rows[0]["MAPIMAGE"]);
+                    Image oldImage = this.wt_PlanimetriaPreview.Image;
                     this.wt_PlanimetriaPreview.Image = Image.FromStream(ms);
+                    if (oldImage != null)
+                        oldImage.Dispose();
                     // Called after the image is assigned, when the picture box has already taken
                     // the image's size.
                     this.pnlWork.Resizing();
@@ -444,7 +449,7 @@ namespace AlnoTia.pnl
             ctrlSinottico.OnSelection += new wt_SynopticCtrl.Selection(CtrlSynoptic_OnSelection);
             ctrlSinottico.OnApriStrumento += new wt_SynopticCtrl.ApriStrumentoEvent(CtrlSynoptyc_OnApriStrumento);
             // Position comes from TOP_LOCATION and LEFT_LOCATION. If either is null, the marker
-            // goes to (0,0).
+            // goes to (0,0). The marker's own Location takes the point as (top, left).
             if (!DBNull.Value.Equals(newRow["TOP_LOCATION"]) && !DBNull.Value.Equals(newRow["LEFT_LOCATION"]))
                 ctrlSinottico.Location = new Point(Convert.ToInt32(newRow["TOP_LOCATION"]), Convert.ToInt32(newRow["LEFT_LOCATION"]));
             else
