@@ -29,7 +29,7 @@ namespace AlnoTia.pnl
 		private void CreaStrutturaDati()
 		{
 			if (_dsGrandezze.Tables.Count > 0)
-				_dsGrandezze.Tables.Clear();
+				_dsGrandezze.Reset();
 
 			DataTable _dts1 = new DataTable("STRUMENTO");
 			DataColumn _dc1 = _dts1.Columns.Add("IDDISPOSITIVO", OnlyDatalogger ? typeof(long) : typeof(Guid));
@@ -100,11 +100,11 @@ namespace AlnoTia.pnl
 							for (int i = 0; i < _dvGrandezze.Count; i++)
 							{
 								// Finds the earliest "latest reading" among the shown quantities,
-								// so every series can be cut to a common end time. This assumes
-								// each shown quantity has at least one reading; an empty view
-								// makes the index 0 access throw, and the outer catch then hides
-								// the chart.
+								// so every series can be cut to a common end time. A quantity
+								// with no readings is skipped.
 								_dvStorico = new DataView(_dts, "IDDISPOSITIVO = " + _dvGrandezze[i]["IDDISPOSITIVO"].ToString() + " AND IDDESCRI = '" + _dvGrandezze[i]["IDDESCRI"].ToString() + "'", "DATA DESC", DataViewRowState.CurrentRows);
+								if (_dvStorico.Count == 0)
+									continue;
 								DateTime _dd = (DateTime)_dvStorico[0]["DATA"];
 								if (_dd < _ddMax)
 									_ddMax = _dd;
@@ -218,6 +218,8 @@ namespace AlnoTia.pnl
 								// The Guid keys are quoted in the filter. In the datalogger branch
 								// the long ids are not.
 								_dvStorico = new DataView(_dts, "IDDISPOSITIVO = '" + _dvGrandezze[i]["IDDISPOSITIVO"] + "' AND IDDESCRI = '" + _dvGrandezze[i]["IDDESCRI"].ToString() + "'", "DATA DESC", DataViewRowState.CurrentRows);
+								if (_dvStorico.Count == 0)
+									continue;
 								DateTime _dd = (DateTime)_dvStorico[0]["DATA"];
 								if (_dd < _ddMax)
 									_ddMax = _dd;
