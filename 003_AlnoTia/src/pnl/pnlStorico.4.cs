@@ -136,9 +136,9 @@ namespace AlnoTia.pnl
 					pnlStep4.Dock = DockStyle.Fill;
 					lblStampa.Visible = true;
 					lblSave.Visible = false;
-					// Shows the Excel export only when the results control is not at index 0,
+					// Shows the Excel export only when the selected results tab is not at index 0,
 					// since 0 is the chart and 1 is the table.
-					lblExcel.Visible = !(wt_Risultati.TabIndex == 0); // 0-grafico, 1-tabella
+					lblExcel.Visible = !(wt_Risultati.SelectedTab.Index == 0); // 0-grafico, 1-tabella
 					break;
 			}
 			VisualizzaStep(bVisualizza);
