@@ -202,7 +202,7 @@ namespace AlnoTia.pnl
                 // in that case.
                 if(e.Layout.Bands[0].Columns.Count == 1)
                 {
-                    e.Layout.Bands[0].Columns["DESCRI"].Header.Caption = MDIMainForm.resourceMan.getString("pnlStorico_Descri", "Descrizione");
+                    e.Layout.Bands[0].Columns["EV_DESCRI"].Header.Caption = MDIMainForm.resourceMan.getString("pnlStorico_Descri", "Descrizione");
                 }
                 if (e.Layout.Bands.Count > 1)
                 {
