@@ -238,7 +238,7 @@ namespace AlnoTia.pnl {
             else if (0.4 > _pixelXpunto && _pixelXpunto >= 0.2)
                 wt_Grafico.Axis.X.TickmarkInterval = (128);
             else if (0.2 > _pixelXpunto && _pixelXpunto >= 0.1)
-                wt_Grafico.Axis.X.TickmarkInterval = (254);
+                wt_Grafico.Axis.X.TickmarkInterval = (256);
             else if (0.1 > _pixelXpunto && _pixelXpunto >= 0.09)
                 wt_Grafico.Axis.X.TickmarkInterval = (512);
             else if (0.09 > _pixelXpunto && _pixelXpunto >= 0.08)
@@ -272,6 +272,7 @@ namespace AlnoTia.pnl {
 
                 // Parent and child bands get different header colours. This child header is drawn
                 // white on a dark, fully transparent-alpha background.
+                if (e.Layout.Bands.Count > 1) {
                 e.Layout.Bands[1].Override.HeaderAppearance.BackColor = Color.FromArgb(81, 94, 102);
                 e.Layout.Bands[1].Override.HeaderAppearance.BackColor2 = Color.FromArgb(81, 94, 102);
                 e.Layout.Bands[1].Override.HeaderAppearance.BackColorAlpha = Alpha.Transparent;
@@ -279,6 +280,7 @@ namespace AlnoTia.pnl {
                 e.Layout.Bands[1].Override.HeaderAppearance.ForeColor = Color.White;
                 e.Layout.Bands[1].Override.HeaderAppearance.TextHAlign = HAlign.Left;
                 e.Layout.Bands[1].Override.HeaderAppearance.TextVAlign = VAlign.Middle;
+                }
 
                 e.Layout.Override.HeaderAppearance.BackColorAlpha = Alpha.Transparent;
 
@@ -328,6 +330,7 @@ namespace AlnoTia.pnl {
                 e.Layout.Bands[0].Override.RowSpacingBefore = 20;
 
                 //ripe di dettaglio
+                if (e.Layout.Bands.Count > 1) {
                 e.Layout.Bands[1].Override.RowSpacingBefore = 5;
                 e.Layout.Bands[1].Override.CellSpacing = 2;
                 e.Layout.Bands[1].Override.CellPadding = 0;
@@ -386,6 +389,7 @@ namespace AlnoTia.pnl {
 
                 e.Layout.Bands[1].Override.SelectedRowAppearance.BackColor = Color.Transparent;
                 e.Layout.Bands[1].Override.SelectedRowAppearance.BorderColor = Color.Transparent;
+                }
 
 
 
