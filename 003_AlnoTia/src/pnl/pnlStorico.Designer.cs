@@ -269,6 +269,7 @@ namespace AlnoTia.pnl
                 default:
                     break;
             }
+            dg.Dispose();
         }
 
         private void wt_Risultati_SelectedTabChanged(object sender, Infragistics.Win.UltraWinTabControl.SelectedTabChangedEventArgs e)
