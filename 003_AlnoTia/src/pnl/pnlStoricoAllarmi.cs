@@ -57,7 +57,7 @@ namespace AlnoTia.pnl
             try
             {
                 // Both editors must hold a DateTime; the casts throw otherwise. Any exception in
-                // this method is swallowed by the empty catch, which leaves the grids as they
+                // this method is shown to the user by the catch, which leaves the grids as they
                 // were.
                 DataTable dtStorico = _dtDispositivo.DaiAllarmi((System.DateTime)wt_init.Value, (System.DateTime)wt_end.Value);
                 if (dtStorico != null && dtStorico.Rows.Count > 0)
@@ -177,8 +177,9 @@ namespace AlnoTia.pnl
                     wt_NavAlarms.Visible = false;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, this.wt_caption.Text);
             }
         }
         #endregion
@@ -326,8 +327,9 @@ namespace AlnoTia.pnl
             }
             catch (Exception ex)
             {
-                // Errors are caught here and not reported.
+                // Errors are caught here and shown to the user.
                 string sMsge = ex.Message;
+                MessageBox.Show(sMsge, this.wt_caption.Text);
             }
         }
         #endregion
