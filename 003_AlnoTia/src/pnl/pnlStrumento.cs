@@ -2510,7 +2510,7 @@ namespace AlnoTia.pnl
 				}
 				else
 				{
-					IDictionaryEnumerator myEnum = wt_Monitoraggio.Parametri.GetEnumerator();
+					IDictionaryEnumerator myEnum = (wt_MonitoraggioStrumento.Groups["MonIO"].Visible ? wt_MonIO.Parametri : wt_Monitoraggio.Parametri).GetEnumerator();
 					while (myEnum.MoveNext())
 					{
 						if (((MDIMainForm.Parametro)myEnum.Value).nrDisplay > 0)
@@ -2536,7 +2536,7 @@ namespace AlnoTia.pnl
 				}
 				else
 				{
-					IDictionaryEnumerator myEnum = wt_Monitoraggio.Misure.GetEnumerator();
+					IDictionaryEnumerator myEnum = (wt_MonitoraggioStrumento.Groups["MonIO"].Visible ? wt_MonIO.Misure : wt_Monitoraggio.Misure).GetEnumerator();
 					while (myEnum.MoveNext())
 					{
 						if (((MDIMainForm.Misura)myEnum.Value).nrDisplay > 0)
@@ -2671,7 +2671,7 @@ namespace AlnoTia.pnl
 
 		private void wt_DataOra_InvioComando(string idCmd, string tipoApp, Hashtable var)
 		{
-			((MDIMainForm)this.ParentForm).InviaComandoSingoloStrumento(wt_Monitoraggio.Strum.idDispositivo, idCmd, tipoApp, var);
+			((MDIMainForm)this.ParentForm).InviaComandoSingoloStrumento((wt_MonitoraggioStrumento.Groups["MonIO"].Visible ? wt_MonIO.Strum : wt_Monitoraggio.Strum).idDispositivo, idCmd, tipoApp, var);
 		}
 
 		private void wt_MonitoraggioStrumento_ItemClick(object sender, Infragistics.Win.UltraWinExplorerBar.ItemEventArgs e)
