@@ -996,7 +996,7 @@ namespace AlnoTia.pnl
 				}
 				else
 				{
-					// This path builds a row without FASE_INIZIALE, unlike the _bNew path above.
+					// This path builds a row the same way as the _bNew path above.
 					dr = dt.NewRow();
 					dr["IDDISPOSITIVO"] = _ID;
 					dr["CICLICO"] = wt_ciclico.Checked ? "S" : "N";
@@ -1006,6 +1006,7 @@ namespace AlnoTia.pnl
 					dr["DURATA"] = DBNull.Value;
 					dr["FASE"] = 0;
 					dr["RESIDUO"] = DBNull.Value;
+					dr["FASE_INIZIALE"] = wt_FaseIniziale.SelectedValue;
 					dt.Rows.Add(dr);
 					bSaved = _dtDispositivo.SalvaCiclo();
 					timerUpdate.Enabled = bSaved;
@@ -1132,7 +1133,8 @@ namespace AlnoTia.pnl
 			if (lblSave.Visible)
 				return;
 
-			_dtDispositivo.Lingua = MDIMainForm.resourceMan.Culture.Name.ToUpper();
+			if (_dtDispositivo != null)
+				_dtDispositivo.Lingua = MDIMainForm.resourceMan.Culture.Name.ToUpper();
 			SettaPanel();
 			if(_conn != null && _ID != Guid.Empty)
 			{
@@ -1203,10 +1205,9 @@ namespace AlnoTia.pnl
 						wt_Durata.Value = DBNull.Value;
 					else
 						wt_Durata.Value = int.Parse(dr["DURATA"].ToString());
-					// Minutes left are blanked only when the phase has no start time. A start time
-					// with no end time leaves wt_DataFine holding DBNull, and the cast below would
-					// throw.
-					if(dr["DATA_INIZIO_FASE"] == DBNull.Value)
+					// Minutes left are blanked when the phase has no start time or no planned end
+					// time.
+					if(dr["DATA_INIZIO_FASE"] == DBNull.Value || dr["DATA_FINE_FASE"] == DBNull.Value)
 						wt_Residuo.Value = DBNull.Value;
 					else
 					{
@@ -1264,9 +1265,11 @@ namespace AlnoTia.pnl
 		{
 			if (wt_Ciclo.SelectedValue != DBNull.Value)
 			{
-				dlgInfoCiclo form = new dlgInfoCiclo();
-				form.Accedi((System.Guid)wt_Ciclo.SelectedValue, _conn);
-				form.ShowDialog();
+				using (dlgInfoCiclo form = new dlgInfoCiclo())
+				{
+					form.Accedi((System.Guid)wt_Ciclo.SelectedValue, _conn);
+					form.ShowDialog();
+				}
 			}
 
 		}
