@@ -526,6 +526,8 @@ namespace AlnoTia.pnl
 
 		private void btnComando_Click(object sender, EventArgs e)
 		{
+			if (!(wt_DataOra.Value is DateTime))
+				return;
 			DateTime dtore = (DateTime)wt_DataOra.Value;
 
 			// The year is checked before anything is sent, because years below 2000 cannot be
