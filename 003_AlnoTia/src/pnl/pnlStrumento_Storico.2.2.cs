@@ -33,7 +33,7 @@ namespace AlnoTia.pnl
                 // In datalogger mode the table is always dropped and rebuilt, because its key
                 // columns change type between modes (long and string here, Guid otherwise).
                 // Rebuilding also throws away any rows already loaded.
-                if (_bOnlyDatalogger && _dsGrandezze.Tables.Contains("GRANDEZZE")) _dsGrandezze.Tables.Remove("GRANDEZZE");
+                if (_dsGrandezze.Tables.Contains("GRANDEZZE") && (_bOnlyDatalogger || _dsGrandezze.Tables["GRANDEZZE"].Columns["IDDISPOSITIVO"].DataType != typeof(Guid))) _dsGrandezze.Tables.Remove("GRANDEZZE");
                 // The table is built only once per mode. Later calls keep the existing columns and
                 // rows.
                 if (!_dsGrandezze.Tables.Contains("GRANDEZZE"))
@@ -257,7 +257,7 @@ namespace AlnoTia.pnl
 					pnlStep2.Dock = DockStyle.Fill;
 
                                             lblStampa.Visible = true;
-                    lblExcel.Visible = wt_Risultati.TabIndex!= 0;
+                    lblExcel.Visible = wt_Risultati.SelectedTab.Index!= 0;
 					// The filter is shown only when the tab keyed "Dati" is selected.
 					lblFiltro.Visible =(wt_Risultati.SelectedTab.Key == "Dati");
                     lblSave.Visible = false;
