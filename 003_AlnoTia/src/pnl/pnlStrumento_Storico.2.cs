@@ -238,7 +238,7 @@ namespace AlnoTia.pnl
                     wt_lavoratore.RunWorkerAsync(3);
                     this.pnlStep2.Dock = DockStyle.Fill;
                     lblStampa.Visible = true;
-                    lblExcel.Visible  = (wt_Risultati.TabIndex != 0);
+                    lblExcel.Visible  = (wt_Risultati.SelectedTab.Index != 0);
                     // The filter icon is shown only when the selected results tab has the key
                     // "Dati".
                     lblFiltro.Visible = (wt_Risultati.SelectedTab.Key == "Dati");
