@@ -303,7 +303,7 @@ namespace AlnoTia.pnl
 
 			if (0.2 > _pixelXpunto && _pixelXpunto >= 0.1)
 			{
-				wt_Grafico.Axis.X.TickmarkInterval = 254;
+				wt_Grafico.Axis.X.TickmarkInterval = 256;
 				return;
 			}
 
@@ -443,6 +443,8 @@ namespace AlnoTia.pnl
 				default:
 					break;
 			}
+
+			dlgStampa.Dispose();
 		}
 		#endregion
 
@@ -476,7 +478,10 @@ namespace AlnoTia.pnl
 							break;
 					}
 				}
-				catch { }
+				catch (Exception ex)
+				{
+					MessageBox.Show(ex.Message);
+				}
 			}
 		}
 		#endregion
