@@ -297,7 +297,7 @@ namespace AlnoTia.pnl
       }
       else if( 0.2 > _pixelXpunto && _pixelXpunto >= 0.1 )
       {
-        this.wt_Grafico.Axis.X.TickmarkInterval = 254;
+        this.wt_Grafico.Axis.X.TickmarkInterval = 256;
       }
       else if( 0.1 > _pixelXpunto && _pixelXpunto >= 0.09 )
       {
@@ -347,7 +347,8 @@ namespace AlnoTia.pnl
     /// </summary>
     private void lblStampa_Click(object sender, System.EventArgs e)
     {
-      dlgPrinter printDialog = new dlgPrinter ();
+      using (dlgPrinter printDialog = new dlgPrinter ())
+      {
       // Used only by the two grid cases, which copy the grid's layout into it and change that
       // copy.
       UltraGridLayout printLayout = new UltraGridLayout ();
@@ -445,6 +446,7 @@ namespace AlnoTia.pnl
           wt_ElencoDati.PrintPreview(printLayout);
           break;
       }
+      }
     }
 
     /// <summary>
@@ -479,8 +481,9 @@ namespace AlnoTia.pnl
           }
           
         }
-        catch
+        catch (Exception ex)
         {        
+          MessageBox.Show (ex.Message);
         }        
       }
     }
