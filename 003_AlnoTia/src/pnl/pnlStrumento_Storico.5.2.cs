@@ -371,7 +371,7 @@ namespace AlnoTia.pnl
                 _bHideAll = true;
             }
             catch { }
-            finally { }
+            finally { _worker = null; }
         }
 
         /// <summary>
@@ -499,6 +499,9 @@ namespace AlnoTia.pnl
             bool bReturn = true;
             try
             {
+                // The grid is unbound on the UI thread while the table is rebuilt here;
+                // ReportProgress(0, 1) binds it again.
+                Invoke((MethodInvoker)delegate { wt_ElencoGrandezze.DataSource = null; });
                 //---------------------- LOG DATALOGGER -----------------
                 if (OnlyDatalogger)
                 {
