@@ -389,7 +389,8 @@ namespace AlnoTia.pnl
                 switch ((int)e.Argument)
                 {
                     case 1:
-                        LAVORATORE_CaricaGrandezze();
+                        if (!LAVORATORE_CaricaGrandezze())
+                            _bHideAll = true;
                         break;
                     case 3:
                         // The chart is built only when the history step succeeds and no abort
@@ -420,9 +421,8 @@ namespace AlnoTia.pnl
             }
             catch { }
             // Other exceptions are swallowed without setting _bHideAll, so after such a failure
-            // only an abort request makes RunWorkerCompleted hide the views. For argument 1, the
-            // return value of the loader is ignored, and only this line turns a failed or aborted
-            // load into hiding.
+            // only an abort request makes RunWorkerCompleted hide the views. For argument 1, a
+            // failed or aborted load already sets _bHideAll through the loader's return value.
             if (!_bHideAll)
                 _bHideAll = _bAbort;
         }
