@@ -346,6 +346,8 @@ namespace AlnoTia.pnl
 							for (int ii = 0; ii < dvGrandezze.Count; ii++)
 							{
 								DataView dvMax1 = new DataView(dsGrafico, "IDDESCRI = '" + dvGrandezze[ii]["IDDESCRI"].ToString() + "'", "DATA DESC", DataViewRowState.CurrentRows);
+								if (dvMax1.Count == 0)
+									continue;
 								DateTime dMax2 = (DateTime)dvMax1[0]["DATA"];
 								if (dMax2 < dMax1)
 								{
@@ -457,6 +459,8 @@ namespace AlnoTia.pnl
 							for (int ii = 0; ii < dvGrandezze.Count; ii++)
 							{
 								DataView dvMax1 = new DataView(dsGrafico, "IDDESCRI = '" + dvGrandezze[ii]["IDDESCRI"].ToString() + "'", "DATA DESC", DataViewRowState.CurrentRows);
+								if (dvMax1.Count == 0)
+									continue;
 								DateTime dMax2 = (DateTime)dvMax1[0]["DATA"];
 								if (dMax2 < dMax1)
 								{
