@@ -330,8 +330,8 @@ namespace AlnoTia.pnl
           {
             // With two or more quantities the series are cut to a common end. dt5 is sorted by
             // DATA descending, so dt5[0] is a quantity's latest reading, and dtAppoggio1 becomes
-            // the earliest of these. Each quantity needs at least one reading here, because dt5[0]
-            // is read unconditionally. Example: latest readings at 10:00 and 10:30 give 10:00, and
+            // the earliest of these. A quantity with no readings is skipped here.
+            // Example: latest readings at 10:00 and 10:30 give 10:00, and
             // the 10:30 column is dropped.
             if (dvGrandezze.Count > 1)
             {
@@ -343,7 +343,7 @@ namespace AlnoTia.pnl
               {
                 DataView dt5 = new DataView(dtAppoggio, "IDDESCRI = '" + dvGrandezze[i]["IDDESCRI"].ToString() + "'", "DATA DESC", DataViewRowState.CurrentRows);
 
-                if ((DateTime)dt5[0]["DATA"] < dtAppoggio1)
+                if (dt5.Count > 0 && (DateTime)dt5[0]["DATA"] < dtAppoggio1)
                   dtAppoggio1 = (DateTime)dt5[0]["DATA"];
               }
 
@@ -485,7 +485,7 @@ namespace AlnoTia.pnl
                 {
                   DataView dt5 = new DataView(dtAppoggio, "IDDESCRI = '" + dvGrandezze[i]["IDDESCRI"].ToString() + "'", "DATA DESC", DataViewRowState.CurrentRows);
 
-                  if ((DateTime)dt5[0]["DATA"] < dtAppoggio1)
+                  if (dt5.Count > 0 && (DateTime)dt5[0]["DATA"] < dtAppoggio1)
                     dtAppoggio1 = (DateTime)dt5[0]["DATA"];
                 }
 
