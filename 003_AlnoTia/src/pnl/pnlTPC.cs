@@ -240,6 +240,7 @@ namespace AlnoTia.pnl
                 this._dtTPC = new DBLibrary.Dati.dtTPC(conn);
                 this._sLingua = sLingua;
                 this.wt_lblCaption.Text = MDIMainForm.resourceMan.getString("pnlTPC_Caption", "Total Panel Control");
+                bRitorno = true;
             }
             catch
             {
