@@ -480,7 +480,7 @@ namespace AlnoTia.pnl
 		#region Gestione Legami con l'esterno
 		/// <summary>
 		/// Loads the overview and the two device sets and prepares labels and tooltips. Every
-		/// exception is caught here, and the return value stays false on every path.
+		/// exception is caught here, and the return value is true only when loading completes.
 		/// </summary>
 		public bool SettaPanel(DBConnection conn, string sLingua)
 		{
@@ -553,6 +553,7 @@ namespace AlnoTia.pnl
 				ultraToolTipInfo1.ToolTipText = MDIMainForm.resourceMan.getString("pnlTPC_wizConfig_Delete", "Togli");
 				this.ToolTipPanel.SetUltraToolTip(this.wt_btnNoneSingle, ultraToolTipInfo1);
 				VisualizzaStep();
+				bRtn = true;
 			}
 			catch
 			{
@@ -1141,9 +1142,9 @@ namespace AlnoTia.pnl
 			int iMax=0;
 			if(ugr.Band.Index==0)
 			{
-				// The last device position equals the row count only if no deleted rows are still
-				// in the table, because Rows.Count includes them.
-				iMax = _dsTPC.Tables["ROW"].Rows.Count;
+				// The last device position equals the count of current rows, leaving out rows
+				// deleted but still held in the table.
+				iMax = new DataView(_dsTPC.Tables["ROW"], "", "", DataViewRowState.CurrentRows).Count;
 			}
 			else
 			{
@@ -1152,9 +1153,9 @@ namespace AlnoTia.pnl
 				DataView dv  = new DataView(_dsTPC.Tables["DET"], "TPC_ROW_ID = '" + ugr.Cells["TPC_ROW_ID"].Value.ToString() + "'", "", DataViewRowState.CurrentRows);
 				iMax = dv.Count;
 			}
-			// The range starts at 1 whatever the band; with Asc false this lowers every position
+			// The range starts at the row's own position; with Asc false this lowers every position
 			// from just after the row's own one up to iMax.
-			Ordina(ugr, ugr.Band.Index, 1, iMax, false);
+			Ordina(ugr, ugr.Band.Index, ugr.Band.Index==0?(int)ugr.Cells["POS"].Value:(int)ugr.Cells["MIS_POS"].Value, iMax, false);
 		}
 
 		#endregion
