@@ -1521,6 +1521,7 @@ namespace AlnoTia.pnl
                 {
                     components.Dispose();
                 }
+                pnlHeads.Dispose();
             }
             // Called last so the base control releases its handle and child controls after the
             // container.
