@@ -37,6 +37,8 @@ namespace AlnoTia.pnl
 				e.Layout.Override.RowSelectorWidth=18;
 
 				#region Livello 1 (HeaderAppearance)
+				if(e.Layout.Bands.Count>1)
+				{
 				e.Layout.Bands[1].Override.HeaderAppearance.BackColor=Color.FromArgb(81,94,102);
 				e.Layout.Bands[1].Override.HeaderAppearance.BackColor2=Color.FromArgb(81,94,102);
 				e.Layout.Bands[1].Override.HeaderAppearance.BackColorAlpha=Alpha.Opaque;
@@ -44,9 +46,12 @@ namespace AlnoTia.pnl
 				e.Layout.Bands[1].Override.HeaderAppearance.ForeColor=System.Drawing.Color.White;
 				e.Layout.Bands[1].Override.HeaderAppearance.TextHAlign=HAlign.Left;
 				e.Layout.Bands[1].Override.HeaderAppearance.TextVAlign=VAlign.Middle;
+				}
 				#endregion
 
 				#region Livello 2 (HeaderAppearance)
+				if(e.Layout.Bands.Count>2)
+				{
 				e.Layout.Bands[2].Override.HeaderAppearance.BackColor=Color.FromArgb(81,94,102);
 				e.Layout.Bands[2].Override.HeaderAppearance.BackColor2=Color.FromArgb(81,94,102);
 				e.Layout.Bands[2].Override.HeaderAppearance.BackColorAlpha=Alpha.Opaque;
@@ -54,6 +59,7 @@ namespace AlnoTia.pnl
 				e.Layout.Bands[2].Override.HeaderAppearance.ForeColor=System.Drawing.Color.White;
 				e.Layout.Bands[2].Override.HeaderAppearance.TextHAlign=HAlign.Left;
 				e.Layout.Bands[2].Override.HeaderAppearance.TextVAlign=VAlign.Middle;
+				}
 				#endregion
 
 				//Layout di base
@@ -104,6 +110,8 @@ namespace AlnoTia.pnl
 				#endregion
 				
 				#region Livello 1 (Layout e Cell)
+				if(e.Layout.Bands.Count>1)
+				{
 				e.Layout.Bands[1].Override.RowSpacingBefore=5;
 				e.Layout.Bands[1].Override.CellSpacing=2;
 				e.Layout.Bands[1].Override.CellPadding=0;
@@ -152,6 +160,7 @@ namespace AlnoTia.pnl
 				e.Layout.Bands[1].Override.RowAppearance.BorderColor=Color.Transparent;
 				e.Layout.Bands[1].Override.SelectedRowAppearance.BackColor=Color.Transparent;
 				e.Layout.Bands[1].Override.SelectedRowAppearance.BorderColor=Color.Transparent;
+				}
 
 				// Layout-wide row selector header settings are applied here and again in the band
 				// 2 region with the same values.
@@ -163,6 +172,8 @@ namespace AlnoTia.pnl
 				#endregion
 
 				#region Livello 2 (Layout e Cell)
+				if(e.Layout.Bands.Count>2)
+				{
 				e.Layout.Bands[2].Override.RowSpacingBefore=5;
 				e.Layout.Bands[2].Override.CellSpacing=2;
 				e.Layout.Bands[2].Override.CellPadding=0;
@@ -207,6 +218,7 @@ namespace AlnoTia.pnl
 				e.Layout.Bands[2].Override.RowAppearance.BorderColor=Color.Transparent;
 				e.Layout.Bands[2].Override.SelectedRowAppearance.BackColor=Color.Transparent;
 				e.Layout.Bands[2].Override.SelectedRowAppearance.BorderColor=Color.Transparent;
+				}
 
 				e.Layout.Override.RowSelectorHeaderStyle=RowSelectorHeaderStyle.SeparateElement;
 				e.Layout.Override.RowSelectorHeaderAppearance.BackColor=Color.FromArgb(173,182,187);
@@ -220,9 +232,8 @@ namespace AlnoTia.pnl
 				try
 				{
 					e.Layout.Bands[0].ColHeadersVisible =false;		
-					// By this point Bands[1] and Bands[2] have already been used above. With a
-					// single band, the outer catch has already ended the method, so this block
-					// only runs when all three bands exist.
+					// With a single band (the one-column message table) the child-band styling
+					// above is skipped and so is this block.
 					if(e.Layout.Bands.Count>1)
 					{
 						e.Layout.Bands[1].Columns["TIPO"].Hidden=true;
