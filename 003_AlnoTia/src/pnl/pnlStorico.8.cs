@@ -47,7 +47,7 @@ namespace AlnoTia.pnl
 		{
 			// Only rows in the second band get the deactivated icon. Band rows in other positions
 			// keep their current image.
-			if (wt_ElencoGrandezze.ActiveRow != null && wt_ElencoGrandezze.ActiveRow.Band == wt_ElencoGrandezze.DisplayLayout.Bands[1])
+			if (wt_ElencoGrandezze.DisplayLayout.Bands.Count > 1 && wt_ElencoGrandezze.ActiveRow != null && wt_ElencoGrandezze.ActiveRow.Band == wt_ElencoGrandezze.DisplayLayout.Bands[1])
 			{
 				wt_ElencoGrandezze.ActiveRow.RowSelectorAppearance.Image = 0;
 			}
@@ -67,7 +67,7 @@ namespace AlnoTia.pnl
 		private void wt_ElencoDati_AfterRowActivate(object sender, System.EventArgs e)
 		{
 			Infragistics.Win.UltraWinGrid.UltraGrid wt_ElencoDati = (Infragistics.Win.UltraWinGrid.UltraGrid)sender;
-			if (wt_ElencoDati.ActiveRow != null && wt_ElencoDati.ActiveRow.Band == wt_ElencoDati.DisplayLayout.Bands[2])
+			if (wt_ElencoDati.DisplayLayout.Bands.Count > 2 && wt_ElencoDati.ActiveRow != null && wt_ElencoDati.ActiveRow.Band == wt_ElencoDati.DisplayLayout.Bands[2])
 			{
 				wt_ElencoDati.ActiveRow.RowSelectorAppearance.Image = 1;
 			}
@@ -112,7 +112,7 @@ namespace AlnoTia.pnl
 			Infragistics.Win.UltraWinGrid.UltraGrid wt_ElencoDati = (Infragistics.Win.UltraWinGrid.UltraGrid)sender;
 			// The activate and deactivate handlers both act only on the third band, which keeps
 			// their icons paired.
-			if (wt_ElencoDati.ActiveRow != null && wt_ElencoDati.ActiveRow.Band == wt_ElencoDati.DisplayLayout.Bands[2])
+			if (wt_ElencoDati.DisplayLayout.Bands.Count > 2 && wt_ElencoDati.ActiveRow != null && wt_ElencoDati.ActiveRow.Band == wt_ElencoDati.DisplayLayout.Bands[2])
 			{
 				wt_ElencoDati.ActiveRow.RowSelectorAppearance.Image = 0;
 			}
@@ -129,7 +129,7 @@ namespace AlnoTia.pnl
 		private void wt_ElencoEventi_BeforeRowDeactivate(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			Infragistics.Win.UltraWinGrid.UltraGrid wt_ElencoEventi = (Infragistics.Win.UltraWinGrid.UltraGrid)sender;
-			if (wt_ElencoEventi.ActiveRow != null && wt_ElencoEventi.ActiveRow.Band == wt_ElencoEventi.DisplayLayout.Bands[1])
+			if (wt_ElencoEventi.DisplayLayout.Bands.Count > 1 && wt_ElencoEventi.ActiveRow != null && wt_ElencoEventi.ActiveRow.Band == wt_ElencoEventi.DisplayLayout.Bands[1])
 			{
 				wt_ElencoEventi.ActiveRow.RowSelectorAppearance.Image = 0;
 			}
@@ -138,7 +138,7 @@ namespace AlnoTia.pnl
 		private void wt_ElencoEventi_AfterRowActivate(object sender, System.EventArgs e)
 		{
 			Infragistics.Win.UltraWinGrid.UltraGrid wt_ElencoEventi = (Infragistics.Win.UltraWinGrid.UltraGrid)sender;
-			if (wt_ElencoEventi.ActiveRow != null && wt_ElencoEventi.ActiveRow.Band == wt_ElencoEventi.DisplayLayout.Bands[1])
+			if (wt_ElencoEventi.DisplayLayout.Bands.Count > 1 && wt_ElencoEventi.ActiveRow != null && wt_ElencoEventi.ActiveRow.Band == wt_ElencoEventi.DisplayLayout.Bands[1])
 			{
 				wt_ElencoEventi.ActiveRow.RowSelectorAppearance.Image = 1;
 			}
