@@ -27,14 +27,14 @@ namespace AlnoTia.pnl
         #region Proprietà
         /// <summary>
         /// Makes sure the GRANDEZZE table exists with column types that match the current mode; an
-        /// existing table is kept unless datalogger mode is on.
+        /// existing table is kept unless datalogger mode is on or its key columns are not Guids.
         /// </summary>
         private void CreaStrutturaDati()
         {
             try
             {
                 //Rimuovo la tale DATALOGGER Attive
-                if (_bOnlyDatalogger && _dsGrandezze.Tables.Contains("GRANDEZZE") == true) { _dsGrandezze.Tables.Remove("GRANDEZZE"); }
+                if (_dsGrandezze.Tables.Contains("GRANDEZZE") == true && (_bOnlyDatalogger || _dsGrandezze.Tables["GRANDEZZE"].Columns["IDDISPOSITIVO"].DataType != typeof(Guid))) { _dsGrandezze.Tables.Remove("GRANDEZZE"); }
                 //Nuova struttura dati
                 if (_dsGrandezze.Tables.Contains("GRANDEZZE") == false)
                 {
