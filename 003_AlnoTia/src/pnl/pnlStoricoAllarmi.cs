@@ -813,6 +813,7 @@ namespace AlnoTia.pnl
                     this.wt_TabAlarms.PrintPreview(tmpLayout);
                 break;
             }
+            dlgPrinter.Dispose();
         }
 
         private void wt_Risultati_SelectedTabChanged(object sender, Infragistics.Win.UltraWinTabControl.SelectedTabChangedEventArgs e)
