@@ -240,5 +240,35 @@ namespace AlnoTia.Tests
                 }
             }
         }
+
+        [Fact]
+        public void HistoryPanelOpenedAgainStillListsTheInstrumentsQuantities()
+        {
+            new PannelliFixture();
+            RegistraLettura(432f);
+            using (var f = new Form())
+            {
+                pnlStorico p = null;
+                List<string> messaggi = RispondiMessaggi(() =>
+                {
+                    p = new pnlStorico { Dock = DockStyle.Fill };
+                    f.Controls.Add(p);
+                    f.Show();
+                    // The main window sets the mode on every visit of the history node.
+                    p.Connessione = new DBConnection(Standins.SqlConn);
+                    p.OnlyDatalogger = false;
+                    p.OnlyDatalogger = false;
+                    p.InizializzaWizard();
+                    var strumenti = (DataGridView)Campo<Infragistics.Win.UltraWinGrid.UltraGrid>(p, "wt_ElencoStrumenti");
+                    strumenti.Rows.Cast<DataGridViewRow>().Single(r => Equals(((DataRowView)r.DataBoundItem)["IDDISPOSITIVO"], SeedInstrument)).Selected = true;
+                    Clic(Campo<Control>(p, "wt_btnNext"));
+                    Campo<Infragistics.Win.UltraWinEditors.UltraDateTimeEditor>(p, "wt_end").Value = DateTime.Now.AddMinutes(1);
+                    Clic(Campo<Control>(p, "wt_btnNext"));
+                });
+                Assert.Empty(messaggi);
+                DataSet ds = (DataSet)Campo<Infragistics.Win.UltraWinGrid.UltraGrid>(p, "wt_ElencoGrandezze").DataSource;
+                Assert.Contains(ds.Tables["GRANDEZZE"].Rows.Cast<DataRow>(), r => r["IDDESCRI"].Equals(DescriT1));
+            }
+        }
     }
 }
