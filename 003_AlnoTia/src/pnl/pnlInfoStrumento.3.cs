@@ -29,8 +29,8 @@ namespace AlnoTia.pnl
 
         /// <summary>
         /// Runs the whole save in one pass. Every exception inside the try ends in the generic
-        /// error box. Rows already added to the DataTables before the exception stay in memory,
-        /// because nothing here removes them.
+        /// error box. Rows already added to the DataTables before the exception stay in memory;
+        /// only the variables copied for a new instrument are dropped before a retry copies them.
         /// </summary>
         private void lblSave_Click(object sender, EventArgs e)
         {
@@ -125,6 +125,12 @@ namespace AlnoTia.pnl
                         dtTabRel.Columns.Add("DettID", typeof(Guid));
                         dtTabRel.Columns.Add("Valore", typeof(double));
                         dtTabRel.PrimaryKey = new DataColumn[] { dtTabRel.Columns["ModuloID"] };
+                        for (int iOld = _dtDispositivo.Strumento_Configurazione.Rows.Count - 1; iOld >= 0; iOld--)
+                        {
+                            DataRow drOld = _dtDispositivo.Strumento_Configurazione.Rows[iOld];
+                            if (drOld.RowState == DataRowState.Added && drOld["IDDISPOSITIVO"].ToString() == _ID.ToString())
+                                drOld.Delete();
+                        }
                         foreach (DataRow drModDett in dtDetRel.Rows)
                         {
                             // Keeps only the variables for the instrument's protocol. A ModBus
