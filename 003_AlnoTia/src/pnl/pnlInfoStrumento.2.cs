@@ -45,10 +45,10 @@ namespace AlnoTia.pnl {
             }
             this.CaricaCombo();
             if(dr != null) {
-                // Resetta clears the editors and reattaches the handlers before it returns. The
-                // assignments below therefore run with handlers attached, except the HACCP check,
-                // whose handler is removed around its own assignment.
+                // Resetta clears the editors and reattaches the handlers before it returns, so
+                // they are detached again for the assignments below.
                 this.Resetta();
+                this.DisassociaDelegati();
                 this.wt_caption.Text = dr["DESCRI"].ToString();
                 if(!_bIS_SDCard)
                 {
