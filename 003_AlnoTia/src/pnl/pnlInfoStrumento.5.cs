@@ -346,8 +346,8 @@ namespace AlnoTia.pnl
             e.Layout.Bands[0].Columns["UDM"].Header.Caption = MDIMainForm.resourceMan.getString("pnlInfoStrumento_Colonna_UdM", "UdM");
 
             // The available width comes from the configuration grid, not from this grid, so both
-            // grids line up when they share a width. The RowSelectorWidth read here is this
-            // layout's value before the handler sets it further down.
+            // grids line up when they share a width, less this layout's 18 px row selector.
+            e.Layout.Override.RowSelectorWidth = 18;
             int gridWidth = grdConfigStrum.Width - e.Layout.Override.RowSelectorWidth;
 
             // Worked example: a gridWidth of 500 gives NOME 200, VALORE 200 and UDM 50, which
@@ -398,10 +398,6 @@ namespace AlnoTia.pnl
             grd.DisplayLayout.ScrollBarLook.ButtonAppearanceVertical.BorderColor3DBase = Color.Transparent;
             grd.DisplayLayout.ScrollBarLook.ButtonAppearanceVertical.Cursor = System.Windows.Forms.Cursors.Hand;
 
-
-            // Set only after the width calculation above, so that calculation did not use this
-            // value.
-            e.Layout.Override.RowSelectorWidth = 18;
 
             e.Layout.Bands[0].Override.HeaderAppearance.BackColor = Color.FromArgb(81, 94, 102);
             e.Layout.Bands[0].Override.HeaderAppearance.BackColor2 = Color.FromArgb(81, 94, 102);
