@@ -490,7 +490,7 @@ namespace AlnoTia.pnl
                 return _str.Misure;
             }
             // Replaces the instrument's measure table. For each measure, it writes Valore's text
-            // into the first RIGHE row, in table order and in any group, whose DESCRI equals the
+            // into the first MON row of RIGHE, in table order, whose DESCRI equals the
             // measure's Nome. Measures with no such row are ignored, and no row is added or
             // removed.
             set 
@@ -520,7 +520,7 @@ namespace AlnoTia.pnl
                                 // so when two rows share a DESCRI only the earlier one is updated.
                                 for (int i=0;i<_ds.Tables["RIGHE"].Rows.Count && !bFind;i++)
                                 {
-                                    if (_ds.Tables["RIGHE"].Rows[i]["DESCRI"].ToString() == ((MDIMainForm.Misura) en.Value).Nome)
+                                    if (_ds.Tables["RIGHE"].Rows[i]["IDHEAD"].ToString() == "MON" && _ds.Tables["RIGHE"].Rows[i]["DESCRI"].ToString() == ((MDIMainForm.Misura) en.Value).Nome)
                                     {
                                         bFind=true;
                                         _ds.Tables["RIGHE"].Rows[i]["VALORE"]=((MDIMainForm.Misura) en.Value).Valore.ToString();
@@ -549,7 +549,7 @@ namespace AlnoTia.pnl
             {
                 return _str.Parametri;
             }
-            // Works like the Misure setter, keyed by each parameter's Nome, but skips rows in
+            // Works like the Misure setter, keyed by each parameter's Nome in the PAR rows, but skips rows in
             // Deleted state, since reading a field of such a row throws. Unmatched parameters are
             // ignored.
             set
@@ -573,7 +573,7 @@ namespace AlnoTia.pnl
                                 for (int i=0;i<_ds.Tables["RIGHE"].Rows.Count && !bFind;i++)
                                 {
                                     if (_ds.Tables["RIGHE"].Rows[i].RowState != DataRowState.Deleted && 
-                                        _ds.Tables["RIGHE"].Rows[i]["DESCRI"].ToString() == ((MDIMainForm.Parametro) en.Value).Nome)
+                                        _ds.Tables["RIGHE"].Rows[i]["IDHEAD"].ToString() == "PAR" && _ds.Tables["RIGHE"].Rows[i]["DESCRI"].ToString() == ((MDIMainForm.Parametro) en.Value).Nome)
                                     {
                                         bFind=true;
                                         _ds.Tables["RIGHE"].Rows[i]["VALORE"]=((MDIMainForm.Parametro) en.Value).Valore.ToString();
@@ -596,7 +596,7 @@ namespace AlnoTia.pnl
         ///</summary>
         public System.Collections.Hashtable Stato_in
         {
-            // For each input state, updates both VALORE and NOME of the first row whose DESCRI
+            // For each input state, updates both VALORE and NOME of the first STATI_I row whose DESCRI
             // equals the state's Nome, so a changed user description shows without calling Strum
             // again. Unmatched states are ignored, and the lock is taken per state.
             set 
@@ -619,7 +619,7 @@ namespace AlnoTia.pnl
                                 bool bFind=false;
                                 for (int i=0;i<_ds.Tables["RIGHE"].Rows.Count && !bFind;i++)
                                 {
-                                    if (_ds.Tables["RIGHE"].Rows[i]["DESCRI"].ToString() == ((MDIMainForm.Stato) en.Value).Nome)
+                                    if (_ds.Tables["RIGHE"].Rows[i]["IDHEAD"].ToString() == "STATI_I" && _ds.Tables["RIGHE"].Rows[i]["DESCRI"].ToString() == ((MDIMainForm.Stato) en.Value).Nome)
                                     {
                                         bFind=true;
                                         _ds.Tables["RIGHE"].Rows[i]["VALORE"]=((MDIMainForm.Stato) en.Value).Valore.ToString();
