@@ -254,9 +254,9 @@ namespace AlnoTia.pnl
             this.wt_btnCancel.Enabled = false;
             lblAvanzamento.Text = MDIMainForm.resourceMan.getString("pnlNet_wizConfig_ProgressSaving_1","...");
             pnlProgBar.Value = 0;
-            // For the save the progress panel stays hidden, so Stop cannot be pressed during it;
-            // the save branch reports -1, which also hides the bar.
-            pnlAvanzamento.Visible = false;
+            // The progress panel shows the save's text; the save branch reports -1, which hides
+            // the bar.
+            pnlAvanzamento.Visible = true;
             this.wt_bckRequestInfo.RunWorkerAsync(WORK_TO_SAVE);
                 
         }
