@@ -1699,7 +1699,7 @@ namespace AlnoTia.pnl
                     // Only ticked ports are polled, in port order. The count of these rows is also
                     // the divisor for every progress value, so it is never zero here: the Next
                     // button refuses to start with no port ticked.
-                    rows = _dtPorteTNet.Select("SEL <> 0", "PORTA");
+                    rows = _dtPorteTNet.Select("SEL = true", "PORTA");
                     foreach (DataRow row in rows)
 				    {
 					    string sPorta = row["PORTA"].ToString();									
@@ -1876,8 +1876,9 @@ namespace AlnoTia.pnl
                     wt_bckRequestInfo.ReportProgress(-1, MDIMainForm.resourceMan.getString("pnlNet_wizConfig_ProgressSaving_2","..."));
 
                     dtNuovoDispositivo = new dtDispositivo(_sConn);
-                    dtNuovoDispositivo.AggiornaDispositivi(_sID, _sNomeNodo, MDIMainForm.InMonitoraggio, alCambio, alAdded);
-                    e.Result = true;
+                    e.Result = dtNuovoDispositivo.AggiornaDispositivi(_sID, _sNomeNodo, MDIMainForm.InMonitoraggio, alCambio, alAdded);
+                    if (!(bool)e.Result)
+                        this.Invoke((MethodInvoker)delegate { MessageBox.Show(MDIMainForm.resourceMan.getString("NoSaveMsg", "Salvataggio non eseguito.")); });
                 }
                 catch (ThreadAbortException )
                 {
