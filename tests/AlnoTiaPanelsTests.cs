@@ -270,5 +270,18 @@ namespace AlnoTia.Tests
                 Assert.Contains(ds.Tables["GRANDEZZE"].Rows.Cast<DataRow>(), r => r["IDDESCRI"].Equals(DescriT1));
             }
         }
+
+        [Fact]
+        public void LoginPanelLetsInAUserWhoseEmptyPasswordComesBackPaddedWithBlanks()
+        {
+            string login = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Assert.Equal(new[] { "Saved." }, NuovoUtente(login, "pw1", 3));
+            // An empty password as a fixed-width column returns it.
+            PanelsEditTests.Sql("UPDATE UTENTI SET PASSWORD = @P WHERE LOGIN = @L", "@P", "    ", "@L", login);
+
+            Accedi(login, "", out bool ok, out List<string> messaggi);
+            Assert.Empty(messaggi);
+            Assert.True(ok);
+        }
     }
 }

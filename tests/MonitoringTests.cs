@@ -172,5 +172,29 @@ namespace AlnoTia.Tests
             Assert.NotNull(mail);
             Assert.Contains(".pdf", mail);
         }
+
+        [Fact]
+        public void MonitorPanelShowsAnOutputStateInItsOwnRowWhenAnInputHasTheSameName()
+        {
+            new PannelliFixture();
+            Func<bool, MDIMainForm.Stato> stato = v => new MDIMainForm.Stato { Nome = "Stato 1", DescriUtente = "", Valore = v, Visualizza = true };
+            var str = new MDIMainForm.Strumento { IsStrumentoIO = true, Misure = new System.Collections.Hashtable(), Parametri = new System.Collections.Hashtable(), Allarmi = new System.Collections.Hashtable(),
+                Stati_in = new System.Collections.Hashtable { { 1, stato(false) } }, Stati_out = new System.Collections.Hashtable { { 2, stato(false) } } };
+            DataTable righe = null;
+            using (var f = new Form())
+            {
+                Assert.Empty(AlnoTiaPanelsTests.RispondiMessaggi(() =>
+                {
+                    var p = new pnl.pnlMonitoraggio();
+                    f.Controls.Add(p);
+                    f.Show();
+                    p.Strum = str;
+                    // The output goes on; the input stays off.
+                    p.Stato_out = new System.Collections.Hashtable { { 2, stato(true) } };
+                    righe = ((DataSet)typeof(pnl.pnlMonitoraggio).GetField("_ds", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p)).Tables["RIGHE"];
+                }));
+            }
+            Assert.Equal(new[] { "STATI_I False", "STATI_O True" }, righe.Rows.Cast<DataRow>().Select(r => r["IDHEAD"] + " " + r["VALORE"]).OrderBy(x => x).ToArray());
+        }
     }
 }
