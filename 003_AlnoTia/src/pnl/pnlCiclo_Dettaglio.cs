@@ -1136,7 +1136,7 @@ namespace AlnoTia.pnl
                 BLLibrary.Strumenti.Formula f = null;
                 if (bIsMin && this._Formule_Min.Contains(idFormRif))
                     f = (BLLibrary.Strumenti.Formula)this._Formule_Min[idFormRif];
-                else if (this._Formule_Max.Contains(idFormRif))
+                else if (!bIsMin && this._Formule_Max.Contains(idFormRif))
                     f = (BLLibrary.Strumenti.Formula)this._Formule_Max[idFormRif];
                 if (f != null)
                 {
