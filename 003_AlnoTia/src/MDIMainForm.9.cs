@@ -806,7 +806,7 @@ namespace AlnoTia
             // from the number it shows. Example: the panel has 12 elements and the database counts
             // 13, so AggiornaTPC runs.
             int nCountStrum = DBLibrary.Dati.dtTPC.ContaStrumenti(_conn);
-            if (_pnlTPC.CountElement != nCountStrum)
+            if (_pnlTPC != null && _pnlTPC.CountElement != nCountStrum)
             {
                 AggiornaTPC();
             }
@@ -818,7 +818,7 @@ namespace AlnoTia
             if (this._iSinottico_Modalita == 1)
             {
                 int nCountStrum = DBLibrary.Dati.dtMaps.ContaStrumenti(_conn, DBLibrary.Dati.dtMaps.IDMAP_NET);
-                if (this._pnlSinottico.CountElement != nCountStrum)
+                if (this._pnlSinottico != null && this._pnlSinottico.CountElement != nCountStrum)
                 {
                     AggiornaSinottico();
                 }
