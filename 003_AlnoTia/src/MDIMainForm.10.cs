@@ -114,11 +114,11 @@ namespace AlnoTia
 										all.Prealarm_Time = (drT["RITARDO_ALLARME"] != System.DBNull.Value) ? (int)drT["RITARDO_ALLARME"] : 0;
 										str.Allarmi.Add(drT["ID"].ToString(), all);
 
-                                        // The countdown is still zero here, so for any delay of 0
-                                        // or more this test fails on the first pass (for example 0
-                                        // > 5 is false). The overdue mark then comes from a later
-                                        // pass through the else branch.
-                                        if (all.Timer_CountDown.TotalMinutes > ((drT["RITARDO_ALLARME"] != System.DBNull.Value) ? (int)drT["RITARDO_ALLARME"] : 0))
+                                        // The countdown is still zero here, so this test passes
+                                        // on the first pass only for a null or zero delay (0 >= 5
+                                        // is false). With a positive delay the overdue mark comes
+                                        // from a later pass through the else branch.
+                                        if (all.Timer_CountDown.TotalMinutes >= ((drT["RITARDO_ALLARME"] != System.DBNull.Value) ? (int)drT["RITARDO_ALLARME"] : 0))
                                         {
                                             all.treeNode.Text = all.Nome + " - " + ((int)all.Timer_CountDown.TotalMinutes).ToString() + " min";
                                             all.treeNode.Visible = true;
