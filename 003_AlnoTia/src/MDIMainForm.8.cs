@@ -314,12 +314,13 @@ namespace AlnoTia
                                     stru = (Strumento)_strumenti[idDispositivo];
                                 }
                             }
-                            // The per-device lists and icon are reset so the alarms of one device
-                            // are never mailed or logged under another.
+                            // The per-device lists, icon and lastreg are reset so the alarms and
+                            // timestamps of one device are never used for another.
                             nv.Clear();
                             idVarsStrumento.Clear();
                             idAlarmsStrumento.Clear();
                             IconNr = 0;
+                            lastreg = stru.LastReg;
                         }
                         // The id comparison also requires IDDISPOSITIVO to be typed as Guid, since
                         // the unboxing cast throws otherwise. A measure is created only when it is
