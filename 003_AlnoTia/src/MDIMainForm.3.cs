@@ -82,7 +82,7 @@ namespace AlnoTia
             {
                 // For administrators, the network-control group is shown on the root node, or on
                 // an SD-card node that is the first top-level node of the tree.
-                wt_mnuExplorer.Groups["MNU_CONTNET"].Visible = (AlberoStrumenti.SelectedNodes.Count == 1 && AlberoStrumenti.SelectedNodes[0].Tag != null && (AlberoStrumenti.SelectedNodes[0].Tag.ToString() == _ROOT || (AlberoStrumenti.SelectedNodes[0].Tag.ToString() == _SDCARD && AlberoStrumenti.SelectedNodes[0] == AlberoStrumenti.Nodes[0]))) && _idNodo.ToString().CompareTo(string.Empty) != 0;
+                wt_mnuExplorer.Groups["MNU_CONTNET"].Visible = (AlberoStrumenti.SelectedNodes.Count == 1 && AlberoStrumenti.SelectedNodes[0].Tag != null && (AlberoStrumenti.SelectedNodes[0].Tag.ToString() == _ROOT || (AlberoStrumenti.SelectedNodes[0].Tag.ToString() == _SDCARD && AlberoStrumenti.SelectedNodes[0] == AlberoStrumenti.Nodes[0]))) && _idNodo != Guid.Empty;
             }
             else
             {
@@ -113,7 +113,7 @@ namespace AlnoTia
             {
                 // The SD group needs the Comando or Monitoraggio right and a single selected
                 // SD-card node.
-                if (AlberoStrumenti.SelectedNodes.Count == 1 && AlberoStrumenti.SelectedNodes[0].Tag != null && AlberoStrumenti.SelectedNodes[0].Tag.ToString() == _SDCARD && _idNodo.ToString().CompareTo(string.Empty) != 0)
+                if (AlberoStrumenti.SelectedNodes.Count == 1 && AlberoStrumenti.SelectedNodes[0].Tag != null && AlberoStrumenti.SelectedNodes[0].Tag.ToString() == _SDCARD && _idNodo != Guid.Empty)
                 {
                     bEnabled = true;
                 }
