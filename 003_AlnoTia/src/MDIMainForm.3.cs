@@ -164,6 +164,7 @@ namespace AlnoTia
                 AggiornaTPC();
                 dtComandiAttesa.AddCommandAll(_conn.connectionString, _idNodo, "TPC_UP");
             }
+            dlgConfig.Dispose();
         }
         /// <summary>
         /// Refreshes one instrument on the TPC panel, and on the synoptic when that is enabled.
