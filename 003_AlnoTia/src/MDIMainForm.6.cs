@@ -447,8 +447,7 @@ namespace AlnoTia
 			else
 			{
 				// This loop skips the node at _idNodo and resets the others. _bReadOnMonitoraggio
-				// decides the node and port-type icons, and _bStrOnMonitoraggio decides the level
-				// between them.
+				// decides the icons of every level.
 				for (int i = 0; i < AlberoStrumenti.Nodes[0].Nodes.Count; i++)
 				{
 					// Se il nodo non è quello in monitoraggio lo resetto, perchè in quel caso comando e editing erano disabilitati
@@ -464,15 +463,15 @@ namespace AlnoTia
 							UltraTreeNode nodeStrum = AlberoStrumenti.Nodes[0].Nodes[i].Nodes[j];
 							if (nodeStrum.Key.EndsWith("_MB"))
 							{
-								nodeStrum.Override.NodeAppearance.Image = (_bStrOnMonitoraggio ? ICONA_MODBUS : -1);
+								nodeStrum.Override.NodeAppearance.Image = (_bReadOnMonitoraggio ? ICONA_MODBUS : -1);
 							}
 							else if (nodeStrum.Key.EndsWith("_MBTCP"))
 							{
-								nodeStrum.Override.NodeAppearance.Image = (_bStrOnMonitoraggio ? ICONA_MODBUS_TCPIP : -1);
+								nodeStrum.Override.NodeAppearance.Image = (_bReadOnMonitoraggio ? ICONA_MODBUS_TCPIP : -1);
 							}
 							else
 							{
-								nodeStrum.Override.NodeAppearance.Image = (_bStrOnMonitoraggio ? 8 : -1);
+								nodeStrum.Override.NodeAppearance.Image = (_bReadOnMonitoraggio ? 8 : -1);
 							}
 							for (int k = 0; k < nodeStrum.Nodes.Count; k++)
 							{
