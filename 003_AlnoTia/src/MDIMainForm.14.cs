@@ -223,9 +223,7 @@ namespace AlnoTia
 				if (dtUsers.Utente.Rows.Count > 0)
 				{
 					string pwd = dtUsers.Utente.Rows[0]["PASSWORD"].ToString();
-					// TrimEnd returns a new string and the result is not kept, so only a value of
-					// exactly one space is treated as empty.
-					pwd.TrimEnd();
+					pwd = pwd.TrimEnd();
 					if (pwd == " ")
 						pwd = "";
 					string sPwd = Utilities.cryptSupport.decript(pwd);
