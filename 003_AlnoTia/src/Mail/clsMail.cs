@@ -269,8 +269,9 @@ namespace AlnoTia.Mail
 							bRetVal = false;
 						}
 					}
-					catch(Exception) 
+					catch(Exception exc) 
 					{
+						sErrMessage = "Mail Exception: " + exc.Message;
 						bRetVal = false;
 					}
 				}
@@ -523,8 +524,9 @@ namespace AlnoTia.Mail
                            bRetVal = false;
                         }
                      }
-                     catch (Exception) 
+                     catch (Exception exc) 
                      {
+                        sErrMessage = "Mail Exception: " + exc.Message;
                         bRetVal = false;
                      }
                   }
@@ -710,7 +712,7 @@ namespace AlnoTia.Mail
                         mailMessage.Subject = sSubject;
                         mailMessage.Body = sText;
                         // Attachment opens the file at once, so a missing file throws here and the
-                        // outer catch returns false with sErrMessage left unchanged.
+                        // outer catch returns false with the cause in sErrMessage.
                         mailMessage.Attachments.Add(new Attachment(sPathAttachment));
                         mailMessage.Priority = MailPriority.Normal;
 
@@ -760,8 +762,9 @@ namespace AlnoTia.Mail
                            mailMessage.Dispose();
                         }
                      }
-                     catch (Exception) 
+                     catch (Exception exc) 
                      {
+                        sErrMessage = "Mail Exception: " + exc.Message;
                         bRetVal = false;
                      }
                   }
@@ -881,8 +884,9 @@ namespace AlnoTia.Mail
                         bRetVal = false;
                      }
                   }
-                  catch (Exception) 
+                  catch (Exception exc) 
                   {
+                     sErrMessage = "Mail Exception: " + exc.Message;
                      bRetVal = false;
                   }
                }
