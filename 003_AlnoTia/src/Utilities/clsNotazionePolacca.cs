@@ -39,7 +39,7 @@ namespace AlnoTia.Utilities
             {
                 try
                 {
-                    if (sInfo.Contains("+") || sInfo.Contains("-") || sInfo.Contains("/") || sInfo.Contains("*") || sInfo.Contains("min") || sInfo.Contains("max"))
+                    if (sInfo.Contains("+") || sInfo == "-" || sInfo.Contains("/") || sInfo.Contains("*") || sInfo.Contains("min") || sInfo.Contains("max"))
                     {
                         op = sInfo;
                     }
