@@ -123,7 +123,7 @@ namespace AlnoTia.Utilities
         {
             try
             {
-                return rm.GetString(frm.Name + "." + sVariableName, culture);
+                return rm.GetString(frm.Name + "." + sVariableName, culture) ?? defaultValue;
             }
             catch (Exception)
             {
