@@ -198,10 +198,9 @@ namespace AlnoTia.XML
 
 		public int DaiTimeout()
 		{
-			// When there is no row, this falls back to TIMEOUT_DEFAULT (30).
-			// With a row present, a null timeout makes int.Parse throw.
+			// When there is no row or its timeout is null, this falls back to TIMEOUT_DEFAULT (30).
 			int iVal = TIMEOUT_DEFAULT;
-			if(this._ds.Tables.Contains(TABELLA) && this._ds.Tables[TABELLA].Rows.Count > 0)
+			if(this._ds.Tables.Contains(TABELLA) && this._ds.Tables[TABELLA].Rows.Count > 0 && this._ds.Tables[TABELLA].Rows[0][TIMEOUT] != DBNull.Value)
 			{
 				iVal = int.Parse(this._ds.Tables[TABELLA].Rows[0][TIMEOUT].ToString());
 			}
