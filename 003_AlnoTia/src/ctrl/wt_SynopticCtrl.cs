@@ -471,7 +471,7 @@ namespace AlnoTia.ctrl
 
 				if( e.Button == MouseButtons.Left    ){
 					this.Cursor = Cursors.Default;
-					this.BackColor = Color.FromArgb(173, 182, 187);
+					this.BackColor = Color.Transparent;
 					return;
 				}
 			}
