@@ -263,5 +263,29 @@ namespace AlnoTia.Tests
         {
             Assert.True(double.Parse(DBLibrary.Dati.Utilities.DaiDimensioniDB(Standins.SqlConn)) > 0);
         }
+
+        [Fact]
+        public void ComboSelectsTheValuesItemWhileAnEarlierRowIsDeletedAndNotSaved()
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("ID", typeof(int));
+            dt.Columns.Add("DESCRI", typeof(string));
+            dt.Rows.Add(1, "uno");
+            dt.Rows.Add(2, "due");
+            dt.Rows.Add(3, "tre");
+            dt.Rows.Add(4, "quattro");
+            dt.AcceptChanges();
+            dt.Rows[0].Delete();
+            using (Form f = new Form())
+            {
+                var combo = new AlnoTia.ctrl.wt_ComboAttribute();
+                f.Controls.Add(combo);
+                combo.ValueMember = "ID";
+                combo.DisplayMember = "DESCRI";
+                combo.DataSource = dt;
+                combo.SelectedValue = 3;
+                Assert.Equal("tre", combo.Text);
+            }
+        }
     }
 }

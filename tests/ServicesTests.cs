@@ -88,5 +88,20 @@ namespace AlnoTia.Tests
             Assert.Contains("Subject: " + instrument + " - Allarme alto", text);
             Assert.Contains("Valore 750 > 700", text);
         }
+
+        [Fact]
+        public void AlarmMailWithAMalformedStoredSenderTellsWhyItFailed()
+        {
+            FieldInfo idNodo = typeof(MDIMainForm).GetField("_idNodo", BindingFlags.NonPublic | BindingFlags.Static);
+            idNodo.SetValue(null, new Guid(Standins.SeedNodeId));
+            clsMail mail = new clsMail();
+            mail.AccediInfoMail(new DBLibrary.Connessione.DBConnection(Standins.SqlConn));
+            // a sender typed without its domain, in the loaded settings only
+            ((System.Data.DataRow)typeof(clsMail).GetField("_dr", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mail))["Mittente"] = "alnotia";
+
+            string sErr = string.Empty;
+            Assert.False(mail.SendMail("NODE1\\TCP\\1", "Strumento", "Allarme alto", "Valore 750 > 700", true, DateTime.Now.ToString(), "Azienda", ref sErr));
+            Assert.NotEqual(string.Empty, sErr);
+        }
     }
 }
