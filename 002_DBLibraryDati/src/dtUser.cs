@@ -18,6 +18,7 @@ namespace DBLibrary.Dati
         private const string SEL_USER = "SELECT * FROM UTENTI WHERE IDUTENTE = @IDUTENTE";
         private const string SEL_AUT = "SELECT * FROM UTENTI_AUTORIZZAZIONI WHERE IDUTENTE = @IDUTENTE";
         private const string SEL_ELENCO = "SELECT IDUTENTE AS ID, LOGIN, COGNOME, NOME, INUSO FROM UTENTI ORDER BY COGNOME, NOME";
+        private const string SEL_ELENCO_INUSO = "SELECT IDUTENTE AS ID, LOGIN, COGNOME, NOME, INUSO FROM UTENTI WHERE INUSO = 'S' ORDER BY COGNOME, NOME";
         private const string INS_USER = "INSERT INTO UTENTI (IDUTENTE, COGNOME, NOME, LOGIN, PASSWORD, INUSO) VALUES (@IDUTENTE, @COGNOME, @NOME, @LOGIN, @PASSWORD, @INUSO)";
         private const string UPD_USER = "UPDATE UTENTI SET COGNOME = @COGNOME, NOME = @NOME, LOGIN = @LOGIN, PASSWORD = @PASSWORD, INUSO = @INUSO WHERE IDUTENTE = @IDUTENTE";
         private const string INS_AUT = "INSERT INTO UTENTI_AUTORIZZAZIONI (IDUTENTE, IDAUTORIZZAZIONE) VALUES (@IDUTENTE, @IDAUTORIZZAZIONE)";
@@ -116,12 +117,13 @@ namespace DBLibrary.Dati
         }
 
         /// <summary>
-        /// Elenco di tutti gli utenti (ID, LOGIN, COGNOME, NOME, INUSO) con chiave su ID.
+        /// Elenco degli utenti (ID, LOGIN, COGNOME, NOME, INUSO) con chiave su ID: con
+        /// _filtroNoSynoptic tutti, altrimenti solo quelli in uso.
         /// </summary>
         public DataTable DaiElenco(bool _filtroNoSynoptic)
         {
             DataTable dt = new DataTable("UTENTI");
-            WTDataAdapter da = new WTDataAdapter(SEL_ELENCO, _conn);
+            WTDataAdapter da = new WTDataAdapter(_filtroNoSynoptic ? SEL_ELENCO : SEL_ELENCO_INUSO, _conn);
             da.Fill(dt);
             if (dt.Columns.Contains("ID"))
                 dt.PrimaryKey = new DataColumn[] { dt.Columns["ID"] };
