@@ -150,10 +150,13 @@ namespace DBLibrary.Dati
 						// verifica possibilità ripetizione
 						vStop=true;
 					}
-					catch(SqlException)
+					catch(SqlException sqlE)
 					{
 						// rollback
 						if(tr!=null) tr.Rollback();
+
+						// an id already present fails the same way on every attempt
+						if (sqlE.Number == 2627 || sqlE.Number == 2601) break;
 
 						// verifica ripetizioni
                         if (vCount < 300)
@@ -204,8 +207,8 @@ namespace DBLibrary.Dati
                         if (vCount < 300)
                         {
                             // The general catch gives every other exception the same retry, so an
-                            // insert the database rejects every time, such as a duplicate key,
-                            // still takes all 301 attempts before false is returned.
+                            // insert the database rejects every time still takes all 301 attempts
+                            // before false is returned.
                             AutoResetEvent ev = new AutoResetEvent(false);
                             TimeSpan ti = new TimeSpan(0, 0, 0, 2, 10);
                             ev.WaitOne(ti, false);
