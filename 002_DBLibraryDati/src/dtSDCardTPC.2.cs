@@ -219,6 +219,7 @@ namespace DBLibrary.Dati
                 while (!bUpdatata && errori<=300)
                 {
                     dt.Clear();
+                    strumenti.Clear();
                     da.SetConnection(conn);
                     da.Fill(dt);
                     WTCommand cmd = new WTCommand("SELECT  MIN(DATA) AS minData FROM LOG_DISPOSITIVI_DETTAGLIO WHERE (IDDISPOSITIVO = @ID)", conn);
