@@ -339,6 +339,11 @@ namespace DBLibrary.Dati
                 {
                     _bRiesco = false;
                 }
+                finally
+                {
+                    // A connection whose Open threw skipped the inner finally.
+                    if (_conn != null) _conn.Dispose();
+                }
             }
             else
             {
