@@ -198,8 +198,8 @@ namespace DBLibrary.Dati
             {
                 try
                 {
-                    // At most 30 attempts, and each failed one waits two seconds, so a run that
-                    // never succeeds lasts roughly a minute plus query time.
+                    // At most 30 attempts, and each failed one but the last waits two seconds, so
+                    // a run that never succeeds lasts roughly a minute plus query time.
                     while (!_bRiesco && _iTentativo < 30)
                     {
                         _iTentativo++;
@@ -287,7 +287,7 @@ namespace DBLibrary.Dati
                         catch (SqlException)
                         {
                             //evento un po trascurabile riprovo, attendo qualche secondo e riprovo
-                            if (_iTentativo < 300)
+                            if (_iTentativo < 30)
                             {
                                 // Waits two seconds before the next attempt; the event is never
                                 // set, so WaitOne simply times out.
@@ -304,7 +304,7 @@ namespace DBLibrary.Dati
                         catch (Exception)
                         {
                             //evento un po trascurabile riprovo, attendo qualche secondo e riprovo
-                            if (_iTentativo < 300)
+                            if (_iTentativo < 30)
                             {
                                 // Same two-second pause for any other exception, such as one
                                 // raised while filling the tables.
