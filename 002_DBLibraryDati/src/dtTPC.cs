@@ -881,6 +881,7 @@ namespace DBLibrary.Dati
                 WTTransaction tr = null;
                 int j = 0;
                 bool blnDone = false;
+                int iRowPos = iPos;
 
                 // Same retry budget as Save: up to 301 attempts with 2.01 seconds between
                 // failures.
@@ -902,7 +903,7 @@ namespace DBLibrary.Dati
                         cmd.AddParameter("@TPC_ROW_ID", SqlDbType.UniqueIdentifier, 16, idTPCRow);
                         cmd.AddParameter("@TPC_ID", SqlDbType.UniqueIdentifier, 16, idTPCID);
                         cmd.AddParameter("@IDDISPOSITIVO", SqlDbType.UniqueIdentifier, 16, idStr);
-                        cmd.AddParameter("@POS", SqlDbType.Int, 4, iPos);
+                        cmd.AddParameter("@POS", SqlDbType.Int, 4, iRowPos);
 
                         sConsulta = DETAIL_INS;
                         WTCommand cmdDet = new WTCommand(sConsulta, conn1, tr);
