@@ -1393,6 +1393,7 @@ namespace DBLibrary.Dati
                             // adapter update all run inside tr.
                             da.SetTransaction(tr);
 
+                            dtTPC = new DataTable();
                             da.Fill(dtTPC);
 
                             bool blnFound = false;
@@ -1572,6 +1573,7 @@ namespace DBLibrary.Dati
 
                         da.SetTransaction(tr);
 
+                        dtTPC = new DataTable();
                         da.Fill(dtTPC);
 
                         bool blnFound = false;
