@@ -2026,13 +2026,14 @@ namespace DBLibrary.Dati
                 else
                 {
                     
-                    // This branch takes no @ID parameter. It reads the stored details of every
-                    // panel's rows, filtered only by language.
+                    // This branch reads the stored details of the loaded panel's rows,
+                    // filtered by panel and language.
                     sConsulta = "SELECT TPC_ROW_DETAILS.MIS_ID, DETTAGLIO_DESCRI.DESCRI,DISPOSITIVI_CORRENTI_DETTAGLIO.TIPO, DISPOSITIVI_CORRENTI_DETTAGLIO.IDDISPOSITIVO, TPC_ROW_DETAILS.TPC_ROW_ID, TPC_ROW_DETAILS.MIS_POS, TPC_ROW_DETAILS.MIS_VISIBLE " +
                       "FROM DETTAGLIO_DESCRI INNER JOIN DISPOSITIVI_CORRENTI_DETTAGLIO ON DETTAGLIO_DESCRI.IDDESCRI = DISPOSITIVI_CORRENTI_DETTAGLIO.IDDESCRI " +
-                      "INNER JOIN TPC_ROW_DETAILS ON DISPOSITIVI_CORRENTI_DETTAGLIO.ID = TPC_ROW_DETAILS.MIS_ID WHERE (DETTAGLIO_DESCRI.IDLINGUA = @IDLINGUA)";
+                      "INNER JOIN TPC_ROW_DETAILS ON DISPOSITIVI_CORRENTI_DETTAGLIO.ID = TPC_ROW_DETAILS.MIS_ID INNER JOIN TPC_ROW ON TPC_ROW_DETAILS.TPC_ROW_ID = TPC_ROW.TPC_ROW_ID WHERE (DETTAGLIO_DESCRI.IDLINGUA = @IDLINGUA) AND (TPC_ROW.TPC_ID = @ID)";
 
                     da = new WTDataAdapter(sConsulta, conn);
+                    da.AddSelectParameter("@ID",SqlDbType.UniqueIdentifier, new Guid(_sID));
                     da.AddSelectParameter("@IDLINGUA",SqlDbType.VarChar, idLingua);
                     da.Fill(ds, TABLE_MIS);
                 }
