@@ -1914,7 +1914,7 @@ namespace DBLibrary.Dati
             // devices on the panel; with false, the devices not on it. Nodes in NODO lead to their
             // ports in COM, then to the devices in STR, then to each device's measurements in MIS.
             // Relations left from an earlier fill are removed first so the three added at the end
-            // can be added again. Any error is swallowed, which can leave ds partly filled.
+            // can be added again. Any error is passed on to the caller.
             if (ds.Relations.Count > 0)
             {
                 ds.Relations.Clear();
@@ -2042,7 +2042,7 @@ namespace DBLibrary.Dati
 
                 // The keys must exist before the relations: NODO by IDNODO, COM by IDNODO plus
                 // PORTA, STR by IDDISPOSITIVO, MIS by MIS_ID. A duplicate value throws here, and
-                // the empty catch then leaves ds without relations.
+                // the error then goes to the caller.
                 DataColumn[] key = new DataColumn[1];
                 key[0] = ds.Tables[TABLE_NODO].Columns["IDNODO"];
                 ds.Tables[TABLE_NODO].PrimaryKey = key;
@@ -2085,11 +2085,11 @@ namespace DBLibrary.Dati
             }
             catch
             {
-
+                throw;
             }
             finally
             {
-                // The connection is closed even after a swallowed error, so a failed fill never
+                // The connection is closed even after an error, so a failed fill never
                 // leaves it open.
                 if (conn != null)
                 {
