@@ -1855,14 +1855,15 @@ namespace DBLibrary.Dati
                 daDetail.SetDeleteCommand(cmd);
 
 
-                // A dataset passed in is cleared and reused; its existing relations are not
-                // removed first.
+                // A dataset passed in is cleared and reused; its existing relations are removed
+                // first, so the one added below can be added again.
                 if (ds == null)
                 {
                     ds = new DataSet();
                 }
                 else
                 {
+                    ds.Relations.Clear();
                     ds.Clear();
                 }
                 daRow.Fill(ds, TABLE_ROW);
