@@ -173,6 +173,53 @@ namespace AlnoTia.Tests
         }
 
         [Fact]
+        public void PanelDevicesGetOnlyThatPanelsMeasuresWhenAnotherPanelHasTheInstrument()
+        {
+            WTConnection c = new WTConnection(Standins.SqlConn);
+            c.Open();
+            new WTCommand("INSERT INTO TPC_HEAD (TPC_ID, TPC_DESCRI, TPC_ATTIVA) VALUES ('a1a1a1a1-0000-4000-8000-000000000902','second','N'); " +
+                "INSERT INTO TPC_ROW (TPC_ROW_ID, TPC_ID, IDDISPOSITIVO, POS) VALUES ('a1a1a1a1-0000-4000-8000-000000000912','a1a1a1a1-0000-4000-8000-000000000902','" + SeedInstrument + "',0); " +
+                "INSERT INTO TPC_ROW_DETAILS (TPC_ROW_ID, MIS_POS, MIS_ID, MIS_VISIBLE) VALUES ('a1a1a1a1-0000-4000-8000-000000000912',0,'a1a1a1a1-0000-4000-8000-000000000701',1)", c).ExecuteNonQuery();
+            try
+            {
+                dtTPC t = new dtTPC(Conn());
+                t.Load("a1a1a1a1-0000-4000-8000-000000000901", true, "EN");
+                DataSet onPanel = (DataSet)t.Strumenti()[1];
+                Assert.Equal(2, onPanel.Tables[dtTPC.TABLE_MIS].Rows.Count);
+                Assert.NotNull(onPanel.Relations["SM"]);
+            }
+            finally
+            {
+                new WTCommand("DELETE FROM TPC_ROW_DETAILS WHERE TPC_ROW_ID = 'a1a1a1a1-0000-4000-8000-000000000912'; " +
+                    "DELETE FROM TPC_ROW WHERE TPC_ID = 'a1a1a1a1-0000-4000-8000-000000000902'; DELETE FROM TPC_HEAD WHERE TPC_ID = 'a1a1a1a1-0000-4000-8000-000000000902'", c).ExecuteNonQuery();
+                c.Close();
+            }
+        }
+
+        [Fact]
+        public void ClientNodeIsFoundWhileTheCallersConnectionIsInATransaction()
+        {
+            Guid id = Guid.NewGuid();
+            Assert.True(dtNodiClient.Add(Conn(), id));
+            WTConnection c = new WTConnection(Standins.SqlConn);
+            c.Open();
+            WTTransaction tr = c.BeginTrans();
+            try
+            {
+                var exist = System.Threading.Tasks.Task.Run(() => dtNodiClient.Exist(c, id));
+                // Waited on this thread, as above.
+                Assert.True(exist.Wait(TimeSpan.FromSeconds(30)), "Exist was still retrying after 30 s");
+                Assert.True(exist.Result);
+            }
+            finally
+            {
+                tr.Rollback();
+                c.Close();
+                dtNodiClient.Delete(Conn(), id);
+            }
+        }
+
+        [Fact]
         public void HaccpOfNoInstrumentIsAnEmptyGrid()
         {
             DataSet ds = new dtDispositivo(Standins.SqlConn).DaiHACCP(new Guid[0], DateTime.Today);
