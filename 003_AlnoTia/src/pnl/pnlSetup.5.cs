@@ -729,9 +729,9 @@ namespace AlnoTia.pnl
 
         /// <summary>
         /// Writes the alert settings back to the configuration: the enable flag as "S" or "N",
-        /// subject, text and three lists. Each list is built in its own try, and the finally always
-        /// stores the result, so a failure in one list stores an empty string for it without
-        /// stopping the others.
+        /// subject, text and three lists. Each list is built in its own try, so a failure in one
+        /// list does not stop the others: a failed hours or days list keeps the stored one, a
+        /// failed recipient list stores an empty string.
         /// </summary>
         private void AggiornaInfoMailAlive()
         {
@@ -755,7 +755,7 @@ namespace AlnoTia.pnl
                         // Checked hours become their plain numbers and the trailing semicolon is
                         // cut. Example: H00, H08 and H17 checked give "0;8;17", which
                         // CaricaInfoMailAlive_Hour reads back as H00, H08 and H17. A DBNull cell
-                        // makes the bool cast throw, and the catch stores an empty list.
+                        // makes the bool cast throw, and the catch keeps the stored list.
                         for (int i = 0; i < 24; i++)
                             if ((bool)dt.Rows[0]["H" + (i < 10 ? "0" : "") + i.ToString()])
                                 val += i.ToString() + ";";
@@ -766,11 +766,12 @@ namespace AlnoTia.pnl
             }
             catch
             {
-                val = string.Empty;
+                val = null;
             }
             finally
             {
-                MDIMainForm.configFile.SettaWarningPollingHours(val);
+                if (val != null)
+                    MDIMainForm.configFile.SettaWarningPollingHours(val);
             }
 
             //Carico i dati
@@ -794,11 +795,12 @@ namespace AlnoTia.pnl
             }
             catch
             {
-                val = string.Empty;
+                val = null;
             }
             finally
             {
-                MDIMainForm.configFile.SettaWarningPollingWeekDays(val);
+                if (val != null)
+                    MDIMainForm.configFile.SettaWarningPollingWeekDays(val);
             }
 
             //Carico i dati
