@@ -862,12 +862,15 @@ namespace AlnoTia.pnl
                             try
                             {
                                 // Empty cells are skipped, and an address MailAddress cannot parse
-                                // throws, which the inner catch drops, so one bad entry leaves the
+                                // throws, which the inner catch reports, so one bad entry leaves the
                                 // others in the list.
                                 if (!string.IsNullOrEmpty(dt.Rows[i]["DESTI"].ToString()))
                                     arrDest.Add(new MailAddress(dt.Rows[i]["DESTI"].ToString()));
                             }
-                            catch { }
+                            catch (Exception ex)
+                            {
+                                MessageBox.Show(dt.Rows[i]["DESTI"].ToString() + ": " + ex.Message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            }
                         }
                     }
                 }
