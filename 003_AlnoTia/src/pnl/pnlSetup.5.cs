@@ -46,8 +46,9 @@ namespace AlnoTia.pnl
             {
                 case WorkType.eliminaDati:
                     // Result is read as a bool; true leads to the success message and the refresh
-                    // requests, false to the warning.
-                    if ((bool)e.Result)
+                    // requests, false to the warning. A job ended by an exception leaves it null,
+                    // which also gives the warning.
+                    if (e.Result != null && (bool)e.Result)
                     {
                         MessageBox.Show(MDIMainForm.resourceMan.getString("wt_DeleteDB_OK", "Eliminazione completata con successo!"),
                             Text,
