@@ -379,12 +379,12 @@ namespace AlnoTia.pnl
 		/// </summary>
 		public void CaricaInfoDBSharedConfig()
 		{
-			// Any exception, such as an empty table or a DBNull in SHDATA_ENAB, ends loading
-			// silently; controls set before the failure keep their new values.
+			// Any exception, such as an empty table, ends loading silently; controls set before the
+			// failure keep their new values. A DBNull SHDATA_ENAB leaves the box unticked.
 			try
 			{
 				DataRow dr = _dtDBSharedConfig.GetData.Rows[0];
-				wt_SHData_Enable.Checked = ( bool )dr["SHDATA_ENAB"];
+				wt_SHData_Enable.Checked = dr["SHDATA_ENAB"] != DBNull.Value && ( bool )dr["SHDATA_ENAB"];
 				wt_SHDATA_SQL_DB.Text = dr["SHDATA_DBNAME"].ToString();
 				wt_SHDATA_ACCESS_PATH.StringValue = dr["SHDATA_DBPATH"].ToString();
 				switch( dr["SHDATA_TIPO"].ToString() )
@@ -416,10 +416,11 @@ namespace AlnoTia.pnl
 			try
 			{
 				DataRow dr = _dtConfig.TNET_Config.Rows[0];
-				wt_SDCardAbilitata.Checked = ( bool )dr["SDCard_Attiva"];
+				wt_SDCardAbilitata.Checked = dr["SDCard_Attiva"] != DBNull.Value && ( bool )dr["SDCard_Attiva"];
 				wt_SDCardOnly.Checked = "S" == MDIMainForm.configFile.DaiSDCardOnly();
 				wt_SDCardPathDefault.Value = dr["SDCard_PathDefault"].ToString();
-				wt_PeriodoStorico.Value = ( int )dr["TNET_DurataStorico"];
+				if( dr["TNET_DurataStorico"] != DBNull.Value )
+					wt_PeriodoStorico.Value = ( int )dr["TNET_DurataStorico"];
 				// A missing ALLARME_ACUSTICO is written back into the table as "S", so loading
 				// also changes the data, not only the controls.
 				if( _dtConfig.TNET_Config.Rows[0]["ALLARME_ACUSTICO"] == DBNull.Value )
