@@ -68,12 +68,13 @@ namespace AlnoTia.pnl
       /// </summary>
       public void Modifica()
       {
-            // Same containers as SolaLettura, unlocked with true; any new settings group must be
-            // added to both methods or it stays in one state.
+            // Same containers as SolaLettura, unlocked with true (the mail group only by the node
+            // check below); any new settings group must be added to both methods or it stays in
+            // one state.
             Utilities.Utilities.ConsentiModifica(wt_Nodo_InfoContainer, true, false);
             Utilities.Utilities.ConsentiModifica(wt_Nodo_AllarmiContainer, true, false);
             Utilities.Utilities.ConsentiModifica(wt_ServerContainer, true, false);            
-            Utilities.Utilities.ConsentiModifica(wt_nodoMailContainer, true, false);
+            Utilities.Utilities.ConsentiModifica(wt_nodoMailContainer, false, false);
             Utilities.Utilities.ConsentiModifica(wt_TNET_Container, true, false);
             Utilities.Utilities.ConsentiModifica(wt_UpdateContainer, true, false);
             Utilities.Utilities.ConsentiModifica(wt_BackupContainer, true, false);
