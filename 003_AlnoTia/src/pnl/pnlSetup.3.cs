@@ -484,6 +484,7 @@ namespace AlnoTia.pnl
                                                 catch (Exception eF)
                                                 {
                                                       string sMsg = eF.Message;
+                                                      bSalvato = false;
                                                 }
                                           }
                                     }
@@ -491,7 +492,8 @@ namespace AlnoTia.pnl
                         }
                   }
 
-                  // Reached with bSalvato false whenever any store in the chain failed to save.
+                  // Reached with bSalvato false whenever any store in the chain failed to save, or
+                  // writing the configuration or backup file threw.
                   if (!bSalvato)
                   {
                         //Messaggio di salvataggio non eseguito
