@@ -305,8 +305,8 @@ namespace AlnoTia.pnl
 		
 		/// <summary>
 		/// Loads every section of the panel. If the company data object has no connection, only an
-		/// error message is shown. An exception thrown during the load ends it at that step without
-		/// a message, and the sections already filled keep their values.
+		/// error message is shown. An exception thrown during the load ends it at that step with an
+		/// error message, and the sections already filled keep their values.
 		/// </summary>
 		public bool Accedi(bool bHaveKey)
 		{
@@ -519,8 +519,9 @@ namespace AlnoTia.pnl
 					MessageBox.Show(MDIMainForm.resourceMan.getString("pnlSetup.ErrAccedi", "ERRORE: si sta tentando di accedere ad un nodo senza prima esprimerne l'identificatore e/o specificare la connessione al database."), wt_caption.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				}
 			}
-			catch(Exception)
+			catch(Exception ex)
 			{
+				MessageBox.Show(MDIMainForm.resourceMan.getString("GenericError", "Errore generico: ") + ex.Message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 
 			return Ok;
@@ -587,9 +588,9 @@ namespace AlnoTia.pnl
         /// <summary>
         /// Copies the first INFO row of the mail data into the mail controls and binds the DESTI
         /// table to the recipients grid. Each DBNull column gets a default: empty text, an
-        /// unchecked box, port 25 or an OAuth timeout of 60. Any exception is swallowed, so
-        /// controls set before the failing column keep the new values and those after it keep what
-        /// they had.
+        /// unchecked box, port 25 or an OAuth timeout of 60. Any exception is shown, and controls
+        /// set before the failing column keep the new values and those after it keep what they
+        /// had.
         /// </summary>
         public void CaricaInfoMail()
         {
@@ -645,8 +646,9 @@ namespace AlnoTia.pnl
                     wt_MailPorta.Value = 25;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(MDIMainForm.resourceMan.getString("GenericError", "Errore generico: ") + ex.Message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
        
