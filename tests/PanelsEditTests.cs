@@ -381,5 +381,49 @@ namespace AlnoTia.Tests
                 Directory.Delete(carta, true);
             }
         }
+
+        [Fact]
+        public void SdCardImportDeletesOnlyTheFilesItImported()
+        {
+            pnlLogin l = Accedi("admin", "", out bool ok, out List<string> messaggi);
+            MDIMainForm._user = new Utilities.clsActualUser(l.userId.ToString(), l.userName, l.Autorizzazioni);
+            string carta = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                // As in the automatic import above, with "delete the files" ticked: one file with a bad record, one good.
+                string cattivo = Path.Combine(carta, "97541001.P2E"), buono = Path.Combine(carta, "97542001.P2E");
+                File.WriteAllBytes(cattivo, new byte[512 + 7]);
+                File.WriteAllBytes(buono, new byte[512].Concat(new byte[] { 0x15, 0x06, 0x24, 0x10, 0x30, 70, 3 }).ToArray());
+                using (var f = new Form())
+                {
+                    RispondiMessaggi(() =>
+                    {
+                        var p = new pnlSDCard_Import { Dock = DockStyle.Fill };
+                        f.Controls.Add(p);
+                        f.Show();
+                        p.OnlyDatalogger = false;
+                        p.Auto = true;
+                        p.Connessione = new DBConnection(Standins.SqlConn);
+                        p.SettaPanel(true, new DBConnection(Standins.SqlConn), "EN", 1);
+                        Campo<ctrl.wt_SimpleAttribute>(p, "wt_SDCardPath").Value = carta;
+                        Clic(Campo<Control>(p, "wt_btnNext"));
+                        Campo<ctrl.wt_CheckAttribute>(p, "wt_DeleteFile").Checked = true;
+                        Clic(Campo<Control>(p, "wt_btnEnd"));
+                        var lavoratore = Privato<System.ComponentModel.BackgroundWorker>(p, "wt_lavoratore");
+                        var attesa = Stopwatch.StartNew();
+                        while (lavoratore.IsBusy && attesa.Elapsed < TimeSpan.FromSeconds(30))
+                            Application.DoEvents();
+                    });
+                }
+                Assert.True(File.Exists(cattivo));
+                Assert.False(File.Exists(buono));
+            }
+            finally
+            {
+                foreach (string tabella in new[] { "LOG_DISPOSITIVI_DETTAGLIO", "LOG_DISPOSITIVI", "SDCARD_TPC", "DISPOSITIVI_CORRENTI_DETTAGLIO", "DISPOSITIVI_CORRENTI" })
+                    Sql("DELETE FROM " + tabella + " WHERE IDDISPOSITIVO IN (SELECT IDDISPOSITIVO FROM DISPOSITIVI_CORRENTI WHERE SERIAL_NR LIKE @S)", "@S", "9754%");
+                Directory.Delete(carta, true);
+            }
+        }
     }
 }
