@@ -38,21 +38,14 @@ public class dtVariabili
     public DataTable GetVariabili(string tipoVar)
     {
         DataTable t = new DataTable();
-        try
+        // NOLOCK is added only when the connection reports a SQL Server database.
+        string sql = (_conn.isSql ? VAR_SEL_NOLOCK : VAR_SEL) + (tipoVar != string.Empty ? " WHERE (TIPO_VAR = @TIPO_VAR)" : string.Empty);
+        WTDataAdapter da = new WTDataAdapter(sql, _conn);
+        if (tipoVar != string.Empty)
         {
-            // NOLOCK is added only when the connection reports a SQL Server database.
-            string sql = (_conn.isSql ? VAR_SEL_NOLOCK : VAR_SEL) + (tipoVar != string.Empty ? " WHERE (TIPO_VAR = @TIPO_VAR)" : string.Empty);
-            WTDataAdapter da = new WTDataAdapter(sql, _conn);
-            if (tipoVar != string.Empty)
-            {
-                da.AddSelectParameter("@TIPO_VAR", SqlDbType.VarChar, tipoVar);
-            }
-            da.Fill(t);
+            da.AddSelectParameter("@TIPO_VAR", SqlDbType.VarChar, tipoVar);
         }
-        catch
-        {
-            throw;
-        }
+        da.Fill(t);
         return t;
     }
 }

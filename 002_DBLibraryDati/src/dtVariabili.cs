@@ -38,22 +38,15 @@ namespace DBLibrary.Dati
 		public System.Data.DataTable GetVariabili(string tipoVar)
 		{
 			System.Data.DataTable tabella = new DataTable();
-			try 
-			{
         // The query is built in two parts: the NOLOCK select when isSql is true, otherwise the
         // plain one, then a TIPO_VAR filter only for a non-empty tipoVar; for example, "A" with
         // isSql true gives the NOLOCK select plus the @TIPO_VAR filter.
         WTDataAdapter adapter = new WTDataAdapter((_conn.isSql? VAR_SEL_NOLOCK : VAR_SEL) +
-				                                          (tipoVar != string.Empty ? " WHERE (TIPO_VAR = @TIPO_VAR)" : string.Empty), _conn);
-				// The same test as the WHERE clause, so the placeholder and its value are always
-				// added together.
-				if ( tipoVar != string.Empty ) { adapter.AddSelectParameter("@TIPO_VAR", SqlDbType.VarChar, tipoVar); }
-				adapter.Fill(tabella);
-			}
-			catch
-			{
-				throw;
-			}
+			                                          (tipoVar != string.Empty ? " WHERE (TIPO_VAR = @TIPO_VAR)" : string.Empty), _conn);
+			// The same test as the WHERE clause, so the placeholder and its value are always
+			// added together.
+			if ( tipoVar != string.Empty ) { adapter.AddSelectParameter("@TIPO_VAR", SqlDbType.VarChar, tipoVar); }
+			adapter.Fill(tabella);
 			return tabella;
 		}
 	}
