@@ -2084,10 +2084,6 @@ namespace DBLibrary.Dati
                      ds.Tables[TABLE_MIS].Columns[TPC_ROW_IDDISP]);
 
             }
-            catch
-            {
-                throw;
-            }
             finally
             {
                 // The connection is closed even after an error, so a failed fill never

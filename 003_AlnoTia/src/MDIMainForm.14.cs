@@ -224,8 +224,6 @@ namespace AlnoTia
 				{
 					string pwd = dtUsers.Utente.Rows[0]["PASSWORD"].ToString();
 					pwd = pwd.TrimEnd();
-					if (pwd == " ")
-						pwd = "";
 					string sPwd = Utilities.cryptSupport.decript(pwd);
 					arguments = string.Format( "-W -Z{2} -U{0} -P{1}", dtUsers.Utente.Rows[0]["LOGIN"].ToString(), sPwd, Process.GetCurrentProcess().Id.ToString());
 				}

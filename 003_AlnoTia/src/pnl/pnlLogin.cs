@@ -344,8 +344,6 @@ namespace AlnoTia.pnl
 						// decripto la password
 						string sPswUtente = dt.Utente.Rows[0]["PASSWORD"].ToString();
 						sPswUtente = sPswUtente.TrimEnd();
-						if (sPswUtente == " ")
-							sPswUtente = "";
 						if  (Utilities.cryptSupport.decript(sPswUtente) == sPassword)
 						{
 							autorizzazioneOK = true;
