@@ -49,9 +49,7 @@ namespace AlnoTia.Mail
       }
       catch (Exception e)
       {
-        var failed = new TaskCompletionSource<bool>();
-        failed.SetException(e);
-        return failed.Task;
+        return Task.FromException(e);
       }
       finally
       {
@@ -77,9 +75,7 @@ namespace AlnoTia.Mail
       }
       catch (Exception e)
       {
-        var failed = new TaskCompletionSource<bool>();
-        failed.SetException(e);
-        return failed.Task;
+        return Task.FromException(e);
       }
       finally
       {
@@ -136,9 +132,7 @@ namespace AlnoTia.Mail
       }
       catch (Exception e)
       {
-        var failed = new TaskCompletionSource<bool>();
-        failed.SetException(e);
-        return failed.Task;
+        return Task.FromException(e);
       }
       finally
       {
