@@ -205,14 +205,12 @@ namespace AlnoTia.ctrl
                                 #region icona normale
                                 // When the table holds the variable, redraw when the slot last
                                 // showed the priority icon, when the value changed, or when the
-                                // slot has no image. && binds tighter than ||, so a missing image
-                                // alone forces the redraw.
+                                // slot has no image.
                                 if (value.Contains(((CTRLIco)_ctrlsIco[i]).idVar) &&
                                     (((CTRLIco)_ctrlsIco[i]).current_idVar != ((CTRLIco)_ctrlsIco[i]).idVar ||
-                                    (value.Contains(((CTRLIco)_ctrlsIco[i]).idVar) &&
                                     ((MDIMainForm.Stato)value[((CTRLIco)_ctrlsIco[i]).idVar]).Valore !=
                                     ((CTRLIco)_ctrlsIco[i]).bStato ||
-                                    ((CTRLIco)_ctrlsIco[i]).ico.Image == null)))
+                                    ((CTRLIco)_ctrlsIco[i]).ico.Image == null))
                                 {
                                     SettaIcona(i, ((MDIMainForm.Stato)value[((CTRLIco)_ctrlsIco[i]).idVar]).Valore, false);
                                 }
