@@ -794,21 +794,7 @@ namespace AlnoTia.pnl
                 {
                     if (row.Cells.Exists("TIPO") && row.Cells.Exists("VALORE"))
                     {
-                        string strType = row.Cells["TIPO"].Text;
-
-                        // After the first call this returns the cached list, so fetching it for
-                        // every row costs only the lookup.
-                        Infragistics.Win.ValueList vlEditors = GetEditorsValueList();
-                        int nEditorIndex = vlEditors.FindStringExact(strType);
-
-                        Infragistics.Win.EmbeddableEditorBase editor = null;
-                        // FindStringExact returns -1 when nothing matches, which leaves editor
-                        // null.
-                        if (nEditorIndex >= 0)
-                        {
-                            editor = (Infragistics.Win.EmbeddableEditorBase)vlEditors.ValueListItems[nEditorIndex].Tag;
-                        }
-                        row.Cells["VALORE"].Editor = editor;
+                        SettaEditore(row);
                     }
                 }
                 catch (System.Exception exc)
@@ -816,6 +802,25 @@ namespace AlnoTia.pnl
                     ShowMessage("pnlMonitoraggio.SettaGriglia: " + exc.Message,true);
                 }
             }
+        }
+
+        ///<summary>
+        ///Sets VALORE's editor to the list entry whose display text equals the row's TIPO text.
+        ///</summary>
+        private void SettaEditore(UltraGridRow row)
+        {
+            // After the first call this returns the cached list, so fetching it for every row
+            // costs only the lookup.
+            Infragistics.Win.ValueList vlEditors = GetEditorsValueList();
+            int nEditorIndex = vlEditors.FindStringExact(row.Cells["TIPO"].Text);
+
+            Infragistics.Win.EmbeddableEditorBase editor = null;
+            // FindStringExact returns -1 when nothing matches, which leaves editor null.
+            if (nEditorIndex >= 0)
+            {
+                editor = (Infragistics.Win.EmbeddableEditorBase)vlEditors.ValueListItems[nEditorIndex].Tag;
+            }
+            row.Cells["VALORE"].Editor = editor;
         }
 
         ///<summary>
@@ -1362,9 +1367,7 @@ namespace AlnoTia.pnl
                 // their TIPO text names.
                 if (e.Row.Band != grdMonitoraggio.DisplayLayout.Bands[0])
                 {
-                    Infragistics.Win.ValueList vlEditors = GetEditorsValueList();
-                    int nEditorIndex = vlEditors.FindStringExact(e.Row.Cells["TIPO"].Text);
-                    e.Row.Cells["VALORE"].Editor = nEditorIndex >= 0 ? (Infragistics.Win.EmbeddableEditorBase)vlEditors.ValueListItems[nEditorIndex].Tag : null;
+                    SettaEditore(e.Row);
                 }
             }
             catch (System.Exception exc)
