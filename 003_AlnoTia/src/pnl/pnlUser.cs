@@ -697,15 +697,15 @@ namespace AlnoTia.pnl
             toolTipPanel.SetToolTip(lblUndo, MDIMainForm.resourceMan.getString("ToolTip_Annulla","Annulla"));
 
             // Each text falls back to its default when the resource key is missing.
-            ultraExplorerBar1.Groups["InfoUtente"].Text = MDIMainForm.resourceMan.getString("pnlUser_TabInfo", "Nome");
-            ultraExplorerBar1.Groups["Autorizzazioni"].Text = MDIMainForm.resourceMan.getString("pnlUser_TabAuto", "Nome");
+            ultraExplorerBar1.Groups["InfoUtente"].Text = MDIMainForm.resourceMan.getString("pnlUser_TabInfo", "Info utente");
+            ultraExplorerBar1.Groups["Autorizzazioni"].Text = MDIMainForm.resourceMan.getString("pnlUser_TabAuto", "Autorizzazioni");
             lblNome.Text = MDIMainForm.resourceMan.getString("pnlUser_Nome", "Nome");
-            lblCognome.Text = MDIMainForm.resourceMan.getString("pnlUser_Cognome", "Nome");
-            lblLogin.Text = MDIMainForm.resourceMan.getString("pnlUser_Login", "Nome");
-            lblChangePsw.Text = MDIMainForm.resourceMan.getString("pnlUser_CambiaPassword", "Nome");
-            lblPassword.Text = MDIMainForm.resourceMan.getString("pnlUser_Password", "Nome");
-            lblRptPassword.Text = MDIMainForm.resourceMan.getString("pnlUser_RipetiPassword", "Nome");
-            lblAbilitato.Text = MDIMainForm.resourceMan.getString("pnlUser_Abilitato", "Nome");
+            lblCognome.Text = MDIMainForm.resourceMan.getString("pnlUser_Cognome", "Cognome");
+            lblLogin.Text = MDIMainForm.resourceMan.getString("pnlUser_Login", "Login");
+            lblChangePsw.Text = MDIMainForm.resourceMan.getString("pnlUser_CambiaPassword", "Cambia password");
+            lblPassword.Text = MDIMainForm.resourceMan.getString("pnlUser_Password", "Password");
+            lblRptPassword.Text = MDIMainForm.resourceMan.getString("pnlUser_RipetiPassword", "Ripeti password");
+            lblAbilitato.Text = MDIMainForm.resourceMan.getString("pnlUser_Abilitato", "Abilitato");
         }
 
         /// <summary>
@@ -910,6 +910,7 @@ namespace AlnoTia.pnl
                 else if (_dtUser.Utente.Rows.Count == 1)
                 {
                     CaricaDati(_dtUser.Utente.Rows[0]);
+                    bOk = true;
                 }
             }
             else
@@ -1119,9 +1120,13 @@ namespace AlnoTia.pnl
                 // Every existing permission row is marked deleted and only the checked boxes are
                 // added back, so saving the data layer replaces the whole set rather than merging
                 // it.
-                foreach (DataRow d in _dtUser.Autorizzazioni.Rows)
+                for (int j = _dtUser.Autorizzazioni.Rows.Count - 1; j >= 0; j--)
                 {
-                    d.Delete();
+                    DataRow d = _dtUser.Autorizzazioni.Rows[j];
+                    if (d.RowState != DataRowState.Deleted)
+                    {
+                        d.Delete();
+                    }
                 }
                 for (int i = 0; i < this.wt_AutUtenteContainer.Controls.Count; i++)
                 {
