@@ -139,7 +139,12 @@ namespace AlnoTia.pnl
         }
         public void RemoveCtrl(Control ctrl)
         {
+            if (wt_layoutPnl.Controls.Contains(ctrl))
+            {
+                _iCount = _iCount - 1;
+            }
             wt_layoutPnl.Controls.Remove(ctrl);
+            GestioneInfoScrollBar();
         }
         public void RemoveAll()
         {
@@ -159,6 +164,7 @@ namespace AlnoTia.pnl
             }
             wt_layoutPnl.Controls.Clear();
             _iCount = 0;
+            GestioneInfoScrollBar();
         }
 
         public void Resizing()
