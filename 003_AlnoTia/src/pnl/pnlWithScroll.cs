@@ -125,7 +125,11 @@ namespace AlnoTia.pnl
         /// <param name="ctrl">Controllo da rimuovere</param>
         public void RemoveCtrl(Control ctrl)
         {
-            wt_layoutPnl.Controls.Remove(ctrl);
+            if (wt_layoutPnl.Controls.Contains(ctrl))
+            {
+                wt_layoutPnl.Controls.Remove(ctrl);
+                _iCount--;
+            }
         }
 
         /// <summary>
