@@ -134,9 +134,15 @@ namespace AlnoTia.pnl {
                 dt1 = dtSource.Clone();
                 grdDest.DataSource = dt1;
                 // Preselects the node this PC is already configured with. If the stored id is not
-                // a valid Guid, the constructor throws, and the catch skips the rest of the setup,
-                // including captions, tooltips and the End button.
-                MoveInfo((System.Data.DataTable)grdSource.DataSource, (System.Data.DataTable)grdDest.DataSource, new Guid(MDIMainForm.configFile.DaiIDNodo()));
+                // a valid Guid, no node is preselected and the rest of the setup still runs; MoveInfo
+                // still sets the IDNODO keys that wt_btnEnd_Click's Rows.Find needs.
+                Guid gNodoCfg = Guid.Empty;
+                try {
+                    gNodoCfg = new Guid(MDIMainForm.configFile.DaiIDNodo());
+                }
+                catch {
+                }
+                MoveInfo((System.Data.DataTable)grdSource.DataSource, (System.Data.DataTable)grdDest.DataSource, gNodoCfg);
 
                 lblEle1.Text = MDIMainForm.resourceMan.getString("CLONANODO_ELE1", "Strumenti da aggiungere al Total Panle Control");
                 lblEle2.Text = MDIMainForm.resourceMan.getString("CLONANODO_ELE2", "Strumenti presenti nel Total Panle Control");
@@ -153,6 +159,7 @@ namespace AlnoTia.pnl {
                 pictCaption.Image = imgCaption.Images[0];
                 lblCaption.Text = MDIMainForm.resourceMan.getString("CLONANODO_CAPTION", "");
                 wt_btnEnd.Enabled = true;
+                r = true;
 
             }
             catch {
