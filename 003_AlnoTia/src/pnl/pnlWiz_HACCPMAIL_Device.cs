@@ -152,6 +152,7 @@ namespace AlnoTia.pnl
                 // Set explicitly as well, because CheckedChanged does not fire when the restored
                 // value equals the current one.
                 this.grdSource.Enabled = !this.wt_All.Checked;
+                res = true;
             }
             catch
             {
@@ -549,6 +550,7 @@ namespace AlnoTia.pnl
             this.grdSource.UseFlatMode = Infragistics.Win.DefaultableBoolean.True;
             this.grdSource.UseOsThemes = Infragistics.Win.DefaultableBoolean.False;
             this.grdSource.InitializeLayout += new Infragistics.Win.UltraWinGrid.InitializeLayoutEventHandler(this.grdSource_InitializeLayout);
+            this.grdSource.BeforeEnterEditMode += new System.ComponentModel.CancelEventHandler(this.grd_BeforeEnterEditMode);
             this.grdSource.InitializeRow += new Infragistics.Win.UltraWinGrid.InitializeRowEventHandler(this.grd_InitializeRow);
             this.grdSource.AfterRowActivate += new System.EventHandler(this.grd_AfterRowActivated);
             this.grdSource.BeforeRowDeactivate += new System.ComponentModel.CancelEventHandler(this.grd_BeforeRowDeactivate);
