@@ -183,8 +183,9 @@ namespace AlnoTia.pnl
 				_dlgRes = DialogResult.OK;
 				ChiudiPanel();
 			}
-			catch 
+			catch (Exception ex)
 			{
+				MessageBox.Show(ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 		#endregion
@@ -231,6 +232,7 @@ namespace AlnoTia.pnl
 				// wt_All_CheckedChanged keeps this in step later.
 				grdSource.Enabled = wt_AllDays.Enabled = wt_EnableHours.Checked;
 				SetDataSource();
+				bRet = true;
 				#endregion
 
 			}
@@ -830,7 +832,9 @@ namespace AlnoTia.pnl
                 }
             }
             catch (Exception ex)
-            { }
+            {
+                MessageBox.Show(ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
 
