@@ -92,7 +92,7 @@ namespace wtProtocols.Utilities
                 // runs per reference; the call blocks for as long as that thread runs.
                 while ((t != null) && t.IsAlive)
                 {
-                    new AutoResetEvent(false).WaitOne(100);
+                    Thread.Sleep(100);
                 }
 
                 s.cTokenSource = new CancellationTokenSource();
@@ -109,7 +109,7 @@ namespace wtProtocols.Utilities
                 t.Start(s);
             }
             catch (Exception)
-            { }
+            { throw; }
         }
 
         public static void AvviaThread(ref Thread t, ThreadStart function, string name, ThreadPriority pr = ThreadPriority.Normal)
@@ -118,7 +118,7 @@ namespace wtProtocols.Utilities
             {
                 while ((t != null) && t.IsAlive)
                 {
-                    new AutoResetEvent(false).WaitOne(100);
+                    Thread.Sleep(100);
                 }
 
                 t = new Thread(function);
@@ -131,7 +131,7 @@ namespace wtProtocols.Utilities
 
             }
             catch (Exception)
-            { }
+            { throw; }
         }
 
         public static void ResetQueueThreadOnClose()
