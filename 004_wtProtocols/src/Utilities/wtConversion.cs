@@ -168,7 +168,8 @@ namespace wtProtocols.Utilities
         }
         /// <summary>
         /// Packs two ASCII bytes per word, high byte first, padding with zero past the end of
-        /// Source; "ABC" into 2 words gives {0x4142, 0x4300}. Dest must hold NumberOfWords entries.
+        /// Source; "ABC" into 2 words gives {0x4142, 0x4300}. Words are written from startPosition,
+        /// so Dest must hold startPosition + NumberOfWords entries.
         /// </summary>
         public static bool Str2Word(string Source, int NumberOfWords, ref Int16[] Dest, int startPosition)
         {
@@ -188,7 +189,7 @@ namespace wtProtocols.Utilities
                     if (max > ind * 2 + 1)
                         byte2 = Convert.ToInt16(ascii[ind * 2 + 1]);
                     else byte2 = 0;
-                    Dest[ind] = (Int16)((byte1 << 8) + byte2);
+                    Dest[startPosition + ind] = (Int16)((byte1 << 8) + byte2);
                 }
             }
             catch (Exception)
