@@ -38,7 +38,7 @@ namespace wtProtocols.Utilities
 
                 for (ind = 0; ind <= NumberOfWords - 1; ind++)
                 {
-                    if (!(Convert.ToString(Source[ind] >> 8) != Environment.NewLine) || Convert.ToChar(Source[ind] >> 8) == Convert.ToChar(0))
+                    if (!(Convert.ToString(Source[ind] >> 8) != Environment.NewLine) || Convert.ToChar((Source[ind] >> 8) & 0xFF) == Convert.ToChar(0))
                         break;
                     byte[] bytes = BitConverter.GetBytes(Source[ind]);
                     chars[ind * 2] = Convert.ToChar(bytes[1]);
