@@ -521,8 +521,9 @@ namespace wtProtocols
                 }
                 if (bReturn)
                 {
-                    // Objects start right after the header at index 8.
-                    int offBuffer = 8;
+                    // Objects start right after the header at index 8; an exception reply has its
+                    // CRC at index 3.
+                    int offBuffer = lungnota ? 8 : 3;
                     if (lungnota)
                     {
                         /* end 5 byte - read Number of conformity level */
@@ -603,6 +604,7 @@ namespace wtProtocols
                                 // A valid exception frame from the slave: the device's exception
                                 // code becomes errCode.
                                 errCode = response[2];
+                                modbusStatus = "Modbus exception code " + response[2];
                                 bReturn = false;
                             }
                             else
@@ -688,6 +690,7 @@ namespace wtProtocols
                             if (response[1] == (byte)(MODBUS_FUNCTION_READ_DISCRETEINPUTS | EXCEPTION_ExceptionOffset))
                             {
                                 errCode = response[2];
+                                modbusStatus = "Modbus exception code " + response[2];
                                 bReturn = false;
                             }
                             else
@@ -765,6 +768,7 @@ namespace wtProtocols
                             if (response[1] == (byte)(MODBUS_FUNCTION_READ_HOLDING_REG | EXCEPTION_ExceptionOffset))
                             {
                                 errCode = response[2];
+                                modbusStatus = "Modbus exception code " + response[2];
                                 bReturn = false;
                             }
                             else
@@ -844,6 +848,7 @@ namespace wtProtocols
                             if (response[1] == (byte)(MODBUS_FUNCTION_READ_INPUT_REG | EXCEPTION_ExceptionOffset))
                             {
                                 errCode = response[2];
+                                modbusStatus = "Modbus exception code " + response[2];
                                 bReturn = false;
                             }
                             //Evaluate returned values and move to the values array:
@@ -920,6 +925,7 @@ namespace wtProtocols
                             if (response[1] == (byte)(MODBUS_FUNCTION_WRITE_COIL | EXCEPTION_ExceptionOffset))
                             {
                                 errCode = response[2];
+                                modbusStatus = "Modbus exception code " + response[2];
                                 bReturn = false;
                             }
                             else
@@ -988,6 +994,7 @@ namespace wtProtocols
                             if (response[1] == (byte)(MODBUS_FUNCTION_WRITE_HOLDING_REG | EXCEPTION_ExceptionOffset))
                             {
                                 errCode = response[2];
+                                modbusStatus = "Modbus exception code " + response[2];
                                 bReturn = false;
                             }
                             else
@@ -1063,6 +1070,7 @@ namespace wtProtocols
                             if (response[1] == (byte)(MODBUS_FUNCTION_WRITE_MULTIPLE_REG | EXCEPTION_ExceptionOffset))
                             {
                                 errCode = response[2];
+                                modbusStatus = "Modbus exception code " + response[2];
                                 bReturn = false;
                             }
                             else
@@ -1143,6 +1151,7 @@ namespace wtProtocols
                             if (response[1] == (byte)(MODBUS_FUNCTION_WRITE_MULTIPLE_REG - 1 | EXCEPTION_ExceptionOffset))
                             {
                                 errCode = response[2];
+                                modbusStatus = "Modbus exception code " + response[2];
                                 bReturn = false;
                             }
                             else
@@ -1244,6 +1253,7 @@ namespace wtProtocols
                                 if (response[1] == (byte)(0x2B | EXCEPTION_ExceptionOffset))
                                 {
                                     errCode = response[2];
+                                    modbusStatus = "Modbus exception code " + response[2];
                                     bReturn = false;
                                 }
                                 else
