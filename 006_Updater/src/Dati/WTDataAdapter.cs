@@ -104,9 +104,8 @@ namespace Updater.Dati
 		/// </summary>
 		/// <param name="dt">Datatable da riempire</param>
 		public void Fill(System.Data.DataTable dt){
-			// Fill on a DataTable swallows every error and leaves the table empty or partly
-			// filled. A caller cannot tell a failure from an empty result. The DataSet overloads
-			// let exceptions through.
+			// Fill on a DataTable lets exceptions through, as the DataSet overloads do, so a
+			// caller can tell a failure from an empty result.
 			try{
 				if (_da !=null){
 					_da.Fill(dt);				
@@ -117,6 +116,7 @@ namespace Updater.Dati
 			}
 			catch(Exception exc){
 				string _message = exc.Message;
+				throw;
 			}
 		}
 		
