@@ -63,6 +63,7 @@ namespace Updater.Dati
                     using (XmlReader reader = XmlReader.Create(sPath, settings))
                     {
                         _ds.ReadXml(reader);
+                        _sPath = sPath;
                     }
                 }
                 else
