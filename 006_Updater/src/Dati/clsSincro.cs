@@ -308,11 +308,11 @@ namespace Updater.Dati
 							// for either engine version.
 							if (versioneSQL >= 9)
 							{
-								adSlave = new WTDataAdapter("SELECT  a.name, b.name AS tipo, a.xtype, a.length, a.isnullable, a.cdefault, a.collation, c.text AS def  FROM sys.syscolumns AS a INNER JOIN sys.types AS b ON a.xtype = b.system_type_id LEFT OUTER JOIN sys.syscomments AS c ON a.cdefault = c.id WHERE     (a.id = " + dict[sTabKey]._DBMasterTableID + ") ORDER BY a.colid", connMaster);
+								adSlave = new WTDataAdapter("SELECT  a.name, b.name AS tipo, a.xtype, a.length, a.isnullable, a.cdefault, a.collation, c.text AS def  FROM sys.syscolumns AS a INNER JOIN sys.types AS b ON a.xtype = b.system_type_id AND b.user_type_id = b.system_type_id LEFT OUTER JOIN sys.syscomments AS c ON a.cdefault = c.id WHERE     (a.id = " + dict[sTabKey]._DBMasterTableID + ") ORDER BY a.colid", connMaster);
 							}
 							else
 							{
-								adSlave = new WTDataAdapter("SELECT  a.name, b.name AS tipo, a.xtype, a.length, a.isnullable, a.cdefault, a.collation, c.text AS def FROM syscolumns a INNER JOIN systypes b ON a.xtype = b.xtype LEFT OUTER JOIN syscomments c ON a.cdefault = c.id WHERE     (a.id = " + dict[sTabKey]._DBMasterTableID + ") ORDER BY a.colid", connMaster);
+								adSlave = new WTDataAdapter("SELECT  a.name, b.name AS tipo, a.xtype, a.length, a.isnullable, a.cdefault, a.collation, c.text AS def FROM syscolumns a INNER JOIN systypes b ON a.xtype = b.xtype AND b.xusertype = b.xtype LEFT OUTER JOIN syscomments c ON a.cdefault = c.id WHERE     (a.id = " + dict[sTabKey]._DBMasterTableID + ") ORDER BY a.colid", connMaster);
 							}
 
 							adSlave.Fill(dtColumns);
@@ -336,7 +336,7 @@ namespace Updater.Dati
 								sIndexes += "  sys.sysindexkeys.colid = sys.index_columns.column_id INNER JOIN ";
 								sIndexes += " sys.syscolumns ON sys.sysindexkeys.id = sys.syscolumns.id AND sys.sysindexkeys.colid = sys.syscolumns.colid ";
 								sIndexes += " WHERE     (sys.indexes.object_id = " + dict[sTabKey]._DBMasterTableID + ") ";
-								sIndexes += " ORDER BY sys.indexes.is_primary_key DESC, colName, sys.sysindexkeys.colid ";
+								sIndexes += " ORDER BY sys.indexes.is_primary_key DESC, sys.indexes.name, sys.sysindexkeys.keyno ";
 							}
 							else
 							{
@@ -364,11 +364,11 @@ namespace Updater.Dati
 
 								if (versioneSQL >= 9)
 								{
-									adSlave = new WTDataAdapter("SELECT  a.name, b.name AS tipo, a.xtype, a.length, a.isnullable, a.cdefault, a.collation, c.text AS def  FROM sys.syscolumns AS a INNER JOIN sys.types AS b ON a.xtype = b.system_type_id LEFT OUTER JOIN sys.syscomments AS c ON a.cdefault = c.id WHERE     (a.id = " + dict[sTabKey]._DBSlaveTableID + ") ORDER BY a.colid", connSlave);
+									adSlave = new WTDataAdapter("SELECT  a.name, b.name AS tipo, a.xtype, a.length, a.isnullable, a.cdefault, a.collation, c.text AS def  FROM sys.syscolumns AS a INNER JOIN sys.types AS b ON a.xtype = b.system_type_id AND b.user_type_id = b.system_type_id LEFT OUTER JOIN sys.syscomments AS c ON a.cdefault = c.id WHERE     (a.id = " + dict[sTabKey]._DBSlaveTableID + ") ORDER BY a.colid", connSlave);
 								}
 								else
 								{
-									adSlave = new WTDataAdapter("SELECT  a.name, b.name AS tipo, a.xtype, a.length, a.isnullable, a.cdefault, a.collation, c.text AS def FROM syscolumns a INNER JOIN systypes b ON a.xtype = b.xtype LEFT OUTER JOIN syscomments c ON a.cdefault = c.id WHERE     (a.id = " + dict[sTabKey]._DBSlaveTableID + ") ORDER BY a.colid", connSlave);
+									adSlave = new WTDataAdapter("SELECT  a.name, b.name AS tipo, a.xtype, a.length, a.isnullable, a.cdefault, a.collation, c.text AS def FROM syscolumns a INNER JOIN systypes b ON a.xtype = b.xtype AND b.xusertype = b.xtype LEFT OUTER JOIN syscomments c ON a.cdefault = c.id WHERE     (a.id = " + dict[sTabKey]._DBSlaveTableID + ") ORDER BY a.colid", connSlave);
 								}
 								adSlave.Fill(dtColumnsCompare);
 								keyColumns[0] = dtColumnsCompare.Columns["name"];
@@ -387,7 +387,7 @@ namespace Updater.Dati
 									sIndexes += "  sys.sysindexkeys.colid = sys.index_columns.column_id INNER JOIN ";
 									sIndexes += " sys.syscolumns ON sys.sysindexkeys.id = sys.syscolumns.id AND sys.sysindexkeys.colid = sys.syscolumns.colid ";
 									sIndexes += " WHERE     (sys.indexes.object_id = " + dict[sTabKey]._DBSlaveTableID + ") ";
-									sIndexes += " ORDER BY sys.indexes.is_primary_key DESC, colName, sys.sysindexkeys.colid ";
+									sIndexes += " ORDER BY sys.indexes.is_primary_key DESC, sys.indexes.name, sys.sysindexkeys.keyno ";
 								}
 								else
 								{
@@ -431,9 +431,10 @@ namespace Updater.Dati
 										{
 											// Drops are queued before any column change, so that
 											// columns covered by an index missing from the
-											// reference can be altered or dropped afterwards. The
-											// name is used without brackets.
-											cmdSql[iQryIndx++] = "ALTER TABLE [" + sTabKey + "] DROP CONSTRAINT  " + drIndexSlave["name"].ToString();
+											// reference can be altered or dropped afterwards. A
+											// constraint name is used without brackets, and anything
+											// that is not a constraint is dropped as an index.
+											cmdSql[iQryIndx++] = "IF OBJECT_ID('" + drIndexSlave["name"].ToString() + "') IS NOT NULL ALTER TABLE [" + sTabKey + "] DROP CONSTRAINT  " + drIndexSlave["name"].ToString() + " ELSE DROP INDEX [" + sTabKey + "].[" + drIndexSlave["name"].ToString() + "]";
 										}
 										sIndexName = drIndexSlave["name"].ToString();
 
@@ -463,11 +464,15 @@ namespace Updater.Dati
 											// more code, in CREATE TABLE.
 											bool bIsString = dr["xtype"].ToString() == "35" || dr["xtype"].ToString() == "99" || dr["xtype"].ToString() == "167" || dr["xtype"].ToString() == "175" || dr["xtype"].ToString() == "231" || dr["xtype"].ToString() == "239";
 											string sFieldNull = (dr["isnullable"].ToString() == "0" ? " NOT " : " ") + "NULL";
-											// When the reference has no default, the ALTER COLUMN
-											// carries no default clause at all.
-											string sDefaultVal = dr["def"] != System.DBNull.Value ? " SET DEFAULT " + sMasterDef : "";
-											string sSQLModColum = "[" + dr["name"].ToString() + "] [" + dr["tipo"].ToString() + "]" + (bIsString ? ("(" + dr["length"].ToString() + ") ") : " ") + sFieldNull + sDefaultVal;
+											// The ALTER COLUMN carries no default clause. A changed
+											// default is dropped and added with separate statements.
+											string sDefaultVal = dr["def"] != System.DBNull.Value ? " DEFAULT " + sMasterDef : "";
+											string sSQLModColum = "[" + dr["name"].ToString() + "] [" + dr["tipo"].ToString() + "]" + (bIsString ? ("(" + (dr["length"].ToString() == "-1" ? "max" : dr["length"].ToString()) + ") ") : " ") + sFieldNull;
+											if (sDef != sMasterDef && sDefaultVal != "" && drSlave["def"] != System.DBNull.Value)
+												cmdSql[iQryIndx++] = "DECLARE @df sysname SELECT @df = OBJECT_NAME(" + drSlave["cdefault"].ToString() + ") EXEC('ALTER TABLE [" + sTabKey + "] DROP CONSTRAINT [' + @df + ']')";
 											cmdSql[iQryIndx++] = "ALTER TABLE [" + sTabKey + "] ALTER COLUMN " + sSQLModColum;
+											if (sDef != sMasterDef && sDefaultVal != "")
+												cmdSql[iQryIndx++] = "ALTER TABLE [" + sTabKey + "] ADD" + sDefaultVal + " FOR [" + dr["name"].ToString() + "]";
 										}
 									}
 									else
@@ -496,7 +501,7 @@ namespace Updater.Dati
 										}
 
 
-										string sSQLAddColum = "[" + dr["name"].ToString() + "] [" + dr["tipo"].ToString() + "]" + (bIsString ? ("(" + dr["length"].ToString() + ") ") : " ") + sFieldNull + sDefaultVal;
+										string sSQLAddColum = "[" + dr["name"].ToString() + "] [" + dr["tipo"].ToString() + "]" + (bIsString ? ("(" + (dr["length"].ToString() == "-1" ? "max" : dr["length"].ToString()) + ") ") : " ") + sFieldNull + sDefaultVal;
 										cmdSql[iQryIndx++] = "ALTER TABLE [" + sTabKey + "] ADD " + sSQLAddColum;
 									}
 
@@ -515,6 +520,7 @@ namespace Updater.Dati
 								}
 
 								//Crea nuovi indici
+								string sPkQueued = string.Empty;
 								foreach (DataRow drIndex in dtIndexes.Rows)
 								{
 
@@ -530,13 +536,20 @@ namespace Updater.Dati
 									{
 										// Only primary keys are created on existing tables. Other
 										// new indexes are not recreated here. The constraint is
-										// always CLUSTERED and is built from the colname of the
-										// first row only.
-										if (Convert.ToBoolean(drIndex["is_primary_key"]))
+										// always CLUSTERED, is built from the colname of every row
+										// of that index, and is queued once.
+										if (Convert.ToBoolean(drIndex["is_primary_key"]) && sPkQueued != drIndex["name"].ToString())
 										{
 											string sIvvalidCh = string.Empty;
 
-											cmdSql[iQryIndx++] = "ALTER TABLE [" + sTabKey + "] ADD CONSTRAINT " + drIndex["name"].ToString() + "  PRIMARY KEY CLUSTERED (" + drIndex["colname"].ToString() + ")";
+											string sPkCols = string.Empty;
+											foreach (DataRow drPkCol in dtIndexes.Rows)
+											{
+												if (drPkCol["name"].ToString() == drIndex["name"].ToString())
+													sPkCols += (sPkCols != string.Empty ? ", " : "") + drPkCol["colname"].ToString();
+											}
+											sPkQueued = drIndex["name"].ToString();
+											cmdSql[iQryIndx++] = "ALTER TABLE [" + sTabKey + "] ADD CONSTRAINT " + drIndex["name"].ToString() + "  PRIMARY KEY CLUSTERED (" + sPkCols + ")";
 										}
 									}
 								}
@@ -1195,7 +1208,16 @@ namespace Updater.Dati
 
 			WTDataAdapter da = new WTDataAdapter(sq, conn);
 			DataTable tbU = new DataTable();
-			da.Fill(tbU);
+			try
+			{
+				da.Fill(tbU);
+			}
+			finally
+			{
+				da.Dispose();
+				conn.Close();
+				conn.Dispose();
+			}
 			if (tbU.Rows.Count > 0)
 			{
 				string ris = tbU.Rows[0][0].ToString();
@@ -1232,7 +1254,9 @@ namespace Updater.Dati
 				DataTable dtRec = new DataTable();
 				// KeyInfo makes the loaded DataTable carry the primary key. The else branch uses
 				// that key to detect a run that stopped part-way.
-				dtRec.Load(com.ExecuteReader(CommandBehavior.KeyInfo));
+				using (IDataReader rdRec = com.ExecuteReader(CommandBehavior.KeyInfo | CommandBehavior.CloseConnection))
+					dtRec.Load(rdRec);
+				com.Dispose();
 
 				if (!dtRec.Columns.Contains("NR"))
 				{
@@ -1266,6 +1290,7 @@ namespace Updater.Dati
                         // row of a table that may be large.
                         cmd.sqlCommand.CommandTimeout = 0;
 						cmd.ExecuteNonQuery();
+						conn.Close();
 					}
 					catch (Exception ext)
 					{
@@ -1296,6 +1321,7 @@ namespace Updater.Dati
 
 						WTCommand cmd = new WTCommand(sqlTry, conn);
 						cmd.ExecuteNonQuery();
+						conn.Close();
 
 					}
 					catch (Exception ext)
@@ -1316,6 +1342,7 @@ namespace Updater.Dati
 						WTCommand cmd = new WTCommand(sqlTry, conn);
                         cmd.sqlCommand.CommandTimeout = 0;
 						cmd.ExecuteNonQuery();
+						conn.Close();
 					}
 					catch (Exception ext)
 					{
@@ -1421,6 +1448,7 @@ namespace Updater.Dati
 						cmd = new WTCommand(sqlTry, conn);
                         cmd.sqlCommand.CommandTimeout = 0;
 						cmd.ExecuteNonQuery();
+						conn.Close();
 
 					}
 					catch (Exception ext) 
@@ -1446,6 +1474,7 @@ namespace Updater.Dati
 							WTCommand cmd = new WTCommand(sqlTry, conn);
                             cmd.sqlCommand.CommandTimeout = 0;
 							cmd.ExecuteNonQuery();
+							conn.Close();
 
 						}  
 						catch (Exception ext) 
@@ -1469,10 +1498,12 @@ namespace Updater.Dati
 							sqlTry += "COMMIT \n\r ";
 							//eliminazione constraints 
 							sqlTry += "BEGIN TRANSACTION \n\r ";
+							sqlTry += "IF OBJECT_ID('DF_LOG_DISPOSITIVI_DATA') IS NOT NULL \n\r ";
 							sqlTry += "ALTER TABLE LOG_DISPOSITIVI \n\r ";
-							// Both default constraints are dropped here because this path can only
-							// be reached after the earlier rebuild created DF_LOG_DISPOSITIVI_NR.
+							// Each default constraint is dropped only when it exists, because an
+							// interrupted earlier run may have dropped or never created it.
 							sqlTry += "   DROP CONSTRAINT DF_LOG_DISPOSITIVI_DATA \n\r ";
+							sqlTry += "IF OBJECT_ID('DF_LOG_DISPOSITIVI_NR') IS NOT NULL \n\r ";
 							sqlTry += "ALTER TABLE LOG_DISPOSITIVI \n\r ";
 							sqlTry += "\tDROP CONSTRAINT DF_LOG_DISPOSITIVI_NR \n\r ";
 							//creazione nuova struttura
@@ -1553,6 +1584,7 @@ namespace Updater.Dati
 							cmd = new WTCommand(sqlTry, conn);
                             cmd.sqlCommand.CommandTimeout = 0;
 							cmd.ExecuteNonQuery();
+							conn.Close();
 
 						}
 						catch (Exception ext) 
@@ -1579,9 +1611,10 @@ namespace Updater.Dati
 		/// </summary>
 		public static void RicostruisciIndici(string sConnSlave)
 		{
+			WTConnection connSlave = null;
 			try 
 			{
-				WTConnection connSlave = new WTConnection(sConnSlave);
+				connSlave = new WTConnection(sConnSlave);
 				if (connSlave.State != ConnectionState.Open)
 					connSlave.Open();
 				WTCommand cmd = new WTCommand("ALTER INDEX ALL ON LOG_DISPOSITIVI_DETTAGLIO REBUILD", connSlave);
@@ -1602,6 +1635,14 @@ namespace Updater.Dati
 				cmd.ExecuteNonQuery();
 			}
 			catch {
+			}
+			finally
+			{
+				if (connSlave != null)
+				{
+					connSlave.Close();
+					connSlave.Dispose();
+				}
 			}
 		}
 
@@ -1659,7 +1700,7 @@ namespace Updater.Dati
 					// Rows are marked deleted from the end back to the start. The delete
 					// statements are sent only by update, inside the same transaction as the
 					// inserts.
-					if (tipoUpdate == DBUpdate.substitute)
+					if (tipoUpdate == DBUpdate.substitute && bPrimaryKeyOK)
 						for (int i = dtSlave.Rows.Count - 1; i >= 0; i--)
 							dtSlave.Rows[i].Delete();
 					foreach (DataRow drMaster in dtMaster.Rows)
@@ -1711,6 +1752,13 @@ namespace Updater.Dati
 						Trans1.Rollback();
 						bOK = false;
 					}
+					Trans1.Dispose();
+					daMaster.Dispose();
+					daSlave.Dispose();
+					connSlave.Close();
+					connSlave.Dispose();
+					connMaster.Close();
+					connMaster.Dispose();
 				}
 				else if (tipo == DBTipo.Access)
 				{
@@ -1745,7 +1793,7 @@ namespace Updater.Dati
 						key = null;
 					}
 
-					if (tipoUpdate == DBUpdate.substitute)
+					if (tipoUpdate == DBUpdate.substitute && bPrimaryKeyOK)
 						for (int i = dtSlave.Rows.Count - 1; i >= 0; i--)
 							dtSlave.Rows[i].Delete();
 					foreach (DataRow drMaster in dtMaster.Rows)
@@ -1793,6 +1841,13 @@ namespace Updater.Dati
 						Trans1.Rollback();
 						bOK = false;
 					}
+					Trans1.Dispose();
+					daMaster.Dispose();
+					daSlave.Dispose();
+					connSlave.Close();
+					connSlave.Dispose();
+					connMaster.Close();
+					connMaster.Dispose();
 				}
 			}
 			catch (Exception e)
