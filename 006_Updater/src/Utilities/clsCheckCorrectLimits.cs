@@ -76,8 +76,8 @@ namespace Updater.Utilities
 		/// <summary>
 		/// Replaces each ID(x) whose x matches an IDDETT (case-insensitive) with the matching
 		/// detail ID. Example: "ID(A1)+2", with a row IDDETT=a1 and ID=B7, becomes "ID(B7)+2".
-		/// Unmatched ids are left as they are. A missing ")" makes Substring throw, and the result
-		/// is then an empty string.
+		/// Unmatched ids are left as they are. A reference without a closing ")" ends the scan,
+		/// and the formula is returned with the replacements made so far.
 		/// </summary>
 		private string TraduciFormula(string sValFormula, System.Data.DataView dtRel) {
 			string sRet = string.Empty;
@@ -86,6 +86,7 @@ namespace Updater.Utilities
 				while (startIndex >=0) {
 					startIndex += IDGUID.Length;
 					int endIndex = sValFormula.IndexOf(")",startIndex);
+					if (endIndex < 0) break;
 					string sGUID = sValFormula.Substring(startIndex,endIndex-startIndex);
 
 					foreach (System.Data.DataRowView dvrRel in dtRel) {
