@@ -92,7 +92,7 @@ namespace Updater.Utilities
 		/// This exact text is what the English tooltip displays. Changing it changes the visible
 		/// caption.
 		/// </summary>
-		public string EN_TT_BTN_CLOSE = "cLOSE";
+		public string EN_TT_BTN_CLOSE = "Close";
 		public string EN_TT_BTN_COPY = "Copy";
 		public string EN_TT_BTN_UPDATE = "Start updating";
 		public string EN_TT_BTN_SEARCH = "To page through";
