@@ -40,6 +40,11 @@ namespace P.CMan.Util
 
             // Bounds are rounded, e.g. 10.4 x 12.6 gives 10 x 13.
             Rectangle boundsRect = Rectangle.Round(regions[0].GetBounds(graphics));
+            foreach (Region region in regions)
+            {
+                region.Dispose();
+            }
+            format.Dispose();
             return new Size(boundsRect.Width, boundsRect.Height);
         }
 	}
