@@ -138,9 +138,9 @@ namespace PeltaDex
         /// </summary>
         public void Fill(DataTable dt)
         {
-            // This outer catch absorbs every exception, including an OLE DB failure. When all
-            // attempts fail, the method returns normally and dt may be empty or partly filled, so
-            // callers cannot detect failure from the return.
+            // This outer catch passes every exception on to the caller, including an OLE DB
+            // failure. When all attempts fail, the last error is thrown, so callers can detect
+            // failure.
             try
             {
                 if (_da != null)
@@ -170,18 +170,18 @@ namespace PeltaDex
                             // TimeSpan(0, 0, 0, 2, 10) is 2 seconds plus 10 ms. The event is never
                             // signalled, so WaitOne simply blocks the calling thread for the full
                             // interval.
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (System.Data.DBConcurrencyException xe1)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (Exception xe)
                         {
                             // The general catch retries on any exception type, not only database
                             // errors, so a failure that will never go away still costs the full 30
                             // attempts.
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                     }
                 }
@@ -201,15 +201,15 @@ namespace PeltaDex
                         }
                         catch (System.Data.SQLite.SQLiteException xe2)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (System.Data.DBConcurrencyException xe1)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (Exception xe)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                     }
                 }
@@ -223,13 +223,14 @@ namespace PeltaDex
             catch (Exception xe)
             {
                string xerr= xe.Message;
+               throw;
             }
         }
 
         /// <summary>
         /// Same retry scheme as Fill(DataTable). Unlike that overload, there is no outer catch
-        /// here: OLE DB errors reach the caller, but SQL Server and SQLite failures end silently
-        /// after 30 attempts.
+        /// here: OLE DB errors reach the caller at once, and SQL Server and SQLite failures reach
+        /// it after 30 attempts.
         /// </summary>
         public void Fill(DataSet ds)
         {
@@ -249,15 +250,15 @@ namespace PeltaDex
                     }
                     catch (System.Data.SqlClient.SqlException xe2)
                     {
-                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                     }
                     catch (System.Data.DBConcurrencyException xe1)
                     {
-                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                     }
                     catch (Exception xe)
                     {
-                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                     }
                 }
             }
@@ -277,15 +278,15 @@ namespace PeltaDex
                     }
                     catch (System.Data.SQLite.SQLiteException xe2)
                     {
-                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                     }
                     catch (System.Data.DBConcurrencyException xe1)
                     {
-                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                     }
                     catch (Exception xe)
                     {
-                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                     }
                 }
             }
@@ -382,7 +383,7 @@ namespace PeltaDex
         /// <summary>
         /// Saves the pending changes in ds. If any insert, update or delete command is enlisted in
         /// a transaction, a single attempt is made and errors reach the caller. Otherwise the save
-        /// is retried up to 30 times, and after the last failure it returns 0 without throwing.
+        /// is retried up to 30 times, and the last failure reaches the caller.
         /// </summary>
         public int update(DataSet ds)
         {
@@ -440,19 +441,18 @@ namespace PeltaDex
                         }
                         catch (System.Data.SqlClient.SqlException xe2)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (System.Data.DBConcurrencyException xe1)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (Exception xe)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                     }
-                    // This is the count from the successful attempt, or 0 when every attempt
-                    // failed.
+                    // This is the count from the successful attempt.
                     return xupdate;
                 }
             }
@@ -503,15 +503,15 @@ namespace PeltaDex
                         }
                         catch (System.Data.SQLite.SQLiteException xe2)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (System.Data.DBConcurrencyException xe1)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (Exception xe)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                     }
                     return xupdate;
@@ -566,13 +566,12 @@ namespace PeltaDex
                         {
                             if (_da.UpdateCommand != null)
                             {
-                                // From the second attempt on, dt is replaced with a fresh copy of
-                                // the snapshot. A fresh copy is needed because a failed attempt
-                                // may already have accepted changes on some rows. Restoring
-                                // happens only when an update command exists; otherwise the retry
-                                // reuses the current dt.
+                                // From the second attempt on, the snapshot is refreshed from dt
+                                // and the caller's dt itself is saved again. A failed attempt may
+                                // already have saved and accepted changes on some rows, so only
+                                // the rows still pending are sent on the retry.
                                 if (xi > 0)
-                                    DataBackup_Restore(ref dt);
+                                    DataBackup_Backup(dt);
                                 
                                 if (_da.UpdateCommand.Connection.State != ConnectionState.Open)
                                     _da.UpdateCommand.Connection.Open();
@@ -590,19 +589,19 @@ namespace PeltaDex
                         }
                         catch (System.Data.SqlClient.SqlException xe2)
                         {
-                            xi ++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi ++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (System.Data.DBConcurrencyException xe1)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (Exception xe)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                     }
-                    // The snapshot is cleared whether the save succeeded or failed, so no table
-                    // copy is kept between calls.
+                    // The snapshot is cleared after a successful save. When every attempt fails,
+                    // the error reaches the caller and the snapshot stays until the next backup.
                     DataBackup_Reset();
                     return xupdate;
                 }
