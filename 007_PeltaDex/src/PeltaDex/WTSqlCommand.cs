@@ -557,6 +557,11 @@ namespace PeltaDex
                                 System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
                                 System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
                                 oSignalEvent.WaitOne(myTs, false);
+                                oSignalEvent.Close();
+                            }
+                            else
+                            {
+                                throw;
                             }
                         }
                         catch (DBConcurrencyException ex)
@@ -567,6 +572,11 @@ namespace PeltaDex
                                 System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
                                 System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
                                 oSignalEvent.WaitOne(myTs, false);
+                                oSignalEvent.Close();
+                            }
+                            else
+                            {
+                                throw;
                             }
                         }
                         catch (Exception ex)
@@ -577,6 +587,11 @@ namespace PeltaDex
                                 System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
                                 System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
                                 oSignalEvent.WaitOne(myTs, false);
+                                oSignalEvent.Close();
+                            }
+                            else
+                            {
+                                throw;
                             }
                         }
                     }
@@ -632,6 +647,11 @@ namespace PeltaDex
 					  System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
 					  System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
 					  oSignalEvent.WaitOne(myTs, false);
+					  oSignalEvent.Close();
+					}
+					else
+					{
+					  throw;
 					}
 				  }
 				  catch (DBConcurrencyException ex)
@@ -642,6 +662,11 @@ namespace PeltaDex
 					  System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
 					  System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
 					  oSignalEvent.WaitOne(myTs, false);
+					  oSignalEvent.Close();
+					}
+					else
+					{
+					  throw;
 					}
 				  }
 				  catch (Exception ex)
@@ -652,6 +677,11 @@ namespace PeltaDex
 					  System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
 					  System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
 					  oSignalEvent.WaitOne(myTs, false);
+					  oSignalEvent.Close();
+					}
+					else
+					{
+					  throw;
 					}
 				  }
 				}
@@ -705,6 +735,11 @@ namespace PeltaDex
                                 System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
                                 System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
                                 oSignalEvent.WaitOne(myTs, false);
+                                oSignalEvent.Close();
+                            }
+                            else
+                            {
+                                throw;
                             }
                         }
                         catch (DBConcurrencyException ex)
@@ -715,6 +750,11 @@ namespace PeltaDex
                                 System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
                                 System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
                                 oSignalEvent.WaitOne(myTs, false);
+                                oSignalEvent.Close();
+                            }
+                            else
+                            {
+                                throw;
                             }
                         }
                         catch (Exception ex)
@@ -725,6 +765,11 @@ namespace PeltaDex
                                 System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
                                 System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
                                 oSignalEvent.WaitOne(myTs, false);
+                                oSignalEvent.Close();
+                            }
+                            else
+                            {
+                                throw;
                             }
                         }
                     }
@@ -771,6 +816,11 @@ namespace PeltaDex
 					  System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
 					  System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
 					  oSignalEvent.WaitOne(myTs, false);
+					  oSignalEvent.Close();
+					}
+					else
+					{
+					  throw;
 					}
 				  }
 				  catch (DBConcurrencyException ex)
@@ -781,6 +831,11 @@ namespace PeltaDex
 					  System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
 					  System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
 					  oSignalEvent.WaitOne(myTs, false);
+					  oSignalEvent.Close();
+					}
+					else
+					{
+					  throw;
 					}
 				  }
 				  catch (Exception ex)
@@ -791,6 +846,11 @@ namespace PeltaDex
 					  System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
 					  System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
 					  oSignalEvent.WaitOne(myTs, false);
+					  oSignalEvent.Close();
+					}
+					else
+					{
+					  throw;
 					}
 				  }
 				}
@@ -828,7 +888,7 @@ namespace PeltaDex
             cryptoProvider.Key = hashMD5Provider.ComputeHash(System.Text.Encoding.ASCII.GetBytes(internatKey));
             cryptoProvider.Mode = System.Security.Cryptography.CipherMode.ECB;
             System.Security.Cryptography.ICryptoTransform objEncryptor = cryptoProvider.CreateEncryptor();
-            byte[] inputByteArray = System.Text.Encoding.ASCII.GetBytes(readableValue);
+            byte[] inputByteArray = System.Text.Encoding.UTF8.GetBytes(readableValue);
             return Convert.ToBase64String(objEncryptor.TransformFinalBlock(inputByteArray, 0, inputByteArray.Length));
         }
         public static string decript(string cryptedValue)
@@ -847,7 +907,7 @@ namespace PeltaDex
             cryptoProvider.Mode = System.Security.Cryptography.CipherMode.ECB;
             System.Security.Cryptography.ICryptoTransform objEncryptor = cryptoProvider.CreateDecryptor();
             byte[] inputByteArray = Convert.FromBase64String(cryptedValue);
-            return System.Text.Encoding.ASCII.GetString(objEncryptor.TransformFinalBlock(inputByteArray, 0, inputByteArray.Length));
+            return System.Text.Encoding.UTF8.GetString(objEncryptor.TransformFinalBlock(inputByteArray, 0, inputByteArray.Length));
         }
     }
 }
