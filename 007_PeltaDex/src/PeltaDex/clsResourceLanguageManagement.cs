@@ -70,7 +70,8 @@ namespace PeltaDex
 						}
 						// Runs after the children, so a container gets its own caption too.
 						sValue=rm.GetString(sVariableName,culture);
-						c.Text =sValue; 
+						if (sValue != null)
+							c.Text =sValue; 
 					}
 					catch (Exception ){}
 			 }  
