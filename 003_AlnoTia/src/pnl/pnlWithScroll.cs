@@ -130,6 +130,7 @@ namespace AlnoTia.pnl
                 wt_layoutPnl.Controls.Remove(ctrl);
                 _iCount--;
             }
+            GestioneInfoScrollBar();
         }
 
         /// <summary>
@@ -146,6 +147,7 @@ namespace AlnoTia.pnl
             }
             wt_layoutPnl.Controls.Clear();
             _iCount = 0;
+            GestioneInfoScrollBar();
         }
 
         public void Resizing()
