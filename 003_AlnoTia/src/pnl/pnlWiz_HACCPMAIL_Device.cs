@@ -106,8 +106,9 @@ namespace AlnoTia.pnl
                 _dlgRes = DialogResult.OK;
                 ChiudiPanel();
             }
-            catch 
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
