@@ -389,7 +389,7 @@ namespace AlnoTia.pnl
 
         /// <summary>
         /// Sets the mode, connection and language, and shows the requested step. The connection is
-        /// taken only if none is set yet. The method always returns false, even on success.
+        /// taken only if none is set yet. Returns true when the setup completes.
         /// </summary>
         public bool SettaPanel(bool bAuto, DBLibrary.Connessione.DBConnection conn, string sLingua, int iStep)
         {
@@ -425,6 +425,7 @@ namespace AlnoTia.pnl
                 this.lblSDCardPathDefault.Text = MDIMainForm.resourceMan.getString("SDCardPAth", "Strumenti presenti nel Total Panle Control");
                 
                 VisualizzaStep();
+                bRes = true;
             }
             catch
             {
