@@ -419,10 +419,10 @@ namespace AlnoTia.pnl
                 this._dtExt = DBLibrary.Dati.dtSDCardExt.Moduli(_conn, _sLingua);
                 this.wt_DeleteFile.Checked = true;
 
-                this.lblManuale.Text = MDIMainForm.resourceMan.getString("SDCardImport_Man", "Strumenti da aggiungere al Total Panle Control");
-                this.lblAutomatico.Text = MDIMainForm.resourceMan.getString("SDCardImport_Auto", "Strumenti presenti nel Total Panle Control");
-                this.lblDeleteFile.Text = MDIMainForm.resourceMan.getString("SDCardImport_Del", "Strumenti presenti nel Total Panle Control");
-                this.lblSDCardPathDefault.Text = MDIMainForm.resourceMan.getString("SDCardPAth", "Strumenti presenti nel Total Panle Control");
+                this.lblManuale.Text = MDIMainForm.resourceMan.getString("SDCardImport_Man", "Manuale");
+                this.lblAutomatico.Text = MDIMainForm.resourceMan.getString("SDCardImport_Auto", "Automatico");
+                this.lblDeleteFile.Text = MDIMainForm.resourceMan.getString("SDCardImport_Del", "Cancella file importati");
+                this.lblSDCardPathDefault.Text = MDIMainForm.resourceMan.getString("SDCardPAth", "Path file SD Card");
                 
                 VisualizzaStep();
                 bRes = true;
