@@ -1826,7 +1826,7 @@ namespace AlnoTia.pnl
 		#region Metodi Pubblici
 		/// <summary>
 		/// Loads the cycle identified by _ID, reloading only when a different cycle is cached. It
-		/// needs both an id and a connection. The result is always false.
+		/// needs both an id and a connection. The result is true when the cycle is loaded.
 		/// </summary>
 		public bool Accedi()
 		{
@@ -1852,6 +1852,7 @@ namespace AlnoTia.pnl
 				{
 					CaricaDati(this._dtCiclo.Ciclo.Rows[0]);
 					this.ConfigureUltraDropDown();
+					bRetVal = true;
 															
 					
 				}
