@@ -1532,6 +1532,7 @@ namespace AlnoTia.pnl
                     // edit.
                     _bModificatoCritica = false;
                     Modificato = false;
+                    bRet = true;
                 }
                 else
                 {
@@ -1542,7 +1543,6 @@ namespace AlnoTia.pnl
             {
                 MessageBox.Show(MDIMainForm.resourceMan.getString("GenericError", "Errore generico: ") + ex.Message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            // bRet is never set to true, so callers always receive false.
             return bRet;
         }
 
