@@ -509,9 +509,9 @@ namespace AlnoTia.Dlg
 		{
 			lblVersioneMaster.Text		= MDIMainForm.resourceMan.getString("VersioneMaster", "Release Full");
 			lblSDCardOnly.Text			= MDIMainForm.resourceMan.getString("VersioneDataLogger", "Release Only DL");
-			lblServer.Text				= MDIMainForm.resourceMan.getString("Server", "Lingua");
-			lblUserID.Text				= MDIMainForm.resourceMan.getString("UserID", "Lingua");
-			lblPwd.Text					= MDIMainForm.resourceMan.getString("PwdID", "Lingua");
+			lblServer.Text				= MDIMainForm.resourceMan.getString("Server", "Server");
+			lblUserID.Text				= MDIMainForm.resourceMan.getString("UserID", "User");
+			lblPwd.Text					= MDIMainForm.resourceMan.getString("PwdID", "Password");
 			//---
 			toolTipPanel.SetToolTip(lblChiudi,MDIMainForm.resourceMan.getString("ToolTip_Esci", "Esci"));
 			toolTipPanel.SetToolTip(lblSalva,MDIMainForm.resourceMan.getString("ToolTip_Salva", "Salva"));
