@@ -162,6 +162,38 @@ namespace AlnoTia.Tests
             Accedi(login, "pw1", out bool ok, out messaggi);
             Assert.False(ok);
         }
+
+        [Fact]
+        public void UsersPanelSavesAgainAfterTheDatabaseRejectedASave()
+        {
+            string login = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Assert.Equal(new[] { "Saved." }, NuovoUtente(login, "pw1", 3));
+            Guid id = new Guid(PanelsEditTests.Sql("SELECT IDUTENTE FROM UTENTI WHERE LOGIN = @L", "@L", login).ToString());
+            try
+            {
+                List<string> messaggi = RispondiMessaggi(() =>
+                {
+                    var u = new pnlUser();
+                    u.Connessione = new DBConnection(Standins.SqlConn);
+                    u.IDUser = id.ToString();
+                    u.Accedi();
+                    Clic(Campo<Control>(u, "lblModify"));
+                    Campo<ctrl.wt_CheckAttribute>(u, "AUT_CHECK_4").Checked = true;
+                    // Another station gives the same right meanwhile: the save is rejected; it takes it back, and Save is clicked again.
+                    PanelsEditTests.Sql("INSERT INTO UTENTI_AUTORIZZAZIONI (IDUTENTE, IDAUTORIZZAZIONE) VALUES (@ID, 4)", "@ID", id);
+                    Clic(Campo<Control>(u, "lblSave"));
+                    PanelsEditTests.Sql("DELETE FROM UTENTI_AUTORIZZAZIONI WHERE IDUTENTE = @ID AND IDAUTORIZZAZIONE = 4", "@ID", id);
+                    Clic(Campo<Control>(u, "lblSave"));
+                });
+                Assert.Equal(new[] { "Saved." }, messaggi);
+                Assert.Equal(2, Convert.ToInt32(PanelsEditTests.Sql("SELECT COUNT(*) FROM UTENTI_AUTORIZZAZIONI WHERE IDUTENTE = @ID", "@ID", id)));
+            }
+            finally
+            {
+                PanelsEditTests.Sql("DELETE FROM UTENTI_AUTORIZZAZIONI WHERE IDUTENTE = @ID", "@ID", id);
+                PanelsEditTests.Sql("DELETE FROM UTENTI WHERE IDUTENTE = @ID", "@ID", id);
+            }
+        }
     
         /// <summary>Logs a reading of the seed instrument's T1 now, as monitoring does.</summary>
         internal static void RegistraLettura(float val)
