@@ -213,6 +213,35 @@ namespace AlnoTia.Tests
         }
 
         [Fact]
+        public void CloneNodeWizardOnAFirstRunGivesThisPcANewNodeWhenNoneIsChosen()
+        {
+            string file = Path.Combine(Path.GetDirectoryName(typeof(PanelsEditTests).Assembly.Location), "Configurazione.xml");
+            string prima = File.ReadAllText(file), idPrima = MDIMainForm.configFile.DaiIDNodo();
+            try
+            {
+                // A first run: the configuration holds no node id yet.
+                MDIMainForm.configFile.SettaIDNodo("");
+                var p = new pnlWiz_ClonaNodo();
+                bool pronto = false;
+                List<string> messaggi = RispondiMessaggi(() =>
+                {
+                    pronto = p.SettaPanel(new DBConnection(Standins.SqlConn), "EN");
+                    // End with no node chosen; "no node for this PC?" answered Yes.
+                    Clic(Campo<Control>(p, "wt_btnEnd"));
+                }, DialogResult.Yes);
+                Assert.True(pronto);
+                Assert.Single(messaggi);
+                Assert.Equal(DialogResult.OK, p.Risultato);
+                Assert.NotEqual(SeedNode, new Guid(MDIMainForm.configFile.DaiIDNodo()));
+            }
+            finally
+            {
+                MDIMainForm.configFile.SettaIDNodo(idPrima);
+                File.WriteAllText(file, prima);
+            }
+        }
+
+        [Fact]
         public void SetupPanelSavesLanguageAndSynopticModeIntoConfigurazione()
         {
             string cartella = Path.GetDirectoryName(typeof(PanelsEditTests).Assembly.Location);
