@@ -31,16 +31,15 @@ namespace wtProtocols.Utilities
             return fReturn;
         }
         /// <summary>
-        /// The shift keeps the sign, so a negative Source gives a negative high part;
-        /// Convert.ToByte then throws OverflowException and the method returns false without
-        /// setting lsb.
+        /// The shift keeps the sign, so the high part is masked to one byte: a negative Source
+        /// such as -2 (0xFFFE) gives msb 0xFF and lsb 0xFE.
         /// </summary>
         public static bool Word2Byte(Int16 Source, ref byte msb, ref byte lsb)
         {
             bool fReturn = true;
             try
             {
-                msb = Convert.ToByte(Source >> 8);
+                msb = Convert.ToByte((Source >> 8) & 0xFF);
                 lsb = Convert.ToByte(Source & 0x00FF);
             }
             catch (Exception)
@@ -138,8 +137,8 @@ namespace wtProtocols.Utilities
         /// <summary>
         /// Reads high byte then low byte of each word, stopping at the first word whose high byte
         /// is '\n' or 0; zero low bytes become spaces. For example {0x4142, 0x4300, 0x0000} gives
-        /// "ABC " with length 4. A word of 0x8000 or above makes the shift negative, so
-        /// Convert.ToChar throws and the method returns false.
+        /// "ABC " with length 4. The high byte is masked after the shift, so a word of 0x8000 or
+        /// above gives a character from 0x80 to 0xFF.
         /// </summary>
         public static bool Word2Str(Int16[] Source0, int NumberOfWords, ref string Dest, ref int length)
         {
@@ -150,9 +149,9 @@ namespace wtProtocols.Utilities
                 int ind;
                 for (ind = 0; ind < NumberOfWords; ind++)
                 {
-                    if (Convert.ToChar(Source0[ind] >> 8) == '\n' || Convert.ToChar(Source0[ind] >> 8) == Convert.ToChar(0))
+                    if (Convert.ToChar((Source0[ind] >> 8) & 0xFF) == '\n' || Convert.ToChar((Source0[ind] >> 8) & 0xFF) == Convert.ToChar(0))
                         break;
-                    chars[ind * 2] = (Source0[ind] >> 8) == 0 ? ' ' : Convert.ToChar(Source0[ind] >> 8);
+                    chars[ind * 2] = (Source0[ind] >> 8) == 0 ? ' ' : Convert.ToChar((Source0[ind] >> 8) & 0xFF);
                     chars[ind * 2 + 1] = (Source0[ind] & 0x00ff) == 0 ? ' ' : Convert.ToChar(Source0[ind] & 0x00ff);
                 }
                 Dest = new String(chars, 0, ind * 2);
