@@ -38,6 +38,16 @@ namespace AlnoTia.Tests
             Assert.Equal(wt_modbus_RTU_Serial_Synchro.EXCEPTION_ExceptionConnectionLost, err);
         }
 
+        [Fact]
+        public void RegisterStringWithHighByteAbove0x7FDecodes()
+        {
+            // The first word's high byte 0xE9 (e acute) makes the Int16 negative.
+            string s = null;
+            int len = 0;
+            Assert.True(wtProtocols.Utilities.wtModBusRegisterConversions.Word2Str(new short[] { unchecked((short)0xE941), 0x4200 }, 2, ref s, ref len));
+            Assert.Equal("\u00e9AB\0", s);
+        }
+
         internal static ModbusUnit Unit(ushort registro)
         {
             ModbusUnit mu = new ModbusUnit { UnitID = 1, RetryNr = 1, Timeout = TimeSpan.FromSeconds(2),
