@@ -24,8 +24,8 @@ namespace PeltaDex
         OleDbDataAdapter _daOleDb;
 
         /// <summary>
-        /// Holds at most one snapshot, always under key 0. It is used by update(DataTable) so that
-        /// a retried save can start again from the rows as they were before the first attempt.
+        /// Holds at most one snapshot, always under key 0. update(DataTable) takes it before each
+        /// attempt but does not restore it: a retry saves the caller's table again.
         /// </summary>
         private Hashtable _DataBackup = new Hashtable();
 
@@ -526,9 +526,9 @@ namespace PeltaDex
         }
 
         /// <summary>
-        /// Saves a single table. When no command is enlisted in a transaction, a copy of dt is
-        /// taken first so that retries can work from the original rows. All three providers retry
-        /// here, OLE DB included.
+        /// Saves a single table. When no command is enlisted in a transaction, a failed attempt is
+        /// retried on dt itself, so only the rows still pending are sent again, and the last error
+        /// reaches the caller. All three providers retry here, OLE DB included.
         /// </summary>
         public int update(DataTable dt)
         {
@@ -639,7 +639,7 @@ namespace PeltaDex
                             if (_dalite.UpdateCommand != null)
                             {
                                 if (xi > 0)
-                                    DataBackup_Restore(ref dt);
+                                    DataBackup_Backup(dt);
 
                                 if (_dalite.UpdateCommand.Connection.State != ConnectionState.Open)
                                     _dalite.UpdateCommand.Connection.Open();
@@ -707,7 +707,7 @@ namespace PeltaDex
                             if (_daOleDb.UpdateCommand != null)
                             {
                                 if (xi > 0)
-                                    DataBackup_Restore(ref dt);
+                                    DataBackup_Backup(dt);
                                 if (_daOleDb.UpdateCommand.Connection.State != ConnectionState.Open)
                                     _daOleDb.UpdateCommand.Connection.Open();
                                 if (_daOleDb.UpdateCommand.Connection.State == ConnectionState.Open)
