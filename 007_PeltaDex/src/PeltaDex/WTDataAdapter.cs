@@ -657,15 +657,15 @@ namespace PeltaDex
                         }
                         catch (System.Data.SQLite.SQLiteException xe2)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (System.Data.DBConcurrencyException xe1)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (Exception xe)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                     }
                     DataBackup_Reset();
@@ -723,15 +723,15 @@ namespace PeltaDex
                         }
                         catch (System.Data.SqlClient.SqlException xe2)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (System.Data.DBConcurrencyException xe1)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (Exception xe)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); }
+                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                     }
                     DataBackup_Reset();
