@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.IO;
 using PeltaDex;
 using Xunit;
@@ -123,6 +124,23 @@ namespace AlnoTia.Tests
             finally
             {
                 c.Close();
+            }
+        }
+
+        [Fact]
+        public void ACommandThatKeepsFailingOnSqlServerThrowsAfterItsRetries()
+        {
+            // The seed node again: the primary key refuses it on every attempt.
+            WTConnection conn = new WTConnection(Standins.SqlConn);
+            try
+            {
+                WTCommand ins = new WTCommand("INSERT INTO NODI (IDNODO, NOME) VALUES (@IDNODO, 'doppio')", conn);
+                ins.AddParameter("@IDNODO", SqlDbType.UniqueIdentifier, 16, (object)new Guid(Standins.SeedNodeId));
+                Assert.Throws<SqlException>(() => ins.ExecuteNonQuery());
+            }
+            finally
+            {
+                conn.Close();
             }
         }
     }
