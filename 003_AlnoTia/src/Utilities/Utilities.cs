@@ -204,7 +204,7 @@ namespace AlnoTia.Utilities
             crypt.Key = md5.ComputeHash(Encoding.ASCII.GetBytes(sChiave));
             crypt.Mode = CipherMode.ECB;
             ICryptoTransform crptr = crypt.CreateEncryptor();
-            byte[] buffer = Encoding.ASCII.GetBytes(readableValue);
+            byte[] buffer = Encoding.UTF8.GetBytes(readableValue);
             return Convert.ToBase64String(
                 crptr.TransformFinalBlock(buffer, 0, buffer.Length));            
         }
@@ -222,7 +222,7 @@ namespace AlnoTia.Utilities
                 crypt.Mode = CipherMode.ECB;
                 ICryptoTransform crptr = crypt.CreateDecryptor();
                 byte[] buffer = Convert.FromBase64String(cryptedValue);
-                return Encoding.ASCII.GetString(
+                return Encoding.UTF8.GetString(
                     crptr.TransformFinalBlock(buffer, 0, buffer.Length));
 
         }
