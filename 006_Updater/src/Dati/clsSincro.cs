@@ -353,7 +353,7 @@ namespace Updater.Dati
 								sIndexes += " syscolumns c ON c.id = t .id AND c.colid = k.colid ";
 								sIndexes += " WHERE ((t.id = " + dict[sTabKey]._DBMasterTableID + ") AND (i.indid BETWEEN 1 AND 254) AND (i.status & 2048 = 2048)) OR ";
 								sIndexes += "   ((t.id = " + dict[sTabKey]._DBMasterTableID + ") AND (i.indid BETWEEN 1 AND 254) AND (i.name LIKE N'IX_%')) ";
-								sIndexes += " ORDER BY c.name, k.keyno";
+								sIndexes += " ORDER BY i.name, k.keyno";
 							}
 
 							WTDataAdapter adIndex = new WTDataAdapter(sIndexes, connMaster);
@@ -403,7 +403,7 @@ namespace Updater.Dati
 									sIndexes += " syscolumns c ON c.id = t .id AND c.colid = k.colid ";
 									sIndexes += " WHERE ((t.id = " + dict[sTabKey]._DBSlaveTableID + ") AND (i.indid BETWEEN 1 AND 254) AND (i.status & 2048 = 2048)) OR ";
 									sIndexes += "   ((t.id = " + dict[sTabKey]._DBSlaveTableID + ") AND (i.indid BETWEEN 1 AND 254) AND (i.name LIKE N'IX_%')) ";
-									sIndexes += " ORDER BY c.name, k.keyno";
+									sIndexes += " ORDER BY i.name, k.keyno";
 								}
 
 								WTDataAdapter adIndexSlave = new WTDataAdapter(sIndexes, connSlave);
