@@ -76,6 +76,7 @@ namespace Restore.Dati
                     oSettings.XmlResolver = null;
                     using (XmlReader oReader = XmlReader.Create(sPath, oSettings))
                         _ds.ReadXml(oReader);
+                    _sPath = sPath;
                 }
                 else
                     bRes = false;
