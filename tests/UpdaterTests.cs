@@ -129,5 +129,43 @@ namespace AlnoTia.Tests
             Assert.Equal("WARNING: Updating NOT correctly done", Messaggi[Messaggi.Count - 1]);
             Assert.Equal("vecchio", File.ReadAllText(Path.Combine(sApp, "AlnoTia.exe")));
         }
+
+        [Fact]
+        public void UpdateCreatesANewTableWhoseTwoIndexesInterleaveByColumnName()
+        {
+            string sApp = Installazione("AlnoTia", "vecchio");
+            string sUpd = Pacchetto(sApp, "CREATE TABLE NUOVA_TABELLA (ID int NOT NULL, A int NULL, B int NULL, C int NULL, CONSTRAINT PK_NUOVA_TABELLA PRIMARY KEY (ID))",
+                "CREATE INDEX IX_NUOVA_TABELLA_AC ON NUOVA_TABELLA (A, C)", "CREATE INDEX IX_NUOVA_TABELLA_B ON NUOVA_TABELLA (B)",
+                "UPDATE DBREL SET DBREL = '2099.01.01'");
+
+            Assert.True(Aggiorna(sApp, sUpd, false), string.Join("\n", Messaggi));
+            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM NUOVA_TABELLA")));
+        }
+
+        [Fact]
+        public void ContentSyncSubstituteWithNoKeyColumnsLeavesTheTargetRows()
+        {
+            string sFile = Path.Combine(Pacchetto(Installazione("AlnoTia", "vecchio")), "ALNOTIA_MASTER.mdf");
+            Sql(Standins.SqlConn, "EXEC sp_attach_db @dbname = N'ALNOTIA_MASTER', @filename1 = N'" + sFile + "'");
+            string sMsg;
+            bool bOK = Updater.Dati.clsSincro.SincroContenuto(Standins.SqlConn.Replace("ALNOTIA", "ALNOTIA_MASTER"), Standins.SqlConn, "SERIE",
+                Updater.Dati.clsSincro.DBTipo.MSSQL, Updater.Dati.clsSincro.DBUpdate.substitute, new string[0], new string[0], out sMsg);
+            SqlConnection.ClearAllPools();
+            Sql(Standins.SqlConn, "EXEC sp_detach_db @dbname = N'ALNOTIA_MASTER'");
+
+            Assert.True(bOK, sMsg);
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM SERIE")));
+        }
+
+        [Fact]
+        public void LimitsCheckKeepsAFormulaWhoseIdHasNoClosingParenthesis()
+        {
+            Sql(Standins.SqlConn, "UPDATE DBREL SET DBREL = '2011.07.01'");
+            Sql(Standins.SqlConn, "UPDATE DISPOSITIVI_CORRENTI_DETTAGLIO SET FORM_MIN = 'ID(A1' WHERE ID = 'a1a1a1a1-0000-4000-8000-000000000701'");
+
+            new Updater.Utilities.clsCheckCorrectLimits().CheckLimits_rel20110701(Standins.SqlConn);
+
+            Assert.Equal("ID(A1", Scalar("SELECT FORM_MIN FROM DISPOSITIVI_CORRENTI_DETTAGLIO WHERE ID = 'a1a1a1a1-0000-4000-8000-000000000701'"));
+        }
     }
 }
