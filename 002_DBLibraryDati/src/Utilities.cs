@@ -17,7 +17,7 @@ namespace DBLibrary.Dati
 
         /// <summary>
         /// Sostituisce in sValFormula ogni ID(guid) trovato in dtRel con il DettID corrispondente.
-        /// Gli ID non presenti restano invariati; una formula malformata restituisce stringa vuota.
+        /// Gli ID non presenti restano invariati; un ID( senza ')' chiude la scansione; un GUID non valido restituisce stringa vuota.
         /// </summary>
         public static string TraduciFormula(string sValFormula, DataTable dtRel)
         {
@@ -30,6 +30,7 @@ namespace DBLibrary.Dati
                 {
                     iPosId += "ID(".Length;
                     int iFine = sValFormula.IndexOf(")", iPosId);
+                    if (iFine < 0) break;
                     string sId = sValFormula.Substring(iPosId, iFine - iPosId);
                     oVals[0] = new Guid(sId);
                     DataRow dr = dtRel.Rows.Find(oVals);
