@@ -820,7 +820,7 @@ class Session:
             log("cannot split: %s\n    %s" % (e, sql))
             stmts = [sql]
         results = []
-        self.skip_next, block = False, 0
+        self.skip_next, self.skip_else, self.vars, block = False, False, {}, 0
         for stmt in stmts:
             if self.skip_next or block:
                 # the statement or BEGIN ... END block after a false IF

@@ -284,7 +284,7 @@ def split_batch(sql):
                 new = True
             if u == "SELECT" and first in ("SET", "DECLARE", "USE", "COMMIT", "ROLLBACK", "BEGIN", "ALTER", "CREATE", "DROP"):
                 new = True
-            if u in ("BEGIN", "IF") and first not in ("CREATE",):
+            if u in ("BEGIN", "IF") and first not in ("CREATE",) or u == "ELSE" and not cases:
                 new = True
             if u == "CASE":
                 cases += 1
@@ -421,6 +421,10 @@ def functions(toks):
                         toks[k] = Tok("str", "'" + toks[k].t.lower() + "'")
                     if u == "DATENAME":
                         toks[i] = Tok("word", "datepart")
+                elif u in ("OBJECT_ID", "OBJECT_NAME"):
+                    e = match_paren(toks, j)
+                    look = "id FROM sys.sysobjects WHERE name" if u == "OBJECT_ID" else "name FROM sys.sysobjects WHERE id"
+                    toks[i:e + 1] = tokenize("(SELECT %s = " % look) + toks[j + 1:e] + [Tok("op", ")")]
                 elif u == "CONVERT":
                     e = match_paren(toks, j)
                     args = split_top(toks[j + 1:e])
@@ -967,9 +971,12 @@ def special(stmt, sess, params=None):
             table = s[on + 1].t if not (on + 2 < len(s) and s[on + 2].t == ".") else s[on + 3].t
             db.run("REINDEX %s" % table.strip("[]") if table.strip("[]").upper() != "DBO" else "REINDEX")
         return [(b"", None)]
-    if u[0] in ("EXEC", "EXECUTE") and len(s) > 2 and s[1].t == "(" and s[2].k == "str":
+    if u[0] in ("EXEC", "EXECUTE") and len(s) > 2 and s[1].t == "(" and s[2].k in ("str", "var"):
+        # EXEC('...'), or EXEC of a string expression: a NULL one (a NULL variable in it) runs nothing
+        e = match_paren(s, 1)
+        text = strings(stmt)[0] if e == 3 else select_rows("SELECT " + join(s[2:e]), sess, params)[0][0]
         out = []
-        for part in split_batch(strings(stmt)[0]):
+        for part in split_batch(text or ""):
             out += sess.execute_one(part, params, {})
         return out
     if u[0] in ("EXEC", "EXECUTE") and len(u) > 1 or u[0].startswith("SP_"):
@@ -1039,11 +1046,37 @@ def special(stmt, sess, params=None):
         sql, _ = translate(join(toks[k + 2:e]), {})
         found = bool(sess.run_waiting(sql, params)[0][1])
         sess.skip_next = found == (u[1] == "NOT")
+        sess.skip_else = not sess.skip_next
         return [(b"", None)]
-    if u[0] == "DECLARE" or u[0] == "PRINT":
-        return [(b"", None)] if u[0] == "PRINT" else None
+    if u[0] == "IF":
+        # IF condition (e.g. OBJECT_ID('name') IS NOT NULL): likewise, and the statement after ELSE only if false
+        found = bool(select_rows("SELECT 1 WHERE " + stmt.strip()[2:], sess, params))
+        sess.skip_next, sess.skip_else = not found, found
+        return [(b"", None)]
+    if u == ["ELSE"]:
+        sess.skip_next = sess.skip_else
+        return [(b"", None)]
+    if u[0] == "DECLARE":
+        # local variables of the batch, NULL until set
+        sess.vars.update((t.t.lower(), None) for k, t in enumerate(s) if t.k == "var" and s[k - 1].u in ("DECLARE", ","))
+        return [(b"", None)]
+    if u[0] == "SELECT" and len(s) > 3 and s[1].k == "var" and s[2].t == "=" and s[1].t.lower() in sess.vars:
+        # SELECT @v = expression [FROM ...]: the variable takes the last row's value, none keeps it
+        rows = select_rows("SELECT " + join(s[3:]), sess, params)
+        if rows:
+            sess.vars[s[1].t.lower()] = rows[-1][0]
+        return [(b"", None)]
+    if u[0] == "PRINT":
+        return [(b"", None)]
     cat = catalog(stmt, u, sess)
     return cat
+
+
+def select_rows(sql, sess, params):
+    """The rows of a SELECT the stand-in evaluates itself, with the batch's variables."""
+    catalog(sql, [t.u for t in sig(tokenize(sql))], sess)
+    sql, _ = translate(sql, {})
+    return sess.run_waiting(sql, dict(params or {}, **sess.vars))[0][1]
 
 
 def database_file(name):
@@ -1076,7 +1109,7 @@ def detach(name):
 
 # ------------------------------------------------------------------------------ catalog views
 CATALOG = ("SYSOBJECTS", "SYSCOLUMNS", "SYSTYPES", "SYSCOMMENTS", "SYSINDEXES", "SYSINDEXKEYS", "SYSDATABASES",
-           "SYSPROCESSES", "SYS")
+           "SYSPROCESSES", "SYS", "OBJECT_ID", "OBJECT_NAME")
 
 
 def catalog(stmt, u, sess):
