@@ -143,6 +143,17 @@ namespace AlnoTia.Tests
         }
 
         [Fact]
+        public void UpdateDropsATargetIndexThatTheReferenceLacksAndGoesOn()
+        {
+            string sApp = Installazione("AlnoTia", "vecchio");
+            string sUpd = Pacchetto(sApp, "UPDATE DBREL SET DBREL = '2099.01.01'");
+            Sql(Standins.SqlConn, "CREATE INDEX IX_SERIE_ACRONIMO ON SERIE (ACRONIMO)");
+
+            Assert.True(Aggiorna(sApp, sUpd, false), string.Join("\n", Messaggi));
+            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM sysindexes WHERE name = 'IX_SERIE_ACRONIMO'")));
+        }
+
+        [Fact]
         public void ContentSyncSubstituteWithNoKeyColumnsLeavesTheTargetRows()
         {
             string sFile = Path.Combine(Pacchetto(Installazione("AlnoTia", "vecchio")), "ALNOTIA_MASTER.mdf");
