@@ -85,53 +85,41 @@ namespace wtProtocols.Utilities
 
         public static void AvviaThread(ref Thread t, SincroThread s, ParameterizedThreadStart function, string name, ThreadPriority pr = ThreadPriority.Normal)
         {
-            try
+            // Polls every 100 ms until the thread already in t has ended, so only one thread
+            // runs per reference; the call blocks for as long as that thread runs.
+            while ((t != null) && t.IsAlive)
             {
-            
-                // Polls every 100 ms until the thread already in t has ended, so only one thread
-                // runs per reference; the call blocks for as long as that thread runs.
-                while ((t != null) && t.IsAlive)
-                {
-                    Thread.Sleep(100);
-                }
-
-                s.cTokenSource = new CancellationTokenSource();
-                s.AutoResEvent = new AutoResetEvent(false);
-                s.NameThread = name;
-
-                t = new Thread(function);
-                t.Name = name;
-                if (pr != ThreadPriority.Normal)
-                {
-                    t.Priority = pr;
-                }
-                // The worker gets s as its argument and reads the token and the event from it.
-                t.Start(s);
+                Thread.Sleep(100);
             }
-            catch (Exception)
-            { throw; }
+
+            s.cTokenSource = new CancellationTokenSource();
+            s.AutoResEvent = new AutoResetEvent(false);
+            s.NameThread = name;
+
+            t = new Thread(function);
+            t.Name = name;
+            if (pr != ThreadPriority.Normal)
+            {
+                t.Priority = pr;
+            }
+            // The worker gets s as its argument and reads the token and the event from it.
+            t.Start(s);
         }
 
         public static void AvviaThread(ref Thread t, ThreadStart function, string name, ThreadPriority pr = ThreadPriority.Normal)
         {
-            try
+            while ((t != null) && t.IsAlive)
             {
-                while ((t != null) && t.IsAlive)
-                {
-                    Thread.Sleep(100);
-                }
-
-                t = new Thread(function);
-                t.Name = name;
-                if (pr != ThreadPriority.Normal)
-                {
-                    t.Priority = pr;
-                }
-                t.Start();
-
+                Thread.Sleep(100);
             }
-            catch (Exception)
-            { throw; }
+
+            t = new Thread(function);
+            t.Name = name;
+            if (pr != ThreadPriority.Normal)
+            {
+                t.Priority = pr;
+            }
+            t.Start();
         }
 
         public static void ResetQueueThreadOnClose()
