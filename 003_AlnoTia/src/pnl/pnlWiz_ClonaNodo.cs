@@ -136,12 +136,8 @@ namespace AlnoTia.pnl {
                 // Preselects the node this PC is already configured with. If the stored id is not
                 // a valid Guid, no node is preselected and the rest of the setup still runs; MoveInfo
                 // still sets the IDNODO keys that wt_btnEnd_Click's Rows.Find needs.
-                Guid gNodoCfg = Guid.Empty;
-                try {
-                    gNodoCfg = new Guid(MDIMainForm.configFile.DaiIDNodo());
-                }
-                catch {
-                }
+                Guid gNodoCfg;
+                Guid.TryParse(MDIMainForm.configFile.DaiIDNodo(), out gNodoCfg);
                 MoveInfo((System.Data.DataTable)grdSource.DataSource, (System.Data.DataTable)grdDest.DataSource, gNodoCfg);
 
                 lblEle1.Text = MDIMainForm.resourceMan.getString("CLONANODO_ELE1", "Strumenti da aggiungere al Total Panle Control");
