@@ -52,6 +52,15 @@ namespace Updater.Dati
 		}
 
 		/// <summary>
+		/// "[name] [type](length) NULL" of a catalog column row, as CREATE TABLE, ALTER COLUMN and ADD
+		/// write it. A length of -1 is written as (max): varchar with length -1 gives [varchar](max).
+		/// </summary>
+		private static string GetColumnDef(DataRow dr, bool bIsString, string sFieldNull)
+		{
+			return "[" + dr["name"].ToString() + "] [" + dr["tipo"].ToString() + "]" + (bIsString ? ("(" + (dr["length"].ToString() == "-1" ? "max" : dr["length"].ToString()) + ") ") : " ") + sFieldNull;
+		}
+
+		/// <summary>
 		/// Maps an OLE DB type code from the Access schema to the type name used in ALTER and
 		/// CREATE statements. Codes with no case, and the four that only break, return
 		/// "ERRO_DATATYPE", which ends up in the generated SQL unchanged.
@@ -467,7 +476,7 @@ namespace Updater.Dati
 											// The ALTER COLUMN carries no default clause. A changed
 											// default is dropped and added with separate statements.
 											string sDefaultVal = dr["def"] != System.DBNull.Value ? " DEFAULT " + sMasterDef : "";
-											string sSQLModColum = "[" + dr["name"].ToString() + "] [" + dr["tipo"].ToString() + "]" + (bIsString ? ("(" + (dr["length"].ToString() == "-1" ? "max" : dr["length"].ToString()) + ") ") : " ") + sFieldNull;
+											string sSQLModColum = GetColumnDef(dr, bIsString, sFieldNull);
 											if (sDef != sMasterDef && sDefaultVal != "" && drSlave["def"] != System.DBNull.Value)
 												cmdSql[iQryIndx++] = "DECLARE @df sysname SELECT @df = OBJECT_NAME(" + drSlave["cdefault"].ToString() + ") EXEC('ALTER TABLE [" + sTabKey + "] DROP CONSTRAINT [' + @df + ']')";
 											cmdSql[iQryIndx++] = "ALTER TABLE [" + sTabKey + "] ALTER COLUMN " + sSQLModColum;
@@ -501,7 +510,7 @@ namespace Updater.Dati
 										}
 
 
-										string sSQLAddColum = "[" + dr["name"].ToString() + "] [" + dr["tipo"].ToString() + "]" + (bIsString ? ("(" + (dr["length"].ToString() == "-1" ? "max" : dr["length"].ToString()) + ") ") : " ") + sFieldNull + sDefaultVal;
+										string sSQLAddColum = GetColumnDef(dr, bIsString, sFieldNull) + sDefaultVal;
 										cmdSql[iQryIndx++] = "ALTER TABLE [" + sTabKey + "] ADD " + sSQLAddColum;
 									}
 
@@ -652,9 +661,7 @@ namespace Updater.Dati
 									string sFieldNull = (dr["isnullable"].ToString() == "0" ? " NOT " : " ") + "NULL";
 									string sDefaultVal = dr["def"] != System.DBNull.Value ? " DEFAULT " + dr["def"].ToString() : "";
 
-									// A length of -1 is written as (max). Example: varchar with
-									// length -1 gives [varchar](max).
-									string sCol = "[" + dr["name"].ToString() + "] [" + dr["tipo"].ToString() + "]" + (bIsString ? ("(" + (dr["length"].ToString() == "-1" ? "max" : dr["length"].ToString()) + ") ") : " ") + sFieldNull + sDefaultVal;
+									string sCol = GetColumnDef(dr, bIsString, sFieldNull) + sDefaultVal;
 									// Every column is followed by ", ". When there is no primary
 									// key, the table body ends with a trailing comma before ")".
 									sQrySQL += sCol + ", \n";
