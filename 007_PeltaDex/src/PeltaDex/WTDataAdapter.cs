@@ -24,8 +24,7 @@ namespace PeltaDex
         OleDbDataAdapter _daOleDb;
 
         /// <summary>
-        /// Holds at most one snapshot, always under key 0. update(DataTable) takes it before each
-        /// attempt but does not restore it: a retry saves the caller's table again.
+        /// Holds at most one snapshot, always under key 0, taken and restored by the caller.
         /// </summary>
         private Hashtable _DataBackup = new Hashtable();
 
@@ -557,22 +556,14 @@ namespace PeltaDex
                     int xupdate = 0;
                     int xi = 0;
                     bool xsukses = false;
-                    // The snapshot is taken before the first attempt, so it holds the row states
-                    // exactly as the caller passed them.
-                    DataBackup_Backup(dt);
                     while (xsukses == false && xi < 30)
                     {
                         try
                         {
                             if (_da.UpdateCommand != null)
                             {
-                                // From the second attempt on, the snapshot is refreshed from dt
-                                // and the caller's dt itself is saved again. A failed attempt may
-                                // already have saved and accepted changes on some rows, so only
-                                // the rows still pending are sent on the retry.
-                                if (xi > 0)
-                                    DataBackup_Backup(dt);
-                                
+                                // A failed attempt may already have saved and accepted changes
+                                // on some rows, so a retry sends only the rows of dt still pending.
                                 if (_da.UpdateCommand.Connection.State != ConnectionState.Open)
                                     _da.UpdateCommand.Connection.Open();
                                 if (_da.UpdateCommand.Connection.State == ConnectionState.Open)
@@ -600,9 +591,6 @@ namespace PeltaDex
                             xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                     }
-                    // The snapshot is cleared after a successful save. When every attempt fails,
-                    // the error reaches the caller and the snapshot stays until the next backup.
-                    DataBackup_Reset();
                     return xupdate;
                 }
             }
@@ -631,16 +619,12 @@ namespace PeltaDex
                     int xupdate = 0;
                     int xi = 0;
                     bool xsukses = false;
-                    DataBackup_Backup(dt);
                     while (xsukses == false && xi < 30)
                     {
                         try
                         {
                             if (_dalite.UpdateCommand != null)
                             {
-                                if (xi > 0)
-                                    DataBackup_Backup(dt);
-
                                 if (_dalite.UpdateCommand.Connection.State != ConnectionState.Open)
                                     _dalite.UpdateCommand.Connection.Open();
                                 if (_dalite.UpdateCommand.Connection.State == ConnectionState.Open)
@@ -668,7 +652,6 @@ namespace PeltaDex
                             xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                     }
-                    DataBackup_Reset();
                     return xupdate;
                 }
             }
@@ -699,15 +682,12 @@ namespace PeltaDex
                     int xupdate = 0;
                     int xi = 0;
                     bool xsukses = false;
-                    DataBackup_Backup(dt);
                     while (xsukses == false && xi < 30)
                     {
                         try
                         {
                             if (_daOleDb.UpdateCommand != null)
                             {
-                                if (xi > 0)
-                                    DataBackup_Backup(dt);
                                 if (_daOleDb.UpdateCommand.Connection.State != ConnectionState.Open)
                                     _daOleDb.UpdateCommand.Connection.Open();
                                 if (_daOleDb.UpdateCommand.Connection.State == ConnectionState.Open)
@@ -734,7 +714,6 @@ namespace PeltaDex
                             xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                     }
-                    DataBackup_Reset();
                     return xupdate;
                 }
             }
