@@ -149,9 +149,10 @@ namespace wtProtocols.Utilities
                 int ind;
                 for (ind = 0; ind < NumberOfWords; ind++)
                 {
-                    if (Convert.ToChar((Source0[ind] >> 8) & 0xFF) == '\n' || Convert.ToChar((Source0[ind] >> 8) & 0xFF) == Convert.ToChar(0))
+                    char msbChar = Convert.ToChar((Source0[ind] >> 8) & 0xFF);
+                    if (msbChar == '\n' || msbChar == Convert.ToChar(0))
                         break;
-                    chars[ind * 2] = (Source0[ind] >> 8) == 0 ? ' ' : Convert.ToChar((Source0[ind] >> 8) & 0xFF);
+                    chars[ind * 2] = (Source0[ind] >> 8) == 0 ? ' ' : msbChar;
                     chars[ind * 2 + 1] = (Source0[ind] & 0x00ff) == 0 ? ' ' : Convert.ToChar(Source0[ind] & 0x00ff);
                 }
                 Dest = new String(chars, 0, ind * 2);
