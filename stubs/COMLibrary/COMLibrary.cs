@@ -1,5 +1,5 @@
 /*
- * Stand-in for the serial communication library that 001_BLLibrary (Strumenti) calls, written from
+ * Stand-in for the serial communication library that BLLibrary (Strumenti) calls, written from
  * those callers only, on System.IO.Ports.SerialPort: Comm opens the port named in its settings,
  * SendBuffer writes a frame and collects the reply in the background, raising OnReadBufferByte
  * once the expected number of bytes has arrived or OnErrorTimeOut when the wait runs out.

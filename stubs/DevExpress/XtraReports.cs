@@ -1,4 +1,4 @@
-// Stand-in for the DevExpress XtraReports calls of 003_AlnoTia/src/Report/clsReport.cs, written
+// Stand-in for the DevExpress XtraReports calls of AlnoTia/src/Report/clsReport.cs, written
 // from that caller (no vendor code): the report keeps its layout file, parameters and data table,
 // shows them in a plain preview form and writes them to a PDF file through PDFsharp (caption and
 // parameters at the top, then the table's columns and rows, page after page).

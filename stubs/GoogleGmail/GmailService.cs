@@ -1,4 +1,4 @@
-// Stand-in for Google.Apis.Gmail.v1 as 003_AlnoTia/src/Mail/clsGMailOAuth.cs calls it (written
+// Stand-in for Google.Apis.Gmail.v1 as AlnoTia/src/Mail/clsGMailOAuth.cs calls it (written
 // from that caller, no vendor code): GmailService.Users.Messages.Send(message, user).Execute()
 // hands the raw message to the local SMTP server (127.0.0.1:2525 unless the application settings
 // GmailStandIn.SmtpHost / GmailStandIn.SmtpPort say otherwise). There is no sign-in: the

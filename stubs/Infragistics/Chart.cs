@@ -1,4 +1,4 @@
-// Stand-in for the Infragistics chart 003_AlnoTia uses: UltraChart is a plain panel that holds
+// Stand-in for the Infragistics chart AlnoTia uses: UltraChart is a plain panel that holds
 // the data it is given (DataSource, bound on DataBind) and its settings as data, and prints
 // what it shows through the WinForms print classes. Written from the callers, no vendor code.
 using System;

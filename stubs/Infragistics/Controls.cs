@@ -1,5 +1,5 @@
 // Stand-in for the Infragistics labels, buttons, editors, progress/scroll/status bars and tool tips
-// 003_AlnoTia uses: each derives from the nearest Windows Forms control and keeps its behaviour;
+// AlnoTia uses: each derives from the nearest Windows Forms control and keeps its behaviour;
 // the vendor's look settings are kept as data (colours, image, alignment shown where the base can).
 // Written from the callers, no vendor code.
 using System;

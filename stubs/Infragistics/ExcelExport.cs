@@ -1,4 +1,4 @@
-// Stand-in for the Infragistics grid-to-Excel exporter 003_AlnoTia uses: writes the grid's
+// Stand-in for the Infragistics grid-to-Excel exporter AlnoTia uses: writes the grid's
 // visible columns and rows (child bands below their parent row) to the .xls file it is given,
 // through NPOI's HSSF writer. Written from the callers, no vendor code.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the Infragistics grid 003_AlnoTia uses: UltraGrid on DataGridView. The layout,
+// Stand-in for the Infragistics grid AlnoTia uses: UltraGrid on DataGridView. The layout,
 // bands, columns, rows and cells are plain data classes over the grid's data source (DataTable,
 // DataView, DataSet + member, with child bands from the DataSet relations); the DataGridView shows
 // the first band, a second view at its bottom the second band's rows under the active row, and their

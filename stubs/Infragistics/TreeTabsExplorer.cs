@@ -1,4 +1,4 @@
-// Stand-in for the Infragistics tree, tab control and explorer bar 003_AlnoTia uses:
+// Stand-in for the Infragistics tree, tab control and explorer bar AlnoTia uses:
 // UltraTree on TreeView, UltraTabControl on TabControl, UltraExplorerBar as a panel of group
 // headers, item links and group containers raising ItemClick / group events. Written from the
 // callers, no vendor code.

@@ -1,4 +1,4 @@
-// Stand-in for the Infragistics.Win shared types 003_AlnoTia uses (appearance data, enums,
+// Stand-in for the Infragistics.Win shared types AlnoTia uses (appearance data, enums,
 // value lists, embeddable editors): plain data classes written from the callers, no vendor code.
 using System;
 using System.Collections;

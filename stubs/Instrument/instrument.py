@@ -1,6 +1,6 @@
 #!/usr/bin/env python3
 """Instrument stand-in: a plain Modbus TCP device (not the real instrument) for the monitoring
-of BLLibrary.Strumenti through 004_wtProtocols. Registers 0..99 (holding and input) read
+of BLLibrary.Strumenti through wtProtocols. Registers 0..99 (holding and input) read
 500 + round(400*sin(2*pi*t/60 + r)), t in seconds, so values move and cross the alarm limits;
 the lowest bit of register 11 is an alarm flag, set for 140 s and then clear for 20 s, over and
 over (longer than the seed's alarm delay of a minute plus the minute before its mail); a holding register written by function 6 or 16 then reads back the written value. Coils 0..99

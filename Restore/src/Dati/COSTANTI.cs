@@ -44,7 +44,7 @@ namespace Restore.Dati
 
         public const string DBName = "ALNOTIA";
         /// <summary>
-        /// Folder of the installation where 006_Updater saved it and ALNOTIA (DBName + ".dat_bak")
+        /// Folder of the installation where Updater saved it and ALNOTIA (DBName + ".dat_bak")
         /// before the last update.
         /// </summary>
         public const string BACKUP_FOLDER = "Backup";

@@ -3,7 +3,7 @@
  * installation in the folders above its own (the first holding AlnoTia.exe), or lets the user
  * browse for it, and reads its Configurazione.xml in the configured language. Start runs the
  * steps of Aggiorna in order, listing each with its icon and message: backup of the installation
- * and of ALNOTIA into its Backup folder (what 005_Restore restores), attach of the reference
+ * and of ALNOTIA into its Backup folder (what Restore restores), attach of the reference
  * database ALNOTIA_MASTER shipped in the package, structure sync with the one-off fixes, content
  * sync of the catalogue, index rebuild, detach, copy of the new program files, END_OK or END_NO.
  */
@@ -275,7 +275,7 @@ namespace Updater
 
         /// <summary>
         /// Saves the installation's files in its Backup folder (made anew) and ALNOTIA in
-        /// Backup\ALNOTIA.dat_bak, as 005_Restore expects them.
+        /// Backup\ALNOTIA.dat_bak, as Restore expects them.
         /// </summary>
         public static void Backup(string sPathApp, string sConn)
         {

@@ -89,7 +89,7 @@ namespace Updater.Dati
         public const string DBREL_TalbeName = "DBREL";
         /// <summary>
         /// Folder of the installation where the updater saves it and ALNOTIA (DBName + ".dat_bak")
-        /// before updating; 005_Restore restores from it.
+        /// before updating; Restore restores from it.
         /// </summary>
         public const string BACKUP_FOLDER = "Backup";
 
