@@ -252,7 +252,7 @@ namespace AlnoTia.Tests
         [Fact]
         public void EveryPanelTheMainWindowCreatesOpens()
         {
-            // Built as CreaPanel (MDIMainForm.6) builds them, plus the login panel.
+            // Built as CreaPanel (MDIMainForm.PanelsAndTreeIcons) builds them, plus the login panel.
             var conn = new DBConnection(Standins.SqlConn);
             foreach (Func<Control> crea in new Func<Control>[] { () => new pnlTPC(), () => new pnlSinottico(), () => new pnlSDCard_TPC(), () => new pnlSDCard_Import(),
                 () => new pnlSDCard_Strumento(conn), () => new pnlUser(), () => new pnlNodo(), () => new pnlInfoStrumento(), () => new pnlStrumento(true, true, conn),
