@@ -109,12 +109,12 @@ namespace AlnoTia
 								strum.treeNode.Text = strum.Descri;
 							}
 
-							int wmon = -1;
+							int iPnlMon = -1;
 							// The monitor panel is refreshed only when it is open and shows the
 							// device just flushed.
-							if (_currStrument != string.Empty  && FindPanel(_PNLMON, out wmon) && _currStrument == dispID.ToString())
+							if (_currStrument != string.Empty  && FindPanel(_PNLMON, out iPnlMon) && _currStrument == dispID.ToString())
 							{
-								((pnl.pnlStrumento)this.pnlWork.Controls[wmon]).Allarmi = strum.Allarmi;
+								((pnl.pnlStrumento)this.pnlWork.Controls[iPnlMon]).Allarmi = strum.Allarmi;
 							}
 
 							if (_pnlTPC != null)
@@ -321,10 +321,10 @@ namespace AlnoTia
 					// 10/09/2014: inserire gestioni icone allarme
 					RefreshIconeAlbero(strum.treeNode, nrOrder, true, true, true, true);
 
-					int wmon = -1;
-					if (_currStrument != string.Empty && FindPanel(_PNLMON, out wmon) &&  _currStrument == dispID.ToString())
+					int iPnlMon = -1;
+					if (_currStrument != string.Empty && FindPanel(_PNLMON, out iPnlMon) &&  _currStrument == dispID.ToString())
 					{
-						((pnl.pnlStrumento)this.pnlWork.Controls[wmon]).Allarmi = strum.Allarmi;
+						((pnl.pnlStrumento)this.pnlWork.Controls[iPnlMon]).Allarmi = strum.Allarmi;
 					}
 
 					if (_pnlTPC != null)

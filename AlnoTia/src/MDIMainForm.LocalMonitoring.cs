@@ -53,7 +53,7 @@ namespace AlnoTia
 		{
 			// Icon code for RefreshIconeAlbero. It stays 0 unless some active alarm's countdown
 			// has passed its delay, and then it becomes 2.
-			int valOH = 0;
+			int iIconaState = 0;
 			if (_strumenti.Contains(IDStr))
 			{
 				Strumento str = (Strumento)_strumenti[IDStr];
@@ -122,7 +122,7 @@ namespace AlnoTia
                                         {
                                             all.treeNode.Text = all.Nome + " - " + ((int)all.Timer_CountDown.TotalMinutes).ToString() + " min";
                                             all.treeNode.Visible = true;
-                                            valOH = 2;
+                                            iIconaState = 2;
                                         }
                                     }
                                     else
@@ -149,7 +149,7 @@ namespace AlnoTia
 										{
 											all.treeNode.Text = all.Nome + " - " + ((int)all.Timer_CountDown.TotalMinutes).ToString() + " min";
 											all.treeNode.Visible = true;
-											valOH = 2;
+											iIconaState = 2;
 										}
                                         str.Allarmi[drT["ID"].ToString()] = all;
                                         // The age in minutes is written back into the row, so the
@@ -176,8 +176,8 @@ namespace AlnoTia
 					}
 					
 					// The icon is refreshed once, after all rows, using the highest urgency
-					// reached in valOH.
-					RefreshIconeAlbero(str.treeNode, valOH, true, true, true, true);
+					// reached in iIconaState.
+					RefreshIconeAlbero(str.treeNode, iIconaState, true, true, true, true);
 
 					int indexView;
 					// The open monitoring panel gets the new alarm set only when it is showing
@@ -438,7 +438,7 @@ namespace AlnoTia
 				// Icon code: 3 for a visible minimum alarm and 4 for a visible maximum. Rows are
 				// processed in order and each visible alarm overwrites the value, so a maximum
 				// followed by a minimum ends at 3.
-				int valOH = 0;
+				int iIconaState = 0;
 				if (_strumenti.Contains(IDStr))
 				{
 					Strumento str = (Strumento)_strumenti[IDStr];
@@ -556,7 +556,7 @@ namespace AlnoTia
                                         // hidden and 10.0 shows. A hidden alarm still sits in
                                         // Allarmi, so it makes the state Preallarme.
                                         all.treeNode.Visible = (all.Timer_CountDown.TotalMinutes >= ((drT["RITARDO_ALLARME"] != System.DBNull.Value) ? (int)drT["RITARDO_ALLARME"] : 0));
-                                        if (all.treeNode.Visible) valOH = 4;
+                                        if (all.treeNode.Visible) iIconaState = 4;
                                         drT["TIMER"] = all.Timer_CountDown.TotalMinutes;
                                     }
                                     else if (drT["STATO"].ToString() == "21")
@@ -606,7 +606,7 @@ namespace AlnoTia
                                         // reaches RITARDO_ALLARME, and while hidden it counts only
                                         // as pre-alarm.
                                         all.treeNode.Visible = (all.Timer_CountDown.TotalMinutes >= ((drT["RITARDO_ALLARME"] != System.DBNull.Value) ? (int)drT["RITARDO_ALLARME"] : 0));
-                                        if (all.treeNode.Visible) valOH = 3;
+                                        if (all.treeNode.Visible) iIconaState = 3;
                                         drT["TIMER"] = all.Timer_CountDown.TotalMinutes;
                                     }
                                     else
@@ -638,7 +638,7 @@ namespace AlnoTia
                         {
                             str.treeNode.Text = str.Descri;
                         }
-                        RefreshIconeAlbero(str.treeNode, valOH, true, true, false, true);
+                        RefreshIconeAlbero(str.treeNode, iIconaState, true, true, false, true);
 
                         int indexView;
 						// The open monitoring panel gets measures and alarms only when it is

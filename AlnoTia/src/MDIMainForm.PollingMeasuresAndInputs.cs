@@ -81,11 +81,11 @@ namespace AlnoTia
                 Misura misu = new Misura();
                 // Alarm codes ("22" or "21") whose delay expired on this poll and whose mail has
                 // not yet been sent; an empty list means no alarm mail is due for the device.
-                ArrayList nv = new ArrayList();
-                // Allarmi keys ("ID-22" or "ID-21") matching the codes in nv, so their SendMail
+                ArrayList arrAlarms = new ArrayList();
+                // Allarmi keys ("ID-22" or "ID-21") matching the codes in arrAlarms, so their SendMail
                 // flags can be rolled back if the mail fails.
                 ArrayList idAlarmsStrumento = new ArrayList();
-                // Measure ids of the alarms in nv, passed to the mail sender so the event
+                // Measure ids of the alarms in arrAlarms, passed to the mail sender so the event
                 // description can name the variables.
                 ArrayList idVarsStrumento = new ArrayList();
                 // Site keys (the DataKey three tree levels above the instrument node) of sites
@@ -114,13 +114,13 @@ namespace AlnoTia
                                 // Alarms whose delay expired this poll take precedence; the
                                 // monitoring and no-link handling below runs only on polls with no
                                 // such alarm.
-                                if (nv.Count > 0 )
+                                if (arrAlarms.Count > 0 )
                                 {
                                     string err = String.Empty;
                                     // The events table is written only when the mail sender
                                     // returns true. On success err carries the text stored as the
                                     // event description.
-                                    if (STR_OnSendMail(stru.idDispositivo, nv, idVarsStrumento, out err))
+                                    if (STR_OnSendMail(stru.idDispositivo, arrAlarms, idVarsStrumento, out err))
                                     {
                                         // The OR short-circuits: once REMOTE_ALARM_SendMail is
                                         // true, later alarm mails send e-mail but add no further
@@ -316,7 +316,7 @@ namespace AlnoTia
                             }
                             // The per-device lists, icon and lastreg are reset so the alarms and
                             // timestamps of one device are never used for another.
-                            nv.Clear();
+                            arrAlarms.Clear();
                             idVarsStrumento.Clear();
                             idAlarmsStrumento.Clear();
                             IconNr = 0;
@@ -465,7 +465,7 @@ namespace AlnoTia
                                         !ab.SendMail)
                                     {
                                         idAlarmsStrumento.Add(dr["ID"].ToString() + "-22");
-                                        nv.Add("22");
+                                        arrAlarms.Add("22");
                                         //aggiunto la variabile in allarme x inserirlo nel campo descrizione di eventi 
                                         idVarsStrumento.Add(dr["ID"].ToString());
                                         ab.SendMail = true;
@@ -551,7 +551,7 @@ namespace AlnoTia
                                             !ab.SendMail)
                                         {
                                             idAlarmsStrumento.Add(dr["ID"].ToString() + "-21");
-                                            nv.Add("21");
+                                            arrAlarms.Add("21");
                                             //aggiunto la variabile in allarme x inserirlo nel campo descrizione di eventi 
                                             idVarsStrumento.Add(dr["ID"].ToString());
                                             ab.SendMail = true;
@@ -638,10 +638,10 @@ namespace AlnoTia
                 {
                     // Mail and event handling for alarms queued during the last device's rows,
                     // with the same rollback of SendMail on failure.
-                    if (nv.Count > 0)
+                    if (arrAlarms.Count > 0)
                     {
                         string err = String.Empty;
-                        if (STR_OnSendMail(stru.idDispositivo, nv, idVarsStrumento, out err))
+                        if (STR_OnSendMail(stru.idDispositivo, arrAlarms, idVarsStrumento, out err))
                         {
                             stru.REMOTE_ALARM_SendMail = stru.REMOTE_ALARM_SendMail || DBLibrary.Dati.dtDispositivo.AddEventi(((WTConnection)_conn).connectionString, stru.treeNode.Parent.Parent.Parent.Key, stru.Porta, stru.idModulo, stru.idDispositivo, stru.Indirizzo, err, "A", System.DateTime.Now, true);
                         }

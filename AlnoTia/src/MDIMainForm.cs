@@ -77,7 +77,7 @@ namespace AlnoTia
                     }
                 // Only instances in the same session count, so copies run by other logged-on users
                 // never block this one.
-                int b_sessionId = System.Diagnostics.Process.GetCurrentProcess().SessionId;
+                int currentSessionId = System.Diagnostics.Process.GetCurrentProcess().SessionId;
                 int count = 0;
                 // Each pass scans all processes afresh; the loop repeats only while waiting is on
                 // and another instance is still found.
@@ -96,7 +96,7 @@ namespace AlnoTia
                             // same process name, a different process id and the same session id.
                             bAssocLog = (System.Diagnostics.Process.GetCurrentProcess().ProcessName == pArray[x].ProcessName &&
                                     System.Diagnostics.Process.GetCurrentProcess().Id != pArray[x].Id &&
-                                    pArray[x].SessionId == b_sessionId);
+                                    pArray[x].SessionId == currentSessionId);
                             if (bAssocLog)
                             {
                                 // Any other instance ends the scan with bAssocLog still true. The

@@ -305,7 +305,7 @@ namespace AlnoTia.Report
 
                         DataTable dtaz = new DBLibrary.Dati.dtAzienda(db).Accedi();
 
-                        string capay = "TITOLO";
+                        string sAzienda = "TITOLO";
                         string ss_title = string.Format(MDIMainForm.resourceMan.getString("HACCP_ReportHeader", "Report HACCP del {0}"), dtAnalysis.ToShortDateString());
 
                         // Without a company row the caption's first line is the literal TITOLO.
@@ -314,7 +314,7 @@ namespace AlnoTia.Report
                         if (dtaz.Rows.Count > 0)
                         {
 
-                            capay = dtaz.Rows[0]["NOME"].ToString() + " " +
+                            sAzienda = dtaz.Rows[0]["NOME"].ToString() + " " +
                                     dtaz.Rows[0]["INDIRIZZO"].ToString() + " " +
                                     dtaz.Rows[0]["CAP"].ToString() + " " +
                                     dtaz.Rows[0]["CITTA"].ToString() + " " +
@@ -324,7 +324,7 @@ namespace AlnoTia.Report
 
                         // Two-line caption: the company line, a newline, then the localized title
                         // with the analysis date.
-                        string cap = string.Format("{0} \n{1}", capay, ss_title);
+                        string cap = string.Format("{0} \n{1}", sAzienda, ss_title);
 
 
 

@@ -1177,7 +1177,7 @@ namespace AlnoTia.ctrl
 			}
 		}
 
-		private void SettaIcona(int nrIcona,bool bStao,bool bPriorityIcon)
+		private void SettaIcona(int nrIcona,bool bStato,bool bPriorityIcon)
 		{
 			// Reading a struct out of the ArrayList gives a copy. The copy must be written back at
 			// the end, or bStato and current_idVar are lost. The image is set either way because
@@ -1195,8 +1195,8 @@ namespace AlnoTia.ctrl
             } 
             else 
             {
-                temp.bStato = bStao;
-                temp.ico.Image =(bStao ? imgEnabled.Images[temp.nrIco] : imgDisabled.Images[temp.nrIco]);
+                temp.bStato = bStato;
+                temp.ico.Image =(bStato ? imgEnabled.Images[temp.nrIco] : imgDisabled.Images[temp.nrIco]);
                 if (toolTipPanel.GetUltraToolTip(temp.ico).ToolTipText != temp.toolTip)
                 {
                     toolTipPanel.GetUltraToolTip(temp.ico).ToolTipText = temp.toolTip;
@@ -1206,11 +1206,11 @@ namespace AlnoTia.ctrl
 			_ctrlsIco[nrIcona] = temp;
 		}
 
-         private void SettaIconaOLD(int nrIcona,bool bStao)
+         private void SettaIconaOLD(int nrIcona,bool bStato)
 		{
 			CTRLIco temp = (CTRLIco)_ctrlsIco[nrIcona];
-			temp.bStato = bStao;
-			temp.ico.Image =(bStao ? imgEnabled.Images[temp.nrIco] : imgDisabled.Images[temp.nrIco]);
+			temp.bStato = bStato;
+			temp.ico.Image =(bStato ? imgEnabled.Images[temp.nrIco] : imgDisabled.Images[temp.nrIco]);
 			_ctrlsIco[nrIcona] = temp;
 		}
         
@@ -1333,7 +1333,7 @@ namespace AlnoTia.ctrl
 			{
                 int i = iInizio;
 				CTRLIco tempIco;
-				int temp_1 = 0;
+				int iIconaPR = 0;
 				foreach (DataRow dr in infoIcone) 
 				{
 					if (i < iInizio+iLen)
@@ -1341,11 +1341,11 @@ namespace AlnoTia.ctrl
 						tempIco = (CTRLIco)_ctrlsIco[i];
 						try
 						{
-                            temp_1 = (dr["ICONAPR"] == System.DBNull.Value) ? 0 : Convert.ToInt32(dr["ICONAPR"]);
+                            iIconaPR = (dr["ICONAPR"] == System.DBNull.Value) ? 0 : Convert.ToInt32(dr["ICONAPR"]);
                             // A slot whose idVar is still set from an earlier call sends even an
                             // ICONAPR 0 row to the priority branch, so AnnullaIcone has to clear
                             // the slots before this runs.
-                            if (temp_1 != 0 || (temp_1 == 0 && tempIco.idVar == System.Guid.Empty))
+                            if (iIconaPR != 0 || (iIconaPR == 0 && tempIco.idVar == System.Guid.Empty))
                             {
                                 tempIco.idVar = new System.Guid(dr["ID"].ToString());
                                 Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTip = new Infragistics.Win.UltraWinToolTip.UltraToolTipInfo();
@@ -1380,7 +1380,7 @@ namespace AlnoTia.ctrl
                         {
                             _ctrlsIco[i] = tempIco;
                         }
-                        if (temp_1 == 0) 
+                        if (iIconaPR == 0) 
                         {
                             i++;
                         }

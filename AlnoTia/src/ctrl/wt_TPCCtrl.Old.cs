@@ -1200,13 +1200,13 @@ namespace AlnoTia.ctrl
 			}
 		}
 
-		private void SettaIcona(int nrIcona, bool bStao, bool bPriorityIcon)
+		private void SettaIcona(int nrIcona, bool bStato, bool bPriorityIcon)
 		{
 			CTRLIco ico = (CTRLIco)this._ctrlsIco[nrIcona];
 			if (!bPriorityIcon)
 			{
-				ico.bStato = bStao;
-				ico.ico.Image = bStao ? imgEnabled.Images[ico.nrIco] : imgDisabled.Images[ico.nrIco];
+				ico.bStato = bStato;
+				ico.ico.Image = bStato ? imgEnabled.Images[ico.nrIco] : imgDisabled.Images[ico.nrIco];
 				if (this.toolTipPanel.GetUltraToolTip(ico.ico).ToolTipText != ico.toolTip)
 				{
 					this.toolTipPanel.GetUltraToolTip(ico.ico).ToolTipText = ico.toolTip;
@@ -1224,11 +1224,11 @@ namespace AlnoTia.ctrl
 			}
 			this._ctrlsIco[nrIcona] = ico;
 		}
-		private void SettaIconaOLD(int nrIcona, bool bStao)
+		private void SettaIconaOLD(int nrIcona, bool bStato)
 		{
 			CTRLIco ico = (CTRLIco)this._ctrlsIco[nrIcona];
-			ico.bStato = bStao;
-			ico.ico.Image = bStao ? imgEnabled.Images[ico.nrIco] : imgDisabled.Images[ico.nrIco];
+			ico.bStato = bStato;
+			ico.ico.Image = bStato ? imgEnabled.Images[ico.nrIco] : imgDisabled.Images[ico.nrIco];
 			this._ctrlsIco[nrIcona] = ico;
 		}
 

@@ -598,11 +598,11 @@ namespace AlnoTia.ctrl
 
 		/// <summary>
 		/// On the priority path the icon is always imgEnabled[nrIco_pr] with toolTip_pr. Otherwise
-		/// bStao picks the enabled or disabled list and the slot's own tooltip. current_idVar
+		/// bStato picks the enabled or disabled list and the slot's own tooltip. current_idVar
 		/// records which path ran, for Uscite's change test. The tooltip object is read from the
 		/// manager, so SettaIcone must have set one on this picture box first.
 		/// </summary>
-		private void SettaIcona(int nrIcona, bool bStao, bool bPriorityIcon)
+		private void SettaIcona(int nrIcona, bool bStato, bool bPriorityIcon)
 		{
 			CTRLIco ctrl = (CTRLIco)this._ctrlsIco[nrIcona];
 
@@ -617,8 +617,8 @@ namespace AlnoTia.ctrl
 			}
 			else
 			{
-				ctrl.bStato = bStao;
-				ctrl.ico.Image = (bStao ? this.imgEnabled.Images[ctrl.nrIco] : this.imgDisabled.Images[ctrl.nrIco] );
+				ctrl.bStato = bStato;
+				ctrl.ico.Image = (bStato ? this.imgEnabled.Images[ctrl.nrIco] : this.imgDisabled.Images[ctrl.nrIco] );
 
 				Infragistics.Win.UltraWinToolTip.UltraToolTipInfo uToolTip = this.toolTipPanel.GetUltraToolTip(ctrl.ico);
 				// The text is assigned only when it differs.
@@ -634,11 +634,11 @@ namespace AlnoTia.ctrl
 		/// <summary>
 		/// Sets only the state and image, without touching the tooltip or current_idVar.
 		/// </summary>
-		private void SettaIconaOLD(int nrIcona, bool bStao)
+		private void SettaIconaOLD(int nrIcona, bool bStato)
 		{
 			CTRLIco ctrl = (CTRLIco)this._ctrlsIco[nrIcona];
-			ctrl.bStato = bStao;
-			ctrl.ico.Image = (bStao ? this.imgEnabled.Images[ctrl.nrIco] : this.imgDisabled.Images[ctrl.nrIco] );
+			ctrl.bStato = bStato;
+			ctrl.ico.Image = (bStato ? this.imgEnabled.Images[ctrl.nrIco] : this.imgDisabled.Images[ctrl.nrIco] );
 			this._ctrlsIco[nrIcona] = ctrl;
 		}
 
