@@ -314,7 +314,6 @@ namespace AlnoTia {
             //
             // config.xml e backup.xml
             //
-			// SW-0043
 			configFile = new XML.XMLConfig();
 			// Config and backup files are read from the process working directory, while the logo
 			// below is read from Application.StartupPath. The two can differ when the program is
