@@ -6,7 +6,7 @@ namespace AlnoTia.ctrl
     public partial class wt_SDTPCCtrl : UserControl
     {
         public delegate void ApriStrumentoEvent(string sID);
-        private ApriStrumentoEvent ap;
+        private ApriStrumentoEvent _onApriStrumento;
 
         public wt_SDTPCCtrl()
         {
@@ -76,19 +76,19 @@ namespace AlnoTia.ctrl
         public event ApriStrumentoEvent OnApriStrumento
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            add { ap += value; }
+            add { _onApriStrumento += value; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            remove { ap -= value; }
+            remove { _onApriStrumento -= value; }
         }
 
 
         private void wt_TPCCtrl_DoubleClick(object sender, EventArgs e)
         {
-            if (ap != null)
+            if (_onApriStrumento != null)
             {
                 // Passes the control's Name, not the caption set through Nome, so the host must
                 // give each tile a Name that identifies its instrument.
-                ap(this.Name);
+                _onApriStrumento(this.Name);
             }
         }
     }

@@ -1458,16 +1458,16 @@ namespace AlnoTia.ctrl
 
 		#region evento doppio-click per visualizzatore multialarm
 		public delegate void ApriStrumentoEvent(string sID);
-		private ApriStrumentoEvent bi;
+		private ApriStrumentoEvent _onApriStrumento;
 		/// <summary>
 		/// The synchronized accessors lock on the control instance.
 		/// </summary>
 		public event ApriStrumentoEvent OnApriStrumento
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add{bi += value;}
+			add{_onApriStrumento += value;}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove{bi -= value;}
+			remove{_onApriStrumento -= value;}
 		}
 
 		/// <summary>
@@ -1477,9 +1477,9 @@ namespace AlnoTia.ctrl
 		/// </summary>
 		private void wt_TPCCtrl_DoubleClick(object sender, System.EventArgs e)
 		{
-			if (bi != null)
+			if (_onApriStrumento != null)
 			{
-				bi(this.Name);
+				_onApriStrumento(this.Name);
 			}
 		}
 
