@@ -1,7 +1,7 @@
 /*
  * Turns recipient IDs into one PDF report each, then mails the reports in a second pass.
  * CreateReport_SendMail reads the mail settings, the recipient rows and the instrument list, and
- * picks each recipient's analysis date and instrument set. It then calls CreateHAPPC_PdFReport,
+ * picks each recipient's analysis date and instrument set. It then calls CreateHACCP_PdfReport,
  * which loads the layout, fills its parameters and data, and exports a uniquely named PDF. Every
  * handled recipient gets a SendResults entry, and the mail pass sends or flags each entry. Both
  * methods share ConnectionString, which must be set first, and the error string.
@@ -165,7 +165,7 @@ namespace AlnoTia.Report
                             // argument.
                             string sReportName = r.AddressMail + "_" + dtAnalysis.ToString("yyyyMMdd");
                             //Create Report PDF
-                            bool bGenerato = CreateHAPPC_PdFReport(idDisp, dtAnalysis, sSourceFolder, sReportNameTemplate, sDestiFolder, ref sReportName, ref sErrMSG, bPreview);
+                            bool bGenerato = CreateHACCP_PdfReport(idDisp, dtAnalysis, sSourceFolder, sReportNameTemplate, sDestiFolder, ref sReportName, ref sErrMSG, bPreview);
                             // On failure Error stays empty here; the mail pass fills it with the
                             // no-report message.
                             if (bGenerato)
@@ -246,7 +246,7 @@ namespace AlnoTia.Report
         /// Returns true only when the PDF was exported. sReportName comes in without an extension
         /// and goes back as the chosen file name with .pdf, even if a later step fails.
         /// </summary>
-        public bool CreateHAPPC_PdFReport(Guid[] idDisp, DateTime dtAnalysis, string sSourceFolder, string sReportNameTemplate, string sDestiFolder, ref string sReportName, ref string sErrMSG, bool bPreview = false)
+        public bool CreateHACCP_PdfReport(Guid[] idDisp, DateTime dtAnalysis, string sSourceFolder, string sReportNameTemplate, string sDestiFolder, ref string sReportName, ref string sErrMSG, bool bPreview = false)
         {
             bool bReturn = false;
 
