@@ -6,7 +6,7 @@ using Infragistics.Win.UltraWinExplorerBar;
 namespace AlnoTia.pnl
 {
     /// <summary>
-    /// Seguito di InitializeComponent (pnlSetup.2.Designer): dispone i controlli che la prima parte
+    /// Seguito di InitializeComponent (pnlSetup.InitializeComponent.Designer): dispone i controlli che la prima parte
     /// crea senza impostarli, crea quelli delle mail HACCP e OAuth, collega gli eventi ai gestori
     /// delle altre parti, costruisce i gruppi di wt_NodoExplorer (le chiavi lette da SettaPanel) e
     /// chiude l'inizializzazione.
