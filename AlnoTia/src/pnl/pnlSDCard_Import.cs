@@ -1368,7 +1368,7 @@ namespace AlnoTia.pnl
 										// and Dati return.
 										object [] keys = new object[3];
 										if (this._bOnlyDatalogger)
-											keys[0] = "1";
+											keys[0] = PLUS200EX_AMBIENTE_SQLITE;
 										else
 											keys[0] = new Guid(PLUS200EX_AMBIENTE);
 										keys[1] = dt;
@@ -1386,7 +1386,7 @@ namespace AlnoTia.pnl
 									{
 										object [] keys = new object[3];
 										if (this._bOnlyDatalogger)
-											keys[2] = "1";
+											keys[2] = PLUS200EX_AMBIENTE_SQLITE;
 										else
 											keys[2] = PLUS200EX_AMBIENTE;
 
@@ -1402,7 +1402,7 @@ namespace AlnoTia.pnl
 										DataRow drDato = _dtImport.Dati.NewRow();
 										if (OnlyDatalogger)
 										{
-											drDato["IDDESCRI"] = "1";
+											drDato["IDDESCRI"] = PLUS200EX_AMBIENTE_SQLITE;
 										}
 										else
 										{
@@ -1474,12 +1474,12 @@ namespace AlnoTia.pnl
 							{
 								object[] keys = new object[1];
 								
-								keys[0] = (this.OnlyDatalogger) ? "3" : PLUS200DL3_ALL_SONDA1;
+								keys[0] = (this.OnlyDatalogger) ? PLUS200DL3_ALL_SONDA1_SQLITE : PLUS200DL3_ALL_SONDA1;
 								DataRow drX = dtDesc.Rows.Find(keys);
 								if (drX != null)
 									sAll[0] = drX["DESCRI"].ToString();
 								
-								keys[0] = (this.OnlyDatalogger) ? "8" :PLUS200DL3_ALL_SONDA2;
+								keys[0] = (this.OnlyDatalogger) ? PLUS200DL3_ALL_SONDA2_SQLITE :PLUS200DL3_ALL_SONDA2;
 								drX = dtDesc.Rows.Find(keys);
 								if (drX != null)
 									sAll[1] = drX["DESCRI"].ToString();
@@ -1489,7 +1489,7 @@ namespace AlnoTia.pnl
 								if (drX != null)
 									sAll[2] = drX["DESCRI"].ToString();
 								
-								keys[0] = (this.OnlyDatalogger) ? "6" : PLUS200DL3_ERR_SONDA1;
+								keys[0] = (this.OnlyDatalogger) ? PLUS200DL3_ERR_SONDA1_SQLITE : PLUS200DL3_ERR_SONDA1;
 								drX = dtDesc.Rows.Find(keys);
 								if (drX != null)
 									sErr[0] = drX["DESCRI"].ToString();
@@ -1504,12 +1504,12 @@ namespace AlnoTia.pnl
 								if (drX != null)
 									sErr[2] = drX["DESCRI"].ToString();
 
-								keys[0] = (this.OnlyDatalogger) ? "4" : PLUS200DL3_STBY_SONDA1;
+								keys[0] = (this.OnlyDatalogger) ? PLUS200DL3_STBY_SONDA1_SQLITE : PLUS200DL3_STBY_SONDA1;
 								drX = dtDesc.Rows.Find(keys);
 								if (drX != null)
 									sStby[0] = drX["DESCRI"].ToString();
 								
-								keys[0] = (this.OnlyDatalogger) ? "9" : PLUS200DL3_STBY_SONDA2;
+								keys[0] = (this.OnlyDatalogger) ? PLUS200DL3_STBY_SONDA2_SQLITE : PLUS200DL3_STBY_SONDA2;
 								drX = dtDesc.Rows.Find(keys);
 								if (drX != null)
 									sStby[1] = drX["DESCRI"].ToString();
@@ -1574,7 +1574,7 @@ namespace AlnoTia.pnl
 									{
 										object [] keys = new object[3];
 										if (this._bOnlyDatalogger)
-											keys[0] = "2";
+											keys[0] = PLUS200DL3_TEMP_SONDA1_SQLITE;
 										else
 											keys[0] = new Guid(PLUS200DL3_TEMP_SONDA1);
 										
@@ -1593,7 +1593,7 @@ namespace AlnoTia.pnl
 									{
 										object [] keys = new object[3];
 										if (this._bOnlyDatalogger)
-											keys[2] = "2";
+											keys[2] = PLUS200DL3_TEMP_SONDA1_SQLITE;
 										else
 											keys[2] = PLUS200DL3_TEMP_SONDA1;
 
@@ -1614,7 +1614,7 @@ namespace AlnoTia.pnl
 
 										if (OnlyDatalogger)
 										{
-											drEvento["IDDESCRI"] = "2";
+											drEvento["IDDESCRI"] = PLUS200DL3_TEMP_SONDA1_SQLITE;
 										}
 										else
 										{
@@ -1633,7 +1633,7 @@ namespace AlnoTia.pnl
 											drDato = _dtImport.Dati.NewRow();
 											if (OnlyDatalogger)
 											{
-												drDato["IDDESCRI"] = "3";
+												drDato["IDDESCRI"] = PLUS200DL3_ALL_SONDA1_SQLITE;
 											}
 											else
 											{
@@ -1651,7 +1651,7 @@ namespace AlnoTia.pnl
 											drDato = _dtImport.Dati.NewRow();
 											if (OnlyDatalogger)
 											{
-												drDato["IDDESCRI"] = "5";
+												drDato["IDDESCRI"] = PLUS200DL3_IN_SONDA1_SQLITE;
 											}
 											else
 											{
@@ -1674,7 +1674,7 @@ namespace AlnoTia.pnl
 											drDato = _dtImport.Dati.NewRow();
 											if (OnlyDatalogger)
 											{
-												drDato["IDDESCRI"] = "4";
+												drDato["IDDESCRI"] = PLUS200DL3_STBY_SONDA1_SQLITE;
 											}
 											else
 											{
@@ -1694,7 +1694,7 @@ namespace AlnoTia.pnl
 											drDato = _dtImport.Dati.NewRow();
 											if (OnlyDatalogger)
 											{
-												drDato["IDDESCRI"] = "6";
+												drDato["IDDESCRI"] = PLUS200DL3_ERR_SONDA1_SQLITE;
 											}
 											else
 											{
@@ -1714,7 +1714,7 @@ namespace AlnoTia.pnl
 										drEvento = _dtImport.Dati.NewRow();
 										if (OnlyDatalogger)
 										{
-											drEvento["IDDESCRI"] = "7";
+											drEvento["IDDESCRI"] = PLUS200DL3_TEMP_SONDA2_SQLITE;
 										}
 										else
 										{
@@ -1732,7 +1732,7 @@ namespace AlnoTia.pnl
 											drDato = _dtImport.Dati.NewRow();
 											if (OnlyDatalogger)
 											{
-												drDato["IDDESCRI"] = "8";
+												drDato["IDDESCRI"] = PLUS200DL3_ALL_SONDA2_SQLITE;
 											}
 											else
 											{
@@ -1774,7 +1774,7 @@ namespace AlnoTia.pnl
 											if (OnlyDatalogger)
 											{
 												drDato["DATA"] = dt;
-												drDato["IDDESCRI"] = "9";
+												drDato["IDDESCRI"] = PLUS200DL3_STBY_SONDA2_SQLITE;
 											}
 											else
 											{
