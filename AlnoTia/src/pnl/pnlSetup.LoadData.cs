@@ -466,18 +466,18 @@ namespace AlnoTia.pnl
                     this.wt_LastUpdate.Value = dtUpdates.Rows[0]["LASTUPDATE"];
 
                     //MAIL HACCP
-                    DataSet IHACPC = _dtInfoMailHACCP.Load();
+                    DataSet dsMailHACCP = _dtInfoMailHACCP.Load();
 
                     // A missing HACCP row is added with Mail_Enable 0 and an empty subject and
                     // text. Other columns, such as the destination folder, stay DBNull and
                     // CaricaInfoMailHACCP shows them as empty.
-                    if (IHACPC.Tables["INFO"].Rows.Count == 0)
+                    if (dsMailHACCP.Tables["INFO"].Rows.Count == 0)
                     {
-                        DataRow dr = IHACPC.Tables["INFO"].NewRow();
+                        DataRow dr = dsMailHACCP.Tables["INFO"].NewRow();
                         dr["Mail_Enable"] = 0;
                         dr["Mail_Subject"] = string.Empty;
                         dr["Mail_Text"] = string.Empty;
-                        IHACPC.Tables["INFO"].Rows.Add(dr);
+                        dsMailHACCP.Tables["INFO"].Rows.Add(dr);
                     }
 
                     CaricaInfoMailHACCP();
