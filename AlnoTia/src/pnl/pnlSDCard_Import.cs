@@ -1312,7 +1312,7 @@ namespace AlnoTia.pnl
 				fs = fi.Open(FileMode.Open, FileAccess.Read, FileShare.None);
 
 				// A module ID that matches no case reads nothing and returns true.
-				switch((string)idMod.ToString())
+				switch(idMod.ToString())
 				{
 					case IDPLUS200EX:
 					case IDPLUS200EX_SQLITE:
