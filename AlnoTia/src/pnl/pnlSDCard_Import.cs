@@ -1433,7 +1433,7 @@ namespace AlnoTia.pnl
 										if (bIns)
 										{
 											// AGGIUNGO EVENTO ALLARME
-											NuovoEvento(idDisp, dt, 0, idMod, (bAllarme) ? "A" : PLUS200DL3_IN_SONDA2_SQLITE, string.Empty);
+											NuovoEvento(idDisp, dt, 0, idMod, (bAllarme) ? "A" : "10", string.Empty);
 										}
 									
 										// The post-increment makes the first save happen after 102
@@ -1994,7 +1994,7 @@ namespace AlnoTia.pnl
 											else
 											{
 												// AGGIUNGO EVENTO ALLARME
-												NuovoEvento(idDisp, dt, 0,idMod, PLUS200DL3_IN_SONDA2_SQLITE, string.Empty);
+												NuovoEvento(idDisp, dt, 0,idMod, "10", string.Empty);
 											}
 										}
 
@@ -2473,7 +2473,7 @@ namespace AlnoTia.pnl
 											else
 											{
 												// AGGIUNGO EVENTO ALLARME
-												NuovoEvento(idDisp, dt, 0, idMod, PLUS200DL3_IN_SONDA2_SQLITE, string.Empty);
+												NuovoEvento(idDisp, dt, 0, idMod, "10", string.Empty);
 											}
 										}
 									
