@@ -1,6 +1,6 @@
 /*
  * Stand-in for the Modbus TCP client library that wtProtocols (wt_modbus_TCPIP_Class) and
- * BLLibrary (Strumenti.11) call, written from those callers only: ModbusCommand carries one
+ * BLLibrary (Strumenti.SingleDeviceMonitoring) call, written from those callers only: ModbusCommand carries one
  * request, ModbusTcpCodec frames it (MBAP header + PDU), ModbusClient sends it through an
  * ICommClient, and IpClient (from Socket.GetClient) reads the replies off the socket and raises
  * OnResponseData with the whole frame from the transaction id on, or OnException with the
