@@ -256,7 +256,7 @@ namespace BLLibrary
                                                                     }
                                                                     else
                                                                     {
-                                                                        //p19469 - read address (1-256)
+                                                                        // read address (1-256)
                                                                         System.Text.ASCIIEncoding ascii = new System.Text.ASCIIEncoding();
                                                                         byte[] aStrIndAppar = new byte[2];
                                                                         aStrIndAppar[0] = byte.Parse(_ReceiveBuffer[((Protocollo)strMonitorato.ProtMon[i]).PosIndirizzo].ToString());
@@ -336,7 +336,6 @@ namespace BLLibrary
                                                                         // 0, Val200mA = 10 and byte 153, the result is 102 *
                                                                         // 10 / 203, about 5.02.
                                                                         float fPCZ = 0;
-                                                                        //p19469
                                                                         fPCZ = strMonitorato.Val4mA + (((byte)_ReceiveBuffer[7] - 51) * (strMonitorato.Val200mA - strMonitorato.Val4mA)) / (255.0f - 52.0f);
 
                                                                         int _m = 0;
