@@ -168,9 +168,9 @@ namespace BLLibrary
 			}
 			// The flags come from substring tests on the RW text: RW gives both, R or W gives one,
 			// and empty text gives neither.
-			String rww  = dr["RW"].ToString();
-			v.CanWrite = rww.Contains("W")?true:false;
-			v.CanRead  = rww.Contains("R")?true:false;
+			String sRW  = dr["RW"].ToString();
+			v.CanWrite = sRW.Contains("W")?true:false;
+			v.CanRead  = sRW.Contains("R")?true:false;
 			if(v.CanWrite) 
 			{
 				if(dr["CMDWRITE"]!=System.DBNull.Value) 

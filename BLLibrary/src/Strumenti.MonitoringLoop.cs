@@ -40,10 +40,10 @@ namespace BLLibrary
                 return;
 
             ThreadUtilities.SincroThread st = (ThreadUtilities.SincroThread)sincro;
-            // sLavoraion records the step in progress. Only the outermost generic catch prints it,
+            // sLavorazione records the step in progress. Only the outermost generic catch prints it,
             // so it shows where an exception escaped the loop. The inner catches report the
             // exception without this text.
-            string sLavoraion = string.Empty;
+            string sLavorazione = string.Empty;
             try
             {
                 // A node marked N only produces a message at start. The loop still runs and
@@ -65,7 +65,7 @@ namespace BLLibrary
                 //------------------------------------NUOVO CICLO LETTURA------------------------
                 while (!st.cTokenSource.IsCancellationRequested)
                 {
-                    sLavoraion = "mi sto addormentando";
+                    sLavorazione = "mi sto addormentando";
                     // nrAllarmi counts the instruments that reached a relay condition in this
                     // pass. It restarts at zero on every pass of the while, so the relay is
                     // released at the end of any cycle in which no instrument counted one.
@@ -86,7 +86,7 @@ namespace BLLibrary
                         // Reset so that a result from the previous cycle cannot let a port or
                         // instrument block run without its own successful call.
                         bres = false;
-                        sLavoraion = "mi sono svegliato";
+                        sLavorazione = "mi sono svegliato";
                         // CheckMails gathers, across all ports of this cycle, whether any state
                         // variable marked as an alarm came back with bres_misura set. It triggers
                         // one forced archive after the port loop, not one per device.
@@ -97,7 +97,7 @@ namespace BLLibrary
                             // Ports are handled one after another in list order. Cancellation is
                             // tested before each port and each instrument, so a stop request takes
                             // effect at the next boundary rather than after the whole node.
-                            sLavoraion = "ciclo monitoraggio, porta: " + ((Porta)_infoNodo.Porte[i]).sNome;
+                            sLavorazione = "ciclo monitoraggio, porta: " + ((Porta)_infoNodo.Porte[i]).sNome;
                             // imposto la data e l'ora di lettura di tutti gli strumenti su quella porta
                             DateTime dtLetturaInizio = DateTime.Now;
                             //------------------------------------------------------------------------------------
@@ -162,10 +162,10 @@ namespace BLLibrary
                                 {
                                     try
                                     {
-                                        // sLavoraion is shown to the user here as well, so the
+                                        // sLavorazione is shown to the user here as well, so the
                                         // message names the port that could not be opened.
-                                        sLavoraion = "ciclo monitoraggio, porta non aperta: " + ((Porta)_infoNodo.Porte[i]).sNome;
-                                        OnShowMessage("Gestione comando utente: " + sLavoraion, true);
+                                        sLavorazione = "ciclo monitoraggio, porta non aperta: " + ((Porta)_infoNodo.Porte[i]).sNome;
+                                        OnShowMessage("Gestione comando utente: " + sLavorazione, true);
                                         string errMsg = string.Empty;
                                         // hasAudioAlarm defers the sound. It is raised once after
                                         // the loop, however many instruments on the port asked for
@@ -280,7 +280,7 @@ namespace BLLibrary
                                     bres = semMonitoraggio(false, THREAD_MON);
                                     if (!bres)
                                         bres = handSemMon(THREAD_MON);
-                                    sLavoraion = "ciclo monitoraggio, strumenti";
+                                    sLavorazione = "ciclo monitoraggio, strumenti";
                                     // When neither attempt succeeds, this instrument is skipped
                                     // for the cycle and no state is written. The T_RITARDO pause
                                     // at the end of the loop body still runs.
@@ -324,7 +324,7 @@ namespace BLLibrary
                                             // as no-link or cutting its entry loop short.
                                             _bErrTimeout = false;
                                             _bErrMsg = false;
-                                            sLavoraion = "Occupo il bus";
+                                            sLavorazione = "Occupo il bus";
                                             bCaricato = false;
                                             // LiberaBus(false, ...) and handSemBus follow the same
                                             // two-try pattern. When one succeeds, the protocol
@@ -579,22 +579,22 @@ namespace BLLibrary
                                                                 // parameters, alarms, DI, DO and then everything,
                                                                 // each filtered by the type character and this
                                                                 // device's id. The integer casts pick the
-                                                                // TIPO_LETTURA value for each. sLavoraion changes
+                                                                // TIPO_LETTURA value for each. sLavorazione changes
                                                                 // before every call so that an escaped exception
                                                                 // names the view that failed.
-                                                                sLavoraion = "onmisura";
+                                                                sLavorazione = "onmisura";
                                                                 OnMonitoraggio((TIPO_LETTURA)0, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.MISURA)).ToString(), strID), iStru.idDispositivo);
-                                                                sLavoraion = "onparametri";
+                                                                sLavorazione = "onparametri";
                                                                 OnMonitoraggio((TIPO_LETTURA)4, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.PARAMETRO)).ToString(), strID), iStru.idDispositivo);
-                                                                sLavoraion = "onallarme";
+                                                                sLavorazione = "onallarme";
                                                                 OnMonitoraggio((TIPO_LETTURA)3, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.ALLARME)).ToString(), strID), iStru.idDispositivo);
-                                                                sLavoraion = "oninput";
+                                                                sLavorazione = "oninput";
                                                                 OnMonitoraggio((TIPO_LETTURA)1, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DI)).ToString(), strID), iStru.idDispositivo);
-                                                                sLavoraion = "onoutput";
+                                                                sLavorazione = "onoutput";
                                                                 OnMonitoraggio((TIPO_LETTURA)2, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DO)).ToString(), strID), iStru.idDispositivo);
-                                                                sLavoraion = "ontutto";
+                                                                sLavorazione = "ontutto";
                                                                 OnMonitoraggio(TIPO_LETTURA.TUTTO, _dispositivi.DaiMisure(string.Empty, strID), iStru.idDispositivo);
-                                                                sLavoraion = "onfinemonitoraggio";
+                                                                sLavorazione = "onfinemonitoraggio";
                                                             }
                                                             else
                                                             {
@@ -612,7 +612,7 @@ namespace BLLibrary
                                                                 }
                                                                 else
                                                                 {
-                                                                    sLavoraion = "onnolink";
+                                                                    sLavorazione = "onnolink";
                                                                     OnMonitoraggio(TIPO_LETTURA.STATO_NOLINK, _dispositivi.DaiNoLink(strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                 }
                                                             }
@@ -819,7 +819,7 @@ namespace BLLibrary
                                                             // before the failure.
                                                             if (_bErrTimeout || _bErrMsg)
                                                             {
-                                                                sLavoraion = "no link";
+                                                                sLavorazione = "no link";
                                                                 OnShowState("NO LINK: " + ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).Descri, true);
                                                                 // The no-link timer starts on the first failed cycle
                                                                 // and only advances on later ones. Relay, sound and
@@ -1032,7 +1032,7 @@ namespace BLLibrary
                                                                 // Normal path: the reads worked, so the outcome
                                                                 // depends only on the flags and list filled by
                                                                 // ModBus_DecodificaLettura.
-                                                                sLavoraion = "monitorato";
+                                                                sLavorazione = "monitorato";
                                                                 // With no alarm found, a pending mail flag leads to
                                                                 // a recovery attempt. The list is emptied first so
                                                                 // that the mail carries no alarm ids.
@@ -1142,19 +1142,19 @@ namespace BLLibrary
                                                                     ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).Stato != "EM" &&
                                                                     ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).Stato != "ER")
                                                                 {
-                                                                    sLavoraion = "onmisura";
+                                                                    sLavorazione = "onmisura";
                                                                     OnMonitoraggio((TIPO_LETTURA)0, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.MISURA)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
-                                                                    sLavoraion = "onparametri";
+                                                                    sLavorazione = "onparametri";
                                                                     OnMonitoraggio((TIPO_LETTURA)4, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.PARAMETRO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
-                                                                    sLavoraion = "onallarme";
+                                                                    sLavorazione = "onallarme";
                                                                     OnMonitoraggio((TIPO_LETTURA)3, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.ALLARME)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
-                                                                    sLavoraion = "oninput";
+                                                                    sLavorazione = "oninput";
                                                                     OnMonitoraggio((TIPO_LETTURA)1, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DI)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
-                                                                    sLavoraion = "onoutput";
+                                                                    sLavorazione = "onoutput";
                                                                     OnMonitoraggio((TIPO_LETTURA)2, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
-                                                                    sLavoraion = "ontutto";
+                                                                    sLavorazione = "ontutto";
                                                                     OnMonitoraggio(TIPO_LETTURA.TUTTO, _dispositivi.DaiMisure(string.Empty, strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
-                                                                    sLavoraion = "onfinemonitoraggio";
+                                                                    sLavorazione = "onfinemonitoraggio";
                                                                 }
                                                                 else
                                                                 {
@@ -1171,7 +1171,7 @@ namespace BLLibrary
                                                                     }
                                                                     else
                                                                     {
-                                                                        sLavoraion = "onnolink";
+                                                                        sLavorazione = "onnolink";
                                                                         // State 1 shows the no-link view.
                                                                         OnMonitoraggio(TIPO_LETTURA.STATO_NOLINK, _dispositivi.DaiNoLink(strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     }
@@ -1189,7 +1189,7 @@ namespace BLLibrary
                                                         // loop stops at the first entry that ends in a
                                                         // timeout, a bad answer after three attempts, a mode
                                                         // mismatch or a configuration out of range.
-                                                        sLavoraion = "trasmetto";
+                                                        sLavorazione = "trasmetto";
                                                         // After the loop, bres_errCom leads to the EM
                                                         // outcome and bres_errConfToSend to the ER outcome.
                                                         bool bres_errCom = false;
@@ -2202,7 +2202,7 @@ namespace BLLibrary
                                                                 }
                                                             }
                                                         }
-                                                        sLavoraion = "trasmesso";
+                                                        sLavorazione = "trasmesso";
                                                         // As in the Modbus branch, no state is written for
                                                         // an instrument disabled during its reads.
                                                         if (((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).Abilitato)
@@ -2214,7 +2214,7 @@ namespace BLLibrary
                                                             // this one.
                                                             if (_bErrTimeout || _bErrMsg)
                                                             {
-                                                                sLavoraion = "no link";
+                                                                sLavorazione = "no link";
                                                                 OnShowState("NO LINK: " + ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).Descri, true);
                                                                 // With ALLARME_RITARDO 2 and RitardoAllarme_NOLINK
                                                                 // 0, the first failed cycle starts the timer. Every
@@ -2402,7 +2402,7 @@ namespace BLLibrary
                                                             {
                                                                 // Normal path: the outcome depends on what the
                                                                 // decoded groups found.
-                                                                sLavoraion = "monitorato";
+                                                                sLavorazione = "monitorato";
                                                                 // bres_errNoLink was set by any limit breach or
                                                                 // active alarm bit found in the entries read this
                                                                 // cycle.
@@ -2508,19 +2508,19 @@ namespace BLLibrary
                                                                     ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).Stato != "EM" &&
                                                                     ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).Stato != "ER")
                                                                 {
-                                                                    sLavoraion = "onmisura";
+                                                                    sLavorazione = "onmisura";
                                                                     OnMonitoraggio((TIPO_LETTURA)0, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.MISURA)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
-                                                                    sLavoraion = "onparametri";
+                                                                    sLavorazione = "onparametri";
                                                                     OnMonitoraggio((TIPO_LETTURA)4, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.PARAMETRO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
-                                                                    sLavoraion = "onallarme";
+                                                                    sLavorazione = "onallarme";
                                                                     OnMonitoraggio((TIPO_LETTURA)3, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.ALLARME)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
-                                                                    sLavoraion = "oninput";
+                                                                    sLavorazione = "oninput";
                                                                     OnMonitoraggio((TIPO_LETTURA)1, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DI)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
-                                                                    sLavoraion = "onoutput";
+                                                                    sLavorazione = "onoutput";
                                                                     OnMonitoraggio((TIPO_LETTURA)2, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
-                                                                    sLavoraion = "ontutto";
+                                                                    sLavorazione = "ontutto";
                                                                     OnMonitoraggio(TIPO_LETTURA.TUTTO, _dispositivi.DaiMisure(string.Empty, strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
-                                                                    sLavoraion = "onfinemonitoraggio";
+                                                                    sLavorazione = "onfinemonitoraggio";
                                                                 }
                                                                 else
                                                                 {
@@ -2536,7 +2536,7 @@ namespace BLLibrary
                                                                     }
                                                                     else
                                                                     {
-                                                                        sLavoraion = "onnolink";
+                                                                        sLavorazione = "onnolink";
                                                                         // State 1 shows the no-link view.
                                                                         OnMonitoraggio(TIPO_LETTURA.STATO_NOLINK, _dispositivi.DaiNoLink(strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     }
@@ -2545,7 +2545,7 @@ namespace BLLibrary
                                                         }
                                                     }
                                                     //-----------------------------------------------
-                                                    sLavoraion = "libero il bus";
+                                                    sLavorazione = "libero il bus";
                                                 }
                                                 catch (ThreadInterruptedException)
                                                 {
@@ -2561,7 +2561,7 @@ namespace BLLibrary
                                             { OnShowMessage("MonError", true); }
                                             // Marks the end of this instrument's work before the
                                             // release and the pause.
-                                            sLavoraion = "addormento prima di altro strumento";
+                                            sLavorazione = "addormento prima di altro strumento";
                                         }
                                         catch (ThreadInterruptedException)
                                         {
@@ -2606,14 +2606,14 @@ namespace BLLibrary
                         }
                         //------------------------------
 
-                        sLavoraion = "prima di eccita relè";
+                        sLavorazione = "prima di eccita relè";
                         // The relay is released only at the end of a cycle in which no instrument
                         // counted an alarm, so any counted instrument keeps it on until a whole
                         // cycle passes clean. This also runs after cancellation has cut a cycle
                         // short.
                         if (nrAllarmi == 0 && OnDiseccitaReleAllarme != null)
                             OnDiseccitaReleAllarme();
-                        sLavoraion = "dopo eccita relè";
+                        sLavorazione = "dopo eccita relè";
 
                     }
                 }
@@ -2644,12 +2644,12 @@ namespace BLLibrary
             catch (Exception err)
             {
                 // Any other exception that escapes ends the loop for good, because the while sits
-                // inside this try. The last message adds sLavoraion to name the failing step.
+                // inside this try. The last message adds sLavorazione to name the failing step.
                 // OnMonitoraggioClosed is not raised on this path.
                 OnShowMessage("Monitoring Exception Error:" + err.Message,true);
                 OnShowMessage("Strumenti.Monitoraggio: " + err.Message + " - " + err.Source + " - " + err.StackTrace + " " + err.InnerException,false);
                 LiberaBus(true, string.Empty);
-                OnShowMessage("Monitoring Error:" + err.Message + " (" + sLavoraion + ")",true);
+                OnShowMessage("Monitoring Error:" + err.Message + " (" + sLavorazione + ")",true);
             }
             finally
             {

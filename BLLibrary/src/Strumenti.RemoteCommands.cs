@@ -295,15 +295,15 @@ namespace BLLibrary
                                     if (go)
                                     {
                                         #region LINEARE fino a qui
-                                        InfoMessaggio _ut = new InfoMessaggio();
-                                        _ut.msgCom = bytesToSend;
-                                        _ut.protCom = comando;
-                                        _ut.portaCom = myPorta;
-                                        _ut.descriStrumento = strum.Descri;
+                                        InfoMessaggio msgInfo = new InfoMessaggio();
+                                        msgInfo.msgCom = bytesToSend;
+                                        msgInfo.protCom = comando;
+                                        msgInfo.portaCom = myPorta;
+                                        msgInfo.descriStrumento = strum.Descri;
                                         // T_ATTESA_RISPOSTA from the node's first row is
                                         // multiplied by 1000, so 5 becomes 5000.
-                                        _ut.waitTime = ((int)_infoNodo.dtNodo.Rows[0]["T_ATTESA_RISPOSTA"]) * 1000;
-                                        _ut.sIdMessaggio = sIdMessage;
+                                        msgInfo.waitTime = ((int)_infoNodo.dtNodo.Rows[0]["T_ATTESA_RISPOSTA"]) * 1000;
+                                        msgInfo.sIdMessaggio = sIdMessage;
 
                                         if (_sendOneMsgEvent == null)
                                             _sendOneMsgEvent = new ManualResetEvent(false);
@@ -311,7 +311,7 @@ namespace BLLibrary
                                         _sendOneMsgEvent.Reset();
                                         Thread tstart = new Thread(new ParameterizedThreadStart(InviaMessaggio));
                                         tstart.Name = "ONE_SHOT_MSG";
-                                        tstart.Start(new object[] { _ut });
+                                        tstart.Start(new object[] { msgInfo });
                                         _sendOneMsgEvent.WaitOne();
                                         if (_sendOneMsgResult.Contains(sIdMessage))
                                         {

@@ -809,14 +809,14 @@ namespace BLLibrary
                                     // With two address fields, the two bytes are read as ASCII
                                     // digits and parsed as a number, so bytes 48 and 55 give "07"
                                     // and then 7, for both the reply and the sent frame.
-                                    System.Text.ASCIIEncoding asen = new System.Text.ASCIIEncoding();
+                                    System.Text.ASCIIEncoding ascii = new System.Text.ASCIIEncoding();
                                     byte[] indBytes = new byte[2];
                                     indBytes[0] = byte.Parse(_ReceiveBuffer[protCom.PosIndirizzo].ToString());
                                     indBytes[1] = byte.Parse(_ReceiveBuffer[protCom.PosIndirizzo_TWM].ToString());
-                                    recIndirizzo = int.Parse(asen.GetString(indBytes));
+                                    recIndirizzo = int.Parse(ascii.GetString(indBytes));
                                     indBytes[0] = byte.Parse(msgCom[protCom.PosIndirizzo].ToString());
                                     indBytes[1] = byte.Parse(msgCom[protCom.PosIndirizzo_TWM].ToString());
-                                    sentIndirizzo = int.Parse(asen.GetString(indBytes));
+                                    sentIndirizzo = int.Parse(ascii.GetString(indBytes));
                                 }
                                 // An address mismatch makes the reply invalid and costs one try.
                                 valida = sentIndirizzo == recIndirizzo;

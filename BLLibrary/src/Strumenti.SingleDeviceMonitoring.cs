@@ -305,9 +305,9 @@ namespace BLLibrary
                                                                         // digits.
                                                                         byte[] Value = { (byte)(_ReceiveBuffer[5]), (byte)_ReceiveBuffer[6], (byte)_ReceiveBuffer[7], (byte)_ReceiveBuffer[8] };
                                                                         char[] cValue;
-                                                                        ASCIIEncoding Args = new ASCIIEncoding();
+                                                                        ASCIIEncoding ascii = new ASCIIEncoding();
                                                                         cValue = new char[4];
-                                                                        Args.GetChars(Value, 0, 4, cValue, 0);
+                                                                        ascii.GetChars(Value, 0, 4, cValue, 0);
 
                                                                         // A leading '-' makes the value negative and any
                                                                         // other first character makes it positive. For
@@ -316,14 +316,14 @@ namespace BLLibrary
                                                                         // throw, which costs an attempt.
                                                                         fPCZ = (cValue[0] == '-' ? -1 : 1) * ((float.Parse(cValue[1].ToString()) * 10) + float.Parse(cValue[2].ToString()) + (float.Parse(cValue[3].ToString()) * 0.1f));
 
-                                                                        int _m = 0;
+                                                                        int iMisura = 0;
                                                                         string sMessage = string.Empty;
                                                                         bool bShowMessage = false;
                                                                         // The value is passed by ref along with the Vis and
                                                                         // Save flags of the first measure and the shared
                                                                         // timestamp. The returned code and message are not
                                                                         // used on this path.
-                                                                        _dispositivi.AggiornaVariabile(strMonitorato.idDispositivo, ((AlgoritmoMisura)((Protocollo)strMonitorato.ProtMon[i]).Misure[_m]).idMisura, ref fPCZ, ((AlgoritmoMisura)((Protocollo)strMonitorato.ProtMon[i]).Misure[_m]).Vis, ((AlgoritmoMisura)((Protocollo)strMonitorato.ProtMon[i]).Misure[_m]).Save, dataOra, ref sMessage, ref bShowMessage);
+                                                                        _dispositivi.AggiornaVariabile(strMonitorato.idDispositivo, ((AlgoritmoMisura)((Protocollo)strMonitorato.ProtMon[i]).Misure[iMisura]).idMisura, ref fPCZ, ((AlgoritmoMisura)((Protocollo)strMonitorato.ProtMon[i]).Misure[iMisura]).Vis, ((AlgoritmoMisura)((Protocollo)strMonitorato.ProtMon[i]).Misure[iMisura]).Save, dataOra, ref sMessage, ref bShowMessage);
                                                                         bStatOk = true;
 
                                                                     }
@@ -338,10 +338,10 @@ namespace BLLibrary
                                                                         float fPCZ = 0;
                                                                         fPCZ = strMonitorato.Val4mA + (((byte)_ReceiveBuffer[7] - 51) * (strMonitorato.Val200mA - strMonitorato.Val4mA)) / (255.0f - 52.0f);
 
-                                                                        int _m = 0;
+                                                                        int iMisura = 0;
                                                                         string sMessage = string.Empty;
                                                                         bool bShowMessage = false;
-                                                                        _dispositivi.AggiornaVariabile(strMonitorato.idDispositivo, ((AlgoritmoMisura)((Protocollo)strMonitorato.ProtMon[i]).Misure[_m]).idMisura, ref fPCZ, ((AlgoritmoMisura)((Protocollo)strMonitorato.ProtMon[i]).Misure[_m]).Vis, ((AlgoritmoMisura)((Protocollo)strMonitorato.ProtMon[i]).Misure[_m]).Save, dataOra, ref sMessage, ref bShowMessage);
+                                                                        _dispositivi.AggiornaVariabile(strMonitorato.idDispositivo, ((AlgoritmoMisura)((Protocollo)strMonitorato.ProtMon[i]).Misure[iMisura]).idMisura, ref fPCZ, ((AlgoritmoMisura)((Protocollo)strMonitorato.ProtMon[i]).Misure[iMisura]).Vis, ((AlgoritmoMisura)((Protocollo)strMonitorato.ProtMon[i]).Misure[iMisura]).Save, dataOra, ref sMessage, ref bShowMessage);
                                                                         bStatOk = true;
 
                                                                     }

@@ -183,19 +183,19 @@ namespace BLLibrary
             /// <returns></returns>
             public bool SettaArgomento(Guid idArgomento, double dVal)
             {
-                bool bari = false;
-                // The !bari condition ends the loop at the first element whose idArg matches, so
+                bool bRet = false;
+                // The !bRet condition ends the loop at the first element whose idArg matches, so
                 // only that element receives the value. The return value is false when no element
                 // carries the id. formula must already be assigned or the Count access throws.
-                for (int ic = 0; ic < formula.Count && !bari; ic++)
+                for (int ic = 0; ic < formula.Count && !bRet; ic++)
                 {
                     // Element order is the prefix order of the formula, so this finds the earliest
                     // occurrence of the argument in evaluation order.
-                    bari = ((ElementoFormula)formula[ic]).idArg == idArgomento;
-                    if (bari)
+                    bRet = ((ElementoFormula)formula[ic]).idArg == idArgomento;
+                    if (bRet)
                         ((ElementoFormula)formula[ic]).dVal = dVal;
                 }
-                return bari;
+                return bRet;
             }
             /// <summary>
             /// Calcola la formula
@@ -636,10 +636,10 @@ namespace BLLibrary
                 // twice.
                 porta_modbustcpip.OnConnected += new wtProtocols.wtBaseProtocol<wtProtocols.wt_modbus_TCPIP_Class.VariableInfo, wtProtocols.wt_modbus_TCPIP_Class.VariableValue>.Connected(wt_mbTCPIP_OnConnected);
                 porta_modbustcpip.OnRead += new wtProtocols.wt_modbus_TCPIP_Class.wt_modbus_TCPIP.ReadVar<wtProtocols.wt_modbus_TCPIP_Class.VariableInfo>(wt_mbTCPIP_OnRead);
-                porta_modbustcpip.OnUpdated += new wtProtocols.wt_modbus_TCPIP_Class.wt_modbus_TCPIP.UpdatedVar<wtProtocols.wt_modbus_TCPIP_Class.VariableInfo>(wt_mdTCPIP_OnUpdated);
-                porta_modbustcpip.OnModBusError += new wtProtocols.wt_modbus_TCPIP_Class.wt_modbus_TCPIP.ModBusError<wtProtocols.wt_modbus_TCPIP_Class.ErrInfo>(wt_mdTCPIP_OnModBusError);
-                porta_modbustcpip.OnTimeOutError += new wtProtocols.wt_modbus_TCPIP_Class.wt_modbus_TCPIP.TimeOutError<wtProtocols.wt_modbus_TCPIP_Class.ErrInfo>(wt_mdTCPIP_OnTimeOutError);
-                porta_modbustcpip.OnReconnect += new wtProtocols.wt_modbus_TCPIP_Class.wt_modbus_TCPIP.Reconnect(wt_mdTCPIP_OnReconnect);
+                porta_modbustcpip.OnUpdated += new wtProtocols.wt_modbus_TCPIP_Class.wt_modbus_TCPIP.UpdatedVar<wtProtocols.wt_modbus_TCPIP_Class.VariableInfo>(wt_mbTCPIP_OnUpdated);
+                porta_modbustcpip.OnModBusError += new wtProtocols.wt_modbus_TCPIP_Class.wt_modbus_TCPIP.ModBusError<wtProtocols.wt_modbus_TCPIP_Class.ErrInfo>(wt_mbTCPIP_OnModBusError);
+                porta_modbustcpip.OnTimeOutError += new wtProtocols.wt_modbus_TCPIP_Class.wt_modbus_TCPIP.TimeOutError<wtProtocols.wt_modbus_TCPIP_Class.ErrInfo>(wt_mbTCPIP_OnTimeOutError);
+                porta_modbustcpip.OnReconnect += new wtProtocols.wt_modbus_TCPIP_Class.wt_modbus_TCPIP.Reconnect(wt_mbTCPIP_OnReconnect);
                 // Logging is configured and handlers are attached before TCP_IP_Setup, so
                 // callbacks that fire during setup already find their handlers.
                 porta_modbustcpip.SetupLog(bLog);
@@ -650,7 +650,7 @@ namespace BLLibrary
             /// The library's reconnect request is logged to a fresh log object with logging forced
             /// on, and then goes through the same reconnection path as a Modbus error.
             /// </summary>
-            private void wt_mdTCPIP_OnReconnect()
+            private void wt_mbTCPIP_OnReconnect()
             {
                 wtProtocols.Log.wtLog logFile = new wtProtocols.Log.wtLog();
                 logFile.Enabled = true;
@@ -736,7 +736,7 @@ namespace BLLibrary
             /// Indirizzo equals the UnitID in the error info is notified, not just the first one
             /// found.
             /// </summary>
-            private void wt_mdTCPIP_OnTimeOutError(wtProtocols.wt_modbus_TCPIP_Class.ErrInfo info)
+            private void wt_mbTCPIP_OnTimeOutError(wtProtocols.wt_modbus_TCPIP_Class.ErrInfo info)
             {
                 try
                 {
@@ -765,7 +765,7 @@ namespace BLLibrary
             /// Any Modbus protocol error is handled like a lost link: the event is logged and a
             /// full reconnection is attempted.
             /// </summary>
-            private void wt_mdTCPIP_OnModBusError(wtProtocols.wt_modbus_TCPIP_Class.ErrInfo info)
+            private void wt_mbTCPIP_OnModBusError(wtProtocols.wt_modbus_TCPIP_Class.ErrInfo info)
             {
                 wtProtocols.Log.wtLog logFile = new wtProtocols.Log.wtLog();
                 logFile.Enabled = true;
@@ -775,7 +775,7 @@ namespace BLLibrary
             /// <summary>
             /// Updates reported by the library are received here but produce no event on this port.
             /// </summary>
-            private void wt_mdTCPIP_OnUpdated(System.Collections.Generic.List<wtProtocols.wt_modbus_TCPIP_Class.VariableInfo> sIDVar)
+            private void wt_mbTCPIP_OnUpdated(System.Collections.Generic.List<wtProtocols.wt_modbus_TCPIP_Class.VariableInfo> sIDVar)
             {
 
             }
@@ -1063,7 +1063,7 @@ namespace BLLibrary
             /// <param name="bIsModBus"></param>
             public bool SettaPorta(string sName, int iSecondTimeout, bool bIsModBus)
             {
-                bool bari = false;
+                bool bRet = false;
                 // The log path is built from the current year, month, hour and minute without zero
                 // padding, so a port set up at 9:05 logs to a file ending in
                 // LOG_SELFRECOGNITION_9_5.
@@ -1140,14 +1140,14 @@ namespace BLLibrary
                     // a signal left set from an earlier exchange is still set.
                     if (_attesaRisposta == null)
                         _attesaRisposta = new System.Threading.ManualResetEvent(false);
-                    bari = true;
+                    bRet = true;
                 }
                 catch
                 {
                 }
                 // false means an exception interrupted the setup; the port may then be only partly
                 // configured.
-                return bari;
+                return bRet;
             }
 
             public bool DeepLog
@@ -1240,7 +1240,7 @@ namespace BLLibrary
             /// <returns></returns>
             public bool InviaAutoriconoscimento(int iAddress, out int iTipoApp, out int iReleaseSW, ref string sMSG)
             {
-                bool bari = false;
+                bool bRet = false;
                 // Frame template; only index 2 (the address) and index 4 (the checksum) change for
                 // each call.
                 byte[] bMessaggio = new byte[]{2,5,0,CODICE_COMANDO_AUTO,0,3 };
@@ -1266,14 +1266,14 @@ namespace BLLibrary
                     bMessaggio[4] = (byte)Funzioni.CalcolaChKsum(bMessaggio, POS_INI_CHK, 3, true, 0, false);
                     // The result and both outputs come from the send routine, which gets the
                     // current port and a timeout of ten times the configured seconds.
-                    bari = InviaMSGAutoriconoscimento(bMessaggio, _com, _iSecondTimeout * 10, out iTipoApp, out iReleaseSW);
+                    bRet = InviaMSGAutoriconoscimento(bMessaggio, _com, _iSecondTimeout * 10, out iTipoApp, out iReleaseSW);
                 }
                 catch (Exception ex)
                 {
                     sMSG = ex.Message;
-                    bari = false;
+                    bRet = false;
                 }
-                return bari;
+                return bRet;
             }
 
             //Funzione per la gestione del timeout di risposta, cambia l'esito dell'autoriconoscimento a "Timeout"

@@ -113,9 +113,9 @@ namespace BLLibrary
                     // The TimeSpan arguments are days, hours, minutes, seconds and milliseconds,
                     // so T_SALVATAGGIO is in minutes: 15 gives a 15 minute wait. It is re-read
                     // every pass, so a changed node row applies from the next wait.
-                    TimeSpan m_TimeSpam = new TimeSpan(0, 0, (int)_infoNodo.dtNodo.Rows[0]["T_SALVATAGGIO"], 0, 0);
+                    TimeSpan ts = new TimeSpan(0, 0, (int)_infoNodo.dtNodo.Rows[0]["T_SALVATAGGIO"], 0, 0);
 
-                    if (!cSincro.AutoResEvent.WaitOne(m_TimeSpam, true))
+                    if (!cSincro.AutoResEvent.WaitOne(ts, true))
                     {
                         try
 						{
@@ -253,9 +253,9 @@ namespace BLLibrary
 					
                     // Here the value fills the seconds slot (days, hours, minutes, seconds, ms),
                     // so T_RINFRESCO=5 waits 5 seconds. Salvataggio uses minutes instead.
-                    TimeSpan m_TimeSpam = new TimeSpan(0, 0, 0, (int)_infoNodo.dtNodo.Rows[0]["T_RINFRESCO"],0);
+                    TimeSpan ts = new TimeSpan(0, 0, 0, (int)_infoNodo.dtNodo.Rows[0]["T_RINFRESCO"],0);
 
-                    if(!cSincro.AutoResEvent.WaitOne(m_TimeSpam,true))
+                    if(!cSincro.AutoResEvent.WaitOne(ts,true))
                     {
 						if (dtTimeStamp != DateTime.MinValue)
 						{
@@ -423,9 +423,9 @@ namespace BLLibrary
 			{
 				while(!cSincro.cTokenSource.IsCancellationRequested)
 				{
-                    TimeSpan m_TimeSpam = new TimeSpan(0, 0, 0, 5, 0);
+                    TimeSpan ts = new TimeSpan(0, 0, 0, 5, 0);
 
-                    if (!cSincro.AutoResEvent.WaitOne(m_TimeSpam, true))
+                    if (!cSincro.AutoResEvent.WaitOne(ts, true))
                     {
 						try
 						{

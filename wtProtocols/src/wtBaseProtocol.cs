@@ -66,7 +66,7 @@ namespace wtProtocols
         /// <summary>
         /// Unlike Connect, this leaves sErrorMSG as the caller passed it.
         /// </summary>
-        public virtual bool StartHandlingJob(bool bTunOn, bool bReadingAsync, ref string sErrorMSG)
+        public virtual bool StartHandlingJob(bool bTurnOn, bool bReadingAsync, ref string sErrorMSG)
         {
             return false;
         }

@@ -1647,7 +1647,7 @@ namespace wtProtocols
                 if (sincro == null)
                     return;
 
-                SincroThread sinctherad = (SincroThread)sincro;
+                SincroThread sincroThread = (SincroThread)sincro;
 
                 try
                 {
@@ -1680,14 +1680,14 @@ namespace wtProtocols
                 if (sincro == null)
                     return;
 
-                SincroThread sinctherad = (SincroThread)sincro;
+                SincroThread sincroThread = (SincroThread)sincro;
 
                 try
                 {
                     // Never signalled, so every WaitOne on it is a plain sleep of the given
                     // length.
                     AutoResetEvent resEvent = new AutoResetEvent(false);
-                    while (!sinctherad.cTokenSource.IsCancellationRequested)
+                    while (!sincroThread.cTokenSource.IsCancellationRequested)
                     {
                         if (_bIsConnected)
                         {
@@ -1695,12 +1695,12 @@ namespace wtProtocols
                             {
                                 if (mu.Enable)
                                 {
-                                    if (sinctherad.cTokenSource.IsCancellationRequested == true)
+                                    if (sincroThread.cTokenSource.IsCancellationRequested == true)
                                         break;
 
                                     for (int i = 0; i < mu.ReadingJobs.Count; i++)
                                     {
-                                        if (sinctherad.cTokenSource.IsCancellationRequested == true)
+                                        if (sincroThread.cTokenSource.IsCancellationRequested == true)
                                             break;
                                         //controllo che non ho stessa readingjob
                                         ModBusOperation op = mu.ReadingJobs[i];
@@ -1770,9 +1770,9 @@ namespace wtProtocols
                 if (sincro == null)
                     return;
 
-                SincroThread sinctherad = (SincroThread)sincro;
+                SincroThread sincroThread = (SincroThread)sincro;
 
-                while (!sinctherad.cTokenSource.IsCancellationRequested)
+                while (!sincroThread.cTokenSource.IsCancellationRequested)
                 {
                     try
                     {
@@ -1855,13 +1855,13 @@ namespace wtProtocols
                 if (sincro == null)
                     return;
 
-                SincroThread sinctherad = (SincroThread)sincro;
+                SincroThread sincroThread = (SincroThread)sincro;
 
                 string sstate = string.Empty;
                 AutoResetEvent resEvent = new AutoResetEvent(false);
                 // A connect still pending when the thread starts reports its outcome first.
                 try { _connectionEvent?.WaitOne(WaitingReadingTime, true); } catch (ThreadInterruptedException) { }
-                while (!sinctherad.cTokenSource.IsCancellationRequested)
+                while (!sincroThread.cTokenSource.IsCancellationRequested)
                 {
                     try
                     {
