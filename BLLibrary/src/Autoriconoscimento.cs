@@ -85,7 +85,7 @@ namespace BLLibrary
                     // A timeout, a wrong length, echo, address or checksum each uses up one try.
                     // For example, two timeouts followed by a good reply end the loop with
                     // nrTentativi at 2 and bInvioOk true.
-                    while ((nrTentativi < 3) && (!bInvioOk && !Abort))
+                    while ((nrTentativi < TENTATIVI) && (!bInvioOk && !Abort))
                     {
                         if (_attesaRisposta == null)
                         {

@@ -225,7 +225,7 @@ namespace BLLibrary
                                                                 // shows tentativo 1, 2 and 3. Each failed attempt
                                                                 // sets _bErrTimeout and a later success clears it,
                                                                 // so only the last attempt decides the outcome.
-                                                                while (a < 3 && !bMod)
+                                                                while (a < TENTATIVI && !bMod)
                                                                 {
                                                                     // If the instrument is disabled while polling, a = 3
                                                                     // ends the retries. The outer for still visits the
@@ -233,7 +233,7 @@ namespace BLLibrary
                                                                     // way without sending.
                                                                     if (!s.Abilitato)
                                                                     {
-                                                                        a = 3;
+                                                                        a = TENTATIVI;
                                                                     }
                                                                     else
                                                                     {
@@ -506,7 +506,7 @@ namespace BLLibrary
                                                                 // with _bErrTimeout still true, while three bad
                                                                 // replies leave a = 3 with _bErrMsg set; either way
                                                                 // the instrument falls into NO LINK below.
-                                                                while (a < 3 && !bMod)
+                                                                while (a < TENTATIVI && !bMod)
                                                                 {
 
                                                                     if (((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).Abilitato)
@@ -767,7 +767,7 @@ namespace BLLibrary
                                                                                         // _bErrMsg, which also stops the message loop.
                                                                                         a++;
                                                                                         OnShowState("RITENTO: " + ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).Descri, false);
-                                                                                        if (a >= 3)
+                                                                                        if (a >= TENTATIVI)
                                                                                             _bErrMsg = true;
                                                                                     }
                                                                                 }
@@ -777,7 +777,7 @@ namespace BLLibrary
                                                                                     // attempt used, and _bErrMsg is set on the third.
                                                                                     a++;
                                                                                     OnShowState("RITENTO: " + ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).Descri, false);
-                                                                                    if (a >= 3)
+                                                                                    if (a >= TENTATIVI)
                                                                                         _bErrMsg = true;
                                                                                 }
                                                                             }
@@ -791,7 +791,7 @@ namespace BLLibrary
                                                                                 a++;
                                                                                 OnShowState("RITENTO: " + ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).Descri, false);
                                                                                 OnShowState("RITENTO: " + Err.Message, false);
-                                                                                if (a >= 3)
+                                                                                if (a >= TENTATIVI)
                                                                                     _bErrMsg = true;
                                                                             }
                                                                             // Cleared after every attempt that did not time out,
@@ -805,7 +805,7 @@ namespace BLLibrary
                                                                         // Disabled while polling: a = 3 ends the retries,
                                                                         // and setting iMsg to Count makes the message loop
                                                                         // end after its increment.
-                                                                        a = 3;
+                                                                        a = TENTATIVI;
                                                                         iMsg = ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).ProtMon.Count;
                                                                     }
                                                                 }

@@ -583,15 +583,15 @@ namespace BLLibrary
                                                                 // before every call so that an escaped exception
                                                                 // names the view that failed.
                                                                 sLavorazione = "onmisura";
-                                                                OnMonitoraggio((TIPO_LETTURA)0, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.MISURA)).ToString(), strID), iStru.idDispositivo);
+                                                                OnMonitoraggio(TIPO_LETTURA.MISURA, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.MISURA)).ToString(), strID), iStru.idDispositivo);
                                                                 sLavorazione = "onparametri";
-                                                                OnMonitoraggio((TIPO_LETTURA)4, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.PARAMETRO)).ToString(), strID), iStru.idDispositivo);
+                                                                OnMonitoraggio(TIPO_LETTURA.PARAMETRI, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.PARAMETRO)).ToString(), strID), iStru.idDispositivo);
                                                                 sLavorazione = "onallarme";
-                                                                OnMonitoraggio((TIPO_LETTURA)3, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.ALLARME)).ToString(), strID), iStru.idDispositivo);
+                                                                OnMonitoraggio(TIPO_LETTURA.ALLARME, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.ALLARME)).ToString(), strID), iStru.idDispositivo);
                                                                 sLavorazione = "oninput";
-                                                                OnMonitoraggio((TIPO_LETTURA)1, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DI)).ToString(), strID), iStru.idDispositivo);
+                                                                OnMonitoraggio(TIPO_LETTURA.STATO_INPUT, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DI)).ToString(), strID), iStru.idDispositivo);
                                                                 sLavorazione = "onoutput";
-                                                                OnMonitoraggio((TIPO_LETTURA)2, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DO)).ToString(), strID), iStru.idDispositivo);
+                                                                OnMonitoraggio(TIPO_LETTURA.STATO_OUTPUT, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DO)).ToString(), strID), iStru.idDispositivo);
                                                                 sLavorazione = "ontutto";
                                                                 OnMonitoraggio(TIPO_LETTURA.TUTTO, _dispositivi.DaiMisure(string.Empty, strID), iStru.idDispositivo);
                                                                 sLavorazione = "onfinemonitoraggio";
@@ -640,7 +640,7 @@ namespace BLLibrary
                                                         for (int p = 0; p < strum.ProtMon.Count && !_bErrTimeout; p++)
                                                         {
                                                             nrTent = 0;
-                                                            while (nrTent < 3)
+                                                            while (nrTent < TENTATIVI)
                                                             {
                                                                 // A fresh AutoResetEvent that nothing signals turns
                                                                 // WaitOne into a plain pause of T_RITARDO
@@ -656,7 +656,7 @@ namespace BLLibrary
                                                                 // after the loop then writes no state for it.
                                                                 if (!strum.Abilitato)
                                                                 {
-                                                                    nrTent = 3;
+                                                                    nrTent = TENTATIVI;
                                                                     continue;
                                                                 }
                                                                 // The counter is raised before the send, so the
@@ -690,7 +690,7 @@ namespace BLLibrary
                                                                                                          ref bres_bSendMail, alAllarmi, ref errMsg_2))
                                                                             {
                                                                                 _bErrTimeout = false;
-                                                                                nrTent = 3;
+                                                                                nrTent = TENTATIVI;
                                                                                 continue;
                                                                             }
                                                                             else
@@ -724,7 +724,7 @@ namespace BLLibrary
                                                                                                          ref bres_bSendMail, alAllarmi, ref errMsg_2))
                                                                             {
                                                                                 _bErrTimeout = false;
-                                                                                nrTent = 3;
+                                                                                nrTent = TENTATIVI;
                                                                                 continue;
                                                                             }
                                                                             else
@@ -752,7 +752,7 @@ namespace BLLibrary
                                                                                                          ref bres_bSendMail, alAllarmi, ref errMsg_2))
                                                                             {
                                                                                 _bErrTimeout = false;
-                                                                                nrTent = 3;
+                                                                                nrTent = TENTATIVI;
                                                                                 continue;
                                                                             }
                                                                             else 
@@ -779,7 +779,7 @@ namespace BLLibrary
                                                                                                          ref bres_bSendMail, alAllarmi, ref errMsg_3))
                                                                             {
                                                                                 _bErrTimeout = false;
-                                                                                nrTent = 3;
+                                                                                nrTent = TENTATIVI;
                                                                                 continue;
                                                                             }
                                                                             else 
@@ -1143,15 +1143,15 @@ namespace BLLibrary
                                                                     ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).Stato != "ER")
                                                                 {
                                                                     sLavorazione = "onmisura";
-                                                                    OnMonitoraggio((TIPO_LETTURA)0, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.MISURA)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio(TIPO_LETTURA.MISURA, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.MISURA)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavorazione = "onparametri";
-                                                                    OnMonitoraggio((TIPO_LETTURA)4, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.PARAMETRO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio(TIPO_LETTURA.PARAMETRI, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.PARAMETRO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavorazione = "onallarme";
-                                                                    OnMonitoraggio((TIPO_LETTURA)3, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.ALLARME)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio(TIPO_LETTURA.ALLARME, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.ALLARME)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavorazione = "oninput";
-                                                                    OnMonitoraggio((TIPO_LETTURA)1, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DI)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio(TIPO_LETTURA.STATO_INPUT, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DI)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavorazione = "onoutput";
-                                                                    OnMonitoraggio((TIPO_LETTURA)2, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio(TIPO_LETTURA.STATO_OUTPUT, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavorazione = "ontutto";
                                                                     OnMonitoraggio(TIPO_LETTURA.TUTTO, _dispositivi.DaiMisure(string.Empty, strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavorazione = "onfinemonitoraggio";
@@ -1225,7 +1225,7 @@ namespace BLLibrary
                                                             // handled, whether by a decode, a mode mismatch or a
                                                             // reconfiguration.
                                                             bool bSendOrRespOK = false;
-                                                            while (nrTent < 3 && !bSendOrRespOK)
+                                                            while (nrTent < TENTATIVI && !bSendOrRespOK)
                                                             {
                                                                 // A disabled instrument ends both the attempts and
                                                                 // the entry loop through the else at the bottom.
@@ -2161,7 +2161,7 @@ namespace BLLibrary
                                                                                     // gives the no-link outcome.
                                                                                     nrTent += 1;
                                                                                     OnShowState("RITENTO: " + ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).Descri, true);
-                                                                                    if (nrTent >= 3)
+                                                                                    if (nrTent >= TENTATIVI)
                                                                                         _bErrMsg = true;
                                                                                 }
                                                                             }
@@ -2171,7 +2171,7 @@ namespace BLLibrary
                                                                                 // retried in the same way.
                                                                                 nrTent += 1;
                                                                                 OnShowState("RITENTO: " + ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).Descri, true);
-                                                                                if (nrTent >= 3)
+                                                                                if (nrTent >= TENTATIVI)
                                                                                     _bErrMsg = true;
                                                                             }
                                                                         }
@@ -2184,7 +2184,7 @@ namespace BLLibrary
                                                                             nrTent += 1;
                                                                             OnShowState("RITENTO: " + ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).Descri, true);
                                                                             OnShowState("RITENTO: " + errDecode.Message, true);
-                                                                            if (nrTent >= 3)
+                                                                            if (nrTent >= TENTATIVI)
                                                                                 _bErrMsg = true;
                                                                         }
                                                                         // Reached after any answer, good or bad, so from
@@ -2197,7 +2197,7 @@ namespace BLLibrary
                                                                     // A disabled instrument sets nrTent to 3 and p to
                                                                     // the entry count, so both loops end and the
                                                                     // Abilitato check after them writes nothing.
-                                                                    nrTent = 3;
+                                                                    nrTent = TENTATIVI;
                                                                     p = ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).ProtMon.Count;
                                                                 }
                                                             }
@@ -2509,15 +2509,15 @@ namespace BLLibrary
                                                                     ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).Stato != "ER")
                                                                 {
                                                                     sLavorazione = "onmisura";
-                                                                    OnMonitoraggio((TIPO_LETTURA)0, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.MISURA)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio(TIPO_LETTURA.MISURA, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.MISURA)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavorazione = "onparametri";
-                                                                    OnMonitoraggio((TIPO_LETTURA)4, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.PARAMETRO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio(TIPO_LETTURA.PARAMETRI, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.PARAMETRO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavorazione = "onallarme";
-                                                                    OnMonitoraggio((TIPO_LETTURA)3, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.ALLARME)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio(TIPO_LETTURA.ALLARME, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.ALLARME)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavorazione = "oninput";
-                                                                    OnMonitoraggio((TIPO_LETTURA)1, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DI)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio(TIPO_LETTURA.STATO_INPUT, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DI)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavorazione = "onoutput";
-                                                                    OnMonitoraggio((TIPO_LETTURA)2, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
+                                                                    OnMonitoraggio(TIPO_LETTURA.STATO_OUTPUT, _dispositivi.DaiMisure(((char)(Dati.dtDispositivo.TIPO_VARIABILE.DO)).ToString(), strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavorazione = "ontutto";
                                                                     OnMonitoraggio(TIPO_LETTURA.TUTTO, _dispositivi.DaiMisure(string.Empty, strID), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo);
                                                                     sLavorazione = "onfinemonitoraggio";

@@ -659,19 +659,19 @@ namespace BLLibrary
                     ArrayList msgReturn = new ArrayList();
                     // The i < 3 test runs before Invia, so at most three calls are made, and the
                     // bus is claimed again before each retry because Invia releases it.
-                    for (i = 0; i < 3 && !(Invia(mess.msgCom, mess.protCom, mess.portaCom,
+                    for (i = 0; i < TENTATIVI && !(Invia(mess.msgCom, mess.protCom, mess.portaCom,
                         mess.descriStrumento, mess.waitTime,
                         true, ref msgReturn)); i++)
                     {
                         if (i < 2 && !LiberaBus(false, "Invia TWMA") && !handSemBus("Invia TWMA"))
                         {
-                            i = 3;
+                            i = TENTATIVI;
                             break;
                         }
                     }
                     // i reaches 3 only when the three attempts fail or the bus cannot be claimed
                     // again, and the method then returns after reporting that the relay did not switch.
-                    if (i >= 3)
+                    if (i >= TENTATIVI)
                     {
                         OnShowMessage("RelèNonCommutato", true);
                         return;
@@ -713,7 +713,7 @@ namespace BLLibrary
                 bool bRispOk = false;
                 // A try ends either with a timeout or with a reply that is checked, and any
                 // failure adds one to tentativiErrTimeout.
-                while ((tentativiErrTimeout < 3) && !bRispOk)
+                while ((tentativiErrTimeout < TENTATIVI) && !bRispOk)
                 {
                     // Without the reply event there is nothing to wait on, so the loop ends and
                     // the method returns false after releasing the bus.

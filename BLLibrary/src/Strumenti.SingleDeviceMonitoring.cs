@@ -157,7 +157,7 @@ namespace BLLibrary
                                             // while decoding each use up one attempt.
                                             int iRitenta = 0;
                                             bool bStatOk = false;
-                                            while (iRitenta < 3 && !bStatOk)
+                                            while (iRitenta < TENTATIVI && !bStatOk)
                                             {
                                                 // The enabled flag is checked before every attempt,
                                                 // so disabling the instrument stops the retries at
@@ -578,7 +578,7 @@ namespace BLLibrary
                                                 else
                                                 {
                                                     //se non è abilitato
-                                                    iRitenta = 3;
+                                                    iRitenta = TENTATIVI;
                                                     // Disabling the instrument ends both the retry loop
                                                     // and the command loop, so the call returns false.
                                                     bEsegui = true;
@@ -587,7 +587,7 @@ namespace BLLibrary
 
                                             // After three failed attempts the remaining commands
                                             // are skipped.
-                                            if (iRitenta >= 3)
+                                            if (iRitenta >= TENTATIVI)
                                             {
                                                 bEsegui = true;
                                             }

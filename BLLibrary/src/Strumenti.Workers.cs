@@ -532,7 +532,7 @@ namespace BLLibrary
 																_TentativiCiclo.Add(new Guid(dr["IDDISPOSITIVO"].ToString()), iRetry);
 															}
 
-															if (Imposta(new Guid(dr["IDDISPOSITIVO"].ToString()), dtVariabili) == 0 || iRetry >= 3)
+															if (Imposta(new Guid(dr["IDDISPOSITIVO"].ToString()), dtVariabili) == 0 || iRetry >= TENTATIVI_CICLO)
 															{
 																_dispositivi.AggiornaCiclo(new Guid(dr["IDDISPOSITIVO"].ToString()), true, iFase, dStart, dStop);
 																_TentativiCiclo.Remove(new Guid(dr["IDDISPOSITIVO"].ToString()));
@@ -581,7 +581,7 @@ namespace BLLibrary
 																	{
 																		_TentativiCiclo.Add(new Guid(dr["IDDISPOSITIVO"].ToString()), iRetry);
 																	}
-																	if (Imposta(new Guid(dr["IDDISPOSITIVO"].ToString()), dtVariabili) == 0 || iRetry >= 3)
+																	if (Imposta(new Guid(dr["IDDISPOSITIVO"].ToString()), dtVariabili) == 0 || iRetry >= TENTATIVI_CICLO)
 																	{
 																		// A restart records phase 1 and, unlike a first
 																		// start, raises no OnAggiornaStatoCiclo.
@@ -640,7 +640,7 @@ namespace BLLibrary
 															{
 																_TentativiCiclo.Add(new Guid(dr["IDDISPOSITIVO"].ToString()), iRetry);
 															}
-															if (Imposta(new Guid(dr["IDDISPOSITIVO"].ToString()), dtVariabili) == 0 || iRetry >= 3)
+															if (Imposta(new Guid(dr["IDDISPOSITIVO"].ToString()), dtVariabili) == 0 || iRetry >= TENTATIVI_CICLO)
 															{
 																// Only a first start raises OnAggiornaStatoCiclo
 																// with true.
