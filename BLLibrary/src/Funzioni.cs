@@ -30,10 +30,10 @@ namespace BLLibrary
 			i=0;
 			for (IndByte = 0; IndByte < len; IndByte++) 
 			{
-				appo = (int) FrameByte[init + IndByte]; 
+				appo = FrameByte[init + IndByte]; 
 				i = i ^ appo; 
 			}
-			i = Complemento ? (int) 0xFF - i : i;
+			i = Complemento ? 0xFF - i : i;
 			if (Risultato)
 				RetVal = (i == CHKSUM_Read) ? -1 : 0;
 			else
@@ -55,7 +55,7 @@ namespace BLLibrary
 				appo = int.Parse(FrameByte[init + IndByte].ToString()); 
 				i = i ^ appo; 
 			}
-			i = Complemento ? (int) 0xFF - i : i;
+			i = Complemento ? 0xFF - i : i;
 			if (Risultato)
 				RetVal = (i == CHKSUM_Read) ? -1 : 0;
 			else
@@ -76,11 +76,11 @@ namespace BLLibrary
 			for(int i=0;i<sVal.Length;i++)
 			{
 				if(char.IsDigit(sVal,sVal.Length-1-i))
-					iRet += (int) int.Parse(sVal[sVal.Length-1-i].ToString()) * (int) Math.Pow(16 , i);
+					iRet += int.Parse(sVal[sVal.Length-1-i].ToString()) * (int) Math.Pow(16 , i);
 				else
 				{
 					asciiEncoding.GetBytes(sVal.ToUpperInvariant(), sVal.Length-1-i , 1, byteArray, 0);
-					iRet += (int) (byteArray[0]-55) * (int) Math.Pow(16 , i);
+					iRet += (byteArray[0]-55) * (int) Math.Pow(16 , i);
 				}
 			}
 

@@ -682,7 +682,7 @@ namespace BLLibrary
                                     }
                                     // One formula per row is raised, keyed by the device and the
                                     // row's ID, with bIsMin telling which bound it came from.
-                                    OnAddFormula((Guid)strum.idDispositivo, (Guid)dr2["ID"], f, bIsMin);
+                                    OnAddFormula(strum.idDispositivo, (Guid)dr2["ID"], f, bIsMin);
                                 }
                             }
                         }
@@ -842,7 +842,7 @@ namespace BLLibrary
                                     else
                                         iStart = -1;
                                 }
-                                OnAddFormula((Guid)strum.idDispositivo, (Guid)dr2["ID"], f, bIsMin);
+                                OnAddFormula(strum.idDispositivo, (Guid)dr2["ID"], f, bIsMin);
                             }
                         }
                     }

@@ -734,7 +734,7 @@ namespace BLLibrary
                                                                                                     float fVal1 = 0;
                                                                                                     if (((Addendo)((AlgoritmoMisura)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).ProtMon[iMsg]).Misure[iMisura]).addendi[iAdd]).bConst)
                                                                                                     {
-                                                                                                        fVal1 = (float)((Addendo)((AlgoritmoMisura)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).ProtMon[iMsg]).Misure[iMisura]).addendi[iAdd]).vValoreCostante;
+                                                                                                        fVal1 = ((Addendo)((AlgoritmoMisura)((Protocollo)((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).ProtMon[iMsg]).Misure[iMisura]).addendi[iAdd]).vValoreCostante;
                                                                                                         m1 = m1 + fCoeff * fVal1;
                                                                                                     }
                                                                                                     else

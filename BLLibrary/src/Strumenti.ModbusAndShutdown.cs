@@ -853,7 +853,7 @@ namespace BLLibrary
             {
                 // A separate dtDispositivo on the same connection string handles the node-level
                 // calls, apart from the shared _dispositivi.
-                dtDispositivo dtDisp = new dtDispositivo(((WTConnection)_dbConn).connectionString);
+                dtDispositivo dtDisp = new dtDispositivo(_dbConn.connectionString);
                 try
                 {
                     if (_bDeepLog)
@@ -1013,7 +1013,7 @@ namespace BLLibrary
 			//****************** FINALIZZO LA CHIUSURA DEL MONITORAGGIO ******************************
 			try
 			{
-				dtDispositivo dtDisp = new dtDispositivo(((WTConnection)_dbConn).connectionString);
+				dtDispositivo dtDisp = new dtDispositivo(_dbConn.connectionString);
 				// The empty catch means the ports are still closed when archiving or release
 				// throws.
 				try

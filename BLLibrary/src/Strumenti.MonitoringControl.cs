@@ -375,7 +375,7 @@ namespace BLLibrary
 				{
 					// The laboratory branch takes its connection string from the WTConnection,
 					// while the normal branch uses _sConn.
-					dtDispositivo dispositivo = new dtDispositivo(((WTConnection)_dbConn).connectionString);
+					dtDispositivo dispositivo = new dtDispositivo(_dbConn.connectionString);
 					if (bStato)
 					{
 						semMonitoraggio(true, "ALL");

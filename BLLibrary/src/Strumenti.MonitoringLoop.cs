@@ -112,7 +112,7 @@ namespace BLLibrary
                             {
                                 // A TCP port counts as failed when its protocol object reports
                                 // that it is not online.
-                                bErrPorta = !((wtBaseProtocol<wt_modbus_TCPIP_Class.VariableInfo, wt_modbus_TCPIP_Class.VariableValue>)((Porta)_infoNodo.Porte[i]).porta_modbustcpip).Online;
+                                bErrPorta = !((Porta)_infoNodo.Porte[i]).porta_modbustcpip.Online;
                                 // In synchronous reading mode the port's reading job runs once
                                 // here, before any instrument is handled. The TCP branch below
                                 // sends nothing itself; it only reads values back through
@@ -124,7 +124,7 @@ namespace BLLibrary
                                     // A failed job is only reported. bErrPorta stays false, so the
                                     // instruments are still processed using whatever values
                                     // _dispositivi already holds.
-                                    if (!((wtBaseProtocol<wt_modbus_TCPIP_Class.VariableInfo, wt_modbus_TCPIP_Class.VariableValue>)((Porta)_infoNodo.Porte[i]).porta_modbustcpip).SynchReadingJob(ref errMsg))
+                                    if (!((Porta)_infoNodo.Porte[i]).porta_modbustcpip.SynchReadingJob(ref errMsg))
                                     {
                                         OnShowMessage(
                                             string.Format("TCPIP Monitoring ERROR: {0}, {1}", errMsg, ((Porta)_infoNodo.Porte[i]).sNome)
@@ -142,7 +142,7 @@ namespace BLLibrary
                             {
                                 // Serial and other ports use the Online flag of their CommBase
                                 // object.
-                                bErrPorta = !((CommBase)((Porta)_infoNodo.Porte[i]).porta).Online;
+                                bErrPorta = !((Porta)_infoNodo.Porte[i]).porta.Online;
                             }
 
                             // An offline port is handled as a whole. Every instrument on it is
@@ -1395,13 +1395,13 @@ namespace BLLibrary
                                                                                         // it.
                                                                                         if (((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).ToConfigByMOD)
                                                                                         {
-                                                                                            if (Dati.dtModuli.DaiMaxMOD(((WTConnection)_dbConn).connectionString, ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idModulo) < iRet)
+                                                                                            if (Dati.dtModuli.DaiMaxMOD(_dbConn.connectionString, ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idModulo) < iRet)
                                                                                             {
                                                                                                 bres_errConfToSend = true;
                                                                                             }
                                                                                             else
                                                                                             {
-                                                                                                int iConfRet = Dati.dtDispositivo.ConfiguraStrumento(((WTConnection)_dbConn).connectionString, ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo, iRet);
+                                                                                                int iConfRet = Dati.dtDispositivo.ConfiguraStrumento(_dbConn.connectionString, ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[s]).idDispositivo, iRet);
                                                                                                 // When ConfiguraStrumento does not return -1, the
                                                                                                 // Strumento object is rebuilt and replaces the old
                                                                                                 // one in the port list, and its variables are added

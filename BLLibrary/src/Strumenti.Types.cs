@@ -813,10 +813,10 @@ namespace BLLibrary
                                         fVal = 0;
                                     break;
                                 case wtProtocols.Data.Application_Type.ap_int:
-                                    fVal = (float)(int)val.IVal;
+                                    fVal = (int)val.IVal;
                                     break;
                                 case wtProtocols.Data.Application_Type.ap_uint:
-                                    fVal = (float)(uint)val.UVal;
+                                    fVal = (uint)val.UVal;
                                     break;
                                 case wtProtocols.Data.Application_Type.ap_decimal:
                                     fVal = (float)(double)val.DValue;
@@ -1122,8 +1122,8 @@ namespace BLLibrary
                         settings.useRTS = COMLibrary.Comm.HSOutput.Handshake;//Modalità Hardware di comunicazione ESBT
                         settings.useDTR = COMLibrary.Comm.HSOutput.Handshake;
                         settings.XonChar = (COMLibrary.Comm.ASCII)CODICE_COMANDO_AUTO;
-                        settings.XoffChar = (COMLibrary.Comm.ASCII)0;
-                        settings.lineBreakChar = (COMLibrary.Comm.ASCII)0;
+                        settings.XoffChar = 0;
+                        settings.lineBreakChar = 0;
                         // The Comm callbacks feed the shared wait event: a received buffer or a
                         // timeout sets _attesaRisposta, which unblocks the sender waiting for the
                         // reply.

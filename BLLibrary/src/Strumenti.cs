@@ -317,11 +317,11 @@ namespace BLLibrary
                 // dtNodo.CaricaNodo returns the node row and also exposes the Nodo_Porte and
                 // Nodo_IndirizziIP tables read right after. All later node settings are read from
                 // Rows[0] of this table.
-                _infoNodo.dtNodo = (DataTable)dtNodi.CaricaNodo(_infoNodo.IDNodo);
+                _infoNodo.dtNodo = dtNodi.CaricaNodo(_infoNodo.IDNodo);
                 if (_infoNodo.dtNodo != null && _infoNodo.dtNodo.Rows.Count > 0)
                 {
-                    _infoNodo.dtPorte = (DataTable)dtNodi.Nodo_Porte;
-                    _infoNodo.dtIPAddress = (DataTable)dtNodi.Nodo_IndirizziIP;
+                    _infoNodo.dtPorte = dtNodi.Nodo_Porte;
+                    _infoNodo.dtIPAddress = dtNodi.Nodo_IndirizziIP;
 
                     // Helpers for instruments, commands and Modbus maps. dtDispositivo receives
                     // the connection string, while the other two receive the connection object.
@@ -372,7 +372,7 @@ namespace BLLibrary
                                 DataTable dtListaComandi = dtCommands.DaiComandi(_infoNodo.TWMA_Allarme.idModulo);
                                 for (int i = 0; i < dtListaComandi.Rows.Count; i++)
                                 {
-                                    DataRow drComand = (DataRow)dtListaComandi.Rows[i];
+                                    DataRow drComand = dtListaComandi.Rows[i];
                                     // Only rows with TIPOCOM 'C' are kept for the alarm copy.
                                     // Monitoring and parameter commands are skipped.
                                     if (drComand["TIPOCOM"].ToString().CompareTo('C'.ToString()) == 0)
@@ -519,7 +519,7 @@ namespace BLLibrary
                                     port.porta.settings.useRTS = Comm.HSOutput.Active;
                                     port.porta.settings.useDTR = Comm.HSOutput.Active;
                                     port.porta.settings.XonChar = (Comm.ASCII)0x10;
-                                    port.porta.settings.XoffChar = (Comm.ASCII)0x00;
+                                    port.porta.settings.XoffChar = 0x00;
                                     port.porta.settings.lineBreakChar = 0x00;
                                     // Serial events for messages, channel open and close, received
                                     // bytes and timeouts go to this class's porta_ handlers.

@@ -585,21 +585,21 @@ namespace wtProtocols
                 // Reply size is 5 plus one byte per 8 coils, rounded up; e.g. 10 coils need 2 data
                 // bytes, so 7 bytes: address, function, byte count, 2 data bytes and the CRC.
                 byte[] response = new byte[5 + (coils / 8 + (coils % 8 > 0 ? 1 : 0))];
-                BuildMessage(address, (byte)MODBUS_FUNCTION_READ_COILS, start, coils, ref message);
+                BuildMessage(address, MODBUS_FUNCTION_READ_COILS, start, coils, ref message);
                 //Send Modbus message to Serial Port:
                 try
                 {
                     sp.Write(message, 0, 8);
                     // The exception function code is passed so that GetResponse can shrink the
                     // buffer when the slave answers with an exception.
-                    if (GetResponse(address, (byte)(MODBUS_FUNCTION_READ_COILS | EXCEPTION_ExceptionOffset), ref response))
+                    if (GetResponse(address, MODBUS_FUNCTION_READ_COILS | EXCEPTION_ExceptionOffset, ref response))
                     {
                         //Response received from slave
                         //Check the CRC and length of data recieved equals expected length+5:
                         if (CheckResponse(response))
                         {
                             //Check The only error messages returned are invalid address, wrong func, or slave busy.
-                            if (response[1] == (byte)(MODBUS_FUNCTION_READ_COILS | EXCEPTION_ExceptionOffset))
+                            if (response[1] == (MODBUS_FUNCTION_READ_COILS | EXCEPTION_ExceptionOffset))
                             {
                                 // A valid exception frame from the slave: the device's exception
                                 // code becomes errCode.
@@ -616,7 +616,7 @@ namespace wtProtocols
                                 {
                                     for (int s = 0; s < 8 && (((d * 8) + s) < values.Length); s++)
                                     {
-                                        values[(int)((d * 8) + s)] = (short)GetBit(response[3 + d], s);
+                                        values[(d * 8) + s] = GetBit(response[3 + d], s);
                                     }
                                 }
                                 modbusStatus = "Read successful";
@@ -675,19 +675,19 @@ namespace wtProtocols
                 sp.DiscardInBuffer();
                 byte[] message = new byte[8];
                 byte[] response = new byte[5 + (inputs / 8 + (inputs % 8 > 0 ? 1 : 0))];
-                BuildMessage(address, (byte)MODBUS_FUNCTION_READ_DISCRETEINPUTS, start, inputs, ref message);
+                BuildMessage(address, MODBUS_FUNCTION_READ_DISCRETEINPUTS, start, inputs, ref message);
                 //Send Modbus message to Serial Port:
                 try
                 {
                     sp.Write(message, 0, 8);
-                    if (GetResponse(address, (byte)(MODBUS_FUNCTION_READ_DISCRETEINPUTS | EXCEPTION_ExceptionOffset), ref response))
+                    if (GetResponse(address, MODBUS_FUNCTION_READ_DISCRETEINPUTS | EXCEPTION_ExceptionOffset, ref response))
                     {
                         //Response received from slave
                         //Check the CRC and length of data recieved equals expected length+5:
                         if (CheckResponse(response))
                         {
                             //Check for Modbus error code 0x82 
-                            if (response[1] == (byte)(MODBUS_FUNCTION_READ_DISCRETEINPUTS | EXCEPTION_ExceptionOffset))
+                            if (response[1] == (MODBUS_FUNCTION_READ_DISCRETEINPUTS | EXCEPTION_ExceptionOffset))
                             {
                                 errCode = response[2];
                                 modbusStatus = "Modbus exception code " + response[2];
@@ -699,7 +699,7 @@ namespace wtProtocols
                                 {
                                     for (int s = 0; s < 8 && (((d * 8) + s) < values.Length); s++)
                                     {
-                                        values[(int)((d * 8) + s)] = GetBit(response[3 + d], s);
+                                        values[(d * 8) + s] = GetBit(response[3 + d], s);
                                     }
                                 }
                                 modbusStatus = "Read successful";
@@ -754,18 +754,18 @@ namespace wtProtocols
                 // 2 registers need 9 bytes.
                 byte[] response = new byte[5 + 2 * registers];
                 //Build outgoing modbus message:
-                BuildMessage(address, (byte)MODBUS_FUNCTION_READ_HOLDING_REG, start, registers, ref message);
+                BuildMessage(address, MODBUS_FUNCTION_READ_HOLDING_REG, start, registers, ref message);
                 //Send Modbus message to Serial Port:
                 try
                 {
                     sp.Write(message, 0, message.Length);
-                    if (GetResponse(address, (byte)(MODBUS_FUNCTION_READ_HOLDING_REG | EXCEPTION_ExceptionOffset), ref response))
+                    if (GetResponse(address, MODBUS_FUNCTION_READ_HOLDING_REG | EXCEPTION_ExceptionOffset, ref response))
                     {
                         //Response received from slave
                         //Check the CRC and length of data recieved equals expected length+5:
                         if (CheckResponse(response))
                         {
-                            if (response[1] == (byte)(MODBUS_FUNCTION_READ_HOLDING_REG | EXCEPTION_ExceptionOffset))
+                            if (response[1] == (MODBUS_FUNCTION_READ_HOLDING_REG | EXCEPTION_ExceptionOffset))
                             {
                                 errCode = response[2];
                                 modbusStatus = "Modbus exception code " + response[2];
@@ -838,14 +838,14 @@ namespace wtProtocols
                 try
                 {
                     sp.Write(message, 0, message.Length);
-                    if (GetResponse(address, (byte)(MODBUS_FUNCTION_READ_INPUT_REG | EXCEPTION_ExceptionOffset), ref response))
+                    if (GetResponse(address, MODBUS_FUNCTION_READ_INPUT_REG | EXCEPTION_ExceptionOffset, ref response))
                     {
                         //Response received from slave
                         //Check the CRC and length of data recieved equals expected length+5:
                         if (CheckResponse(response))
                         {
                             //Check for Modbus error code 0x84 
-                            if (response[1] == (byte)(MODBUS_FUNCTION_READ_INPUT_REG | EXCEPTION_ExceptionOffset))
+                            if (response[1] == (MODBUS_FUNCTION_READ_INPUT_REG | EXCEPTION_ExceptionOffset))
                             {
                                 errCode = response[2];
                                 modbusStatus = "Modbus exception code " + response[2];
@@ -912,17 +912,17 @@ namespace wtProtocols
                 message[4] = (byte)(value == 0 ? 0 : 255);
                 message[5] = 0;
                 //Build outgoing message:
-                BuildMessage(address, (byte)MODBUS_FUNCTION_WRITE_COIL, start, 0, ref message);
+                BuildMessage(address, MODBUS_FUNCTION_WRITE_COIL, start, 0, ref message);
                 //Send modbus message to Serial Port:
                 try
                 {
                     sp.Write(message, 0, message.Length);
-                    if (GetResponse(address, (byte)(MODBUS_FUNCTION_WRITE_COIL | EXCEPTION_ExceptionOffset), ref response))
+                    if (GetResponse(address, MODBUS_FUNCTION_WRITE_COIL | EXCEPTION_ExceptionOffset, ref response))
                     {
                         if (CheckResponse(response))
                         {
                             //Check for Modbus error code 0x85
-                            if (response[1] == (byte)(MODBUS_FUNCTION_WRITE_COIL | EXCEPTION_ExceptionOffset))
+                            if (response[1] == (MODBUS_FUNCTION_WRITE_COIL | EXCEPTION_ExceptionOffset))
                             {
                                 errCode = response[2];
                                 modbusStatus = "Modbus exception code " + response[2];
@@ -981,17 +981,17 @@ namespace wtProtocols
                 message[4] = (byte)(value >> 8);
                 message[5] = (byte)(value);
                 //Building outgoing modbus message:
-                BuildMessage(address, (byte)MODBUS_FUNCTION_WRITE_HOLDING_REG, start, 0, ref message);
+                BuildMessage(address, MODBUS_FUNCTION_WRITE_HOLDING_REG, start, 0, ref message);
                 //Send modbus message to Serial Port:
                 try
                 {
                     sp.Write(message, 0, message.Length);
-                    if (GetResponse(address, (byte)(MODBUS_FUNCTION_WRITE_HOLDING_REG | EXCEPTION_ExceptionOffset), ref response))
+                    if (GetResponse(address, MODBUS_FUNCTION_WRITE_HOLDING_REG | EXCEPTION_ExceptionOffset, ref response))
                     {
                         if (CheckResponse(response))
                         {
                             /* Check for Modbus error code 0x86 */
-                            if (response[1] == (byte)(MODBUS_FUNCTION_WRITE_HOLDING_REG | EXCEPTION_ExceptionOffset))
+                            if (response[1] == (MODBUS_FUNCTION_WRITE_HOLDING_REG | EXCEPTION_ExceptionOffset))
                             {
                                 errCode = response[2];
                                 modbusStatus = "Modbus exception code " + response[2];
@@ -1058,16 +1058,16 @@ namespace wtProtocols
                 }
                 // BuildMessage then fills bytes 0 to 5 and the CRC, leaving the byte count and
                 // data written above untouched.
-                BuildMessage(address, (byte)MODBUS_FUNCTION_WRITE_MULTIPLE_REG, start, registers, ref message);
+                BuildMessage(address, MODBUS_FUNCTION_WRITE_MULTIPLE_REG, start, registers, ref message);
                 //Send modbus message to Serial Port:
                 try
                 {
                     sp.Write(message, 0, message.Length);
-                    if (GetResponse(address, (byte)(MODBUS_FUNCTION_WRITE_MULTIPLE_REG | EXCEPTION_ExceptionOffset), ref response))
+                    if (GetResponse(address, MODBUS_FUNCTION_WRITE_MULTIPLE_REG | EXCEPTION_ExceptionOffset, ref response))
                     {
                         if (CheckResponse(response))
                         {
-                            if (response[1] == (byte)(MODBUS_FUNCTION_WRITE_MULTIPLE_REG | EXCEPTION_ExceptionOffset))
+                            if (response[1] == (MODBUS_FUNCTION_WRITE_MULTIPLE_REG | EXCEPTION_ExceptionOffset))
                             {
                                 errCode = response[2];
                                 modbusStatus = "Modbus exception code " + response[2];
@@ -1139,16 +1139,16 @@ namespace wtProtocols
                 }
                 // MODBUS_FUNCTION_WRITE_MULTIPLE_REG - 1 is 0x0F; the same expression ORed with
                 // 0x80 gives the exception code 0x8F used below.
-                BuildMessage(address, (byte)MODBUS_FUNCTION_WRITE_MULTIPLE_REG - 1, start, coils, ref message);
+                BuildMessage(address, MODBUS_FUNCTION_WRITE_MULTIPLE_REG - 1, start, coils, ref message);
                 //Send modbus message to Serial Port:
                 try
                 {
                     sp.Write(message, 0, message.Length);
-                    if (GetResponse(address, (byte)(MODBUS_FUNCTION_WRITE_MULTIPLE_REG - 1 | EXCEPTION_ExceptionOffset), ref response))
+                    if (GetResponse(address, MODBUS_FUNCTION_WRITE_MULTIPLE_REG - 1 | EXCEPTION_ExceptionOffset, ref response))
                     {
                         if (CheckResponse(response))
                         {
-                            if (response[1] == (byte)(MODBUS_FUNCTION_WRITE_MULTIPLE_REG - 1 | EXCEPTION_ExceptionOffset))
+                            if (response[1] == (MODBUS_FUNCTION_WRITE_MULTIPLE_REG - 1 | EXCEPTION_ExceptionOffset))
                             {
                                 errCode = response[2];
                                 modbusStatus = "Modbus exception code " + response[2];
@@ -1226,9 +1226,9 @@ namespace wtProtocols
                     {
                         message[0] = address;
                         /* function */
-                        message[1] = (byte)0x2B;
+                        message[1] = 0x2B;
                         /* MEI type */
-                        message[2] = (byte)0x0e;
+                        message[2] = 0x0e;
                         /* read code */
                         message[3] = readdeviceidcode;
                         /* object id */
@@ -1242,7 +1242,7 @@ namespace wtProtocols
                         // that reply's objects.
                         byte[] response = new byte[10];
                         sp.Write(message, 0, 7);
-                        if (GetResponse43(address, (byte)(0x2B | EXCEPTION_ExceptionOffset), ref response))
+                        if (GetResponse43(address, 0x2B | EXCEPTION_ExceptionOffset, ref response))
                         {
                             //Response received from slave
                             //Check the CRC and length of data recieved equals expected length+5:
@@ -1250,7 +1250,7 @@ namespace wtProtocols
                             {
 
                                 //Check The only error message:
-                                if (response[1] == (byte)(0x2B | EXCEPTION_ExceptionOffset))
+                                if (response[1] == (0x2B | EXCEPTION_ExceptionOffset))
                                 {
                                     errCode = response[2];
                                     modbusStatus = "Modbus exception code " + response[2];
@@ -1259,7 +1259,7 @@ namespace wtProtocols
                                 else
                                 {
                                     /* controllo objid***/
-                                    if (response[5] == (byte)0xFF)
+                                    if (response[5] == 0xFF)
                                     {
                                         // A more-follows value of 0xFF means the slave has more
                                         // objects; the next request starts at the next object id

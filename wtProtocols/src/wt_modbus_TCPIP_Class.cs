@@ -921,7 +921,7 @@ namespace wtProtocols
                     }
                     command.Data = new ushort[2];
                     command.Offset = op.RegistroPartenza;
-                    command.Count = (int)op.NrRegistri;
+                    command.Count = op.NrRegistri;
                     // Set before sending so a fast reply already finds the id it must match.
                     _currentTransID = command.TransId;
                     driver.ExecuteAsync(_portClient, command);
@@ -959,7 +959,7 @@ namespace wtProtocols
 
                     command.Data = new ushort[2 + op.Data.Length];
                     command.Offset = op.RegistroPartenza;
-                    command.Count = (int)op.NrRegistri;
+                    command.Count = op.NrRegistri;
                     command.Data = op.Data;
                     _currentTransID = command.TransId;
                     driver.ExecuteAsync(_portClient, command);
@@ -994,7 +994,7 @@ namespace wtProtocols
                             decodedok = true;
                             break;
                         case Application_Type.ap_decimal:
-                            value.DValue = (decimal)unit.GetRegister(var.Registro) * var.Coefficente + var.Offset;
+                            value.DValue = unit.GetRegister(var.Registro) * var.Coefficente + var.Offset;
                             decodedok = true;
                             break;
                         case Application_Type.ap_bit:
@@ -1004,7 +1004,7 @@ namespace wtProtocols
                                 // lowest bit. So Word_bit counts from the least significant bit:
                                 // raw 0x0004 with Word_bit 2 gives true.
                                 BitArray bit = new BitArray(BitConverter.GetBytes(unit.GetRegister(var.Registro)));
-                                value.BVal = bit[(int)var.Word_bit];
+                                value.BVal = bit[var.Word_bit];
                                 decodedok = true;
                                 break;
                             }
@@ -1064,11 +1064,11 @@ namespace wtProtocols
                             // Inverse of DecodeVar: 950 with Offset -50 gives 1000. A null IVal
                             // makes the nullable-to-short cast throw; the exception is caught and
                             // the method returns false.
-                            buffer[0] = (short)((int?)value.IVal - var.Offset);
+                            buffer[0] = (short)(value.IVal - var.Offset);
                             encok = true;
                             break;
                         case Application_Type.ap_uint:
-                            buffer[0] = (short)((int?)value.UVal - var.Offset);
+                            buffer[0] = (short)(value.UVal - var.Offset);
                             encok = true;
                             break;
                         case Application_Type.ap_decimal:
@@ -1792,7 +1792,7 @@ namespace wtProtocols
                                         lstVin.Add(vin.Clone() as VariableInfo);
                                         if (!lstId.Exists(id => id == vin.UnitID))
                                         {
-                                            lstId.Add((ushort)vin.UnitID);
+                                            lstId.Add(vin.UnitID);
                                         }
                                     }
                                     _lstVariableRead.Clear();
