@@ -288,7 +288,7 @@ namespace BLLibrary
                             Guid idComando = (Guid)dr["IDCOMANDO"];
                             msgProt = new Protocollo();
                             msgProt.CodiceComando = dr["CODICE"].ToString();
-                            msgProt.DescizioneComando = dr["DESCRI"].ToString();
+                            msgProt.DescrizioneComando = dr["DESCRI"].ToString();
                             if (dr["TIPOAPP"] != DBNull.Value)
                                 msgProt.TipoApparecchiatura = (int)dr["TIPOAPP"];
                             msgProt.SeqNr = (int)dr["NRSEQ"];

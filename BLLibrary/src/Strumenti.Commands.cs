@@ -459,7 +459,7 @@ namespace BLLibrary {
 
                             protCom = new Protocollo();
                             protCom.CodiceComando = row["CODICE"].ToString();
-                            protCom.DescizioneComando = row["DESCRI"].ToString();
+                            protCom.DescrizioneComando = row["DESCRI"].ToString();
                             // TIPOAPP may be null, in which case TipoApparecchiatura is not set
                             // here.
                             if (row["TIPOAPP"] != DBNull.Value)

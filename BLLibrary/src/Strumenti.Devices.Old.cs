@@ -233,7 +233,7 @@ namespace BLLibrary
 					
 							Protocollo prot = new Protocollo();
 							prot.CodiceComando = rowCmd["CODICE"].ToString();
-							prot.DescizioneComando = rowCmd["DESCRI"].ToString();
+							prot.DescrizioneComando = rowCmd["DESCRI"].ToString();
 							prot.TipoApparecchiatura = (int)rowCmd["TIPOAPP"];
 							prot.SeqNr = (int)rowCmd["NRSEQ"];
 						
@@ -451,7 +451,7 @@ namespace BLLibrary
 
                             Protocollo prot = new Protocollo();
                             prot.CodiceComando = rowCmd["CODICE"].ToString();
-                            prot.DescizioneComando = rowCmd["DESCRI"].ToString();
+                            prot.DescrizioneComando = rowCmd["DESCRI"].ToString();
                             prot.TipoApparecchiatura = (int)rowCmd["TIPOAPP"];
                             prot.SeqNr = (int)rowCmd["NRSEQ"];
 

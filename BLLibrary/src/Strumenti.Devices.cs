@@ -604,7 +604,7 @@ namespace BLLibrary
                                 Guid idComando = (Guid)dr2["IDCOMANDO"];
                                 Protocollo protocollo = new Protocollo();
                                 protocollo.CodiceComando = dr2["CODICE"].ToString();
-                                protocollo.DescizioneComando = dr2["DESCRI"].ToString();
+                                protocollo.DescrizioneComando = dr2["DESCRI"].ToString();
                                 protocollo.TipoApparecchiatura = (int)dr2["TIPOAPP"];
                                 protocollo.SeqNr = (int)dr2["NRSEQ"];
                                 CaricaProtocollo(dtC, strum, idComando, dr2["TIPOCOM"].ToString(), 'D'.ToString(), protocollo);
@@ -786,7 +786,7 @@ namespace BLLibrary
                             Guid idComando = (Guid)dr2["IDCOMANDO"];
                             Protocollo protocollo = new Protocollo();
                             protocollo.CodiceComando = dr2["CODICE"].ToString();
-                            protocollo.DescizioneComando = dr2["DESCRI"].ToString();
+                            protocollo.DescrizioneComando = dr2["DESCRI"].ToString();
                             protocollo.TipoApparecchiatura = (int)dr2["TIPOAPP"];
                             protocollo.SeqNr = (int)dr2["NRSEQ"];
                             CaricaProtocollo(dtC, strum, idComando, dr2["TIPOCOM"].ToString(), 'D'.ToString(), protocollo);

@@ -307,7 +307,7 @@ namespace BLLibrary {
                                         Guid idComando = (Guid)dr["IDCOMANDO"];
                                         Strumenti.Protocollo ic = new Strumenti.Protocollo();
                                         ic.CodiceComando = dr["CODICE"].ToString();
-                                        ic.DescizioneComando = dr["DESCRI"].ToString();
+                                        ic.DescrizioneComando = dr["DESCRI"].ToString();
                                         ic.TipoApparecchiatura = (int)dr["TIPOAPP"];
                                         ic.SeqNr = (int)dr["NRSEQ"];
                                         CaricaProtocollo(dtComm, _infoNodo.TWMA_Allarme, idComando, dr["TIPOCOM"].ToString(), 'D'.ToString(), ic);
@@ -455,7 +455,7 @@ namespace BLLibrary {
                                     Guid idComando = (Guid)dr["IDCOMANDO"];
                                     Strumenti.Protocollo ic = new Strumenti.Protocollo();
                                     ic.CodiceComando = dr["CODICE"].ToString();
-                                    ic.DescizioneComando = dr["DESCRI"].ToString();
+                                    ic.DescrizioneComando = dr["DESCRI"].ToString();
                                     ic.TipoApparecchiatura = (int)dr["TIPOAPP"];
                                     ic.SeqNr = (int)dr["NRSEQ"];
                                     CaricaProtocollo(dtComm, strum, idComando, dr["TIPOCOM"].ToString(), 'D'.ToString(), ic);

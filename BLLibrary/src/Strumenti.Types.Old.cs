@@ -383,7 +383,7 @@ namespace BLLibrary
             /// <summary>
             /// descrizione comando
             /// </summary>
-            public string DescizioneComando;
+            public string DescrizioneComando;
             /// <summary>
             /// codice comando
             /// </summary>

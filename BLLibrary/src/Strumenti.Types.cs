@@ -338,7 +338,7 @@ namespace BLLibrary
             //tipo di comando "R"-in risposta ad una richiesta, "S"-comando singolo
             public string Tipo = string.Empty;
             //Descrizione verbosa del comando
-            public string DescizioneComando;
+            public string DescrizioneComando;
             //Valore esadecimale del comando decimale
             public string CodiceComando;
             //Descrive il tipo di apparecchiatura

@@ -380,7 +380,7 @@ namespace BLLibrary
                                         Guid idComando = (Guid)drComand["IDCOMANDO"];
                                         Protocollo Comando = new Protocollo();
                                         Comando.CodiceComando = drComand["CODICE"].ToString();
-                                        Comando.DescizioneComando = drComand["DESCRI"].ToString();
+                                        Comando.DescrizioneComando = drComand["DESCRI"].ToString();
                                         Comando.TipoApparecchiatura = (int)drComand["TIPOAPP"];
                                         Comando.SeqNr = (int)drComand["NRSEQ"];
                                         // Both parts of a command are loaded into the same
@@ -638,7 +638,7 @@ namespace BLLibrary
                                     Guid idComando = (Guid)drComand["IDCOMANDO"];
                                     Protocollo Comando = new Protocollo();
                                     Comando.CodiceComando = drComand["CODICE"].ToString();
-                                    Comando.DescizioneComando = drComand["DESCRI"].ToString();
+                                    Comando.DescrizioneComando = drComand["DESCRI"].ToString();
                                     Comando.TipoApparecchiatura = (int)drComand["TIPOAPP"];
                                     Comando.SeqNr = (int)drComand["NRSEQ"];
                                     CaricaProtocollo(dtCommands, strum, idComando, drComand["TIPOCOM"].ToString(), 'D'.ToString(), Comando);
