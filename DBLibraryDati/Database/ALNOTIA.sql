@@ -82,7 +82,7 @@ CREATE TABLE UTENTI_AUTORIZZAZIONI (
 /* ------------------------------------------------------------------ nodes (PCs) */
 
 -- Written only by missing class dtNodo; read in 002 joins (NOME, IDNODO) and via dtNodo.Nodo rows in
--- 003 pnlNodo*, MDIMainForm*, 001 Strumenti*. [used: 002: dtDispositivo(.10,.17,.8.2), dtMaps(.2),
+-- 003 pnlNodo*, MDIMainForm*, 001 Strumenti*. [used: 002: dtDispositivo(.EventsAndHaccp,.Queries.Old,.EventsAndHaccp.Old), dtMaps(.2),
 -- dtNodiClient(.2), dtTPC(.2)] dtNodo.Loading_* keep LOADING.
 CREATE TABLE NODI (
     IDNODO              uniqueidentifier NOT NULL,
@@ -106,7 +106,7 @@ CREATE TABLE NODI (
     CONSTRAINT PK_NODI PRIMARY KEY (IDNODO)
 );
 
--- Port setup per node (dtNodo.Nodo_Porte). [used: 002: dtDispositivo.2, dtDispositivo_ (LEFT JOIN)]
+-- Port setup per node (dtNodo.Nodo_Porte). [used: 002: dtDispositivo.DeviceLists, dtDispositivo.DeviceLists.Old (LEFT JOIN)]
 CREATE TABLE NODI_PORTE (
     ID                  uniqueidentifier NOT NULL,     -- pnlNodo.3 sets Guid.NewGuid()
     IDNODO              uniqueidentifier NOT NULL,
@@ -121,7 +121,7 @@ CREATE TABLE NODI_PORTE (
 
 -- Modbus TCP/IP endpoints per node (dtNodo.Nodo_IndirizziIP). DISPOSITIVI_CORRENTI.PORTA = NODI_INDIRIZZIIP.ID
 -- joins a varchar port name with ID, so ID must be character data (a Guid as text).
--- [used: 002: dtDispositivo, dtDispositivo.10, dtDispositivo.2, dtMaps, dtTPC]
+-- [used: 002: dtDispositivo.Queries, dtDispositivo.EventsAndHaccp, dtDispositivo.DeviceLists, dtMaps, dtTPC]
 CREATE TABLE NODI_INDIRIZZIIP (
     ID                  varchar(36)      NOT NULL,
     IDNODO              uniqueidentifier NULL,         -- (?)
@@ -147,14 +147,14 @@ CREATE TABLE NODI_LOG (
 
 /* ------------------------------------------------------------------ instrument catalogue (seed data, read-only for the program) */
 
--- [used: 002: dtComando, dtDispositivo(.2,.17,_)]
+-- [used: 002: dtComando, dtDispositivo(.DeviceLists,.Queries.Old,.DeviceLists.Old)]
 CREATE TABLE SERIE (
     IDSERIE             uniqueidentifier NOT NULL,
     ACRONIMO            varchar(50)      NULL,         -- (C) (string)
     CONSTRAINT PK_SERIE PRIMARY KEY (IDSERIE)
 );
 
--- [used: 002: dtModuli(.2), dtComando, dtDispositivo(.2,.17,_), dtModbus(.2)]
+-- [used: 002: dtModuli(.2), dtComando, dtDispositivo(.DeviceLists,.Queries.Old,.DeviceLists.Old), dtModbus(.2)]
 CREATE TABLE MODULI (
     IDMODULO            uniqueidentifier NOT NULL,
     IDSERIE             uniqueidentifier NULL,
@@ -179,7 +179,7 @@ CREATE TABLE MODULI (
     CONSTRAINT PK_MODULI PRIMARY KEY (IDMODULO)
 );
 
--- Per-language module names. [used: 002: dtModuli(.2), dtCicli(.2), dtDispositivo(.17), dtSDCardExt(.2)]
+-- Per-language module names. [used: 002: dtModuli(.2), dtCicli(.2), dtDispositivo(.Queries.Old), dtSDCardExt(.2)]
 CREATE TABLE MODULI_DESCRI (
     IDMODULO            uniqueidentifier NOT NULL,
     IDLINGUA            varchar(50)      NOT NULL,     -- (P) 'IT','EN','DE','FR','ES','CA'
@@ -464,7 +464,7 @@ CREATE TABLE DISPOSITIVI_CORRENTI_DETTAGLIO (
     -- UPDATEs also address rows by (IDDISPOSITIVO, IDVAR)
 );
 
--- INSERT ... SELECT from DISPOSITIVI_CORRENTI when an instrument is removed. [used: 002: dtDispositivo(.4,.4.2,.5,.17)]
+-- INSERT ... SELECT from DISPOSITIVI_CORRENTI when an instrument is removed. [used: 002: dtDispositivo(.DetailByNumber,.DeleteAndSave,.DeleteAndSave.Old,.Queries.Old)]
 CREATE TABLE DISPOSITIVI_DISMESSI (
     IDDISPOSITIVO       uniqueidentifier NOT NULL,
     IDMODULO            uniqueidentifier NULL,
@@ -477,7 +477,7 @@ CREATE TABLE DISPOSITIVI_DISMESSI (
 );
 
 -- Event log. DDL literally present in 006 clsSincro.UpdateStrutturaLOG_Dispositivi (D).
--- [used: 002: dtDispositivo(.10,.10.2,.12,.15.2,.17,.4.2,.5,.8.2); 006: clsSincro]
+-- [used: 002: dtDispositivo(.EventsAndHaccp,.EventsAndHaccp.Old,.LogCleanupAndSettings,.LogCleanupAndSettings.Old,.ArchiveLog.Old,.Queries.Old,.DeleteAndSave,.DeleteAndSave.Old); 006: clsSincro]
 CREATE TABLE LOG_DISPOSITIVI (
     IDDISPOSITIVO       uniqueidentifier NOT NULL,
     DATA                datetime         NOT NULL CONSTRAINT DF_LOG_DISPOSITIVI_DATA DEFAULT (getdate()),
@@ -493,7 +493,7 @@ CREATE TABLE LOG_DISPOSITIVI (
 );
 
 -- Measurement history. ID never inserted, ORDER BY ID / DELETE ... WHERE ID IN (SELECT TOP 1000 ID ...)
--- => IDENTITY. [used: 002: dtDispositivo(.10.2,.12,.13.2,.14,.15.2,.17,.4.2,.5,.7.2,.9), dtSDCardTPC(.2); 006: clsSincro (ALTER INDEX ALL ... REBUILD)]
+-- => IDENTITY. [used: 002: dtDispositivo(.LogCleanupAndSettings,.LogCleanupAndSettings.Old,.StaticHelpers,.StaticHelpers.Old,.ArchiveLog.Old,.Queries.Old,.DeleteAndSave,.DeleteAndSave.Old,.MonitoredQuantities,.MonitoredQuantities.Old), dtSDCardTPC(.2); 006: clsSincro (ALTER INDEX ALL ... REBUILD)]
 CREATE TABLE LOG_DISPOSITIVI_DETTAGLIO (
     ID                  bigint IDENTITY(1,1) NOT NULL, -- (?) int vs bigint
     IDDISPOSITIVO       uniqueidentifier NOT NULL,
@@ -548,7 +548,7 @@ CREATE TABLE CICLI_FASI_DETTAGLIO (
     CONSTRAINT PK_CICLI_FASI_DETTAGLIO PRIMARY KEY (IDDETT)
 );
 
--- [used: 002: dtCicli(.2), dtDispositivo(.9.2,.11,.17), dtPolling(.2), dtTPC(.2)]
+-- [used: 002: dtCicli(.2), dtDispositivo(.LoggedDataAndCycles,.LoggedDataAndCycles.Old,.Queries.Old), dtPolling(.2), dtTPC(.2)]
 CREATE TABLE DISPOSITIVI_CORRENTI_CICLIPIANIFICATI (
     IDDISPOSITIVO       uniqueidentifier NOT NULL,
     IDCICLO             uniqueidentifier NULL,
@@ -696,7 +696,7 @@ CREATE TABLE TPC_HEAD (
     CONSTRAINT PK_TPC_HEAD PRIMARY KEY (TPC_ID)
 );
 
--- [used: 002: dtTPC(.2), dtMaps(.2), dtDispositivo(.14.2,.15)]
+-- [used: 002: dtTPC(.2), dtMaps(.2), dtDispositivo(.ConfigureAndArchive,.ConfigureAndArchive.Old)]
 CREATE TABLE TPC_ROW (
     TPC_ROW_ID          uniqueidentifier NOT NULL,
     TPC_ID              uniqueidentifier NOT NULL,

@@ -1,6 +1,6 @@
 /*
- * Helpers of the data layer. TraduciFormula serves the device copies (dtDispositivo.13 and .15,
- * the instrument panel): a formula names other measures as ID(guid), and when measures are copied
+ * Helpers of the data layer. TraduciFormula serves the device copies (dtDispositivo.NodeDevicesUpdate
+ * and .ConfigureAndArchive, the instrument panel): a formula names other measures as ID(guid), and when measures are copied
  * to a new device each reference must point at the copy; the map table is keyed by the old detail
  * ID and holds the new one in DettID. DaiDimensioniDB gives the size of the database in MB.
  */
