@@ -19,7 +19,7 @@ CREATE TABLE DBREL (
     CONSTRAINT PK_DBREL PRIMARY KEY (DBREL)            -- the Updater replaces the row through WTCommandBuilder
 );
 
--- [used: 002: dtAzienda, dtAzienda.2] DELETE FROM AZIENDA then INSERT (single row, no key)
+-- [used: 002: dtAzienda, dtAzienda.Old] DELETE FROM AZIENDA then INSERT (single row, no key)
 CREATE TABLE AZIENDA (
     NOME                varchar(255)     NULL,         -- (P) 255
     INDIRIZZO           varchar(255)     NULL,
@@ -29,7 +29,7 @@ CREATE TABLE AZIENDA (
     NAZIONE             varchar(255)     NULL
 );
 
--- [used: 002: dtConfigurazione, dtConfigurazione.2] single row; UPDATE has no WHERE.
+-- [used: 002: dtConfigurazione, dtConfigurazione.Old] single row; UPDATE has no WHERE.
 -- If empty, MDIMainForm adds an in-memory default row (SDCard_Attiva=true, TNET_DurataStorico=7).
 CREATE TABLE TNET_CONFIG (
     SDCard_Attiva       bit              NULL,         -- (P)
@@ -49,7 +49,7 @@ CREATE TABLE UPDATE_INFO (
 
 /* ------------------------------------------------------------------ users / rights */
 
--- [used: 002: dtAut, dtAut.2 (SELECT * ... ORDER BY DESCRI, WTCommandBuilder => needs PK); 003: pnlUser]
+-- [used: 002: dtAut, dtAut.Old (SELECT * ... ORDER BY DESCRI, WTCommandBuilder => needs PK); 003: pnlUser]
 -- Ids used by the code (clsActualUser.autorizzazioni): 0 Amministratore, 1 Configura, 3 Monitoraggio,
 -- 4 Comando, 5 EliminaNodo (node super-admin, must be the only right of a user).
 CREATE TABLE AUTORIZZAZIONI (
@@ -82,8 +82,8 @@ CREATE TABLE UTENTI_AUTORIZZAZIONI (
 /* ------------------------------------------------------------------ nodes (PCs) */
 
 -- Written only by missing class dtNodo; read in 002 joins (NOME, IDNODO) and via dtNodo.Nodo rows in
--- 003 pnlNodo*, MDIMainForm*, 001 Strumenti*. [used: 002: dtDispositivo(.EventsAndHaccp,.Queries.Old,.EventsAndHaccp.Old), dtMaps(.2),
--- dtNodiClient(.2), dtTPC(.2)] dtNodo.Loading_* keep LOADING.
+-- 003 pnlNodo*, MDIMainForm*, 001 Strumenti*. [used: 002: dtDispositivo(.EventsAndHaccp,.Queries.Old,.EventsAndHaccp.Old), dtMaps(.Old),
+-- dtNodiClient(.Old), dtTPC(.Old)] dtNodo.Loading_* keep LOADING.
 CREATE TABLE NODI (
     IDNODO              uniqueidentifier NOT NULL,
     NOME                varchar(100)     NULL,
@@ -131,13 +131,13 @@ CREATE TABLE NODI_INDIRIZZIIP (
     CONSTRAINT PK_NODI_INDIRIZZIIP PRIMARY KEY (ID)
 );
 
--- [used: 002: dtNodiClient(.2), dtComandiAttesa(.2)]
+-- [used: 002: dtNodiClient(.Old), dtComandiAttesa(.Old)]
 CREATE TABLE NODI_CLIENT (
     IDNODO              uniqueidentifier NOT NULL,
     CONSTRAINT PK_NODI_CLIENT PRIMARY KEY (IDNODO)
 );
 
--- [used: 002: dtNodoLog(.2)] delete-then-insert in one transaction, one row per node
+-- [used: 002: dtNodoLog(.Old)] delete-then-insert in one transaction, one row per node
 CREATE TABLE NODI_LOG (
     ID                  uniqueidentifier NOT NULL,     -- (P)
     IDNODO              uniqueidentifier NOT NULL,     -- (P)
@@ -154,7 +154,7 @@ CREATE TABLE SERIE (
     CONSTRAINT PK_SERIE PRIMARY KEY (IDSERIE)
 );
 
--- [used: 002: dtModuli(.2), dtComando, dtDispositivo(.DeviceLists,.Queries.Old,.DeviceLists.Old), dtModbus(.2)]
+-- [used: 002: dtModuli(.Old), dtComando, dtDispositivo(.DeviceLists,.Queries.Old,.DeviceLists.Old), dtModbus(.Old)]
 CREATE TABLE MODULI (
     IDMODULO            uniqueidentifier NOT NULL,
     IDSERIE             uniqueidentifier NULL,
@@ -179,7 +179,7 @@ CREATE TABLE MODULI (
     CONSTRAINT PK_MODULI PRIMARY KEY (IDMODULO)
 );
 
--- Per-language module names. [used: 002: dtModuli(.2), dtCicli(.2), dtDispositivo(.Queries.Old), dtSDCardExt(.2)]
+-- Per-language module names. [used: 002: dtModuli(.Old), dtCicli(.Old), dtDispositivo(.Queries.Old), dtSDCardExt(.Old)]
 CREATE TABLE MODULI_DESCRI (
     IDMODULO            uniqueidentifier NOT NULL,
     IDLINGUA            varchar(50)      NOT NULL,     -- (P) 'IT','EN','DE','FR','ES','CA'
@@ -187,7 +187,7 @@ CREATE TABLE MODULI_DESCRI (
     CONSTRAINT PK_MODULI_DESCRI PRIMARY KEY (IDMODULO, IDLINGUA)
 );
 
--- Per-language variable names. [used: 002: dtDispositivo*, dtMaps(.2), dtModuli(.2), dtPolling(.2), dtTPC(.2)]
+-- Per-language variable names. [used: 002: dtDispositivo*, dtMaps(.Old), dtModuli(.Old), dtPolling(.Old), dtTPC(.Old)]
 CREATE TABLE DETTAGLIO_DESCRI (
     IDDESCRI            uniqueidentifier NOT NULL,
     IDLINGUA            varchar(50)      NOT NULL,
@@ -195,7 +195,7 @@ CREATE TABLE DETTAGLIO_DESCRI (
     CONSTRAINT PK_DETTAGLIO_DESCRI PRIMARY KEY (IDDESCRI, IDLINGUA)
 );
 
--- Variables of a module model (template for DISPOSITIVI_CORRENTI_DETTAGLIO). [used: 002: dtModuli(.2); 006: clsCheckCorrectLimits]
+-- Variables of a module model (template for DISPOSITIVI_CORRENTI_DETTAGLIO). [used: 002: dtModuli(.Old); 006: clsCheckCorrectLimits]
 CREATE TABLE MODULI_DETTAGLIO (
     ID                  uniqueidentifier NOT NULL,
     IDMODULO            uniqueidentifier NOT NULL,
@@ -242,7 +242,7 @@ CREATE TABLE MODULI_DETTAGLIO (
     CONSTRAINT PK_MODULI_DETTAGLIO PRIMARY KEY (ID)
 );
 
--- Variant overrides of MODULI_DETTAGLIO per VAL_MOD. [used: 002: dtModuli(.2)]
+-- Variant overrides of MODULI_DETTAGLIO per VAL_MOD. [used: 002: dtModuli(.Old)]
 CREATE TABLE MODULI_DETTAGLIO_MOD (
     ID                  uniqueidentifier NOT NULL,     -- = MODULI_DETTAGLIO.ID
     VAL_MOD             int              NOT NULL,
@@ -267,7 +267,7 @@ CREATE TABLE MODULI_DETTAGLIO_MOD (
     CONSTRAINT PK_MODULI_DETTAGLIO_MOD PRIMARY KEY (ID, VAL_MOD)
 );
 
--- Auto-recognition of instruments by TIPO_APP/REL_SW. [used: 002: dtModuli(.2); 003 pnlNet_wizConfig]
+-- Auto-recognition of instruments by TIPO_APP/REL_SW. [used: 002: dtModuli(.Old); 003 pnlNet_wizConfig]
 CREATE TABLE MODULI_AUTORICONOSCIMENTO (
     IDAUTO              uniqueidentifier NOT NULL,
     IDMODULO            uniqueidentifier NOT NULL,
@@ -276,14 +276,14 @@ CREATE TABLE MODULI_AUTORICONOSCIMENTO (
     CONSTRAINT PK_MODULI_AUTORICONOSCIMENTO PRIMARY KEY (IDAUTO)
 );
 
--- SD-card file extension per module. [used: 002: dtSDCardExt(.2)]
+-- SD-card file extension per module. [used: 002: dtSDCardExt(.Old)]
 CREATE TABLE SDCARD_EXT (
     IDMODULO            uniqueidentifier NOT NULL,
     ESTENSIONE          varchar(10)      NOT NULL,     -- (?) size
     CONSTRAINT PK_SDCARD_EXT PRIMARY KEY (IDMODULO, ESTENSIONE)
 );
 
--- [used: 002: dtVariabili(.2), dtComando, dtDispositivo*, dtPolling(.2)]
+-- [used: 002: dtVariabili(.Old), dtComando, dtDispositivo*, dtPolling(.Old)]
 CREATE TABLE VARIABILI (
     IDVAR               uniqueidentifier NOT NULL,
     NOME                varchar(100)     NULL,
@@ -294,7 +294,7 @@ CREATE TABLE VARIABILI (
     CONSTRAINT PK_VARIABILI PRIMARY KEY (IDVAR)
 );
 
--- Proprietary (non-Modbus) protocol tables. [used: 002: dtComando, DBLibrary/dtComando]
+-- Proprietary (non-Modbus) protocol tables. [used: 002: dtComando, dtComando.Old]
 CREATE TABLE COMANDI (
     IDCOMANDO           uniqueidentifier NOT NULL,     -- (C) (Guid)
     CODICE              varchar(10)      NULL,
@@ -349,7 +349,7 @@ CREATE TABLE CODIFICA_STATO (
     CONSTRAINT PK_CODIFICA_STATO PRIMARY KEY (IDELEMENTO, IDVAR)
 );
 
--- Modbus register map per protocol. [used: 002: dtModbus, dtModBus.2; 001: Strumenti.12]
+-- Modbus register map per protocol. [used: 002: dtModbus, dtModbus.Old; 001: Strumenti.12]
 CREATE TABLE MODBUS_REGISTER (
     ID                  uniqueidentifier NOT NULL,
     IDMODBUS            uniqueidentifier NOT NULL,     -- (?) = MODULI.IDMODBUS
@@ -370,8 +370,8 @@ CREATE TABLE MODBUS_REGISTER (
 
 /* ------------------------------------------------------------------ configured instruments */
 
--- [used: 002: dtDispositivo* (all), dtComando, dtCicli(.2), dtMaps(.2), dtModbus(.2), dtPolling(.2),
---  dtSDCardTPC(.2), dtTPC(.2); 006: clsCheckCorrectLimits]
+-- [used: 002: dtDispositivo* (all), dtComando, dtCicli(.Old), dtMaps(.Old), dtModbus(.Old), dtPolling(.Old),
+--  dtSDCardTPC(.Old), dtTPC(.Old); 006: clsCheckCorrectLimits]
 CREATE TABLE DISPOSITIVI_CORRENTI (
     IDDISPOSITIVO       uniqueidentifier NOT NULL,     -- (P)(C); SQLite branch of another version uses bigint
     IDMODULO            uniqueidentifier NOT NULL,
@@ -493,7 +493,7 @@ CREATE TABLE LOG_DISPOSITIVI (
 );
 
 -- Measurement history. ID never inserted, ORDER BY ID / DELETE ... WHERE ID IN (SELECT TOP 1000 ID ...)
--- => IDENTITY. [used: 002: dtDispositivo(.LogCleanupAndSettings,.LogCleanupAndSettings.Old,.StaticHelpers,.StaticHelpers.Old,.ArchiveLog.Old,.Queries.Old,.DeleteAndSave,.DeleteAndSave.Old,.MonitoredQuantities,.MonitoredQuantities.Old), dtSDCardTPC(.2); 006: clsSincro (ALTER INDEX ALL ... REBUILD)]
+-- => IDENTITY. [used: 002: dtDispositivo(.LogCleanupAndSettings,.LogCleanupAndSettings.Old,.StaticHelpers,.StaticHelpers.Old,.ArchiveLog.Old,.Queries.Old,.DeleteAndSave,.DeleteAndSave.Old,.MonitoredQuantities,.MonitoredQuantities.Old), dtSDCardTPC(.Old); 006: clsSincro (ALTER INDEX ALL ... REBUILD)]
 CREATE TABLE LOG_DISPOSITIVI_DETTAGLIO (
     ID                  bigint IDENTITY(1,1) NOT NULL, -- (?) int vs bigint
     IDDISPOSITIVO       uniqueidentifier NOT NULL,
@@ -510,7 +510,7 @@ CREATE INDEX IX_LOG_DISPOSITIVI_DETTAGLIO_DISP_DATA ON LOG_DISPOSITIVI_DETTAGLIO
 
 /* ------------------------------------------------------------------ cycles */
 
--- [used: 002: dtCicli(.2), dtModuli(.2)]
+-- [used: 002: dtCicli(.Old), dtModuli(.Old)]
 CREATE TABLE CICLI (
     IDCICLO             uniqueidentifier NOT NULL,
     IDMODULO            uniqueidentifier NOT NULL,
@@ -548,7 +548,7 @@ CREATE TABLE CICLI_FASI_DETTAGLIO (
     CONSTRAINT PK_CICLI_FASI_DETTAGLIO PRIMARY KEY (IDDETT)
 );
 
--- [used: 002: dtCicli(.2), dtDispositivo(.LoggedDataAndCycles,.LoggedDataAndCycles.Old,.Queries.Old), dtPolling(.2), dtTPC(.2)]
+-- [used: 002: dtCicli(.Old), dtDispositivo(.LoggedDataAndCycles,.LoggedDataAndCycles.Old,.Queries.Old), dtPolling(.Old), dtTPC(.Old)]
 CREATE TABLE DISPOSITIVI_CORRENTI_CICLIPIANIFICATI (
     IDDISPOSITIVO       uniqueidentifier NOT NULL,
     IDCICLO             uniqueidentifier NULL,
@@ -566,7 +566,7 @@ CREATE TABLE DISPOSITIVI_CORRENTI_CICLIPIANIFICATI (
 
 /* ------------------------------------------------------------------ inter-node command queue */
 
--- [used: 002: dtComandiAttesa(.2); 006: clsSpecificUpdate drops it (pre-2014 layout)]
+-- [used: 002: dtComandiAttesa(.Old); 006: clsSpecificUpdate drops it (pre-2014 layout)]
 CREATE TABLE COMANDI_IN_ATTESA (
     IDRICHIESTA         uniqueidentifier NOT NULL,     -- NewID()
     NRSTRINGA           int              NOT NULL,     -- literal 0
@@ -583,7 +583,7 @@ CREATE TABLE COMANDI_IN_ATTESA (
 
 /* ------------------------------------------------------------------ mail */
 
--- [used: 002: dtInfoMail(.2)]
+-- [used: 002: dtInfoMail(.Old)]
 CREATE TABLE MAIL_INFO (
     IDMail              int              NOT NULL,
     Mittente            varchar(100)     NULL,
@@ -672,7 +672,7 @@ CREATE TABLE MAIL_TOKEN (
 
 /* ------------------------------------------------------------------ synoptic maps / total panel control */
 
--- [used: 002: dtMaps(.2)]
+-- [used: 002: dtMaps(.Old)]
 CREATE TABLE MAPS (
     IDMAP               uniqueidentifier NOT NULL,
     MAPIMAGE            varbinary(max)   NULL,         -- (P) VarBinary; 'image' on old servers
@@ -688,7 +688,7 @@ CREATE TABLE MAPS_DEVICES (
     CONSTRAINT PK_MAPS_DEVICES PRIMARY KEY (IDMAPDEVICE)
 );
 
--- [used: 002: dtTPC(.2)]
+-- [used: 002: dtTPC(.Old)]
 CREATE TABLE TPC_HEAD (
     TPC_ID              uniqueidentifier NOT NULL,
     TPC_DESCRI          varchar(1000)    NULL,         -- 'default' row inserted by code
@@ -696,7 +696,7 @@ CREATE TABLE TPC_HEAD (
     CONSTRAINT PK_TPC_HEAD PRIMARY KEY (TPC_ID)
 );
 
--- [used: 002: dtTPC(.2), dtMaps(.2), dtDispositivo(.ConfigureAndArchive,.ConfigureAndArchive.Old)]
+-- [used: 002: dtTPC(.Old), dtMaps(.Old), dtDispositivo(.ConfigureAndArchive,.ConfigureAndArchive.Old)]
 CREATE TABLE TPC_ROW (
     TPC_ROW_ID          uniqueidentifier NOT NULL,
     TPC_ID              uniqueidentifier NOT NULL,
@@ -713,7 +713,7 @@ CREATE TABLE TPC_ROW_DETAILS (
     CONSTRAINT PK_TPC_ROW_DETAILS PRIMARY KEY (TPC_ROW_ID, MIS_ID)
 );
 
--- SD-card instrument list. [used: 002: dtSDCardTPC(.2) - WTCommandBuilder on SELECT * => PK required]
+-- SD-card instrument list. [used: 002: dtSDCardTPC(.Old) - WTCommandBuilder on SELECT * => PK required]
 CREATE TABLE SDCARD_TPC (
     ID                  uniqueidentifier NOT NULL,
     IDDISPOSITIVO       uniqueidentifier NOT NULL,
@@ -725,7 +725,7 @@ CREATE TABLE SDCARD_TPC (
 
 /* ------------------------------------------------------------------ data sharing configuration */
 
--- [used: 002: dtDBShareConfig(.2)]  SELECT TOP 1 SHDATA_ENAB / SHDATA_CONN
+-- [used: 002: dtDBShareConfig(.Old)]  SELECT TOP 1 SHDATA_ENAB / SHDATA_CONN
 CREATE TABLE SHDATA_CONFIG (
     IDSHDATA            uniqueidentifier NOT NULL,
     SHDATA_ENAB         bit              NULL,         -- (C) (bool)
