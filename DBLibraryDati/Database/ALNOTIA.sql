@@ -9,17 +9,17 @@
 
 /* ------------------------------------------------------------------ release / setup */
 
--- Single row. Read by dtRelease.DaiRel (class missing) and 006 clsCheckCorrectLimits ("SELECT * FROM DBREL",
+-- Single row. Read by dtRelease.DaiRel (class missing) and Updater clsCheckCorrectLimits ("SELECT * FROM DBREL",
 -- Rows[0]["DBREL"]). Format "yyyy.MM.dd" (Updater takes Substring(0,4),(5,2),(8,2)).
 -- MDIMainForm.compatibileDB needs >= 2021.09.01 (MDIMainForm.17), >= 2025.09.01 (MDIMainForm.Normale),
 -- >= 2021.1.2 (MDIMainForm.7.2). Updater compares master/slave first-column values.
--- [used: 006: clsCheckCorrectLimits, clsSincro (via sTABLENAME_DBRel); 003: dtRelease callers]
+-- [used: Updater: clsCheckCorrectLimits, clsSincro (via sTABLENAME_DBRel); AlnoTia: dtRelease callers]
 CREATE TABLE DBREL (
     DBREL               varchar(10)      NOT NULL,     -- (?) length; value e.g. '2025.09.01'
     CONSTRAINT PK_DBREL PRIMARY KEY (DBREL)            -- the Updater replaces the row through WTCommandBuilder
 );
 
--- [used: 002: dtAzienda, dtAzienda.Old] DELETE FROM AZIENDA then INSERT (single row, no key)
+-- [used: DBLibraryDati: dtAzienda, dtAzienda.Old] DELETE FROM AZIENDA then INSERT (single row, no key)
 CREATE TABLE AZIENDA (
     NOME                varchar(255)     NULL,         -- (P) 255
     INDIRIZZO           varchar(255)     NULL,
@@ -29,7 +29,7 @@ CREATE TABLE AZIENDA (
     NAZIONE             varchar(255)     NULL
 );
 
--- [used: 002: dtConfigurazione, dtConfigurazione.Old] single row; UPDATE has no WHERE.
+-- [used: DBLibraryDati: dtConfigurazione, dtConfigurazione.Old] single row; UPDATE has no WHERE.
 -- If empty, MDIMainForm adds an in-memory default row (SDCard_Attiva=true, TNET_DurataStorico=7).
 CREATE TABLE TNET_CONFIG (
     SDCard_Attiva       bit              NULL,         -- (P)
@@ -39,7 +39,7 @@ CREATE TABLE TNET_CONFIG (
     WS_LANG             varchar(3)       NULL          -- (P)
 );
 
--- Only in callers of missing class dtUpdate_Info (003 pnlSetup.2.2/.8). GUESSED NAME.
+-- Only in callers of missing class dtUpdate_Info (AlnoTia pnlSetup.2.2/.8). GUESSED NAME.
 CREATE TABLE UPDATE_INFO (
     INTERVALSEARCH      int              NULL,         -- 0..3 (disabled/10/30/90 days)
     SEARCHTIME          datetime         NULL,
@@ -49,7 +49,7 @@ CREATE TABLE UPDATE_INFO (
 
 /* ------------------------------------------------------------------ users / rights */
 
--- [used: 002: dtAut, dtAut.Old (SELECT * ... ORDER BY DESCRI, WTCommandBuilder => needs PK); 003: pnlUser]
+-- [used: DBLibraryDati: dtAut, dtAut.Old (SELECT * ... ORDER BY DESCRI, WTCommandBuilder => needs PK); AlnoTia: pnlUser]
 -- Ids used by the code (clsActualUser.autorizzazioni): 0 Amministratore, 1 Configura, 3 Monitoraggio,
 -- 4 Comando, 5 EliminaNodo (node super-admin, must be the only right of a user).
 CREATE TABLE AUTORIZZAZIONI (
@@ -58,7 +58,7 @@ CREATE TABLE AUTORIZZAZIONI (
     CONSTRAINT PK_AUTORIZZAZIONI PRIMARY KEY (IDAUTORIZZAZIONE)
 );
 
--- GUESSED NAME. dtUser is missing; columns from 003 pnlLogin(.2), pnlUser, MDIMainForm.14.
+-- GUESSED NAME. dtUser is missing; columns from AlnoTia pnlLogin(.2), pnlUser, MDIMainForm.14.
 -- Login: dtUser.CaricaLogin(login) -> Utente row; INUSO must be 'S';
 -- AlnoTia.Utilities.cryptSupport.decript(PASSWORD) must equal the typed password
 -- ('' or ' ' decrypts to '' => empty password).
@@ -81,8 +81,8 @@ CREATE TABLE UTENTI_AUTORIZZAZIONI (
 
 /* ------------------------------------------------------------------ nodes (PCs) */
 
--- Written only by missing class dtNodo; read in 002 joins (NOME, IDNODO) and via dtNodo.Nodo rows in
--- 003 pnlNodo*, MDIMainForm*, 001 Strumenti*. [used: 002: dtDispositivo(.EventsAndHaccp,.Queries.Old,.EventsAndHaccp.Old), dtMaps(.Old),
+-- Written only by missing class dtNodo; read in DBLibraryDati joins (NOME, IDNODO) and via dtNodo.Nodo rows in
+-- AlnoTia pnlNodo*, MDIMainForm*, BLLibrary Strumenti*. [used: DBLibraryDati: dtDispositivo(.EventsAndHaccp,.Queries.Old,.EventsAndHaccp.Old), dtMaps(.Old),
 -- dtNodiClient(.Old), dtTPC(.Old)] dtNodo.Loading_* keep LOADING.
 CREATE TABLE NODI (
     IDNODO              uniqueidentifier NOT NULL,
@@ -106,7 +106,7 @@ CREATE TABLE NODI (
     CONSTRAINT PK_NODI PRIMARY KEY (IDNODO)
 );
 
--- Port setup per node (dtNodo.Nodo_Porte). [used: 002: dtDispositivo.DeviceLists, dtDispositivo.DeviceLists.Old (LEFT JOIN)]
+-- Port setup per node (dtNodo.Nodo_Porte). [used: DBLibraryDati: dtDispositivo.DeviceLists, dtDispositivo.DeviceLists.Old (LEFT JOIN)]
 CREATE TABLE NODI_PORTE (
     ID                  uniqueidentifier NOT NULL,     -- pnlNodo.3 sets Guid.NewGuid()
     IDNODO              uniqueidentifier NOT NULL,
@@ -121,7 +121,7 @@ CREATE TABLE NODI_PORTE (
 
 -- Modbus TCP/IP endpoints per node (dtNodo.Nodo_IndirizziIP). DISPOSITIVI_CORRENTI.PORTA = NODI_INDIRIZZIIP.ID
 -- joins a varchar port name with ID, so ID must be character data (a Guid as text).
--- [used: 002: dtDispositivo.Queries, dtDispositivo.EventsAndHaccp, dtDispositivo.DeviceLists, dtMaps, dtTPC]
+-- [used: DBLibraryDati: dtDispositivo.Queries, dtDispositivo.EventsAndHaccp, dtDispositivo.DeviceLists, dtMaps, dtTPC]
 CREATE TABLE NODI_INDIRIZZIIP (
     ID                  varchar(36)      NOT NULL,
     IDNODO              uniqueidentifier NULL,         -- (?)
@@ -131,13 +131,13 @@ CREATE TABLE NODI_INDIRIZZIIP (
     CONSTRAINT PK_NODI_INDIRIZZIIP PRIMARY KEY (ID)
 );
 
--- [used: 002: dtNodiClient(.Old), dtComandiAttesa(.Old)]
+-- [used: DBLibraryDati: dtNodiClient(.Old), dtComandiAttesa(.Old)]
 CREATE TABLE NODI_CLIENT (
     IDNODO              uniqueidentifier NOT NULL,
     CONSTRAINT PK_NODI_CLIENT PRIMARY KEY (IDNODO)
 );
 
--- [used: 002: dtNodoLog(.Old)] delete-then-insert in one transaction, one row per node
+-- [used: DBLibraryDati: dtNodoLog(.Old)] delete-then-insert in one transaction, one row per node
 CREATE TABLE NODI_LOG (
     ID                  uniqueidentifier NOT NULL,     -- (P)
     IDNODO              uniqueidentifier NOT NULL,     -- (P)
@@ -147,14 +147,14 @@ CREATE TABLE NODI_LOG (
 
 /* ------------------------------------------------------------------ instrument catalogue (seed data, read-only for the program) */
 
--- [used: 002: dtComando, dtDispositivo(.DeviceLists,.Queries.Old,.DeviceLists.Old)]
+-- [used: DBLibraryDati: dtComando, dtDispositivo(.DeviceLists,.Queries.Old,.DeviceLists.Old)]
 CREATE TABLE SERIE (
     IDSERIE             uniqueidentifier NOT NULL,
     ACRONIMO            varchar(50)      NULL,         -- (C) (string)
     CONSTRAINT PK_SERIE PRIMARY KEY (IDSERIE)
 );
 
--- [used: 002: dtModuli(.Old), dtComando, dtDispositivo(.DeviceLists,.Queries.Old,.DeviceLists.Old), dtModbus(.Old)]
+-- [used: DBLibraryDati: dtModuli(.Old), dtComando, dtDispositivo(.DeviceLists,.Queries.Old,.DeviceLists.Old), dtModbus(.Old)]
 CREATE TABLE MODULI (
     IDMODULO            uniqueidentifier NOT NULL,
     IDSERIE             uniqueidentifier NULL,
@@ -179,7 +179,7 @@ CREATE TABLE MODULI (
     CONSTRAINT PK_MODULI PRIMARY KEY (IDMODULO)
 );
 
--- Per-language module names. [used: 002: dtModuli(.Old), dtCicli(.Old), dtDispositivo(.Queries.Old), dtSDCardExt(.Old)]
+-- Per-language module names. [used: DBLibraryDati: dtModuli(.Old), dtCicli(.Old), dtDispositivo(.Queries.Old), dtSDCardExt(.Old)]
 CREATE TABLE MODULI_DESCRI (
     IDMODULO            uniqueidentifier NOT NULL,
     IDLINGUA            varchar(50)      NOT NULL,     -- (P) 'IT','EN','DE','FR','ES','CA'
@@ -187,7 +187,7 @@ CREATE TABLE MODULI_DESCRI (
     CONSTRAINT PK_MODULI_DESCRI PRIMARY KEY (IDMODULO, IDLINGUA)
 );
 
--- Per-language variable names. [used: 002: dtDispositivo*, dtMaps(.Old), dtModuli(.Old), dtPolling(.Old), dtTPC(.Old)]
+-- Per-language variable names. [used: DBLibraryDati: dtDispositivo*, dtMaps(.Old), dtModuli(.Old), dtPolling(.Old), dtTPC(.Old)]
 CREATE TABLE DETTAGLIO_DESCRI (
     IDDESCRI            uniqueidentifier NOT NULL,
     IDLINGUA            varchar(50)      NOT NULL,
@@ -195,7 +195,7 @@ CREATE TABLE DETTAGLIO_DESCRI (
     CONSTRAINT PK_DETTAGLIO_DESCRI PRIMARY KEY (IDDESCRI, IDLINGUA)
 );
 
--- Variables of a module model (template for DISPOSITIVI_CORRENTI_DETTAGLIO). [used: 002: dtModuli(.Old); 006: clsCheckCorrectLimits]
+-- Variables of a module model (template for DISPOSITIVI_CORRENTI_DETTAGLIO). [used: DBLibraryDati: dtModuli(.Old); Updater: clsCheckCorrectLimits]
 CREATE TABLE MODULI_DETTAGLIO (
     ID                  uniqueidentifier NOT NULL,
     IDMODULO            uniqueidentifier NOT NULL,
@@ -242,7 +242,7 @@ CREATE TABLE MODULI_DETTAGLIO (
     CONSTRAINT PK_MODULI_DETTAGLIO PRIMARY KEY (ID)
 );
 
--- Variant overrides of MODULI_DETTAGLIO per VAL_MOD. [used: 002: dtModuli(.Old)]
+-- Variant overrides of MODULI_DETTAGLIO per VAL_MOD. [used: DBLibraryDati: dtModuli(.Old)]
 CREATE TABLE MODULI_DETTAGLIO_MOD (
     ID                  uniqueidentifier NOT NULL,     -- = MODULI_DETTAGLIO.ID
     VAL_MOD             int              NOT NULL,
@@ -267,7 +267,7 @@ CREATE TABLE MODULI_DETTAGLIO_MOD (
     CONSTRAINT PK_MODULI_DETTAGLIO_MOD PRIMARY KEY (ID, VAL_MOD)
 );
 
--- Auto-recognition of instruments by TIPO_APP/REL_SW. [used: 002: dtModuli(.Old); 003 pnlNet_wizConfig]
+-- Auto-recognition of instruments by TIPO_APP/REL_SW. [used: DBLibraryDati: dtModuli(.Old); AlnoTia pnlNet_wizConfig]
 CREATE TABLE MODULI_AUTORICONOSCIMENTO (
     IDAUTO              uniqueidentifier NOT NULL,
     IDMODULO            uniqueidentifier NOT NULL,
@@ -276,14 +276,14 @@ CREATE TABLE MODULI_AUTORICONOSCIMENTO (
     CONSTRAINT PK_MODULI_AUTORICONOSCIMENTO PRIMARY KEY (IDAUTO)
 );
 
--- SD-card file extension per module. [used: 002: dtSDCardExt(.Old)]
+-- SD-card file extension per module. [used: DBLibraryDati: dtSDCardExt(.Old)]
 CREATE TABLE SDCARD_EXT (
     IDMODULO            uniqueidentifier NOT NULL,
     ESTENSIONE          varchar(10)      NOT NULL,     -- (?) size
     CONSTRAINT PK_SDCARD_EXT PRIMARY KEY (IDMODULO, ESTENSIONE)
 );
 
--- [used: 002: dtVariabili(.Old), dtComando, dtDispositivo*, dtPolling(.Old)]
+-- [used: DBLibraryDati: dtVariabili(.Old), dtComando, dtDispositivo*, dtPolling(.Old)]
 CREATE TABLE VARIABILI (
     IDVAR               uniqueidentifier NOT NULL,
     NOME                varchar(100)     NULL,
@@ -294,7 +294,7 @@ CREATE TABLE VARIABILI (
     CONSTRAINT PK_VARIABILI PRIMARY KEY (IDVAR)
 );
 
--- Proprietary (non-Modbus) protocol tables. [used: 002: dtComando, dtComando.Old]
+-- Proprietary (non-Modbus) protocol tables. [used: DBLibraryDati: dtComando, dtComando.Old]
 CREATE TABLE COMANDI (
     IDCOMANDO           uniqueidentifier NOT NULL,     -- (C) (Guid)
     CODICE              varchar(10)      NULL,
@@ -349,7 +349,7 @@ CREATE TABLE CODIFICA_STATO (
     CONSTRAINT PK_CODIFICA_STATO PRIMARY KEY (IDELEMENTO, IDVAR)
 );
 
--- Modbus register map per protocol. [used: 002: dtModbus, dtModbus.Old; 001: Strumenti.12]
+-- Modbus register map per protocol. [used: DBLibraryDati: dtModbus, dtModbus.Old; BLLibrary: Strumenti.12]
 CREATE TABLE MODBUS_REGISTER (
     ID                  uniqueidentifier NOT NULL,
     IDMODBUS            uniqueidentifier NOT NULL,     -- (?) = MODULI.IDMODBUS
@@ -370,8 +370,8 @@ CREATE TABLE MODBUS_REGISTER (
 
 /* ------------------------------------------------------------------ configured instruments */
 
--- [used: 002: dtDispositivo* (all), dtComando, dtCicli(.Old), dtMaps(.Old), dtModbus(.Old), dtPolling(.Old),
---  dtSDCardTPC(.Old), dtTPC(.Old); 006: clsCheckCorrectLimits]
+-- [used: DBLibraryDati: dtDispositivo* (all), dtComando, dtCicli(.Old), dtMaps(.Old), dtModbus(.Old), dtPolling(.Old),
+--  dtSDCardTPC(.Old), dtTPC(.Old); Updater: clsCheckCorrectLimits]
 CREATE TABLE DISPOSITIVI_CORRENTI (
     IDDISPOSITIVO       uniqueidentifier NOT NULL,     -- (P)(C); SQLite branch of another version uses bigint
     IDMODULO            uniqueidentifier NOT NULL,
@@ -410,7 +410,7 @@ CREATE TABLE DISPOSITIVI_CORRENTI (
     CONSTRAINT PK_DISPOSITIVI_CORRENTI PRIMARY KEY (IDDISPOSITIVO)
 );
 
--- One row per variable of an instrument. [same users as DISPOSITIVI_CORRENTI; 006: clsCheckCorrectLimits]
+-- One row per variable of an instrument. [same users as DISPOSITIVI_CORRENTI; Updater: clsCheckCorrectLimits]
 CREATE TABLE DISPOSITIVI_CORRENTI_DETTAGLIO (
     ID                  uniqueidentifier NOT NULL,
     IDDISPOSITIVO       uniqueidentifier NOT NULL,
@@ -464,7 +464,7 @@ CREATE TABLE DISPOSITIVI_CORRENTI_DETTAGLIO (
     -- UPDATEs also address rows by (IDDISPOSITIVO, IDVAR)
 );
 
--- INSERT ... SELECT from DISPOSITIVI_CORRENTI when an instrument is removed. [used: 002: dtDispositivo(.DetailByNumber,.DeleteAndSave,.DeleteAndSave.Old,.Queries.Old)]
+-- INSERT ... SELECT from DISPOSITIVI_CORRENTI when an instrument is removed. [used: DBLibraryDati: dtDispositivo(.DetailByNumber,.DeleteAndSave,.DeleteAndSave.Old,.Queries.Old)]
 CREATE TABLE DISPOSITIVI_DISMESSI (
     IDDISPOSITIVO       uniqueidentifier NOT NULL,
     IDMODULO            uniqueidentifier NULL,
@@ -476,8 +476,8 @@ CREATE TABLE DISPOSITIVI_DISMESSI (
     CONSTRAINT PK_DISPOSITIVI_DISMESSI PRIMARY KEY (IDDISPOSITIVO)
 );
 
--- Event log. DDL literally present in 006 clsSincro.UpdateStrutturaLOG_Dispositivi (D).
--- [used: 002: dtDispositivo(.EventsAndHaccp,.EventsAndHaccp.Old,.LogCleanupAndSettings,.LogCleanupAndSettings.Old,.ArchiveLog.Old,.Queries.Old,.DeleteAndSave,.DeleteAndSave.Old); 006: clsSincro]
+-- Event log. DDL literally present in Updater clsSincro.UpdateStrutturaLOG_Dispositivi (D).
+-- [used: DBLibraryDati: dtDispositivo(.EventsAndHaccp,.EventsAndHaccp.Old,.LogCleanupAndSettings,.LogCleanupAndSettings.Old,.ArchiveLog.Old,.Queries.Old,.DeleteAndSave,.DeleteAndSave.Old); Updater: clsSincro]
 CREATE TABLE LOG_DISPOSITIVI (
     IDDISPOSITIVO       uniqueidentifier NOT NULL,
     DATA                datetime         NOT NULL CONSTRAINT DF_LOG_DISPOSITIVI_DATA DEFAULT (getdate()),
@@ -493,7 +493,7 @@ CREATE TABLE LOG_DISPOSITIVI (
 );
 
 -- Measurement history. ID never inserted, ORDER BY ID / DELETE ... WHERE ID IN (SELECT TOP 1000 ID ...)
--- => IDENTITY. [used: 002: dtDispositivo(.LogCleanupAndSettings,.LogCleanupAndSettings.Old,.StaticHelpers,.StaticHelpers.Old,.ArchiveLog.Old,.Queries.Old,.DeleteAndSave,.DeleteAndSave.Old,.MonitoredQuantities,.MonitoredQuantities.Old), dtSDCardTPC(.Old); 006: clsSincro (ALTER INDEX ALL ... REBUILD)]
+-- => IDENTITY. [used: DBLibraryDati: dtDispositivo(.LogCleanupAndSettings,.LogCleanupAndSettings.Old,.StaticHelpers,.StaticHelpers.Old,.ArchiveLog.Old,.Queries.Old,.DeleteAndSave,.DeleteAndSave.Old,.MonitoredQuantities,.MonitoredQuantities.Old), dtSDCardTPC(.Old); Updater: clsSincro (ALTER INDEX ALL ... REBUILD)]
 CREATE TABLE LOG_DISPOSITIVI_DETTAGLIO (
     ID                  bigint IDENTITY(1,1) NOT NULL, -- (?) int vs bigint
     IDDISPOSITIVO       uniqueidentifier NOT NULL,
@@ -510,7 +510,7 @@ CREATE INDEX IX_LOG_DISPOSITIVI_DETTAGLIO_DISP_DATA ON LOG_DISPOSITIVI_DETTAGLIO
 
 /* ------------------------------------------------------------------ cycles */
 
--- [used: 002: dtCicli(.Old), dtModuli(.Old)]
+-- [used: DBLibraryDati: dtCicli(.Old), dtModuli(.Old)]
 CREATE TABLE CICLI (
     IDCICLO             uniqueidentifier NOT NULL,
     IDMODULO            uniqueidentifier NOT NULL,
@@ -548,7 +548,7 @@ CREATE TABLE CICLI_FASI_DETTAGLIO (
     CONSTRAINT PK_CICLI_FASI_DETTAGLIO PRIMARY KEY (IDDETT)
 );
 
--- [used: 002: dtCicli(.Old), dtDispositivo(.LoggedDataAndCycles,.LoggedDataAndCycles.Old,.Queries.Old), dtPolling(.Old), dtTPC(.Old)]
+-- [used: DBLibraryDati: dtCicli(.Old), dtDispositivo(.LoggedDataAndCycles,.LoggedDataAndCycles.Old,.Queries.Old), dtPolling(.Old), dtTPC(.Old)]
 CREATE TABLE DISPOSITIVI_CORRENTI_CICLIPIANIFICATI (
     IDDISPOSITIVO       uniqueidentifier NOT NULL,
     IDCICLO             uniqueidentifier NULL,
@@ -566,7 +566,7 @@ CREATE TABLE DISPOSITIVI_CORRENTI_CICLIPIANIFICATI (
 
 /* ------------------------------------------------------------------ inter-node command queue */
 
--- [used: 002: dtComandiAttesa(.Old); 006: clsSpecificUpdate drops it (pre-2014 layout)]
+-- [used: DBLibraryDati: dtComandiAttesa(.Old); Updater: clsSpecificUpdate drops it (pre-2014 layout)]
 CREATE TABLE COMANDI_IN_ATTESA (
     IDRICHIESTA         uniqueidentifier NOT NULL,     -- NewID()
     NRSTRINGA           int              NOT NULL,     -- literal 0
@@ -583,7 +583,7 @@ CREATE TABLE COMANDI_IN_ATTESA (
 
 /* ------------------------------------------------------------------ mail */
 
--- [used: 002: dtInfoMail(.Old)]
+-- [used: DBLibraryDati: dtInfoMail(.Old)]
 CREATE TABLE MAIL_INFO (
     IDMail              int              NOT NULL,
     Mittente            varchar(100)     NULL,
@@ -631,7 +631,7 @@ CREATE TABLE MAIL_DESTINATARI_FASCEORARIE_ESCLUSE (
     CONSTRAINT PK_MAIL_DESTINATARI_FASCEORARIE_ESCLUSE PRIMARY KEY (IDDestiDisable)
 );
 
--- [used: 002: dtInfoMailHACCP] single row, UPDATE/DELETE without WHERE
+-- [used: DBLibraryDati: dtInfoMailHACCP] single row, UPDATE/DELETE without WHERE
 CREATE TABLE MAIL_HACCP (
     Mail_Enable         bit              NULL,
     Mail_Subject        varchar(100)     NULL,
@@ -663,7 +663,7 @@ CREATE TABLE MAIL_HACCP_DISPOSITIVI_DESTINATARIO (
     CONSTRAINT PK_MAIL_HACCP_DISPOSITIVI_DESTINATARIO PRIMARY KEY (IDDestiDispositivo)
 );
 
--- OAuth token store for Google mail (003 Mail/gmailDataStore). [used: 002: dtMailToken]
+-- OAuth token store for Google mail (AlnoTia Mail/gmailDataStore). [used: DBLibraryDati: dtMailToken]
 CREATE TABLE MAIL_TOKEN (
     IDTOKEN             nvarchar(250)    NOT NULL,
     TOKEN               nvarchar(max)    NULL,         -- bound NVarChar(50000)
@@ -672,7 +672,7 @@ CREATE TABLE MAIL_TOKEN (
 
 /* ------------------------------------------------------------------ synoptic maps / total panel control */
 
--- [used: 002: dtMaps(.Old)]
+-- [used: DBLibraryDati: dtMaps(.Old)]
 CREATE TABLE MAPS (
     IDMAP               uniqueidentifier NOT NULL,
     MAPIMAGE            varbinary(max)   NULL,         -- (P) VarBinary; 'image' on old servers
@@ -688,7 +688,7 @@ CREATE TABLE MAPS_DEVICES (
     CONSTRAINT PK_MAPS_DEVICES PRIMARY KEY (IDMAPDEVICE)
 );
 
--- [used: 002: dtTPC(.Old)]
+-- [used: DBLibraryDati: dtTPC(.Old)]
 CREATE TABLE TPC_HEAD (
     TPC_ID              uniqueidentifier NOT NULL,
     TPC_DESCRI          varchar(1000)    NULL,         -- 'default' row inserted by code
@@ -696,7 +696,7 @@ CREATE TABLE TPC_HEAD (
     CONSTRAINT PK_TPC_HEAD PRIMARY KEY (TPC_ID)
 );
 
--- [used: 002: dtTPC(.Old), dtMaps(.Old), dtDispositivo(.ConfigureAndArchive,.ConfigureAndArchive.Old)]
+-- [used: DBLibraryDati: dtTPC(.Old), dtMaps(.Old), dtDispositivo(.ConfigureAndArchive,.ConfigureAndArchive.Old)]
 CREATE TABLE TPC_ROW (
     TPC_ROW_ID          uniqueidentifier NOT NULL,
     TPC_ID              uniqueidentifier NOT NULL,
@@ -713,7 +713,7 @@ CREATE TABLE TPC_ROW_DETAILS (
     CONSTRAINT PK_TPC_ROW_DETAILS PRIMARY KEY (TPC_ROW_ID, MIS_ID)
 );
 
--- SD-card instrument list. [used: 002: dtSDCardTPC(.Old) - WTCommandBuilder on SELECT * => PK required]
+-- SD-card instrument list. [used: DBLibraryDati: dtSDCardTPC(.Old) - WTCommandBuilder on SELECT * => PK required]
 CREATE TABLE SDCARD_TPC (
     ID                  uniqueidentifier NOT NULL,
     IDDISPOSITIVO       uniqueidentifier NOT NULL,
@@ -725,7 +725,7 @@ CREATE TABLE SDCARD_TPC (
 
 /* ------------------------------------------------------------------ data sharing configuration */
 
--- [used: 002: dtDBShareConfig(.Old)]  SELECT TOP 1 SHDATA_ENAB / SHDATA_CONN
+-- [used: DBLibraryDati: dtDBShareConfig(.Old)]  SELECT TOP 1 SHDATA_ENAB / SHDATA_CONN
 CREATE TABLE SHDATA_CONFIG (
     IDSHDATA            uniqueidentifier NOT NULL,
     SHDATA_ENAB         bit              NULL,         -- (C) (bool)
