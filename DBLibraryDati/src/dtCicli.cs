@@ -273,10 +273,9 @@ namespace DBLibrary.Dati
 					}
 				}
 			}
-			catch ( System.Exception exp )
+			catch ( System.Exception )
 			{
 				// errore di selezione anagrafiche cicli			    
-				string strErrore = exp.Message;
 				// Exceptions from the Remove or from cleanup end here and also return null; the
 				// inner catch already turns query errors into null.
 				dt = null;
@@ -343,10 +342,9 @@ namespace DBLibrary.Dati
 					}
 				}
 			}
-			catch ( System.Exception exp )
+			catch ( System.Exception )
 			{
 				// errore di selezione anagrafiche cicli			    
-				string strErrore = exp.Message;
 				dt = null;
 			}
 			// restituzione della lista dei cicli correnti

@@ -307,10 +307,8 @@ namespace DBLibrary.Dati
                         // only exceptions lead to another attempt.
                         boutRetry = true;
                     }
-                    catch (SqlException e)
+                    catch (SqlException)
                     {
-                        string sErr = e.Message;
-
                         if (trans != null) trans.Rollback();
 
                         if (iRetry < 300)
@@ -328,10 +326,8 @@ namespace DBLibrary.Dati
                             iRetry++;
                         }
                     }
-                    catch (DBConcurrencyException e)
+                    catch (DBConcurrencyException)
                     {
-                        string sErr = e.Message;
-
                         if (trans != null) trans.Rollback();
 
                         if (iRetry < 300)
@@ -349,10 +345,8 @@ namespace DBLibrary.Dati
                             iRetry++;
                         }
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
-                        string sErr = e.Message;
-
                         if (trans != null) trans.Rollback();
 
                         if (iRetry < 300)

@@ -277,7 +277,6 @@ namespace DBLibrary.Dati
             {
                 // The exception is written to the trace output. Any failure in opening, building
                 // or filling ends up here with no exception passed on to the caller.
-                string sErr = ex.Message;
                 System.Diagnostics.Trace.TraceError(ex.ToString());
                 if (_ds != null)
                 {

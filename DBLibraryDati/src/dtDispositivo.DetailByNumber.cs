@@ -366,11 +366,10 @@ namespace DBLibrary.Dati
                 // through _ds under DISP_TABCONFIG and DISP_TABOFFSET.
                 dt = this._ds.Tables[DISP_TABDETTAGLIO];
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Every failure, from opening the connection to the last fill, ends here and
                 // reaches the caller only as a null result.
-                string dummy = ex.Message;
                 dt = null;
             }
             finally

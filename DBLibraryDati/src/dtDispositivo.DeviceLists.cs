@@ -851,9 +851,8 @@ namespace DBLibrary.Dati
                     da.Fill(_ds, DISP_TABELENCO);
                     dt = _ds.Tables[DISP_TABELENCO];
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    string s = ex.Message;
                     // On any error the method returns null. If the failure came after the removal
                     // above, Elenco(false) may also return null until a refresh succeeds.
                     dt = null;

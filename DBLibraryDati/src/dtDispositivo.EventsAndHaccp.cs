@@ -94,9 +94,8 @@ namespace DBLibrary.Dati
                 // without the relation.
                 ds.Relations.Add("MonDetail", ds.Tables["DISP"].Columns["IDDISPOSITIVO"], ds.Tables["LOG"].Columns["IDDISPOSITIVO"]);
             }
-            catch (Exception exc)
+            catch (Exception)
             {
-                string ssss = exc.Message;
             }
             finally
             {
@@ -212,9 +211,8 @@ namespace DBLibrary.Dati
                     }
                 }
             }
-            catch (Exception rrrr)
+            catch (Exception)
             {
-                string ss = rrrr.Message;
                 // Any exception that escapes the loop empties the DataSet, so the caller gets no
                 // tables rather than a partial set.
                 ds.Tables.Clear();
@@ -318,9 +316,8 @@ namespace DBLibrary.Dati
                     }
                 }
             }
-            catch (Exception rrrr)
+            catch (Exception)
             {
-                string ss = rrrr.Message;
                 ds.Tables.Clear();
             }
             finally
@@ -584,9 +581,8 @@ namespace DBLibrary.Dati
                     }
                 }
             }
-            catch (Exception rrrr)
+            catch (Exception)
             {
-                string ss = rrrr.Message;
                 // Any exception that escapes the loop removes all tables.
                 ds.Tables.Clear();
             }
@@ -784,11 +780,10 @@ namespace DBLibrary.Dati
                     }
                 }
             }
-            catch (Exception rrrr)
+            catch (Exception)
             {
                 // Nothing is cleared here, so an exception that escapes the loop returns ds with
                 // whatever it holds.
-                string ss = rrrr.Message;
             }
             finally
             {

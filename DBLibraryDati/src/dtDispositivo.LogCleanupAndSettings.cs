@@ -606,8 +606,7 @@ namespace DBLibrary.Dati {
 						conn = null;
 					}
 				}
-			} catch (Exception exc) {
-				string err = exc.Message;
+			} catch (Exception) {
 				iRE = 1;
 			} finally {
 				// Closes a connection left open if something fails before the retry loop's own

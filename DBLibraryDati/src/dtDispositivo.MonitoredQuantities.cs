@@ -790,9 +790,8 @@ namespace DBLibrary.Dati
                 //imposta la relazione
                 ds.Relations.Add("MonDetail", ds.Tables["DISP"].Columns["IDDISPOSITIVO"], ds.Tables["LOG"].Columns["IDDISPOSITIVO"]);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string err = ex.Message;
             }
             finally
             {

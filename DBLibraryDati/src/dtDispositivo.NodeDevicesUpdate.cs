@@ -712,11 +712,10 @@ namespace DBLibrary.Dati
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // The exception message is read into a local and then discarded. The caller sees
                 // only false.
-                string sError = ex.Message;
                 bReturn = false;
             }
             return bReturn;

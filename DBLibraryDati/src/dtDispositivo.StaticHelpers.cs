@@ -555,8 +555,7 @@ namespace DBLibrary.Dati
                 string strSql = "UPDATE DISPOSITIVI_CORRENTI_DETTAGLIO SET VALORE = 0, STATO = 10 WHERE ((TIPO='O' OR TIPO = 'I' OR TIPO = 'A') AND (IDDISPOSITIVO = @IDDISP))";
                 WTCommand cmdSql = new WTCommand(strSql, conn);
                 cmdSql.AddParameter("@IDDISP", SqlDbType.UniqueIdentifier, 16, idDispositivo);
-                int iResult = cmdSql.ExecuteNonQuery();
-                string ciao = iResult.ToString();
+                cmdSql.ExecuteNonQuery();
             }
             catch (Exception)
             {
