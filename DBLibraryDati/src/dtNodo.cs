@@ -210,7 +210,7 @@ namespace DBLibrary.Dati
             try
             {
                 WTCommand cmd = new WTCommand(CNT_DISP, _conn);
-                cmd.AddParameter("@IDNODO", SqlDbType.UniqueIdentifier, 16, (object)idNodo);
+                cmd.AddParameter("@IDNODO", SqlDbType.UniqueIdentifier, 16, idNodo);
                 nPortRecords = Convert.ToInt32(cmd.ExecuteScalar());
                 if (nPortRecords > 0)
                     return false;
@@ -220,7 +220,7 @@ namespace DBLibrary.Dati
                 foreach (string sql in new string[] { DEL_NODO_PORTE, DEL_NODO_IP, DEL_NODO })
                 {
                     cmd = new WTCommand(sql, _conn, trans);
-                    cmd.AddParameter("@IDNODO", SqlDbType.UniqueIdentifier, 16, (object)idNodo);
+                    cmd.AddParameter("@IDNODO", SqlDbType.UniqueIdentifier, 16, idNodo);
                     cmd.ExecuteNonQuery();
                 }
                 trans.Commit();
@@ -243,7 +243,7 @@ namespace DBLibrary.Dati
         {
             WTCommand cmd = new WTCommand(sql, conn);
             if (sql.Contains("@IDNODO"))
-                cmd.AddParameter("@IDNODO", SqlDbType.UniqueIdentifier, 16, (object)idNodo);
+                cmd.AddParameter("@IDNODO", SqlDbType.UniqueIdentifier, 16, idNodo);
             if (bScalare)
                 return cmd.ExecuteScalar();
             return cmd.ExecuteNonQuery();
@@ -354,7 +354,7 @@ namespace DBLibrary.Dati
             {
                 WTCommand cmd = new WTCommand(SET_LOADING, conn);
                 cmd.AddParameter("@LOADING", SqlDbType.Char, 1, (object)sVal);
-                cmd.AddParameter("@IDNODO", SqlDbType.UniqueIdentifier, 16, (object)idNodo);
+                cmd.AddParameter("@IDNODO", SqlDbType.UniqueIdentifier, 16, idNodo);
                 cmd.ExecuteNonQuery();
             }
             catch

@@ -163,7 +163,7 @@ namespace DBLibrary.Dati
                 foreach (string sql in new string[] { DEL_USER_AUT, DEL_USER })
                 {
                     WTCommand cmd = new WTCommand(sql, _conn, trans);
-                    cmd.AddParameter("@IDUTENTE", SqlDbType.UniqueIdentifier, 16, (object)id);
+                    cmd.AddParameter("@IDUTENTE", SqlDbType.UniqueIdentifier, 16, id);
                     cmd.ExecuteNonQuery();
                 }
                 trans.Commit();
