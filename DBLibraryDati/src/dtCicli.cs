@@ -878,7 +878,7 @@ namespace DBLibrary.Dati
 				// connection string.
 				WTDataAdapter da = new WTDataAdapter( SEL_CICLI_AVVIATI, _conn );
 				string strSel = SEL_CICLI_AVVIATI;
-				WTCommand cmd = new WTCommand(strSel, (WTConnection)_conn );
+				WTCommand cmd = new WTCommand(strSel, _conn );
 				cmd.AddParameter( "@IDCICLO", SqlDbType.UniqueIdentifier, 16, idCiclo );
 				da.SetSelectCommand( cmd );
 				DataTable dt = new DataTable();

@@ -34,7 +34,7 @@ namespace DBLibrary.Dati
 
 				// Modulo dello Strumento
 				string strSql = "SELECT IDMODULO FROM DISPOSITIVI_CORRENTI WHERE (IDDISPOSITIVO = @IDDISPOSITIVO)";
-				WTCommand wtCmd = new WTCommand(strSql, (WTConnection)wtConn);
+				WTCommand wtCmd = new WTCommand(strSql, wtConn);
 				wtCmd.AddParameter("@IDDISPOSITIVO", System.Data.SqlDbType.UniqueIdentifier, 16, idDisp);
 				// When the instrument has no row, ExecuteScalar gives null, the unboxing cast
 				// throws, and the method returns -1 with nothing written.
@@ -64,7 +64,7 @@ namespace DBLibrary.Dati
 				// update inserts every added row with this one command.
 				strSql = INS_CONF;
 
-				WTCommand wtInsCmd = new WTCommand(strSql, (WTConnection)wtConn);
+				WTCommand wtInsCmd = new WTCommand(strSql, wtConn);
 				wtInsCmd.AddParameter("@ID", System.Data.SqlDbType.UniqueIdentifier, 16, "ID");
 				wtInsCmd.AddParameter("@NOME", System.Data.SqlDbType.VarChar, 100, "NOME");
 				wtInsCmd.AddParameter("@IDDISPOSITIVO", System.Data.SqlDbType.UniqueIdentifier, 16, "IDDISPOSITIVO");
@@ -252,7 +252,7 @@ namespace DBLibrary.Dati
 				// Sezione TPC
 				// Verifico se strumento è un TPC
 				strSql = "SELECT COUNT(POS) AS Expr1 FROM TPC_ROW WHERE (IDDISPOSITIVO = @IDDISPOSITIVO)";
-				wtCmd = new WTCommand(strSql, (WTConnection)wtConn);
+				wtCmd = new WTCommand(strSql, wtConn);
 				wtCmd.AddParameter("@IDDISPOSITIVO", System.Data.SqlDbType.UniqueIdentifier, 16, idDisp);
 				// COUNT gives an int. Exactly one TPC row for this instrument makes it a TPC, and
 				// that triggers the TPC section inside the transaction.
@@ -280,7 +280,7 @@ namespace DBLibrary.Dati
 							+ " VAL_MOD=@VAL_MOD"
 							+ " WHERE (IDDISPOSITIVO=@IDDISPOSITIVO)";
 
-						wtCmd = new WTCommand(strSql, (WTConnection)wtConn, trans);
+						wtCmd = new WTCommand(strSql, wtConn, trans);
 						wtCmd.AddParameter("@IDDISPOSITIVO", System.Data.SqlDbType.UniqueIdentifier, 16, idDisp);
 						wtCmd.AddParameter("@VAL_MOD", System.Data.SqlDbType.Int, 4, iValMOD);
 						int iUpdated = wtCmd.ExecuteNonQuery();
@@ -290,7 +290,7 @@ namespace DBLibrary.Dati
 						if(iUpdated == 1) {
 							// Cancello le vecchie impostazioni
 							strSql = "DELETE DISPOSITIVI_CORRENTI_DETTAGLIO WHERE (IDDISPOSITIVO=@IDDISPOSITIVO)";
-							wtCmd = new WTCommand(strSql, (WTConnection)wtConn, trans);
+							wtCmd = new WTCommand(strSql, wtConn, trans);
 							wtCmd.AddParameter("@IDDISPOSITIVO", System.Data.SqlDbType.UniqueIdentifier, 16, idDisp);
 							wtCmd.ExecuteNonQuery();
 
@@ -314,15 +314,15 @@ namespace DBLibrary.Dati
 								// the old ID to the new one; when no new ID is found, the
 								// instrument's map entries are deleted instead.
 								Guid idOld = Guid.Empty;
-								dtTPC.EliminaStrumento(idDisp, (WTConnection)wtConn, trans, ref idOld);
-								if(dtTPC.AccodaNuovoStrumento(idDisp, (WTConnection)wtConn, trans)) {
+								dtTPC.EliminaStrumento(idDisp, wtConn, trans, ref idOld);
+								if(dtTPC.AccodaNuovoStrumento(idDisp, wtConn, trans)) {
 
 									Guid idNew = Guid.Empty;
 									dtTPC.GetIDTPCROW(idDisp, wtConn, trans, out idNew);
 									if(Guid.Empty != idNew) {
 										dtMaps.SostituisciIDRowTPC(idOld, idNew, wtConn, trans);
 									} else {
-										dtMaps.EliminaStrumento(idDisp, (WTConnection)wtConn, trans);
+										dtMaps.EliminaStrumento(idDisp, wtConn, trans);
 									}
 
 									// This is set only when the new TPC entry was appended. The
@@ -453,7 +453,7 @@ namespace DBLibrary.Dati
 
 				if(wtConn.State != ConnectionState.Open) wtConn.Open();
 				
-				WTCommand wtCmd = new WTCommand("SELECT HACCP_ABILITATO FROM DISPOSITIVI_CORRENTI WHERE (IDDISPOSITIVO=@IDDISPOSITIVO) AND (HACCP_ABILITATO='S') AND (HACCP_CONSENTITO='S')", (WTConnection)wtConn);
+				WTCommand wtCmd = new WTCommand("SELECT HACCP_ABILITATO FROM DISPOSITIVI_CORRENTI WHERE (IDDISPOSITIVO=@IDDISPOSITIVO) AND (HACCP_ABILITATO='S') AND (HACCP_CONSENTITO='S')", wtConn);
 				wtCmd.AddParameter("@IDDISPOSITIVO", System.Data.SqlDbType.UniqueIdentifier, 16, idDisp);
 				object res = wtCmd.ExecuteScalar();
 				// ExecuteScalar gives null when no row matches the WHERE clause, so the null check

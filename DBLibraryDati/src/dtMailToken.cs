@@ -105,11 +105,11 @@ namespace DBLibrary.Dati
                         WTCommand cm;
                         if (tb.Rows.Count > 0)
                         {
-                            cm = new WTCommand(dtMailToken.UP, (WTConnection)_conn);
+                            cm = new WTCommand(dtMailToken.UP, _conn);
                         }
                         else
                         {
-                            cm = new WTCommand(dtMailToken.INS, (WTConnection)_conn);
+                            cm = new WTCommand(dtMailToken.INS, _conn);
                         }
                         cm.AddParameter("@IDTOKEN", SqlDbType.NVarChar, 250, (object)sIDToken);
                         cm.AddParameter("@TOKEN", SqlDbType.NVarChar, 50000, (object)sToken);
@@ -200,7 +200,7 @@ namespace DBLibrary.Dati
                     {
                         string sSelect = dtMailToken.DEL_ALL;
                         DataTable tb = new DataTable();
-                        WTCommand cm = new WTCommand(sSelect, (WTConnection)_conn, trans);
+                        WTCommand cm = new WTCommand(sSelect, _conn, trans);
                         cm.ExecuteNonQuery();
 
                         trans.Commit();

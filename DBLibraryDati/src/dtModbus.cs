@@ -111,7 +111,7 @@ namespace DBLibrary.Dati
             try
             {
                 // ricavo identificativo comandi modbus da dispositivo
-                WTCommand cmd = new WTCommand(dtModBus.MB_MODULO_SEL_IDPROT, (WTConnection)_conn);
+                WTCommand cmd = new WTCommand(dtModBus.MB_MODULO_SEL_IDPROT, _conn);
                 cmd.AddParameter("@" + MB_IDDISP, System.Data.SqlDbType.UniqueIdentifier, 16, idDispositivo);
 
                 object o = cmd.ExecuteScalar();

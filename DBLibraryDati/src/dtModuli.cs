@@ -383,7 +383,7 @@ namespace DBLibrary.Dati
                     // The connection is cast to WTConnection to build a command carrying @IDMODULO
                     // and @VAL_MOD; SetSelectCommand replaces the query the adapter was built
                     // with, so the values are sent as parameters.
-                    WTCommand cmdSel = new WTCommand(sSel, (WTConnection)_conn);
+                    WTCommand cmdSel = new WTCommand(sSel, _conn);
                     cmdSel.AddParameter("@IDMODULO", SqlDbType.UniqueIdentifier, 16, ID);
                     cmdSel.AddParameter("@VAL_MOD", SqlDbType.Int, 4, iVALMOD);
                     adD.SetSelectCommand(cmdSel);
@@ -416,7 +416,7 @@ namespace DBLibrary.Dati
                 {
                     string sSel = SEL_MOD;
                     WTDataAdapter ad = new WTDataAdapter(sSel, _conn);
-                    WTCommand cmdSel = new WTCommand(sSel, (WTConnection)_conn);
+                    WTCommand cmdSel = new WTCommand(sSel, _conn);
                     cmdSel.AddParameter("@IDMODULO", SqlDbType.UniqueIdentifier, 16, ID);
                     ad.SetSelectCommand(cmdSel);
                     ad.Fill(dt);
@@ -452,7 +452,7 @@ namespace DBLibrary.Dati
                     con.Open();
                 }
                 string sSel = @"SELECT MAX(VAL_MOD) AS MaxMOD FROM MODULI_DETTAGLIO WITH (NOLOCK) INNER JOIN MODULI_DETTAGLIO_MOD WITH (NOLOCK) ON MODULI_DETTAGLIO.ID = MODULI_DETTAGLIO_MOD.ID GROUP BY MODULI_DETTAGLIO.IDMODULO HAVING (NOT (MAX(MODULI_DETTAGLIO_MOD.VAL_MOD) IS NULL)) AND (MODULI_DETTAGLIO.IDMODULO = @IDMODULO)";
-                WTCommand cmdSel = new WTCommand(sSel, (WTConnection)con);
+                WTCommand cmdSel = new WTCommand(sSel, con);
                 cmdSel.AddParameter("@IDMODULO", SqlDbType.UniqueIdentifier, 16, idModulo);
                 i = (int)cmdSel.ExecuteScalar();
             }
@@ -552,7 +552,7 @@ namespace DBLibrary.Dati
             {
                 string sSel =
                   "  SELECT IDVAR FROM MODULI_DETTAGLIO WITH (NOLOCK) WHERE ID=@ID";
-                WTCommand cmdSel = new WTCommand(sSel, (WTConnection)_conn);
+                WTCommand cmdSel = new WTCommand(sSel, _conn);
                 cmdSel.AddParameter("@ID", SqlDbType.UniqueIdentifier, 16, idDett);
                 object oo = cmdSel.ExecuteScalar();
                 if (oo != null)
@@ -584,7 +584,7 @@ namespace DBLibrary.Dati
                     con.Open();
                 }
                 string sSel = @"SELECT CASE WHEN CICLI IS NULL THEN 1 WHEN CICLI = 'S' THEN 1 ELSE 0 END AS OKCICLO FROM MODULI WITH (NOLOCK) WHERE (IDMODULO = @IDMODULO)";
-                WTCommand cmdSel = new WTCommand(sSel, (WTConnection)con);
+                WTCommand cmdSel = new WTCommand(sSel, con);
                 cmdSel.AddParameter("@IDMODULO", SqlDbType.UniqueIdentifier, 16, idModulo);
                 object oo = cmdSel.ExecuteScalar();
                 if (oo == null)

@@ -25,7 +25,7 @@ namespace DBLibrary.Dati
         /// </summary>
         public string DaiRel()
         {
-            return DaiRel((WTConnection)_conn);
+            return DaiRel(_conn);
         }
 
         /// <summary>
