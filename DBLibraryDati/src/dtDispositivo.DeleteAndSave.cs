@@ -186,7 +186,7 @@ namespace DBLibrary.Dati
         {
             // Starts by assuming SQL Server 9 or later. The version probe below lowers it to 8 for
             // older servers, which changes how LOG_DISPOSITIVI_DETTAGLIO is cleared.
-            int vDIS = 9;
+            int iVersioneSQL = 9;
             bool bRit = true;
 
             try             {
@@ -220,13 +220,13 @@ namespace DBLibrary.Dati
                         {
                             string version = dt.Rows[0][0].ToString();
                             // @@version text has the form "… - 9.00.5000 …". Taking the text
-                            // between " - " and the next dot gives "9", so major is 9 and vDIS
-                            // stays 9; a leading "8" sets vDIS to 8.
+                            // between " - " and the next dot gives "9", so major is 9 and iVersioneSQL
+                            // stays 9; a leading "8" sets iVersioneSQL to 8.
                             int startPosition = version.IndexOf(" - ");
                             int endPosition = version.IndexOf(".", startPosition + 3);
                             int major = int.Parse(version.Substring(startPosition + 3, endPosition - (startPosition + 3)).Trim());
                             if (major < 9)
-                                vDIS = 8;
+                                iVersioneSQL = 8;
                         }
 
                         // The transaction is opened after the probe, so every delete below and the
@@ -252,7 +252,7 @@ namespace DBLibrary.Dati
 
                         // For servers below 9, a single plain DELETE is used. Newer servers delete
                         // in batches of 1000 rows, so each statement stays small.
-                        if (vDIS == 8)
+                        if (iVersioneSQL == 8)
                             sql = "DELETE FROM LOG_DISPOSITIVI_DETTAGLIO";
                         else
                             sql = @"DELETE TOP (1000) FROM LOG_DISPOSITIVI_DETTAGLIO";
@@ -396,7 +396,7 @@ namespace DBLibrary.Dati
         /// </summary>
         public bool DeleteComplete(long IDDisp, bool bIs_SDCARD, ref string sMSG)
 		{
-            int vDIS = 9;
+            int iVersioneSQL = 9;
             bool bRit=true;	
 			try
 			{
@@ -485,7 +485,7 @@ namespace DBLibrary.Dati
                                 int endPosition = version.IndexOf(".", startPosition + 3);
                                 int major = int.Parse(version.Substring(startPosition + 3, endPosition - (startPosition + 3)).Trim());
                                 if (major < 9)
-                                    vDIS = 8;
+                                    iVersioneSQL = 8;
                             }
 
                             trans = conn.BeginTrans();
@@ -506,7 +506,7 @@ namespace DBLibrary.Dati
                             sql = sql + " WHERE (IDDISPOSITIVO = " + IDDisp.ToString() + ")";
                             cmd = new WTCommand(sql, conn, trans);
                             cmd.ExecuteNonQuery();
-                            if (vDIS == 8)
+                            if (iVersioneSQL == 8)
                                 sql = "DELETE FROM LOG_DISPOSITIVI_DETTAGLIO";
                             else
                                 sql = @"DELETE TOP (1000) FROM LOG_DISPOSITIVI_DETTAGLIO";

@@ -315,38 +315,38 @@ namespace DBLibrary.Dati
                 SQLselect = WTConn.isOleDb ? UPD_CONF_ACCESS : UPD_CONF;
                 // Both branches bind @IDDISP and @IDVAR from the row's IDDISPOSITIVO column and
                 // the variable-id column.
-                WTCommand Comando1 = new WTCommand(SQLselect, WTConn);
+                WTCommand ComandoUpd = new WTCommand(SQLselect, WTConn);
                 if (WTConn.isOleDb)
                 {
                     // On OleDb only the custom description is bound as a value, followed by the
                     // two identifiers in the order the positional placeholders expect.
-                    Comando1.AddParameter("@CUSTOM_DESCRI", SqlDbType.VarChar, 500, DETT_DESCRI_CUSTOM);
+                    ComandoUpd.AddParameter("@CUSTOM_DESCRI", SqlDbType.VarChar, 500, DETT_DESCRI_CUSTOM);
 
-                    Comando1.AddParameter("@IDDISP", SqlDbType.BigInt, 8, "IDDISPOSITIVO");
-                    Comando1.AddParameter("@IDVAR", SqlDbType.VarChar, 36, DETT_IDVAR);
+                    ComandoUpd.AddParameter("@IDDISP", SqlDbType.BigInt, 8, "IDDISPOSITIVO");
+                    ComandoUpd.AddParameter("@IDVAR", SqlDbType.VarChar, 36, DETT_IDVAR);
                 }
                 else
                 {
-                    Comando1.AddParameter("@NOME", SqlDbType.VarChar, 100, "NOME");
-                    Comando1.AddParameter("@TIPO", SqlDbType.Char, 1, DETT_TIPO);
-                    Comando1.AddParameter("@VAL_MIN", SqlDbType.Float, 8, "VAL_MIN");
-                    Comando1.AddParameter("@VAL_MAX", SqlDbType.Float, 8, "VAL_MAX");
-                    Comando1.AddParameter("@VAL_OFFSET", SqlDbType.Float, 8, "VAL_OFFSET");
-                    Comando1.AddParameter("@VALORE", SqlDbType.Float, 8, "VALORE");
-                    Comando1.AddParameter("@RITARDO_ALLARME", SqlDbType.Int, 4, "RITARDO_ALLARME");
-                    Comando1.AddParameter("@IDDISP", SqlDbType.BigInt, 8, "IDDISPOSITIVO");
-                    Comando1.AddParameter("@IDVAR", SqlDbType.UniqueIdentifier, 16, DETT_IDVAR);
+                    ComandoUpd.AddParameter("@NOME", SqlDbType.VarChar, 100, "NOME");
+                    ComandoUpd.AddParameter("@TIPO", SqlDbType.Char, 1, DETT_TIPO);
+                    ComandoUpd.AddParameter("@VAL_MIN", SqlDbType.Float, 8, "VAL_MIN");
+                    ComandoUpd.AddParameter("@VAL_MAX", SqlDbType.Float, 8, "VAL_MAX");
+                    ComandoUpd.AddParameter("@VAL_OFFSET", SqlDbType.Float, 8, "VAL_OFFSET");
+                    ComandoUpd.AddParameter("@VALORE", SqlDbType.Float, 8, "VALORE");
+                    ComandoUpd.AddParameter("@RITARDO_ALLARME", SqlDbType.Int, 4, "RITARDO_ALLARME");
+                    ComandoUpd.AddParameter("@IDDISP", SqlDbType.BigInt, 8, "IDDISPOSITIVO");
+                    ComandoUpd.AddParameter("@IDVAR", SqlDbType.UniqueIdentifier, 16, DETT_IDVAR);
 
-                    Comando1.AddParameter("@SHARED_DATA", SqlDbType.Bit, 1, DETT_SHDATA);
+                    ComandoUpd.AddParameter("@SHARED_DATA", SqlDbType.Bit, 1, DETT_SHDATA);
 
-                    Comando1.AddParameter("@HACCP_ABILITATO", SqlDbType.Bit, 1, "HACCP_ABILITATO");
+                    ComandoUpd.AddParameter("@HACCP_ABILITATO", SqlDbType.Bit, 1, "HACCP_ABILITATO");
 
-                    Comando1.AddParameter("@CUSTOM_DESCRI", SqlDbType.VarChar, 500, DETT_DESCRI_CUSTOM);
+                    ComandoUpd.AddParameter("@CUSTOM_DESCRI", SqlDbType.VarChar, 500, DETT_DESCRI_CUSTOM);
 
-                    Comando1.AddParameter("@EXTRAINFOMAIL_ABILITATO", SqlDbType.Bit, 1, "EXTRAINFOMAIL_ABILITATO");
+                    ComandoUpd.AddParameter("@EXTRAINFOMAIL_ABILITATO", SqlDbType.Bit, 1, "EXTRAINFOMAIL_ABILITATO");
                 }
 
-                this._da_CONFIG.SetUpdateCommand(Comando1);
+                this._da_CONFIG.SetUpdateCommand(ComandoUpd);
 
                 // Uses the same device and language filter as the config query, but no insert or
                 // update command is attached to this adapter, so its table is only filled.

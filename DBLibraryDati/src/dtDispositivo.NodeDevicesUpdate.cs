@@ -34,11 +34,11 @@ namespace DBLibrary.Dati
             WTDataAdapter da1;
             // These stay null until dtTPC.Load fills them through its ref parameters. The save
             // step calls SetConnection and update on all three, so they must be set by then.
-            WTDataAdapter adA = null;
-            WTDataAdapter adB = null;
-            WTDataAdapter adC = null;
+            WTDataAdapter daTPCDetail = null;
+            WTDataAdapter daTPCRow = null;
+            WTDataAdapter daTPCHead = null;
 
-            DataTable dt0 = new DataTable();
+            DataTable dtElencoModuli = new DataTable();
             DataTable dtModuliConf = new DataTable();
 
             DataSet ds = new DataSet();
@@ -221,11 +221,11 @@ namespace DBLibrary.Dati
                     ds.Tables[DISP_TABDETTAGLIO].PrimaryKey = new DataColumn[] { ds.Tables[DISP_TABDETTAGLIO].Columns["IDDISPOSITIVO"] };
 
                     //------------------------  
-                    bReturn = dtModuli.CaricaModuli(_sConn, false, false, ref dt0, ref dtModuliConf);
+                    bReturn = dtModuli.CaricaModuli(_sConn, false, false, ref dtElencoModuli, ref dtModuliConf);
                     // Combined with the module-load result, so editing goes ahead only when both
                     // loads succeed. The string it returns through sLog is used below as TPC_ID for
                     // the new layout rows.
-                    bReturn = dtTPC.Load(_sConn, ref sLog, ref dsTPC, ref adC, ref adB, ref adA) && bReturn;
+                    bReturn = dtTPC.Load(_sConn, ref sLog, ref dsTPC, ref daTPCHead, ref daTPCRow, ref daTPCDetail) && bReturn;
                 }
                 catch
                 {
@@ -270,7 +270,7 @@ namespace DBLibrary.Dati
                         bool bIsMod = false;
                         bool bIsModTCP = false;
                         //---------
-                        DataRow dtModule = dt0.Select("IDMODULO = '" + iNI.idModule.ToString() + "'")[0];
+                        DataRow rowModulo = dtElencoModuli.Select("IDMODULO = '" + iNI.idModule.ToString() + "'")[0];
 
                         DataRow oNewRowD = ds.Tables[DISP_TABDETTAGLIO].NewRow();
                         oNewRowD["IDDISPOSITIVO"] = id;
@@ -305,16 +305,16 @@ namespace DBLibrary.Dati
                         // Both time codes are copied whenever the reading code is present. If the
                         // configured code is DBNull, its ToString yields an empty string, so "" is
                         // stored rather than null.
-                        if (dtModule[DISP_ORA_LETT_CODCOM] != DBNull.Value)
+                        if (rowModulo[DISP_ORA_LETT_CODCOM] != DBNull.Value)
                         {
-                            oNewRowD[DISP_ORA_LETT_CODCOM] = dtModule[DISP_ORA_LETT_CODCOM].ToString();
-                            oNewRowD[DISP_ORA_CONFIG_CODCOM] = dtModule[DISP_ORA_CONFIG_CODCOM].ToString();
+                            oNewRowD[DISP_ORA_LETT_CODCOM] = rowModulo[DISP_ORA_LETT_CODCOM].ToString();
+                            oNewRowD[DISP_ORA_CONFIG_CODCOM] = rowModulo[DISP_ORA_CONFIG_CODCOM].ToString();
                         }
 
 
-                        if (dtModule[DISP_HAVE_MOD] != DBNull.Value)
+                        if (rowModulo[DISP_HAVE_MOD] != DBNull.Value)
                         {
-                            oNewRowD[DISP_HAVE_MOD] = dtModule[DISP_HAVE_MOD].ToString();
+                            oNewRowD[DISP_HAVE_MOD] = rowModulo[DISP_HAVE_MOD].ToString();
                         }
                         else
                         {
@@ -324,16 +324,16 @@ namespace DBLibrary.Dati
 
                         // The three position fields are copied as strings only when the code
                         // column is set, and stay DBNull otherwise.
-                        if (dtModule[DISP_MODPOS_CODCOM] != DBNull.Value)
+                        if (rowModulo[DISP_MODPOS_CODCOM] != DBNull.Value)
                         {
-                            oNewRowD[DISP_MODPOS_CODCOM] = dtModule[DISP_MODPOS_CODCOM].ToString();
-                            oNewRowD[DISP_MODPOS_TIPOAPP] = dtModule[DISP_MODPOS_TIPOAPP].ToString();
-                            oNewRowD[DISP_MODPOS_INIZIO] = dtModule[DISP_MODPOS_INIZIO].ToString();
+                            oNewRowD[DISP_MODPOS_CODCOM] = rowModulo[DISP_MODPOS_CODCOM].ToString();
+                            oNewRowD[DISP_MODPOS_TIPOAPP] = rowModulo[DISP_MODPOS_TIPOAPP].ToString();
+                            oNewRowD[DISP_MODPOS_INIZIO] = rowModulo[DISP_MODPOS_INIZIO].ToString();
                         }
                         //---------------
-                        if (dtModule["HACCP_CONSENTITO"] != DBNull.Value)
+                        if (rowModulo["HACCP_CONSENTITO"] != DBNull.Value)
                         {
-                            oNewRowD["HACCP_CONSENTITO"] = dtModule["HACCP_CONSENTITO"].ToString();
+                            oNewRowD["HACCP_CONSENTITO"] = rowModulo["HACCP_CONSENTITO"].ToString();
                         }
                         else
                         {
@@ -342,7 +342,7 @@ namespace DBLibrary.Dati
                         oNewRowD["HACCP_ABILITATO"] = "N";
                         //---------------
 
-                        if (dtModule[DISP_HAVE_MOD].ToString() != "S")
+                        if (rowModulo[DISP_HAVE_MOD].ToString() != "S")
                         {
                             // Selects every template measure of the module. These are the source
                             // rows for the new detail rows.
@@ -604,23 +604,23 @@ namespace DBLibrary.Dati
                             //------- Setto le transazioni de i comandi inDB
                             da0.SetConnection(connSave);
                             da1.SetConnection(connSave);
-                            adA.SetConnection(connSave);
-                            adB.SetConnection(connSave);
-                            adC.SetConnection(connSave);
+                            daTPCDetail.SetConnection(connSave);
+                            daTPCRow.SetConnection(connSave);
+                            daTPCHead.SetConnection(connSave);
 
                             da0.SetTransaction(oTrans);
                             da1.SetTransaction(oTrans);
-                            adA.SetTransaction(oTrans);
-                            adB.SetTransaction(oTrans);
-                            adC.SetTransaction(oTrans);
+                            daTPCDetail.SetTransaction(oTrans);
+                            daTPCRow.SetTransaction(oTrans);
+                            daTPCHead.SetTransaction(oTrans);
                             //--------Salvo le modifiche alle Tabelle
                             DataSet dsTry = ds.Copy();
                             DataSet dsTPCTry = dsTPC.Copy();
                             da0.update(dsTry.Tables[DISP_TABDETTAGLIO]);
                             da1.update(dsTry.Tables[DISP_TABCONFIG]);
-                            adC.update(dsTPCTry.Tables["HEAD"]);
-                            adB.update(dsTPCTry.Tables["ROW"]);
-                            adA.update(dsTPCTry.Tables["DET"]);
+                            daTPCHead.update(dsTPCTry.Tables["HEAD"]);
+                            daTPCRow.update(dsTPCTry.Tables["ROW"]);
+                            daTPCDetail.update(dsTPCTry.Tables["DET"]);
 
                             oTrans.Commit();
                             bSaved = true;

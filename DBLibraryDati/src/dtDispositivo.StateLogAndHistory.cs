@@ -211,7 +211,7 @@ namespace DBLibrary.Dati
                             sMsg = string.Empty;
                             bCommit = true;
                         }
-                        catch (SqlException sex)
+                        catch (SqlException sqlEx)
                         {
                             if (tranInsert != null) tranInsert.Rollback();
                             if (nTime < 300)
@@ -224,7 +224,7 @@ namespace DBLibrary.Dati
                             }
                             else
                             {
-                                sMsg = "SqlException: " + sex.Message;
+                                sMsg = "SqlException: " + sqlEx.Message;
                                 nTime++;
                                 nRes = 1;
                             }

@@ -74,36 +74,36 @@ namespace DBLibrary.Dati
 		{
 			for(int i = 0; i < elenco.Count; i ++)
 			{
-				DataRow my = _dt.NewRow();
-				my[ID] = elenco[i].ToString();
-				_dt.Rows.Add(my);
+				DataRow newRow = _dt.NewRow();
+				newRow[ID] = elenco[i].ToString();
+				_dt.Rows.Add(newRow);
 			}
 		}
         public void SettaIndirizziMB(ArrayList elenco)
         {
             for (int i = 0; i < elenco.Count; i++)
             {
-                DataRow my = _dtMB.NewRow();
-                my[ID] = elenco[i].ToString();
-                _dtMB.Rows.Add(my);
+                DataRow newRow = _dtMB.NewRow();
+                newRow[ID] = elenco[i].ToString();
+                _dtMB.Rows.Add(newRow);
             }
         }
 		public void SettaIndirizziOver(ArrayList elenco)
 		{
 			for(int i = 0; i < elenco.Count; i ++)
 			{
-				DataRow my = _dtOver.NewRow();
-				my[ID] = elenco[i].ToString();
-				_dtOver.Rows.Add(my);
+				DataRow newRow = _dtOver.NewRow();
+				newRow[ID] = elenco[i].ToString();
+				_dtOver.Rows.Add(newRow);
 			}
 		}
 		public void SettaIndirizziAllarme(ArrayList elenco)
 		{
 			for(int i = 0; i < elenco.Count; i ++)
 			{
-				DataRow my = _dtAllarme.NewRow();
-				my[ID] = elenco[i].ToString();
-				_dtAllarme.Rows.Add(my);
+				DataRow newRow = _dtAllarme.NewRow();
+				newRow[ID] = elenco[i].ToString();
+				_dtAllarme.Rows.Add(newRow);
 			}
 		}
 		#endregion

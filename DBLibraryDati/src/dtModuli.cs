@@ -554,10 +554,10 @@ namespace DBLibrary.Dati
                   "  SELECT IDVAR FROM MODULI_DETTAGLIO WITH (NOLOCK) WHERE ID=@ID";
                 WTCommand cmdSel = new WTCommand(sSel, _conn);
                 cmdSel.AddParameter("@ID", SqlDbType.UniqueIdentifier, 16, idDett);
-                object oo = cmdSel.ExecuteScalar();
-                if (oo != null)
+                object oRes = cmdSel.ExecuteScalar();
+                if (oRes != null)
                 {
-                    id = (Guid)oo;
+                    id = (Guid)oRes;
                 }
             }
             catch
@@ -586,12 +586,12 @@ namespace DBLibrary.Dati
                 string sSel = @"SELECT CASE WHEN CICLI IS NULL THEN 1 WHEN CICLI = 'S' THEN 1 ELSE 0 END AS OKCICLO FROM MODULI WITH (NOLOCK) WHERE (IDMODULO = @IDMODULO)";
                 WTCommand cmdSel = new WTCommand(sSel, con);
                 cmdSel.AddParameter("@IDMODULO", SqlDbType.UniqueIdentifier, 16, idModulo);
-                object oo = cmdSel.ExecuteScalar();
-                if (oo == null)
+                object oRes = cmdSel.ExecuteScalar();
+                if (oRes == null)
                 {
-                    oo = 1;
+                    oRes = 1;
                 }
-                bRit = ((int)oo != 0);
+                bRit = ((int)oRes != 0);
             }
             catch
             {
