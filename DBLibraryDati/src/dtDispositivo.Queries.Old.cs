@@ -284,7 +284,7 @@ namespace DBLibrary.Dati
         public const string DETT_FORM_MAX       = "FORM_MAX";
         public const string DETT_NODO           = "IDNODO";
         public const string DETT_PORTA          = "PORTA";
-        public const string DETT_INDIRIZZo      = "INDIRIZZO_NR";
+        public const string DETT_INDIRIZZO      = "INDIRIZZO_NR";
         public const string DETT_TIPOVAR        = "TIPO_VAR";
         public const string DETT_MIN_DESCRI     = "DETT_MIN_DESCRI";
         public const string DETT_MIN_COLOR      = "DETT_MIN_COLOR";

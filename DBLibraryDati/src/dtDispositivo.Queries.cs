@@ -671,7 +671,7 @@ namespace DBLibrary.Dati
 		/// <summary> porta di comunicazione </summary>
 		public const string DETT_PORTA = "PORTA";
 		/// <summary> indirizzo dello strumento no la reet </summary>
-		public const string DETT_INDIRIZZo = "INDIRIZZO_NR";
+		public const string DETT_INDIRIZZO = "INDIRIZZO_NR";
 			/// <summary>qualora monitoraggio la dispositiva var è analogico è DIGITALE</summary>
 		public const string DETT_TIPOVAR = "TIPO_VAR";
 			/// <summary>descrizione min</summary>

@@ -195,7 +195,7 @@ namespace DBLibrary.Dati
         public const string DETT_CAN_DESCRI_CUSTOM = "CAN_CUSTOM_DESCRI";
 
         public const string DETT_PROTOCOL = "PROTOCOL";
-        public const string DETT_MODBUW_RW = "MODBUS_RW";
+        public const string DETT_MODBUS_RW = "MODBUS_RW";
 
         //valore default di lingua
         private string _lingua = "IT";

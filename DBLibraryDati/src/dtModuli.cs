@@ -149,7 +149,7 @@ namespace DBLibrary.Dati
         public const string DETT_AS_ALARM = "AS_ALARM";											// la variabile è un allarme a tutti gli effetti, impostando il valore di VAL_MAX maggiore di 2.
         public const string DETT_CAN_DESCRI_CUSTOM = "CAN_CUSTOM_DESCRI";						// definisce se la variabile può essere personalizzata nella descrizione
         public const string DETT_PROTOCOL = "PROTOCOL";											// 'M' modbus oppure 'T' alnotiaweb
-        public const string DETT_MODBUW_RW = "MODBUS_RW";											// definisce se la variabile è di sola lettura o se la variabile è soltanto di scrittura
+        public const string DETT_MODBUS_RW = "MODBUS_RW";											// definisce se la variabile è di sola lettura o se la variabile è soltanto di scrittura
         #endregion
 
         /// <summary>
