@@ -403,9 +403,9 @@ namespace DBLibrary.Dati
                     try
                     {
                         //prendo il dati
-                        string iSQL1 = "SELECT * FROM DISPOSITIVI_CORRENTI " +
+                        string sSelDisp = "SELECT * FROM DISPOSITIVI_CORRENTI " +
                             " WHERE (IDDISPOSITIVO = '" + idDispositivo.ToString() + "')";
-                        WTDataAdapter daDisp = new WTDataAdapter(iSQL1,conn);
+                        WTDataAdapter daDisp = new WTDataAdapter(sSelDisp,conn);
                         WTCommand cmdInsert = new WTCommand(iSQL, conn, conn1Transaction);
                         cmdInsert.AddParameter(                 "@IDDISPOSITIVO",SqlDbType.UniqueIdentifier,16,"IDDISPOSITIVO");
                         cmdInsert.AddParameter(                 "@IDMODULO",     SqlDbType.UniqueIdentifier,16,"IDMODULO");
