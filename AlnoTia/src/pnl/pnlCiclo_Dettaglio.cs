@@ -1071,8 +1071,8 @@ namespace AlnoTia.pnl
 		{
 			if( e.Cell.Row.Band.Index == 0 && e.Cell.Row.Cells["FASE"].Value.ToString()== String.Empty){
 				this.NumeraRiga();
-				this.AggiungiRigaVuota((int)1);
-				this.AggiungiRigaVuota((int)0);
+				this.AggiungiRigaVuota(1);
+				this.AggiungiRigaVuota(0);
 				
 			}
 			else if( e.Cell.Row.Band.Index == 1 ){
@@ -1929,7 +1929,7 @@ namespace AlnoTia.pnl
 			AlnoTia.Utilities.Utilities.ConsentiModifica(this.pnlHead,true,this._bNew);
 			AlnoTia.Utilities.Utilities.ConsentiModifica(this.pnlDett,true,this._bNew);
 			this.AggiungiRigheVuote();
-			this.AggiungiRigaVuota((int)0);
+			this.AggiungiRigaVuota(0);
 			return bretVal;
 		}
 
@@ -1985,7 +1985,7 @@ namespace AlnoTia.pnl
 					}
 					//reinserimento variabili vuote 
 					this.AggiungiRigheVuote();
-					this.AggiungiRigaVuota((int)0);
+					this.AggiungiRigaVuota(0);
 					bRigheVuoteEliminate=false;
 				}
 			}
@@ -1996,7 +1996,7 @@ namespace AlnoTia.pnl
 				if(bRigheVuoteEliminate)
 				{
 					this.AggiungiRigheVuote();
-					this.AggiungiRigaVuota((int)0);
+					this.AggiungiRigaVuota(0);
 				}
 			}
 			this._bEdit=true;
@@ -2060,7 +2060,7 @@ namespace AlnoTia.pnl
 					_dtCiclo.Ciclo.Rows.Add(dr);
 					this.cc.DataSource=this._dtCiclo.Dettaglio;
 				
-					AggiungiRigaVuota((int)0);
+					AggiungiRigaVuota(0);
                     this.wt_Modulo.ReadOnly = false;
 				}
 				catch

@@ -461,12 +461,12 @@ namespace AlnoTia.pnl
             sets = new DefaultEditorOwnerSettings();
 
             ValueList zeroTofiveDropdown = new ValueList();
-            zeroTofiveDropdown.ValueListItems.Add((int)0, "Zero");
-            zeroTofiveDropdown.ValueListItems.Add((int)1, "One");
-            zeroTofiveDropdown.ValueListItems.Add((int)2, "Two");
-            zeroTofiveDropdown.ValueListItems.Add((int)3, "Three");
-            zeroTofiveDropdown.ValueListItems.Add((int)4, "Four");
-            zeroTofiveDropdown.ValueListItems.Add((int)5, "Five");
+            zeroTofiveDropdown.ValueListItems.Add(0, "Zero");
+            zeroTofiveDropdown.ValueListItems.Add(1, "One");
+            zeroTofiveDropdown.ValueListItems.Add(2, "Two");
+            zeroTofiveDropdown.ValueListItems.Add(3, "Three");
+            zeroTofiveDropdown.ValueListItems.Add(4, "Four");
+            zeroTofiveDropdown.ValueListItems.Add(5, "Five");
 
             sets.ValueList = zeroTofiveDropdown;
             sets.DataType = typeof(int);
