@@ -96,24 +96,24 @@ namespace AlnoTia.pnl
 		public delegate void AggiornamentoTPCEvent();
 		public event AggiornamentoTPCEvent AggiornaTPC
 		{
-			// The events only wrap the private delegates au, av and aw, which are invoked directly
-			// elsewhere.
-			add { au += value; }
-			remove { au -= value; }
+			// The events only wrap the private delegates _aggiornamentoTPC, _aggiornamentoStrTPC and
+			// _aggiornamentoAllarmi, which are invoked directly elsewhere.
+			add { _aggiornamentoTPC += value; }
+			remove { _aggiornamentoTPC -= value; }
 		}
 
 		public delegate void AggiornamentoStrTPCEvent();
 		public event AggiornamentoStrTPCEvent AggiornaStrTPC
 		{
-			add { av += value; }
-			remove { av -= value; }
+			add { _aggiornamentoStrTPC += value; }
+			remove { _aggiornamentoStrTPC -= value; }
 		}
 
 		public delegate void AggiornamentoAllarmi();
 		public event AggiornamentoAllarmi OnAggiornaAllarmi
 		{
-			add { aw += value; }
-			remove { aw -= value; }
+			add { _aggiornamentoAllarmi += value; }
+			remove { _aggiornamentoAllarmi -= value; }
 		}
 
 		private void wt_lavoratore_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
@@ -179,8 +179,8 @@ namespace AlnoTia.pnl
 			if (bResult)
 			{
 				// Listeners of AggiornaTPC are notified only after a successful delete.
-				if(au != null)
-					au();
+				if(_aggiornamentoTPC != null)
+					_aggiornamentoTPC();
 				// The permission decides whether the tree is asked to remove this instrument by
 				// _ID or just to refresh the STRUMENTO node. _ID is used even when the delete ran
 				// on _IDSQLite.

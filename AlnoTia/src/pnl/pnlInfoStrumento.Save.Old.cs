@@ -93,7 +93,7 @@ namespace AlnoTia.pnl
                 // Keyed on the template ID so the second pass can Find the new detail ID and
                 // default value for any template reference.
                 records.PrimaryKey = new DataColumn[] { records.Columns["ModuloID"] };
-                bool accaptable;
+                bool acceptable;
                 for (int iOld = _dtDispositivo.Strumento_Configurazione.Rows.Count - 1; iOld >= 0; iOld--)
                 {
                     DataRow drOld = _dtDispositivo.Strumento_Configurazione.Rows[iOld];
@@ -106,9 +106,9 @@ namespace AlnoTia.pnl
                     // A template row is copied only if its PROTOCOL suits the device: Modbus
                     // devices need a PROTOCOL containing "M"; other devices take rows with null or
                     // empty PROTOCOL or one containing "T". A row marked "MT" qualifies for both.
-                    accaptable = (_bIs_ModBus == true && drModuloCopy["PROTOCOL"] != DBNull.Value && !string.IsNullOrEmpty(drModuloCopy["PROTOCOL"].ToString()) && drModuloCopy["PROTOCOL"].ToString().Contains("M")) ||
+                    acceptable = (_bIs_ModBus == true && drModuloCopy["PROTOCOL"] != DBNull.Value && !string.IsNullOrEmpty(drModuloCopy["PROTOCOL"].ToString()) && drModuloCopy["PROTOCOL"].ToString().Contains("M")) ||
                     (_bIs_ModBus != true && (drModuloCopy["PROTOCOL"] == DBNull.Value || string.IsNullOrEmpty(drModuloCopy["PROTOCOL"].ToString()) || drModuloCopy["PROTOCOL"].ToString().Contains("T")));
-                    if (accaptable)
+                    if (acceptable)
                     {
                         DataRow drStrumConfigDett = _dtDispositivo.Strumento_Configurazione.NewRow();
                         drStrumConfigDett["ID"] = Guid.NewGuid();
@@ -441,16 +441,16 @@ namespace AlnoTia.pnl
                 if (_bNew)
                 {
                   // The instrument is queued on the Total Panel Control only when the user answers
-                  // Yes; au is called only if queuing also succeeds.
+                  // Yes; _aggiornamentoTPC is called only if queuing also succeeds.
                   if (MessageBox.Show(MDIMainForm.resourceMan.getString("pnlInfoStrumento_AggiungoTPC", "Desideri aggiungere lo strumento al Total Panel Control?"), "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes && dtTPC.AccodaNuovoStrumento((Guid)drDispositivo["IDDISPOSITIVO"], (WTConnection)_conn))
                   {
-                    if (au != null)
-                      au();
+                    if (_aggiornamentoTPC != null)
+                      _aggiornamentoTPC();
                   }
                 }
-                else if (av != null)
+                else if (_aggiornamentoStrTPC != null)
                 {
-                  av((Guid)_ID, (bool)wt_Abilitato.Checked, _bModificaConfigTWMIO);
+                  _aggiornamentoStrTPC((Guid)_ID, (bool)wt_Abilitato.Checked, _bModificaConfigTWMIO);
                 }
           }
           else
@@ -461,9 +461,9 @@ namespace AlnoTia.pnl
 
           MessageBox.Show(MDIMainForm.resourceMan.getString("SaveMsg", "Salvataggio eseguito."), Caption, MessageBoxButtons.OK, MessageBoxIcon.None);
 
-          // Critical changes notify through aw. With a TWM IO configuration change and remote
-          // clients present, the user is told that remote monitoring must be restarted.
-          if (_bModificaCritica && aw != null)
+          // Critical changes notify through _aggiornamentoAllarmi. With a TWM IO configuration change
+          // and remote clients present, the user is told that remote monitoring must be restarted.
+          if (_bModificaCritica && _aggiornamentoAllarmi != null)
           {
               if (_bModificaConfigTWMIO)
               {
@@ -474,7 +474,7 @@ namespace AlnoTia.pnl
                   }
               }
 
-              aw();
+              _aggiornamentoAllarmi();
           }
 
           // Reset only after a successful save: later saves take the edit path, and node and
