@@ -1468,10 +1468,10 @@ namespace AlnoTia.pnl
                             // The Guid in the formula is translated through getIDVar into the
                             // variable id that detail rows carry in IDVAR; the search is limited
                             // to current rows of the same phase.
-                            Guid iDVardeff = _dtModuli.getIDVar(new Guid(sTraduci));
+                            Guid idVar = _dtModuli.getIDVar(new Guid(sTraduci));
                             for (int i = 0; i < dv.Count && idArg == Guid.Empty; i++)
                             {
-                                if ((Guid)dv[i]["IDVAR"] == iDVardeff)
+                                if ((Guid)dv[i]["IDVAR"] == idVar)
                                 {
                                     idArg = (Guid)dv[i]["IDDETT"];
                                 }
@@ -1647,10 +1647,10 @@ namespace AlnoTia.pnl
                         sTraduci = sTraduci.Trim().Substring("ID(".Length, sTraduci.Length - ("ID(".Length + 1));
                         elForm.op = string.Empty;
                         Guid idArg = Guid.Empty;
-                        Guid iDVardeff = _dtModuli.getIDVar(new Guid(sTraduci));
+                        Guid idVar = _dtModuli.getIDVar(new Guid(sTraduci));
                         for (int i = 0; i < dvDettaglio.Count && idArg == Guid.Empty; i++)
                         {
-                            if ((Guid)dvDettaglio[i]["IDVAR"] == iDVardeff)
+                            if ((Guid)dvDettaglio[i]["IDVAR"] == idVar)
                             {
                                 idArg = (Guid)dvDettaglio[i]["IDDETT"];
                             }

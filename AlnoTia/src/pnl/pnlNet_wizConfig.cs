@@ -1263,7 +1263,7 @@ namespace AlnoTia.pnl
                     // iBase is the progress already credited to finished ports; it grows by 100 /
                     // port count after each port.
                     int iBase=0;
-                    int tippoApp = 0;
+                    int tipoApp = 0;
                     int relSW = 0;
                     // Only ticked ports are scanned, in PORTA order.
                     DataRow[] drPorte = this._dtPorteTNet.Select("SEL = true", "PORTA");
@@ -1322,9 +1322,9 @@ namespace AlnoTia.pnl
                             wt_bckRequestInfo.ReportProgress(iBase + 100 * i / (40 * drPorte.Length),
                                 string.Format(MDIMainForm.resourceMan.getString("pnlNet_wizConfig_Progress", "..."), 1.ToString(), sPorta, i.ToString()));
                             var strModello = string.Empty;
-                            // True when something answered at address i; tippoApp, relSW and
+                            // True when something answered at address i; tipoApp, relSW and
                             // strModello come back through the out and ref parameters.
-                            if (_autoric.InviaAutoriconoscimento(i, out tippoApp, out relSW, ref strModello))
+                            if (_autoric.InviaAutoriconoscimento(i, out tipoApp, out relSW, ref strModello))
                             {
 
                                 var bInsert = true;
@@ -1334,7 +1334,7 @@ namespace AlnoTia.pnl
                                 // drStru holds the configured row at this port and address, if
                                 // any, and drModRec the modules whose TIPO_APP and REL_SW match
                                 // what answered; only the first match of each is used.
-                                DataRow[] drModRec = _dtAuto.Select("TIPO_APP = " + tippoApp + " AND REL_SW = " + relSW);
+                                DataRow[] drModRec = _dtAuto.Select("TIPO_APP = " + tipoApp + " AND REL_SW = " + relSW);
                                 // Same module as configured: the existing row becomes found (B)
                                 // and takes the recognized TIPO_APP and REL_SW. It keeps operation
                                 // H, and no row is added.
@@ -1359,7 +1359,7 @@ namespace AlnoTia.pnl
                                     // so a configured instrument at that address stays not found.
                                     if (drModRec.Length == 0)
                                     {
-                                        wt_bckRequestInfo.ReportProgress(iBase + 100 * i / (40 * drPorte.Length), string.Format(MDIMainForm.resourceMan.getString("pnlNet_wizConfig_Warning5", "{0} - {1} - {2} "), sPorta + i, tippoApp, relSW));
+                                        wt_bckRequestInfo.ReportProgress(iBase + 100 * i / (40 * drPorte.Length), string.Format(MDIMainForm.resourceMan.getString("pnlNet_wizConfig_Warning5", "{0} - {1} - {2} "), sPorta + i, tipoApp, relSW));
                                     } else {
                                         // Recognized module: with no configured row at this
                                         // address, the new row is proposed as Add (N). With a
