@@ -419,14 +419,14 @@ namespace AlnoTia.pnl
         }
 
         /// <summary>
-        /// Before the active cell loses focus, its appearance is set with alpha level 192 and
+        /// Before the active cell loses focus, its appearance is set with ALPHA_LEVEL (192) and
         /// transparent background and foreground alpha.
         /// </summary>
         private void grdExtraMailSetup_BeforeCellDeactivate(object sender, CancelEventArgs e)
         {
             if (this.grdExtraMailSetup.ActiveCell != null)
             {
-                this.grdExtraMailSetup.ActiveCell.Appearance.AlphaLevel = 192;
+                this.grdExtraMailSetup.ActiveCell.Appearance.AlphaLevel = ALPHA_LEVEL;
                 this.grdExtraMailSetup.ActiveCell.Appearance.BackColorAlpha = Infragistics.Win.Alpha.Transparent;
                 this.grdExtraMailSetup.ActiveCell.Appearance.ForegroundAlpha = Infragistics.Win.Alpha.Transparent;
             }
