@@ -142,11 +142,11 @@ namespace AlnoTia.pnl
                 {
                     // The && short-circuits: the dtMaps removal is attempted only if the dtTPC
                     // removal returned true, and the result is true only when both did.
-                    e.Result = (dtTPC.EliminaStrumento(_IDSQLite, (WTConnection)_conn) && dtMaps.EliminaStrumento(_IDSQLite, (WTConnection)_conn));
+                    e.Result = (dtTPC.EliminaStrumento(_IDSQLite, _conn) && dtMaps.EliminaStrumento(_IDSQLite, _conn));
                 }
                 else
                 {
-                    e.Result = (dtTPC.EliminaStrumento(_ID, (WTConnection)_conn) && dtMaps.EliminaStrumento(_ID, (WTConnection)_conn));
+                    e.Result = (dtTPC.EliminaStrumento(_ID, _conn) && dtMaps.EliminaStrumento(_ID, _conn));
                 }
             }
             else

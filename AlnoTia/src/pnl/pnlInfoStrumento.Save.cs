@@ -510,7 +510,7 @@ namespace AlnoTia.pnl
 
                         // New instruments load their variables again when database sharing is
                         // enabled for this connection.
-                        if (_bNew && dtDBShareConfig.GetEnabledDBSharing(((WTConnection)_conn).connectionString))
+                        if (_bNew && dtDBShareConfig.GetEnabledDBSharing(_conn.connectionString))
                         {
                             CaricaVariabili();
                         }
@@ -529,7 +529,7 @@ namespace AlnoTia.pnl
                             if (MessageBox.Show(MDIMainForm.resourceMan.getString("pnlInfoStrumento_AggiungoTPC", "Desideri aggiungere lo strumento al Total Panel Control?"), "",
                                                 MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                             {
-                                if (dtTPC.AccodaNuovoStrumento((Guid)drStrum["IDDISPOSITIVO"], (WTConnection)_conn))
+                                if (dtTPC.AccodaNuovoStrumento((Guid)drStrum["IDDISPOSITIVO"], _conn))
                                     if (AggiornaTPC != null)
                                         AggiornaTPC();
                             }
@@ -540,7 +540,7 @@ namespace AlnoTia.pnl
                             // state and whether the TWMIO configuration changed.
                             if (AggiornaStrTPC != null)
                             {
-                                AggiornaStrTPC(_ID, (bool)wt_Abilitato.Checked, _bModificaConfigTWMIO);
+                                AggiornaStrTPC(_ID, wt_Abilitato.Checked, _bModificaConfigTWMIO);
                             }
 
                             // The restart hint appears only when the mail content changed, this
@@ -568,7 +568,7 @@ namespace AlnoTia.pnl
                         // clients.
                         if (_bModificaConfigTWMIO)
                         {
-                            DataTable dtClient = dtNodiClient.ListClient((WTConnection)_conn, MDIMainForm.IDNodo);
+                            DataTable dtClient = dtNodiClient.ListClient(_conn, MDIMainForm.IDNodo);
                             if (dtClient != null && dtClient.Rows.Count > 0)
                             {
                                 MessageBox.Show(MDIMainForm.resourceMan.getString("AggiornaIO", "Attenzione: per rendere effettive le modifiche occorre disabilitare e riabilitare il monitoraggio remoto."));

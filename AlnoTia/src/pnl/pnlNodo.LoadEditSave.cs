@@ -526,7 +526,7 @@ namespace AlnoTia.pnl
 
 			// Nodes with HACCP modules may save at most every 60 minutes. With wt_Salva = 61 the
 			// save is refused; 60 is accepted.
-			if (dtNodo.HaveHACCPModules(((WTConnection)_conn).connectionString, _sID))
+			if (dtNodo.HaveHACCPModules(_conn.connectionString, _sID))
 			{
 				if ( Convert.ToInt32(wt_Salva.Value) > 60)
 				{
