@@ -4,15 +4,15 @@
    The SQL Server stand-in (stubs/SqlServer) loads this script into a new SQLite file.
    Legend: (P) type from AddParameter, (C) from a cast in C#, (D) from DDL in the code,
    (L) from SQL literals, (?) guessed. UTENTI, UTENTI_AUTORIZZAZIONI and UPDATE_INFO are read and
-   written by dtUser/dtUpdate_Info, whose table names are not in the tree.
+   written by dtUser/dtUpdate_Info.
    ===================================================================================== */
 
 /* ------------------------------------------------------------------ release / setup */
 
--- Single row. Read by dtRelease.DaiRel (class missing) and Updater clsCheckCorrectLimits ("SELECT * FROM DBREL",
+-- Single row. Read by dtRelease.DaiRel and Updater clsCheckCorrectLimits ("SELECT * FROM DBREL",
 -- Rows[0]["DBREL"]). Format "yyyy.MM.dd" (Updater takes Substring(0,4),(5,2),(8,2)).
--- MDIMainForm.compatibileDB needs >= 2021.09.01 (MDIMainForm.17), >= 2025.09.01 (MDIMainForm.Normale),
--- >= 2021.1.2 (MDIMainForm.7.2). Updater compares master/slave first-column values.
+-- MDIMainForm.compatibileDB needs >= 2021.09.01 (MDIMainForm.FieldsAndConstructor.Old), >= 2025.09.01 (MDIMainForm.FieldsAndConstructor),
+-- >= 2021.1.2 (MDIMainForm.WorkArea.Old). Updater compares master/slave first-column values.
 -- [used: Updater: clsCheckCorrectLimits, clsSincro (via sTABLENAME_DBRel); AlnoTia: dtRelease callers]
 CREATE TABLE DBREL (
     DBREL               varchar(10)      NOT NULL,     -- (?) length; value e.g. '2025.09.01'
@@ -39,7 +39,7 @@ CREATE TABLE TNET_CONFIG (
     WS_LANG             varchar(3)       NULL          -- (P)
 );
 
--- Only in callers of missing class dtUpdate_Info (AlnoTia pnlSetup.2.2/.8). GUESSED NAME.
+-- Read and written by dtUpdate_Info (AlnoTia pnlSetup.LoadData.Old, pnlSetup.Old).
 CREATE TABLE UPDATE_INFO (
     INTERVALSEARCH      int              NULL,         -- 0..3 (disabled/10/30/90 days)
     SEARCHTIME          datetime         NULL,
@@ -58,7 +58,7 @@ CREATE TABLE AUTORIZZAZIONI (
     CONSTRAINT PK_AUTORIZZAZIONI PRIMARY KEY (IDAUTORIZZAZIONE)
 );
 
--- GUESSED NAME. dtUser is missing; columns from AlnoTia pnlLogin(.2), pnlUser, MDIMainForm.14.
+-- Read and written by dtUser; columns from AlnoTia pnlLogin(.Old), pnlUser, MDIMainForm.MenusBackupAndTreeLock.
 -- Login: dtUser.CaricaLogin(login) -> Utente row; INUSO must be 'S';
 -- AlnoTia.Utilities.cryptSupport.decript(PASSWORD) must equal the typed password
 -- ('' or ' ' decrypts to '' => empty password).
@@ -72,7 +72,7 @@ CREATE TABLE UTENTI (
     CONSTRAINT PK_UTENTI PRIMARY KEY (IDUTENTE)
 );
 
--- GUESSED NAME. dtUser.Autorizzazioni rows: IDUTENTE + IDAUTORIZZAZIONE (pnlUser adds/deletes rows).
+-- dtUser.Autorizzazioni rows: IDUTENTE + IDAUTORIZZAZIONE (pnlUser adds/deletes rows).
 CREATE TABLE UTENTI_AUTORIZZAZIONI (
     IDUTENTE            uniqueidentifier NOT NULL,
     IDAUTORIZZAZIONE    int              NOT NULL,
@@ -81,7 +81,7 @@ CREATE TABLE UTENTI_AUTORIZZAZIONI (
 
 /* ------------------------------------------------------------------ nodes (PCs) */
 
--- Written only by missing class dtNodo; read in DBLibraryDati joins (NOME, IDNODO) and via dtNodo.Nodo rows in
+-- Written only by dtNodo; read in DBLibraryDati joins (NOME, IDNODO) and via dtNodo.Nodo rows in
 -- AlnoTia pnlNodo*, MDIMainForm*, BLLibrary Strumenti*. [used: DBLibraryDati: dtDispositivo(.EventsAndHaccp,.Queries.Old,.EventsAndHaccp.Old), dtMaps(.Old),
 -- dtNodiClient(.Old), dtTPC(.Old)] dtNodo.Loading_* keep LOADING.
 CREATE TABLE NODI (
@@ -108,7 +108,7 @@ CREATE TABLE NODI (
 
 -- Port setup per node (dtNodo.Nodo_Porte). [used: DBLibraryDati: dtDispositivo.DeviceLists, dtDispositivo.DeviceLists.Old (LEFT JOIN)]
 CREATE TABLE NODI_PORTE (
-    ID                  uniqueidentifier NOT NULL,     -- pnlNodo.3 sets Guid.NewGuid()
+    ID                  uniqueidentifier NOT NULL,     -- pnlNodo.PortsGrid sets Guid.NewGuid()
     IDNODO              uniqueidentifier NOT NULL,
     PORTA               varchar(36)      NOT NULL,     -- 'COM1', or the NODI_INDIRIZZIIP.ID of a Modbus TCP/IP port
     BAUDRATE            int              NULL,         -- (C) Convert.ToInt32
@@ -349,7 +349,7 @@ CREATE TABLE CODIFICA_STATO (
     CONSTRAINT PK_CODIFICA_STATO PRIMARY KEY (IDELEMENTO, IDVAR)
 );
 
--- Modbus register map per protocol. [used: DBLibraryDati: dtModbus, dtModbus.Old; BLLibrary: Strumenti.12]
+-- Modbus register map per protocol. [used: DBLibraryDati: dtModbus, dtModbus.Old; BLLibrary: Strumenti.ModbusAndShutdown]
 CREATE TABLE MODBUS_REGISTER (
     ID                  uniqueidentifier NOT NULL,
     IDMODBUS            uniqueidentifier NOT NULL,     -- (?) = MODULI.IDMODBUS
