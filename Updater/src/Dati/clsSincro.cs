@@ -170,24 +170,23 @@ namespace Updater.Dati
 						WTDataAdapter daSlave = new WTDataAdapter(sql, connSlave);
 						WTDataAdapter daMaster = new WTDataAdapter(sql, connMaster);
 
-						DataTable dtMaster = new DataTable();
 						DataTable dtSlave = new DataTable();
-						// dtMaster is filled through connSlave and dtSlave through connMaster. In
-						// the comparison below, the "Master" values therefore come from the
-						// database being updated.
-						daSlave.Fill(dtMaster);
-						daMaster.Fill(dtSlave);
+						DataTable dtMaster = new DataTable();
+						// A target database newer than the reference is a downgrade and stops the
+						// run.
+						daSlave.Fill(dtSlave);
+						daMaster.Fill(dtMaster);
 						daMaster.Dispose();
 						daSlave.Dispose();
 
 						// The version table must hold exactly one row on each side. Zero rows or
 						// several rows stop the run with "dbrel indefined".
-						if (dtMaster.Rows.Count == 1 && dtSlave.Rows.Count == 1)
+						if (dtSlave.Rows.Count == 1 && dtMaster.Rows.Count == 1)
 						{
-							string sMasterVer = dtMaster.Rows[0][0].ToString();
 							string sSlaveVer = dtSlave.Rows[0][0].ToString();
+							string sMasterVer = dtMaster.Rows[0][0].ToString();
 
-							if (sSlaveVer == sMasterVer)
+							if (sMasterVer == sSlaveVer)
 							{
 								bAlreadyUpdated = true;
 								return true;
@@ -195,34 +194,34 @@ namespace Updater.Dati
 							else
 							{
 								//confrontare le versioni da numero a numero e controllare se c'è un downgrade
-								int PuntoMsIni = sMasterVer.IndexOf(".");
-								int valMsMaster = Convert.ToInt16(sMasterVer.Substring(0, PuntoMsIni));
 								int PuntoMsIniSl = sSlaveVer.IndexOf(".");
 								int valMsSlave = Convert.ToInt16(sSlaveVer.Substring(0, PuntoMsIniSl));
+								int PuntoMsIni = sMasterVer.IndexOf(".");
+								int valMsMaster = Convert.ToInt16(sMasterVer.Substring(0, PuntoMsIni));
 
 								bool bDowngrade = false;
-								if (valMsMaster == valMsSlave)
+								if (valMsSlave == valMsMaster)
 								{
-									int PuntoMiIni = sMasterVer.IndexOf(".", PuntoMsIni + 1);
-									int valMiMaster = Convert.ToInt16(sMasterVer.Substring(PuntoMsIni + 1, PuntoMiIni - 1 - PuntoMsIni));
 									int PuntoMiIniSl = sSlaveVer.IndexOf(".", PuntoMsIniSl + 1);
 									int valMiSlave = Convert.ToInt16(sSlaveVer.Substring(PuntoMsIniSl + 1, PuntoMiIniSl - 1 - PuntoMsIniSl));
-									if (valMiMaster == valMiSlave)
+									int PuntoMiIni = sMasterVer.IndexOf(".", PuntoMsIni + 1);
+									int valMiMaster = Convert.ToInt16(sMasterVer.Substring(PuntoMsIni + 1, PuntoMiIni - 1 - PuntoMsIni));
+									if (valMiSlave == valMiMaster)
 									{
-										int valReMaster = Convert.ToInt16(sMasterVer.Substring(PuntoMiIni + 1));
 										int valReSlave = Convert.ToInt16(sSlaveVer.Substring(PuntoMiIniSl + 1));
-										if (valReSlave == valReMaster)
+										int valReMaster = Convert.ToInt16(sMasterVer.Substring(PuntoMiIni + 1));
+										if (valReMaster == valReSlave)
 										{
 											bAlreadyUpdated = true;
 											return true;
 										}
-										else if (valReMaster > valReSlave)
+										else if (valReSlave > valReMaster)
 											bDowngrade = true;
 									}
-									else if (valMiMaster > valMiSlave)
+									else if (valMiSlave > valMiMaster)
 										bDowngrade = true;
 								}
-								else if (valMsMaster > valMsSlave)
+								else if (valMsSlave > valMsMaster)
 									bDowngrade = true;
 
 								if (bDowngrade)
@@ -256,22 +255,21 @@ namespace Updater.Dati
 							break;
 					}
 
-					// adSlave reads the reference (connMaster) into tbMaster, and adMaster reads
-					// the target into tbSlave. Only tbSlave gets a key, because lookups go from
-					// reference names into the target.
-					WTDataAdapter adSlave = new WTDataAdapter(sQry, connMaster);
-					WTDataAdapter adMaster = new WTDataAdapter(sQry, connSlave);
+					// Only tbSlave gets a key, because lookups go from reference names into the
+					// target.
+					WTDataAdapter adMaster = new WTDataAdapter(sQry, connMaster);
+					WTDataAdapter adSlave = new WTDataAdapter(sQry, connSlave);
 					DataTable tbMaster = new DataTable();
 					DataTable tbSlave = new DataTable();
 
-					adSlave.Fill(tbMaster);
-					adMaster.Fill(tbSlave);
+					adMaster.Fill(tbMaster);
+					adSlave.Fill(tbSlave);
 
 					DataColumn[] keys = new DataColumn[1];
 					keys[0] = tbSlave.Columns["Name"];
 					tbSlave.PrimaryKey = keys;
-					adSlave.Dispose();
 					adMaster.Dispose();
+					adSlave.Dispose();
 
 					foreach (DataRow drTable in tbMaster.Rows)
 					{
@@ -317,14 +315,14 @@ namespace Updater.Dati
 							// for either engine version.
 							if (versioneSQL >= 9)
 							{
-								adSlave = new WTDataAdapter("SELECT  a.name, b.name AS tipo, a.xtype, a.length, a.isnullable, a.cdefault, a.collation, c.text AS def  FROM sys.syscolumns AS a INNER JOIN sys.types AS b ON a.xtype = b.system_type_id AND b.user_type_id = b.system_type_id LEFT OUTER JOIN sys.syscomments AS c ON a.cdefault = c.id WHERE     (a.id = " + dict[sTabKey]._DBMasterTableID + ") ORDER BY a.colid", connMaster);
+								adMaster = new WTDataAdapter("SELECT  a.name, b.name AS tipo, a.xtype, a.length, a.isnullable, a.cdefault, a.collation, c.text AS def  FROM sys.syscolumns AS a INNER JOIN sys.types AS b ON a.xtype = b.system_type_id AND b.user_type_id = b.system_type_id LEFT OUTER JOIN sys.syscomments AS c ON a.cdefault = c.id WHERE     (a.id = " + dict[sTabKey]._DBMasterTableID + ") ORDER BY a.colid", connMaster);
 							}
 							else
 							{
-								adSlave = new WTDataAdapter("SELECT  a.name, b.name AS tipo, a.xtype, a.length, a.isnullable, a.cdefault, a.collation, c.text AS def FROM syscolumns a INNER JOIN systypes b ON a.xtype = b.xtype AND b.xusertype = b.xtype LEFT OUTER JOIN syscomments c ON a.cdefault = c.id WHERE     (a.id = " + dict[sTabKey]._DBMasterTableID + ") ORDER BY a.colid", connMaster);
+								adMaster = new WTDataAdapter("SELECT  a.name, b.name AS tipo, a.xtype, a.length, a.isnullable, a.cdefault, a.collation, c.text AS def FROM syscolumns a INNER JOIN systypes b ON a.xtype = b.xtype AND b.xusertype = b.xtype LEFT OUTER JOIN syscomments c ON a.cdefault = c.id WHERE     (a.id = " + dict[sTabKey]._DBMasterTableID + ") ORDER BY a.colid", connMaster);
 							}
 
-							adSlave.Fill(dtColumns);
+							adMaster.Fill(dtColumns);
 							DataColumn[] keyColumns = new DataColumn[1];
 							keyColumns[0] = dtColumns.Columns["name"];
 							dtColumns.PrimaryKey = keyColumns;
@@ -727,22 +725,21 @@ namespace Updater.Dati
 						WTDataAdapter daSlave = new WTDataAdapter(sql, connSlave);
 						WTDataAdapter daMaster = new WTDataAdapter(sql, connMaster);
 
-						DataTable dtMaster = new DataTable();
 						DataTable dtSlave = new DataTable();
-						// As in the SQL Server branch, dtMaster is filled through connSlave. The
-						// downgrade check flags a target database that is newer than the
-						// reference.
-						daSlave.Fill(dtMaster);
-						daMaster.Fill(dtSlave);
+						DataTable dtMaster = new DataTable();
+						// As in the SQL Server branch, the downgrade check flags a target database
+						// that is newer than the reference.
+						daSlave.Fill(dtSlave);
+						daMaster.Fill(dtMaster);
 						daMaster.Dispose();
 						daSlave.Dispose();
 
-						if (dtMaster.Rows.Count == 1 && dtSlave.Rows.Count == 1)
+						if (dtSlave.Rows.Count == 1 && dtMaster.Rows.Count == 1)
 						{
-							string sMasterVer = dtMaster.Rows[0][0].ToString();
 							string sSlaveVer = dtSlave.Rows[0][0].ToString();
+							string sMasterVer = dtMaster.Rows[0][0].ToString();
 
-							if (sSlaveVer == sMasterVer)
+							if (sMasterVer == sSlaveVer)
 							{
 								bAlreadyUpdated = true;
 								return true;
@@ -750,34 +747,34 @@ namespace Updater.Dati
 							else
 							{
 								//confrontare le versioni da numero a numero e controllare se c'è un downgrade
-								int PuntoMsIni = sMasterVer.IndexOf(".");
-								int valMsMaster = Convert.ToInt16(sMasterVer.Substring(0, PuntoMsIni));
 								int PuntoMsIniSl = sSlaveVer.IndexOf(".");
 								int valMsSlave = Convert.ToInt16(sSlaveVer.Substring(0, PuntoMsIniSl));
+								int PuntoMsIni = sMasterVer.IndexOf(".");
+								int valMsMaster = Convert.ToInt16(sMasterVer.Substring(0, PuntoMsIni));
 
 								bool bDowngrade = false;
-								if (valMsMaster == valMsSlave)
+								if (valMsSlave == valMsMaster)
 								{
-									int PuntoMiIni = sMasterVer.IndexOf(".", PuntoMsIni + 1);
-									int valMiMaster = Convert.ToInt16(sMasterVer.Substring(PuntoMsIni + 1, PuntoMiIni - 1 - PuntoMsIni));
 									int PuntoMiIniSl = sSlaveVer.IndexOf(".", PuntoMsIniSl + 1);
 									int valMiSlave = Convert.ToInt16(sSlaveVer.Substring(PuntoMsIniSl + 1, PuntoMiIniSl - 1 - PuntoMsIniSl));
-									if (valMiMaster == valMiSlave)
+									int PuntoMiIni = sMasterVer.IndexOf(".", PuntoMsIni + 1);
+									int valMiMaster = Convert.ToInt16(sMasterVer.Substring(PuntoMsIni + 1, PuntoMiIni - 1 - PuntoMsIni));
+									if (valMiSlave == valMiMaster)
 									{
-										int valReMaster = Convert.ToInt16(sMasterVer.Substring(PuntoMiIni + 1));
 										int valReSlave = Convert.ToInt16(sSlaveVer.Substring(PuntoMiIniSl + 1));
-										if (valReSlave == valReMaster)
+										int valReMaster = Convert.ToInt16(sMasterVer.Substring(PuntoMiIni + 1));
+										if (valReMaster == valReSlave)
 										{
 											bAlreadyUpdated = true;
 											return true;
 										}
-										else if (valReMaster > valReSlave)
+										else if (valReSlave > valReMaster)
 											bDowngrade = true;
 									}
-									else if (valMiMaster > valMiSlave)
+									else if (valMiSlave > valMiMaster)
 										bDowngrade = true;
 								}
-								else if (valMsMaster > valMsSlave)
+								else if (valMsSlave > valMsMaster)
 									bDowngrade = true;
 
 								if (bDowngrade)
@@ -1675,13 +1672,13 @@ namespace Updater.Dati
 					// Closing brackets are doubled so that the table name stays inside one
 					// bracketed identifier.
 					string sql = "SELECT * FROM [" + sTABLENAME.Replace("]", "]]") + "]";
-					WTDataAdapter daSlave = new WTDataAdapter(sql, connMaster);
-					WTDataAdapter daMaster = new WTDataAdapter(sql, connSlave);
-					daSlave.Fill(dtMaster);
-					daMaster.Fill(dtSlave);
-					// The builder generates INSERT, UPDATE and DELETE commands for daMaster, which
+					WTDataAdapter daMaster = new WTDataAdapter(sql, connMaster);
+					WTDataAdapter daSlave = new WTDataAdapter(sql, connSlave);
+					daMaster.Fill(dtMaster);
+					daSlave.Fill(dtSlave);
+					// The builder generates INSERT, UPDATE and DELETE commands for daSlave, which
 					// reads and writes the target through connSlave.
-					WTCommandBuilder builder = new WTCommandBuilder(daMaster);
+					WTCommandBuilder builder = new WTCommandBuilder(daSlave);
 
 
 					bool bPrimaryKeyOK = false;
@@ -1749,8 +1746,8 @@ namespace Updater.Dati
 					WTTransaction Trans1 = connSlave.BeginTrans();
 					try
 					{
-						daMaster.SetTransaction(Trans1);
-						daMaster.update(dtSlave);
+						daSlave.SetTransaction(Trans1);
+						daSlave.update(dtSlave);
 						Trans1.Commit();
 					}
 					catch (Exception e)
@@ -1760,8 +1757,8 @@ namespace Updater.Dati
 						bOK = false;
 					}
 					Trans1.Dispose();
-					daMaster.Dispose();
 					daSlave.Dispose();
+					daMaster.Dispose();
 					connSlave.Close();
 					connSlave.Dispose();
 					connMaster.Close();
@@ -1775,11 +1772,11 @@ namespace Updater.Dati
 					WTConnection connSlave = new WTConnection(sConnSlave);
 
 					string sql = "SELECT * FROM [" + sTABLENAME.Replace("]", "]]") + "]";
-					WTDataAdapter daSlave = new WTDataAdapter(sql, connMaster);
-					WTDataAdapter daMaster = new WTDataAdapter(sql, connSlave);
-					daSlave.Fill(dtMaster);
-					daMaster.Fill(dtSlave);
-					WTCommandBuilder builder = new WTCommandBuilder(daMaster);
+					WTDataAdapter daMaster = new WTDataAdapter(sql, connMaster);
+					WTDataAdapter daSlave = new WTDataAdapter(sql, connSlave);
+					daMaster.Fill(dtMaster);
+					daSlave.Fill(dtSlave);
+					WTCommandBuilder builder = new WTCommandBuilder(daSlave);
 
 
 					bool bPrimaryKeyOK = false;
@@ -1838,8 +1835,8 @@ namespace Updater.Dati
 					WTTransaction Trans1 = connSlave.BeginTrans();
 					try
 					{
-						daMaster.SetTransaction(Trans1);
-						daMaster.update(dtSlave);
+						daSlave.SetTransaction(Trans1);
+						daSlave.update(dtSlave);
 						Trans1.Commit();
 					}
 					catch (Exception e)
@@ -1849,8 +1846,8 @@ namespace Updater.Dati
 						bOK = false;
 					}
 					Trans1.Dispose();
-					daMaster.Dispose();
 					daSlave.Dispose();
+					daMaster.Dispose();
 					connSlave.Close();
 					connSlave.Dispose();
 					connMaster.Close();
