@@ -547,8 +547,6 @@ namespace Updater.Dati
 										// of that index, and is queued once.
 										if (Convert.ToBoolean(drIndex["is_primary_key"]) && sPkQueued != drIndex["name"].ToString())
 										{
-											string sIvvalidCh = string.Empty;
-
 											string sPkCols = string.Empty;
 											foreach (DataRow drPkCol in dtIndexes.Rows)
 											{
@@ -897,12 +895,12 @@ namespace Updater.Dati
 									// Only these OLE DB type codes carry a
 									// CHARACTER_MAXIMUM_LENGTH, and a length mismatch counts as a
 									// difference only for them.
-									bool bProfondita = iDataType == 129 ||
-									   iDataType == 130 ||
-									   iDataType == 200 ||
-									   iDataType == 201 ||
-									   iDataType == 202 ||
-									   iDataType == 203;
+									bool bProfondita = iDataType == (int)COSTANTI.OleDbType.Char ||
+									   iDataType == (int)COSTANTI.OleDbType.WChar ||
+									   iDataType == (int)COSTANTI.OleDbType.VarChar ||
+									   iDataType == (int)COSTANTI.OleDbType.LongVarChar ||
+									   iDataType == (int)COSTANTI.OleDbType.VarWChar ||
+									   iDataType == (int)COSTANTI.OleDbType.LongVarWChar;
 									// The default counts only when COLUMN_HASDEFAULT is true.
 									// Otherwise it is compared as an empty string.
 									string sDefaultMaster = (!Convert.ToBoolean(dr["COLUMN_HASDEFAULT"])) ? string.Empty : dr["COLUMN_DEFAULT"].ToString();
@@ -918,8 +916,6 @@ namespace Updater.Dati
 										bool bExistIdentical = ((Convert.ToInt32(dr["DATA_TYPE"]) == Convert.ToInt32(drSlave["DATA_TYPE"])) && b != true && (Convert.ToBoolean(dr["IS_NULLABLE"]) == Convert.ToBoolean(drSlave["IS_NULLABLE"])) && (sDefaultSlave == sDefaultMaster));
 										if (!bExistIdentical)
 										{
-											int iDataTypeSlav = Convert.ToInt32(drSlave["DATA_TYPE"]);
-
 											string sFieldNull = (!Convert.ToBoolean(dr["IS_NULLABLE"])) ? " NOT NULL" : "";
 											string sDefaultVal = Convert.ToBoolean(dr["COLUMN_HASDEFAULT"]) ? " DEFAULT " + sDefaultMaster : "";
 											// The Access ALTER COLUMN statement carries type,
@@ -1095,12 +1091,12 @@ namespace Updater.Dati
 									string sFieldNull = (!Convert.ToBoolean(dr["IS_NULLABLE"])) ? " NOT NULL" : "";
 									string sDefaultVal = Convert.ToBoolean(dr["COLUMN_HASDEFAULT"]) ? (" DEFAULT " + (dr["COLUMN_DEFAULT"].ToString())) : string.Empty;
 
-									bProfondita = iDataType == 129 ||
-											iDataType == 130 ||
-											iDataType == 200 ||
-											iDataType == 201 ||
-											iDataType == 202 ||
-											iDataType == 203;
+									bProfondita = iDataType == (int)COSTANTI.OleDbType.Char ||
+											iDataType == (int)COSTANTI.OleDbType.WChar ||
+											iDataType == (int)COSTANTI.OleDbType.VarChar ||
+											iDataType == (int)COSTANTI.OleDbType.LongVarChar ||
+											iDataType == (int)COSTANTI.OleDbType.VarWChar ||
+											iDataType == (int)COSTANTI.OleDbType.LongVarWChar;
 									// The Access CREATE TABLE carries no defaults. sDefaultVal is
 									// computed but not used in sCol.
 									string sCol = "[" + dr["COLUMN_NAME"].ToString() + "] " + GetCorrectlyType(Convert.ToInt32(dr["DATA_TYPE"])) + " " + (bProfondita ? ("(" + dr["CHARACTER_MAXIMUM_LENGTH"].ToString() + ") ") : " ") + sFieldNull;
