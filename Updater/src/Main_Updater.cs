@@ -34,7 +34,7 @@ namespace Updater
             "MODULI_DETTAGLIO|ID", "MODULI_DETTAGLIO_MOD|ID,VAL_MOD", "MODULI_AUTORICONOSCIMENTO|IDAUTO",
             "SDCARD_EXT|IDMODULO,ESTENSIONE", "COMANDI|IDCOMANDO", "COMANDI_SERIE|IDCOMANDO,IDSERIE",
             "ELEMENTO_PROTOCOLLO|IDELEMENTO", "ELEMENTI_VARIABILI|IDELEMENTO,IDVAR", "CODIFICA_STATO|IDELEMENTO,IDVAR",
-            "MODBUS_REGISTER|ID", COSTANTI.DBREL_TalbeName + "|DBREL" };
+            "MODBUS_REGISTER|ID", COSTANTI.DBREL_TableName + "|DBREL" };
 
         private clsMessages _msg = new clsMessages("EN");
         private Label lblPath = new Label();
@@ -211,7 +211,7 @@ namespace Updater
                 // tables whose layout changed in 2014.09.20 are dropped, so the sync below creates them anew
                 new clsSpecificUpdate().Update_20140920(sConn);
                 bool bAlreadyUpdated;
-                if (!clsSincro.SincroStruttura(sConnMaster, sConn, COSTANTI.DBREL_TalbeName, COSTANTI.DBTYPE, out sMsgCode, out bAlreadyUpdated))
+                if (!clsSincro.SincroStruttura(sConnMaster, sConn, COSTANTI.DBREL_TableName, COSTANTI.DBTYPE, out sMsgCode, out bAlreadyUpdated))
                     throw new Exception(sMsgCode);
                 if (bAlreadyUpdated)
                     scrivi(COSTANTI.ICON_OK, msg.GetMessage(msg.MSG_ALREADYUPD));
@@ -225,7 +225,7 @@ namespace Updater
                     foreach (string sTabella in TABELLE_CONTENUTO)
                     {
                         string[] aTab = sTabella.Split('|');
-                        if (!clsSincro.SincroContenuto(sConnMaster, sConn, aTab[0], COSTANTI.DBTYPE, aTab[0] == COSTANTI.DBREL_TalbeName ? clsSincro.DBUpdate.substitute : clsSincro.DBUpdate.add,
+                        if (!clsSincro.SincroContenuto(sConnMaster, sConn, aTab[0], COSTANTI.DBTYPE, aTab[0] == COSTANTI.DBREL_TableName ? clsSincro.DBUpdate.substitute : clsSincro.DBUpdate.add,
                                 aTab[1].Split(','), new string[0], out sMsgCode))
                             throw new Exception(aTab[0] + ": " + sMsgCode);
                     }

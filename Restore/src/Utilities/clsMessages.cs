@@ -201,9 +201,9 @@ namespace Restore.Utilities
         /// <summary>
         /// return a message from specifing the message key
         /// </summary>
-        /// <param name="sKye">message identify key</param>
+        /// <param name="sKey">message identify key</param>
         /// <returns>message at the specified key</returns>
-        public string GetMessage(string sKye)
+        public string GetMessage(string sKey)
         {
             // Every branch below assigns sRes, so this initial empty string is never what is
             // returned.
@@ -218,16 +218,16 @@ namespace Restore.Utilities
                     // A missing key yields a placeholder naming the key instead of throwing, e.g.
                     // GetMessage("MSG_X") in Italian returns Impossibile trovare la chiave
                     // 'MSG_X'!.
-                    if (htMessage_IT.ContainsKey(sKye))
-                        sRes = htMessage_IT[sKye].ToString();
+                    if (htMessage_IT.ContainsKey(sKey))
+                        sRes = htMessage_IT[sKey].ToString();
                     else
-                        sRes = "Impossibile trovare la chiave '" + sKye + "'!";
+                        sRes = "Impossibile trovare la chiave '" + sKey + "'!";
                 }
                 catch
                 {
                     // Reached when the lookup throws, as ContainsKey does for a null key; the null
                     // concatenates as empty, so the text ends with ''!.
-                    sRes = "Errore nella risoluzione della chiave '" + sKye + "'!";
+                    sRes = "Errore nella risoluzione della chiave '" + sKey + "'!";
                 }
             }
             else
@@ -239,14 +239,14 @@ namespace Restore.Utilities
                     // Example: GetMessage("MSG_RES_DB") with CurrLang "EN" returns "Database
                     // recovery in process", while with "IT" it returns "Eseguo il rispristino del
                     // database".
-                    if (htMessage_EN.ContainsKey(sKye))
-                        sRes = htMessage_EN[sKye].ToString();
+                    if (htMessage_EN.ContainsKey(sKey))
+                        sRes = htMessage_EN[sKey].ToString();
                     else
-                        sRes = "Not find translation of '" + sKye + "'!";
+                        sRes = "Not find translation of '" + sKey + "'!";
                 }
                 catch
                 {
-                    sRes = "Error in translation '" + sKye + "'!";
+                    sRes = "Error in translation '" + sKey + "'!";
                 }
             }
 

@@ -86,7 +86,7 @@ namespace Updater.Dati
         /// <summary>
         /// Table holding the installed database release read by the update checks.
         /// </summary>
-        public const string DBREL_TalbeName = "DBREL";
+        public const string DBREL_TableName = "DBREL";
         /// <summary>
         /// Folder of the installation where the updater saves it and ALNOTIA (DBName + ".dat_bak")
         /// before updating; Restore restores from it.

@@ -123,15 +123,15 @@ namespace Updater.Utilities
 			string sqlSelect="SELECT ID,IDDISPOSITIVO,IDVAR,FORM_MIN,FORM_MAX FROM DISPOSITIVI_CORRENTI_DETTAGLIO ";
 			string sqlUpdate="UPDATE DISPOSITIVI_CORRENTI_DETTAGLIO SET FORM_MIN=@FORM_MIN, FORM_MAX=@FORM_MAX WHERE (ID=@ID)";
 			_daDetails = new WTDataAdapter(sqlSelect,conn);
-			WTCommand daUpdate = new WTCommand(sqlUpdate,conn);
+			WTCommand cmdUpdate = new WTCommand(sqlUpdate,conn);
 			
 			// The parameter names and sizes must match the UPDATE text above. The last argument
 			// binds each parameter to the DataTable column of that name.
-			daUpdate.AddParameter("@FORM_MIN",System.Data.SqlDbType.VarChar,100,"FORM_MIN");
-			daUpdate.AddParameter("@FORM_MAX",System.Data.SqlDbType.VarChar,100,"FORM_MAX");
-			daUpdate.AddParameter("@ID",System.Data.SqlDbType.UniqueIdentifier,16,"ID");
+			cmdUpdate.AddParameter("@FORM_MIN",System.Data.SqlDbType.VarChar,100,"FORM_MIN");
+			cmdUpdate.AddParameter("@FORM_MAX",System.Data.SqlDbType.VarChar,100,"FORM_MAX");
+			cmdUpdate.AddParameter("@ID",System.Data.SqlDbType.UniqueIdentifier,16,"ID");
 			
-			_daDetails.SetUpdateCommand(daUpdate);
+			_daDetails.SetUpdateCommand(cmdUpdate);
 			_dtDetails = new System.Data.DataTable();
 			_daDetails.Fill(_dtDetails);
 			return _dtDetails;

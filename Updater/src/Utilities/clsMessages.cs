@@ -214,34 +214,34 @@ namespace Updater.Utilities
 		/// Never throws and never returns null. A missing key returns a readable text that names
 		/// the key. The comparison with "IT" is case-sensitive, so "it" gets English.
 		/// </summary>
-		public string GetMessage(string sKye){
+		public string GetMessage(string sKey){
 			string sMessage= string.Empty;
 
 			if (_sLang == "IT"){
 				try{
-					if (htMessage_IT.ContainsKey(sKye)){
+					if (htMessage_IT.ContainsKey(sKey)){
 						// ToString is called on the stored value. A null value would raise an
 						// exception here, which the catch below turns into the error text.
-						sMessage =         htMessage_IT[sKye].ToString();
+						sMessage =         htMessage_IT[sKey].ToString();
 					}
 					else{
-						sMessage="Impossibile trovare la chiave '"+ sKye +"'!";
+						sMessage="Impossibile trovare la chiave '"+ sKey +"'!";
 					}
 				}
 				catch{
-					sMessage = "Errore nella risoluzione della chiave '"+ sKye +"'!";
+					sMessage = "Errore nella risoluzione della chiave '"+ sKey +"'!";
 				}
 			} else{	
 				try{
-					if (htMessage_EN.ContainsKey(sKye)){
-						sMessage = htMessage_EN[sKye].ToString();
+					if (htMessage_EN.ContainsKey(sKey)){
+						sMessage = htMessage_EN[sKey].ToString();
 					}
 					else{
-						sMessage="Not find translation of '"+ sKye +"'!";
+						sMessage="Not find translation of '"+ sKey +"'!";
 					}
 				}
 				catch{
-					sMessage = "Error in translation '"+ sKye +"'!";
+					sMessage = "Error in translation '"+ sKey +"'!";
 				}
 			}
 
