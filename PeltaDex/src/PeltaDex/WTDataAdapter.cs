@@ -149,7 +149,7 @@ namespace PeltaDex
                     // Up to 30 attempts with a pause after each failure except the last. That is
                     // 29 waits of 2.01 s each, about 58.3 s of waiting in the worst case before
                     // giving up.
-                    while (xsukses == false && xi < 30)
+                    while (xsukses == false && xi < WTCostanti.DB_MAXNR_ATTEMPTS)
                     {
                         try
                         {
@@ -169,18 +169,18 @@ namespace PeltaDex
                             // TimeSpan(0, 0, 0, 2, 10) is 2 seconds plus 10 ms. The event is never
                             // signalled, so WaitOne simply blocks the calling thread for the full
                             // interval.
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (System.Data.DBConcurrencyException xe1)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (Exception xe)
                         {
                             // The general catch retries on any exception type, not only database
                             // errors, so a failure that will never go away still costs the full 30
                             // attempts.
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                     }
                 }
@@ -188,7 +188,7 @@ namespace PeltaDex
                 {
                     int xi = 0;
                     bool xsukses = false;
-                    while (xsukses == false && xi < 30)
+                    while (xsukses == false && xi < WTCostanti.DB_MAXNR_ATTEMPTS)
                     {
                         try
                         {
@@ -200,15 +200,15 @@ namespace PeltaDex
                         }
                         catch (System.Data.SQLite.SQLiteException xe2)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (System.Data.DBConcurrencyException xe1)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (Exception xe)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                     }
                 }
@@ -237,7 +237,7 @@ namespace PeltaDex
             {
                 int xi = 0;
                 bool xsukses = false;
-                while (xsukses == false && xi < 30)
+                while (xsukses == false && xi < WTCostanti.DB_MAXNR_ATTEMPTS)
                 {
                     try
                     {
@@ -249,15 +249,15 @@ namespace PeltaDex
                     }
                     catch (System.Data.SqlClient.SqlException xe2)
                     {
-                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                        xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                     }
                     catch (System.Data.DBConcurrencyException xe1)
                     {
-                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                        xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                     }
                     catch (Exception xe)
                     {
-                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                        xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                     }
                 }
             }
@@ -265,7 +265,7 @@ namespace PeltaDex
             {
                 int xi = 0;
                 bool xsukses = false;
-                while (xsukses == false && xi < 30)
+                while (xsukses == false && xi < WTCostanti.DB_MAXNR_ATTEMPTS)
                 {
                     try
                     {
@@ -277,15 +277,15 @@ namespace PeltaDex
                     }
                     catch (System.Data.SQLite.SQLiteException xe2)
                     {
-                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                        xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                     }
                     catch (System.Data.DBConcurrencyException xe1)
                     {
-                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                        xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                     }
                     catch (Exception xe)
                     {
-                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                        xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                     }
                 }
             }
@@ -306,7 +306,7 @@ namespace PeltaDex
             {
                 int xi = 0;
                 bool xsukses = false;
-                while (xsukses == false && xi < 30)
+                while (xsukses == false && xi < WTCostanti.DB_MAXNR_ATTEMPTS)
                 {
                     try
                     {
@@ -318,15 +318,15 @@ namespace PeltaDex
                     }
                     catch (System.Data.SqlClient.SqlException xe2)
                     {
-                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                        xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                     }
                     catch (System.Data.DBConcurrencyException xe1)
                     {
-                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                        xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                     }
                     catch (Exception xe)
                     {
-                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                        xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                     }
                 }
             }
@@ -334,7 +334,7 @@ namespace PeltaDex
             {
                 int xi = 0;
                 bool xsukses = false;
-                while (xsukses == false && xi < 30)
+                while (xsukses == false && xi < WTCostanti.DB_MAXNR_ATTEMPTS)
                 {
                     try
                     {
@@ -346,15 +346,15 @@ namespace PeltaDex
                     }
                     catch (System.Data.SQLite.SQLiteException xe2)
                     {
-                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                        xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                     }
                     catch (System.Data.DBConcurrencyException xe1)
                     {
-                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                        xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                     }
                     catch (Exception xe)
                     {
-                        xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                        xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                     }
                 }
             }
@@ -419,7 +419,7 @@ namespace PeltaDex
                     int xupdate = 0;
                     int xi = 0;
                     bool xsukses = false;
-                    while (xsukses == false && xi < 30)
+                    while (xsukses == false && xi < WTCostanti.DB_MAXNR_ATTEMPTS)
                     {
                         try
                         {
@@ -440,15 +440,15 @@ namespace PeltaDex
                         }
                         catch (System.Data.SqlClient.SqlException xe2)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (System.Data.DBConcurrencyException xe1)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (Exception xe)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                     }
                     // This is the count from the successful attempt.
@@ -481,7 +481,7 @@ namespace PeltaDex
                     int xupdate = 0;
                     int xi = 0;
                     bool xsukses = false;
-                    while (xsukses == false && xi < 30)
+                    while (xsukses == false && xi < WTCostanti.DB_MAXNR_ATTEMPTS)
                     {
                         try
                         {
@@ -502,15 +502,15 @@ namespace PeltaDex
                         }
                         catch (System.Data.SQLite.SQLiteException xe2)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (System.Data.DBConcurrencyException xe1)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (Exception xe)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                     }
                     return xupdate;
@@ -556,7 +556,7 @@ namespace PeltaDex
                     int xupdate = 0;
                     int xi = 0;
                     bool xsukses = false;
-                    while (xsukses == false && xi < 30)
+                    while (xsukses == false && xi < WTCostanti.DB_MAXNR_ATTEMPTS)
                     {
                         try
                         {
@@ -580,15 +580,15 @@ namespace PeltaDex
                         }
                         catch (System.Data.SqlClient.SqlException xe2)
                         {
-                            xi ++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi ++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (System.Data.DBConcurrencyException xe1)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (Exception xe)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                     }
                     return xupdate;
@@ -619,7 +619,7 @@ namespace PeltaDex
                     int xupdate = 0;
                     int xi = 0;
                     bool xsukses = false;
-                    while (xsukses == false && xi < 30)
+                    while (xsukses == false && xi < WTCostanti.DB_MAXNR_ATTEMPTS)
                     {
                         try
                         {
@@ -641,15 +641,15 @@ namespace PeltaDex
                         }
                         catch (System.Data.SQLite.SQLiteException xe2)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (System.Data.DBConcurrencyException xe1)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (Exception xe)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                     }
                     return xupdate;
@@ -682,7 +682,7 @@ namespace PeltaDex
                     int xupdate = 0;
                     int xi = 0;
                     bool xsukses = false;
-                    while (xsukses == false && xi < 30)
+                    while (xsukses == false && xi < WTCostanti.DB_MAXNR_ATTEMPTS)
                     {
                         try
                         {
@@ -703,15 +703,15 @@ namespace PeltaDex
                         }
                         catch (System.Data.SqlClient.SqlException xe2)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (System.Data.DBConcurrencyException xe1)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                         catch (Exception xe)
                         {
-                            xi++; if (xi < 30) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
+                            xi++; if (xi < WTCostanti.DB_MAXNR_ATTEMPTS) { System.Threading.AutoResetEvent autoEvent = new System.Threading.AutoResetEvent(false); System.TimeSpan timeSpan = new System.TimeSpan(0, 0, 0, 2, 10); autoEvent.WaitOne(timeSpan, false); } else throw;
                         }
                     }
                     return xupdate;

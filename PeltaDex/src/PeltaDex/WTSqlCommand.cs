@@ -531,7 +531,7 @@ namespace PeltaDex
                     result = 0;
                     int nTentativi = 0;
                     bool fineLoop = false;
-                    while (!fineLoop && nTentativi < 30)
+                    while (!fineLoop && nTentativi < WTCostanti.DB_MAXNR_ATTEMPTS)
                     {
                         try
                         {
@@ -552,7 +552,7 @@ namespace PeltaDex
                         catch (SqlException ex)
                         {
                             nTentativi = nTentativi + 1;
-                            if (nTentativi < 30)
+                            if (nTentativi < WTCostanti.DB_MAXNR_ATTEMPTS)
                             {
                                 System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
                                 System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
@@ -567,7 +567,7 @@ namespace PeltaDex
                         catch (DBConcurrencyException ex)
                         {
                             nTentativi = nTentativi + 1;
-                            if (nTentativi < 30)
+                            if (nTentativi < WTCostanti.DB_MAXNR_ATTEMPTS)
                             {
                                 System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
                                 System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
@@ -582,7 +582,7 @@ namespace PeltaDex
                         catch (Exception ex)
                         {
                             nTentativi = nTentativi + 1;
-                            if (nTentativi < 30)
+                            if (nTentativi < WTCostanti.DB_MAXNR_ATTEMPTS)
                             {
                                 System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
                                 System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
@@ -621,7 +621,7 @@ namespace PeltaDex
 				result = 0;
 				int nTentativi = 0;
 				bool fineLoop = false;
-				while (!fineLoop && nTentativi < 30)
+				while (!fineLoop && nTentativi < WTCostanti.DB_MAXNR_ATTEMPTS)
 				{
 				  try
 				  {
@@ -642,7 +642,7 @@ namespace PeltaDex
 				  catch (SQLiteException ex)
 				  {
 					nTentativi = nTentativi + 1;
-					if (nTentativi < 30)
+					if (nTentativi < WTCostanti.DB_MAXNR_ATTEMPTS)
 					{
 					  System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
 					  System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
@@ -657,7 +657,7 @@ namespace PeltaDex
 				  catch (DBConcurrencyException ex)
 				  {
 					nTentativi = nTentativi + 1;
-					if (nTentativi < 30)
+					if (nTentativi < WTCostanti.DB_MAXNR_ATTEMPTS)
 					{
 					  System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
 					  System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
@@ -672,7 +672,7 @@ namespace PeltaDex
 				  catch (Exception ex)
 				  {
 					nTentativi = nTentativi + 1;
-					if (nTentativi < 30)
+					if (nTentativi < WTCostanti.DB_MAXNR_ATTEMPTS)
 					{
 					  System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
 					  System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
@@ -713,7 +713,7 @@ namespace PeltaDex
                     object result = null;
                     int nTentativi = 0;
                     bool fineLoop = false;
-                    while (!fineLoop && nTentativi < 30)
+                    while (!fineLoop && nTentativi < WTCostanti.DB_MAXNR_ATTEMPTS)
                     {
                         try
                         {
@@ -730,7 +730,7 @@ namespace PeltaDex
                         catch (SqlException ex)
                         {
                             nTentativi = nTentativi + 1;
-                            if (nTentativi < 30)
+                            if (nTentativi < WTCostanti.DB_MAXNR_ATTEMPTS)
                             {
                                 System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
                                 System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
@@ -745,7 +745,7 @@ namespace PeltaDex
                         catch (DBConcurrencyException ex)
                         {
                             nTentativi = nTentativi + 1;
-                            if (nTentativi < 30)
+                            if (nTentativi < WTCostanti.DB_MAXNR_ATTEMPTS)
                             {
                                 System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
                                 System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
@@ -760,7 +760,7 @@ namespace PeltaDex
                         catch (Exception ex)
                         {
                             nTentativi = nTentativi + 1;
-                            if (nTentativi < 30)
+                            if (nTentativi < WTCostanti.DB_MAXNR_ATTEMPTS)
                             {
                                 System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
                                 System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
@@ -794,7 +794,7 @@ namespace PeltaDex
 				object result = null;
 				int nTentativi = 0;
 				bool fineLoop = false;
-				while (!fineLoop && nTentativi < 30)
+				while (!fineLoop && nTentativi < WTCostanti.DB_MAXNR_ATTEMPTS)
 				{
 				  try
 				  {
@@ -811,7 +811,7 @@ namespace PeltaDex
 				  catch (SQLiteException ex)
 				  {
 					nTentativi = nTentativi + 1;
-					if (nTentativi < 30)
+					if (nTentativi < WTCostanti.DB_MAXNR_ATTEMPTS)
 					{
 					  System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
 					  System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
@@ -826,7 +826,7 @@ namespace PeltaDex
 				  catch (DBConcurrencyException ex)
 				  {
 					nTentativi = nTentativi + 1;
-					if (nTentativi < 30)
+					if (nTentativi < WTCostanti.DB_MAXNR_ATTEMPTS)
 					{
 					  System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
 					  System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
@@ -841,7 +841,7 @@ namespace PeltaDex
 				  catch (Exception ex)
 				  {
 					nTentativi = nTentativi + 1;
-					if (nTentativi < 30)
+					if (nTentativi < WTCostanti.DB_MAXNR_ATTEMPTS)
 					{
 					  System.Threading.AutoResetEvent oSignalEvent = new System.Threading.AutoResetEvent(false);
 					  System.TimeSpan myTs = new System.TimeSpan(0, 0, 0, 2, 10);
