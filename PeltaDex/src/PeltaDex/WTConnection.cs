@@ -80,13 +80,10 @@ namespace PeltaDex
             {
                 try
                 {
-                    SqlTransaction tr;
-                    tr = _sqlConn.BeginTransaction();
-                    return new WTTransaction(tr);
+                    return new WTTransaction(_sqlConn.BeginTransaction());
                 }
-                catch (Exception E)
+                catch (Exception)
                 {
-                    string s = E.Message;
                     return null;
                 }
             }
@@ -96,13 +93,10 @@ namespace PeltaDex
                 {
                     try
                     {
-                        SQLiteTransaction tr;
-                        tr = _sqliteConn.BeginTransaction();
-                        return new WTTransaction(tr);
+                        return new WTTransaction(_sqliteConn.BeginTransaction());
                     }
-                    catch (Exception E)
+                    catch (Exception)
                     {
-                        string s = E.Message;
                         return null;
                     }
                 }
@@ -112,13 +106,10 @@ namespace PeltaDex
                     {
                         try
                         {
-                            OleDbTransaction tr;
-                            tr = _oleDbConn.BeginTransaction();
-                            return new WTTransaction(tr);
+                            return new WTTransaction(_oleDbConn.BeginTransaction());
                         }
-                        catch (Exception E)
+                        catch (Exception)
                         {
-                            string s = E.Message;
                             return null;
                         }
                     }

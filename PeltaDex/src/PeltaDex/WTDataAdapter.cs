@@ -219,9 +219,8 @@ namespace PeltaDex
                     _daOleDb.Fill(dt);
                 }
             }
-            catch (Exception xe)
+            catch (Exception)
             {
-               string xerr= xe.Message;
                throw;
             }
         }
@@ -401,8 +400,7 @@ namespace PeltaDex
                             _da.UpdateCommand.Connection.Open();
                         if (_da.UpdateCommand.Connection.State == ConnectionState.Open)
                         {
-                            int xw= _da.Update(ds);
-                            return xw;
+                            return _da.Update(ds);
                         }
                         else
                             return 0;
@@ -465,8 +463,7 @@ namespace PeltaDex
                             _dalite.UpdateCommand.Connection.Open();
                         if (_dalite.UpdateCommand.Connection.State == ConnectionState.Open)
                         {
-                            int xw = _dalite.Update(ds);
-                            return xw;
+                            return _dalite.Update(ds);
                         }
                         else
                             return 0;
@@ -541,7 +538,7 @@ namespace PeltaDex
                             _da.UpdateCommand.Connection.Open();
                         if (_da.UpdateCommand.Connection.State == ConnectionState.Open)
                         {
-                            int xw = _da.Update(dt); return xw;
+                            return _da.Update(dt);
                         }
                         else
                             return 0;
@@ -604,7 +601,7 @@ namespace PeltaDex
                             _dalite.UpdateCommand.Connection.Open();
                         if (_dalite.UpdateCommand.Connection.State == ConnectionState.Open)
                         {
-                            int xw = _dalite.Update(dt); return xw;
+                            return _dalite.Update(dt);
                         }
                         else
                             return 0;
@@ -667,7 +664,7 @@ namespace PeltaDex
                             _daOleDb.UpdateCommand.Connection.Open();
                         if (_daOleDb.UpdateCommand.Connection.State == ConnectionState.Open)
                         {
-                            int xw = _daOleDb.Update(dt); return xw;
+                            return _daOleDb.Update(dt);
                         }
                         else
                             return 0;
@@ -899,8 +896,7 @@ namespace PeltaDex
         public void DataBackup_Backup(DataTable dt)
         {
             DataBackup_Reset();
-            DataTable xNewDt = dt.Copy();
-            _DataBackup.Add(0, xNewDt);
+            _DataBackup.Add(0, dt.Copy());
         }
 
         /// <summary>
@@ -910,8 +906,7 @@ namespace PeltaDex
         public void DataBackup_Backup(DataSet ds)
         {
             DataBackup_Reset();
-            DataSet xDs = ds.Copy();
-            _DataBackup.Add(0, xDs);
+            _DataBackup.Add(0, ds.Copy());
         }
 
         /// <summary>

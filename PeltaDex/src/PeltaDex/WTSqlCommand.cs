@@ -461,9 +461,7 @@ namespace PeltaDex
                 }
                 if (_sqlCmd.Connection.State == ConnectionState.Open)
                 {
-                    System.Data.SqlClient.SqlDataReader dr = _sqlCmd.ExecuteReader();
-                    WTDataReader benna = new WTDataReader(dr);
-                    return benna;
+                    return new WTDataReader(_sqlCmd.ExecuteReader());
                 }
                 else
                 {
@@ -478,9 +476,7 @@ namespace PeltaDex
 			  }
 			  if (_sqliteCmd.Connection.State == ConnectionState.Open)
 			  {
-				SQLiteDataReader dr = _sqliteCmd.ExecuteReader();
-				WTDataReader benna = new WTDataReader(dr);
-				return benna;
+				return new WTDataReader(_sqliteCmd.ExecuteReader());
 			  }
 			  else
 			  {
@@ -495,9 +491,7 @@ namespace PeltaDex
                 }
                 if (_oleDbCmd.Connection.State == ConnectionState.Open)
                 {
-                    System.Data.OleDb.OleDbDataReader dr = _oleDbCmd.ExecuteReader();
-                    WTDataReader benna = new WTDataReader(dr);
-                    return benna;                    
+                    return new WTDataReader(_oleDbCmd.ExecuteReader());
                 }
                 else
                 {
@@ -518,8 +512,7 @@ namespace PeltaDex
                     }
                     if (_sqlCmd.Connection.State == ConnectionState.Open)
                     {
-                        result= _sqlCmd.ExecuteNonQuery();
-						return result;
+                        return _sqlCmd.ExecuteNonQuery();
                     }
                     else
                     {
@@ -608,8 +601,7 @@ namespace PeltaDex
 				}
 				if (_sqliteCmd.Connection.State == ConnectionState.Open)
 				{
-				  result = _sqliteCmd.ExecuteNonQuery();
-				  return result;
+				  return _sqliteCmd.ExecuteNonQuery();
 				}
 				else
 				{
