@@ -897,9 +897,9 @@ namespace PeltaDex
             hashMD5Provider = new System.Security.Cryptography.MD5CryptoServiceProvider();
             cryptoProvider.Key = hashMD5Provider.ComputeHash(System.Text.Encoding.ASCII.GetBytes(internatKey));
             cryptoProvider.Mode = System.Security.Cryptography.CipherMode.ECB;
-            System.Security.Cryptography.ICryptoTransform objEncryptor = cryptoProvider.CreateDecryptor();
+            System.Security.Cryptography.ICryptoTransform objDecryptor = cryptoProvider.CreateDecryptor();
             byte[] inputByteArray = Convert.FromBase64String(cryptedValue);
-            return System.Text.Encoding.UTF8.GetString(objEncryptor.TransformFinalBlock(inputByteArray, 0, inputByteArray.Length));
+            return System.Text.Encoding.UTF8.GetString(objDecryptor.TransformFinalBlock(inputByteArray, 0, inputByteArray.Length));
         }
     }
 }
