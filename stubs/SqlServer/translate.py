@@ -1,7 +1,7 @@
 """SQL Server stand-in: translation of the T-SQL the program sends into SQLite SQL, the T-SQL
 functions it needs (registered on every SQLite connection) and the statements handled by the
 stand-in itself (transactions, SET, databases, backup/restore, catalog views)."""
-import datetime, os, re, shutil, uuid
+import datetime, os, re, uuid
 
 SERVER = None
 VERSION = ""
