@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using BLLibrary;
@@ -140,6 +141,39 @@ namespace AlnoTia.Tests
             t.Start();
             sem.Invoke(s, new object[] { true, Strumenti.THREAD_SAVE });
             Assert.True(t.Join(10000) && preso, "the refresh thread was not woken by the release");
+        }
+
+        [Fact]
+        public void ModbusSetpointMessagesAreNamedAfterTheirAddressAndRegisters()
+        {
+            // An instrument at address 3 on a serial Modbus port, with a changed setting in each of two set point blocks.
+            Func<string, object> nuovo = n => Activator.CreateInstance(typeof(Strumenti).GetNestedType(n, BindingFlags.NonPublic), true);
+            object str = nuovo("Strumento");
+            str.GetType().GetField("Indirizzo").SetValue(str, 3);
+            DataTable dettagli = new DataTable();
+            dettagli.Columns.Add("IDVAR", typeof(Guid));
+            dettagli.Columns.Add("IMPOSTAZIONE", typeof(decimal));
+            dettagli.Columns.Add("VALORE", typeof(decimal));
+            foreach (int[] b in new[] { new[] { 6, 12, 1 }, new[] { 16, 20, 2 } })
+            {
+                object prot = nuovo("ProtocolloModBus"), var = nuovo("VariabileModBus");
+                Guid id = Guid.NewGuid();
+                prot.GetType().GetField("CodiceFunzione").SetValue(prot, (byte)b[0]);
+                prot.GetType().GetField("RegistroPartenza").SetValue(prot, (ushort)b[1]);
+                prot.GetType().GetField("NrRegistri").SetValue(prot, (ushort)b[2]);
+                ((ArrayList)prot.GetType().GetField("Variabili").GetValue(prot)).Add(var);
+                var.GetType().GetField("idVariabile").SetValue(var, id);
+                var.GetType().GetField("TipoDati_ModBus").SetValue(var, DBLibrary.Dati.dtModBus.ModBus_Type.TipoUINT);
+                var.GetType().GetField("Registro").SetValue(var, b[1]);
+                var.GetType().GetField("Coefficente").SetValue(var, 1m);
+                ((ArrayList)str.GetType().GetField("ProtCom").GetValue(str)).Add(prot);
+                dettagli.Rows.Add(id, 5m, 4m);
+            }
+            object[] args = { str, nuovo("Porta"), dettagli, new ArrayList(), string.Empty };
+            Strumenti s = new Strumenti(new DBConnection(Standins.SqlConn), Nodo);
+            Assert.True((bool)typeof(Strumenti).GetMethod("CrateModBusMessages", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(s, args));
+            // The id the send's result is kept under: address.function.start register.count.
+            Assert.Equal(new[] { "3.6.12.1", "3.16.20.2" }, ((ArrayList)args[3]).Cast<Strumenti.ModBusMSG>().Select(m => m.IdMessaggio));
         }
 
         [Fact]

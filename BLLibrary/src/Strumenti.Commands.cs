@@ -902,7 +902,7 @@ namespace BLLibrary {
 					if (bCambioValore)
 					{
 						// lo aggiungo alla lista di messaggi da inviare relativi alla stessa porta
-						msg.IdMessaggio = msg.Address.ToString() + "." + msg.FunctionCode.ToString() + "." + msg.StartRegister.ToString() + "." + msg.NrRegisters.ToString();
+						msg.IdMessaggio = ((byte)str.Indirizzo).ToString() + "." + protCom.CodiceFunzione.ToString() + "." + protCom.RegistroPartenza.ToString() + "." + protCom.NrRegistri.ToString();
 						// The slave address comes from the instrument, and the function code,
 						// start register and register count come from the block. porta_modbus ties
 						// the message to the port it is sent on.
