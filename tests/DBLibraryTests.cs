@@ -225,5 +225,27 @@ namespace AlnoTia.Tests
             DataSet ds = new dtDispositivo(Standins.SqlConn).DaiHACCP(new Guid[0], DateTime.Today);
             Assert.Equal(0, ds.Tables[0].Rows.Count);
         }
+
+        [Fact]
+        public void InstrumentOnTwoPanelsIsOfferedOnceForTheMap()
+        {
+            WTConnection c = new WTConnection(Standins.SqlConn);
+            c.Open();
+            new WTCommand("INSERT INTO TPC_HEAD (TPC_ID, TPC_DESCRI, TPC_ATTIVA) VALUES ('a1a1a1a1-0000-4000-8000-000000000903','third','N'); " +
+                "INSERT INTO TPC_ROW (TPC_ROW_ID, TPC_ID, IDDISPOSITIVO, POS) VALUES ('a1a1a1a1-0000-4000-8000-000000000913','a1a1a1a1-0000-4000-8000-000000000903','" + SeedInstrument + "',0)", c).ExecuteNonQuery();
+            try
+            {
+                dtMaps m = new dtMaps(Conn());
+                m.Load(Guid.Empty, true, "EN");
+                DataSet free = (DataSet)m.Strumenti()[0];
+                Assert.Single(free.Tables[dtMaps.TABLE_STR].Select("IDDISPOSITIVO = '" + SeedInstrument + "'"));
+                Assert.NotNull(free.Relations["PS"]);
+            }
+            finally
+            {
+                new WTCommand("DELETE FROM TPC_ROW WHERE TPC_ID = 'a1a1a1a1-0000-4000-8000-000000000903'; DELETE FROM TPC_HEAD WHERE TPC_ID = 'a1a1a1a1-0000-4000-8000-000000000903'", c).ExecuteNonQuery();
+                c.Close();
+            }
+        }
     }
 }

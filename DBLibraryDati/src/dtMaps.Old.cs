@@ -801,8 +801,8 @@ namespace DBLibrary.Dati
                 da.Fill(ds, TABLE_COM);
                 if (!bIN)
                 {
-                    strSQL = "SELECT TPC_ROW.IDDISPOSITIVO, TPC_ROW.TPC_ROW_ID, DISPOSITIVI_CORRENTI.IDNODO, DISPOSITIVI_CORRENTI.PORTA, DISPOSITIVI_CORRENTI.INDIRIZZO_NR, DISPOSITIVI_CORRENTI.DESCRI FROM DISPOSITIVI_CORRENTI INNER JOIN " +
-                    " TPC_ROW ON dbo.DISPOSITIVI_CORRENTI.IDDISPOSITIVO = TPC_ROW.IDDISPOSITIVO LEFT OUTER JOIN (SELECT TPC_ROW_1.IDDISPOSITIVO FROM MAPS_DEVICES INNER JOIN TPC_ROW AS TPC_ROW_1 ON MAPS_DEVICES.TPC_ROW_ID = TPC_ROW_1.TPC_ROW_ID WHERE (MAPS_DEVICES.IDMAP = @ID)) AS MAP ON DISPOSITIVI_CORRENTI.IDDISPOSITIVO = MAP.IDDISPOSITIVO WHERE (MAP.IDDISPOSITIVO IS NULL) AND (DISPOSITIVI_CORRENTI.IDNODO " + ((_sIDMap == Guid.Empty) ? " <> '00000000-0000-0000-0000-000000000000'" : " = @ID") + ") GROUP BY TPC_ROW.IDDISPOSITIVO, TPC_ROW.TPC_ROW_ID, DISPOSITIVI_CORRENTI.IDNODO, " +
+                    strSQL = "SELECT TPC_ROW.IDDISPOSITIVO, MIN(TPC_ROW.TPC_ROW_ID) AS TPC_ROW_ID, DISPOSITIVI_CORRENTI.IDNODO, DISPOSITIVI_CORRENTI.PORTA, DISPOSITIVI_CORRENTI.INDIRIZZO_NR, DISPOSITIVI_CORRENTI.DESCRI FROM DISPOSITIVI_CORRENTI INNER JOIN " +
+                    " TPC_ROW ON dbo.DISPOSITIVI_CORRENTI.IDDISPOSITIVO = TPC_ROW.IDDISPOSITIVO LEFT OUTER JOIN (SELECT TPC_ROW_1.IDDISPOSITIVO FROM MAPS_DEVICES INNER JOIN TPC_ROW AS TPC_ROW_1 ON MAPS_DEVICES.TPC_ROW_ID = TPC_ROW_1.TPC_ROW_ID WHERE (MAPS_DEVICES.IDMAP = @ID)) AS MAP ON DISPOSITIVI_CORRENTI.IDDISPOSITIVO = MAP.IDDISPOSITIVO WHERE (MAP.IDDISPOSITIVO IS NULL) AND (DISPOSITIVI_CORRENTI.IDNODO " + ((_sIDMap == Guid.Empty) ? " <> '00000000-0000-0000-0000-000000000000'" : " = @ID") + ") GROUP BY TPC_ROW.IDDISPOSITIVO, DISPOSITIVI_CORRENTI.IDNODO, " +
                     " DISPOSITIVI_CORRENTI.PORTA, DISPOSITIVI_CORRENTI.INDIRIZZO_NR, DISPOSITIVI_CORRENTI.DESCRI";
                 }
                 else
@@ -815,9 +815,9 @@ namespace DBLibrary.Dati
                 da.Fill(ds, TABLE_STR);
                 DataColumn[] keys = new DataColumn[1];
                 // NODO rows are keyed by IDNODO, COM rows by (IDNODO, PORTA), and STR rows by
-                // IDDISPOSITIVO. A device listed twice in STR, for example through two TPC rows,
-                // makes its key assignment throw. That leaves the set without relations, and the
-                // error is swallowed.
+                // IDDISPOSITIVO; STR takes the lowest of a device's TPC rows, so a device on two
+                // TPCs is listed once. A device still listed twice makes its key assignment throw.
+                // That leaves the set without relations, and the error is swallowed.
                 keys[0] = ds.Tables[TABLE_NODO].Columns["IDNODO"];
                 ds.Tables[TABLE_NODO].PrimaryKey = keys;
                 DataColumn[] keyscom = new DataColumn[2];

@@ -992,9 +992,10 @@ namespace DBLibrary.Dati
                 if (bIN == false)
                 {
                     // Device rows carry IDNODO and PORTA so that the PS relation can place them
-                    // under their port. TPC_ROW_ID identifies the row a new placement would
-                    // reference.
-                    sSql = "SELECT TPC_ROW.IDDISPOSITIVO, TPC_ROW.TPC_ROW_ID, DISPOSITIVI_CORRENTI.IDNODO, DISPOSITIVI_CORRENTI.PORTA, " +
+                    // under their port. TPC_ROW_ID, the lowest of the device's TPC rows, keeps a
+                    // device with several TPC rows to one row and is the row a new placement
+                    // would reference.
+                    sSql = "SELECT TPC_ROW.IDDISPOSITIVO, MIN(TPC_ROW.TPC_ROW_ID) AS TPC_ROW_ID, DISPOSITIVI_CORRENTI.IDNODO, DISPOSITIVI_CORRENTI.PORTA, " +
                            "DISPOSITIVI_CORRENTI.INDIRIZZO_NR, DISPOSITIVI_CORRENTI.DESCRI FROM DISPOSITIVI_CORRENTI INNER " +
                            "JOIN TPC_ROW ON dbo.DISPOSITIVI_CORRENTI.IDDISPOSITIVO = " +
                            "TPC_ROW.IDDISPOSITIVO LEFT OUTER JOIN (SELECT TPC_ROW_1.IDDISPOSITIVO FROM MAPS_DEVICES INNER JOIN " +
@@ -1002,7 +1003,7 @@ namespace DBLibrary.Dati
                            "= @ID)) AS MAP ON DISPOSITIVI_CORRENTI.IDDISPOSITIVO = MAP.IDDISPOSITIVO WHERE " +
                            "(MAP.IDDISPOSITIVO IS NULL) AND (DISPOSITIVI_CORRENTI.IDNODO " + 
                            (this._sIDMap == Guid.Empty ? " <> '00000000-0000-0000-0000-000000000000'" : " = @ID") + ") " +
-                           "GROUP BY TPC_ROW.IDDISPOSITIVO, TPC_ROW.TPC_ROW_ID, DISPOSITIVI_CORRENTI.IDNODO, DISPOSITIVI_CORRENTI.PORTA, " +
+                           "GROUP BY TPC_ROW.IDDISPOSITIVO, DISPOSITIVI_CORRENTI.IDNODO, DISPOSITIVI_CORRENTI.PORTA, " +
                            "DISPOSITIVI_CORRENTI.INDIRIZZO_NR, DISPOSITIVI_CORRENTI.DESCRI";
                 }
                 else
