@@ -615,6 +615,8 @@ public class dtCicli
                 {
                     trans.Rollback();
                 }
+                // a non-SQL error does not clear on its own, so no further attempt is made
+                iRip = TRYAGAIN;
                 if (iRip < TRYAGAIN)
                 {
                     AutoResetEvent wait = new AutoResetEvent(false);
@@ -757,6 +759,8 @@ public class dtCicli
                         {
                             trans.Rollback();
                         }
+                        // a row changed or removed by someone else stays so, so no further attempt is made
+                        iRip = TRYAGAIN;
                         if (iRip < TRYAGAIN)
                         {
                             AutoResetEvent wait = new AutoResetEvent(false);
@@ -775,6 +779,8 @@ public class dtCicli
                         {
                             trans.Rollback();
                         }
+                        // a non-SQL error does not clear on its own, so no further attempt is made
+                        iRip = TRYAGAIN;
                         if (iRip < TRYAGAIN)
                         {
                             AutoResetEvent wait = new AutoResetEvent(false);
