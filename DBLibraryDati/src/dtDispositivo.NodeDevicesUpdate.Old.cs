@@ -521,10 +521,12 @@ namespace DBLibrary.Dati
                             trans.Commit();
                             bTransaction = true;
                         }
-                        catch (SqlException)
+                        catch (SqlException ex)
                         {
                             if (trans != null)
                                 trans.Rollback();
+                            // only a deadlock clears on its own; any other SQL error is not tried again
+                            if (ex.Number != 1205) iTry = MAXTRY;
                             // There is no pause after the last failed attempt; iTry goes past
                             // MAXTRY and the loop ends.
                             if (iTry < MAXTRY)
@@ -561,6 +563,8 @@ namespace DBLibrary.Dati
                         {
                             if (trans != null)
                                 trans.Rollback();
+                            // a non-SQL error does not clear on its own, so no further attempt is made
+                            iTry = MAXTRY;
                             if (iTry < MAXTRY)
                             {
                                 AutoResetEvent waitHandle1 = new AutoResetEvent(false);

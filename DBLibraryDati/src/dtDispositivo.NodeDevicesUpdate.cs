@@ -5,8 +5,8 @@
  * connection before editing anything in memory. Each new instrument gets a device row, detail rows
  * copied from its module's template measures with their cross-references remapped to the new IDs,
  * and a layout row with one entry per displayed measure. The adapters are then bound to a fresh
- * connection and transaction, which is retried on any exception; the method returns true only if
- * the commit succeeds.
+ * connection and transaction, which is retried after a deadlock or a concurrency error; the method
+ * returns true only if the commit succeeds.
  */
 using System;
 using System.Collections;
@@ -625,14 +625,16 @@ namespace DBLibrary.Dati
                             oTrans.Commit();
                             bSaved = true;
                         }
-                        catch (System.Data.SqlClient.SqlException)
+                        catch (System.Data.SqlClient.SqlException ex)
                         {
-                            // All three catches handle the error the same way. They roll back,
-                            // wait, then count the attempt.
+                            // Each catch rolls back, waits while attempts remain, then counts the
+                            // attempt.
                             if (oTrans != null)
                             {
                                 oTrans.Rollback();
                             }
+                            // only a deadlock clears on its own; any other SQL error is not tried again
+                            if (ex.Number != 1205) iRetry = 300;
                             if (iRetry < 300)
                             {
                                 // The event is never signalled, so WaitOne simply blocks for the
@@ -676,6 +678,8 @@ namespace DBLibrary.Dati
                             {
                                 oTrans.Rollback();
                             }
+                            // a non-SQL error does not clear on its own, so no further attempt is made
+                            iRetry = 300;
                             if (iRetry < 300)
                             {
                                 AutoResetEvent oEvent = new AutoResetEvent(false);
