@@ -5,8 +5,8 @@
  * with insert and update commands shaped for either an OleDb or a SQL Server connection. It then
  * fills three named tables and closes the connection. Nuovo appends a row to the detail table that
  * Dettaglio filled, so Dettaglio must run first. Delete does not touch _ds: in one transaction it
- * copies the device into the archive table and removes it from the current table, retrying up to
- * 300 times with a pause of about two seconds after each failure.
+ * copies the device into the archive table and removes it from the current table, retrying after a
+ * deadlock or concurrency error up to 300 times with a pause of about two seconds.
  */
 using System;
 using System.Data;
@@ -421,8 +421,8 @@ namespace DBLibrary.Dati
 
         /// <summary>
         /// Archives device IDDisp and removes it from DISPOSITIVI_CORRENTI. Returns true only when
-        /// both steps commit together, and false when the attempts run out or a connection or
-        /// transaction cannot be started.
+        /// both steps commit together, and false when the attempts run out, an error other than a
+        /// deadlock or concurrency error occurs, or a connection or transaction cannot be started.
         /// </summary>
         public bool Delete(Guid IDDisp)
         {
@@ -435,8 +435,8 @@ namespace DBLibrary.Dati
                 bool end = false;
 
                 // The loop runs while conta is 0 to 300, so there are at most 301 attempts. With
-                // 300 pauses of 2.01 seconds between them, a device that never succeeds holds the
-                // caller for about ten minutes plus the time the attempts take.
+                // 300 pauses of 2.01 seconds between them, a device that keeps deadlocking holds
+                // the caller for about ten minutes plus the time the attempts take.
                 while (end == false && conta <= 300)
                 {
                     // Each attempt opens its own connection and transaction, so the next attempt
@@ -479,16 +479,17 @@ namespace DBLibrary.Dati
                         WTComm.ExecuteNonQuery();
 
                         // Commit is the last statement of the attempt and end is set only after
-                        // it, so an exception at any earlier step leaves end false and the loop
-                        // goes on.
+                        // it, so an exception at any earlier step leaves end false.
                         WTTrans.Commit();
                         end = true;
                     }
-                    catch (SqlException)
+                    catch (SqlException ex)
                     {
                         // Rolling back undoes a copy that went through before a later step failed.
                         if (WTTrans != null)
                             WTTrans.Rollback();
+                        // only a deadlock clears on its own; any other SQL error is not tried again
+                        if (ex.Number != 1205) conta = 300;
 
                         // Below 300 the attempt pauses and counts. When a failure happens with
                         // conta at 300, it only counts, raising conta to 301; the loop ends and
@@ -509,8 +510,8 @@ namespace DBLibrary.Dati
                     }
                     catch (System.Data.DBConcurrencyException)
                     {
-                        // Handled exactly like a SqlException: roll back, pause if attempts
-                        // remain, count the failure.
+                        // Handled like a deadlock: roll back, pause if attempts remain, count the
+                        // failure.
                         if (WTTrans != null)
                             WTTrans.Rollback();
 
@@ -527,10 +528,10 @@ namespace DBLibrary.Dati
                     }
                     catch (Exception)
                     {
-                        // Any other exception is retried the same way, so every failure inside an
-                        // attempt, not only a busy database, uses up one of the 301 attempts.
                         if (WTTrans != null)
                             WTTrans.Rollback();
+                        // a non-SQL error does not clear on its own, so no further attempt is made
+                        conta = 300;
 
                         if (conta < 300)
                         {
