@@ -174,6 +174,46 @@ namespace AlnoTia.Tests
         }
 
         [Fact]
+        public void HaccpReportMailsTheRecipientsAfterOneWithAMalformedAddress()
+        {
+            // Two recipients of the seeded instrument's report; the first typed without its domain.
+            string buono = "haccp" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@localhost";
+            Guid[] desti = { Guid.NewGuid(), Guid.NewGuid() };
+            Sql("DELETE FROM MAIL_HACCP");
+            Sql("INSERT INTO MAIL_HACCP (Mail_Enable, Mail_Subject, Mail_Text, Mail_FolderDesti, Mail_FolderSource) VALUES (1, 'HACCP', 'Report', '', '')");
+            for (int i = 0; i < 2; i++)
+            {
+                Sql("INSERT INTO MAIL_HACCP_DESTINATARI (IDDesti, Destinatario, OraInvio, Tutti, Ritenta) VALUES (@P0, @P1, '08:00', 0, 0)", "@P0", desti[i], "@P1", i == 0 ? "haccp" : buono);
+                Sql("INSERT INTO MAIL_HACCP_DISPOSITIVI_DESTINATARIO (IDDestiDispositivo, IDDesti, IDDISPOSITIVO) VALUES (@P0, @P1, @P2)", "@P0", Guid.NewGuid(), "@P1", desti[i], "@P2", SeedInstrument);
+            }
+            if (MDIMainForm.resourceMan == null)
+                MDIMainForm.resourceMan = new PeltaDex.clsResourceLanguageManagement("AlnoTia.AlnoTia", "ENG", typeof(MDIMainForm).Assembly);
+            typeof(MDIMainForm).GetField("_idNodo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Nodo);
+            Environment.CurrentDirectory = Path.GetDirectoryName(typeof(MonitoringTests).Assembly.Location);
+            // The report class is internal to the program: run as the schedule runs it.
+            Type report = typeof(MDIMainForm).Assembly.GetType("AlnoTia.Report.clsReport");
+            object rpt = Activator.CreateInstance(report, true);
+            report.GetProperty("ConnectionString").SetValue(rpt, Standins.SqlConn);
+            object[] argomenti = { desti, Activator.CreateInstance(typeof(System.Collections.Generic.List<>).MakeGenericType(report.GetNestedType("SendResults", BindingFlags.NonPublic | BindingFlags.Public))), string.Empty, null, false };
+            try
+            {
+                Assert.False((bool)report.GetMethod("CreateReport_SendMail").Invoke(rpt, argomenti));
+            }
+            finally
+            {
+                Sql("DELETE FROM MAIL_HACCP");
+                foreach (Guid id in desti)
+                {
+                    Sql("DELETE FROM MAIL_HACCP_DESTINATARI WHERE IDDesti = @P0", "@P0", id);
+                    Sql("DELETE FROM MAIL_HACCP_DISPOSITIVI_DESTINATARIO WHERE IDDesti = @P0", "@P0", id);
+                }
+            }
+            Assert.Equal(new object[] { false, true }, ((System.Collections.IEnumerable)argomenti[1]).Cast<object>().Select(r => r.GetType().GetProperty("EmailSent").GetValue(r)));
+            string cartella = Path.Combine(Environment.GetEnvironmentVariable("STANDIN_DIR"), "mail");
+            Assert.Contains(Directory.GetFiles(cartella).Select(File.ReadAllText), m => m.Contains(buono));
+        }
+
+        [Fact]
         public void MonitorPanelShowsAnOutputStateInItsOwnRowWhenAnInputHasTheSameName()
         {
             new PannelliFixture();

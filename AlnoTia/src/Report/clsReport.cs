@@ -205,7 +205,15 @@ namespace AlnoTia.Report
                     if (result.ReportGenerated)
                     {
                         ArrayList m_listMailTo = new ArrayList();
-                        m_listMailTo.Add(new System.Net.Mail.MailAddress(result.AddressMail));
+                        try
+                        {
+                            m_listMailTo.Add(new System.Net.Mail.MailAddress(result.AddressMail));
+                        }
+                        catch
+                        {
+                            // A malformed address leaves the list empty, so the send below fails
+                            // for this recipient alone and the loop goes on to the next.
+                        }
                         string filenameTemp = string.Empty;
 
                         // Subject is the configured subject plus the analysis date. Body is the
