@@ -278,11 +278,14 @@ namespace AlnoTia
                     STR_OnShowState("", true);
 
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    // The steps after the one that threw are skipped; the operator is told and the
+                    // error is logged.
+                    STR_OnShowMessage("FinalizzaChiusuraMonitoraggio: " + e.Message, true);
                 }
                 // This sits outside the try, so the progress panel is hidden even when one of the
-                // reset steps throws and the error is swallowed.
+                // reset steps throws.
                 STR_OnShowAdvancementPanel(false);
             }
         }
