@@ -193,10 +193,12 @@ namespace DBLibrary.Dati
                             bExit = true;
                         }
                     }
-                    catch (SqlException )
+                    catch (SqlException ex)
                     {
                         if (tr != null)
                             tr.Rollback();
+                        // only a deadlock clears on its own; any other SQL error is not tried again
+                        if (ex.Number != 1205) nTry = 300;
 
                         if (nTry < 300)
                         {
@@ -227,6 +229,8 @@ namespace DBLibrary.Dati
                     {
                         if (tr != null)
                             tr.Rollback();
+                        // a non-SQL error does not clear on its own, so no further attempt is made
+                        nTry = 300;
 
                         if (nTry < 300)
                         {

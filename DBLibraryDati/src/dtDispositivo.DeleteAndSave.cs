@@ -1,7 +1,8 @@
 /*
  * Archives or permanently removes a device and loads its monitoring data. Each write method opens
  * a fresh connection for every attempt and runs its statements in one transaction. If any
- * exception occurs, the transaction is rolled back, the method waits, and the attempt is repeated.
+ * exception occurs, the transaction is rolled back, the method waits, and the attempt is repeated
+ * (Delete repeats only a deadlock or concurrency error).
  * The full removal clears the current-device row and its log tables. It then hands the same
  * connection and transaction to the TPC or SD-card helper and to the map helper, so every delete
  * commits or rolls back together. Salva pushes the pending detail and configuration changes held
@@ -87,10 +88,12 @@ namespace DBLibrary.Dati
 						string sErr=e.Message;
 						
 						if (trans!=null) trans.Rollback();
+						// only a deadlock clears on its own; any other SQL error is not tried again
+						if (e.Number != 1205) iRetry = 300;
 						
 						// Only attempts 0 to 299 wait before retrying. The failure at iRetry 300
-						// just increments to 301 and ends the loop, so the worst case spends about
-						// 300 × 2.01 s, roughly ten minutes, waiting.
+						// just increments to 301 and ends the loop, so the worst case, a device
+						// that keeps deadlocking, spends about 300 × 2.01 s, roughly ten minutes, waiting.
 						if (iRetry < 300)
 						{
 							//This method re-blocks the ? active? thread
@@ -134,6 +137,8 @@ namespace DBLibrary.Dati
 						string sErr=e.Message;
 						
 						if (trans!=null) trans.Rollback();
+						// a non-SQL error does not clear on its own, so no further attempt is made
+						iRetry = 300;
 						
 						if (iRetry < 300)
 						{
