@@ -594,7 +594,7 @@ namespace AlnoTia.pnl
 			set { _idCMDImp = value; }
 		}
 		/// <summary>
-		/// Hides the whole toolbar, removing the modify, save and undo buttons together.
+		/// Shows (true) or hides (false) the whole toolbar, with the modify, save and undo buttons together.
 		/// </summary>
 		public bool OnlyRead
 		{
