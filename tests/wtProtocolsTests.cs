@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using wtProtocols;
 using wtProtocols.Data;
 using Xunit;
@@ -60,7 +61,7 @@ namespace AlnoTia.Tests
             return mu;
         }
 
-        internal static wt_modbus_TCPIP Connect(ModbusUnit mu)
+        internal static wt_modbus_TCPIP Connect(ModbusUnit mu, bool avvia = true)
         {
             wt_modbus_TCPIP mb = new wt_modbus_TCPIP();
             ManualResetEvent connected = new ManualResetEvent(false);
@@ -70,7 +71,7 @@ namespace AlnoTia.Tests
             mb.AddUnit(mu);
             mb.Connect(ref msg);
             Assert.True(connected.WaitOne(5000) && mb.Online, "no connection to the instrument stand-in");
-            Assert.True(mb.StartHandlingJob(true, false, ref msg), msg);
+            Assert.True(!avvia || mb.StartHandlingJob(true, false, ref msg), msg);
             return mb;
         }
 
@@ -82,6 +83,13 @@ namespace AlnoTia.Tests
             VariableValue val = new VariableValue();
             Assert.True(mb.GetVar(new VariableInfo { UnitID = 1, VariableID = "V1" }, ref val, ref msg), msg);
             return (int)val.IVal;
+        }
+
+        static void Chiudi(wt_modbus_TCPIP mb)
+        {
+            string msg = "";
+            mb.StartHandlingJob(false, false, ref msg);
+            mb.Disconnect(ref msg);
         }
 
         [Fact]
@@ -101,8 +109,7 @@ namespace AlnoTia.Tests
             }
             finally
             {
-                mb.StartHandlingJob(false, false, ref msg);
-                mb.Disconnect(ref msg);
+                Chiudi(mb);
             }
         }
 
@@ -123,8 +130,35 @@ namespace AlnoTia.Tests
             }
             finally
             {
-                mb.StartHandlingJob(false, false, ref msg);
-                mb.Disconnect(ref msg);
+                Chiudi(mb);
+            }
+        }
+
+        [Fact]
+        public void TcpRemoteWriteWhileSetVarsWaitsLeavesSetVarsItsConfirmation()
+        {
+            ModbusUnit mu = Unit(3);
+            mu.Vars[0].WritingCmd = 16;
+            // The handling job starts only once both writes are queued, so the remote write comes
+            // while SetVars waits.
+            wt_modbus_TCPIP mb = Connect(mu, false);
+            string msg = "";
+            try
+            {
+                string msgLocale = "";
+                Task<bool> locale = Task.Run(() => mb.SetVars(new List<VariableValue> { new VariableValue { UnitID = 1, VariableID = "V1", TipoDati_Applicazione = Application_Type.ap_int, IVal = 640 } }, ref msgLocale));
+                Thread.Sleep(300);
+                byte err = 0;
+                Task<bool> remoto = Task.Run(() => mb.WriteSingleFromRemote(1, 6, 4, 321, ref err));
+                Thread.Sleep(300);
+                Assert.True(mb.StartHandlingJob(true, false, ref msg), msg);
+                Assert.True(remoto.Result, "remote write");
+                Assert.True(locale.Result, "SetVars " + msgLocale);
+                Assert.Equal(640, Leggi(mb));
+            }
+            finally
+            {
+                Chiudi(mb);
             }
         }
     }

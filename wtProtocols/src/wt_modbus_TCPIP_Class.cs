@@ -1441,7 +1441,7 @@ namespace wtProtocols
                     TimeSpan timeout = new TimeSpan(0);
                     lock (_lstRemoteQueueWriting)
                     {
-                        _lstQueueWaitingForWriting.Clear();
+                        _lstRemoteQueueWaitingForWriting.Clear();
                         _lstRemoteQueueWriting.Add(mo);
                         _lstRemoteQueueWaitingForWriting.Add(mo);
                         timeout = timeout.Add(TimeSpan.FromTicks(mo.Timeout.Ticks * mo.RetryNr));
