@@ -49,15 +49,19 @@ namespace AlnoTia.Tests
             Assert.Equal("\u00e9AB\0", s);
         }
 
-        internal static ModbusUnit Unit(ushort registro)
+        /// <summary>A unit with one variable V1, V2, ... and one reading job for each register.</summary>
+        internal static ModbusUnit Unit(params ushort[] registri)
         {
             ModbusUnit mu = new ModbusUnit { UnitID = 1, RetryNr = 1, Timeout = TimeSpan.FromSeconds(2),
                 UnitIntertimeReading = TimeSpan.Zero, OperationReadingIntertime = TimeSpan.Zero };
-            VariabileModBus v = new VariabileModBus { idVariabile = "V1", NomeVariabile = "V1", TipoDati_ModBus = ModBus_Type.TipoUINT,
-                TipoDati_Applicazione = Application_Type.ap_int, Registro = registro, Word_bit = 1, CanRead = true };
-            mu.Vars.Add(v);
-            mu.ReadingJobs.Add(new ModBusOperation { CodiceFunzione = 3, RegistroPartenza = registro, RegistroFinale = registro,
-                NrRegistri = 1, Variabili = { v } });
+            for (int i = 0; i < registri.Length; i++)
+            {
+                VariabileModBus v = new VariabileModBus { idVariabile = "V" + (i + 1), NomeVariabile = "V" + (i + 1), TipoDati_ModBus = ModBus_Type.TipoUINT,
+                    TipoDati_Applicazione = Application_Type.ap_int, Registro = registri[i], Word_bit = 1, CanRead = true };
+                mu.Vars.Add(v);
+                mu.ReadingJobs.Add(new ModBusOperation { CodiceFunzione = 3, RegistroPartenza = registri[i], RegistroFinale = registri[i],
+                    NrRegistri = 1, Variabili = { v } });
+            }
             return mu;
         }
 
@@ -127,6 +131,25 @@ namespace AlnoTia.Tests
                 // the stand-in answers a read from address 100 with exception 02 (illegal data address)
                 lock (errors)
                     Assert.Contains(errors, e => e.ErrorMSG.Contains("function: 3") && e.ErrorMSG.EndsWith("exception: 2"));
+            }
+            finally
+            {
+                Chiudi(mb);
+            }
+        }
+
+        [Fact]
+        public void TcpSynchReadWaitsForEveryReadingJob()
+        {
+            ModbusUnit mu = Unit(60, 100);
+            wt_modbus_TCPIP mb = Connect(mu);
+            string msg = "";
+            try
+            {
+                Assert.True(mb.SynchReadingJob(ref msg), msg);
+                // The second job's read, answered with an exception, runs out of its retries and
+                // marks the unit before SynchReadingJob returns.
+                Assert.Equal(ModbusUnit.UNITState.nolink, mu.State);
             }
             finally
             {

@@ -2024,6 +2024,9 @@ namespace wtProtocols
                                         {
                                             ModBusOperation toadd = (ModBusOperation)op.Clone();
                                             toadd.UnitID = mu.UnitID;
+                                            // Reset before each job is queued, so the previous
+                                            // job's signal does not release this wait.
+                                            _synchReading.Reset();
                                             lock (_lstQueueReading)
                                             {
                                                 _lstQueueReading.Add(toadd);
