@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.IO.Ports;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
@@ -136,6 +138,17 @@ namespace AlnoTia.Tests
             {
                 Chiudi(mb);
             }
+        }
+
+        [Fact]
+        public void RtuStopBitsListedForSelectionAreTakenByThePort()
+        {
+            // The node panel's stop-bit list: each choice is assigned to the port as the engine does.
+            wt_modbus_RTU_Serial_Synchro rtu = new wt_modbus_RTU_Serial_Synchro();
+            foreach (DataRow r in wt_modbus_RTU_Serial_Synchro.GetStopBits().Rows)
+                rtu.Porta_StopBits = (StopBits)(int)r[wt_modbus_RTU_Serial_Synchro.MB_CODE];
+            foreach (StopBits sb in wt_modbus_RTU_Serial_Synchro.sGetStopBits())
+                rtu.Porta_StopBits = sb;
         }
 
         [Fact]

@@ -114,14 +114,14 @@ namespace wtProtocols
         }
 
         /// <summary>
-        /// Same table layout as GetParity, with StopBits values in the MB_CODE column.
+        /// Same table layout as GetParity, with StopBits values in the MB_CODE column. None is not
+        /// offered, as SerialPort takes no such setting.
         /// </summary>
         public static DataTable GetStopBits()
         {
             System.Data.DataTable dt = new System.Data.DataTable();
             dt.Columns.Add(MB_NAME, typeof(string));
             dt.Columns.Add(MB_CODE, typeof(int));
-            dt.Rows.Add("None", (Int32)StopBits.None);
             dt.Rows.Add("One", (Int32)StopBits.One);
             dt.Rows.Add("OnePointFive", (Int32)StopBits.OnePointFive);
             dt.Rows.Add("Two", (Int32)StopBits.Two);
@@ -139,7 +139,7 @@ namespace wtProtocols
 
         public static StopBits[] sGetStopBits()
         {
-            return new StopBits[] { StopBits.None, StopBits.One, StopBits.OnePointFive, StopBits.Two };
+            return new StopBits[] { StopBits.One, StopBits.OnePointFive, StopBits.Two };
         }
 
         /// <summary>
