@@ -245,6 +245,64 @@ namespace AlnoTia.Tests
         }
 
         [Fact]
+        public void AStopThatFindsTheRefreshBusyTakesTheNodesRowsOutOfTheSharedDatabase()
+        {
+            // Sharing on, into a SHARED_DATA table (as the setup panel creates it) of the stand-in's database, for measure T1;
+            // the configuration row is the one the setup panel adds at its first load, if it is there.
+            Guid config = Guid.NewGuid();
+            PanelsEditTests.Sql("CREATE TABLE SHARED_DATA (ID uniqueidentifier NULL, NodeName varchar(255) NULL, COM varchar(10) NULL, Address int NULL, InstrumentType varchar(100) NULL, InstrumentDescri varchar(500) NULL, ParName varchar(100) NULL, UoM varchar(10) NULL, Val float NULL)");
+            PanelsEditTests.Sql("INSERT INTO SHDATA_CONFIG (IDSHDATA, SHDATA_TIPO) SELECT @I, 'S' WHERE NOT EXISTS (SELECT * FROM SHDATA_CONFIG)", "@I", config);
+            PanelsEditTests.Sql("UPDATE SHDATA_CONFIG SET SHDATA_ENAB = 1, SHDATA_CONN = @C", "@C", Standins.SqlConn);
+            Esegui("UPDATE NODI SET T_RINFRESCO = 1 WHERE IDNODO = @ID", Nodo);
+            Esegui("UPDATE DISPOSITIVI_CORRENTI_DETTAGLIO SET SHARED_DATA = 1 WHERE ID = @ID", DettaglioT1);
+            Strumenti s = null;
+            ManualResetEvent chiuso = new ManualResetEvent(false);
+            bool avviato = false, ferma = false;
+            try
+            {
+                s = new Strumenti(new DBConnection(Standins.SqlConn), Nodo);
+                s.OnFinalizeCloseMonitoring += () => { s.FinalizzaChiusuraMonitoraggio(); chiuso.Set(); };
+                // The stop's cancel reaches the refresh thread at the end of a save, not in its wait.
+                s.OnShowStateEvent += (m, b) =>
+                {
+                    if (ferma && m == "" && Thread.CurrentThread.Name == "REF")
+                    {
+                        ferma = false;
+                        object sincro = typeof(Strumenti).GetField("_refreshSincroThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s);
+                        ((CancellationTokenSource)sincro.GetType().GetProperty("cTokenSource").GetValue(sincro)).Cancel();
+                    }
+                };
+                s.Lingua = "EN";
+                Assert.True(s.CaricaNodo(false));
+                Assert.Equal(0, s.Monitoraggio(true));
+                avviato = true;
+                Thread refresh = (Thread)typeof(Strumenti).GetField("_refreshThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s);
+                DateTime fine = DateTime.Now.AddSeconds(30);
+                while (Convert.ToInt32(Esegui("SELECT COUNT(*) FROM SHARED_DATA WHERE ID = @ID", DettaglioT1, true)) == 0 && DateTime.Now < fine)
+                    Thread.Sleep(500);
+                Assert.Equal(1, Convert.ToInt32(Esegui("SELECT COUNT(*) FROM SHARED_DATA WHERE ID = @ID", DettaglioT1, true)));
+
+                ferma = true;
+                Assert.True(refresh.Join(20000), "the refresh thread did not stop");
+                avviato = false;
+                Assert.Equal(0, s.Monitoraggio(false));
+                Assert.True(chiuso.WaitOne(20000), "monitoring did not stop");
+                // The next start inserts the node's rows anew, so the stopped engine's must be gone.
+                Assert.Equal(0, Convert.ToInt32(Esegui("SELECT COUNT(*) FROM SHARED_DATA WHERE ID = @ID", DettaglioT1, true)));
+            }
+            finally
+            {
+                if (avviato && s.Monitoraggio(false) == 0)
+                    chiuso.WaitOne(20000);
+                PanelsEditTests.Sql("DROP TABLE SHARED_DATA");
+                PanelsEditTests.Sql("UPDATE SHDATA_CONFIG SET SHDATA_ENAB = 0, SHDATA_CONN = ''");
+                Esegui("DELETE FROM SHDATA_CONFIG WHERE IDSHDATA = @ID", config);
+                Esegui("UPDATE NODI SET T_RINFRESCO = 10 WHERE IDNODO = @ID", Nodo);
+                Esegui("UPDATE DISPOSITIVI_CORRENTI_DETTAGLIO SET SHARED_DATA = 0 WHERE ID = @ID", DettaglioT1);
+            }
+        }
+
+        [Fact]
         public void DatabasePollingRaisesReadingsOfMonitoredNodeUntilStopped()
         {
             // The seed instrument as a monitoring node leaves it; the client polls as another node.

@@ -35,7 +35,8 @@ namespace DBLibrary.Dati
         /// <summary>
         /// Selects only rows whose ID is NULL, so Fill brings in the table's columns but none of
         /// the rows keyed by ID; the first Save after a Load therefore finds no match and inserts
-        /// each source row.
+        /// each source row. An instance owns only the rows it inserted (other nodes keep theirs in
+        /// the same table); Strumenti takes them out with an empty Save when monitoring stops.
         /// </summary>
         private const string SEL = "SELECT * FROM SHARED_DATA WHERE (ID IS NULL)";
         private const string INS = "INSERT INTO SHARED_DATA (ID, NodeName, COM, Address, InstrumentType, InstrumentDescri, ParName, UoM, Val) VALUES (@ID, @NodeName, @COM, @Address, @InstrumentType, @InstrumentDescri, @ParName, @UoM, @Val)";
