@@ -811,10 +811,9 @@ namespace BLLibrary
                 ThreadUtilities.ResettaThread(_cicliThread, _cicliSincroThread);
                 ThreadUtilities.ResettaThread(_saveThread, _saveSincroThread);
                 ThreadUtilities.ResettaThread(_refreshThread, _refreshSincroThread);
-                // Refresh takes this node's rows out of the shared database in its catches, so only
-                // when the reset's interrupt ends a wait; a reset that finds it busy ends its loop
-                // through the token. The same empty save runs here once the thread has ended; after
-                // Refresh's own it finds no row left to delete.
+                // Once Refresh has ended, whether the reset found it waiting or busy, an empty save
+                // takes this node's rows out of the shared database; here no pending interrupt of
+                // the reset can fail it.
                 if (_pubblica != null)
                 {
                     _pubblica.Save(new DataView(_dispositivi.ClonaDettagli(), "ID is null", "", DataViewRowState.CurrentRows));

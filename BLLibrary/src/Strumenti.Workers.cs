@@ -376,26 +376,14 @@ namespace BLLibrary
 			}
 			catch(ThreadAbortException taex)
 			{
-				// Before the thread ends, the rows of a fresh clone whose ID is null are saved to
-				// the shared database. The lock is not taken for this.
+				// The node's rows leave the shared database in ChiudiThreadsMonitoraggio, once this
+				// thread has ended, however it ends.
 				Thread.ResetAbort ();
 				OnShowMessage("Strumenti.Refresh: " + taex.Message + " - " + taex.Source + " - " + taex.StackTrace + " " + taex.InnerException, false);
-				if (_pubblica != null)
-				{
-					DataTable dtClone = _dispositivi.ClonaDettagli();
-					DataView deviceLoggingData = new DataView(dtClone, "ID is null", "", DataViewRowState.CurrentRows);
-					_pubblica.Save(deviceLoggingData);
-				}
 			}
 			catch(ThreadInterruptedException tiex)
 			{
 				OnShowMessage("Strumenti.Refresh (Thread interrupted Exception): " + tiex.Message + " - " + tiex.Source + " - " + tiex.StackTrace + " " + tiex.InnerException, false);
-				if (_pubblica != null)
-				{
-					DataTable dtClone = _dispositivi.ClonaDettagli();
-					DataView deviceLoggingData = new DataView(dtClone, "ID is null", "", DataViewRowState.CurrentRows);
-					_pubblica.Save(deviceLoggingData);
-				}
 			}
 			catch(Exception ex)
 			{
