@@ -147,6 +147,26 @@ namespace AlnoTia.Tests
         }
 
         [Fact]
+        public void InstrumentRemovalTheDatabaseRefusesFailsAtOnceWithItsMessage()
+        {
+            // A database without the planned-cycle table (not yet updated) refuses the removal's last delete.
+            PanelsEditTests.Sql("EXEC sp_rename 'DISPOSITIVI_CORRENTI_CICLIPIANIFICATI', 'CICLIPIANIFICATI_ASIDE'");
+            try
+            {
+                string msg = string.Empty;
+                var del = System.Threading.Tasks.Task.Run(() => new dtDispositivo(Standins.SqlConn).DeleteComplete(Guid.NewGuid(), false, ref msg));
+                // Waited on this thread, as above.
+                Assert.True(del.Wait(TimeSpan.FromSeconds(30)), "the removal was still retrying after 30 s");
+                Assert.False(del.Result);
+                Assert.NotEqual(string.Empty, msg);
+            }
+            finally
+            {
+                PanelsEditTests.Sql("EXEC sp_rename 'CICLIPIANIFICATI_ASIDE', 'DISPOSITIVI_CORRENTI_CICLIPIANIFICATI'");
+            }
+        }
+
+        [Fact]
         public void DeleteAllEmptiesTheMailTokens()
         {
             dtMailToken t = new dtMailToken(Conn());

@@ -264,8 +264,8 @@ namespace DBLibrary.Dati
 
         /// <summary>
         /// This permanently removes a device with its detail rows, logs, detail log, cycles or
-        /// SD-card data, and map entries. Exceptions that escape the retry loop are reported
-        /// through sMSG.
+        /// SD-card data, and map entries. The message of the last failed attempt, or of an
+        /// exception that escapes the retry loop, is reported through sMSG.
         /// </summary>
         public bool DeleteComplete(Guid IDDisp, bool bIs_SDCARD, ref string sMSG)
         {
@@ -297,7 +297,7 @@ namespace DBLibrary.Dati
                             // major version below 9 selects the single unbounded DELETE, because
                             // the TOP (n) form is only used from version 9 onward. If the text has
                             // no such pattern, int.Parse or Substring throws, and that failure
-                            // goes through the retry path.
+                            // ends the attempts.
                             if (dt.Rows.Count > 0)
                             {
                                 string sVer = dt.Rows[0][0].ToString();
@@ -378,10 +378,13 @@ namespace DBLibrary.Dati
                             bExit = true;                            
                         }
                     }
-                    catch (SqlException )
+                    catch (SqlException ex)
                     {
+                        sMSG = ex.Message;
                         if (tr != null)
                             tr.Rollback();
+                        // only a deadlock clears on its own; any other SQL error is not tried again
+                        if (ex.Number != 1205) nTry = 300;
 
                         if (nTry < 300)
                         {
@@ -393,8 +396,9 @@ namespace DBLibrary.Dati
                         else
                             nTry++;
                     }
-                    catch (DBConcurrencyException )
+                    catch (DBConcurrencyException ex)
                     {
+                        sMSG = ex.Message;
                         if (tr != null)
                             tr.Rollback();
 
@@ -408,10 +412,13 @@ namespace DBLibrary.Dati
                         else
                             nTry++;
                     }
-                    catch (Exception )
+                    catch (Exception ex)
                     {
+                        sMSG = ex.Message;
                         if (tr != null)
                             tr.Rollback();
+                        // a non-SQL error does not clear on its own, so no further attempt is made
+                        nTry = 300;
 
                         if (nTry < 300)
                         {
@@ -601,8 +608,27 @@ namespace DBLibrary.Dati
 
                         bExit = true;
                     }
-                    catch (SqlException )
+                    catch (SqlException ex)
                     {
+                        sMSG = ex.Message;
+                        if (tr != null)
+                            tr.Rollback();
+                        // only a deadlock clears on its own; any other SQL error is not tried again
+                        if (ex.Number != 1205) nTry = 300;
+
+                        if (nTry < 300)
+                        {
+                            AutoResetEvent ev = new AutoResetEvent(false);
+                            TimeSpan time = new TimeSpan(0, 0, 0, 2, 10);
+                            ev.WaitOne(time, false);
+                            nTry++;
+                        }
+                        else
+                            nTry++;
+                    }
+                    catch (DBConcurrencyException ex)
+                    {
+                        sMSG = ex.Message;
                         if (tr != null)
                             tr.Rollback();
 
@@ -616,25 +642,13 @@ namespace DBLibrary.Dati
                         else
                             nTry++;
                     }
-                    catch (DBConcurrencyException )
+                    catch (Exception ex)
                     {
+                        sMSG = ex.Message;
                         if (tr != null)
                             tr.Rollback();
-
-                        if (nTry < 300)
-                        {
-                            AutoResetEvent ev = new AutoResetEvent(false);
-                            TimeSpan time = new TimeSpan(0, 0, 0, 2, 10);
-                            ev.WaitOne(time, false);
-                            nTry++;
-                        }
-                        else
-                            nTry++;
-                    }
-                    catch (Exception )
-                    {
-                        if (tr != null)
-                            tr.Rollback();
+                        // a non-SQL error does not clear on its own, so no further attempt is made
+                        nTry = 300;
 
                         if (nTry < 300)
                         {

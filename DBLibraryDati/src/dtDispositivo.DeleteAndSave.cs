@@ -2,7 +2,7 @@
  * Archives or permanently removes a device and loads its monitoring data. Each write method opens
  * a fresh connection for every attempt and runs its statements in one transaction. If any
  * exception occurs, the transaction is rolled back, the method waits, and the attempt is repeated
- * (Delete repeats only a deadlock or concurrency error).
+ * (Delete and DeleteComplete repeat only a deadlock or concurrency error).
  * The full removal clears the current-device row and its log tables. It then hands the same
  * connection and transaction to the TPC or SD-card helper and to the map helper, so every delete
  * commits or rolls back together. Salva pushes the pending detail and configuration changes held
@@ -184,8 +184,7 @@ namespace DBLibrary.Dati
         /// <summary>
         /// Deletes a device identified by a Guid, along with its detail rows, logs and log details.
         /// It then removes its TPC or SD-card registration, its planned-cycle sync and its map
-        /// links, all in one transaction. sMSG is filled only when an exception escapes the retry
-        /// loop.
+        /// links, all in one transaction. sMSG is given the message of the last failed attempt.
         /// </summary>
         public bool DeleteComplete(Guid IDDisp, bool bIs_SDCARD, ref string sMSG)
         {
@@ -309,11 +308,34 @@ namespace DBLibrary.Dati
 
 
                         // The loop also ends after a rollback caused by a helper returning false;
-                        // only exceptions lead to another attempt.
+                        // only a deadlock or concurrency error leads to another attempt.
                         boutRetry = true;
                     }
-                    catch (SqlException)
+                    catch (SqlException ex)
                     {
+                        sMSG = ex.Message;
+                        if (trans != null) trans.Rollback();
+                        // only a deadlock clears on its own; any other SQL error is not tried again
+                        if (ex.Number != 1205) iRetry = 300;
+
+                        if (iRetry < 300)
+                        {
+                            //This method re-blocks the ? active? thread
+                            System.Threading.AutoResetEvent myEvent = new System.Threading.AutoResetEvent(false);
+                            System.TimeSpan x = new System.TimeSpan(0, 0, 0, 2, 10);
+                            myEvent.WaitOne(x, false);
+                            myEvent.Close();
+
+                            iRetry++;
+                        }
+                        else
+                        {
+                            iRetry++;
+                        }
+                    }
+                    catch (DBConcurrencyException ex)
+                    {
+                        sMSG = ex.Message;
                         if (trans != null) trans.Rollback();
 
                         if (iRetry < 300)
@@ -331,28 +353,12 @@ namespace DBLibrary.Dati
                             iRetry++;
                         }
                     }
-                    catch (DBConcurrencyException)
+                    catch (Exception ex)
                     {
+                        sMSG = ex.Message;
                         if (trans != null) trans.Rollback();
-
-                        if (iRetry < 300)
-                        {
-                            //This method re-blocks the ? active? thread
-                            System.Threading.AutoResetEvent myEvent = new System.Threading.AutoResetEvent(false);
-                            System.TimeSpan x = new System.TimeSpan(0, 0, 0, 2, 10);
-                            myEvent.WaitOne(x, false);
-                            myEvent.Close();
-
-                            iRetry++;
-                        }
-                        else
-                        {
-                            iRetry++;
-                        }
-                    }
-                    catch (Exception)
-                    {
-                        if (trans != null) trans.Rollback();
+                        // a non-SQL error does not clear on its own, so no further attempt is made
+                        iRetry = 300;
 
                         if (iRetry < 300)
                         {
@@ -556,9 +562,11 @@ namespace DBLibrary.Dati
 					}
 					catch (SqlException e)
 					{
-						string sErr=e.Message;
+						sMSG=e.Message;
 						
 						if (trans!=null) trans.Rollback();
+						// only a deadlock clears on its own; any other SQL error is not tried again
+						if (e.Number != 1205) iRetry = 300;
 						
 						if (iRetry < 300)
 						{
@@ -577,7 +585,7 @@ namespace DBLibrary.Dati
 					}
 					catch (DBConcurrencyException e)
 					{
-						string sErr=e.Message;
+						sMSG=e.Message;
 						
 						if (trans!=null) trans.Rollback();
 						
@@ -598,9 +606,11 @@ namespace DBLibrary.Dati
 					}
 					catch (Exception e)
 					{
-						string sErr=e.Message;
+						sMSG=e.Message;
 						
 						if (trans!=null) trans.Rollback();
+						// a non-SQL error does not clear on its own, so no further attempt is made
+						iRetry = 300;
 						
 						if (iRetry < 300)
 						{
