@@ -217,6 +217,17 @@ namespace AlnoTia.Tests
         }
 
         [Fact]
+        public void PanelLoadedForEditingHasEachMeasureOnceWhenDescribedInTwoLanguages()
+        {
+            string sID = string.Empty;
+            DataSet ds = null;
+            WTDataAdapter daHead = null, daRow = null, daDetail = null;
+            Assert.True(dtTPC.Load(Standins.SqlConn, ref sID, ref ds, ref daHead, ref daRow, ref daDetail, "EN"));
+            // The seed's panel shows the instrument's two measures, described in English and Italian.
+            Assert.Equal(new[] { "Measure 1", "Measure 2" }, ds.Tables[dtTPC.TABLE_DETAIL].Rows.Cast<DataRow>().Select(r => r["DESCRI"].ToString()).OrderBy(x => x));
+        }
+
+        [Fact]
         public void ClientNodeIsFoundWhileTheCallersConnectionIsInATransaction()
         {
             Guid id = Guid.NewGuid();

@@ -166,7 +166,7 @@ namespace DBLibrary.Dati
                     // Module templates and their parameters are loaded here; dtTPC.Load supplies
                     // the layout tables and the three adapters used for saving.
                     bRes = dtModuli.CaricaModuli(_sConn, false, false, ref dtModuliCaricati, ref dtModuleParameter);
-                    bRes = dtTPC.Load(_sConn, ref tpc_id, ref dsTpc, ref daHead, ref daRow, ref daDet) && bRes;
+                    bRes = dtTPC.Load(_sConn, ref tpc_id, ref dsTpc, ref daHead, ref daRow, ref daDet, _sLingua) && bRes;
                 }
                 catch (Exception)
                 {

@@ -225,7 +225,7 @@ namespace DBLibrary.Dati
                     // Combined with the module-load result, so editing goes ahead only when both
                     // loads succeed. The string it returns through sLog is used below as TPC_ID for
                     // the new layout rows.
-                    bReturn = dtTPC.Load(_sConn, ref sLog, ref dsTPC, ref daTPCHead, ref daTPCRow, ref daTPCDetail) && bReturn;
+                    bReturn = dtTPC.Load(_sConn, ref sLog, ref dsTPC, ref daTPCHead, ref daTPCRow, ref daTPCDetail, _sLingua) && bReturn;
                 }
                 catch
                 {

@@ -1310,7 +1310,7 @@ namespace DBLibrary.Dati
         /// head when exactly one exists. With zero or several heads it makes a random id that
         /// matches nothing, so the tables load empty. sID returns whichever id was used.
         /// </summary>
-        public static bool Load(string sConn, ref string sID, ref DataSet ds, ref WTDataAdapter daHead, ref WTDataAdapter daRow, ref WTDataAdapter daDetail)
+        public static bool Load(string sConn, ref string sID, ref DataSet ds, ref WTDataAdapter daHead, ref WTDataAdapter daRow, ref WTDataAdapter daDetail, string sLingua)
         {
             bool bRis = false;
             sID = string.Empty;
@@ -1380,12 +1380,11 @@ namespace DBLibrary.Dati
                 cmd.AddParameter("@TPC_ROW_ID", SqlDbType.UniqueIdentifier, 16, "TPC_ROW_ID");
                 daRow.SetDeleteCommand(cmd);
 
-                // DETAIL_SELID has no language filter, so a reading described in several languages
-                // appears once per language. Under the relation below, each such row is a separate
-                // child of the same panel row.
-                s = DETAIL_SELID;
+                // The editable load's detail query: each reading comes once, described in sLingua.
+                s = DETAIL_SEL;
                 daDetail = new WTDataAdapter(s, conn);
                 daDetail.AddSelectParameter("TPC_ID", SqlDbType.UniqueIdentifier, new Guid(sID));
+                daDetail.AddSelectParameter("IDLingua", SqlDbType.VarChar, sLingua);
 
                 sIns = DETAIL_INS;
                 cmd = new WTCommand(sIns, conn);

@@ -1731,7 +1731,7 @@ namespace DBLibrary.Dati
         /// their write commands, and fills ds. It returns true on success. On failure it disposes
         /// ds, sets it to null through the ref argument and returns false.
         /// </summary>
-        public static bool Load(string sConn, ref string sID, ref DataSet ds, ref WTDataAdapter daHead, ref WTDataAdapter daRow, ref WTDataAdapter daDetail)
+        public static bool Load(string sConn, ref string sID, ref DataSet ds, ref WTDataAdapter daHead, ref WTDataAdapter daRow, ref WTDataAdapter daDetail, string sLingua)
         {
             bool blnRes = false;
             sID = string.Empty;
@@ -1822,11 +1822,12 @@ namespace DBLibrary.Dati
 
 
 
-                // Uses the detail query with no language filter, so no @IDLingua parameter is
-                // added.
-                sConsulta = DETAIL_SELID;
+                // Uses the editable load's detail query, so each measure comes once, with its
+                // description in sLingua.
+                sConsulta = DETAIL_SEL;
                 daDetail = new WTDataAdapter(sConsulta, conn);
                 daDetail.AddSelectParameter("TPC_ID",SqlDbType.UniqueIdentifier, new Guid(sID));
+                daDetail.AddSelectParameter("IDLingua",SqlDbType.VarChar, sLingua);
 
                 sConsulta = DETAIL_INS;
                 cmd = new WTCommand(sConsulta, conn);
