@@ -1054,7 +1054,7 @@ namespace wtProtocols
                     else if (var.TipoDati_Applicazione != Application_Type.ap_bit)
                     {
                         Array.Resize(ref data, data.Length + wordnr);
-                        dataindex = data.Length - 1;
+                        dataindex = data.Length - wordnr;
                     }
 
                     short[] buffer = new short[wordnr];
