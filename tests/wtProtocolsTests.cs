@@ -91,6 +91,20 @@ namespace AlnoTia.Tests
             return (int)val.IVal;
         }
 
+        /// <summary>The value of a variable as last read, decoded from the cached registers.</summary>
+        static int Valore(wt_modbus_TCPIP mb, string id)
+        {
+            string msg = "";
+            VariableValue val = new VariableValue();
+            Assert.True(mb.GetVar(new VariableInfo { UnitID = 1, VariableID = id }, ref val, ref msg), msg);
+            return (int)val.IVal;
+        }
+
+        static VariableValue Intero(string id, short valore)
+        {
+            return new VariableValue { UnitID = 1, VariableID = id, TipoDati_Applicazione = Application_Type.ap_int, IVal = valore };
+        }
+
         static void Chiudi(wt_modbus_TCPIP mb)
         {
             string msg = "";
@@ -191,6 +205,28 @@ namespace AlnoTia.Tests
                 Assert.True(remoto.Result, "remote write");
                 Assert.True(locale.Result, "SetVars " + msgLocale);
                 Assert.Equal(640, Leggi(mb));
+            }
+            finally
+            {
+                Chiudi(mb);
+            }
+        }
+
+        [Fact]
+        public void TcpSetVarsGroupsMultiWordVariableAndTheOneAfterIt()
+        {
+            // V2 spans registers 21 and 22, so V1, V2 and V3 make one write of registers 20 to 23.
+            ModbusUnit mu = Unit(20, 21, 23);
+            foreach (VariabileModBus v in mu.Vars)
+                v.WritingCmd = 16;
+            mu.Vars[1].Word_bit = 2;
+            wt_modbus_TCPIP mb = Connect(mu);
+            string msg = "";
+            try
+            {
+                Assert.True(mb.SetVars(new List<VariableValue> { Intero("V1", 11), Intero("V2", 22), Intero("V3", 33) }, ref msg), msg);
+                Leggi(mb);
+                Assert.Equal(new[] { 11, 22, 33 }, new[] { Valore(mb, "V1"), Valore(mb, "V2"), Valore(mb, "V3") });
             }
             finally
             {

@@ -1256,8 +1256,8 @@ namespace wtProtocols
                                     if (lstModBusOp.Exists(mbop => mbvar.TipoDati_Applicazione != Application_Type.ap_bit && mbop.CodiceFunzione == mbvar.WritingCmd && mbop.RegistroFinale == mbvar.Registro - 1))
                                     {
                                         ModBusOperation opExist = lstModBusOp.Find(mbop => mbvar.TipoDati_Applicazione != Application_Type.ap_bit && mbop.CodiceFunzione == mbvar.WritingCmd && mbop.RegistroFinale == mbvar.Registro - 1);
-                                        opExist.NrRegistri++;
-                                        opExist.RegistroFinale = (ushort)(mbvar.Registro + mbvar.Word_bit - 1);
+                                        opExist.NrRegistri += mbvar.Word_bit != 0 ? mbvar.Word_bit : (ushort)1;
+                                        opExist.RegistroFinale = (ushort)(opExist.RegistroPartenza + opExist.NrRegistri - 1);
                                         opExist.Variabili.Add(mbvar);
                                         ret = ret && EncodeVar(mbvar, vInfo, ref opExist.Data, ref sErrorMSG);
                                     }
