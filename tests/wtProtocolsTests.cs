@@ -233,5 +233,31 @@ namespace AlnoTia.Tests
                 Chiudi(mb);
             }
         }
+
+        [Fact]
+        public void TcpWritesBitVariableAndVariableWithWordCountZeroAsOneRegister()
+        {
+            // B is bit 3 of register 30 (read back through V1); V2 and V3 have a word count of 0.
+            ModbusUnit mu = Unit(30, 31, 32);
+            mu.Vars.Add(new VariabileModBus { idVariabile = "B", NomeVariabile = "B", TipoDati_ModBus = ModBus_Type.TipoUINT,
+                TipoDati_Applicazione = Application_Type.ap_bit, Registro = 30, Word_bit = 3, WritingCmd = 16 });
+            mu.Vars[1].Word_bit = 0;
+            mu.Vars[2].Word_bit = 0;
+            mu.Vars[2].WritingCmd = 16;
+            wt_modbus_TCPIP mb = Connect(mu);
+            string msg = "";
+            try
+            {
+                Assert.True(mb.SetVar(new VariableInfo { UnitID = 1, VariableID = "B" }, new VariableValue { UnitID = 1, VariableID = "B", TipoDati_Applicazione = Application_Type.ap_bit, BVal = true }, ref msg), msg);
+                Assert.True(mb.SetVar(new VariableInfo { UnitID = 1, VariableID = "V2" }, Intero("V2", 77), ref msg), msg);
+                Assert.True(mb.SetVars(new List<VariableValue> { Intero("V3", 55) }, ref msg), msg);
+                Leggi(mb);
+                Assert.Equal(new[] { 8, 77, 55 }, new[] { Valore(mb, "V1"), Valore(mb, "V2"), Valore(mb, "V3") });
+            }
+            finally
+            {
+                Chiudi(mb);
+            }
+        }
     }
 }

@@ -1183,10 +1183,10 @@ namespace wtProtocols
                                 mo.UnitID = var.UnitID;
                                 mo.CodiceFunzione = ModbusCommand.FuncWriteMultipleRegisters;
                                 mo.DescrizioneComando = "Scrittura Registri";
-                                mo.NrRegistri = mbvar.Word_bit;
+                                mo.NrRegistri = (mbvar.TipoDati_Applicazione != Application_Type.ap_bit && mbvar.Word_bit != 0) ? mbvar.Word_bit : (ushort)1;
                                 mo.Raggruppamento = -1;
                                 mo.RegistroPartenza = mbvar.Registro;
-                                mo.RegistroFinale = (ushort)(mbvar.Registro + mbvar.Word_bit - 1);
+                                mo.RegistroFinale = (ushort)(mbvar.Registro + mo.NrRegistri - 1);
                                 mo.Variabili.Add(mbvar);
                                 ret = EncodeVar(mbvar, value, ref mo.Data, ref sErrorMSG);
                                 if (ret)
@@ -1284,11 +1284,12 @@ namespace wtProtocols
                                         mo.CodiceFunzione = mbvar.WritingCmd;
                                         mo.DescrizioneComando = "Scrittura Registri " + ((mbvar.TipoDati_Applicazione != Application_Type.ap_bit) ? "Scrittura Registri Cmd WriteSingleRegisters BIT" : "Scrittura Registri Cmd WriteMultipleRegisters");
                                         // Bit variables always write exactly one register, because
-                                        // their Word_bit is a bit index and not a length.
-                                        mo.NrRegistri = (mbvar.TipoDati_Applicazione != Application_Type.ap_bit) ? mbvar.Word_bit : (ushort)1;
+                                        // their Word_bit is a bit index and not a length; a word
+                                        // count of 0 also writes one register, as EncodeVar encodes.
+                                        mo.NrRegistri = (mbvar.TipoDati_Applicazione != Application_Type.ap_bit && mbvar.Word_bit != 0) ? mbvar.Word_bit : (ushort)1;
                                         mo.Raggruppamento = -1;
                                         mo.RegistroPartenza = mbvar.Registro;
-                                        mo.RegistroFinale = (ushort)(mbvar.Registro + (mbvar.TipoDati_Applicazione != Application_Type.ap_bit ? mbvar.Word_bit-1:0));
+                                        mo.RegistroFinale = (ushort)(mbvar.Registro + mo.NrRegistri - 1);
                                         mo.Variabili.Add(mbvar);
                                         ret = ret && EncodeVar(mbvar, vInfo, ref mo.Data, ref sErrorMSG);
                                         if(ret)
@@ -1313,7 +1314,7 @@ namespace wtProtocols
                                     mo.NrRegistri = mbvar.Word_bit == 0 ? (ushort)1 : mbvar.Word_bit;
                                     mo.Raggruppamento = -1;
                                     mo.RegistroPartenza = mbvar.Registro;
-                                    mo.RegistroFinale = (ushort)(mbvar.Registro + mbvar.Word_bit - 1);
+                                    mo.RegistroFinale = (ushort)(mbvar.Registro + mo.NrRegistri - 1);
                                     mo.Variabili.Add(mbvar);
                                     ret = ret && EncodeVar(mbvar, vInfo, ref mo.Data, ref sErrorMSG);
                                     if (ret)
