@@ -1191,13 +1191,16 @@ namespace wtProtocols
                                 ret = EncodeVar(mbvar, value, ref mo.Data, ref sErrorMSG);
                                 if (ret)
                                 {
-                                    _lstQueueWriting.Add(mo);
-                                    // Wakes the handling thread only when the queue has just
-                                    // become non-empty; otherwise the thread is already busy or
-                                    // will wake within 2500 ms.
-                                    if (_lstQueueWriting.Count == 1)
+                                    lock (_lstQueueWriting)
                                     {
-                                        _attesaJob?.Set();
+                                        _lstQueueWriting.Add(mo);
+                                        // Wakes the handling thread only when the queue has just
+                                        // become non-empty; otherwise the thread is already busy or
+                                        // will wake within 2500 ms.
+                                        if (_lstQueueWriting.Count == 1)
+                                        {
+                                            _attesaJob?.Set();
+                                        }
                                     }
                                 }
                             }
@@ -1373,12 +1376,15 @@ namespace wtProtocols
                                 if (_lstQueueWaitingForWriting.Count > 0)
                                 {
                                     ret = false;
-                                    foreach (ModBusOperation op in _lstQueueWaitingForWriting)
+                                    lock (_lstQueueWriting)
                                     {
-                                        _lstQueueWriting.RemoveAll(t => t.UnitID == op.UnitID
-                                                && t.CodiceFunzione == op.CodiceFunzione
-                                                && t.RegistroPartenza == op.RegistroPartenza
-                                                && t.NrRegistri == op.NrRegistri);
+                                        foreach (ModBusOperation op in _lstQueueWaitingForWriting)
+                                        {
+                                            _lstQueueWriting.RemoveAll(t => t.UnitID == op.UnitID
+                                                    && t.CodiceFunzione == op.CodiceFunzione
+                                                    && t.RegistroPartenza == op.RegistroPartenza
+                                                    && t.NrRegistri == op.NrRegistri);
+                                        }
                                     }
                                     _lstQueueWaitingForWriting.Clear();
                                 }
