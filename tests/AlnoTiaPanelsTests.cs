@@ -315,5 +315,40 @@ namespace AlnoTia.Tests
             Assert.Empty(messaggi);
             Assert.True(ok);
         }
-    }
+    
+
+        [Fact]
+        public void TpcConfigWizardOnADatabaseErrorSaysSoAndLeavesOnlyCancel()
+        {
+            // Opened as TPC_Configura (MDIMainForm) opens it: over the database, and over one that does not answer.
+            foreach (string cs in new[] { Standins.SqlConn, "Data Source=127.0.0.1,1;Initial Catalog=ALNOTIA;User ID=SA;Password=test;Connect Timeout=2;" })
+            {
+                Dlg.dlgWiz_TPC_Config d = null;
+                List<string> messaggi = RispondiMessaggi(() => d = new Dlg.dlgWiz_TPC_Config(new DBConnection(cs), "EN"));
+                try
+                {
+                    d.Show();
+                    Application.DoEvents();
+                    if (cs == Standins.SqlConn)
+                    {
+                        Assert.Empty(messaggi);
+                        Clic(Campo<Control>(d, "wt_btnNext"));
+                        Assert.True(Campo<Control>(d, "pnlStep2").Visible);
+                    }
+                    else
+                    {
+                        // Nothing was loaded: the user is told, and Next, Back, Finish and the device lists are off.
+                        Assert.Equal(new[] { "WARNING: errors occurred accessing the SQL server. Check the connection. " }, messaggi);
+                        Assert.DoesNotContain(new[] { "wt_btnNext", "wt_btnPrec", "wt_btnEnd", "pnlStep1" }, n => Campo<Control>(d, n).Enabled);
+                    }
+                    Clic(Campo<Control>(d, "wt_btnCancel"));
+                    Assert.Equal(DialogResult.Cancel, d.DialogResult);
+                }
+                finally
+                {
+                    d.Dispose();
+                }
+            }
+        }
+}
 }

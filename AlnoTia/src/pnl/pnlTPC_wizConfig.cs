@@ -480,7 +480,8 @@ namespace AlnoTia.pnl
 		#region Gestione Legami con l'esterno
 		/// <summary>
 		/// Loads the overview and the two device sets and prepares labels and tooltips. Every
-		/// exception is caught here, and the return value is true only when loading completes.
+		/// exception is caught here, and the return value is true only when loading completes;
+		/// otherwise the error is shown and only Cancel is left enabled.
 		/// </summary>
 		public bool SettaPanel(DBConnection conn, string sLingua)
 		{
@@ -508,7 +509,8 @@ namespace AlnoTia.pnl
 				// Carica i dispositivi per la griglia superiore
 				ArrayList alTmp = _dtTPC.Strumenti();
 				// The device list must hold exactly two data sets, available first and selected
-				// second; any other count leaves both grids and both sets unbound.
+				// second; any other count (a failed load) leaves both grids and both sets unbound,
+				// and the panel is then reported as not loaded below.
 				if(alTmp.Count == 2)
 				{
 					grdSource.DataSource = alTmp[0];
@@ -553,11 +555,18 @@ namespace AlnoTia.pnl
 				ultraToolTipInfo1.ToolTipText = MDIMainForm.resourceMan.getString("pnlTPC_wizConfig_Delete", "Togli");
 				this.ToolTipPanel.SetUltraToolTip(this.wt_btnNoneSingle, ultraToolTipInfo1);
 				VisualizzaStep();
-				bRtn = true;
+				bRtn = (alTmp.Count == 2);
 			}
 			catch
 			{
 				bRtn = false;
+			}
+			if(!bRtn)
+			{
+				// Without the data sets the steps have nothing to work on: the error is shown and
+				// only Cancel stays usable.
+				MessageBox.Show(MDIMainForm.resourceMan.getString("wt_Network_ERRServer", "ATTENZIONE: sono stati riscontrati errori in sede di accesso al server SQL. Verifica la connessione. "));
+				pnlStep1.Enabled = wt_btnPrec.Enabled = wt_btnNext.Enabled = wt_btnEnd.Enabled = false;
 			}
 			
 			return bRtn;
