@@ -554,10 +554,9 @@ namespace AlnoTia
 									try
 									{										
 										AlnotiaDataService.Result r = tds.UpdateCommandLog(dCMD.idrequest , "WSLOG_INVIATO" , result + cmd);
-										// The retry loops have no limit or delay: a service that
-										// keeps returning a nonzero RES blocks this thread for
-										// good.
-										while( r.RES != 0)
+										// Each service call is repeated once if it does not
+										// return RES 0.
+										if( r.RES != 0)
 								        {
 											r = tds.UpdateCommandLog(dCMD.idrequest , "WSLOG_INVIATO" , result + cmd);
 										}
@@ -566,7 +565,7 @@ namespace AlnoTia
 										// was executed, so a failed command is logged as not sent
 										// and is not tried again.
 										r = tds.RemoveCommand(dCMD.idrequest);
-										while( r.RES != 0)
+										if( r.RES != 0)
 										{
 											r = tds.RemoveCommand(dCMD.idrequest);
 										}
@@ -585,13 +584,13 @@ namespace AlnoTia
 									try
 									{										
 										AlnotiaDataService.Result r = tds.UpdateCommandLog(dCMD.idrequest , "WSLOG_NONINVIATO" , result +  cmd);
-										while( r.RES != 0)
+										if( r.RES != 0)
 										{
 											r = tds.UpdateCommandLog(dCMD.idrequest , "WSLOG_NONINVIATO" , result + cmd);
 										}
 										
 										r = tds.RemoveCommand(dCMD.idrequest);
-										while( r.RES != 0)
+										if( r.RES != 0)
 										{
 											r = tds.RemoveCommand(dCMD.idrequest);
 										}
