@@ -60,22 +60,27 @@ namespace BLLibrary
         }
         /// <summary>
         /// Disposes the holder's source and event and sets them to null; AvviaThread creates new
-        /// ones on the next start.
+        /// ones on the next start. A worker calls it as it ends, when ResettaThread's interrupt may
+        /// still be pending on it: that interrupt has done its work and is dropped here.
         /// </summary>
         public static void ResettaSincroThread(SincroThread cts) 
         { 
             if (cts != null)
             {
-                if (cts.cTokenSource != null)
+                try
                 {
-                    cts.cTokenSource.Dispose();
-                    cts.cTokenSource = null;
+                    if (cts.cTokenSource != null)
+                    {
+                        cts.cTokenSource.Dispose();
+                        cts.cTokenSource = null;
+                    }
+                    if (cts.AutoResEvent != null)
+                    {
+                        cts.AutoResEvent.Dispose();
+                        cts.AutoResEvent = null;
+                    }
                 }
-                if (cts.AutoResEvent != null)
-                {
-                    cts.AutoResEvent.Dispose();
-                    cts.AutoResEvent = null;
-                }
+                catch (ThreadInterruptedException) { }
             }
         }
 
