@@ -341,6 +341,56 @@ namespace AlnoTia.Tests
             Assert.Equal(new ArrayList { "MBT-2 line 1 - 1 di 1" }, caricati);
         }
 
+        // Runs the seed node in laboratory mode, where the fast monitoring thread alone reads the
+        // instruments, and tells whether two readings of the Modbus TCP instrument reached the
+        // listeners within 30 s; when lanciaAllaPrima, the listener fails on the first reading, as a
+        // window's handler may.
+        static bool DueLettureInLaboratorio(bool lanciaAllaPrima)
+        {
+            Esegui("UPDATE DISPOSITIVI_CORRENTI_DETTAGLIO SET VALORE = NULL WHERE IDDISPOSITIVO = @ID", new Guid("a1a1a1a1-0000-4000-8000-000000000601"));
+            int letture = 0;
+            ManualResetEvent due = new ManualResetEvent(false), chiuso = new ManualResetEvent(false);
+            Strumenti s = new Strumenti(new DBConnection(Standins.SqlConn), Nodo);
+            s.OnMonitoraggio += (lett, dv, id) =>
+            {
+                if (lett == Strumenti.TIPO_LETTURA.MISURA && new DataView(dv.ToTable(), "VALORE >= 100 AND VALORE <= 900", "", DataViewRowState.CurrentRows).Count > 0)
+                {
+                    int n = Interlocked.Increment(ref letture);
+                    if (n == 2)
+                        due.Set();
+                    if (n == 1 && lanciaAllaPrima)
+                        throw new InvalidOperationException("listener failed");
+                }
+            };
+            // As the main window does for a laboratory node: the close notification finishes the fast stop.
+            s.OnFinalizeCloseMonitoring += () => { s.FinalizzaChiusuraMonitoraggioVeloce(); chiuso.Set(); };
+            s.Lingua = "EN";
+            s.IsLab = true;
+            bool avviato = false, lette;
+            try
+            {
+                Assert.True(s.CaricaNodo(false));
+                Assert.Equal(0, s.Monitoraggio(true));
+                avviato = true;
+                lette = due.WaitOne(30000);
+                avviato = false;
+                Assert.Equal(0, s.Monitoraggio(false));
+                Assert.True(chiuso.WaitOne(20000), "monitoring did not stop");
+            }
+            finally
+            {
+                if (avviato && s.Monitoraggio(false) == 0)
+                    chiuso.WaitOne(20000);
+            }
+            return lette;
+        }
+
+        [Fact]
+        public void LaboratoryMonitoringReadsTheModbusTcpInstrumentCycleAfterCycle()
+        {
+            Assert.True(DueLettureInLaboratorio(false), "the instrument was not read on two cycles");
+        }
+
         [Fact]
         public void HexToDecReadsLowercaseDigits()
         {

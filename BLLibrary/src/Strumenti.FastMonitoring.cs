@@ -4,10 +4,11 @@
  * archives the state log. A port that is not online has all its instruments set to state "4". On
  * an online port, each enabled instrument is queried either with ModBus function codes 1–4 or by
  * sending its serial request frames, and each raw reply is validated before its measurements are
- * decoded. Each instrument is handled inside a semMonitoraggio false/true pair, and each line
- * exchange inside a LiberaBus false/true pair. Results go to _dispositivi as states and variables,
- * to OnMonitoraggio listeners, and to OnShowState/OnShowMessage for display, until the
- * SincroThread's token source is cancelled.
+ * decoded; a ModBus TCP/IP port reads all its units at once, through its own events. Each
+ * instrument is handled inside a semMonitoraggio false/true pair, and each line exchange inside a
+ * LiberaBus false/true pair. Results go to _dispositivi as states and variables, to OnMonitoraggio
+ * listeners, and to OnShowState/OnShowMessage for display, until the SincroThread's token source
+ * is cancelled.
  */
 using DBLibrary;
 using System;
@@ -110,7 +111,17 @@ namespace BLLibrary
                                 // uses. bIsModBusTCPIP is tested first, so a port with both ModBus
                                 // flags set is judged by porta_modbustcpip.
                                 if (((Porta)_infoNodo.Porte[i]).bIsModBusTCPIP)
+                                {
                                     bContinue = !((Porta)_infoNodo.Porte[i]).porta_modbustcpip.Online;
+                                    // As in the main monitoring loop, an online port in synchronous
+                                    // reading mode reads all its units here, once per port. The values
+                                    // reach _dispositivi through the port's OnRead event, and a unit
+                                    // that does not answer is set to NO LINK by its OnNoLink event.
+                                    string errMsg = string.Empty;
+                                    if (!bContinue && _infoNodo.NodoTCPIPModbusReadingType == Nodo.TCPIPModbusReadingType.Synch &&
+                                        !((Porta)_infoNodo.Porte[i]).porta_modbustcpip.SynchReadingJob(ref errMsg))
+                                        OnShowMessage(string.Format("TCPIP Monitoring ERROR: {0}, {1}", errMsg, ((Porta)_infoNodo.Porte[i]).sNome), true);
+                                }
                                 else if (((Porta)_infoNodo.Porte[i]).bIsModBus)
                                     bContinue = !((Porta)_infoNodo.Porte[i]).porta_modbus.Online;
                                 else
@@ -874,6 +885,31 @@ namespace BLLibrary
                                                             LiberaBus(true, string.Empty);
                                                             #endregion Seriali
                                                         }
+                                                    }
+                                                    else
+                                                    {
+                                                        #region ModBus TCP/IP
+                                                        // The port was read above, and its events have
+                                                        // stored the values and set Stato "1" for a unit
+                                                        // that did not answer. Any other instrument gets
+                                                        // state "10", and the listeners get its
+                                                        // measurements or its no-link data.
+                                                        if (((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).Stato != "1")
+                                                        {
+                                                            _dispositivi.AggiornaStato(((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo, "10", string.Empty, dataIn, 0, false, false);
+                                                            ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).Stato = "10";
+                                                        }
+                                                        string s1 = ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo.ToString();
+                                                        if (OnMonitoraggio != null)
+                                                        {
+                                                            if (((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).Stato != "1")
+                                                                OnMonitoraggio(TIPO_LETTURA.MISURA, _dispositivi.DaiMisure('M'.ToString(), s1), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo);
+                                                            else
+                                                                OnMonitoraggio(TIPO_LETTURA.STATO_NOLINK, _dispositivi.DaiNoLink(s1), ((Strumento)((Porta)_infoNodo.Porte[i]).strumenti[j]).idDispositivo);
+                                                        }
+                                                        // Frees the bus taken before this instrument.
+                                                        LiberaBus(true, string.Empty);
+                                                        #endregion ModBus TCP/IP
                                                     }
                                                 }
                                                 else
