@@ -392,6 +392,13 @@ namespace AlnoTia.Tests
         }
 
         [Fact]
+        public void LaboratoryMonitoringGoesOnAfterAnInstrumentsExchangeThrew()
+        {
+            // The failed exchange must not keep the line: the next cycle reads the instrument again.
+            Assert.True(DueLettureInLaboratorio(true), "the instrument was not read again");
+        }
+
+        [Fact]
         public void HexToDecReadsLowercaseDigits()
         {
             Assert.Equal(31, Funzioni.HexToDec("1f"));

@@ -182,6 +182,9 @@ namespace BLLibrary
                                         strMsg = "ciclo monitoraggio, strumenti";
                                         if (bSem)
                                         {
+                                            // Declared outside the try so that the catch below can
+                                            // tell whether this instrument holds the bus.
+                                            bool b = false;
                                             try
                                             {
                                                 // Disabled instruments get state "0" with the
@@ -206,7 +209,6 @@ namespace BLLibrary
                                                 _bErrTimeout = false;
                                                 _bErrMsg = false;
                                                 strMsg = "Occupo il bus";
-                                                bool b = false;
                                                 // Bus pair: LiberaBus(false, …) is tried first, then
                                                 // handSemBus on failure. The matching
                                                 // LiberaBus(true, …) sits at the end of each
@@ -926,7 +928,10 @@ namespace BLLibrary
                                             }
                                             catch (Exception)
                                             {
-
+                                                // An exchange that threw skipped the LiberaBus(true, …)
+                                                // at the end of its protocol branch, so the bus is
+                                                // freed here for the next instrument and cycle.
+                                                if (b) LiberaBus(true, string.Empty);
                                             }
                                             // The monitoring pair is released after each enabled
                                             // instrument, also when the try block threw, because
