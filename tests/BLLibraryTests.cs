@@ -399,6 +399,21 @@ namespace AlnoTia.Tests
         }
 
         [Fact]
+        public void InviaReportsAFrameThatCouldNotBeSentAsNotSent()
+        {
+            // A serial line that is not open: sending the frame throws inside the send loop.
+            Strumenti s = new Strumenti(new DBConnection(Standins.SqlConn), Nodo);
+            typeof(Strumenti).GetField("_attesaRisposta", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(s, new ManualResetEvent(false));
+            Func<string, object> nuovo = n => Activator.CreateInstance(typeof(Strumenti).GetNestedType(n, BindingFlags.NonPublic), true);
+            object porta = nuovo("Porta"), prot = nuovo("Protocollo");
+            FieldInfo linea = porta.GetType().GetField("porta");
+            linea.SetValue(porta, Activator.CreateInstance(linea.FieldType));
+            prot.GetType().GetField("LenRisposta").SetValue(prot, 8);
+            object[] args = { new byte[] { 1, 2, 3 }, prot, porta, "TWM", 1, false, new ArrayList() };
+            Assert.False((bool)typeof(Strumenti).GetMethod("Invia", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(s, args));
+        }
+
+        [Fact]
         public void HexToDecReadsLowercaseDigits()
         {
             Assert.Equal(31, Funzioni.HexToDec("1f"));

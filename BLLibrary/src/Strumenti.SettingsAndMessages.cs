@@ -877,6 +877,8 @@ namespace BLLibrary
             {
                 OnShowMessage("Strumenti.Invia: " + e.Message + " - " + e.Source.ToString() + " - " + e.StackTrace
                     + " " + e.InnerException, false);
+                // A send or a check that threw confirmed nothing.
+                bRet = false;
             }
             // The bus is released here, so callers of Invia do not release it themselves.
             LiberaBus(true, string.Empty);
