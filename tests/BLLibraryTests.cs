@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -411,6 +412,26 @@ namespace AlnoTia.Tests
             prot.GetType().GetField("LenRisposta").SetValue(prot, 8);
             object[] args = { new byte[] { 1, 2, 3 }, prot, porta, "TWM", 1, false, new ArrayList() };
             Assert.False((bool)typeof(Strumenti).GetMethod("Invia", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(s, args));
+        }
+
+        [Fact]
+        public void FormulaConstantsKeepTheirDecimalsWhenDisplayAndRegionalCulturesDiffer()
+        {
+            // Display language English, regional format Italian (decimal comma).
+            CultureInfo ui = Thread.CurrentThread.CurrentUICulture, cultura = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("it-IT");
+                Strumenti.ElementoFormula ef = new Strumenti.ElementoFormula();
+                ef.SetInfo("2.5");
+                Assert.Equal(2.5, ef.dVal);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentUICulture = ui;
+                Thread.CurrentThread.CurrentCulture = cultura;
+            }
         }
 
         [Fact]

@@ -129,11 +129,12 @@ namespace BLLibrary
                     else
                     {
                         this.op = string.Empty;
-                        NumberFormatInfo fi = System.Globalization.CultureInfo.CurrentUICulture.NumberFormat;
+                        NumberFormatInfo fi = System.Globalization.CultureInfo.CurrentCulture.NumberFormat;
                         string sSeparator = fi.NumberDecimalSeparator;
                         // Formula text always uses a dot as its decimal mark. The dot is swapped
-                        // for the UI culture's separator first, so under a culture with a comma
-                        // separator "2.5" becomes "2,5" before it is converted.
+                        // for the separator of the culture that Convert.ToDouble reads with, so
+                        // under a culture with a comma separator "2.5" becomes "2,5" before it is
+                        // converted.
                         sInfo = sInfo.Replace(".", sSeparator);
                         dVal = Convert.ToDouble(sInfo);
                     }
