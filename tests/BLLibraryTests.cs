@@ -435,6 +435,15 @@ namespace AlnoTia.Tests
         }
 
         [Fact]
+        public void FormulaGivesEveryOccurrenceOfAnArgumentItsValue()
+        {
+            Guid x = Guid.NewGuid();
+            Strumenti.Formula f = Formula("+ x * x 2", x);
+            Assert.True(f.SettaArgomento(x, 3));
+            Assert.Equal(9, f.Calcola());
+        }
+
+        [Fact]
         public void HexToDecReadsLowercaseDigits()
         {
             Assert.Equal(31, Funzioni.HexToDec("1f"));

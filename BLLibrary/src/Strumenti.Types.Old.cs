@@ -241,13 +241,15 @@ namespace BLLibrary
             public bool SettaArgomento(Guid idArgomento, double dVal)
             {
                 bool bRis = false;
-                // Only the first element whose argument id matches receives the value; the loop
-                // stops at the first match.
-                for (int i = 0; i < this.formula.Count && !bRis; i++)
+                // Every element whose argument id matches receives the value, so an argument used
+                // more than once has it at each place.
+                for (int i = 0; i < this.formula.Count; i++)
                 {
-                    bRis = ((ElementoFormula)this.formula[i]).idArg == idArgomento;
-                    if (bRis)
+                    if (((ElementoFormula)this.formula[i]).idArg == idArgomento)
+                    {
                         ((ElementoFormula)this.formula[i]).dVal = dVal;
+                        bRis = true;
+                    }
                 }
 
                 return bRis;

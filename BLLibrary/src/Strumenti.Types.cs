@@ -185,16 +185,17 @@ namespace BLLibrary
             public bool SettaArgomento(Guid idArgomento, double dVal)
             {
                 bool bRet = false;
-                // The !bRet condition ends the loop at the first element whose idArg matches, so
-                // only that element receives the value. The return value is false when no element
-                // carries the id. formula must already be assigned or the Count access throws.
-                for (int ic = 0; ic < formula.Count && !bRet; ic++)
+                // Every element whose idArg matches receives the value, so an argument that the
+                // formula uses more than once has it at each place. The return value is false when
+                // no element carries the id. formula must already be assigned or the Count access
+                // throws.
+                for (int ic = 0; ic < formula.Count; ic++)
                 {
-                    // Element order is the prefix order of the formula, so this finds the earliest
-                    // occurrence of the argument in evaluation order.
-                    bRet = ((ElementoFormula)formula[ic]).idArg == idArgomento;
-                    if (bRet)
+                    if (((ElementoFormula)formula[ic]).idArg == idArgomento)
+                    {
                         ((ElementoFormula)formula[ic]).dVal = dVal;
+                        bRet = true;
+                    }
                 }
                 return bRet;
             }
