@@ -63,23 +63,29 @@ namespace wtProtocols.Utilities
 
         /// <summary>
         /// Call once the thread has stopped; both members are disposed and set to null so the next
-        /// AvviaThread creates new ones.
+        /// AvviaThread creates new ones. A worker calls it as it ends, when ResettaThread's
+        /// interrupt may still be pending on it: that interrupt has done its work and is dropped
+        /// here.
         /// </summary>
         public static void ResettaSincroThread(SincroThread cts)
         {
             if (cts != null)
             {
-                if (cts.cTokenSource != null)
+                try
                 {
-                    cts.cTokenSource.Dispose();
-                    cts.cTokenSource = null;
-                }
+                    if (cts.cTokenSource != null)
+                    {
+                        cts.cTokenSource.Dispose();
+                        cts.cTokenSource = null;
+                    }
 
-                if (cts.AutoResEvent != null)
-                {
-                    cts.AutoResEvent.Dispose();
-                    cts.AutoResEvent = null;
-                }                     
+                    if (cts.AutoResEvent != null)
+                    {
+                        cts.AutoResEvent.Dispose();
+                        cts.AutoResEvent = null;
+                    }                     
+                }
+                catch (ThreadInterruptedException) { }
             }
         }
 
