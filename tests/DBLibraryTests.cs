@@ -82,27 +82,36 @@ namespace AlnoTia.Tests
         public void InstrumentIsSavedAndReadBack()
         {
             Guid id = Guid.NewGuid();
-            dtDispositivo d = new dtDispositivo(Standins.SqlConn);
-            d.Lingua = "EN";
-            d.Dettaglio(Guid.Empty);
-            DataRow dr = d.Strumento.NewRow();
-            dr["IDDISPOSITIVO"] = id; dr["IDMODULO"] = SeedModule; dr["IDNODO"] = Guid.NewGuid();
-            dr["PORTA"] = "COM9"; dr["INDIRIZZO_NR"] = 7; dr["DESCRI"] = "test instrument"; dr["ABILITATO"] = "N";
-            d.Strumento.Rows.Add(dr);
-            DataRow c = d.Strumento_Configurazione.NewRow();
-            c["ID"] = Guid.NewGuid(); c["IDDISPOSITIVO"] = id; c["IDDESCRI"] = DescriT1; c["IDVAR"] = VarT1;
-            c["TIPO"] = "M"; c["UDM"] = "mV"; c["VAL_MAX"] = 50.0; c["SALVA_LOG"] = "S";
-            d.Strumento_Configurazione.Rows.Add(c);
-            Assert.True(d.Salva());
+            try
+            {
+                dtDispositivo d = new dtDispositivo(Standins.SqlConn);
+                d.Lingua = "EN";
+                d.Dettaglio(Guid.Empty);
+                DataRow dr = d.Strumento.NewRow();
+                dr["IDDISPOSITIVO"] = id; dr["IDMODULO"] = SeedModule; dr["IDNODO"] = Guid.NewGuid();
+                dr["PORTA"] = "COM9"; dr["INDIRIZZO_NR"] = 7; dr["DESCRI"] = "test instrument"; dr["ABILITATO"] = "N";
+                d.Strumento.Rows.Add(dr);
+                DataRow c = d.Strumento_Configurazione.NewRow();
+                c["ID"] = Guid.NewGuid(); c["IDDISPOSITIVO"] = id; c["IDDESCRI"] = DescriT1; c["IDVAR"] = VarT1;
+                c["TIPO"] = "M"; c["UDM"] = "mV"; c["VAL_MAX"] = 50.0; c["SALVA_LOG"] = "S";
+                d.Strumento_Configurazione.Rows.Add(c);
+                Assert.True(d.Salva());
 
-            dtDispositivo d2 = new dtDispositivo(Standins.SqlConn);
-            d2.Lingua = "EN";
-            DataTable t = d2.Dettaglio(id);
-            Assert.Equal("test instrument", t.Rows[0]["DESCRI"].ToString());
-            Assert.Equal(7, Convert.ToInt32(t.Rows[0]["INDIRIZZO_NR"]));
-            Assert.Equal(1, d2.Strumento_Configurazione.Rows.Count);
-            Assert.Equal("Measure 1", d2.Strumento_Configurazione.Rows[0]["DESCRI"].ToString());
-            Assert.Equal(50.0, Convert.ToDouble(d2.Strumento_Configurazione.Rows[0]["VAL_MAX"]));
+                dtDispositivo d2 = new dtDispositivo(Standins.SqlConn);
+                d2.Lingua = "EN";
+                DataTable t = d2.Dettaglio(id);
+                Assert.Equal("test instrument", t.Rows[0]["DESCRI"].ToString());
+                Assert.Equal(7, Convert.ToInt32(t.Rows[0]["INDIRIZZO_NR"]));
+                Assert.Equal(1, d2.Strumento_Configurazione.Rows.Count);
+                Assert.Equal("Measure 1", d2.Strumento_Configurazione.Rows[0]["DESCRI"].ToString());
+                Assert.Equal(50.0, Convert.ToDouble(d2.Strumento_Configurazione.Rows[0]["VAL_MAX"]));
+            }
+            finally
+            {
+                // The instrument's node is made up: it is taken out again, as no screen lists an instrument without its node.
+                PanelsEditTests.Sql("DELETE FROM DISPOSITIVI_CORRENTI_DETTAGLIO WHERE IDDISPOSITIVO = @ID", "@ID", id);
+                PanelsEditTests.Sql("DELETE FROM DISPOSITIVI_CORRENTI WHERE IDDISPOSITIVO = @ID", "@ID", id);
+            }
         }
 
         [Fact]
