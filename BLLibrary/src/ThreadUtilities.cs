@@ -3,8 +3,8 @@
  * in the same slot to end, then creates and starts a new thread. The SincroThread variant first
  * gives the holder a fresh cancellation source and event, then passes the holder to the thread as
  * its argument. ResettaThread stops a live thread by cancelling and signalling that holder, or by
- * Abort when no holder is given, and then interrupts and joins it. A static table keeps the names
- * of threads that are still closing.
+ * Abort when no holder is given, then interrupts it if it has not ended within half a second, and
+ * joins it. A static table keeps the names of threads that are still closing.
  */
 using System;
 using System.Collections;
@@ -52,8 +52,13 @@ namespace BLLibrary
                     // Without a holder, the thread is aborted instead of being cancelled.
                     t.Abort();
                 }
-                // Interrupt also wakes the thread if it is blocked in a wait, a sleep or a join.
-                t.Interrupt();
+                // Interrupt also wakes the thread if it is blocked in a wait, a sleep or a join. It
+                // goes only to a thread still running half a second after the cancel: a thread that
+                // had already reached its end would have it raised as it finishes.
+                if (!t.Join(500))
+                {
+                    t.Interrupt();
+                }
 
                 t.Join();
             }

@@ -30,9 +30,10 @@ namespace wtProtocols.Utilities
 
         /// <summary>
         /// With a SincroThread the token is cancelled and the event set so the worker can leave on
-        /// its own; without one the thread is aborted. Interrupt then wakes a thread blocked in
-        /// Sleep, Wait or Join, and Join blocks the caller until the thread ends. Does nothing when
-        /// the thread is null or has already ended.
+        /// its own; without one the thread is aborted. Interrupt then wakes a thread still blocked in
+        /// Sleep, Wait or Join half a second later (one that had already reached its end would have
+        /// it raised as it finishes), and Join blocks the caller until the thread ends. Does nothing
+        /// when the thread is null or has already ended.
         /// </summary>
         public static void ResettaThread(Thread t, SincroThread cts)
         {
@@ -56,7 +57,10 @@ namespace wtProtocols.Utilities
                 {
                     t.Abort();
                 }
-                t.Interrupt();
+                if (!t.Join(500))
+                {
+                    t.Interrupt();
+                }
                 t.Join();
             }
         }
