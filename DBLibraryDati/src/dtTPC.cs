@@ -92,12 +92,6 @@ namespace DBLibrary.Dati
                                           "INNER JOIN DISPOSITIVI_CORRENTI_DETTAGLIO ON DETTAGLIO_DESCRI.IDDESCRI = DISPOSITIVI_CORRENTI_DETTAGLIO.IDDESCRI " +
                                           "INNER JOIN TPC_ROW_DETAILS INNER JOIN TPC_ROW ON TPC_ROW.TPC_ROW_ID = TPC_ROW_DETAILS.TPC_ROW_ID ON DISPOSITIVI_CORRENTI_DETTAGLIO.ID = TPC_ROW_DETAILS.MIS_ID " +
                                           "WHERE ((DETTAGLIO_DESCRI.IDLINGUA = @IDLingua) AND (TPC_ROW.TPC_ID=@TPC_ID))";
-
-        private const string DETAIL_SELID = "SELECT TPC_ROW_DETAILS.TPC_ROW_ID, TPC_ROW_DETAILS.MIS_ID, TPC_ROW_DETAILS.MIS_POS, DETTAGLIO_DESCRI.DESCRI, TPC_ROW_DETAILS.MIS_VISIBLE " +
-                                            "FROM DETTAGLIO_DESCRI WITH (NOLOCK) " +
-                                            "INNER JOIN DISPOSITIVI_CORRENTI_DETTAGLIO ON DETTAGLIO_DESCRI.IDDESCRI = DISPOSITIVI_CORRENTI_DETTAGLIO.IDDESCRI " +
-                                            "INNER JOIN TPC_ROW_DETAILS INNER JOIN TPC_ROW ON TPC_ROW.TPC_ROW_ID = TPC_ROW_DETAILS.TPC_ROW_ID ON DISPOSITIVI_CORRENTI_DETTAGLIO.ID = TPC_ROW_DETAILS.MIS_ID " +
-                                            "WHERE ((TPC_ROW.TPC_ID=@TPC_ID))";
         /// <summary>
         /// A detail row is identified by the pair TPC_ROW_ID plus MIS_ID. The update and delete
         /// below both match on that pair, and the relation built in Load ties TPC_ROW_ID back to
