@@ -46,6 +46,70 @@ namespace AlnoTia.Tests
             Application.Run(frm);
         }
 
+        /// <summary>
+        /// Makes the current directory a client station: another node in its Configurazione.xml, as
+        /// started with -A. Returns the tests' own folder, to go back to.
+        /// </summary>
+        static string PostazioneClient()
+        {
+            string bin = Path.GetDirectoryName(typeof(MonitoringTests).Assembly.Location);
+            string dir = Path.Combine(Path.GetTempPath(), "client" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            foreach (string f in new[] { "Configurazione.xsd", "Backup.xsd" })
+                File.Copy(Path.Combine(bin, f), Path.Combine(dir, f));
+            File.WriteAllText(Path.Combine(dir, "Configurazione.xml"), File.ReadAllText(Path.Combine(bin, "Configurazione.xml")).Replace(Standins.SeedNodeId, Guid.NewGuid().ToString()));
+            Environment.CurrentDirectory = dir;
+            return bin;
+        }
+
+        [Fact]
+        public void ClientPollingStopsWhileAReadingWaitsForTheTree()
+        {
+            // The database polling of a client station reads while a tree update holds the tree;
+            // the polling is stopped then, as the monitoring toggle stops it.
+            string bin = PostazioneClient();
+            Func<string, object> statico = n => typeof(MDIMainForm).GetField(n, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            MethodInfo albero = typeof(MDIMainForm).GetMethod("LiberaAlberoStrumenti", BindingFlags.NonPublic | BindingFlags.Instance);
+            bool preso = false, fermato = false;
+            System.Threading.Tasks.Task<Database.ERR> stop = null;
+            DateTime limite = DateTime.MaxValue;
+            try
+            {
+                MDIMainForm frm = new MDIMainForm("admin", "", true);
+                Esegui(frm, 120, () =>
+                {
+                    if (!preso)
+                    {
+                        preso = (bool)statico("_bReadOnMonitoraggio") && (bool)albero.Invoke(frm, new object[] { false, true, "TEST" });
+                        return false;
+                    }
+                    if (stop == null)
+                    {
+                        // The reading thread has asked for the tree and waits for it.
+                        if (((System.Collections.ArrayList)Campo(frm, "_waitTreePollingQueue")).Count == 0) return false;
+                        Database db = (Database)Campo(frm, "_db");
+                        stop = System.Threading.Tasks.Task.Run(() => db.Polling(false, (int)statico("_IntervalSecond"), (Guid)statico("_idNodo"), string.Empty));
+                        limite = DateTime.Now.AddSeconds(60);
+                        return false;
+                    }
+                    fermato = stop.IsCompleted;
+                    return fermato || DateTime.Now > limite;
+                }, () =>
+                {
+                    // The tree is given back, and the form sees its polling off, as after the toggle.
+                    if (preso) albero.Invoke(frm, new object[] { true, false, "ALL" });
+                    typeof(MDIMainForm).GetField("_bReadOnMonitoraggio", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+                });
+            }
+            finally
+            {
+                Environment.CurrentDirectory = bin;
+            }
+            Assert.NotNull(stop);
+            Assert.True(fermato, "the polling was still stopping after 60 s");
+            Assert.Equal(Database.ERR.Nessuno, stop.Result);
+        }
+
         [Fact]
         public void ClientModeShowsTheEngineReadingInTheTreeAndOpensTheInstrument()
         {
@@ -62,14 +126,7 @@ namespace AlnoTia.Tests
             Assert.True(s.CaricaNodo(false));
             Assert.Equal(0, s.Monitoraggio(true));
 
-            // The client station: another node in its Configurazione.xml, started with -A.
-            string bin = Path.GetDirectoryName(typeof(MonitoringTests).Assembly.Location);
-            string dir = Path.Combine(Path.GetTempPath(), "client" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            foreach (string f in new[] { "Configurazione.xsd", "Backup.xsd" })
-                File.Copy(Path.Combine(bin, f), Path.Combine(dir, f));
-            File.WriteAllText(Path.Combine(dir, "Configurazione.xml"), File.ReadAllText(Path.Combine(bin, "Configurazione.xml")).Replace(Standins.SeedNodeId, Guid.NewGuid().ToString()));
-            Environment.CurrentDirectory = dir;
+            string bin = PostazioneClient();
             string lettura = null;
             Control pannello = null;
             int misure = 0;

@@ -3,8 +3,7 @@
  * in the same slot to end, then creates and starts a new thread. The SincroThread variant first
  * gives the holder a fresh cancellation source and event, then passes the holder to the thread as
  * its argument. ResettaThread stops a live thread by cancelling and signalling that holder, or by
- * Abort when no holder is given, then interrupts it if it has not ended within half a second, and
- * joins it. A static table keeps the names of threads that are still closing.
+ * Abort when no holder is given, then interrupts it every half second until it has ended. A static table keeps the names of threads that are still closing.
  */
 using System;
 using System.Collections;
@@ -54,13 +53,13 @@ namespace BLLibrary
                 }
                 // Interrupt also wakes the thread if it is blocked in a wait, a sleep or a join. It
                 // goes only to a thread still running half a second after the cancel: a thread that
-                // had already reached its end would have it raised as it finishes.
-                if (!t.Join(500))
+                // had already reached its end would have it raised as it finishes. It is repeated
+                // every half second until the thread ends, as a worker may swallow it and wait again
+                // (a polling handler waiting for the tree that this caller's own thread frees).
+                while (!t.Join(500))
                 {
                     t.Interrupt();
                 }
-
-                t.Join();
             }
         }
         /// <summary>
