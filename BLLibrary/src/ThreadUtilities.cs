@@ -3,7 +3,8 @@
  * in the same slot to end, then creates and starts a new thread. The SincroThread variant first
  * gives the holder a fresh cancellation source and event, then passes the holder to the thread as
  * its argument. ResettaThread stops a live thread by cancelling and signalling that holder, or by
- * Abort when no holder is given, then interrupts it every half second until it has ended. A static table keeps the names of threads that are still closing.
+ * Abort when no holder is given, then interrupts it every half second until it has ended. A static
+ * table keeps the names of threads that are still closing.
  */
 using System;
 using System.Collections;
